@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class AISilenceModel
+{
+    public AI CurrentAi;
+    public bool IsChangeIcon;
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class AirShipMgr : DataSingleton<AirShipMgr>
+{
+    public override void InitData()
+    {
+        base.InitData();
+        // Loads the table from preloaded config data.
+        LoadDataSyn("type_airship.txt");
+    }
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// The values are implicit, from id = 0 to prize = 1.
+/// </summary>
+public enum CastellanprizeKey
+{
+    id,
+    prize,
+}

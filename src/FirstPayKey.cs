@@ -1,0 +1,10 @@
+/// <summary>
+/// The values are implicit, from id = 0 to attrAdd = 3.
+/// </summary>
+public enum FirstPayKey
+{
+    id,
+    recharge,
+    rewards,
+    attrAdd,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Implementers supply the single parameterless Foo.
+/// </summary>
+public interface IHehe
+{
+    void Foo();
+}

@@ -1,0 +1,10 @@
+using System;
+
+[Serializable]
+public class LuckyTurntableModel
+{
+	public int Index;
+	public string EquipId = string.Empty;
+	public int EquipNumber;
+	public int EquipRate;
+}

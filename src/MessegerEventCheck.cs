@@ -1,0 +1,10 @@
+using HOTERROR;
+using UnityEngine;
+
+public class MessegerEventCheck : MonoBehaviour
+{
+    void OnDestroy()
+    {
+        
+    }
+}

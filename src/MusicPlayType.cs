@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Loop is 0, so an unset play type loops.
+/// </summary>
+public enum MusicPlayType
+{
+    Loop,
+    NoLoop,
+}

@@ -1,0 +1,106 @@
+using EZData;
+using System;
+using System.Collections.Generic;
+public class PageUpStarInfoContext : Context
+{
+    private readonly Property<bool> _privateIsCanUpStarProperty = new Property<bool>();
+    public Property<bool> IsCanUpStarProperty
+    {
+        get
+        {
+            return this._privateIsCanUpStarProperty;
+        }
+    }
+    public bool IsCanUpStar
+    {
+        get
+        {
+            return this.IsCanUpStarProperty.GetValue();
+        }
+        set
+        {
+            this.IsCanUpStarProperty.SetValue(value);
+        }
+    }
+    public void OnClickClose()
+    {
+        MonoSingleton<MainPageMgr>.instance.Context.pageUpStarInfo.OnClickClose();
+    }
+    /// <summary>
+    /// Checks max star, then soul stones, then gold, in that order, before sending the upgrade
+    /// request. Costs come from the row for the next star level, e.g. star 3 reads row "4".
+    /// </summary>
+    public void UpStar()
+    {
+        string curHeroId = MonoSingleton<MainPageMgr>.instance.Context.pageHeroCtx.CurHeroId;
+        string value = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(curHeroId, UserRolesKey.cid + string.Empty);
+        string heroId = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(value, RoleKey.heroId + string.Empty);
+        // The soul stone item id is "122" followed by the hero's table heroId.
+        string item = "122" + heroId;
+        int num = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(curHeroId, UserRolesKey.starlv + string.Empty));
+        if (num >= DataSingleton<UserRolesMgr>.instance.MaxHeroStar())
+        {
+            MonoSingleton<CommonPageMgr>.instance.BringMsgBoxPageOne(string.Empty, DataSingleton<LocalizationMgr>.instance.GetValue("已达到最大星级", new object[0]), null, "确定", true, true);
+            return;
+        }
+        int num2 = int.Parse(DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName(string.Concat(num + 1), RoleStarKey.money + string.Empty));
+        int num3 = int.Parse(DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName(string.Concat(num + 1), RoleStarKey.stone + string.Empty));
+        int gold = DataSingleton<UserMgr>.instance.GetGold();
+        int itemCtn = DataSingleton<UserMgr>.instance.GetItemCtn(item);
+        if (num3 > itemCtn)
+        {
+            MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("英雄魂石不足", new object[0]));
+            return;
+        }
+        if (num2 > gold)
+        {
+            MonoSingleton<CommonPageMgr>.instance.BringCostLimit(CommonPageMgr.CostLimitType.goldLimit, num2, null, string.Empty);
+            return;
+        }
+        Dictionary<string, object> dictionary = new Dictionary<string, object>();
+        dictionary.Add("rid", curHeroId);
+        dictionary.Add("stoneid", item);
+        MonoSingleton<HttpRequestControl>.instance.SendRequest("2010", dictionary, true);
+        Messenger<LobbyAudioType, bool>.Broadcast("PlayLobbyAudio", LobbyAudioType.HeroStarUp, true);
+        this.IsCanUpStar = MonoSingleton<MainPageMgr>.instance.Context.pageHeroCtx.IsCanUpStar;
+    }
+}
+public class PageUpStarInfo : TweenPage
+{
+    public PageHeroContext heroContext;
+    public NguiItemDataContext itemDC;
+    public PageUpStarInfo()
+    {
+    }
+    protected override void Awake()
+    {
+        base.Awake();
+        MonoSingleton<MainPageMgr>.instance.Context.pageUpStarInfo = this;
+        Messenger.AddListener("OnUpdateHeroInfo", new Action(this.OnUpdateHeroInfo));
+    }
+    private void OnDestroy()
+    {
+        Messenger.RemoveListener("OnUpdateHeroInfo", new Action(this.OnUpdateHeroInfo));
+    }
+    /// <summary>
+    /// The hero update that follows a star-up closes this popup, but only if it is open.
+    /// </summary>
+    public void OnUpdateHeroInfo()
+    {
+        if (this.IsShow)
+        {
+            this.OnClickClose();
+            Messenger<LobbyAudioType, bool>.Broadcast("PlayLobbyAudio", LobbyAudioType.HeroStarUp, true);
+            MonoSingleton<MainPageMgr>.instance.Context.pageHero.OnUpdateHeroInfo();
+        }
+    }
+    protected override void OnPreBringIn()
+    {
+        base.OnPreBringIn();
+        this.itemDC.SetContext(this.heroContext);
+    }
+    public void OnClickClose()
+    {
+        MonoSingleton<MainPageMgr>.instance.BringUpStarInfoPage(false, this.heroContext);
+    }
+}

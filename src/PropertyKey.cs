@@ -1,0 +1,9 @@
+public enum PropertyKey
+{
+	/// <summary>
+	/// id is 0 and buffType is 2.
+	/// </summary>
+	id,
+	descrip,
+    buffType,
+}

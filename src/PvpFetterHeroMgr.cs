@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+
+public class PvpFetterHeroMgr : DataSingleton<PvpFetterHeroMgr>
+{
+    public PvpFetterHeroMgr()
+    {
+    }
+
+    public override void ApplyDataBase(List<object> values)
+    {
+        base.ApplyDataBase(values);
+    }
+
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Runs in the editor as well as in play mode.
+/// </summary>
+[ExecuteInEditMode]
+public class TalentAutoRotate : MonoBehaviour
+{
+    private void Start()
+    {
+    }
+}
