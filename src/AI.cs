@@ -1175,7 +1175,7 @@ public class AI : MonoBehaviour {
             for (int i = 0; i < condis.Length; i++) {
                 if (condis[i].IsKillNumberMonster && condis[i].IsKillNumberMonsterName == GetRootGameObject().name) {
                     //第一威望位置完成的情况
-                    if (condis[i].IsKillNumberMonsterTaskPosition == TaskPositionModel.FirstPosition) {
+                    if (condis[i].IsKillNumberMonsterTaskPosition == TaskPositionModel.FirstPositon) {
                         starCondision.FirstKillMonsterNumber++;
                     }
 
@@ -2705,8 +2705,8 @@ public class AI : MonoBehaviour {
         float Weight = hitData.magicWeight;
         float magicDamage = hitData.magicDamage;
 
-        if (hitDamageType == SkillDamageTypes.IsPhysicalAttack || Tools.IsCommonSkill(hitData, isExtraHitData)) {
-            if (hitDamageType == SkillDamageTypes.IsPhysicalAttack) {
+        if (hitDamageType == SkillDamageTypes.IsPhsicalAttack || Tools.IsCommonSkill(hitData, isExtraHitData)) {
+            if (hitDamageType == SkillDamageTypes.IsPhsicalAttack) {
                 if (DefenseType == 1 || data.isPhysicImmune) //如果是物理不可伤害
                 {
                     if (IsPlayer()) {
@@ -2848,7 +2848,7 @@ public class AI : MonoBehaviour {
             damageValue, hitDamageType);
 
         //对手替自己承受伤害
-        if (hitDamageType == SkillDamageTypes.IsPhysicalAttack) {
+        if (hitDamageType == SkillDamageTypes.IsPhsicalAttack) {
             data.talentState.TalentOppDamage(this, hitData.HitAI, damageValue);
         }
         #endregion
@@ -2952,14 +2952,14 @@ public class AI : MonoBehaviour {
         float range = hitData.multiTargetRange;
 
         // Area hits broadcast DestroyDecoration at the impact target before damage is dealt.
-        if (hitData.multiTargetType != MultiTargetType.Single) {
+        if (hitData.multiTargetType != MultiTargetType.None) {
             Messenger<GameObject>.Broadcast("DestroyDecoration", targetObject);
         }
 
         AI[] ais=null;
 
         if (IsProjectile) {
-            if (hitData.multiTargetType == MultiTargetType.Single) {
+            if (hitData.multiTargetType == MultiTargetType.None) {
                 if (targetObject) {
                     AI targetAI = targetObject.GetComponentInChildren<AI>();
                     if (targetAI != null && MonoSingleton<LevelManager>.instance.FixedAI(targetAI, 0, targetObject)) {
@@ -2990,7 +2990,7 @@ public class AI : MonoBehaviour {
             }
         } else {
             //技能施放的AI
-            if (hitData.multiTargetType == MultiTargetType.Single) {
+            if (hitData.multiTargetType == MultiTargetType.None) {
                 if (_targetObjectForSkill != null && _targetObjectForSkill.GetComponentInChildren<AI>()) {             
                     _targetObjectForSkill.GetComponentInChildren<AI>().GotoHitState(transform.parent.gameObject, hitData);
                 }
@@ -3649,7 +3649,7 @@ public class AI : MonoBehaviour {
     }
 
     #region ReduceHpAfterShield    ReduceHP更改状态值  AfterReduceHP受伤后的状态更改  HurtDataStatistic  DelayAddMagicPowerPoint  GuildWaitResurrection  FadeDie死亡  ReBorn等状态更改以及事件处理
-    public void ReduceHpAfterShield(int damage, GameObject hitter = null, SkillDamageTypes skillDamageType = SkillDamageTypes.IsPhysicalAttack) {
+    public void ReduceHpAfterShield(int damage, GameObject hitter = null, SkillDamageTypes skillDamageType = SkillDamageTypes.IsPhsicalAttack) {
         if (MonoSingleton<LevelManager>.instance.IsGameOvers || IsTrap() || IsFadeDie()) {
             return;
         }
@@ -3690,7 +3690,7 @@ public class AI : MonoBehaviour {
     /// </summary>
     /// <param name="damage"></param>
     /// <param name="hitter"></param>
-    public void ReduceHP(int damage, GameObject hitter = null, SkillDamageTypes skillDamageType = SkillDamageTypes.IsPhysicalAttack) {
+    public void ReduceHP(int damage, GameObject hitter = null, SkillDamageTypes skillDamageType = SkillDamageTypes.IsPhsicalAttack) {
         if (MonoSingleton<LevelManager>.instance.IsGameOvers || IsTrap() || IsFadeDie()) {
             return;
         }
@@ -3740,7 +3740,7 @@ public class AI : MonoBehaviour {
         AfterReduceHP(realDamage, OldHp, IsGameFailBeforeReduce, hitter, skillDamageType);
     }
 
-    public void AfterReduceHP(int RealDamage , int OldHp, bool IsGameFailBeforeReduce, GameObject hitter = null, SkillDamageTypes skillDamageType = SkillDamageTypes.IsPhysicalAttack) {        
+    public void AfterReduceHP(int RealDamage , int OldHp, bool IsGameFailBeforeReduce, GameObject hitter = null, SkillDamageTypes skillDamageType = SkillDamageTypes.IsPhsicalAttack) {        
         string tempHeroId = data.heroID;
 
         HurtDataStatistic(RealDamage);

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Games.Global;
 
 /// <summary>
 /// Global state for the hero: it reads taps on the floor and on monsters, picks targets, and keeps

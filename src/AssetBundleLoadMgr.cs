@@ -85,7 +85,7 @@ public class AssetBundleLoadMgr : MonoSingleton<AssetBundleLoadMgr>
         allConfigSceneAssetBundleName.Clear();
         progress = 0;
         WWW www = null;
-        if (downLoadType == AssetBundleDownLoadType.Duplication)
+        if (downLoadType == AssetBundleDownLoadType.PC)
         {
             www = new WWW(string.Format("file://{0}/StreamingAssets/zip/{1}", Application.dataPath, "VersionNum.xml"));
         }
@@ -180,7 +180,7 @@ public class AssetBundleLoadMgr : MonoSingleton<AssetBundleLoadMgr>
             }
             else
             {
-                if (downLoadType == AssetBundleDownLoadType.Duplication)
+                if (downLoadType == AssetBundleDownLoadType.PC)
                 {
                     www = new WWW(string.Format("file://{0}/StreamingAssets/zip/{1}.zip", Application.dataPath, loadAssetBundleName));
                 }
@@ -255,7 +255,7 @@ public class AssetBundleLoadMgr : MonoSingleton<AssetBundleLoadMgr>
 
         if (isChange)
         {
-            if (downLoadType == AssetBundleDownLoadType.Duplication)
+            if (downLoadType == AssetBundleDownLoadType.PC)
             {
                 www = new WWW(string.Format("file://{0}/StreamingAssets/zip/{1}", Application.dataPath, "VersionNum.xml"));
             }

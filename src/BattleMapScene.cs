@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using EZData;
-using Debuger = Debuger;
 
 /// <summary>
 /// Draws the siege map: stronghold textures, health, defenders, countdowns and the links between

@@ -7,4 +7,5 @@ public enum CharacterType
 {
     	Player = 0,
     	Monster = 1,
+    	Normal = 2,
 }

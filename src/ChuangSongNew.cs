@@ -1,14 +1,8 @@
 using UnityEngine;
 using System.Collections;
-using Assets.Scripts.Model;
 using System;
-using com.game.utils;
-using com.game.manager;
 
-using com.game.module.core;
-using com.game.module.fight.vo;
 
-using com.game.Public.Message;
 
 /// <summary>
 /// Event that moves the team to a new spot and the transport door to a new spot once, after a

@@ -99,7 +99,7 @@ public class ClimbFightUI : MonoSingleton<ClimbFightUI>
         TimeManager.instance.SetTimeScale(this, 0);
         if (!PageClimbShowRewards.IsExist())
         {
-            Tools.CreateUIInFight("PageClimbShowRewards");
+            Tools.CreateUIInFight("PageClimbShowRewards", true);
         }
         else
         {
@@ -290,7 +290,7 @@ public class ClimbFightUI : MonoSingleton<ClimbFightUI>
             if (!PageClimbBuyPower.IsExist())
             {
               TimeManager.instance.SetTimeScale(this, 0);
-              Tools.CreateUIInFight("PageClimbBuyPower"); //载入玩家体力
+              Tools.CreateUIInFight("PageClimbBuyPower", true); //载入玩家体力
             }
           }
 

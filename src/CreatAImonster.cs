@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Assets.Scripts.Model;
-using Assets.Scripts.Manager;
 using System.Collections.Generic;
 
 /// <summary>

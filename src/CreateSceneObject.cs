@@ -1,5 +1,4 @@
 using UnityEngine;
-using EventSystem;
 
 /// <summary>
 /// Spawns BrushGO at random points within AreaRadiusL, first after WaitTime and then every

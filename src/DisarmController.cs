@@ -78,7 +78,7 @@ public class DisarmController : MonoBehaviour
             // Enemies are looked up by the caster's tag.
             EnemyAIs = LevelManager.instance.GetEnemyAIsByTag(CurrrentAI.GetRootGameObject().tag);
         } 
-        if (TargetType != MultiTargetType.Single)
+        if (TargetType != MultiTargetType.None)
         {
             for (int i = 0; i < EnemyAIs.Length; i++)
             {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using EventSystem;
 
 /// <summary>
 /// Opens the chest once player one comes within DistanceToPlayer. It spawns OpenedChestGo, passes

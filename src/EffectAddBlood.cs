@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using ProtoBuf;
 /// <summary>
 /// Heals or damages the target in addBloodTime even ticks spread over needTime.
 /// </summary>

@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using ProtoBuf;
 // 控制目标攻防特性
 public class EffectDefense : EffectTargetBase {
     public int DefenseType;

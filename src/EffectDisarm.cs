@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using ProtoBuf;
 // 使目标缴械
 public class EffectDisarm : EffectTargetBase
 {

@@ -80,7 +80,7 @@ public class EffectShield : EffectTargetBase {
     {
         // A shield that only blocks one damage type passes the other type straight through.
         // SkillDamageTypes.None is blocked only by an all-type shield.
-        if (skillDamageType == SkillDamageTypes.IsPhysicAttack)
+        if (skillDamageType == SkillDamageTypes.IsPhsicalAttack)
             if (isShieldData.immuneBuffType == ImmuneBuffType.magic || isShieldData.immuneBuffType == ImmuneBuffType.magicAndBurst)
                 return damage;
         if (skillDamageType == SkillDamageTypes.IsMagicAttack)

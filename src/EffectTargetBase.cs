@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using MC;
 using UnityEngine;
 
 //具体效果脚本的基类

@@ -1,6 +1,5 @@
 using EZData;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Binding context for one row of the equipment list, adding hero name, button label, equip state

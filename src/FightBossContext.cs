@@ -1,5 +1,4 @@
 using EZData;
-using UnityEngine.EventSystems;
 /// <summary>
 /// Guild boss list context; pages are three bosses wide, and PageNumber lives on pageFightBoss.
 /// </summary>

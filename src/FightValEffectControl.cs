@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using fogs.proto.def;
-using Message;
 
 /// <summary>
 /// Queues changes of combat power and plays them one at a time as popups under this object, rising

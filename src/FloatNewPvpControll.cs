@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using SimpleJSON;
 
 /// <summary>
 /// Keeps at most maxShow kill notices on screen; each new notice pushes the visible ones up one

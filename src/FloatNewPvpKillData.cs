@@ -1,8 +1,3 @@
-using ProtoBuf;
-using fogs.proto.msg;
-using fogs.proto.def;
-using fogs.proto.config;
-using Message;
 
 /// <summary>
 /// Names and hero skins for the two sides of a player-versus-player kill announcement.

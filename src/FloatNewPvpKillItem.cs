@@ -1,5 +1,4 @@
 using UnityEngine;
-using SimpleJSON;
 
 /// <summary>
 /// One kill notice: slides in at the bottom slot, moves up as newer notices arrive, and hides

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Holds only a value and a duration; the empty Start and Update apply nothing.

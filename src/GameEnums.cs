@@ -575,6 +575,7 @@ public enum StoreType
     Hunter = 3,
     GodPvp = 4,
     VIPMall = 5,
+    Diamond = 6,
 }
 
 /// <summary>
@@ -1095,7 +1096,7 @@ public enum UserIAPKey
 }
 
 /// <summary>
-/// 76 keys, 0 to 75; appending at the end keeps existing keys stable, inserting does not.
+/// 79 keys, 0 to 78; appending at the end keeps existing keys stable, inserting does not.
 /// </summary>
 public enum UserKey
 {
@@ -1175,6 +1176,9 @@ public enum UserKey
     worldFightFirstOpenTime = 73,
     equipAdvanceFailureRate = 74,
     exchangeCoin = 75,
+    roles = 76,
+    role = 77,
+    skinTransfDiam = 78,
 }
 
 public enum UserMidasKey
@@ -1220,6 +1224,8 @@ public enum UserRolesKey
     washTempAtt = 22,
     washLimits = 23,
     washTempLimits = 24,
+    lv = 25,
+    star = 26,
 }
 
 public enum UserTalentKey

@@ -56,7 +56,7 @@ public class GatherMonser : MonoBehaviour
                 TarTransform = targetGo.transform;
             }
         }
-        if (multiTargetType != MultiTargetType.Single)
+        if (multiTargetType != MultiTargetType.None)
         {
             // A caster tagged "Player" pulls monsters; any other caster pulls the players.
             if (CurrentAi.GetRootGameObject().tag == "Player")

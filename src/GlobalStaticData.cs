@@ -1,8 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Logic.Sglt.Event;
-using Logic.Sglt.Data;
-using Logic.Sglt.Management;
 
 /// <summary>
 /// Process-wide singleton kept across scene loads; the static fields outlive any one instance.

@@ -1,6 +1,4 @@
 using EZData;
-using NetWorkModule.Entity.Arena;
-using NetWorkModule.ProtoBuff;
 using System.Collections.Generic;
 using UnityEngine;
 /// <summary>

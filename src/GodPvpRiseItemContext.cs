@@ -1,6 +1,5 @@
 using UnityEngine;
 using EZData;
-using JALVEDOR.SGA;
 using System.Collections.Generic;
 
 /// <summary>

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using Assets.Scripts.Model;
 using UnityEngine;
 using MiniJSON;
-using ProtoBuf;
 
 /// <summary>
 ///关了赋予光环的功能

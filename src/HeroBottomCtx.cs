@@ -798,7 +798,7 @@ public class HeroBottomCtx : BaseUnitContext, IHeroSetSkin
     /// Fills the card from the roster for hid, reading the arena roster when isPvp is true and the
     /// player roster otherwise.
     /// </summary>
-    public void SetHeroInfo(string hid, bool isPvp)
+    public void SetHeroInfo(string hid, bool isPvp = false)
     {
         this.hid = hid;
         Dictionary<string, string> dictionary;

@@ -1,6 +1,4 @@
-using Assets.Scripts.Model;
 using UnityEngine;
-using Assets.Scripts.Manager;
 
 /// <summary>
 /// Each frame, sends the first friendly hero's position to all shaders as a single point light.

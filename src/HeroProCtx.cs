@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using System.Runtime.Remoting.Messaging;
 using EZData;
 using Debug = Debuger;

@@ -21,4 +21,5 @@ public enum HeroSkinKey
     isComplete,
     chipCost,
     audioName,
+    skins,
 }

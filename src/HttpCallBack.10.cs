@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using MiniJSON;
-using UnityEngine.UI;
 /// <summary>
 /// * 请求回调方法
 /// 以JSON命令字区分调用方法

@@ -1,11 +1,7 @@
-using HOTFIX;
-using HotfixMessenger = HOTFIX.Messenger;
-using HotfixMessenger_T = HOTFIX.Messenger_t;
+using HotfixMessenger = Messenger;
 using System.Collections.Generic;
 using UnityEngine;
 using MiniJSON;
-using Syrevik.GameData;
-using ZS.FB;
 /// <summary>
 /// 接受http请求回调处理
 /// </summary>
@@ -65,7 +61,7 @@ public partial class HttpCallBack
 
             if (dic.ContainsKey("name"))
             {
-                HotfixMessenger_T<string>.Broadcast("RandomGetSummonerName", dic["name"].ToString());
+                Messenger<string>.Broadcast("RandomGetSummonerName", dic["name"].ToString());
             }
         }
     }
@@ -263,7 +259,7 @@ public partial class HttpCallBack
 
             DataSingleton<UserMgr>.instance.SetValue(UserKey.gold + "", gold, true);
 
-            HotfixMessenger_T<string>.Broadcast("EquipStrengthenSuccess", id);
+            Messenger<string>.Broadcast("EquipStrengthenSuccess", id);
 
         }
     }
@@ -322,7 +318,7 @@ public partial class HttpCallBack
 
             if (isSuccess)
             {
-                HotfixMessenger_T<string>.Broadcast("EquipAdvanceSuccess", equipId);
+                Messenger<string>.Broadcast("EquipAdvanceSuccess", equipId);
 
             }
             else
@@ -450,7 +446,7 @@ public partial class HttpCallBack
             MonoSingleton<MainPageMgr>.instance.BringStorePage(true, StoreType.Mystical);
         }
 
-        HotfixMessenger_T<object>.Broadcast("GetStoreData", datas);
+        Messenger<object>.Broadcast("GetStoreData", datas);
     }
     /// <summary>
     /// A refresh reuses the "GetStoreData" event, so refresh replies are handled by the same
@@ -458,17 +454,17 @@ public partial class HttpCallBack
     /// </summary>
     public void RefreshStoreData(object datas)
     {
-        HotfixMessenger_T<object>.Broadcast("GetStoreData", datas);
+        Messenger<object>.Broadcast("GetStoreData", datas);
     }
 
     public void GetRefreshTimes(object datas)
     {
-        HotfixMessenger_T<object>.Broadcast("GetRefreshTimes", datas);
+        Messenger<object>.Broadcast("GetRefreshTimes", datas);
     }
 
     public void BuyStoreItem(object datas)
     {
-        HotfixMessenger_T<object>.Broadcast("BuyStoreItem", datas);
+        Messenger<object>.Broadcast("BuyStoreItem", datas);
     }
     
     public void GetHunterStoreData(object datas)
@@ -479,7 +475,7 @@ public partial class HttpCallBack
             MonoSingleton<MainPageMgr>.instance.BringStorePage(true, StoreType.Hunter);
         }
 
-        HotfixMessenger_T<object>.Broadcast("GetHunterStoreData", datas);
+        Messenger<object>.Broadcast("GetHunterStoreData", datas);
     }
     public void GetSocietyStoreData(object datas)
     {
@@ -489,31 +485,31 @@ public partial class HttpCallBack
             MonoSingleton<MainPageMgr>.instance.BringStorePage(true, StoreType.Society);
         }
 
-        HotfixMessenger_T<object>.Broadcast("GetSocietyStoreData", datas);
+        Messenger<object>.Broadcast("GetSocietyStoreData", datas);
     }
     public void RefreshSocietyStoreData(object datas)
     {
-        HotfixMessenger_T<object>.Broadcast("RefreshSocietyStoreData", datas);
+        Messenger<object>.Broadcast("RefreshSocietyStoreData", datas);
     }
     public void ResetSocietyRefreshTimes(object datas)
     {
-        HotfixMessenger_T<object>.Broadcast("ResetSocietyRefreshTimes", datas);
+        Messenger<object>.Broadcast("ResetSocietyRefreshTimes", datas);
     }
     public void RefreshHunterStoreData(object datas)
     {
-        HotfixMessenger_T<object>.Broadcast("RefreshHunterStoreData", datas);
+        Messenger<object>.Broadcast("RefreshHunterStoreData", datas);
     }
     public void BuyHunterStoreItem(object datas)
     {
-        HotfixMessenger_T<object>.Broadcast("BuyHunterStoreItem", datas);
+        Messenger<object>.Broadcast("BuyHunterStoreItem", datas);
     }
     public void BuySocietyStoreItem(object datas)
     {
-        HotfixMessenger_T<object>.Broadcast("BuySocietyStoreItem", datas);
+        Messenger<object>.Broadcast("BuySocietyStoreItem", datas);
     }
     public void ResetHunterRefreshTimes(object datas)
     {
-        HotfixMessenger_T<object>.Broadcast("ResetHunterRefreshTimes", datas);
+        Messenger<object>.Broadcast("ResetHunterRefreshTimes", datas);
     }
 
     public void GetPVPStoreData(object datas)
@@ -524,19 +520,19 @@ public partial class HttpCallBack
             MonoSingleton<MainPageMgr>.instance.BringStorePage(true, StoreType.PVP);
         }
 
-        HotfixMessenger_T<object>.Broadcast("GetPVPStoreData", datas);
+        Messenger<object>.Broadcast("GetPVPStoreData", datas);
     }
     public void RefreshPVPStoreData(object datas)
     {
-        HotfixMessenger_T<object>.Broadcast("RefreshPVPStoreData", datas);
+        Messenger<object>.Broadcast("RefreshPVPStoreData", datas);
     }
     public void BuyPVPStoreItem(object datas)
     {
-        HotfixMessenger_T<object>.Broadcast("BuyPVPStoreItem", datas);
+        Messenger<object>.Broadcast("BuyPVPStoreItem", datas);
     }
     public void ResetPVPRefreshTimes(object datas)
     {
-        HotfixMessenger_T<object>.Broadcast("ResetPVPRefreshTimes", datas);
+        Messenger<object>.Broadcast("ResetPVPRefreshTimes", datas);
     }
 
     /// <summary>
@@ -570,7 +566,7 @@ public partial class HttpCallBack
             // The mop-up page is opened before the result is broadcast so the page can receive it.
             MonoSingleton<MainPageMgr>.instance.BringMopUpPage(true, 0, 1);
         }
-        HotfixMessenger_T<object>.Broadcast("GetMopUpResult", datas);
+        Messenger<object>.Broadcast("GetMopUpResult", datas);
     }
     public void GetLuckyData(object datas)
     {
@@ -579,12 +575,12 @@ public partial class HttpCallBack
             MonoSingleton<MainPageMgr>.instance.BringLuckyPage(true);
         }
 
-        HotfixMessenger_T<object>.Broadcast("GetLuckyData", datas);
+        Messenger<object>.Broadcast("GetLuckyData", datas);
     }
     /// 活动转转石请求结果
     public void ShowLucky(object datas)
     {
-        HotfixMessenger_T<object>.Broadcast("ShowLucky", datas);
+        Messenger<object>.Broadcast("ShowLucky", datas);
     }
     public void GetEmailData(object datas)
     {
@@ -636,11 +632,11 @@ public partial class HttpCallBack
         // When it is absent the mail red dot is cleared with 0.
         if (_datas.ContainsKey("unreadEmailNum"))
         {
-            HotfixMessenger_T<int>.Broadcast("ChangeEmailRedPoint", int.Parse(_datas["unreadEmailNum"].ToString()));
+            Messenger<int>.Broadcast("ChangeEmailRedPoint", int.Parse(_datas["unreadEmailNum"].ToString()));
         }
         else
         {
-            HotfixMessenger_T<int>.Broadcast("ChangeEmailRedPoint", 0);
+            Messenger<int>.Broadcast("ChangeEmailRedPoint", 0);
         }
     }
     //删除邮件之后
@@ -660,11 +656,11 @@ public partial class HttpCallBack
             // which read it from the top level.
             if (dic.ContainsKey("unreadEmailNum"))
             {
-                HotfixMessenger_T<int>.Broadcast("ChangeEmailRedPoint", int.Parse(dic["unreadEmailNum"].ToString()));
+                Messenger<int>.Broadcast("ChangeEmailRedPoint", int.Parse(dic["unreadEmailNum"].ToString()));
             }
             else
             {
-                HotfixMessenger_T<int>.Broadcast("ChangeEmailRedPoint", 0);
+                Messenger<int>.Broadcast("ChangeEmailRedPoint", 0);
             }
         }
     }
@@ -685,7 +681,7 @@ public partial class HttpCallBack
                 // waiting for a list refresh.
                 DataSingleton<MailMgr>.instance.CorrectMailData(dic["id"].ToString(), MailKey.state.ToString(), "1");
             }
-            HotfixMessenger_T<Dictionary<string, object>>.Broadcast("ReadEmailContent", _datas["data"] as Dictionary<string, object>);
+            Messenger<Dictionary<string, object>>.Broadcast("ReadEmailContent", _datas["data"] as Dictionary<string, object>);
         }
 
         // The mail list refresh and the red-dot update run even when the reply has no "data".
@@ -693,11 +689,11 @@ public partial class HttpCallBack
 
         if(_datas.ContainsKey("unreadEmailNum"))
         {
-            HotfixMessenger_T<int>.Broadcast("ChangeEmailRedPoint",int.Parse(_datas["unreadEmailNum"].ToString()));
+            Messenger<int>.Broadcast("ChangeEmailRedPoint",int.Parse(_datas["unreadEmailNum"].ToString()));
         }
         else
         {
-            HotfixMessenger_T<int>.Broadcast("ChangeEmailRedPoint", 0);
+            Messenger<int>.Broadcast("ChangeEmailRedPoint", 0);
         }
     }
 
@@ -707,11 +703,11 @@ public partial class HttpCallBack
         Dictionary<string, object> _datas = datas as Dictionary<string, object>;
         if (_datas.ContainsKey("unreadEmailNum"))
         {
-            HotfixMessenger_T<int>.Broadcast("ChangeEmailRedPoint", int.Parse(_datas["unreadEmailNum"].ToString()));
+            Messenger<int>.Broadcast("ChangeEmailRedPoint", int.Parse(_datas["unreadEmailNum"].ToString()));
         }
         else
         {
-            HotfixMessenger_T<int>.Broadcast("ChangeEmailRedPoint", 0);
+            Messenger<int>.Broadcast("ChangeEmailRedPoint", 0);
         }
 
         // The red-dot id list is replaced as a whole when the reply has "remind". After that, the
@@ -741,7 +737,7 @@ public partial class HttpCallBack
     
     public void GetDailyTaskReward(object datas)
     {
-        HotfixMessenger_T<object>.Broadcast("GetDailyTaskReward", datas);
+        Messenger<object>.Broadcast("GetDailyTaskReward", datas);
 
     }
 
@@ -878,7 +874,7 @@ public partial class HttpCallBack
             }
             else
             {
-                HOTFIX.Debuger.LogError("天赋药水错误");
+                Debuger.LogError("天赋药水错误");
             }
 
             List<string> keys = new List<string>();
@@ -1035,7 +1031,7 @@ public partial class HttpCallBack
             }
             // The "0" argument and the full reply data are passed to the "MidasUseItem" listeners
             // whether or not any field was present.
-            HotfixMessenger_T<string, Dictionary<string, object>>.Broadcast("MidasUseItem", "0", dic);
+            Messenger<string, Dictionary<string, object>>.Broadcast("MidasUseItem", "0", dic);
         }
     }
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using UnityEngine.SceneManagement;
 
 /// <summary>
 /// 所有http请求的回调统一放在这个类中

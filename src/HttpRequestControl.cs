@@ -39,7 +39,7 @@ public class HttpRequestControl : MonoSingleton<HttpRequestControl>
 		StartCoroutine("HeartBeatCircle");
 	}
 
-	public void SendRequest(string cmd, Dictionary<string, object> values, bool waitingPage = true)
+	public void SendRequest(string cmd, Dictionary<string, object> values = null, bool waitingPage = true)
 	{
 		SendRequestByUrl(cmd, values, waitingPage, MonoSingleton<ServiceManager>.instance.GetHttpUrl());
 	}

@@ -1,4 +1,3 @@
-using UnityEngine.UI;
 using UnityEngine;
 using System.Xml.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;

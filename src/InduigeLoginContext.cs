@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using EZData;
 using LitJson;
-using PathologicalGames;
-using Spine;
 using UnityEngine;
 
 /// <summary>
@@ -67,11 +65,11 @@ public class InduigeLoginContext : Context
 		dictionary.Add("idcard", ID);
 		// The form closes as soon as request 1002 is sent, without waiting for a reply.
 		MonoSingleton<HttpRequestControl>.instance.SendRequest("1002", dictionary);
-		MonoSingleton<MainPageMgr>.instance.BringPageInduigeLogin(isShow: false);
+		MonoSingleton<MainPageMgr>.instance.BringPageInduigeLogin(isIn: false);
 	}
 
 	public void OnClickBack()
 	{
-		MonoSingleton<MainPageMgr>.instance.BringPageInduigeLogin(isShow: false);
+		MonoSingleton<MainPageMgr>.instance.BringPageInduigeLogin(isIn: false);
 	}
 }

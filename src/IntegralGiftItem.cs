@@ -1,7 +1,5 @@
 using EZData;
 using LitJson;
-using PathologicalGames;
-using Spine;
 using UnityEngine;
 
 /// <summary>

@@ -14,4 +14,10 @@ public enum LeaderboardKey
     diam,            //宝石
     coin,            //魔石
     score,           //点金分数
+    nickname,
+    pot,
+    victoryCount,
+    defeatedCount,
+    curSword,
+    division,
 }

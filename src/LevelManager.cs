@@ -10,11 +10,8 @@ using CinemaDirector;
 
 using EZData;
 
-using PathologicalGames;
 
-using U3D_Render.EffectSystem;
 
-using U3D_Render;
 
 using AnimationOrTween;
 
@@ -1885,6 +1882,7 @@ public class LevelManager : MonoSingleton<LevelManager>
 
     }
 
+    public static class AIFixedType { public const int SelectType = 1; }
     /// <summary>
 
     /// 判断某个AI是否被特定技能命中过

@@ -347,7 +347,7 @@ public class LobbyHeroControl : LobbyHeroControlBase
 
         if (pageName == "PageMission")
         {
-            MonoSingleton<MainPageMgr>.instance.BringPageMission();
+            MonoSingleton<MainPageMgr>.instance.BringPageMission(true);
         }
         else if(pageName == "PageAllPvp")
         {
@@ -356,7 +356,7 @@ public class LobbyHeroControl : LobbyHeroControlBase
             {
                 return;
             }
-            MonoSingleton<MainPageMgr>.instance.BringPageAllPvp();
+            MonoSingleton<MainPageMgr>.instance.BringPageAllPvp(true);
         }
         else if(pageName == "PageAllActivity")
         {
@@ -364,7 +364,7 @@ public class LobbyHeroControl : LobbyHeroControlBase
             {
                 return;
             }
-            MonoSingleton<MainPageMgr>.instance.BringPageAllActivity();
+            MonoSingleton<MainPageMgr>.instance.BringPageAllActivity(true);
         }
         else
         {

@@ -279,7 +279,7 @@ public class LobbyContext : EZData.Context
     }
     public void OnClickActivity2()
     {
-        MonoSingleton<MainPageMgr>.instance.BringPageStarTrek();
+        MonoSingleton<MainPageMgr>.instance.BringPageStarTrek(true);
     }
     public void OnClickMidas()
     {

@@ -1,10 +1,6 @@
 using System.Collections.Generic;
 using EZData;
 using UnityEngine;
-using Logic.Sglt.Event;
-using Server;
-using Logic.Sglt.Data;
-using welnemex;
 
 [ModelAlias("LoginContext")]
 public class LoginContext : Context

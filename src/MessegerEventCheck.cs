@@ -1,4 +1,3 @@
-using HOTERROR;
 using UnityEngine;
 
 public class MessegerEventCheck : MonoBehaviour

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Assets.Scripts.Model;
 
 /// <summary>
 /// Activates the child monsters, which start hidden, once waitTime has passed after the event

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Commons;
 
 public class MyCharacterSlot : CharacterSlotBase
 {

@@ -1,13 +1,4 @@
 using UnityEngine;
-/// <summary>
-/// Holds one gain entry; Ns_GainBase does not use this struct itself.
-/// </summary>
-public struct GainValueStruction
-{
-    public int MeadValue;
-    public float GainValue;
-    public string IDs;
-}
 public abstract class Ns_GainBase : MonoBehaviour
 {
     public float GDRange;

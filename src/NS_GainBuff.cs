@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using ProtoBuf;
 public class Ns_GainBuff : MonoBehaviour
 {
 	public GainBuffDataGroup gainBuffDataGroup;

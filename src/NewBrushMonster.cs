@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.Scripts.Model;
 using System.Collections.Generic;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using EventSystem;
 /// <summary>
 /// Walks an escort NPC through Targets in order once BeginEvent has been called, then plays an
 /// effect and hides it after WaitTime.

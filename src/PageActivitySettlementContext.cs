@@ -1,5 +1,4 @@
 using UnityEngine;
-using GS2U0614Message;
 
 /// <summary>
 /// This is the bound data for the activity result screen. Every value pairs an EZData property, for

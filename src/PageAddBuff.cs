@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using EZData;
-using Holoville.HOTween;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// One selectable buff card. buffValue holds the halo id that is reported to the server when the

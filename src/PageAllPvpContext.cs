@@ -212,7 +212,7 @@ public class PageAllPvpContext : Context
 			// it does.
 			if (MonoSingleton<MainPageMgr>.IsExist())
 			{
-				MonoSingleton<MainPageMgr>.instance.BringPageWorldFightField();
+				MonoSingleton<MainPageMgr>.instance.BringPageWorldFightField(true);
 			}
 		}
 		else

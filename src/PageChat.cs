@@ -4,7 +4,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using System.IO;
-using PST;
 using EZData;
 
 public class PageChat : TweenPage

@@ -374,7 +374,7 @@ public class PageChatContext : EZData.Context {
     /// their embedded view.
     /// </summary>
     public void OnClickBack() {
-        if(chatPos == ChatPostion.main){
+        if(chatPos == ChatPostion.None){
             MonoSingleton<MainPageMgr>.instance.BringPageChat(false, "2", string.Empty, string.Empty, string.Empty, string.Empty);
         }
         else{

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using GameFramework;
 
 /// <summary>
 /// Page for paid promotional activities: one tab per activity from the server list, with art,

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using EZData;
-using SimpleJson;
 
 
 /// <summary>

@@ -3,7 +3,6 @@ using EZData;
 using System.Collections.Generic;
 using UnityEngine;
 using Debug = Debuger;
-using DataResource;
 /// <summary>
 /// State of the rename panel; CostDiamous is bound text, either a price or a localized "free".
 /// </summary>

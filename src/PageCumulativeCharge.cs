@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using CSProtocol;
-using UI;
-using UnityEngine.UI;
 using EZData;
-using SimpleJson;
 
 /// <summary>
 /// Page for the cumulative top-up event: lists each reward tier with its items and claim state, and

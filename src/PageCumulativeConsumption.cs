@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using CSProtocol;
-using UI;
-using UnityEngine.UI;
 using EZData;
-using SimpleJson;
 
 /// <summary>
 /// Bound data for the cumulative spending page: text, time, total diamonds and reward rows.

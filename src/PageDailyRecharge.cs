@@ -1,12 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using CSProtocol;
-using UI;
-using UnityEngine.UI;
 using EZData;
-using SimpleJson;
-using Debuger = Framework.Debuger;
 
 /// <summary>
 /// Bound data for the daily top-up page. Its description is split into a big text and a small text.

@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
-using CSProtocol;
-using UI;
 using UnityEngine;
-using Framework;
-using Debuger = Framework.Debuger;
 
 /// <summary>
 /// Bound data shared by the daily task, achievement, title and bounty panels. Its button handlers

@@ -1,5 +1,4 @@
 using EZData;
-using UnityEngine.UI;
 using UnityEngine;
 
 /// <summary>

@@ -1,8 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
-using Holoville.HOTween;
-using Holoville.HOTween.Core;
 using EZData;
 
 public class ExchangeCodeContext : Context

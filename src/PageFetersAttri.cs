@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 using EZData;
 /// <summary>
 /// Hero bond attribute panel; CurHeroId must be set before the page comes in.

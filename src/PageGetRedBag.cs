@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameData;
 
 /// <summary>
 /// Page for the seven-day savings event: lists days 1 to 7 with their saved diamonds and offers

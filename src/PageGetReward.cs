@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections;
-using GameData;
 using System.Collections.Generic;
 using EZData;
-using Message;
 
 public class PageGetRewardContext : Context {
 

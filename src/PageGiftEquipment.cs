@@ -1,7 +1,5 @@
 using EZData;
-using Message;
 using UnityEngine;
-using GameData;
 
 public class PageGiftEquipmentContext:Context
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Cosmos;
 
 /// <summary>
 /// Guild wish page: builds the wish rows from server data and patches them in place after a

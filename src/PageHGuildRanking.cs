@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Cosmos;
 
 /// <summary>
 /// Guild ranking page; rebuilt from GuildMgr data each time it is shown.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Cosmos;
 
 /// <summary>
 /// Gift pack page: shows each pack's daily reward and whether it can still be bought.

@@ -1,19 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
-
-/// <summary>
-/// Data context for the send-hero page. It holds the container of hero slots that the view binds
-/// to.
-/// </summary>
-public class HugemoneySendHeroContext : EZData.Context
-{
-    public HuntFightPageContext huntFightPageCtx { get; private set; }   // 英雄容器的上下文
-    public HugemoneySendHeroContext()
-    {
-        huntFightPageCtx = new HuntFightPageContext();
-    }
-}
 
 /// <summary>
 /// Page where the player fills three slots under PosType.hugemoneyPos and submits them. Submitting

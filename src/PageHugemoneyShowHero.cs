@@ -2,7 +2,6 @@ using EZData;
 using MiniJSON;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
 public class HugemoneyShowHeroContext : EZData.Context
 {

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using EZData;
 using LitJson;
-using PathologicalGames;
-using Spine;
 using UnityEngine;
 
 /// <summary>
@@ -243,7 +241,7 @@ public class PageIAP : TweenPage
 			text = "plane_cx02";
 			break;
 		}
-		Context.BannerBg = (MonoSingleton<ResourceManager>.instance.Load("Textures/" + text, typeof(Texture2D), useCache: false, cache: true) as Texture2D);
+		Context.BannerBg = (MonoSingleton<ResourceManager>.instance.Load("Textures/" + text, typeof(Texture2D)) as Texture2D);
 		string timeD = CurrentPData.TimeD;
 		Context.ActivityTime = Tools.GetIapTime(double.Parse(timeD.Split('&')[0]), double.Parse(timeD.Split('&')[1]));
 		string rewardData = CurrentPData.RewardData;
@@ -296,12 +294,12 @@ public class PageIAP : TweenPage
 
 	private void OnPressItem(BaseItemContext bic)
 	{
-		MonoSingleton<CommonPageMgr>.instance.BringPressShowTips(isShow: true, bic.CID + string.Empty, PressDirection.Top, PressShowType.Custom);
+		MonoSingleton<CommonPageMgr>.instance.BringPressShowTips(isIn: true, bic.CID + string.Empty, PressDirection.Top, PressShowType.Custom);
 	}
 
 	private void OnPressUpItem()
 	{
-		MonoSingleton<CommonPageMgr>.instance.BringPressShowTips(isShow: false, string.Empty, PressDirection.Top, PressShowType.Custom);
+		MonoSingleton<CommonPageMgr>.instance.BringPressShowTips(isIn: false, string.Empty, PressDirection.Top, PressShowType.Custom);
 	}
 
 	private void RefreshProgress()
@@ -563,7 +561,7 @@ public class PageIAP : TweenPage
 			baseItemContext.IsShow = true;
 			baseItemContext.press = delegate(BaseItemContext innerBic)
 			{
-				MonoSingleton<CommonPageMgr>.instance.BringPressShowTips(isShow: true, innerBic.CID + string.Empty, PressDirection.Top, PressShowType.Custom);
+				MonoSingleton<CommonPageMgr>.instance.BringPressShowTips(isIn: true, innerBic.CID + string.Empty, PressDirection.Top, PressShowType.Custom);
 			};
 		}
 		vipTipScroll.ResetPosition();
@@ -603,7 +601,7 @@ public class PageIAP : TweenPage
 	public override void OnClickBack()
 	{
 		base.OnClickBack();
-		MonoSingleton<MainPageMgr>.instance.BringPageIAP(isShow: false);
+		MonoSingleton<MainPageMgr>.instance.BringPageIAP(isIn: false);
 	}
 
 	public override string GetPageName()

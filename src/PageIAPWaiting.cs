@@ -1,5 +1,3 @@
-using PathologicalGames;
-using Spine;
 using UnityEngine;
 
 public class PageIAPWaiting : TweenPage

@@ -1,6 +1,4 @@
 using EZData;
-using PathologicalGames;
-using Spine;
 using UnityEngine;
 
 /// <summary>
@@ -55,20 +53,20 @@ public class PageIapppay : TweenPage
 	{
 		Debuger.Log("OnclickIapppay");
 		Messenger<string, string>.Broadcast("IapppayChargeDown", MonoSingleton<IAPFactory>.instance.tempOrderid, MonoSingleton<IAPFactory>.instance.iapId);
-		MonoSingleton<CommonPageMgr>.instance.BringPageIapppay(isShow: false);
+		MonoSingleton<CommonPageMgr>.instance.BringPageIapppay(isIn: false);
 	}
 
 	public void OnClickApple()
 	{
 		Debuger.Log("OnClickApple");
 		Messenger<string, string>.Broadcast("AppleChargeDown", MonoSingleton<IAPFactory>.instance.tempOrderid, MonoSingleton<IAPFactory>.instance.iapId);
-		MonoSingleton<CommonPageMgr>.instance.BringPageIapppay(isShow: false);
+		MonoSingleton<CommonPageMgr>.instance.BringPageIapppay(isIn: false);
 	}
 
 	public void OnClickMask()
 	{
 		// Tapping the mask closes the chooser without broadcasting anything, so no channel event
 		// is sent for the pending order.
-		MonoSingleton<CommonPageMgr>.instance.BringPageIapppay(isShow: false);
+		MonoSingleton<CommonPageMgr>.instance.BringPageIapppay(isIn: false);
 	}
 }

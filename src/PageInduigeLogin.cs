@@ -1,7 +1,5 @@
 using EZData;
 using LitJson;
-using PathologicalGames;
-using Spine;
 using UnityEngine;
 
 /// <summary>
@@ -32,7 +30,7 @@ public class PageInduigeLogin : TweenPage
 	private void InduigeLoginSuccess()
 	{
 		MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("恭喜你，提交数据成功！"));
-		MonoSingleton<MainPageMgr>.instance.BringPageInduigeLogin(isShow: false);
+		MonoSingleton<MainPageMgr>.instance.BringPageInduigeLogin(isIn: false);
 	}
 
 	private void Start()

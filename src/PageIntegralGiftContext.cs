@@ -1,7 +1,5 @@
 using EZData;
 using LitJson;
-using PathologicalGames;
-using Spine;
 using UnityEngine;
 
 /// <summary>
@@ -106,6 +104,6 @@ public class PageIntegralGiftContext : Context
 
 	public void OnClickBack()
 	{
-		MonoSingleton<MainPageMgr>.instance.BringPageIntegralGift(isShow: false);
+		MonoSingleton<MainPageMgr>.instance.BringPageIntegralGift(isIn: false);
 	}
 }

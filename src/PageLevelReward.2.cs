@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using EZData;
-using EZGUI;
-using Config;
-using Debuger;
 
 /// <summary>
 /// Page listing one reward row per configured level, with an optional countdown to the event's end.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using EZData;
-using HighlightingSystem;
 
 /// <summary>
 /// Data bound to the prompt shown when the player's level is too low. Its buttons forward to the

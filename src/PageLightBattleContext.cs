@@ -1,9 +1,5 @@
 using UnityEngine;
 using EZData;
-using CodeStage.AntiCheat.ObscuredTypes;
-using Config;
-using Debuger;
-using Msg;
 
 /// <summary>
 /// Root data for the ranked battle page: the player's info panel, the point exchange panel, the

@@ -1,6 +1,5 @@
 using UnityEngine;
 using EZData;
-using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
 /// Data for the player's own panel in ranked battle: rank, points, surplus and the red point

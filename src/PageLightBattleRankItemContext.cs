@@ -1,7 +1,5 @@
 using UnityEngine;
 using EZData;
-using CodeStage.AntiCheat.ObscuredTypes;
-using Msg;
 
 /// <summary>
 /// One row of the rank list.

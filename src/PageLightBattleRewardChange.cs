@@ -1,9 +1,5 @@
 using UnityEngine;
 using EZData;
-using CodeStage.AntiCheat.ObscuredTypes;
-using Config;
-using Msg;
-using Debuger;
 
 /// <summary>
 /// Data for the point exchange panel. CanUsePoint holds the spendable points as display text.

@@ -1,7 +1,6 @@
 using EZData;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
 public class PageMidasRoom : TweenPage {
     public PageMidasRoomContext Context;

@@ -453,7 +453,7 @@ public class PageOtherHero : TweenPage
     public override void OnClickBack()
     {
         base.OnClickBack();
-        MonoSingleton<MainPageMgr>.instance.BringPageOtherHero(false);
+        MonoSingleton<MainPageMgr>.instance.BringPageOtherHero(false, CurHid);
     }
 
     public void OnClickEquipBox(EquipBoxCtx equipBoxCtx)

@@ -1,6 +1,5 @@
 using EZData;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Bindable recommendation entry with position, name, description, tag and a hero list.

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 /// <summary>
 /// Pre-battle page. It fills PagePvpFightContext from the role, user and pvp managers. The fight
 /// starts only after the server reports a successful power deduction through the

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Page that fills RechargeBenefitsContext from the activity managers and refreshes when

@@ -1,6 +1,4 @@
-using HOTGUI.Widget;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Init must run before the page is shown, because OnPreBringIn reads the stored title and

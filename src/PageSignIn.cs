@@ -305,7 +305,7 @@ public class PageSignIn : ChildTweenPage
             {
                 sdsi.GetState = 3;
             }
-            else if(i == curSignInDay && Tools.RefreshTimePoint(lastGetTime))
+            else if(i == curSignInDay && Tools.RefreshTimePoint(lastGetTime, 0))
             {
                 sdsi.GetState = 1;
                 haveCanGet = true;
@@ -365,7 +365,7 @@ public class PageSignIn : ChildTweenPage
             {
                 sdsi.GetState = 3;
             }
-            else if ((sdsi.Num - 1 == curSignInDay) && Tools.RefreshTimePoint(lastGetTime))
+            else if ((sdsi.Num - 1 == curSignInDay) && Tools.RefreshTimePoint(lastGetTime, 0))
             {
                 sdsi.GetState = 1;
                 haveCanGet = true;

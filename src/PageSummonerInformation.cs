@@ -2,7 +2,6 @@ using System;
 
 using UnityEngine;
 
-using Data;
 
 /// <summary>
 /// 页面_召唤师信息

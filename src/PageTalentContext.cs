@@ -1,5 +1,4 @@
 using EZData;
-using Data;
 using UnityEngine;
 /// <summary>
 /// 页面 潜能页面 上下文

@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using EZData;
-using EZUI;
-using OwnGame;
-using Utils;
 
 public class PageTeamBuyContext : Context
 {
@@ -305,7 +302,7 @@ public class PageTeamBuy : ChildTweenPage
         // curItem.id is 1-based, hence the -1 to get its index in Items.
         SetRewards(context.Items.GetItem(int.Parse(curItem.id) - 1));
 
-        DataSingleton<UserPayActivityMgr>.instance.SetRedPoint(UserPayActivityTypeKey.type_grouponrewards, isUpdate);
+        DataSingleton<UserPayActivityMgr>.instance.SetRedPoint("type_grouponrewards", isUpdate);
         // On first load the first tier is selected; after a buy or claim the selection is kept and
         // only its progress is refreshed.
         if (isInit)

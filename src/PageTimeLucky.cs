@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using EZData;
-using EZUI;
-using Utils;
-using OwnGame;
 
 /// <summary>
 /// Ranking row for the timed-lucky event.

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Debuger = Debuger;
 
 /// <summary>
 /// Lists one gift pack for each level from 1 to the maximum and rebuilds the list whenever a

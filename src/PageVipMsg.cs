@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Debuger = Debuger;
 
 /// <summary>
 /// Bound data for the level-gated confirm box; every click is forwarded to the owning page.

@@ -1,5 +1,4 @@
 using EZData;
-using JsonFx.Json;
 using System;
 using System.Collections.Generic;
 using System.Linq;

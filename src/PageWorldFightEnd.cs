@@ -2,7 +2,6 @@ using System;
 using EZData;
 using System.Collections.Generic;
 using System.Collections;
-using JsonFx.Json;
 
 /// <summary>
 /// Data-bound fields of the battle results screen; each value has a Property so the UI bindings

@@ -1,4 +1,3 @@
-using EZFramework;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -639,7 +638,7 @@ public class PageWorldFightPoint : TweenPage
             BountyTaskHeroItem item = new BountyTaskHeroItem();
             item.IsShow = true;
             item.id = curHeroList[i];
-            item.SetSkinIcon(item.id);
+            item.SetSkinIcon(item.id, true);
             fightVal += DataSingleton<RoleMgr>.instance.GetFightVal(curHeroList[i]);
             datas.Add(item);
         }

@@ -7,4 +7,5 @@ public enum PassiveSkillType
     /// </summary>
     NONE,
     BuffEffect,
+    BuffToTarget,
 }

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Debuger;
-using PELNOZA;
 
 /// <summary>
 /// Shows the mission banner at battle start, on victory or defeat, and when a fighter dies. Each

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Debuger;
-using PELNOZA;
 using System.Collections.Generic;
 
 /// <summary>

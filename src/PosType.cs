@@ -18,4 +18,6 @@ public enum PosType
     robPos1,
     worldFightPointPos,      
     worldFightGoHomePos,       
+    attackPos,
+    None,
 }

@@ -1,30 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
-using com.game;
-using com.u3d.bases.display;
-using com.u3d.bases.display.character;
-using com.u3d.bases.display.skill;
-using com.game.vo;
-using com.game.utils;
-using com.game.manager;
-using com.u3d.bases.localserver;
-using com.u3d.bases.debug;
-using com.u3d.bases.consts;
-using Kit;
 
-using Assets.Scripts.Model;
-using Assets.Scripts.Common.Listener;
-using Assets.Scripts.Common;
-using Assets.Scripts.Common.ThreadPools;
-using com.game.module.manager;
-using com.game.module.test;
 using UnityEngine;
-using UnityEngine.UI;
-using com.game.Public.Message;
-using Assets.Scripts.Common.UnityDotween;
-using com.game.module.map;
-using Assets.Scripts.UserControl;
-using DG.Tweening;
 
 /// <summary>
 /// 增援的脚本

@@ -2,16 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-public enum SummonerSkillType
-{
-	treatment,
-	duwu,
-	inspire,
-	guard,
-	lightning,
-	frozen
-}
-
 /// <summary>
 /// Scene-wide singleton that casts team summoner skills. A skill can fire only while its type is
 /// still in the side's Ready list, and firing removes it, so each skill is used at most once per
@@ -585,8 +575,8 @@ public class ReleaseSummonSkill : MonoSingleton<ReleaseSummonSkill> {
 		MonoSingleton<SummonerSkillModel>.instance.MonsterSkillList=MonoSingleton<SummonerSkillModel>.instance.MSkillList;
 		//天赋技能
 		string Pvpid=MonoSingleton<GameControl>.instance.pvpUserId;
-		TalentStatus tts=DataSingleton<UserMgr>.instance.GetTalentState(false,string.Empty);
-		TalentStatus ttsEnemy=null;
+		TalentState tts=DataSingleton<UserMgr>.instance.GetTalentState(false,string.Empty);
+		TalentState ttsEnemy=null;
 		if(!string.IsNullOrEmpty(Pvpid))
 		{
 			ttsEnemy=DataSingleton<UserMgr>.instance.GetTalentState(true,Pvpid);

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DataMgr;
 
 /// <summary>
 /// Alternates summon-skill releases between the player side (IsPlayer 0) and the monster side

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DataMgr;
 
 /// <summary>
 /// One team-skill slot: the icon object, the used-state sprite name, the talent index and the

@@ -169,7 +169,7 @@ public class RoleMgr : DataSingleton<RoleMgr>
     /// </summary>
     /// <param name="hid">英雄id</param>
     /// <param name="isPvp">是否pvp</param>
-    public List<string> GetHeroEquips(string hid, bool isPvp)
+    public List<string> GetHeroEquips(string hid, bool isPvp = false)
     {
         if (string.IsNullOrEmpty(hid) || hid == "0")
         {
@@ -1276,7 +1276,7 @@ public class RoleMgr : DataSingleton<RoleMgr>
     /// <param name="hid">当前人物实例id</param>
     /// <param name="isPvp"></param>
     /// <returns></returns>
-    public int GetFightVal(string hid, bool isPvp, string pvpUid = "", bool IsView = false)
+    public int GetFightVal(string hid, bool isPvp = false, string pvpUid = "", bool IsView = false)
     {
         int fightVal = 0;
         Dictionary<string, string> allMessage = GetHeroDataWithAll(hid, isPvp, pvpUid, IsView);

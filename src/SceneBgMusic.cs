@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using VelteVia;
 
 /// <summary>
 /// Plays per-state background music for the scene; event names passed to BeginEvent select a
@@ -63,7 +62,7 @@ public class SceneBgMusic : EventBase {
 
     IEnumerator  DefualtCarryWithMusicData(float WaitTi, BgMusicData bgMusicData) {
         yield return new WaitForSeconds(WaitTi);
-        if (bgMusicData.musicPlayType == BgMusicData.MusicPlayType.Circulate) {
+        if (bgMusicData.musicPlayType == MusicPlayType.Loop) {
             if (bgMusicData.MusicFile != null && SceneAudioSource != null) {
                 SceneAudioSource.clip = bgMusicData.MusicFile;
                 SceneAudioSource.loop = true;
@@ -129,7 +128,7 @@ public class SceneBgMusic : EventBase {
     }
     IEnumerator CarryWithMusicData(float WaitTi, BgMusicData bgMusicData) {
         yield return new WaitForSeconds(WaitTi);
-        if (bgMusicData.musicPlayType == BgMusicData.MusicPlayType.Circulate) {
+        if (bgMusicData.musicPlayType == MusicPlayType.Loop) {
             if (bgMusicData.MusicFile != null && SceneAudioSource != null) {
                 if (bgMusicData.IsGradient) {
                     // With IsGradient the clip swaps after one second, which lines up with the

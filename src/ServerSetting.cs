@@ -1,7 +1,5 @@
 using System;
-using NewResource.Share.ReadCSV;
 using UnityEngine;
-using Umeng;
 using System.Xml.Serialization;
 using System.Net.Sockets;
 
@@ -9,7 +7,6 @@ using ICSharpCode.SharpZipLib.Zip;
 using ICSharpCode.SharpZipLib.Core;
 using ICSharpCode.SharpZipLib.GZip;
 using ICSharpCode.SharpZipLib.Tar;
-using ICSharpCode.SharpZipLib.Checksums;
 
 public class ServerSetting : ScriptableObject
 {

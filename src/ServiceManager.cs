@@ -1,16 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using LuaFramework;
 using UnityEngine;
-
-public enum ServiceState
-{
-    green,
-    yellow,
-    red,
-    maintain,
-    close
-}
 
 [System.Serializable]
 public class ServiceData

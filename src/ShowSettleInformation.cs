@@ -1,5 +1,4 @@
 using UnityEngine;
-using VelteVia;
 
 /// <summary>
 /// Floating reward label that pops in, holds, rises and fades over 1.3 seconds, then destroys

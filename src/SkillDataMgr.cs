@@ -265,7 +265,7 @@ public class SkillDataMgr : DataSingleton<SkillDataMgr>
     /// </summary>
     /// <param name="skillId">技能或光环的Id</param>
     /// <param name="isSkillOrHalo">是技能则传true,是光环传false</param>
-    public string GetSkillDescript(string skillId, bool isSkillOrHalo, bool isShortDescript, int level, string hid)
+    public string GetSkillDescript(string skillId, bool isSkillOrHalo, bool isShortDescript, int level, string hid = "")
     {
         // With no hid there are no hero stats, so the description shows bare table values.
         Dictionary<string, string> heroData = null;

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Holoville.HOTween;
 
 public class SkillManager : MonoBehaviour
 {
@@ -1294,7 +1293,7 @@ public class SkillManager : MonoBehaviour
 	
 	public void ImplementPurify(SkillData tempAiData,bool buffAvabliable,GameObject rootGo)
 	{
-		IsPurifyData IsPurifyDatas = tempAiData.IsPurifyDatas;
+		BuffDataProbBase IsPurifyDatas = tempAiData.IsPurifyDatas;
 		if (IsPurifyDatas.Probability > UnityEngine.Random.value && buffAvabliable)
 		{
 			Ns_Purify Pu = rootGo.GetComponent<Ns_Purify>();
@@ -1327,7 +1326,7 @@ public class SkillManager : MonoBehaviour
 			Ddee.CurrentAI = this._ai;
 			Ddee.StartController = true;
 			Ddee.Temps = 0;
-			if ((int)IsImmuneDatas.immuneBuffType == (int)ImmuneBuffType.injury)//伤害免疫
+			if ((int)IsImmuneDatas.immuneBuffType == (int)ImmuneBuffType.physic)//伤害免疫
 			{
 				Ddee.DefenseType = 1;
 			}else if (IsImmuneDatas.immuneBuffType == ImmuneBuffType.magic)//魔法免疫

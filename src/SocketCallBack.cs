@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Mogo.Game;
 
 public class SocketCallBack {
     public SocketCallBack()

@@ -3,20 +3,6 @@ using System.Net.Sockets;
 using System.Text;
 using MiniJSON;
 
-public enum SocketState
-{
-    connecting,
-    connected,
-    offline
-}
-
-public enum SocketBindingState
-{
-    none,
-    waiting,
-    success
-}
-
 
 /// <summary>
 /// Async receive state; bytes is replaced with an array sized to the available data before each

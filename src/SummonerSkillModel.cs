@@ -1,5 +1,4 @@
 using UnityEngine;
-using VelteVia;
 using System.Collections.Generic;
 
 [System.Serializable]

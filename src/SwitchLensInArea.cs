@@ -1,5 +1,4 @@
 using UnityEngine;
-using VelteVia;
 
 /// <summary>
 /// When the player stands inside AreaRadius, blends the orbit camera to cameraParamModel over Times

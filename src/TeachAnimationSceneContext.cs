@@ -1,7 +1,5 @@
 using UnityEngine;
 using EZData;
-using PureMVC.Interfaces;
-using PureMVC.Patterns;
 
 /// <summary>
 /// Binding context for the intro story scene; holds the skip-button flag and the team-name context

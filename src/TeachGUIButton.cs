@@ -1,5 +1,4 @@
 using System.Collections;
-using Battlehub.Utils;
 using UnityEngine;
 
 /// <summary>

@@ -1,14 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public enum TeachHandMoveDirector
-{
-    left,
-    right,
-    up,
-    down
-}
-
 // 新手引导的手势创建
 public class TeachHand : MonoBehaviour {
 

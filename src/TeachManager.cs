@@ -269,7 +269,7 @@ public class TeachManager : MonoSingleton<TeachManager> {
     /// 创建手指对象
     /// </summary>
     public TeachHand CreateHand() {
-        GameObject handPrefabBundle = MonoSingleton<ResourceManager>.instance.Load("UI/TeachHand") as GameObject;
+        GameObject handPrefabBundle = MonoSingleton<ResourceManager>.instance.Load("UI/TeachHand", typeof(GameObject)) as GameObject;
         GameObject instance = Instantiate(handPrefabBundle) as GameObject;
         // The bundle is unloaded straight after Instantiate; the returned hand is the scene copy,
         // not the loaded prefab.
@@ -624,7 +624,7 @@ public class TeachManager : MonoSingleton<TeachManager> {
         // The picture guide is offered only when the user holds at least as many of item 122131 as
         // GetNeedStone asks for, and only from the Lobby, Mission or Hunting page.
         if (numcos <= num) {
-            if (MonoSingleton<GameControl>.instance.mainPageKey != MainPageKey.Lobby
+            if (MonoSingleton<GameControl>.instance.mainPageKey != MainPageKey.None
                 && MonoSingleton<GameControl>.instance.mainPageKey != MainPageKey.Mission
                 && MonoSingleton<GameControl>.instance.mainPageKey != MainPageKey.Hunting) {
                 return false;
@@ -637,7 +637,7 @@ public class TeachManager : MonoSingleton<TeachManager> {
                 ReceiveEvent("picture_1");
                 return true;
             }
-            if (MonoSingleton<GameControl>.instance.gameType == GameType.Lobby) {
+            if (MonoSingleton<GameControl>.instance.gameType == GameType.None) {
                 ReceiveEvent("picture_2");
                 return true;
             }

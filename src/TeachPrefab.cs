@@ -40,7 +40,7 @@ public class TeachPrefab : MonoBehaviour {
             else {
                 path = "Teach/" + typeID;
             }
-            GameObject item = MonoSingleton<ResourceManager>.instance.Load(path) as GameObject;
+            GameObject item = MonoSingleton<ResourceManager>.instance.Load(path, typeof(GameObject)) as GameObject;
             GameObject cooldHero = Instantiate(item) as GameObject;
             MonoSingleton<AssetBundleLoadMgr>.instance.Unload(path);
             // Setting parent keeps the world transform, so local position, scale and rotation are

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using EZData;
-using EZUI;
-using OwnGame;
-using Utils;
 
 /// <summary>
 /// One of the three group-buy tiers shown on the group-buy page; id is the tier number as a string

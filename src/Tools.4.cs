@@ -1,5 +1,4 @@
 using UnityEngine;
-using Mono.Xml;
 using System.Security.Cryptography;
 using System.IO;
 using System.Collections.Generic;
@@ -282,7 +281,7 @@ public partial class Tools
 					// is treated as not a player, which gives red.
 					for (int i = 0; i < MonoSingleton<LightFightStatistics>.instance.users.Count; i++)
 					{
-						IPC.UserData user = MonoSingleton<LightFightStatistics>.instance.users[i];
+						LightFightUserModel user = MonoSingleton<LightFightStatistics>.instance.users[i];
 						if (user.userID == uid)
 						{
 							isPlayer = user.IsPlayer;
@@ -357,7 +356,7 @@ public partial class Tools
 						bool isPlayer = false;
 						for (int i = 0; i < MonoSingleton<LightFightStatistics>.instance.users.Count; i++)
 						{
-							IPC.UserData user = MonoSingleton<LightFightStatistics>.instance.users[i];
+							LightFightUserModel user = MonoSingleton<LightFightStatistics>.instance.users[i];
 							if (user.userID == uid)
 							{
 								isPlayer = user.IsPlayer;

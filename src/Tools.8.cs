@@ -365,7 +365,7 @@ public partial class Tools
     /// </summary>
     /// <param name="panel"></param>
     /// <param name="index">相对gird的index</param>
-	public static void AutoMovePanel(UIPanel panel,int index,bool isHorizontal)
+	public static void AutoMovePanel(UIPanel panel,int index,bool isHorizontal = false)
     {
         // Scrolls so the child at index in the panel's first child UIGrid is brought into view
         // along one axis, without scrolling past the end of the whole grid.

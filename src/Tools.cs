@@ -1,16 +1,12 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using MiniJSON;
 using System.Data;
 using System.Text.RegularExpressions;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Security.Cryptography.X509Certificates;
-using UnityEngine.UI;
 using System.Linq;
-using Holoville.HOTween;
-using Holoville.HOTween.Core;
 
 
 	public partial class Tools
@@ -297,7 +293,7 @@ using Holoville.HOTween.Core;
 		/// </summary>
 		/// <returns>The hero box by identifier.</returns>
 		/// <param name="id">英雄ID</param>
-		public static string GetHeroBoxById(string id, bool isPvp)
+		public static string GetHeroBoxById(string id, bool isPvp = false)
 		{
 			string boxName = string.Empty;
 			// A missing star level counts as 1. Levels 1-5 give "head_box0{n}1a", and from 6 on

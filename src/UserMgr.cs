@@ -579,7 +579,7 @@ public class UserMgr : DataSingleton<UserMgr>
     /// The player's own state is built once and cached in talentState. Opponent states are cached
     /// per uid in PvpUserMgr. An empty opponent uid returns null.
     /// </summary>
-    public TalentState GetTalentState(bool isPvp, string pvpUid = "")
+    public TalentState GetTalentState(bool isPvp = false, string pvpUid = "")
     {
         if (!isPvp)
         {

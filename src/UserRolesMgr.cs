@@ -4,7 +4,6 @@ using System.Linq;
 using System.Security.Cryptography;
 using MiniJSON;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 /// <summary>
 /// UserRoles表格数据 仅仅是缓存了一份原始数据
@@ -488,7 +487,7 @@ public class UserRolesMgr : DataSingleton<UserRolesMgr>{
 		return null;
 	}
 	//查找指定位置的英雄的hid
-	public string GetHidByPos(int pos, string posType, bool isPvp)
+	public string GetHidByPos(int pos, string posType, bool isPvp = false)
 	{
 		string hid = string.Empty;
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Debuger = Debuger;
 
 /// <summary>
 /// One purchasable gift pack bound to a list row; the pack is identified by the level it requires,

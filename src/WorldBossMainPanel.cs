@@ -1,5 +1,4 @@
 using EZData;
-using HotfixSystem;
 
 /// <summary>
 /// View-model for the world boss main screen, bound through NData properties so that setting a

@@ -1,5 +1,4 @@
 using EZData;
-using HotfixSystem;
 
 /// <summary>
 /// One reward tier in the rule popup. The tier title is paired with the items given for that rank

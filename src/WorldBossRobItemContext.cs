@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 
 using EZData;
-using HotfixSystem;
 
 /// <summary>
 /// One opponent whose points can be robbed. remainTime holds the protection time remaining and

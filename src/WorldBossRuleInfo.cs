@@ -1,5 +1,4 @@
 using EZData;
-using HotfixSystem;
 
 /// <summary>
 /// Context for the rule and info popup, holding the rule text and the reward tiers for each rank

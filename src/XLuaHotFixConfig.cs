@@ -2,7 +2,6 @@ using UnityEngine;
 using XLua;
 using System;
 using System.Collections.Generic;
-using UnityEngine.UI;
 
 public static class XLuaHotFixConfig
 {
@@ -18,7 +17,6 @@ public static class XLuaHotFixConfig
         typeof(Color),
         typeof(Ray),
         typeof(Bounds),
-        typeof(Ray2D),
         typeof(UnityEngine.Time),
         typeof(GameObject),
         typeof(Component),
@@ -26,8 +24,6 @@ public static class XLuaHotFixConfig
         typeof(Transform),
         typeof(Resources),
         typeof(TextAsset),
-        typeof(Keyframe),
-        typeof(AnimationCurve),
         typeof(AnimationClip),
         typeof(MonoBehaviour),
         typeof(ParticleSystem),
@@ -36,7 +32,6 @@ public static class XLuaHotFixConfig
         typeof(WWW),
         typeof(List<Int32>),
         typeof(Debug),
-        typeof(XluaUtil),
 };
 
     //C#可调用Lua的委托类, CSharpCallLua做类型约束必须为接口或委托
@@ -46,7 +41,6 @@ public static class XLuaHotFixConfig
     };
 
     //黑名单, 不生成wrap代码
-    [BlackList]
     public static List<List<string>> BlackList = new List<List<string>>()  {
         new List<string>(){"UnityEngine.WWW", "movie"},
         new List<string>(){"UnityEngine.Texture2D", "alphaIsTransparency"},
@@ -66,7 +60,6 @@ public static class XLuaHotFixConfig
         new List<string>(){"UnityEngine.MonoBehaviour", "runInEditMode"},
     };
     //热补丁配置, 标记[Hotfix]的条目才会被注入
-    [Hotfix(HotfixFlag.Stateless)]
     public static List<Type> StatelessClass = new List<Type>()
     {
         #region 脚本
@@ -234,7 +227,6 @@ public static class XLuaHotFixConfig
         typeof(RewardPanel),
         typeof(AvatarInfo),
         typeof(ServiceManager),
-        typeof(DontDestroy),
         typeof(Loading),
         typeof(LoadLevelManager),
         typeof(FirstInitData),
@@ -243,8 +235,6 @@ public static class XLuaHotFixConfig
         typeof(TimeManager),
         typeof(LoginControl),
         typeof(MessegerEventCheck),
-        typeof(ConsoleGUI),
-        typeof(FCMControl),
         typeof(StateConditionPair),
         typeof(Condition_Distance),
         typeof(AS_CallFollow),
@@ -301,21 +291,13 @@ public static class XLuaHotFixConfig
         typeof(PagePvpWin),
         typeof(FPSCount),
         typeof(ChangePositionBtn),
-        typeof(HeroPanel),
         typeof(HeroEqpItem),
-        typeof(StagePanel),
         typeof(BagPanel),
-        typeof(TeamInfo),
         typeof(HeroRotate),
         typeof(HeroInfoColor),
         typeof(DragRotate),
-        typeof(MainPanel),
         typeof(RotateToCamera),
-        typeof(RoleIconManager),
-        typeof(RoleIcon),
-        typeof(TeamPanel),
         typeof(PageControl),
-        typeof(TeamPosManager),
         typeof(BottomPanel),
         typeof(DailyRechargeMgr),
         typeof(ContinuousRechargeMgr),
@@ -513,38 +495,38 @@ public static class XLuaHotFixConfig
         typeof(HttpResponseControl),typeof(Spawner),typeof(TimeoutObject), typeof(LobbySceneBase), typeof(GimmickCreateRange), typeof(MyCharacterSkillIcons), typeof(ChatUI), typeof(ObjectCache),
         typeof(ChatClient), typeof(LoadingMain), typeof(PageActivitySettlement), typeof(UIImageGauge), typeof(PageClimbBuyPower), typeof(OrbitGameObject), typeof(GameDecoration), typeof(AudioManager),
         typeof(PatrolAndAI),typeof(ChatListItem), typeof(ProjectileAngle), typeof(PageSettlementStar), typeof(GatherMonser),typeof(Projectile), typeof(NewProjectile), typeof(SkillManager), typeof(PageGuildStatistics),
-        typeof(CheskDropGoods),typeof(FollowPlayer),typeof(Ns_Landification),typeof(ShowAnimation),typeof(UIAnimationModel), typeof(EnchantPanel),typeof(ShakeCamera1),typeof(ControllerHoldTime),typeof(LevelManager),typeof(MyCharacterSlot),
+        typeof(CheskDropGoods),typeof(FollowPlayer),typeof(Ns_Landification),typeof(ShowAnimation),typeof(UIAnimationModel), typeof(ShakeCamera1),typeof(ControllerHoldTime),typeof(LevelManager),
         typeof(PassAndReward),typeof(TransformTrapToMonster),typeof(MoveTest), typeof(GuardAwakeEffect),typeof(PageGuildTeachReward), typeof(FixedHitAI),typeof(EventManager),typeof(ChatPreview),typeof(PageClimbTowerOver),
-        typeof(PageClimbShowRewards), typeof(CreateSceneObject),typeof(EnemyData), typeof(TouchScreenVal), typeof(ControllerLobbyMusic), typeof(CharacterViewData),typeof(ControllerShowCheckArea),typeof(Ns_Purify),typeof(ReleaseSummonSkillInPvp),typeof(MonsterModers),
+        typeof(PageClimbShowRewards), typeof(CreateSceneObject),typeof(ControllerLobbyMusic), typeof(CharacterViewData),typeof(ControllerShowCheckArea),typeof(Ns_Purify),typeof(ReleaseSummonSkillInPvp),typeof(MonsterModers),
          typeof(StarCondision),typeof(LobbyAudioManager),typeof(SwitchLensInArea),typeof(GameOverConditions),typeof(MagicDropController),typeof(TaskFinishInforModel),typeof(AnimationSignalUtil),typeof(EffectController),
          typeof(UserRankData),typeof(AI),typeof(ControllerTalkPoPo),typeof(CheskDropModel), typeof(Floating3D), typeof(ShowSettleInformation),typeof(DisarmController),typeof(ReachBall),typeof(Ns_Silence),
          typeof(PageHuntingSuccess), typeof(CharacterStatus),typeof(CharacterDataManager),typeof(State),typeof(ControllerMission),typeof(Ns_ChangeModel),typeof(FightDistance),typeof(ChangeFactions),typeof(ChangeModelData)
        , typeof(ConditionTypeModel),typeof(BossWeeklyTimeBar),typeof(EffectResistAction),typeof(DropChestController),typeof(Ns_Burning),typeof(CameraParamModel),typeof(Ns_Ridicule),typeof(SkillData),typeof(CustomEffectComponent),
        typeof(ChangePosition), typeof(Ns_Defense), typeof(CommonData), typeof(SummonerSkillModel), typeof(Orbit), typeof(BuildDestroyData), typeof(PageSummonerLevelUp), typeof(PlayUILable), typeof(PatrolController),
        typeof(NpcTour), typeof(WarningTrip), typeof(SkillTimeData), typeof(ControlerBossHp), typeof(ReleaseSummonSkill), typeof(EnchantMain), typeof(PageGuildBossOver), typeof(KillPlayerModel), typeof(TimerManager), typeof(StoryController),
-       typeof(Idle),typeof(WorldBossFightHandleEvent), typeof(AISilenceModel), typeof(PageBossRobSettlement), typeof(FearPosition), typeof(MainGUI), typeof(BgMusicData), typeof(EventListener), typeof(CharacterData),
+       typeof(WorldBossFightHandleEvent), typeof(AISilenceModel), typeof(PageBossRobSettlement), typeof(FearPosition), typeof(MainGUI), typeof(BgMusicData), typeof(CharacterData),
        typeof(InScenceAreaList), typeof(MagicModel), typeof(BornAnimationEffect),typeof(PageXQLoginBtn), typeof(TestListener), typeof(ControllerActionModel), typeof(ShowPhysicals), typeof(Die), typeof(Ns_Invincible)
        , typeof(ChaseAttack), typeof(CharacterSlotBase), typeof(MyCharacterSkillIcon), typeof(PageSettlementExp), typeof(MyCharacterList), typeof(ControlAutoFight), typeof(Ns_Shield), typeof(TestSocket),typeof(ChestSkillModel)
-       , typeof(ChangeModer), typeof(PageLordPVPSuccess), typeof(BurningEffectController), typeof(PlayGodPvpUiAnimation), typeof(PageLordPVESettlement), typeof(UserData), typeof(GainAndDebuffs), typeof(HitEffectFollow), typeof(AIData)
+       , typeof(ChangeModer), typeof(PageLordPVPSuccess), typeof(BurningEffectController), typeof(PlayGodPvpUiAnimation), typeof(PageLordPVESettlement), typeof(GainAndDebuffs), typeof(HitEffectFollow), typeof(AIData)
        , typeof(CustomEvent), typeof(SoundController), typeof(AreaLoseTarget),typeof(SummonTimeController), typeof(PageAddBuff), typeof(PvpControllerCameraFollow), typeof(CustomEventObj),typeof(ControlerBossProtectHp),typeof(ChangeBackModel)
-       , typeof(Hit), typeof(ChangeCameraPosition), typeof(PageWorldBossSettlement), typeof(ControllerStars), typeof(Ns_Fear), typeof(NSummonSKillController), typeof(DropDownObjectModel)
-       , typeof(BrushStrange), typeof(DrageRotation), typeof(CommonEffect), typeof(PageMidasSuccess), typeof(HPBar), typeof(DropGoldCoinInforModel), typeof(ResistActionControl), typeof(UICustomCheckbox), typeof(ChatCharacter),
+       , typeof(ChangeCameraPosition), typeof(PageWorldBossSettlement), typeof(ControllerStars), typeof(Ns_Fear), typeof(NSummonSKillController), typeof(DropDownObjectModel)
+       , typeof(BrushStrange), typeof(DrageRotation), typeof(CommonEffect), typeof(PageMidasSuccess), typeof(HPBar), typeof(DropGoldCoinInforModel), typeof(ResistActionControl), typeof(ChatCharacter),
         typeof(CommonUtil), typeof(ControllerCamera_Pvp) ,typeof(EffectData), typeof(PlaySceneUIAnimation), typeof(ClickSkill), typeof(StoryStructure), typeof(TestDropAndDistribution), typeof(GameSuccessShow),
-       typeof(PageProtossSuccess), typeof(LevelPowerUpUIPanel), typeof(AIAndSkillIndex), typeof(ControllerTransforDoor), typeof(EnchantCharacterList), typeof(OnOpenMonster), typeof(TestClientSocket), typeof(DestroyDropEffect),
+       typeof(PageProtossSuccess), typeof(LevelPowerUpUIPanel), typeof(AIAndSkillIndex), typeof(ControllerTransforDoor), typeof(OnOpenMonster), typeof(TestClientSocket), typeof(DestroyDropEffect),
        typeof(GainValueStruction), typeof(SHowTaskTime), typeof(ControllerDropCoins), typeof(DropObjectData), typeof(GatherAndMove), typeof(SuckBloodController), typeof(LevelStartUIPanel), typeof(ActivityConditionTypeModel)
-       , typeof(AIPropertyModel), typeof(UserInfoMain), typeof(TooltipUI), typeof(AddBlood), typeof(NewProjectileManager), typeof(SaveLevelData), typeof(DropEquipInforModel), typeof(FloatingText), typeof(TimeTipsInformation), typeof(ProjectileManager),
-        typeof(ChatId),typeof(PageGameFail), typeof(FixedPointSkillEffect), typeof(SceneBgMusic), typeof(OrbitLookAt),typeof(Helper), typeof(DamageText), typeof(ActivityCondition), typeof(ChatList), typeof(HitData), typeof(Ns_LiftOff),
-       typeof(MaxLevelPopupUI), typeof(StarDataManager), typeof(AnimationController), typeof(Ns_AntiInjury), typeof(SetFightDistanceData), typeof(UIGoMovement), typeof(MyCharacterLevelUpPanel), typeof(SummonGameObject),
-       typeof(ProjectileData), typeof(UIAtkTypeIcons), typeof(AntiInjuryController), typeof(ReleaseTeamInPvp), typeof(AnimationSignalData), typeof(SoundData), typeof(Ns_Paralysis), typeof(PageLogin), typeof(NProjectileData),
-       typeof(AnimationData), typeof(ChangeScenceDealWithData), typeof(GoodsDrop), typeof(TimerData), typeof(ClickTag), typeof(InitPlayer), typeof(IsGatherMonserData), typeof(IsSuicideData), typeof(EffectGainBuff), typeof(IsContributionSkill),
+       , typeof(AIPropertyModel), typeof(TooltipUI), typeof(AddBlood), typeof(NewProjectileManager), typeof(SaveLevelData), typeof(DropEquipInforModel), typeof(FloatingText), typeof(TimeTipsInformation), typeof(ProjectileManager),
+        typeof(ChatId),typeof(PageGameFail), typeof(FixedPointSkillEffect), typeof(SceneBgMusic), typeof(OrbitLookAt),typeof(DamageText), typeof(ActivityCondition), typeof(ChatList), typeof(HitData), typeof(Ns_LiftOff),
+       typeof(MaxLevelPopupUI), typeof(StarDataManager), typeof(AnimationController), typeof(Ns_AntiInjury), typeof(SetFightDistanceData), typeof(MyCharacterLevelUpPanel), typeof(SummonGameObject),
+       typeof(ProjectileData), typeof(UIAtkTypeIcons), typeof(AntiInjuryController), typeof(ReleaseTeamInPvp), typeof(AnimationSignalData), typeof(Ns_Paralysis), typeof(PageLogin), typeof(NProjectileData),
+       typeof(AnimationData), typeof(ChangeScenceDealWithData), typeof(GoodsDrop), typeof(ClickTag), typeof(InitPlayer), typeof(IsGatherMonserData), typeof(IsSuicideData), typeof(EffectGainBuff), typeof(IsContributionSkill),
        typeof(IsInjuryData), typeof(EffectSilence), typeof(EffectTargetBase), typeof(IsImmuneData), typeof(EffectDefense), typeof(EffectLiftOff), typeof(IsLandificationData), typeof(IsAddBloodData),typeof(Ns_GainBase), typeof(BuffDataProbBase)
        , typeof(EffectRidicule), typeof(PassiveTriggerData), typeof(IsPercentDamageData), typeof(GainBuffDataGroup), typeof(IsShieldData), typeof(BuffDataBase), typeof(EffectParalysis), typeof(EffectAddBlood), typeof(IsChainLightningData),
        typeof(IsExtraDamageData), typeof(IsTelesport), typeof(EffectShield), typeof(IsRidiculeData), typeof(IsChangeModelData), typeof(EffectFear), typeof(IsSuckBloodData), typeof(IsAntiInjury), typeof(IsSummonGameObjectData),
        typeof(EffectDisarm), typeof(Ns_GainBuff), typeof(EffectLandification), typeof(GainBuffData), typeof(IsBurningInjury), typeof(TalentState), typeof(TeachFightBlack), typeof(TeachHideAvatarGrid), typeof(TeachNoForceHandBtn),
-       typeof(PlayCgEvent), typeof(TeachBackMainGUI), typeof(TeachGatherButton), typeof(UIFightBottomDisplay), typeof(TeachHand), typeof(TeachManager), typeof(TeachEventReciveBase), typeof(TeachEvent), typeof(AnimationMovie),
+       typeof(PlayCgEvent), typeof(TeachBackMainGUI), typeof(TeachGatherButton), typeof(TeachHand), typeof(TeachManager), typeof(TeachEventReciveBase), typeof(TeachEvent), typeof(AnimationMovie),
        typeof(TeachClickTarget), typeof(TeachFightButton), typeof(TeachCreateHero), typeof(TeachSelfActivation), typeof(TeachGUIButton), typeof(TeachHeroGo), typeof(TeachRefreshFightButtons), typeof(TeachPrefab), typeof(TeachLobbyControl),
-       typeof(TeachCopyButton), typeof(TeachLoadHint2), typeof(TeachMapPoint), typeof(TeachGroundPoint), typeof(TeachAnimationScene), typeof(ToolsMD5), typeof(GuideTextureController), typeof(Curver), typeof(AnimationParticle), typeof(TeachTextureController),
-       typeof(Constant), typeof(MaskDisableController), typeof(TeachTextureCondition), typeof(AndroidMgr), typeof(Tools), typeof(NguiButtonScaleAnimEableBinding), typeof(NguiButtonEnableBinding), typeof(NguiSpriteSizeBinding), typeof(PageRewardTitle),
+       typeof(TeachCopyButton), typeof(TeachLoadHint2), typeof(TeachMapPoint), typeof(TeachGroundPoint), typeof(TeachAnimationScene), typeof(ToolsMD5), typeof(TeachTextureController),
+       typeof(Constant), typeof(TeachTextureCondition), typeof(AndroidMgr), typeof(Tools), typeof(NguiButtonScaleAnimEableBinding), typeof(NguiButtonEnableBinding), typeof(NguiSpriteSizeBinding), typeof(PageRewardTitle),
        typeof(NguiGridCellSizeBinding), typeof(NguiButtonEnableButtonColorAnimBinding), typeof(NguiLableColorBinding), typeof(NguiColorBinding01), typeof(RafflePointterTerRewardsMgr),
        #endregion 工具
 

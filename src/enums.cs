@@ -139,7 +139,8 @@ public enum ActivityRewardKey
 	number,
 	rewards,
 	rewards1,
-	rewards2
+	rewards2,
+	activityId
 }
 
 public enum AirShipKey

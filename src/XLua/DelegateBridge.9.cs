@@ -1,8 +1,5 @@
 using System;
-using UnityEngine.Events;
-using UnityEngine.UI;
 using UnityEngine;
-using UnityEngine.AI;
 using UnityEngine;
 using XLua;
 using LuaAPI = XLua.LuaDLL.Lua;

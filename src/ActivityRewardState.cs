@@ -1,0 +1,8 @@
+/// <summary>
+/// Server chestState of the continuous-recharge final chest.
+/// </summary>
+public enum ActivityRewardState
+{
+	UnReceived = 0,
+	Received = 1,
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Helper object of the animation-signal data, handed to hotfix scripts.
+/// </summary>
+public class AnimationSignalUtil
+{
+}

@@ -1,0 +1,15 @@
+using System;
+
+/// <summary>
+/// Marks a context class whose bindable fields mirror a table row.
+/// </summary>
+[AttributeUsage(AttributeTargets.Class)]
+public class TableObjectAttribute : Attribute
+{
+	public readonly bool isTable;
+
+	public TableObjectAttribute(bool isTable)
+	{
+		this.isTable = isTable;
+	}
+}

@@ -1,0 +1,37 @@
+// Stand-in for EZData's NguiVisibilityBinding: shows or hides the widgets, colliders and renderers of its object and children.
+using UnityEngine;
+
+public class NguiVisibilityBinding : NguiPropertyBinding<bool>
+{
+    private bool _value = true;
+
+    /// <summary>True when this binding and every visibility binding above it (or beside it) show their objects.</summary>
+    public bool ComponentVisible
+    {
+        get
+        {
+            for (var t = transform; t != null; t = t.parent)
+                foreach (var binding in t.GetComponents<NguiVisibilityBinding>())
+                    if (!binding._value) return false;
+            return true;
+        }
+    }
+
+    protected override void OnChange()
+    {
+        base.OnChange();
+        _value = Value;
+        Apply(transform, ComponentVisible);
+    }
+
+    private static void Apply(Transform t, bool visible)
+    {
+        foreach (var binding in t.GetComponents<NguiVisibilityBinding>())
+            visible &= binding._value;
+        foreach (var widget in t.GetComponents<UIWidget>()) widget.enabled = visible;
+        foreach (var collider in t.GetComponents<Collider>()) collider.enabled = visible;
+        foreach (var renderer in t.GetComponents<Renderer>()) renderer.enabled = visible;
+        for (int i = 0; i < t.childCount; i++)
+            Apply(t.GetChild(i), visible);
+    }
+}
