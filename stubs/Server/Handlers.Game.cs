@@ -1,0 +1,199 @@
+// Stand-in for the game server: the game server's requests (/va) of the start chain and the lobby.
+using System;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+
+namespace GameServer
+{
+	public partial class Handlers
+	{
+		// 1001 {loginData | userName+psd+deviceId, serverId} -> HttpCallBack.UpdateUserData
+		[Cmd("1001")]
+		object Login(Request r)
+		{
+			string platformId;
+			string loginText = r.Str("loginData");
+			if (loginText.Length > 0)
+			{
+				var login = MiniJSON.Json.Deserialize(loginText) as Dictionary<string, object>;
+				if (login == null) return Err("login_failure");
+				var l = new Request { Body = login };
+				platformId = l.Str("platformId");
+				if (platformId.Length == 0 || l.Str("sign") != store.Sign(platformId, l.Str("time"))) return Err("login_failure");
+				Account a = store.FindByPlatform(platformId);
+				if (a == null) return Err("login_failure");
+				if (login.ContainsKey("password") && !a.Sdk && a.Password != l.Str("password")) return Err("password_error");
+			}
+			else
+			{
+				Account a;
+				if (!store.Accounts.TryGetValue(r.Str("userName"), out a) || a.Sdk || a.Password != r.Str("psd")) return Err("password_error");
+				platformId = a.PlatformId;
+			}
+			string serverId = r.Str("serverId");
+			if (settings.Server(serverId) == null) return Err("server_not_exist");
+
+			Player p = store.GetOrCreatePlayer(platformId, serverId);
+			p.Token = Guid.NewGuid().ToString("N");
+			p.Set("logintime", Store.Now());
+			Log.Write("1001: uid " + p.Uid + (p.Created ? " created" : " logged in") + " for " + platformId + " on server " + serverId);
+
+			Dictionary<string, object> data = p.UserData();
+			data["roles"] = new List<object>(p.Roles);
+			data["equips"] = new List<object>(p.Equips);
+			data["ckpot"] = new List<object>(p.Ckpot);
+			data["skins"] = new List<object>(p.Skins);
+			data["modules"] = new Dictionary<string, object>(p.Modules);
+			data["equi_record"] = new Dictionary<string, object>();
+			var reply = Ok(data);
+			reply["token"] = p.Token;
+			reply["regtime"] = p.RegTime;
+			reply["talent"] = new List<object>();
+			reply["createNew"] = p.Created ? "1" : "0";
+			if (p.Created) reply["analysisData"] = Obj("uid", p.Uid, "regtime", p.RegTime);
+			// Server settings the client keeps in Constant: type_constant rows of the same id, else these.
+			foreach (var c in new[] {
+				new object[] { "pvp_cd", 600 }, new object[] { "power_cd", 360 }, new object[] { "skill_point_cd", 600 },
+				new object[] { "modify_user_name_cost", 100 }, new object[] { "pvp_time_cost", 90 }, new object[] { "heart_beat", 30 },
+				new object[] { "hunt_battle_time", 120 }, new object[] { "limit_friend_power", 20 }, new object[] { "limit_friend_count", 50 },
+				new object[] { "limit_blacklist_count", 20 }, new object[] { "create_guild_cost", 500 }, new object[] { "modify_guildName_cost", 200 },
+				new object[] { "pve_sweep_diam_cost", 1 }, new object[] { "guild_boss_waitTime", 60 }, new object[] { "guild_into_interval", 10 } })
+				reply[(string)c[0]] = T.ConstantInt((string)c[0], (int)c[1]);
+			reply["guild_battle_first_open_time"] = settings.StartTime;
+			return reply;
+		}
+
+		// 1002 {realName, idcard} -> HttpCallBack.InduigeLogin (real-name form).
+		[Cmd("1002")]
+		object RealName(Request r)
+		{
+			string id = r.Str("idcard");
+			if (r.Str("realName").Length == 0 || !Regex.IsMatch(id, @"^(\d{15}|\d{17}[\dXx])$")) return Info("idcard_error");
+			r.Player.Set("idcard", id);
+			return Ok(Obj("idcard", id));
+		}
+
+		// 1011 -> HttpCallBack.GetModuleOpenData: pageName -> "1" for every module the player has opened.
+		[Cmd("1011")]
+		object Modules(Request r)
+		{
+			return Ok(new Dictionary<string, object>(r.Player.Modules));
+		}
+
+		// 1012 {pageName} -> HttpCallBack.UpdateModuleOpenData: the module the guide opened is recorded.
+		[Cmd("1012")]
+		object OpenModule(Request r)
+		{
+			if (r.Str("pageName").Length > 0) r.Player.Modules[r.Str("pageName")] = "1";
+			return Ok(new Dictionary<string, object>(r.Player.Modules));
+		}
+
+		// 1010 {step, noEnforce?, skipState?} -> HttpCallBack.UpdateTeachStep: a forced step becomes the
+		// player's step; a noEnforce step joins the list of optional steps done.
+		[Cmd("1010")]
+		object TeachStep(Request r)
+		{
+			string step = r.Str("step");
+			var reply = Ok(step);
+			if (r.Str("noEnforce") == "1")
+			{
+				if (!r.Player.Steps.Contains(step)) r.Player.Steps.Add(step);
+				reply["noEnforceGuilds"] = MiniJSON.Json.Serialize(r.Player.Steps);
+			}
+			else
+			{
+				r.Player.Set("step", step);
+			}
+			return reply;
+		}
+
+		// 1013 -> HttpCallBack.GetLobbyPlayersInfo: the players of this server shown in the lobby town.
+		[Cmd("1013")]
+		object LobbyPlayers(Request r)
+		{
+			return Ok(HallUsers(r.Player));
+		}
+
+		List<object> HallUsers(Player self)
+		{
+			var list = new List<object>();
+			foreach (Player p in store.PlayersOn(self.ServerId))
+			{
+				if (list.Count >= 20) break;
+				list.Add(Obj("uid", p.Uid, "head", p.Str("head"), "recharge", p.Num("recharge"), "nickname", p.Str("nickname"),
+					"cid", p.FirstRoleCid(), "exp", p.Num("exp"), "guildName", p.Str("guildName"), "titleId", p.Str("titleId"),
+					"sword", p.Sword));
+			}
+			return list;
+		}
+
+		// 1016 {sword, psword} -> HttpCallBack.SetFightVal: the fight values kept for rankings.
+		[Cmd("1016")]
+		object FightValue(Request r)
+		{
+			int.TryParse(r.Str("sword"), out r.Player.Sword);
+			int.TryParse(r.Str("psword"), out r.Player.PvpSword);
+			return Ok(Obj("sword", r.Player.Sword, "psword", r.Player.PvpSword));
+		}
+
+		// 1020 {noticeTxtAdress} -> HttpCallBack.GetAllLoadingPacket: every key it reads unchecked is here.
+		[Cmd("1020")]
+		object LoadingPacket(Request r)
+		{
+			Player p = r.Player;
+			long day = 24L * 3600 * 1000;
+			int days = (int)Math.Min(30, (Store.Now() - p.RegTime) / day + 1);
+			var data = Obj(
+				"guildName", p.Str("guildName"),
+				"titleId", p.Str("titleId"),
+				"noEnforceGuilds", MiniJSON.Json.Serialize(p.Steps),
+				"purchase", new List<object>(),
+				"tasks", new List<object>(),
+				"bountytask", Obj("taskList", new List<object>(), "taskInfo", new Dictionary<string, object>()),
+				"hallUsers", HallUsers(p),
+				"thirtyDailySign", Obj("signDays", p.Str("signDays").Length > 0 ? p.Str("signDays") : new string('0', 30),
+					"canSignDays", days, "resignCount", 0, "lastDate", p.Num("lastSignDate")),
+				"activitys", new List<object>(),
+				"friendList", new List<object>(),
+				"friendRequestList", new List<object>(),
+				"recommendFriendList", new List<object>(),
+				"broadCastInfos", new List<object>());
+			return Ok(data);
+		}
+
+		// 999 {needRemind?} -> a JSON list of the replies queued for this player, each routed by its own cmd.
+		[Cmd("999")]
+		object HeartBeat(Request r)
+		{
+			var list = new List<object>();
+			foreach (var push in r.Player.Pushes)
+			{
+				if (!push.ContainsKey("systime")) push["systime"] = Store.Now();
+				list.Add(push);
+			}
+			r.Player.Pushes.Clear();
+			return list;
+		}
+
+		// 2001 -> HttpCallBack.UpdateUserRolesData; 2003 -> UpdateUserEquipsData
+		[Cmd("2001")]
+		object Roles(Request r) { return Ok(new List<object>(r.Player.Roles)); }
+
+		[Cmd("2003")]
+		object Equips(Request r) { return Ok(new List<object>(r.Player.Equips)); }
+
+		// 2045 -> GetUserMissionInfo (mission records); 2047 -> GetUserMissionChapterReward (chapter star rewards)
+		[Cmd("2045")]
+		object Missions(Request r) { return Ok(new List<object>(r.Player.Ckpot)); }
+
+		[Cmd("2047")]
+		object ChapterRewards(Request r) { return Ok(new List<object>()); }
+
+		// 2064 -> the player's hero skins; 8887 -> GetUserIAPData (purchases: none, billing answers unpaid)
+		[Cmd("2064")]
+		object Skins(Request r) { return Ok(new List<object>(r.Player.Skins)); }
+
+		[Cmd("8887")]
+		object Purchases(Request r) { return Ok(new List<object>()); }
+	}
+}

@@ -1,0 +1,110 @@
+// Stand-in for the game server: start-up (ports and folders from the command line), settings and the log.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+
+namespace GameServer
+{
+	public class ServerEntry
+	{
+		public string Id, Name;
+		public int State = 1;
+		public bool Hot = true;
+	}
+
+	public class Settings
+	{
+		public string Host = "127.0.0.1";
+		// The login URL the client builds is fixed to port 8080 (ServerSetting.loginIpPattern).
+		public int HttpPort = 8080;
+		public int SocketPort = 8081;
+		public string ConfigDir;
+		public string ConfigVersion = "1";
+		public string MinClientVersion = "0";
+		public long StartTime = Store.Now();
+		public readonly List<ServerEntry> Servers = new List<ServerEntry>();
+
+		public string HttpUrl { get { return "http://" + Host + ":" + HttpPort + "/va"; } }
+		public string FileUrl { get { return "http://" + Host + ":" + HttpPort + "/files/"; } }
+
+		public ServerEntry Server(string id)
+		{
+			foreach (var s in Servers) if (s.Id == id) return s;
+			return null;
+		}
+	}
+
+	public static class Log
+	{
+		static readonly object gate = new object();
+		public static void Write(string text)
+		{
+			lock (gate) Console.WriteLine(DateTime.Now.ToString("HH:mm:ss.fff") + " " + text);
+		}
+	}
+
+	public class GameServerHost
+	{
+		public Settings Settings;
+		public Store Store;
+		public HttpServer Http;
+		public SocketServer Socket;
+
+		public static GameServerHost Start(Settings settings)
+		{
+			var host = new GameServerHost { Settings = settings };
+			if (settings.Servers.Count == 0) settings.Servers.Add(new ServerEntry { Id = "1", Name = "Local 1" });
+			host.Store = new Store(Tables.Load(settings.ConfigDir));
+			var handlers = new Handlers(host.Store, settings);
+			host.Socket = new SocketServer(host.Store, settings);
+			host.Http = new HttpServer(handlers, host.Store, settings);
+			host.Socket.Start();
+			host.Http.Start();
+			Log.Write("HTTP on " + settings.Host + ":" + settings.HttpPort + " (/va_cent/request, /va, /files/), socket on " + settings.Host + ":" + settings.SocketPort);
+			return host;
+		}
+
+		public void Stop()
+		{
+			Http.Stop();
+			Socket.Stop();
+		}
+	}
+
+	public static class Program
+	{
+		// Server.exe [--http 8080] [--socket 8081] [--config DIR] [--cfg 1] [--min-client 0] [--servers N]
+		public static int Main(string[] args)
+		{
+			var s = new Settings();
+			s.ConfigDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "config");
+			int servers = 1;
+			for (int i = 0; i + 1 < args.Length; i += 2)
+			{
+				string v = args[i + 1];
+				switch (args[i])
+				{
+					case "--http": s.HttpPort = int.Parse(v); break;
+					case "--socket": s.SocketPort = int.Parse(v); break;
+					case "--config": s.ConfigDir = v; break;
+					case "--cfg": s.ConfigVersion = v; break;
+					case "--min-client": s.MinClientVersion = v; break;
+					case "--servers": servers = int.Parse(v); break;
+					default: Console.Error.WriteLine("unknown option " + args[i]); return 2;
+				}
+			}
+			if (!Directory.Exists(s.ConfigDir))
+			{
+				// Run from the source tree (dotnet run / bin/...): the config folder sits beside the project.
+				string dir = AppDomain.CurrentDomain.BaseDirectory;
+				for (int up = 0; up < 5 && dir != null; up++, dir = Path.GetDirectoryName(dir.TrimEnd(Path.DirectorySeparatorChar)))
+					if (Directory.Exists(Path.Combine(dir, "config")) && File.Exists(Path.Combine(dir, "Server.csproj"))) { s.ConfigDir = Path.Combine(dir, "config"); break; }
+			}
+			for (int i = 1; i <= servers; i++) s.Servers.Add(new ServerEntry { Id = i.ToString(), Name = "Local " + i });
+			GameServerHost.Start(s);
+			Thread.Sleep(Timeout.Infinite);
+			return 0;
+		}
+	}
+}
