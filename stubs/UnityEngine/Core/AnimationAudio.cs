@@ -10,7 +10,7 @@ namespace UnityEngine
         // A blank clip (missing art) lasts one second.
         public float length { get; internal set; } = 1f;
         public WrapMode wrapMode { get; set; }
-        internal AnimationClip() { }
+        public AnimationClip() { }
         internal AnimationClip(string name, float length) { this.name = name; this.length = length; }
     }
 
@@ -25,7 +25,6 @@ namespace UnityEngine
         public float weight { get; set; }
         public bool enabled { get; set; }
         public WrapMode wrapMode { get; set; }
-        public float normalizedTime { get { return length > 0f ? time / length : 0f; } set { time = value * length; } }
     }
 
     public sealed class Animation : Behaviour, IEnumerable
@@ -80,11 +79,12 @@ namespace UnityEngine
         public void AddClip(AnimationClip clip, string newName)
         {
             if (clip == null) return;
+            List<AnimationState> all = States;
             m_Clips.Add(clip);
             m_ClipNames.Add(newName);
             AnimationState old = Find(newName);
-            if (old != null) States.Remove(old);
-            States.Add(NewState(clip, newName));
+            if (old != null) all.Remove(old);
+            all.Add(NewState(clip, newName));
         }
 
         public bool isPlaying { get { foreach (AnimationState s in States) if (s.enabled) return true; return false; } }
@@ -116,7 +116,6 @@ namespace UnityEngine
         }
 
         public void Stop() { foreach (AnimationState s in States) { s.enabled = false; s.time = 0f; } m_Queue.Clear(); }
-        public void Stop(string name) { AnimationState s = Get(name); if (s != null) { s.enabled = false; s.time = 0f; } }
         public void Rewind() { foreach (AnimationState s in States) s.time = 0f; }
         public void Rewind(string name) { AnimationState s = Get(name); if (s != null) s.time = 0f; }
         public void Sample() { }
@@ -162,19 +161,15 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public bool loop { get; set; }
         public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
-        public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
         public AudioRolloffMode rolloffMode { get; set; }
         public bool isPlaying { get { return m_Playing; } }
         public float time { get { return m_Time; } set { m_Time = value; } }
 
         public void Play() { if (clip == null) return; m_Playing = true; m_Time = 0f; }
-        public void Play(ulong delay) { Play(); }
         public void Stop() { m_Playing = false; m_Time = 0f; }
         public void Pause() { m_Playing = false; }
         public void PlayOneShot(AudioClip clip) { }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
 
         internal override void OnEnabled() { if (playOnAwake && !m_Playing) Play(); }
         internal override void OnDisabled() { m_Playing = false; }
@@ -182,16 +177,12 @@ namespace UnityEngine
         internal override void RunPhase(int phase)
         {
             if (!m_Playing || clip == null) return;
-            m_Time += Time.unscaledDeltaTime * pitch;
+            m_Time += Time.unscaledDeltaTime;
             if (m_Time < clip.length) return;
             if (loop && clip.length > 0f) m_Time %= clip.length;
             else { m_Playing = false; m_Time = 0f; }
         }
     }
 
-    public sealed class AudioListener : Behaviour
-    {
-        public static float volume { get; set; } = 1f;
-        public static bool pause { get; set; }
-    }
+    public sealed class AudioListener : Behaviour { }
 }

@@ -15,18 +15,11 @@ namespace UnityEngine
         public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
         public bool CompareTag(string tag) { return m_GameObject.CompareTag(tag); }
 
-        public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-        public Component[] GetComponents(Type type) { return m_GameObject.GetComponents(type); }
         public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
-        public Component GetComponentInChildren(Type type) { return m_GameObject.GetComponentInChildren(type); }
         public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
-        public Component[] GetComponentsInChildren(Type type) { return m_GameObject.GetComponentsInChildren(type); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return m_GameObject.GetComponentsInChildren(type, includeInactive); }
         public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
-        public Component GetComponentInParent(Type type) { return m_GameObject.GetComponentInParent(type); }
         public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
 
         public Renderer renderer { get { return m_GameObject.renderer; } }
@@ -35,16 +28,14 @@ namespace UnityEngine
         public Camera camera { get { return m_GameObject.camera; } }
         public Collider collider { get { return m_GameObject.collider; } }
         public ParticleSystem particleSystem { get { return m_GameObject.particleSystem; } }
-        public ParticleEmitter particleEmitter { get { return m_GameObject.particleEmitter; } }
+        public ParticleEmitter particleEmitter { get { return m_GameObject.GetComponent<ParticleEmitter>(); } }
 
         public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessage(methodName, value, options); }
         public void SendMessage(string methodName, SendMessageOptions options) { m_GameObject.SendMessage(methodName, options); }
         public void BroadcastMessage(string methodName) { m_GameObject.BroadcastMessage(methodName); }
-        public void BroadcastMessage(string methodName, object parameter) { m_GameObject.BroadcastMessage(methodName, parameter); }
         public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { m_GameObject.BroadcastMessage(methodName, parameter, options); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { m_GameObject.BroadcastMessage(methodName, options); }
 
         // Engine hooks called by PlayerLoop; MonoBehaviour turns them into script messages, built-ins keep their state.
         internal virtual bool LoopEnabled { get { return true; } }
@@ -96,9 +87,8 @@ namespace UnityEngine
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 lossyScale { get { return m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale); } }
 
-        public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
+        public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 up { get { return rotation * Vector3.up; } set { rotation = FromTo(Vector3.up, value) ; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
 
         static Quaternion FromTo(Vector3 a, Vector3 b)
         {
@@ -121,32 +111,21 @@ namespace UnityEngine
             Vector3 v = Quaternion.Inverse(m_LocalRotation) * ((m_Parent == null ? p : m_Parent.InverseTransformPoint(p)) - m_LocalPosition);
             return new Vector3(Div(v.x, m_LocalScale.x), Div(v.y, m_LocalScale.y), Div(v.z, m_LocalScale.z));
         }
-        public Vector3 InverseTransformPoint(float x, float y, float z) { return InverseTransformPoint(new Vector3(x, y, z)); }
         static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 
         public void LookAt(Transform target) { if (target != null) LookAt(target.position, Vector3.up); }
-        public void LookAt(Transform target, Vector3 worldUp) { if (target != null) LookAt(target.position, worldUp); }
         public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
-        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+        void LookAt(Vector3 worldPosition, Vector3 worldUp)
         {
             Vector3 d = worldPosition - position;
             if (d.sqrMagnitude > 1e-10f) rotation = Quaternion.LookRotation(d, worldUp);
         }
 
         public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-        public void Translate(Vector3 translation, Space relativeTo) { position += relativeTo == Space.World ? translation : rotation * translation; }
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
+        void Translate(Vector3 translation, Space relativeTo) { position += relativeTo == Space.World ? translation : rotation * translation; }
         public void Translate(float x, float y, float z, Space relativeTo) { Translate(new Vector3(x, y, z), relativeTo); }
 
-        public void Rotate(Vector3 eulerAngles) { Rotate(eulerAngles, Space.Self); }
-        public void Rotate(Vector3 eulerAngles, Space relativeTo)
-        {
-            Quaternion q = Quaternion.Euler(eulerAngles);
-            if (relativeTo == Space.Self) m_LocalRotation = m_LocalRotation * q;
-            else rotation = q * rotation;
-        }
-        public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self); }
-        public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo) { Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo); }
+        public void Rotate(Vector3 eulerAngles) { m_LocalRotation = m_LocalRotation * Quaternion.Euler(eulerAngles); }
 
         // ---- hierarchy ----
         public Transform parent
@@ -154,8 +133,7 @@ namespace UnityEngine
             get { return m_Parent; }
             set { SetParent(value, true); }
         }
-        public void SetParent(Transform p) { SetParent(p, true); }
-        public void SetParent(Transform p, bool worldPositionStays)
+        internal void SetParent(Transform p, bool worldPositionStays)
         {
             if (ReferenceEquals(p, null) || p.m_Destroyed) p = null;
             if (p == m_Parent) return;
@@ -183,11 +161,6 @@ namespace UnityEngine
             Transform t = this;
             while (t.m_Parent != null) t = t.m_Parent;
             return t;
-        }
-        public bool IsChildOf(Transform parent)
-        {
-            for (Transform t = this; t != null; t = t.m_Parent) if (t == parent) return true;
-            return false;
         }
 
         public int childCount { get { return m_Children.Count; } }

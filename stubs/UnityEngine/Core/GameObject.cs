@@ -18,10 +18,6 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
-        public GameObject(string name, params Type[] components) : this(name, false)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
         internal GameObject(string name, bool template)
         {
             m_Name = name;
@@ -98,7 +94,7 @@ namespace UnityEngine
         }
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
-        public Component[] GetComponents(Type type)
+        internal Component[] GetComponents(Type type)
         {
             List<Component> l = new List<Component>();
             Collect(type, l, false, false);
@@ -106,15 +102,13 @@ namespace UnityEngine
         }
         public T[] GetComponents<T>() { return Cast<T>(GetComponents(typeof(T))); }
 
-        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
-        public Component GetComponentInChildren(Type type, bool includeInactive)
+        internal Component GetComponentInChildren(Type type, bool includeInactive)
         {
             Component c = FindInChildren(type, includeInactive);
             if (c == null && m_Placeholder && Placeholder.CanAdd(type)) c = AddComponent(type);
             return c;
         }
         public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T), false); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
 
         Component FindInChildren(Type type, bool includeInactive)
         {
@@ -129,8 +123,7 @@ namespace UnityEngine
             return null;
         }
 
-        public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive)
+        internal Component[] GetComponentsInChildren(Type type, bool includeInactive)
         {
             List<Component> l = new List<Component>();
             Collect(type, l, true, includeInactive);
@@ -146,7 +139,7 @@ namespace UnityEngine
             if (children) foreach (Transform t in m_Transform.m_Children) t.m_GameObject.Collect(type, l, true, includeInactive);
         }
 
-        public Component GetComponentInParent(Type type)
+        internal Component GetComponentInParent(Type type)
         {
             for (Transform t = m_Transform; t != null; t = t.m_Parent)
             {
@@ -172,7 +165,6 @@ namespace UnityEngine
         public Camera camera { get { return GetComponent<Camera>(); } }
         public Collider collider { get { return GetComponent<Collider>(); } }
         public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-        public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 
         // ---- find ----
         public static GameObject Find(string name)
@@ -213,7 +205,6 @@ namespace UnityEngine
             foreach (Object o in PlayerLoop.SceneObjects(typeof(GameObject), false)) if (((GameObject)o).m_Tag == tag) return (GameObject)o;
             return null;
         }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             List<GameObject> l = new List<GameObject>();
@@ -227,9 +218,7 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value, SendMessageOptions options) { Messages.Send(this, methodName, value, true, options); }
         public void SendMessage(string methodName, SendMessageOptions options) { Messages.Send(this, methodName, null, false, options); }
         public void BroadcastMessage(string methodName) { Messages.Broadcast(this, methodName, null, false, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object parameter) { Messages.Broadcast(this, methodName, parameter, true, SendMessageOptions.RequireReceiver); }
         public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { Messages.Broadcast(this, methodName, parameter, true, options); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { Messages.Broadcast(this, methodName, null, false, options); }
     }
 
     public class MissingReferenceException : Exception

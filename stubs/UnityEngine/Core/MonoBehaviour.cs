@@ -33,8 +33,6 @@ namespace UnityEngine
         public void CancelInvoke() { PlayerLoop.CancelInvoke(this, null); }
         public void CancelInvoke(string methodName) { PlayerLoop.CancelInvoke(this, methodName); }
 
-        public static void print(object message) { Debug.Log(message); }
-
         void Message(string name)
         {
             MethodInfo m = Reflect.Lifecycle(GetType(), name);
@@ -94,7 +92,6 @@ namespace UnityEngine
         internal AsyncOperation() { }
         public bool isDone { get { return m_Done; } }
         public float progress { get { return m_Done ? 1f : 0f; } }
-        public bool allowSceneActivation { get; set; } = true;
         internal void Finish() { m_Done = true; }
         internal override bool IsDone { get { return m_Done; } }
     }

@@ -75,11 +75,8 @@ namespace UnityEngine
             foreach (RaycastHit h in all) if (h.distance < hitInfo.distance) hitInfo = h;
             return true;
         }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, DefaultRaycastLayers); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask); }
 
         public static RaycastHit[] RaycastAll(Ray ray) { return RaycastAll(ray, float.PositiveInfinity, DefaultRaycastLayers); }
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance) { return RaycastAll(ray, maxDistance, DefaultRaycastLayers); }
         public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask)
         {
             List<RaycastHit> hits = new List<RaycastHit>();
@@ -130,7 +127,6 @@ namespace UnityEngine
         internal Vector3[] m_Corners = new Vector3[0];
         public Vector3[] corners { get { return (Vector3[])m_Corners.Clone(); } }
         public NavMeshPathStatus status { get; internal set; } = NavMeshPathStatus.PathInvalid;
-        public void ClearCorners() { m_Corners = new Vector3[0]; }
     }
 
     // The whole world is open walkable ground: every point is on the mesh, paths are straight, no edge is near.
@@ -159,12 +155,10 @@ namespace UnityEngine
     public sealed class NavMeshAgent : Behaviour
     {
         bool m_HasPath, m_Stopped, m_Placed;
-        Vector3 m_Destination, m_Next, m_Velocity;
+        Vector3 m_Destination, m_Next;
 
         public float speed { get; set; } = 3.5f;
-        public float angularSpeed { get; set; } = 120f;
         public float acceleration { get; set; } = 8f;
-        public float stoppingDistance { get; set; }
         public float radius { get; set; } = 0.5f;
         public float height { get; set; } = 2f;
         public int avoidancePriority { get; set; } = 50;
@@ -174,30 +168,23 @@ namespace UnityEngine
         Vector3 Current { get { if (!m_Placed || updatePosition) { m_Next = transform.position; m_Placed = true; } return m_Next; } }
         public Vector3 nextPosition { get { return Current; } set { m_Next = value; m_Placed = true; if (updatePosition) transform.position = value; } }
         public Vector3 destination { get { return m_HasPath ? m_Destination : Current; } set { SetDestination(value); } }
-        public Vector3 velocity { get { return m_Velocity; } }
         public bool hasPath { get { return m_HasPath; } }
-        public bool pathPending { get { return false; } }
-        public bool isStopped { get { return m_Stopped; } set { m_Stopped = value; } }
         public NavMeshPathStatus pathStatus { get { return NavMeshPathStatus.PathComplete; } }
         public float remainingDistance { get { return m_HasPath ? Vector3.Distance(Current, m_Destination) : 0f; } }
 
-        public bool SetDestination(Vector3 target) { m_Destination = target; m_HasPath = true; return true; }
-        public void Stop() { m_Stopped = true; m_Velocity = Vector3.zero; }
-        public void Stop(bool stopUpdates) { Stop(); }
+        public bool SetDestination(Vector3 target) { m_Destination = target; m_HasPath = true; m_Stopped = false; return true; }
+        public void Stop() { m_Stopped = true; }
         public void Resume() { m_Stopped = false; }
-        public void ResetPath() { m_HasPath = false; m_Velocity = Vector3.zero; }
+        public void ResetPath() { m_HasPath = false; }
         public void Move(Vector3 offset) { nextPosition = Current + offset; }
-        public bool Warp(Vector3 newPosition) { nextPosition = newPosition; m_HasPath = false; return true; }
         public bool FindClosestEdge(out NavMeshHit hit) { return NavMesh.FindClosestEdge(Current, out hit, NavMesh.AllAreas); }
-        public bool CalculatePath(Vector3 targetPosition, NavMeshPath path) { return NavMesh.CalculatePath(Current, targetPosition, NavMesh.AllAreas, path); }
 
         internal override bool HasPhase(int phase) { return phase == PlayerLoop.EnginePhase; }
         internal override void RunPhase(int phase)
         {
             Vector3 from = Current;
-            if (!m_HasPath || m_Stopped || Time.deltaTime <= 0f) { m_Velocity = Vector3.zero; return; }
+            if (!m_HasPath || m_Stopped || Time.deltaTime <= 0f) return;
             Vector3 to = Vector3.MoveTowards(from, m_Destination, speed * Time.deltaTime);
-            m_Velocity = (to - from) / Time.deltaTime;
             nextPosition = to;
             Vector3 flat = new Vector3(to.x - from.x, 0f, to.z - from.z);
             if (updateRotation && flat.sqrMagnitude > 1e-8f) transform.rotation = Quaternion.LookRotation(flat);

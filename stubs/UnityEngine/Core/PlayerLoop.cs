@@ -186,7 +186,7 @@ namespace UnityEngine
                 c.m_EnableCalled = false;
                 try { c.OnDisabled(); } catch (Exception e) { Report(e); }
             }
-            if (!live && c is MonoBehaviour) StopCoroutines((MonoBehaviour)c, null, null, null);
+            if (!live && c.m_Awoken && c is MonoBehaviour) StopCoroutines((MonoBehaviour)c, null, null, null);
         }
 
         internal static void RefreshTree(GameObject go)
@@ -399,7 +399,7 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float time { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
-        public static float unscaledTime { get; internal set; }
+        internal static float unscaledTime { get; set; }
         public static float realtimeSinceStartup { get { return (float)PlayerLoop.s_Real; } }
         public static int frameCount { get; internal set; }
         public static float timeScale { get; set; } = 1f;

@@ -24,7 +24,6 @@ namespace UnityEngine
             get { return Shared.Length > 0 ? m_Shared[0] : null; }
             set { if (m_Shared.Length == 0) m_Shared = new Material[1]; m_Shared[0] = value; }
         }
-        public Material[] sharedMaterials { get { return (Material[])Shared.Clone(); } set { m_Shared = value == null ? new Material[0] : (Material[])value.Clone(); } }
         // Reading material(s) gives this renderer its own copies, as in Unity.
         public Material material
         {
@@ -39,7 +38,7 @@ namespace UnityEngine
                     if (m_Shared[i] != null && m_Shared[i].m_Owner != this) { m_Shared[i] = new Material(m_Shared[i]); m_Shared[i].m_Owner = this; }
                 return (Material[])m_Shared.Clone();
             }
-            set { sharedMaterials = value; }
+            set { m_Shared = value == null ? new Material[0] : (Material[])value.Clone(); }
         }
         public Bounds bounds
         {
@@ -52,15 +51,12 @@ namespace UnityEngine
     }
 
     public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer
-    {
-        public Mesh sharedMesh { get; set; }
-    }
+    public class SkinnedMeshRenderer : Renderer { }
     public class LineRenderer : Renderer
     {
         [NonSerialized] internal List<Vector3> m_Positions = new List<Vector3>();
         internal float m_StartWidth = 1f, m_EndWidth = 1f;
-        public void SetVertexCount(int count)
+        void SetVertexCount(int count)
         {
             while (m_Positions.Count < count) m_Positions.Add(Vector3.zero);
             if (m_Positions.Count > count) m_Positions.RemoveRange(count, m_Positions.Count - count);
@@ -81,7 +77,6 @@ namespace UnityEngine
     {
         internal Renderer m_Owner;   // the renderer this material was instanced for
         [NonSerialized] Dictionary<string, object> m_Props = new Dictionary<string, object>();
-        public Material(Shader shader) { this.shader = shader; }
         public Material(Material source)
         {
             if (source == null) return;
@@ -101,13 +96,13 @@ namespace UnityEngine
         public bool HasProperty(string propertyName) { return m_Props.ContainsKey(propertyName); }
         T Get<T>(string n, T def) { object v; return m_Props.TryGetValue(n, out v) && v is T ? (T)v : def; }
         public void SetColor(string propertyName, Color color) { m_Props[propertyName] = color; }
-        public Color GetColor(string propertyName) { return Get(propertyName, Color.white); }
+        Color GetColor(string propertyName) { return Get(propertyName, Color.white); }
         public void SetFloat(string propertyName, float value) { m_Props[propertyName] = value; }
-        public float GetFloat(string propertyName) { return Get(propertyName, 0f); }
+        float GetFloat(string propertyName) { return Get(propertyName, 0f); }
         public void SetVector(string propertyName, Vector4 vector) { m_Props[propertyName] = vector; }
-        public Vector4 GetVector(string propertyName) { return Get(propertyName, new Vector4(0f, 0f, 0f, 0f)); }
+        Vector4 GetVector(string propertyName) { return Get(propertyName, new Vector4(0f, 0f, 0f, 0f)); }
         public void SetTexture(string propertyName, Texture texture) { m_Props[propertyName] = texture; }
-        public Texture GetTexture(string propertyName) { return Get<Texture>(propertyName, null); }
+        Texture GetTexture(string propertyName) { return Get<Texture>(propertyName, null); }
     }
 
     public sealed class Shader : Object
@@ -139,7 +134,6 @@ namespace UnityEngine
     {
         Mesh m_Mesh;
         internal bool m_OwnMesh;
-        public Mesh sharedMesh { get { return m_Mesh; } set { m_Mesh = value; m_OwnMesh = false; } }
         public Mesh mesh
         {
             get
@@ -161,14 +155,12 @@ namespace UnityEngine
 
     public sealed class Texture2D : Texture
     {
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
         internal Texture2D() { }
     }
 
     public sealed class Font : Object
     {
         public void RequestCharactersInTexture(string characters) { }
-        public void RequestCharactersInTexture(string characters, int size) { }
     }
 
     public static class RenderSettings
@@ -186,13 +178,13 @@ namespace UnityEngine
         static readonly List<Camera> s_All = new List<Camera>();
 
         public float fieldOfView { get; set; } = 60f;
-        public float nearClipPlane { get; set; } = 0.3f;
+        internal float nearClipPlane { get; set; } = 0.3f;
         public float farClipPlane { get; set; } = 1000f;
         public bool orthographic { get; set; }
-        public float orthographicSize { get; set; } = 5f;
+        internal float orthographicSize { get; set; } = 5f;
         public float depth { get; set; }
         public int cullingMask { get; set; } = -1;
-        public float aspect { get { return Screen.height > 0 ? (float)Screen.width / Screen.height : 1f; } }
+        internal float aspect { get { return Screen.height > 0 ? (float)Screen.width / Screen.height : 1f; } }
 
         /// <summary>The first enabled camera tagged MainCamera.</summary>
         public static Camera main
@@ -228,9 +220,6 @@ namespace UnityEngine
         public Vector3 ViewportToWorldPoint(Vector3 position) { return FromView(position); }
         public Vector3 WorldToScreenPoint(Vector3 position) { Vector3 v = ToView(position); return new Vector3(v.x * W, v.y * H, v.z); }
         public Vector3 ScreenToWorldPoint(Vector3 position) { return FromView(new Vector3(position.x / W, position.y / H, position.z)); }
-        public Vector3 ScreenToViewportPoint(Vector3 position) { return new Vector3(position.x / W, position.y / H, position.z); }
-        public Vector3 ViewportToScreenPoint(Vector3 position) { return new Vector3(position.x * W, position.y * H, position.z); }
-        public Ray ViewportPointToRay(Vector3 position) { return ScreenPointToRay(ViewportToScreenPoint(position)); }
         public Ray ScreenPointToRay(Vector3 position)
         {
             Vector3 near = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
@@ -258,8 +247,6 @@ namespace UnityEngine
         public void Play(bool withChildren) { foreach (ParticleSystem p in Tree(withChildren)) { if (!p.m_Playing) p.m_Time = 0f; p.m_Playing = true; } }
         public void Stop() { Stop(true); }
         public void Stop(bool withChildren) { foreach (ParticleSystem p in Tree(withChildren)) p.m_Playing = false; }
-        public void Pause() { Pause(true); }
-        public void Pause(bool withChildren) { foreach (ParticleSystem p in Tree(withChildren)) p.m_Playing = false; }
         public void Clear() { Clear(true); }
         public void Clear(bool withChildren) { }
         public bool IsAlive() { return IsAlive(true); }
