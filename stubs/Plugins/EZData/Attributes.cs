@@ -19,11 +19,6 @@ namespace EZData
     [AttributeUsage(AttributeTargets.Class)]
     public class ModelAliasAttribute : Attribute
     {
-        public readonly string Alias;
-
-        public ModelAliasAttribute(string alias)
-        {
-            Alias = alias;
-        }
+        public ModelAliasAttribute(string alias) { }
     }
 }

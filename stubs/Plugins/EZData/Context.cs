@@ -5,13 +5,11 @@ using System.Reflection;
 
 namespace EZData
 {
-    /// <summary>
-    /// A path is a dotted list of names, e.g. "CurEquipInfo.Name" or "Items.2.Icon". Each name is a
-    /// [Bindable] name, or X for a member XProperty, or a member name. Inner names may pass through
-    /// nested contexts, Property values holding a context, and collections (an item index or
-    /// "SelectedItem"). The last name is a Property, a Collection, or a command: a method without
-    /// parameters (OnClickXxx) or a delegate member.
-    /// </summary>
+    // A path is a dotted list of names, e.g. "CurEquipInfo.Name" or "Items.2.Icon". Each name is a
+    // [Bindable] name, or X for a member XProperty, or a member name. Inner names may pass through
+    // nested contexts, Property values holding a context, and collections (an item index or
+    // "SelectedItem"). The last name is a Property, a Collection, or a command: a method without
+    // parameters (OnClickXxx) or a delegate member.
     public class Context : IContext
     {
         public Delegate FindCommand(string path, IBinding binding)

@@ -8,21 +8,16 @@ public class IOSInAppPurchase : MonoBehaviour
 	public static event Action<string> OnPurchaseSuccessEvent;
 
 	public bool isBuySuccess;
-	public bool waitingPageShown;
 
 	string pendingProduct;
 
-	// "1" shows the store's waiting overlay, "0" hides it.
-	public void OnBringWaitingPage(string show)
-	{
-		waitingPageShown = show == "1";
-	}
+	// "1" shows the store's waiting overlay, "0" hides it: there is no overlay here.
+	public void OnBringWaitingPage(string show) { }
 
 	public void Purchase(string productId)
 	{
 		isBuySuccess = false;
 		pendingProduct = productId;
-		waitingPageShown = false;
 		Debug.Log("IOSInAppPurchase Purchase " + productId + ": unpaid");
 	}
 

@@ -12,10 +12,6 @@ public class EventDelegate
     {
         public object value;
         public Type expectedType = typeof(object);
-
-        public Parameter() { }
-
-        public Parameter(object value) { this.value = value; }
     }
 
     MonoBehaviour mTarget;

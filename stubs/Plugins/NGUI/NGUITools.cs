@@ -27,11 +27,6 @@ public static class NGUITools
         return mb != null && mb.enabled && mb.gameObject.activeInHierarchy;
     }
 
-    public static bool GetActive(GameObject go)
-    {
-        return go != null && go.activeInHierarchy;
-    }
-
     public static void SetActive(GameObject go, bool state)
     {
         if (go != null) go.SetActive(state);
@@ -167,7 +162,5 @@ public static class NGUIMath
 
 public static class RealTime
 {
-    public static float time { get { return Time.realtimeSinceStartup; } }
-
     public static float deltaTime { get { return Time.unscaledDeltaTime; } }
 }

@@ -9,12 +9,7 @@ public class UICamera : MonoBehaviour
     public class MouseOrTouch
     {
         public Vector2 pos;
-        public Vector2 delta;
         public Vector2 totalDelta;
-        public GameObject current;
-        public GameObject pressed;
-        public GameObject dragged;
-        public Camera pressedCam;
     }
 
     public static Camera currentCamera;
@@ -23,7 +18,6 @@ public class UICamera : MonoBehaviour
     public static int currentTouchID = -100;
 
     public bool useTouch = true;
-    public bool useMouse = true;
 
     public Camera cachedCamera { get { return GetComponent<Camera>(); } }
 
@@ -69,13 +63,10 @@ public class UICamera : MonoBehaviour
         try
         {
             Notify(go, "OnPress", true);
-            touch.dragged = go;
             Notify(go, "OnDragStart", null);
-            touch.delta = delta;
             touch.totalDelta = delta;
             touch.pos += delta;
             hoveredObject = dropTarget;
-            touch.current = dropTarget;
             Notify(go, "OnDrag", delta);
             Notify(go, "OnDragEnd", null);
             Notify(go, "OnPress", false);
@@ -94,7 +85,7 @@ public class UICamera : MonoBehaviour
         if (cam != null) currentCamera = cam;
         else if (currentCamera == null) currentCamera = Camera.main;
         currentTouchID = -1;
-        currentTouch = new MouseOrTouch { current = go, pressed = go, pressedCam = currentCamera };
+        currentTouch = new MouseOrTouch();
         if (currentCamera != null) currentTouch.pos = currentCamera.WorldToScreenPoint(go.transform.position);
         hoveredObject = go;
         return currentTouch;
@@ -120,7 +111,6 @@ public class UIEventListener : MonoBehaviour
     public delegate void VoidDelegate(GameObject go);
     public delegate void BoolDelegate(GameObject go, bool state);
 
-    public object parameter;
     public VoidDelegate onClick;
     public BoolDelegate onPress;
 

@@ -205,8 +205,6 @@ public class UICenterOnChild : MonoBehaviour
     UIScrollView mScrollView;
     GameObject mCenteredObject;
 
-    public GameObject centeredObject { get { return mCenteredObject; } }
-
     void Start()
     {
         UIScrollView sv = NGUITools.FindInParents<UIScrollView>(gameObject);

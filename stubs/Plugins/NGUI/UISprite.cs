@@ -14,7 +14,6 @@ public abstract class UIBasicSprite : UIWidget
 
 public class UISprite : UIBasicSprite
 {
-    public UIAtlas atlas;
     protected string mSpriteName;
 
     public string spriteName

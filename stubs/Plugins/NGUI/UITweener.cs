@@ -24,13 +24,6 @@ public abstract class UITweener : MonoBehaviour
     bool mStarted;
     float mWait;
 
-    public float tweenFactor { get { return mFactor; } }
-
-    public AnimationOrTween.Direction direction
-    {
-        get { return mDirection < 0f ? AnimationOrTween.Direction.Reverse : AnimationOrTween.Direction.Forward; }
-    }
-
     // Advances by this frame's time: the delay first, then duration per unit of factor.
     void Update()
     {
@@ -125,15 +118,9 @@ public class TweenPosition : UITweener
     public Vector3 from;
     public Vector3 to;
 
-    public Vector3 value
-    {
-        get { return transform.localPosition; }
-        set { transform.localPosition = value; }
-    }
-
     protected override void OnUpdate(float factor, bool isFinished)
     {
-        value = from * (1f - factor) + to * factor;
+        transform.localPosition = from * (1f - factor) + to * factor;
     }
 }
 
@@ -142,15 +129,9 @@ public class TweenScale : UITweener
     public Vector3 from = Vector3.one;
     public Vector3 to = Vector3.one;
 
-    public Vector3 value
-    {
-        get { return transform.localScale; }
-        set { transform.localScale = value; }
-    }
-
     protected override void OnUpdate(float factor, bool isFinished)
     {
-        value = from * (1f - factor) + to * factor;
+        transform.localScale = from * (1f - factor) + to * factor;
     }
 }
 
@@ -159,27 +140,11 @@ public class TweenAlpha : UITweener
     public float from = 1f;
     public float to = 1f;
 
-    float mValue = 1f;
-
-    // The alpha of the widget or panel on this object.
-    public float value
-    {
-        get
-        {
-            UIRect rect = GetComponent<UIRect>();
-            return rect != null ? rect.alpha : mValue;
-        }
-        set
-        {
-            mValue = value;
-            UIRect rect = GetComponent<UIRect>();
-            if (rect != null) rect.alpha = value;
-        }
-    }
-
+    // Sets the alpha of the widget or panel on this object.
     protected override void OnUpdate(float factor, bool isFinished)
     {
-        value = Mathf.Lerp(from, to, factor);
+        UIRect rect = GetComponent<UIRect>();
+        if (rect != null) rect.alpha = Mathf.Lerp(from, to, factor);
     }
 }
 

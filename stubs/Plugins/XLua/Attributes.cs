@@ -7,14 +7,12 @@ namespace XLua
 
     public class LuaCallCSharpAttribute : Attribute
     {
-        public GenFlag Flag { get; private set; }
-        public LuaCallCSharpAttribute(GenFlag flag = GenFlag.No) { Flag = flag; }
+        public LuaCallCSharpAttribute(GenFlag flag = GenFlag.No) { }
     }
 
     public class GCOptimizeAttribute : Attribute
     {
-        public OptimizeFlag Flag { get; private set; }
-        public GCOptimizeAttribute(OptimizeFlag flag = OptimizeFlag.Default) { Flag = flag; }
+        public GCOptimizeAttribute(OptimizeFlag flag = OptimizeFlag.Default) { }
     }
 
     [AttributeUsage(AttributeTargets.Method)]

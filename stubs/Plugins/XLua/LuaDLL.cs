@@ -56,7 +56,6 @@ namespace XLua.LuaDLL
         [DllImport(LIB)] static extern int lua_pcallk(IntPtr L, int nargs, int nresults, int errfunc, IntPtr ctx, IntPtr k);
         [DllImport(LIB)] static extern int luaL_loadbufferx(IntPtr L, byte[] buff, UIntPtr sz, string name, string mode);
         [DllImport(LIB)] internal static extern int luaL_ref(IntPtr L, int t);
-        [DllImport(LIB)] internal static extern void luaL_unref(IntPtr L, int t, int r);
 
         public static int lua_pcall(IntPtr L, int nArgs, int nResults, int errfunc)
         {

@@ -98,12 +98,10 @@ return ERR,
     public class LuaTable
     {
         internal readonly int luaReference;
-        internal readonly LuaEnv luaEnv;
 
-        public LuaTable(int reference, LuaEnv luaenv)
+        public LuaTable(int reference)
         {
             luaReference = reference;
-            luaEnv = luaenv;
         }
     }
 

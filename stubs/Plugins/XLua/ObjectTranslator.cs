@@ -184,7 +184,7 @@ namespace XLua
         // A table becomes a LuaTable, or is copied into an array, list, dictionary or object with the same fields.
         object TableTo(IntPtr L, int idx, Type t)
         {
-            if (t == typeof(object) || t == typeof(LuaTable)) return new LuaTable(Ref(L, idx), luaEnv);
+            if (t == typeof(object) || t == typeof(LuaTable)) return new LuaTable(Ref(L, idx));
             if (t.IsArray || t.IsInterface || t.IsAbstract)
             {
                 Type e = t.IsArray ? t.GetElementType() : t.IsGenericType ? t.GetGenericArguments()[0] : typeof(object);

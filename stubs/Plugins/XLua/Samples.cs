@@ -9,7 +9,6 @@ public class Helloworld
     public static Vector3 AAA;
     public Action act;
     public MyDelegate md;
-    public LuaTable cc;
     int calls;
 
     // How many times Foo and TestMd have run.
@@ -33,10 +32,8 @@ public class Helloworld
         if (act != null) act();
     }
 
-    public void CallCC(LuaTable t)
-    {
-        cc = t;
-    }
+    // Lua hands over a table; nothing here reads it.
+    public void CallCC(LuaTable t) { }
 }
 
 public class HotfixCalc

@@ -1,4 +1,4 @@
-// Stand-in for iTween: MoveTo (position or path), RotateTo, ShakePosition and ValueTo run over frames, then send "oncomplete".
+// Stand-in for iTween: MoveTo (position or path), RotateTo and ShakePosition run over frames, then send "oncomplete".
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -18,7 +18,7 @@ public class iTween : MonoBehaviour
 		easeOutBounce,
 	}
 
-	enum Kind { Move, Rotate, Shake, Value }
+	enum Kind { Move, Rotate, Shake }
 
 	Kind kind;
 	Hashtable args;
@@ -28,7 +28,6 @@ public class iTween : MonoBehaviour
 	Vector3[] points;
 	Quaternion fromRot, toRot;
 	Vector3 shakeAmount, shakeOrigin;
-	float fromValue, toValue;
 
 	public static Hashtable Hash(params object[] args)
 	{
@@ -40,7 +39,6 @@ public class iTween : MonoBehaviour
 	public static void MoveTo(GameObject target, Hashtable args) { Launch(target, args, Kind.Move); }
 	public static void RotateTo(GameObject target, Hashtable args) { Launch(target, args, Kind.Rotate); }
 	public static void ShakePosition(GameObject target, Hashtable args) { Launch(target, args, Kind.Shake); }
-	public static void ValueTo(GameObject target, Hashtable args) { Launch(target, args, Kind.Value); }
 
 	// Stops every tween running on the object where it stands.
 	public static void Stop(GameObject target)
@@ -112,10 +110,6 @@ public class iTween : MonoBehaviour
 				shakeOrigin = Pos;
 				shakeAmount = args.ContainsKey("amount") ? (Vector3)args["amount"] : Vector3.zero;
 				break;
-			case Kind.Value:
-				fromValue = Convert.ToSingle(args["from"]);
-				toValue = Convert.ToSingle(args["to"]);
-				break;
 		}
 	}
 
@@ -147,9 +141,6 @@ public class iTween : MonoBehaviour
 				if (t >= 1f) { Pos = shakeOrigin; break; }
 				float f = 1f - t;
 				Pos = shakeOrigin + new Vector3(shakeAmount.x * UnityEngine.Random.Range(-1f, 1f), shakeAmount.y * UnityEngine.Random.Range(-1f, 1f), shakeAmount.z * UnityEngine.Random.Range(-1f, 1f)) * f;
-				break;
-			case Kind.Value:
-				Send("onupdate", fromValue + (toValue - fromValue) * e);
 				break;
 		}
 	}

@@ -18,7 +18,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
     public sealed class ContextMenuAttribute : Attribute
     {
-        public readonly string menuItem;
-        public ContextMenuAttribute(string itemName) { menuItem = itemName; }
+        public ContextMenuAttribute(string itemName) { }
     }
 }

@@ -8,6 +8,6 @@ namespace UnityEngine
     public enum QueueMode { CompleteOthers = 0 }
     public enum TextAnchor { UpperLeft = 0, UpperRight = 2 }
     public enum TextureWrapMode { Repeat = 0 }
-    public enum NavMeshPathStatus { PathComplete = 0, PathPartial = 1, PathInvalid = 2 }
-    public enum KeyCode { None = 0, Escape = 27, M = 109 }
+    public enum NavMeshPathStatus { PathComplete = 0, PathInvalid = 2 }
+    public enum KeyCode { Escape = 27, M = 109 }
 }

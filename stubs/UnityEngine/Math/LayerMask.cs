@@ -13,13 +13,6 @@ namespace UnityEngine
             { "World", 8 }, { "GUI", 10 }, { "missionMap", 13 }, { "guideGUI", 14 }, { "guideMidGUI", 17 },
         };
 
-        int m_Mask;
-
-        public int value { get { return m_Mask; } set { m_Mask = value; } }
-
-        public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
-        public static implicit operator LayerMask(int intVal) { LayerMask m; m.m_Mask = intVal; return m; }
-
         public static int NameToLayer(string layerName)
         {
             int layer;

@@ -18,13 +18,6 @@ namespace UnityEngine
 
         public static float Min(float a, float b) { return a < b ? a : b; }
         public static int Min(int a, int b) { return a < b ? a : b; }
-        public static float Min(params float[] values)
-        {
-            if (values.Length == 0) return 0f;
-            float m = values[0];
-            for (int i = 1; i < values.Length; i++) if (values[i] < m) m = values[i];
-            return m;
-        }
         public static int Min(params int[] values)
         {
             if (values.Length == 0) return 0;
@@ -34,20 +27,6 @@ namespace UnityEngine
         }
         public static float Max(float a, float b) { return a > b ? a : b; }
         public static int Max(int a, int b) { return a > b ? a : b; }
-        public static float Max(params float[] values)
-        {
-            if (values.Length == 0) return 0f;
-            float m = values[0];
-            for (int i = 1; i < values.Length; i++) if (values[i] > m) m = values[i];
-            return m;
-        }
-        public static int Max(params int[] values)
-        {
-            if (values.Length == 0) return 0;
-            int m = values[0];
-            for (int i = 1; i < values.Length; i++) if (values[i] > m) m = values[i];
-            return m;
-        }
 
         // Round is to nearest even on .5, as in Unity.
         public static float Round(float f) { return (float)Math.Round(f); }
@@ -58,7 +37,6 @@ namespace UnityEngine
         public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
 
         public static float Clamp(float value, float min, float max) { return value < min ? min : (value > max ? max : value); }
-        public static int Clamp(int value, int min, int max) { return value < min ? min : (value > max ? max : value); }
         public static float Clamp01(float value) { return value < 0f ? 0f : (value > 1f ? 1f : value); }
 
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Rect, Ray and Ray2D.
+// Stand-in for Unity's Rect and Ray.
 using System.Globalization;
 
 namespace UnityEngine
@@ -25,15 +25,5 @@ namespace UnityEngine
         public Vector3 direction { get { return m_Direction; } set { m_Direction = value.normalized; } }
 
         public override string ToString() { return "Origin: " + m_Origin + ", Dir: " + m_Direction; }
-    }
-
-    public struct Ray2D
-    {
-        Vector2 m_Origin, m_Direction;
-
-        public Ray2D(Vector2 origin, Vector2 direction) { m_Origin = origin; m_Direction = direction.normalized; }
-
-        public Vector2 origin { get { return m_Origin; } set { m_Origin = value; } }
-        public Vector2 direction { get { return m_Direction; } set { m_Direction = value.normalized; } }
     }
 }

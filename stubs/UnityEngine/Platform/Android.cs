@@ -1,4 +1,4 @@
-// Stand-in for Unity's Java bridge (AndroidJavaObject/AndroidJavaClass) and Microphone: no Java VM or microphone here, calls are logged and answer defaults.
+// Stand-in for Unity's Java bridge (AndroidJavaObject/AndroidJavaClass) and Microphone: no Java VM or microphone here; calls go to a Java-side stand-in if one is set, else are logged and answer defaults.
 using System;
 
 namespace UnityEngine
@@ -9,8 +9,12 @@ namespace UnityEngine
 
         internal AndroidJavaObject(string className) { javaName = className; }
 
+        /// <summary>A Java-side stand-in (e.g. a vendor SDK's) may take the calls: (object name, method, args).</summary>
+        public static Action<string, string, object[]> javaSide;
+
         public void Call(string methodName, params object[] args)
         {
+            if (javaSide != null) { javaSide(javaName, methodName, args); return; }
             Debug.Log("AndroidJavaObject " + javaName + "." + methodName + ": no Java VM, call ignored");
         }
 

@@ -1,13 +1,12 @@
 // Stand-in for Unity's Application: paths, platform facts and level loading through a loader the player registers.
 using System;
-using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine
 {
     public enum RuntimePlatform { WindowsEditor = 7, WindowsPlayer = 2, Android = 11, LinuxPlayer = 13 }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {
@@ -17,7 +16,6 @@ namespace UnityEngine
         public static Action quitHandler;
 
         static string persistent;
-        static readonly List<string> levels = new List<string>();
 
         public static string dataPath { get { return Path.Combine(Directory.GetCurrentDirectory(), "Assets"); } }
         public static string streamingAssetsPath { get { return dataPath + "/StreamingAssets"; } }
@@ -49,8 +47,6 @@ namespace UnityEngine
         public static int targetFrameRate { get; set; } = -1;
 
         public static string loadedLevelName { get; private set; } = string.Empty;
-        /// <summary>Index of the loaded level in the order levels were first loaded.</summary>
-        public static int loadedLevel { get { return levels.IndexOf(loadedLevelName); } }
 
         public static void Quit()
         {
@@ -73,11 +69,7 @@ namespace UnityEngine
             if (!additive) PlayerLoop.DestroySceneObjects();
             Action run = () =>
             {
-                if (!additive)
-                {
-                    loadedLevelName = name;
-                    if (!levels.Contains(name)) levels.Add(name);
-                }
+                if (!additive) loadedLevelName = name;
                 if (sceneLoader != null) sceneLoader(name, additive);
                 if (done != null) done.m_Done = true;
             };

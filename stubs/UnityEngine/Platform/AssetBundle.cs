@@ -1,4 +1,5 @@
 // Stand-in for Unity's AssetBundle over plain files: a bundle file is a text list of its assets.
+
 // Each line "<name> <Resources path>" (or just "<Resources path>", named by its last segment) puts the
 // asset at that Resources path into the bundle under that name; '#' starts a comment line.
 using System.Collections.Generic;

@@ -20,8 +20,6 @@ namespace UnityEngine
                 return Encoding.UTF8.GetString(data, skip, data.Length - skip);
             }
         }
-
-        public byte[] bytes { get { return data; } }
     }
 
     public class ScriptableObject : Object
@@ -44,11 +42,9 @@ namespace UnityEngine
         public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
-        /// <summary>
-        /// A file that exists loads as the kind its extension names (.prefab view, .asset settings, anything else
-        /// text). When there is no file: a GameObject or component asks for a blank placeholder, art types
-        /// (Texture, AudioClip, ...) a blank object; text, settings and untyped loads give null.
-        /// </summary>
+        // A file that exists loads as the kind its extension names (.prefab view, .asset settings, anything else
+        // text). When there is no file: a GameObject or component asks for a blank placeholder, art types
+        // (Texture, AudioClip, ...) a blank object; text, settings and untyped loads give null.
         public static Object Load(string path, Type type)
         {
             if (type == null) type = typeof(Object);

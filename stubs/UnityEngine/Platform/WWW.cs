@@ -13,7 +13,6 @@ namespace UnityEngine
         volatile bool done;
         byte[] result;
         string failure;
-        Texture2D tex;
         AudioClip clip;
 
         public WWW(string url) : this(url, null) { }
@@ -101,8 +100,6 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>No image decoding here: a blank texture named after the URL.</summary>
-        public Texture2D texture { get { return tex ?? (tex = Resources.Blank<Texture2D>(url)); } }
         /// <summary>No audio decoding here: a blank clip named after the URL.</summary>
         public AudioClip audioClip { get { return clip ?? (clip = Resources.Blank<AudioClip>(url)); } }
 
