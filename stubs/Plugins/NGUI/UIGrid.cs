@@ -4,6 +4,17 @@ using UnityEngine;
 
 public abstract class UIWidgetContainer : MonoBehaviour
 {
+    // The laid-out children in sibling order (active ones only when hideInactive).
+    protected static List<Transform> ChildList(Transform parent, bool hideInactive)
+    {
+        List<Transform> list = new List<Transform>();
+        for (int i = 0; i < parent.childCount; ++i)
+        {
+            Transform t = parent.GetChild(i);
+            if (!hideInactive || t.gameObject.activeSelf) list.Add(t);
+        }
+        return list;
+    }
 }
 
 // Places children in fixed-size cells, row by row (Horizontal) or column by column (Vertical).
@@ -22,17 +33,7 @@ public class UIGrid : UIWidgetContainer
         Reposition();
     }
 
-    // The laid-out children in sibling order (active ones only when hideInactive).
-    public List<Transform> GetChildList()
-    {
-        List<Transform> list = new List<Transform>();
-        for (int i = 0; i < transform.childCount; ++i)
-        {
-            Transform t = transform.GetChild(i);
-            if (!hideInactive || t.gameObject.activeSelf) list.Add(t);
-        }
-        return list;
-    }
+    public List<Transform> GetChildList() { return ChildList(transform, hideInactive); }
 
     public Transform GetChild(int index)
     {
@@ -101,16 +102,7 @@ public class UITable : UIWidgetContainer
         Reposition();
     }
 
-    public List<Transform> GetChildList()
-    {
-        List<Transform> list = new List<Transform>();
-        for (int i = 0; i < transform.childCount; ++i)
-        {
-            Transform t = transform.GetChild(i);
-            if (!hideInactive || t.gameObject.activeSelf) list.Add(t);
-        }
-        return list;
-    }
+    public List<Transform> GetChildList() { return ChildList(transform, hideInactive); }
 
     public virtual void Reposition()
     {
