@@ -114,12 +114,15 @@ namespace GameServer
 			return Ok(HallUsers(r.Player));
 		}
 
+		// The player first, then up to 5 others: the lobby town (UI/WorldNew) has 5 walkers for other players.
 		List<object> HallUsers(Player self)
 		{
 			var list = new List<object>();
-			foreach (Player p in store.PlayersOn(self.ServerId))
+			var players = new List<Player> { self };
+			foreach (Player p in store.PlayersOn(self.ServerId)) if (p != self) players.Add(p);
+			foreach (Player p in players)
 			{
-				if (list.Count >= 20) break;
+				if (list.Count >= 6) break;
 				list.Add(Obj("uid", p.Uid, "head", p.Str("head"), "recharge", p.Num("recharge"), "nickname", p.Str("nickname"),
 					"cid", p.FirstRoleCid(), "exp", p.Num("exp"), "guildName", p.Str("guildName"), "titleId", p.Str("titleId"),
 					"sword", p.Sword));
@@ -152,13 +155,21 @@ namespace GameServer
 				"bountytask", Obj("taskList", new List<object>(), "taskInfo", new Dictionary<string, object>()),
 				"hallUsers", HallUsers(p),
 				"thirtyDailySign", Obj("signDays", p.Str("signDays").Length > 0 ? p.Str("signDays") : new string('0', 30),
-					"canSignDays", days, "resignCount", 0, "lastDate", p.Num("lastSignDate")),
+					"canSignDays", days, "resignCount", 0, "lastDate", p.Num("lastSignDate"), "thirtydaysData", ThirtyDaysData()),
 				"activitys", new List<object>(),
 				"friendList", new List<object>(),
 				"friendRequestList", new List<object>(),
 				"recommendFriendList", new List<object>(),
 				"broadCastInfos", new List<object>());
 			return Ok(data);
+		}
+
+		// Each day of type_thirtydailySign -> the data id of its reward ("id&count"), as Page30DaySignIn shows it.
+		Dictionary<string, object> ThirtyDaysData()
+		{
+			var d = new Dictionary<string, object>();
+			foreach (string day in T["thirtydailySign"].Ids) d[day] = T["thirtydailySign"].Get(day, "reward").Split('&')[0];
+			return d;
 		}
 
 		// 999 {needRemind?} -> a JSON list of the replies queued for this player, each routed by its own cmd.

@@ -30,20 +30,24 @@ namespace GameServer
 			return Ok(Obj("roleServer", roles, "hotServer", hot, "serverList", list));
 		}
 
-		// 20001 {id, verifyData, deviceName} -> HttpCallBack.OnLogin: the platform account signed in by
-		// the SDK stand-in; loginData is the JSON text the client later sends with 1001.
+		// 20001 -> HttpCallBack.OnLogin: the platform account signed in by the SDK stand-in, sent flat {id, verifyData,
+		// deviceName} (LoginSDK_Vellatro) or nested under "android"/"ios" {openId|uin, ticket|sess, deviceName, channelId}
+		// (VellatroCallback, LoginSDK_iOS); loginData is the JSON text the client later sends with 1001.
 		[Cmd("20001")]
 		object SdkLogin(Request r)
 		{
-			string id = r.Str("id");
+			var nested = (r.Body.ContainsKey("android") ? r.Body["android"] : r.Body.ContainsKey("ios") ? r.Body["ios"] : null) as Dictionary<string, object>;
+			var s = nested == null ? r : new Request { Body = nested };
+			string id = nested == null ? r.Str("id") : s.Str("openId").Length > 0 ? s.Str("openId") : s.Str("uin");
 			if (id.Length == 0) return Info("login_failure");
 			Account a;
 			if (!store.Accounts.TryGetValue(id, out a)) a = store.AddAccount(id, string.Empty, true);
 			if (!a.Sdk) return Info("login_failure");
-			a.Device = r.Str("deviceName");
+			a.Device = s.Str("deviceName");
 			var payload = store.LoginPayload(a, a.Device);
 			payload.Remove("account");
 			payload.Remove("password");
+			if (s.Str("channelId").Length > 0) payload["channelId"] = s.Str("channelId");
 			return Ok(Obj("loginData", MiniJSON.Json.Serialize(payload)));
 		}
 

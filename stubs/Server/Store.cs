@@ -157,7 +157,7 @@ namespace GameServer
 			return p;
 		}
 
-		// A new player, seeded from the tables: starting resources from type_constant, power from
+		// A new player, seeded from the tables: starting resources and tutorial step from type_constant, power from
 		// type_level, and the starting heroes (type_constant "init_heros", else the first type_hero row).
 		Player NewPlayer(string platformId, string serverId)
 		{
@@ -176,7 +176,8 @@ namespace GameServer
 			p.Set("activity", "{}");
 			p.Set("guildName", string.Empty);
 			p.Set("titleId", string.Empty);
-			p.Set("step", string.Empty);
+			// The tutorial step the player starts at (the intro, steps 0_1..0_3, is done when it reads "0_3").
+			p.Set("step", t.Constant("init_step", string.Empty));
 			p.Set("idcard", string.Empty);
 			p.Set("lastFetchTime", 0);
 			p.Set("fetchDays", 0);

@@ -1,0 +1,63 @@
+// Stand-in for the Vellatro Android SDK (the Java side VellatroManager calls through the activity): sign-in answers with the player's account; purchases stay unpaid.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Vellatro
+{
+    public class VellatroSdk : MonoBehaviour
+    {
+        /// <summary>The account the user signs in with (the player's start argument).</summary>
+        public static string account = string.Empty;
+
+        static readonly Queue<KeyValuePair<string, string>> answers = new Queue<KeyValuePair<string, string>>();
+        static bool loginOpen;
+
+        /// <summary>Takes the activity's Java calls; answers reach the "VellatroCallback" object a frame later, as UnitySendMessage does.</summary>
+        public static void Install(string user)
+        {
+            account = user ?? string.Empty;
+            AndroidJavaObject.javaSide = OnJavaCall;
+            GameObject go = new GameObject("VellatroSdk");
+            go.AddComponent<VellatroSdk>();
+            DontDestroyOnLoad(go);
+        }
+
+        static void OnJavaCall(string target, string method, object[] args)
+        {
+            Debug.Log("Vellatro SDK: " + method);
+            string op = MonoSingleton<AssetBundleLoadMgr>.instance.serverSetting.Operator;
+            switch (method)
+            {
+                case "login":
+                    // One sign-in dialog at a time: a second login call while it is open gets no second answer.
+                    if (loginOpen) return;
+                    loginOpen = true;
+                    string token = System.Guid.NewGuid().ToString("N");
+                    Dictionary<string, object> d = new Dictionary<string, object>();
+                    if (op == "102") { d["result"] = "1"; d["uid"] = account; d["session_id"] = token; }
+                    else { d["status"] = "1"; d["UserId"] = account; d["Token"] = token; }
+                    answers.Enqueue(new KeyValuePair<string, string>("OnLoginListener", MiniJSON.Json.Serialize(d)));
+                    break;
+                case "logout":
+                    answers.Enqueue(new KeyValuePair<string, string>("OnLogoutListener", "{\"status\":\"1\"}"));
+                    break;
+                case "purchase":
+                    // Nothing is paid: the SDK sends no pay result (for these operators any pay callback counts as paid).
+                    Debug.Log("Vellatro SDK: purchase not paid");
+                    break;
+            }
+        }
+
+        void Update()
+        {
+            while (answers.Count > 0)
+            {
+                KeyValuePair<string, string> a = answers.Dequeue();
+                if (a.Key == "OnLoginListener") loginOpen = false;
+                GameObject callback = GameObject.Find("VellatroCallback");
+                if (callback == null) Debug.LogError("Vellatro SDK: no VellatroCallback object for " + a.Key);
+                else callback.SendMessage(a.Key, a.Value);
+            }
+        }
+    }
+}

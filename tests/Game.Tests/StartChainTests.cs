@@ -1,0 +1,90 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using GamePlayer;
+using Xunit;
+
+// The start chain through the player's own classes: scene FanChenmi, sign-in through the Vellatro SDK stand-in, server
+// select, the agreement, login (1001), the tables, and the lobby showing what the server stand-in holds for the new user.
+// The client's login URL is fixed to port 8080, so the server stand-in is started there (the test fails at once if the port is taken).
+// The engine stand-in's state is process-wide (objects, Resources cache, current directory), and tests outside the
+// PlayerLoop collection touch it too (LibraryTests sends requests): test classes run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+[Collection("PlayerLoop")]
+public class StartChainTests : IDisposable
+{
+    readonly Process server;
+    readonly string root, oldDir;
+
+    public StartChainTests()
+    {
+        root = AppDomain.CurrentDomain.BaseDirectory;
+        while (!File.Exists(Path.Combine(root, "Game.sln"))) root = Path.GetDirectoryName(root.TrimEnd('/', '\\'));
+        string bin = Path.Combine(root, "stubs/Server/bin");
+        if (!Directory.Exists(bin) || Directory.GetFiles(bin, "Server.exe", SearchOption.AllDirectories).Length == 0)
+            Process.Start(new ProcessStartInfo("dotnet", "build \"" + Path.Combine(root, "stubs/Server/Server.csproj") + "\"") { UseShellExecute = false }).WaitForExit();
+        string exe = Directory.GetFiles(bin, "Server.exe", SearchOption.AllDirectories)[0];
+        // The client's login URL fixes port 8080: if something else holds it, the chain would talk to that instead.
+        try { var probe = new TcpListener(IPAddress.Loopback, 8080); probe.Start(); probe.Stop(); }
+        catch (SocketException) { throw new InvalidOperationException("port 8080 is in use (another server stand-in?): the client's login URL fixes it, so this test needs it free"); }
+        var l = new TcpListener(IPAddress.Loopback, 0);
+        l.Start();
+        int socketPort = ((IPEndPoint)l.LocalEndpoint).Port;
+        l.Stop();
+        string args = "--http 8080 --socket " + socketPort + " --config \"" + Path.Combine(root, "stubs/Server/config") + "\"";
+        bool windows = Path.DirectorySeparatorChar == '\\';
+        var started = new ManualResetEventSlim();
+        server = Process.Start(new ProcessStartInfo(windows ? exe : "mono", windows ? args : "\"" + exe + "\" " + args) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
+        server.OutputDataReceived += (s, e) => { if (e.Data != null && e.Data.Contains("HTTP on")) started.Set(); };
+        server.BeginOutputReadLine();
+        server.BeginErrorReadLine();
+        for (int i = 0; i < 200 && !started.Wait(100) && !server.HasExited; i++) { }
+        if (!started.IsSet)
+        {
+            Dispose();
+            throw new InvalidOperationException("the server stand-in did not start on port 8080 (port taken meanwhile?)");
+        }
+        oldDir = Directory.GetCurrentDirectory();
+        Directory.SetCurrentDirectory(root);
+    }
+
+    public void Dispose()
+    {
+        if (oldDir != null) Directory.SetCurrentDirectory(oldDir);
+        try { if (!server.HasExited) server.Kill(); } catch (InvalidOperationException) { }
+        server.WaitForExit(5000);
+    }
+
+    static string Constant(string root, string key)
+    {
+        foreach (string line in File.ReadAllLines(Path.Combine(root, "stubs/Server/config/type_constant.txt")))
+            if (line.StartsWith(key + "\t")) return line.Split('\t')[1];
+        return null;
+    }
+
+    [Fact]
+    public void NewUserReachesTheLobby()
+    {
+        var log = new StringWriter();
+        var player = new Player(log);
+        player.Start("chain" + Guid.NewGuid().ToString("N").Substring(0, 8));
+        Assert.Contains("page UI Root/FirstLoadingUI (LoginContext)", player.Show());
+        foreach (string line in new[] { "click sysLoginOn", "wait 3", "click OnClickAgree", "click OnClickLogin", "wait 20" })
+            Assert.True(player.Execute(line), line);
+        string show = player.Show();
+        string name = DataSingleton<UserMgr>.instance.GetValue("nickname");
+        Assert.False(string.IsNullOrEmpty(name), show);
+        Assert.Contains("scene MainGUI", show);
+        Assert.Contains("pages shown: PageLobby", show);
+        Assert.Contains("label PageSummonerInformation/Top/Name: " + name, show);
+        Assert.Contains("label PageSummonerInformation/Top/Level: LV1", show);
+        Assert.Contains("label PageSummonerInformation/Top/Gold: " + Constant(root, "init_gold"), show);
+        Assert.Contains("label PageSummonerInformation/Top/Diamond: " + Constant(root, "init_diam"), show);
+        Assert.True(player.Execute("click no/such/path"));
+        Assert.Contains("error: no object or context command no/such/path", log.ToString());
+    }
+}
