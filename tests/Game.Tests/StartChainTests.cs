@@ -14,13 +14,14 @@ using Xunit;
 // PlayerLoop collection touch it too (LibraryTests sends requests): test classes run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-[Collection("PlayerLoop")]
-public class StartChainTests : IDisposable
+// The server stand-in on port 8080 (the client's login URL fixes it), with the repository root as the current directory.
+public sealed class ServerProcess : IDisposable
 {
     readonly Process server;
-    readonly string root, oldDir;
+    public readonly string root;
+    readonly string oldDir;
 
-    public StartChainTests()
+    public ServerProcess()
     {
         root = AppDomain.CurrentDomain.BaseDirectory;
         while (!File.Exists(Path.Combine(root, "Game.sln"))) root = Path.GetDirectoryName(root.TrimEnd('/', '\\'));
@@ -54,17 +55,38 @@ public class StartChainTests : IDisposable
 
     public void Dispose()
     {
+        // The game's objects go with its server, so that later tests run frames without them.
+        foreach (UnityEngine.GameObject go in UnityEngine.Object.FindObjectsOfType<UnityEngine.GameObject>())
+            if (go && go.transform.parent == null) UnityEngine.Object.DestroyImmediate(go);
         if (oldDir != null) Directory.SetCurrentDirectory(oldDir);
         try { if (!server.HasExited) server.Kill(); } catch (InvalidOperationException) { }
         server.WaitForExit(5000);
     }
 
-    static string Constant(string root, string key)
+    public string Constant(string key)
     {
         foreach (string line in File.ReadAllLines(Path.Combine(root, "stubs/Server/config/type_constant.txt")))
             if (line.StartsWith(key + "\t")) return line.Split('\t')[1];
         return null;
     }
+
+    // A new user typed through the start chain to the lobby, as a player would.
+    public static Player ToLobby(StringWriter log)
+    {
+        var player = new Player(log);
+        player.Start("chain" + Guid.NewGuid().ToString("N").Substring(0, 8));
+        foreach (string line in new[] { "click sysLoginOn", "wait 3", "click OnClickAgree", "click OnClickLogin", "wait 20" })
+            Assert.True(player.Execute(line), line);
+        return player;
+    }
+}
+
+[Collection("PlayerLoop")]
+public class StartChainTests : IDisposable
+{
+    readonly ServerProcess server = new ServerProcess();
+
+    public void Dispose() { server.Dispose(); }
 
     [Fact]
     public void NewUserReachesTheLobby()
@@ -82,8 +104,8 @@ public class StartChainTests : IDisposable
         Assert.Contains("pages shown: PageLobby", show);
         Assert.Contains("label PageSummonerInformation/Top/Name: " + name, show);
         Assert.Contains("label PageSummonerInformation/Top/Level: LV1", show);
-        Assert.Contains("label PageSummonerInformation/Top/Gold: " + Constant(root, "init_gold"), show);
-        Assert.Contains("label PageSummonerInformation/Top/Diamond: " + Constant(root, "init_diam"), show);
+        Assert.Contains("label PageSummonerInformation/Top/Gold: " + server.Constant("init_gold"), show);
+        Assert.Contains("label PageSummonerInformation/Top/Diamond: " + server.Constant("init_diam"), show);
         Assert.True(player.Execute("click no/such/path"));
         Assert.Contains("error: no object or context command no/such/path", log.ToString());
     }
