@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// Commands queued for one AI (from other systems or the network) and run on the AI's own update,
-/// one Tick per frame, in the order they came.
+/// Commands queued for one AI and run on the AI's own update, one Tick per frame, in the order they
+/// came. Nothing in this program queues any yet.
 /// </summary>
 public class CommandMng
 {
@@ -13,14 +13,6 @@ public class CommandMng
 	public CommandMng(AI ai)
 	{
 		this.ai = ai;
-	}
-
-	public void Add(Action<AI> command)
-	{
-		if (command != null)
-		{
-			commands.Enqueue(command);
-		}
 	}
 
 	/// <summary>

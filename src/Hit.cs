@@ -21,7 +21,7 @@ public class Hit : State
 		{
 			return;
 		}
-		// The skill in progress is cut off by the reaction.
+		// A unit casting a skill keeps casting; Update hands it back to the targeted state.
 		if (_ai._skillManager != null && _ai._skillManager.IsUsingSkill())
 		{
 			return;

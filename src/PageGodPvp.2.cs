@@ -11,16 +11,16 @@ using System.Collections.Generic;
 /// </summary>
 public class PageGodPvp : TweenPage
 {
-	public const int TeamCount = 3;
-	public const int MaxTeamHeros = 5;
+	const int TeamCount = 3;
+	const int MaxTeamHeros = 5;
 
 	// context.State: what the page shows over the main view.
-	public const int StateMain = 0;
-	public const int StatePreTeam = 1;
-	public const int StateMatch = 2;
-	public const int StateRule = 3;
-	public const int StateLog = 4;
-	public const int StateHistory = 5;
+	const int StateMain = 0;
+	const int StatePreTeam = 1;
+	const int StateMatch = 2;
+	const int StateRule = 3;
+	const int StateLog = 4;
+	const int StateHistory = 5;
 
 	/// <summary>
 	/// Opponent of the coming fight; PageGodPvpFight hands it to GameControl.

@@ -241,7 +241,7 @@ public class PageIAP : TweenPage
 			text = "plane_cx02";
 			break;
 		}
-		Context.BannerBg = (MonoSingleton<ResourceManager>.instance.Load("Textures/" + text, typeof(Texture2D)) as Texture2D);
+		Context.BannerBg = (MonoSingleton<ResourceManager>.instance.Load("Textures/" + text, typeof(Texture2D), false, true) as Texture2D);
 		string timeD = CurrentPData.TimeD;
 		Context.ActivityTime = Tools.GetIapTime(double.Parse(timeD.Split('&')[0]), double.Parse(timeD.Split('&')[1]));
 		string rewardData = CurrentPData.RewardData;

@@ -6,10 +6,7 @@ using System;
 [AttributeUsage(AttributeTargets.Class)]
 public class TableObjectAttribute : Attribute
 {
-	public readonly bool isTable;
-
 	public TableObjectAttribute(bool isTable)
 	{
-		this.isTable = isTable;
 	}
 }

@@ -509,7 +509,7 @@ public static class XLuaHotFixConfig
        , typeof(ChaseAttack), typeof(CharacterSlotBase), typeof(MyCharacterSkillIcon), typeof(PageSettlementExp), typeof(MyCharacterList), typeof(ControlAutoFight), typeof(Ns_Shield), typeof(TestSocket),typeof(ChestSkillModel)
        , typeof(ChangeModer), typeof(PageLordPVPSuccess), typeof(BurningEffectController), typeof(PlayGodPvpUiAnimation), typeof(PageLordPVESettlement), typeof(GainAndDebuffs), typeof(HitEffectFollow), typeof(AIData)
        , typeof(CustomEvent), typeof(SoundController), typeof(AreaLoseTarget),typeof(SummonTimeController), typeof(PageAddBuff), typeof(PvpControllerCameraFollow), typeof(CustomEventObj),typeof(ControlerBossProtectHp),typeof(ChangeBackModel)
-       , typeof(ChangeCameraPosition), typeof(PageWorldBossSettlement), typeof(ControllerStars), typeof(Ns_Fear), typeof(NSummonSKillController), typeof(DropDownObjectModel)
+       , typeof(Hit), typeof(ChangeCameraPosition), typeof(PageWorldBossSettlement), typeof(ControllerStars), typeof(Ns_Fear), typeof(NSummonSKillController), typeof(DropDownObjectModel)
        , typeof(BrushStrange), typeof(DrageRotation), typeof(CommonEffect), typeof(PageMidasSuccess), typeof(HPBar), typeof(DropGoldCoinInforModel), typeof(ResistActionControl), typeof(ChatCharacter),
         typeof(CommonUtil), typeof(ControllerCamera_Pvp) ,typeof(EffectData), typeof(PlaySceneUIAnimation), typeof(ClickSkill), typeof(StoryStructure), typeof(TestDropAndDistribution), typeof(GameSuccessShow),
        typeof(PageProtossSuccess), typeof(LevelPowerUpUIPanel), typeof(AIAndSkillIndex), typeof(ControllerTransforDoor), typeof(OnOpenMonster), typeof(TestClientSocket), typeof(DestroyDropEffect),
