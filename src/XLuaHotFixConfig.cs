@@ -41,6 +41,7 @@ public static class XLuaHotFixConfig
     };
 
     //黑名单, 不生成wrap代码
+    [BlackList]
     public static List<List<string>> BlackList = new List<List<string>>()  {
         new List<string>(){"UnityEngine.WWW", "movie"},
         new List<string>(){"UnityEngine.Texture2D", "alphaIsTransparency"},
@@ -60,6 +61,7 @@ public static class XLuaHotFixConfig
         new List<string>(){"UnityEngine.MonoBehaviour", "runInEditMode"},
     };
     //热补丁配置, 标记[Hotfix]的条目才会被注入
+    [Hotfix(HotfixFlag.Stateless)]
     public static List<Type> StatelessClass = new List<Type>()
     {
         #region 脚本

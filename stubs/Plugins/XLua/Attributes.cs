@@ -15,6 +15,13 @@ namespace XLua
         public GCOptimizeAttribute(OptimizeFlag flag = OptimizeFlag.Default) { }
     }
 
+    public class BlackListAttribute : Attribute { }
+
+    public class HotfixAttribute : Attribute
+    {
+        public HotfixAttribute(HotfixFlag flag = HotfixFlag.Stateless) { }
+    }
+
     [AttributeUsage(AttributeTargets.Method)]
     public class MonoPInvokeCallbackAttribute : Attribute
     {
