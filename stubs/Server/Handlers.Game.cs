@@ -50,15 +50,14 @@ namespace GameServer
 			reply["regtime"] = p.RegTime;
 			reply["talent"] = new List<object>();
 			reply["createNew"] = p.Created ? "1" : "0";
-			if (p.Created) reply["analysisData"] = Obj("uid", p.Uid, "regtime", p.RegTime);
-			// Server settings the client keeps in Constant: type_constant rows of the same id, else these.
-			foreach (var c in new[] {
-				new object[] { "pvp_cd", 600 }, new object[] { "power_cd", 360 }, new object[] { "skill_point_cd", 600 },
-				new object[] { "modify_user_name_cost", 100 }, new object[] { "pvp_time_cost", 90 }, new object[] { "heart_beat", 30 },
-				new object[] { "hunt_battle_time", 120 }, new object[] { "limit_friend_power", 20 }, new object[] { "limit_friend_count", 50 },
-				new object[] { "limit_blacklist_count", 20 }, new object[] { "create_guild_cost", 500 }, new object[] { "modify_guildName_cost", 200 },
-				new object[] { "pve_sweep_diam_cost", 1 }, new object[] { "guild_boss_waitTime", 60 }, new object[] { "guild_into_interval", 10 } })
-				reply[(string)c[0]] = T.ConstantInt((string)c[0], (int)c[1]);
+			// Only its presence is read: it marks a first login.
+			if (p.Created) reply["analysisData"] = p.Uid;
+			// Server settings the client keeps in Constant, sent when type_constant has a row of that id
+			// (else the client keeps its own defaults).
+			foreach (string c in new[] { "pvp_cd", "power_cd", "skill_point_cd", "modify_user_name_cost", "pvp_time_cost", "heart_beat",
+				"hunt_battle_time", "limit_friend_power", "limit_friend_count", "limit_blacklist_count", "create_guild_cost",
+				"modify_guildName_cost", "pve_sweep_diam_cost", "guild_boss_waitTime", "guild_into_interval" })
+				if (T["constant"].Rows.ContainsKey(c)) reply[c] = T.ConstantInt(c, 0);
 			reply["guild_battle_first_open_time"] = settings.StartTime;
 			return reply;
 		}
@@ -70,7 +69,7 @@ namespace GameServer
 			string id = r.Str("idcard");
 			if (r.Str("realName").Length == 0 || !Regex.IsMatch(id, @"^(\d{15}|\d{17}[\dXx])$")) return Info("idcard_error");
 			r.Player.Set("idcard", id);
-			return Ok(Obj("idcard", id));
+			return Ok(id);
 		}
 
 		// 1011 -> HttpCallBack.GetModuleOpenData: pageName -> "1" for every module the player has opened.
@@ -114,7 +113,8 @@ namespace GameServer
 			return Ok(HallUsers(r.Player));
 		}
 
-		// The player first, then up to 5 others: the lobby town (UI/WorldNew) has 5 walkers for other players.
+		// The player first, then up to 5 others: the lobby town (UI/WorldNew) has 5 walkers for other players
+		// (PageLobby.GetLobbyPlayersInfo_Ienum reads these fields).
 		List<object> HallUsers(Player self)
 		{
 			var list = new List<object>();
@@ -124,19 +124,18 @@ namespace GameServer
 			{
 				if (list.Count >= 6) break;
 				list.Add(Obj("uid", p.Uid, "head", p.Str("head"), "recharge", p.Num("recharge"), "nickname", p.Str("nickname"),
-					"cid", p.FirstRoleCid(), "exp", p.Num("exp"), "guildName", p.Str("guildName"), "titleId", p.Str("titleId"),
-					"sword", p.Sword));
+					"cid", p.FirstRoleCid(), "exp", p.Num("exp"), "guildName", p.Str("guildName"), "titleId", p.Str("titleId")));
 			}
 			return list;
 		}
 
-		// 1016 {sword, psword} -> HttpCallBack.SetFightVal: the fight values kept for rankings.
+		// 1016 {sword, psword} -> HttpCallBack.SetFightVal (reads nothing): the fight values kept for rankings.
 		[Cmd("1016")]
 		object FightValue(Request r)
 		{
 			int.TryParse(r.Str("sword"), out r.Player.Sword);
 			int.TryParse(r.Str("psword"), out r.Player.PvpSword);
-			return Ok(Obj("sword", r.Player.Sword, "psword", r.Player.PvpSword));
+			return new Dictionary<string, object>();
 		}
 
 		// 1020 {noticeTxtAdress} -> HttpCallBack.GetAllLoadingPacket: every key it reads unchecked is here.
@@ -157,10 +156,9 @@ namespace GameServer
 				"thirtyDailySign", Obj("signDays", p.Str("signDays").Length > 0 ? p.Str("signDays") : new string('0', 30),
 					"canSignDays", days, "resignCount", 0, "lastDate", p.Num("lastSignDate"), "thirtydaysData", ThirtyDaysData()),
 				"activitys", new List<object>(),
-				"friendList", new List<object>(),
-				"friendRequestList", new List<object>(),
-				"recommendFriendList", new List<object>(),
-				"broadCastInfos", new List<object>());
+				"friendList", FriendList(p),
+				"friendRequestList", RequestList(p),
+				"recommendFriendList", RecommendList(p, 0));
 			return Ok(data);
 		}
 
@@ -176,13 +174,9 @@ namespace GameServer
 		[Cmd("999")]
 		object HeartBeat(Request r)
 		{
-			var list = new List<object>();
-			foreach (var push in r.Player.Pushes)
-			{
-				if (!push.ContainsKey("systime")) push["systime"] = Store.Now();
-				list.Add(push);
-			}
+			var list = new List<object>(r.Player.Pushes);
 			r.Player.Pushes.Clear();
+			foreach (Dictionary<string, object> push in list) push["systime"] = Store.Now();
 			return list;
 		}
 
@@ -200,11 +194,20 @@ namespace GameServer
 		[Cmd("2047")]
 		object ChapterRewards(Request r) { return Ok(new List<object>()); }
 
-		// 2064 -> the player's hero skins; 8887 -> GetUserIAPData (purchases: none, billing answers unpaid)
+		// 2064 -> GetAllHeroSkinData (the player's hero skins)
 		[Cmd("2064")]
 		object Skins(Request r) { return Ok(new List<object>(r.Player.Skins)); }
 
+		// Billing answers unpaid: 8887 -> GetUserIAPData, no purchases; 8998 -> UpdateOrderInfo, no paid order
+		// left to finish (havOld "0"); a purchase (8888 BuyIAP, 8898 order id, 8899/8999 payment result, 8900
+		// the editor's free buy) is refused with the client's own "purchase failed" text, so nothing is granted.
 		[Cmd("8887")]
 		object Purchases(Request r) { return Ok(new List<object>()); }
+
+		[Cmd("8998")]
+		object PendingOrder(Request r) { return Ok(Obj("havOld", "0")); }
+
+		[Cmd("8888"), Cmd("8898"), Cmd("8899"), Cmd("8900"), Cmd("8999")]
+		object Purchase(Request r) { return Info("购买失败"); }
 	}
 }

@@ -44,7 +44,7 @@ namespace GameServer
 			if (!store.Accounts.TryGetValue(id, out a)) a = store.AddAccount(id, string.Empty, true);
 			if (!a.Sdk) return Info("login_failure");
 			a.Device = s.Str("deviceName");
-			var payload = store.LoginPayload(a, a.Device);
+			var payload = store.LoginPayload(a);
 			payload.Remove("account");
 			payload.Remove("password");
 			if (s.Str("channelId").Length > 0) payload["channelId"] = s.Str("channelId");
@@ -59,7 +59,7 @@ namespace GameServer
 			if (!store.Accounts.TryGetValue(r.Str("account"), out a) || a.Sdk) return Info("account_not_exist");
 			if (a.Password != r.Str("password")) return Info("password_error");
 			a.Device = r.Str("device");
-			return Ok(store.LoginPayload(a, a.Device));
+			return Ok(store.LoginPayload(a));
 		}
 
 		// 997 {account?, password?, device, channelId, type, code?} -> HttpCallBack.sysRegister.
@@ -88,7 +88,7 @@ namespace GameServer
 			Account a = store.AddAccount(account, password, false);
 			if (type == "2") a.Phone = account;
 			a.Device = r.Str("device");
-			return Ok(store.LoginPayload(a, a.Device));
+			return Ok(store.LoginPayload(a));
 		}
 
 		// 996 {account, phone, code} -> HttpCallBack.sysBindTelephoneAnUser
@@ -103,7 +103,7 @@ namespace GameServer
 			if (owner != null && owner != a) return Info("phone_bound");
 			if (!TakeCode(phone, r.Str("code"))) return Info("code_error");
 			a.Phone = phone;
-			return Ok(store.LoginPayload(a, a.Device));
+			return Ok(store.LoginPayload(a));
 		}
 
 		// 995 {newPassword, phone, code} -> HttpCallBack.sysCorrectPassword
@@ -115,7 +115,7 @@ namespace GameServer
 			if (!ValidPassword(r.Str("newPassword"))) return Info("password_format_error");
 			if (!TakeCode(a.Phone, r.Str("code"))) return Info("code_error");
 			a.Password = r.Str("newPassword");
-			return Ok(store.LoginPayload(a, a.Device));
+			return Ok(store.LoginPayload(a));
 		}
 
 		// 994 {phone, isFindPW} -> HttpCallBack.sysSendTelephoneMessage: result "1" when a code was sent.

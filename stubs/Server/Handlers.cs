@@ -45,8 +45,6 @@ namespace GameServer
 
 		Tables T { get { return store.Tables; } }
 
-		public IEnumerable<string> Cmds { get { return table.Keys; } }
-
 		// /va_cent/request (login server) needs no player; /va (game server) needs uid + token, except 1001.
 		public object Handle(string cmd, Dictionary<string, object> body, bool gameServer)
 		{
@@ -98,28 +96,13 @@ namespace GameServer
 			return reply;
 		}
 
-		static Dictionary<string, object> Ok(object data)
-		{
-			var d = new Dictionary<string, object>();
-			d["data"] = data;
-			return d;
-		}
+		static Dictionary<string, object> Ok(object data) { return Obj("data", data); }
 
 		// A refusal the client shows as a tip (HandleResponseData "infocode").
-		static Dictionary<string, object> Info(string code)
-		{
-			var d = new Dictionary<string, object>();
-			d["infocode"] = code;
-			return d;
-		}
+		static Dictionary<string, object> Info(string code) { return Obj("infocode", code); }
 
 		// A refusal the client answers with an alert and a logout (HandleResponseData "errcode").
-		static Dictionary<string, object> Err(string code)
-		{
-			var d = new Dictionary<string, object>();
-			d["errcode"] = code;
-			return d;
-		}
+		static Dictionary<string, object> Err(string code) { return Obj("errcode", code); }
 
 		static Dictionary<string, object> Obj(params object[] kv)
 		{

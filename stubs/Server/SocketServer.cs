@@ -78,6 +78,7 @@ namespace GameServer
 			catch (ObjectDisposedException) { }
 			catch (Exception e) { Log.Write("socket client failed: " + e); }
 			lock (clients) clients.Remove(c);
+			if (c.Uid != null && Bound().TrueForAll(o => o.Uid != c.Uid)) lock (Presence.Bound) Presence.Bound.Remove(c.Uid);
 			c.Tcp.Close();
 			Log.Write("socket: uid " + (c.Uid ?? "-") + " disconnected");
 		}
@@ -95,11 +96,12 @@ namespace GameServer
 					lock (store.Lock) known = uid == "0" || store.PlayersByUid.ContainsKey(uid);
 					if (!known)
 					{
+						// No reply: the client only acts on an echoed bindID.
 						Log.Write("socket: bind refused for unknown uid '" + uid + "'");
-						Send(c, new Dictionary<object, object> { { "cmd", (int)BindSocket }, { "infocode", "bind_failure" } });
 						break;
 					}
 					c.Uid = uid;
+					lock (Presence.Bound) Presence.Bound.Add(uid);
 					Log.Write("socket: uid " + uid + " bound");
 					Send(c, new Dictionary<object, object> { { "cmd", (int)BindSocket }, { "bindID", Get(body, "bindID") } });
 					break;

@@ -65,7 +65,7 @@ namespace GameServer
 		public readonly Dictionary<string, string> SmsCodes = new Dictionary<string, string>();
 		readonly string secret = Guid.NewGuid().ToString("N");
 		readonly Random random = new Random();
-		int nextUid = 10001, nextPlatform = 1, nextRole = 1, nextEquip = 1;
+		int nextUid = 10001, nextPlatform = 1, nextRole = 1;
 
 		public Store(Tables tables) { Tables = tables; }
 
@@ -117,14 +117,14 @@ namespace GameServer
 		}
 
 		// The login payload 998-995 and 20001 hand back (HttpCallBack.sys* copy it into sdkLoginData).
-		public Dictionary<string, object> LoginPayload(Account a, string device)
+		public Dictionary<string, object> LoginPayload(Account a)
 		{
 			string time = Now().ToString();
 			var d = new Dictionary<string, object>();
 			d["account"] = a.Name;
 			d["password"] = a.Password;
 			d["platformId"] = a.PlatformId;
-			d["device"] = device ?? a.Device;
+			d["device"] = a.Device;
 			d["time"] = time;
 			d["sign"] = Sign(a.PlatformId, time);
 			return d;
@@ -179,8 +179,6 @@ namespace GameServer
 			// The tutorial step the player starts at (the intro, steps 0_1..0_3, is done when it reads "0_3").
 			p.Set("step", t.Constant("init_step", string.Empty));
 			p.Set("idcard", string.Empty);
-			p.Set("lastFetchTime", 0);
-			p.Set("fetchDays", 0);
 			string heroList = t.Constant("init_heros", t["hero"].Ids.Count > 0 ? t["hero"].Ids[0] : string.Empty);
 			int slot = 1;
 			foreach (string cid in heroList.Split(new[] { ',', '&', '|' }, StringSplitOptions.RemoveEmptyEntries))
@@ -209,40 +207,27 @@ namespace GameServer
 			r["exp"] = 0;
 			r["starlv"] = t["hero"].Get(cid, "star", "1");
 			r["pos"] = pos;
+			r["defpos"] = pos;
 			var skills = new List<object>();
 			for (int i = 1; i <= 6; i++) if (t["hero"].Get(cid, "skill" + i).Length > 0) skills.Add(1);
 			r["skills"] = MiniJSON.Json.Serialize(skills);
 			r["node"] = 1;
 			r["proexp"] = 0;
-			foreach (string k in new[] { "defpos", "relicPos", "huntPos", "huntEp", "guildPos", "protossPos", "hugemoneyPos", "activityPos", "robPos", "sword" }) r[k] = 0;
-			r["defpos"] = pos;
+			foreach (string k in new[] { "relicPos", "huntPos", "huntEp", "guildPos", "protossPos", "hugemoneyPos", "activityPos", "robPos", "sword" }) r[k] = 0;
 			r["huntHpRate"] = 100;
 			r["skinId"] = string.Empty;
 			r["washAtt"] = "{}";
 			r["washTempAtt"] = "{}";
-			r["washLimits"] = "{}";
+			// Each reroll attribute of the hero's career (type_changeBorn) starts at limit tier 1 (PageHero.RefreshDetailWash reads it).
+			var limits = new Dictionary<string, object>();
+			string career = t["hero"].Get(cid, "career");
+			for (int i = 1; i <= 5; i++) if (t["changeBorn"].Get(career, "att" + i + "Type").Length > 0) limits[t["changeBorn"].Get(career, "att" + i + "Type")] = 1;
+			r["washLimits"] = MiniJSON.Json.Serialize(limits);
 			r["washTempLimits"] = "{}";
 			r["lv"] = 1;
 			r["star"] = r["starlv"];
 			p.Roles.Add(r);
 			return r;
-		}
-
-		public Dictionary<string, object> AddEquip(Player p, string cid)
-		{
-			var e = new Dictionary<string, object>();
-			e["id"] = (nextEquip++).ToString();
-			e["uid"] = p.Uid;
-			e["cid"] = cid;
-			e["rid"] = 0;
-			e["exp"] = 0;
-			e["pos"] = 0;
-			e["soul"] = string.Empty;
-			e["suit"] = string.Empty;
-			e["star"] = 0;
-			e["lossAddRate"] = 0;
-			p.Equips.Add(e);
-			return e;
 		}
 
 		// The columns of src's UserKey enum.

@@ -43,13 +43,6 @@ namespace GameServer
 			return ms.ToArray();
 		}
 
-		public static byte[] GUnzip(byte[] data)
-		{
-			var outMs = new MemoryStream();
-			using (var gz = new GZipInputStream(new MemoryStream(data))) gz.CopyTo(outMs);
-			return outMs.ToArray();
-		}
-
 		// A request body as HttpRequestControl sends it: DES(UTF-8 JSON).
 		public static string ReadRequest(byte[] body)
 		{

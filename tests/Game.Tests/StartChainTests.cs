@@ -21,8 +21,16 @@ public sealed class ServerProcess : IDisposable
     public readonly string root;
     readonly string oldDir;
 
+    // The game's objects (and the singletons on them) go with its server: earlier or later tests start from an empty scene.
+    static void ClearScene()
+    {
+        foreach (UnityEngine.GameObject go in UnityEngine.Object.FindObjectsOfType<UnityEngine.GameObject>())
+            if (go && go.transform.parent == null) UnityEngine.Object.DestroyImmediate(go);
+    }
+
     public ServerProcess()
     {
+        ClearScene();
         root = AppDomain.CurrentDomain.BaseDirectory;
         while (!File.Exists(Path.Combine(root, "Game.sln"))) root = Path.GetDirectoryName(root.TrimEnd('/', '\\'));
         string bin = Path.Combine(root, "stubs/Server/bin");
@@ -55,9 +63,7 @@ public sealed class ServerProcess : IDisposable
 
     public void Dispose()
     {
-        // The game's objects go with its server, so that later tests run frames without them.
-        foreach (UnityEngine.GameObject go in UnityEngine.Object.FindObjectsOfType<UnityEngine.GameObject>())
-            if (go && go.transform.parent == null) UnityEngine.Object.DestroyImmediate(go);
+        ClearScene();
         if (oldDir != null) Directory.SetCurrentDirectory(oldDir);
         try { if (!server.HasExited) server.Kill(); } catch (InvalidOperationException) { }
         server.WaitForExit(5000);

@@ -1,0 +1,169 @@
+// Stand-in for the game server: friends (7100-7103, 7110) and another player's information (7108).
+using System;
+using System.Collections.Generic;
+
+namespace GameServer
+{
+	// Uids bound to the socket server right now: the players shown online.
+	public static class Presence
+	{
+		public static readonly HashSet<string> Bound = new HashSet<string>();
+
+		public static bool Online(string uid) { lock (Bound) return Bound.Contains(uid); }
+	}
+
+	public partial class Handlers
+	{
+		// Per player: friend uid -> team ("0" friend, "1" blacklisted), and the uids asking to become friends.
+		readonly Dictionary<string, Dictionary<string, string>> teams = new Dictionary<string, Dictionary<string, string>>();
+		readonly Dictionary<string, List<string>> requests = new Dictionary<string, List<string>>();
+
+		Dictionary<string, string> TeamsOf(Player p)
+		{
+			Dictionary<string, string> d;
+			if (!teams.TryGetValue(p.Uid, out d)) teams[p.Uid] = d = new Dictionary<string, string>();
+			return d;
+		}
+
+		List<string> RequestsTo(Player p)
+		{
+			List<string> l;
+			if (!requests.TryGetValue(p.Uid, out l)) requests[p.Uid] = l = new List<string>();
+			return l;
+		}
+
+		// A player as a row of the friend lists (UserFriendKey); team only for friends and the blacklist.
+		Dictionary<string, object> FriendRecord(Player p, string team)
+		{
+			long login = p.Num("logintime");
+			string title = p.Str("titleId");
+			var d = Obj("id", p.Uid, "uid", p.Uid, "head", p.Str("head"), "logintime1", login,
+				"logintime", new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddMilliseconds(login).ToLocalTime().ToString("yyyy-MM-dd HH:mm"),
+				"recharge", p.Num("recharge"), "nickname", p.Str("nickname"), "exp", p.Num("exp"), "rank", p.Num("maxrank"),
+				"curSword", p.Sword, "title", string.Empty, "userTitle", title.Length > 0 ? title : "0", "guildName", p.Str("guildName"),
+				"online", Presence.Online(p.Uid) ? "1" : "0");
+			if (team != null)
+			{
+				d["team"] = team;
+				d["givePower"] = "0";
+				d["recedPower"] = "0";
+			}
+			return d;
+		}
+
+		List<object> FriendList(Player p)
+		{
+			var list = new List<object>();
+			foreach (var kv in TeamsOf(p))
+			{
+				Player f;
+				if (store.PlayersByUid.TryGetValue(kv.Key, out f)) list.Add(FriendRecord(f, kv.Value));
+			}
+			return list;
+		}
+
+		List<object> RequestList(Player p)
+		{
+			var list = new List<object>();
+			foreach (string uid in RequestsTo(p))
+			{
+				Player f;
+				if (store.PlayersByUid.TryGetValue(uid, out f)) list.Add(FriendRecord(f, null));
+			}
+			return list;
+		}
+
+		// Up to 5 players of the same server who are neither friends nor asked already; each refresh starts further on.
+		List<object> RecommendList(Player p, int refresh)
+		{
+			var candidates = new List<Player>();
+			foreach (Player o in store.PlayersOn(p.ServerId))
+				if (o != p && !TeamsOf(p).ContainsKey(o.Uid) && !RequestsTo(o).Contains(p.Uid) && !RequestsTo(p).Contains(o.Uid)) candidates.Add(o);
+			var list = new List<object>();
+			for (int i = 0; i < Math.Min(5, candidates.Count); i++)
+				list.Add(FriendRecord(candidates[(refresh * 5 + i) % candidates.Count], null));
+			return list;
+		}
+
+		// 7100 -> GetFriendsData; 7101 -> GetFriendRequestsData; 7110 {refreshCount} -> GetFriendRecommend (data is the list)
+		[Cmd("7100")]
+		object Friends(Request r) { return Ok(Obj("friendList", FriendList(r.Player))); }
+
+		[Cmd("7101")]
+		object FriendRequests(Request r) { return Ok(Obj("friendRequestList", RequestList(r.Player))); }
+
+		[Cmd("7110")]
+		object Recommend(Request r)
+		{
+			int n;
+			int.TryParse(r.Str("refreshCount"), out n);
+			return Ok(RecommendList(r.Player, n));
+		}
+
+		// 7102 {searchText: uid or nickname} -> RequestAddFriend: the target holds the request until it answers (7103).
+		[Cmd("7102")]
+		object AskFriend(Request r)
+		{
+			string text = r.Str("searchText").Trim();
+			Player target = null;
+			foreach (Player o in store.PlayersOn(r.Player.ServerId))
+				if (o.Uid == text || o.Str("nickname") == text) { target = o; break; }
+			if (target == null) return Info("user_not_exist");
+			if (target == r.Player) return Info("cannot_add_self");
+			string team;
+			if (TeamsOf(r.Player).TryGetValue(target.Uid, out team)) return Info(team == "0" ? "already_friend" : "in_black_list");
+			if (TeamsOf(target).TryGetValue(r.Player.Uid, out team) && team == "1") return Info("in_black_list");
+			if (FriendCount(r.Player) >= T.ConstantInt("limit_friend_count", 50)) return Info("friend_count_limit");
+			if (!RequestsTo(target).Contains(r.Player.Uid)) RequestsTo(target).Add(r.Player.Uid);
+			Log.Write("7102: uid " + r.Player.Uid + " asks uid " + target.Uid + " to be friends");
+			return Ok(Obj("targetUid", target.Uid));
+		}
+
+		int FriendCount(Player p)
+		{
+			int n = 0;
+			foreach (string team in TeamsOf(p).Values) if (team == "0") n++;
+			return n;
+		}
+
+		// 7103 {targetUid (-1 = every request), type 1 accept / 0 refuse} -> HandleAddFriend (UserFriendMgr.HandleOneData).
+		[Cmd("7103")]
+		object AnswerFriend(Request r)
+		{
+			Player me = r.Player;
+			bool all = r.Str("targetUid") == "-1", accept = r.Str("type") == "1";
+			var uids = all ? new List<string>(RequestsTo(me)) : new List<string> { r.Str("targetUid") };
+			var added = new List<object>();
+			foreach (string uid in uids)
+			{
+				Player from;
+				if (!RequestsTo(me).Remove(uid) || !store.PlayersByUid.TryGetValue(uid, out from)) continue;
+				if (!accept) continue;
+				if (FriendCount(me) >= T.ConstantInt("limit_friend_count", 50)) return Info("friend_count_limit");
+				TeamsOf(me)[uid] = "0";
+				TeamsOf(from)[me.Uid] = "0";
+				RequestsTo(from).Remove(me.Uid);
+				added.Add(FriendRecord(from, "0"));
+			}
+			Log.Write("7103: uid " + me.Uid + (accept ? " accepts " : " refuses ") + string.Join(",", uids.ToArray()));
+			if (all) return Ok(accept ? Obj("friendInfo", added) : Obj("targetUid", "-1"));
+			var data = Obj("requestUid", r.Str("targetUid"));
+			if (added.Count > 0) data["friendInfo"] = added[0];
+			return Ok(data);
+		}
+
+		// 7108 {targetUid, title} -> LookFriendDetailInfo (PageLookInfo). roles stays empty: the page reads a shown hero's
+		// level from the viewer's own roster (UserRolesMgr.GetHeroLevel), where another player's hero ids are unknown.
+		[Cmd("7108")]
+		object LookInfo(Request r)
+		{
+			Player target;
+			if (!store.PlayersByUid.TryGetValue(r.Str("targetUid"), out target)) return Info("user_not_exist");
+			var data = FriendRecord(target, null);
+			data["title"] = r.Str("title");
+			data["openFight"] = false;
+			data["roles"] = new List<object>();
+			return Ok(data);
+		}
+	}
+}

@@ -1,0 +1,152 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using GamePlayer;
+using Xunit;
+
+// J34 friends and look-info, J35 chat: a lobby player drives the friends page (7100-7110), another player's information
+// (7108) and the chat window (socket 101); two more players live only on the server (raw wire), one bound to the socket.
+public sealed class ChatJobFixture : IDisposable
+{
+    public readonly ServerProcess Server = new ServerProcess();
+    public readonly StringWriter Log = new StringWriter();
+    public readonly Player Player;
+    public readonly Dictionary<string, object> B, C;
+    public readonly TcpClient BSocket;
+
+    public ChatJobFixture()
+    {
+        try
+        {
+            B = Register();
+            C = Register();
+            var servers = (Dictionary<string, object>)Raw("http://127.0.0.1:8080/va_cent/request", new Dictionary<string, object> { { "cmd", "20000" }, { "isDevelop", 1 } })["data"];
+            int socketPort = int.Parse(((Dictionary<string, object>)((List<object>)servers["serverList"])[0])["socketPort"].ToString());
+            BSocket = new TcpClient("127.0.0.1", socketPort);
+            SocketSend(BSocket, 1, new Dictionary<object, object> { { "uid", B["uid"] }, { "bindID", "b" } });
+            Assert.Equal("b", SocketRead(BSocket)["bindID"]);
+            Player = ServerProcess.ToLobby(Log);
+        }
+        catch
+        {
+            Dispose();
+            throw;
+        }
+    }
+
+    public void Dispose() { if (BSocket != null) BSocket.Close(); Server.Dispose(); }
+
+    // A tourist account (997) logged in to server 1 (1001): the user data, with its token.
+    static Dictionary<string, object> Register()
+    {
+        var reg = Raw("http://127.0.0.1:8080/va_cent/request", new Dictionary<string, object> { { "cmd", "997" }, { "type", "1" } });
+        var user = Raw("http://127.0.0.1:8080/va", new Dictionary<string, object> { { "cmd", "1001" }, { "loginData", MiniJSON.Json.Serialize(reg["data"]) }, { "serverId", "1" } });
+        var data = (Dictionary<string, object>)user["data"];
+        data["token"] = user["token"];
+        return data;
+    }
+
+    public static Dictionary<string, object> Raw(string url, Dictionary<string, object> body)
+    {
+        byte[] reply = new WebClient().UploadData(url, Tools.EncryptToBytes(MiniJSON.Json.Serialize(body), "CHANGEME"));
+        return MiniJSON.Json.Deserialize(FileCompression.GZIPDecompressBytesToString(Tools.DecryptBytesToBytes(reply, "CHANGEME"))) as Dictionary<string, object>;
+    }
+
+    // A request as player u sends it to the game server.
+    public static Dictionary<string, object> As(Dictionary<string, object> u, string cmd)
+    {
+        return Raw("http://127.0.0.1:8080/va", new Dictionary<string, object> { { "cmd", cmd }, { "uid", u["uid"] }, { "token", u["token"] } });
+    }
+
+    static void SocketSend(TcpClient c, short cmd, Dictionary<object, object> body)
+    {
+        ByteBuffer payload = ByteBuffer.Allocate(100);
+        payload.WriteShort(cmd);
+        ByteUtil.Serialize(body, payload);
+        byte[] p = payload.ToArray();
+        ByteBuffer frame = ByteBuffer.Allocate(p.Length + 5);
+        frame.WriteInt(p.Length + 1);
+        frame.WriteBytes(p);
+        frame.WriteByte(10);
+        byte[] bytes = frame.ToArray();
+        c.GetStream().Write(bytes, 0, bytes.Length);
+    }
+
+    public static Dictionary<object, object> SocketRead(TcpClient c)
+    {
+        c.ReceiveTimeout = 5000;
+        var head = new byte[4];
+        ReadFully(c.GetStream(), head);
+        var body = new byte[(head[0] << 24) | (head[1] << 16) | (head[2] << 8) | head[3]];
+        ReadFully(c.GetStream(), body);
+        ByteBuffer buf = ByteBuffer.Allocate(body.Length);
+        buf.WriteBytes(body);
+        return ByteUtil.Unserialize(buf) as Dictionary<object, object>;
+    }
+
+    static void ReadFully(Stream s, byte[] buf)
+    {
+        for (int got = 0, n; got < buf.Length; got += n)
+            if ((n = s.Read(buf, got, buf.Length - got)) <= 0) throw new EndOfStreamException();
+    }
+}
+
+[Collection("PlayerLoop")]
+public class ChatJobTests : IClassFixture<ChatJobFixture>
+{
+    readonly ChatJobFixture f;
+
+    public ChatJobTests(ChatJobFixture f) { this.f = f; }
+
+    void Do(params string[] lines)
+    {
+        foreach (string line in lines) Assert.True(f.Player.Execute(line), line);
+        Assert.DoesNotContain("error:", f.Log.ToString());
+    }
+
+    // The friends page from the lobby's button, on one of its tabs (a touch on that tab button).
+    void FriendsTab(int tab)
+    {
+        Do("click PageLobby/Bottom/Friend", "wait 1");
+        PageFriends page = (PageFriends)MonoSingleton<MainPageMgr>.instance.pageFriends;
+        Assert.True(UICamera.Click(page.tabButtons[tab - 1].tabButton.gameObject));
+        Do("wait 1");
+    }
+
+    [Fact]
+    public void FriendsPageAsksForRecommendationsAndAddsAFriend()
+    {
+        FriendsTab(4);
+        Do("click pageFriendsCtx.OnClickRefreshRecommend", "wait 2");
+        Assert.Contains("label PageFriends/Recommend/Scroll/Grid/000/Name: " + f.B["nickname"], f.Player.Show());
+        Do("type PageFriends/AddPanel/Input " + f.C["nickname"], "click PageFriends/AddPanel/Confirm", "wait 2");
+        var requests = (List<object>)((Dictionary<string, object>)ChatJobFixture.As(f.C, "7101")["data"])["friendRequestList"];
+        Assert.Contains(requests, o => ((Dictionary<string, object>)o)["uid"].ToString() == DataSingleton<UserMgr>.instance.GetValue("uid"));
+    }
+
+    [Fact]
+    public void LookInfoShowsAnotherPlayer()
+    {
+        FriendsTab(4);
+        Do("click PageFriends/Recommend/Scroll/Grid/000/LookInfo", "wait 2");
+        string show = f.Player.Show();
+        Assert.Contains("label PageLookInfo/Name: " + f.B["nickname"], show);
+        Assert.Contains("label PageLookInfo/Level: LV1", show);
+    }
+
+    [Fact]
+    public void PrivateChatReachesTheOtherPlayerAndShowsInTheChatList()
+    {
+        FriendsTab(4);
+        Do("click PageFriends/Recommend/Scroll/Grid/000/LookInfo", "wait 2", "click PageLookInfo/PrivateChat", "wait 1",
+            "type PageLobby/Chat/Window/Input hello there", "click PageLobby/Chat/Window/Send", "wait 2");
+        Dictionary<object, object> got = ChatJobFixture.SocketRead(f.BSocket);
+        Assert.Equal("hello there", got["msg"]);
+        Assert.Equal("4", got["channel"]);
+        string show = f.Player.Show();
+        Assert.Contains("list PageLobby/Chat/Window/Scroll/Table (pageLobbyCtx.chatCtx.ChatItems): 1 items", show);
+        Assert.Contains("hello there", show);
+    }
+}

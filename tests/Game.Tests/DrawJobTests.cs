@@ -1,0 +1,113 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using GamePlayer;
+using Xunit;
+
+// J9 (draw, hero reveal) and J39 (normal store) from the lobby, as the player drives the pages; one lobby for both.
+public sealed class DrawJobFixture : IDisposable
+{
+    public readonly ServerProcess Server = new ServerProcess();
+    public readonly StringWriter Log = new StringWriter();
+    public readonly Player Player;
+
+    public DrawJobFixture() { Player = ServerProcess.ToLobby(Log); }
+
+    public void Dispose() { Server.Dispose(); }
+}
+
+[Collection("PlayerLoop")]
+public class DrawJobTests : IClassFixture<DrawJobFixture>
+{
+    const string Pages = "UI Root/Camera/MainPageMgr/";
+    readonly DrawJobFixture f;
+
+    public DrawJobTests(DrawJobFixture f) { this.f = f; }
+
+    void Run(params string[] lines) { foreach (string l in lines) Assert.True(f.Player.Execute(l), l); }
+
+    static int Gold { get { return int.Parse(DataSingleton<UserMgr>.instance.GetValue("gold")); } }
+    static int Diam { get { return int.Parse(DataSingleton<UserMgr>.instance.GetValue("diam")); } }
+
+    static HashSet<string> RoleCids()
+    {
+        var cids = new HashSet<string>();
+        foreach (var role in DataSingleton<UserRolesMgr>.instance.IdDataDic.Values) cids.Add(role["cid"]);
+        return cids;
+    }
+
+    [Fact]
+    public void FreeDrawGivesANewHeroThenADrawIsPaid()
+    {
+        Run("click pageLobbyCtx.OnClickLucky", "wait 2");
+        string show = f.Player.Show();
+        Assert.Contains("PageLucky", show.Substring(show.IndexOf("pages shown:")));
+        Assert.Contains("label PageLucky/Boxes/Grid/000/Tip2: 可免费开启：5/5", show);
+        HashSet<string> before = RoleCids();
+        int gold = Gold;
+
+        Run("click " + Pages + "PageLucky/Boxes/Grid/000/OnClickOpenDetail", "click " + Pages + "PageLucky/Detail/OnClickOpenOne", "wait 5");
+        HashSet<string> after = RoleCids();
+        after.ExceptWith(before);
+        Assert.Single(after);
+        string cid = new List<string>(after)[0];
+        show = f.Player.Show();
+        Assert.Contains("label PageGetHero/Name: " + DataSingleton<RoleMgr>.instance._GetValueByPropertyName(cid, "name"), show);
+        Assert.Contains("后免费", show);
+        Assert.Equal(gold, Gold);
+        Run("click pageGetHeroCtx.OnClickMask", "wait 2");
+        Assert.Contains("list PageLucky/Detail/OneRewards/Grid (OneRewards): 1 items", f.Player.Show());
+
+        // The server holds the hero: its role list (2001) replaces the client's.
+        MonoSingleton<HttpRequestControl>.instance.SendRequest("2001", null, true);
+        Run("wait 1");
+        Assert.Contains(cid, RoleCids());
+
+        // The next draw of the box waits for its free time, so it is paid (type_raffle price of box 1 in gold).
+        int roles = RoleCids().Count, stones = DataSingleton<UserMgr>.instance.GetItemCtn("122131") + DataSingleton<UserMgr>.instance.GetItemCtn("122132");
+        Run("click " + Pages + "PageLucky/Detail/OnClickOpenOne", "wait 5", "click pageGetHeroCtx.OnClickMask", "wait 2");
+        Assert.Equal(gold - 500, Gold);
+        int stonesNow = DataSingleton<UserMgr>.instance.GetItemCtn("122131") + DataSingleton<UserMgr>.instance.GetItemCtn("122132");
+        Assert.True(RoleCids().Count == roles + 1 || stonesNow > stones, f.Player.Show());
+        Assert.Contains("label PageSummonerInformation/Top/Gold: " + (gold - 500), f.Player.Show());
+    }
+
+    [Fact]
+    public void StoreSellsForGoldAndRefusesWhenShort()
+    {
+        Run("click pageLobbyCtx.OnClickStore", "wait 2");
+        string show = f.Player.Show();
+        Assert.Contains("list PageStore/ScrollView/Grid (pageStoreCtx.StoreItemCollection): 3 items", show);
+        StoreItemCtx first = MonoSingleton<MainPageMgr>.instance.Context.pageStoreCtx.StoreItemCollection.GetItem(0);
+        Assert.Equal(1, first.PriceType);
+        int gold = Gold, have = DataSingleton<UserMgr>.instance.GetItemCtn(first.CID);
+
+        Run("click " + Pages + "PageStore/ScrollView/Grid/000/ClickBuy", "wait 1", "click pageStoreItemInfoCtx.Buy", "wait 2");
+        Assert.Equal(gold - first.price, Gold);
+        Assert.True(DataSingleton<UserMgr>.instance.GetItemCtn(first.CID) > have);
+        Assert.Contains("label PageSummonerInformation/Top/Gold: " + (gold - first.price), f.Player.Show());
+
+        // The server holds the sale: the shelf it sends again marks the row bought.
+        Run("click pageLobbyCtx.OnClickStore", "wait 2");
+        first = MonoSingleton<MainPageMgr>.instance.Context.pageStoreCtx.StoreItemCollection.GetItem(0);
+        Assert.Equal(1, first.StoreItemState);
+
+        // The third slot costs 500 diamonds: the page refuses it, and so does the server when asked anyway.
+        StoreItemCtx dear = MonoSingleton<MainPageMgr>.instance.Context.pageStoreCtx.StoreItemCollection.GetItem(2);
+        int diam = Diam;
+        Assert.True(dear.price > diam);
+        Run("click " + Pages + "PageStore/ScrollView/Grid/002/ClickBuy", "wait 1", "click pageStoreItemInfoCtx.Buy", "wait 1");
+        TextWriter stdout = Console.Out;
+        var replies = new StringWriter();
+        Console.SetOut(replies);
+        try
+        {
+            MonoSingleton<HttpRequestControl>.instance.SendRequest("3002", new Dictionary<string, object> { { "item", dear.id } }, true);
+            Run("wait 2");
+        }
+        finally { Console.SetOut(stdout); }
+        Assert.Contains("\"infocode\":\"diam_not_enough\"", replies.ToString());
+        Assert.Equal(diam, Diam);
+        Assert.Equal(0, DataSingleton<UserMgr>.instance.GetItemCtn(dear.CID));
+    }
+}

@@ -1,0 +1,83 @@
+using System;
+using System.IO;
+using GamePlayer;
+using Xunit;
+
+// J6 (hero level-up with an exp potion) and J13 (selling a bag item) from the lobby, as the player drives the pages.
+public sealed class HeroJobFixture : IDisposable
+{
+    public readonly ServerProcess Server = new ServerProcess();
+    public readonly StringWriter Log = new StringWriter();
+    public readonly Player Player;
+
+    public HeroJobFixture() { Player = ServerProcess.ToLobby(Log); }
+
+    public void Dispose() { Server.Dispose(); }
+}
+
+[Collection("PlayerLoop")]
+public class HeroJobTests : IClassFixture<HeroJobFixture>
+{
+    readonly HeroJobFixture f;
+
+    public HeroJobTests(HeroJobFixture f) { this.f = f; }
+
+    void Run(params string[] lines) { foreach (string l in lines) Assert.True(f.Player.Execute(l), l); }
+
+    static string Shown(string show) { return show.Substring(show.IndexOf("pages shown:")).Split('\n')[0]; }
+
+    static int Items(string id) { return DataSingleton<UserMgr>.instance.GetItemCtn(id); }
+
+    [Fact]
+    public void ExpPotionLevelsTheHeroUp()
+    {
+        Run("click pageLobbyCtx.OnClickHero", "wait 2");
+        string show = f.Player.Show();
+        Assert.Contains("PageHero", Shown(show));
+        Assert.Contains("label PageHero/Info/Level: 1", show);
+        Assert.Contains("label PageHero/Info/Exp: 0/49", show);
+        string hid = MonoSingleton<MainPageMgr>.instance.Context.pageHeroCtx.CurHeroId;
+        int potions = Items("121001");
+
+        // Holding the potion (type_expadd 121001: 100 exp) feeds one; releasing it sends 2013.
+        Run("click pageHeroCtx.pageUpLevelCtx.ExpItemCollection.0.OnPress", "wait 0.5",
+            "click pageHeroCtx.pageUpLevelCtx.ExpItemCollection.0.OnPressUp", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label PageHero/Info/Level: 2", show);
+        Assert.Contains("label PageHero/Info/Exp: 50/99", show);
+        Assert.Contains("label PageHero/PageUpLevel/Grid/000/Count: " + (potions - 1), show);
+        Assert.Equal(potions - 1, Items("121001"));
+
+        // The server holds it: the roles it sends again carry the new exp.
+        DataSingleton<UserRolesMgr>.instance.IdDataDic[hid]["exp"] = "0";
+        MonoSingleton<HttpRequestControl>.instance.SendRequest("2001", null, true);
+        Run("wait 2");
+        Assert.Equal("100", DataSingleton<UserRolesMgr>.instance.IdDataDic[hid]["exp"]);
+    }
+
+    [Fact]
+    public void BagItemIsSoldForGold()
+    {
+        Run("click pageLobbyCtx.OnClickBag", "wait 2", "click pageBagCtx.OnClickProp", "wait 1");
+        var props = MonoSingleton<MainPageMgr>.instance.Context.pageBagCtx.PropItems;
+        int bag = -1;
+        for (int i = 0; i < props.Count; i++) if (props.GetItem(i).cid == "121003") bag = i;
+        Assert.True(bag >= 0, "gold bag 121003 (init_items) in the material list");
+        Assert.Equal("[ffffff]金币袋[-]", props.GetItem(bag).Name);
+        Assert.Contains("list PageBag/Props/Grid (pageBagCtx.PropItems): " + props.Count + " items", f.Player.Show());
+
+        // type_item 121003 price 1&50: five of them sell for 250 gold.
+        int gold = int.Parse(DataSingleton<UserMgr>.instance.GetValue("gold"));
+        Run("click pageBagCtx.PropItems." + bag + ".OnClickSell", "wait 1", "click pageItemSellCtx.OnClickMax");
+        string show = f.Player.Show();
+        Assert.Contains("label PageItemSell/Amount: 5", show);
+        Assert.Contains("label PageItemSell/AllPrice: 250", show);
+
+        Run("click pageItemSellCtx.OnClickSell", "wait 2");
+        show = f.Player.Show();
+        Assert.Equal(gold + 250, int.Parse(DataSingleton<UserMgr>.instance.GetValue("gold")));
+        Assert.Equal(0, Items("121003"));
+        Assert.Contains("label PageSummonerInformation/Top/Gold: " + (gold + 250), show);
+        Assert.DoesNotContain("PageItemSell", Shown(show));
+    }
+}
