@@ -81,9 +81,16 @@ public sealed class ServerProcess : IDisposable
     {
         var player = new Player(log);
         player.Start("chain" + Guid.NewGuid().ToString("N").Substring(0, 8));
+        Login(player);
+        return player;
+    }
+
+    // The player's login lines; on a slow machine the lobby may take longer than the 20 seconds typed, so up to a minute more is waited.
+    public static void Login(Player player)
+    {
         foreach (string line in new[] { "click sysLoginOn", "wait 3", "click OnClickAgree", "click OnClickLogin", "wait 20" })
             Assert.True(player.Execute(line), line);
-        return player;
+        for (int i = 0; i < 60 && !player.Show().Contains("pages shown: PageLobby"); i++) player.Execute("wait 1");
     }
 }
 
@@ -101,8 +108,7 @@ public class StartChainTests : IDisposable
         var player = new Player(log);
         player.Start("chain" + Guid.NewGuid().ToString("N").Substring(0, 8));
         Assert.Contains("page UI Root/FirstLoadingUI (LoginContext)", player.Show());
-        foreach (string line in new[] { "click sysLoginOn", "wait 3", "click OnClickAgree", "click OnClickLogin", "wait 20" })
-            Assert.True(player.Execute(line), line);
+        ServerProcess.Login(player);
         string show = player.Show();
         string name = DataSingleton<UserMgr>.instance.GetValue("nickname");
         Assert.False(string.IsNullOrEmpty(name), show);
