@@ -154,7 +154,7 @@ namespace GamePlayer
         void Click(string path)
         {
             if (path.Length == 0) { Error("click needs an object path or a command path"); return; }
-            GameObject go = GameObject.Find(path);
+            GameObject go = Find(path);
             if (go != null)
             {
                 if (!UICamera.Click(go)) Error(path + " is not touchable");
@@ -164,7 +164,7 @@ namespace GamePlayer
             int slash = path.LastIndexOf('/');
             if (slash > 0)
             {
-                GameObject owner = GameObject.Find(path.Substring(0, slash));
+                GameObject owner = Find(path.Substring(0, slash));
                 NguiDataContext dc = owner == null ? null : owner.GetComponent<NguiDataContext>();
                 if (dc != null && RunCommand(dc, path.Substring(slash + 1))) return;
             }
@@ -198,7 +198,7 @@ namespace GamePlayer
                 path = sp < 0 ? rest : rest.Substring(0, sp);
                 text = sp < 0 ? string.Empty : rest.Substring(sp + 1);
             }
-            GameObject go = path.Length == 0 ? null : GameObject.Find(path);
+            GameObject go = path.Length == 0 ? null : Find(path);
             UIInput input = go == null ? null : go.GetComponent<UIInput>();
             if (input == null) { Error("no input " + path); return; }
             input.value = text;
@@ -212,11 +212,38 @@ namespace GamePlayer
                 if (dc.Context != null && dc.enabled) yield return dc;
         }
 
+        // "Name[n]" marks the n-th (from 0) of several siblings of one name, as Find reads it back.
         static string PathOf(GameObject go)
         {
-            string p = go.name;
-            for (Transform t = go.transform.parent; t != null; t = t.parent) p = t.name + "/" + p;
+            string p = null;
+            for (Transform t = go.transform; t != null; t = t.parent)
+            {
+                int n = 0;
+                if (t.parent != null)
+                    for (int i = 0; t.parent.GetChild(i) != t; i++) if (t.parent.GetChild(i).name == t.name) n++;
+                p = t.name + (n > 0 ? "[" + n + "]" : string.Empty) + (p == null ? string.Empty : "/" + p);
+            }
             return p;
+        }
+
+        // An object path as GameObject.Find takes it, where a part "Name[n]" is the n-th sibling of that name.
+        static GameObject Find(string path)
+        {
+            string[] parts = path.Split('/');
+            int k = Array.FindIndex(parts, x => x.EndsWith("]") && x.IndexOf('[') > 0);
+            if (k < 0) return GameObject.Find(path);
+            GameObject found = k == 0 ? null : GameObject.Find(string.Join("/", parts, 0, k));
+            for (int j = k; j < parts.Length && found != null; j++)
+            {
+                string name = parts[j];
+                int n = 0, b = name.IndexOf('[');
+                if (b > 0 && name.EndsWith("]") && int.TryParse(name.Substring(b + 1, name.Length - b - 2), out n)) name = name.Substring(0, b);
+                Transform parent = found.transform;
+                found = null;
+                for (int i = 0; i < parent.childCount && found == null; i++)
+                    if (parent.GetChild(i).name == name && n-- == 0) found = parent.GetChild(i).gameObject;
+            }
+            return found;
         }
 
         /// <summary>The scene, each active page (object with a data context) with its context's values and its labels.</summary>

@@ -150,7 +150,7 @@ namespace GameServer
 				"titleId", p.Str("titleId"),
 				"noEnforceGuilds", MiniJSON.Json.Serialize(p.Steps),
 				"purchase", new List<object>(),
-				"tasks", new List<object>(),
+				"tasks", DailyTasks(p),
 				"bountytask", Obj("taskList", new List<object>(), "taskInfo", new Dictionary<string, object>()),
 				"hallUsers", HallUsers(p),
 				"thirtyDailySign", Obj("signDays", p.Str("signDays").Length > 0 ? p.Str("signDays") : new string('0', 30),
@@ -170,12 +170,15 @@ namespace GameServer
 			return d;
 		}
 
-		// 999 {needRemind?} -> a JSON list of the replies queued for this player, each routed by its own cmd.
+		// 999 {needRemind?} -> a JSON list of the replies queued for this player, each routed by its own cmd, then
+		// {cmd 999, unreadEmailNum} for HttpCallBack.ShowNewEmailInformation (the lobby's mail dot). No "remind": the
+		// server keeps no activity red-point ids, and a list would replace the ones the client set itself.
 		[Cmd("999")]
 		object HeartBeat(Request r)
 		{
 			var list = new List<object>(r.Player.Pushes);
 			r.Player.Pushes.Clear();
+			list.Add(Obj("cmd", "999", "unreadEmailNum", Unread(r.Player)));
 			foreach (Dictionary<string, object> push in list) push["systime"] = Store.Now();
 			return list;
 		}

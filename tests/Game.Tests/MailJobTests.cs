@@ -29,6 +29,11 @@ public class MailJobTests : IClassFixture<MailJobFixture>
     [Fact]
     public void WelcomeMailIsReadAndItsAttachmentTaken()
     {
+        // The heartbeat (999) carries the unread count: the unread welcome mail lights the lobby's mail dot.
+        MonoSingleton<HttpRequestControl>.instance.SendHeartBeat();
+        Run("wait 2");
+        Assert.True(MonoSingleton<MainPageMgr>.instance.Context.pageLobbyCtx.EmailRedPoint);
+
         Run("click pageLobbyCtx.OnClikEmail", "wait 2");
         string show = f.Player.Show();
         Assert.Contains("list PageEmail/ScrollView/Grid (emailContext.EmailList): 1 items", show);
