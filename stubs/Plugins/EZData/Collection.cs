@@ -14,7 +14,7 @@ namespace EZData
         protected readonly List<Context> _items = new List<Context>();
         private readonly bool _log;
         private int _selectedIndex = -1;
-        private List<IBinding> _dependents;
+        private readonly Dependents _dependents = new Dependents();
 
         protected Collection(bool log)
         {
@@ -68,20 +68,10 @@ namespace EZData
             if (index == _selectedIndex) return;
             _selectedIndex = index;
             if (OnSelectionChange != null) OnSelectionChange();
-            if (_dependents != null)
-            {
-                _dependents.RemoveAll(b => b is UnityEngine.Object && (UnityEngine.Object)b == null);
-                foreach (var binding in _dependents.ToArray())
-                    binding.OnContextChange();
-            }
+            _dependents.Notify();
         }
 
-        internal void AddDependent(IBinding binding)
-        {
-            if (binding == null) return;
-            if (_dependents == null) _dependents = new List<IBinding>();
-            if (!_dependents.Contains(binding)) _dependents.Add(binding);
-        }
+        internal void AddDependent(IBinding binding) { _dependents.Add(binding); }
 
         private void Log(string what, int position)
         {

@@ -8,7 +8,7 @@ namespace EZData
     {
         public event NotifyPropertyChanged OnChange;
 
-        private List<IBinding> _dependents;
+        private readonly Dependents _dependents = new Dependents();
         private Dictionary<Type, Property> _views;
 
         internal abstract object BoxedValue { get; }
@@ -20,20 +20,10 @@ namespace EZData
             if (OnChange != null)
                 OnChange();
             // Bindings whose path passes through this value re-resolve it; destroyed ones are dropped.
-            if (_dependents != null)
-            {
-                _dependents.RemoveAll(b => b is UnityEngine.Object && (UnityEngine.Object)b == null);
-                foreach (var binding in _dependents.ToArray())
-                    binding.OnContextChange();
-            }
+            _dependents.Notify();
         }
 
-        internal void AddDependent(IBinding binding)
-        {
-            if (binding == null) return;
-            if (_dependents == null) _dependents = new List<IBinding>();
-            if (!_dependents.Contains(binding)) _dependents.Add(binding);
-        }
+        internal void AddDependent(IBinding binding) { _dependents.Add(binding); }
 
         /// <summary>This value seen as a Property<T> (same object when the types match, else a converted read-only mirror).</summary>
         internal Property<T> As<T>()
@@ -129,6 +119,27 @@ namespace EZData
         {
             return t == typeof(int) || t == typeof(float) || t == typeof(double) || t == typeof(long)
                 || t == typeof(short) || t == typeof(byte) || t == typeof(uint) || t == typeof(decimal);
+        }
+    }
+
+    // The bindings whose path passes through a value: they re-resolve it when it changes; destroyed ones are dropped.
+    internal sealed class Dependents
+    {
+        private List<IBinding> _list;
+
+        public void Add(IBinding binding)
+        {
+            if (binding == null) return;
+            if (_list == null) _list = new List<IBinding>();
+            if (!_list.Contains(binding)) _list.Add(binding);
+        }
+
+        public void Notify()
+        {
+            if (_list == null) return;
+            _list.RemoveAll(b => b is UnityEngine.Object && (UnityEngine.Object)b == null);
+            foreach (var binding in _list.ToArray())
+                binding.OnContextChange();
         }
     }
 }
