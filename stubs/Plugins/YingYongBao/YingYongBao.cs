@@ -23,13 +23,8 @@ namespace YingYongBao
 
 	public static class YingYongBaoCallback
 	{
-		// Payment answers from the store: JSON with platform, openId, openKey, appId, pf, pfKey and orderId.
+		// Payment answers from the store; this store never raises one (purchases stay unpaid).
 		public static event Action<string> IAPEvent;
-
-		internal static void RaiseIAPEvent(string json)
-		{
-			if (IAPEvent != null) IAPEvent(json);
-		}
 	}
 
 	public class YingYongBaoManager : MonoBehaviour
@@ -38,7 +33,6 @@ namespace YingYongBao
 		public string account = string.Empty;
 
 		YingYongBaoUserInfo user;
-		YingYongBaoIAPInfo pending;
 
 		// platform "QQ" or "WX"; a sign-in goes to the game as the "LoginGame" message.
 		public void Login(string platform)
@@ -66,24 +60,7 @@ namespace YingYongBao
 		// The store answers unpaid: no payment event is raised.
 		public void Purchase(YingYongBaoIAPInfo info)
 		{
-			pending = info;
 			Debug.Log("YingYongBao Purchase " + (info == null ? "" : info.orderId) + ": unpaid");
-		}
-
-		// Only a test calls this: the pending order counts as paid and the store reports it.
-		public void ConfirmPendingPaymentForTest()
-		{
-			if (pending == null || user == null) return;
-			var d = new Dictionary<string, object>();
-			d["platform"] = user.platform;
-			d["openId"] = user.openId;
-			d["openKey"] = user.openKey;
-			d["appId"] = user.appId;
-			d["pf"] = user.pf;
-			d["pfKey"] = user.pfKey;
-			d["orderId"] = pending.orderId;
-			pending = null;
-			YingYongBaoCallback.RaiseIAPEvent(MiniJSON.Json.Serialize(d));
 		}
 	}
 }
