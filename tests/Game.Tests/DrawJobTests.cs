@@ -65,11 +65,60 @@ public class DrawJobTests : IClassFixture<DrawJobFixture>
 
         // The next draw of the box waits for its free time, so it is paid (type_raffle price of box 1 in gold).
         int roles = RoleCids().Count, stones = DataSingleton<UserMgr>.instance.GetItemCtn("122131") + DataSingleton<UserMgr>.instance.GetItemCtn("122132");
-        Run("click " + Pages + "PageLucky/Detail/OnClickOpenOne", "wait 5", "click pageGetHeroCtx.OnClickMask", "wait 2");
+        string tips = PaidDrawReveal();
         Assert.Equal(gold - 500, Gold);
         int stonesNow = DataSingleton<UserMgr>.instance.GetItemCtn("122131") + DataSingleton<UserMgr>.instance.GetItemCtn("122132");
         Assert.True(RoleCids().Count == roles + 1 || stonesNow > stones, f.Player.Show());
         Assert.Contains("label PageSummonerInformation/Top/Gold: " + (gold - 500), f.Player.Show());
+
+        // Ten draws cost 4500 gold: the page's message box says so, and its Cancel closes it.
+        Run("click " + Pages + "PageLucky/Detail/OnClickOpenTen", "wait 1");
+        show = f.Player.Show();
+        Assert.Contains("label center/Msg: 您的金币不足，是否使用点金？", show);
+        Assert.Contains("pages shown: PageMsgBox", show);
+        Run("click CommonPageMgr Temp/PageMsgBox/center/btn_cancel", "wait 1");
+        Assert.DoesNotContain("pages shown: PageMsgBox", f.Player.Show());
+        Assert.Equal(gold - 500, Gold);
+
+        // The welcome mail's gold pays one more: two paid draws from a box of two heroes, after a free one, give an
+        // owned hero at least once, whose reveal names the soul stones it turns into (their type_item row).
+        Run("click pageLobbyCtx.OnClikEmail", "wait 2", "click emailContext.EmailList.0.ReadEmail", "wait 2",
+            "click simEmailContext.OnClickToRecevice", "wait 3", "click getRewardCtx.OnClickOK", "wait 1",
+            "click pageLobbyCtx.OnClickLucky", "wait 2", "click " + Pages + "PageLucky/Boxes/Grid/000/OnClickOpenDetail");
+        tips += PaidDrawReveal();
+        Assert.Contains("已拥有此英雄，将自动转换为10个英雄13", tips);
+        Assert.Equal(gold - 500, Gold);
+
+        // The diamond box: its first draw is free, the next paid (50 diamonds); the reveal is a hero or an item.
+        int diam = Diam;
+        Run("click " + Pages + "PageLucky/Boxes/Grid/001/OnClickOpenDetail", "click " + Pages + "PageLucky/Detail/OnClickOpenOne", "wait 5");
+        Reveal();
+        Assert.Equal(diam, Diam);
+        Run("click " + Pages + "PageLucky/Detail/OnClickOpenOne", "wait 5");
+        Reveal();
+        Assert.Equal(diam - 50, Diam);
+        Assert.DoesNotContain("error:", f.Log.ToString());
+    }
+
+    // A paid single draw of the open box: a hero reveal (PageGetHero) with its tip, closed by its mask.
+    string PaidDrawReveal()
+    {
+        Run("click " + Pages + "PageLucky/Detail/OnClickOpenOne", "wait 5");
+        string show = f.Player.Show();
+        Assert.Contains("PageGetHero", show.Substring(show.IndexOf("pages shown:")).Split('\n')[0]);
+        string tip = show.Substring(show.IndexOf("label PageGetHero/Tip: ")).Split('\n')[0];
+        Run("click pageGetHeroCtx.OnClickMask", "wait 2");
+        return tip;
+    }
+
+    // The reveal of a single draw: the hero page (closed by its mask) or the box's reward row.
+    void Reveal()
+    {
+        string show = f.Player.Show();
+        if (show.Substring(show.IndexOf("pages shown:")).Split('\n')[0].Contains("PageGetHero"))
+            Run("click pageGetHeroCtx.OnClickMask", "wait 2");
+        else
+            Assert.Contains("list PageLucky/Detail/OneRewards/Grid (OneRewards): 1 items", show);
     }
 
     [Fact]
