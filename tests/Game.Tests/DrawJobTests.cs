@@ -71,13 +71,15 @@ public class DrawJobTests : IClassFixture<DrawJobFixture>
         Assert.True(RoleCids().Count == roles + 1 || stonesNow > stones, f.Player.Show());
         Assert.Contains("label PageSummonerInformation/Top/Gold: " + (gold - 500), f.Player.Show());
 
-        // Ten draws cost 4500 gold: the page's message box says so, and its Cancel closes it.
+        // Ten draws cost 4500 gold: the page's message box says so; its OK closes it and opens the gold purchase.
         Run("click " + Pages + "PageLucky/Detail/OnClickOpenTen", "wait 1");
         show = f.Player.Show();
         Assert.Contains("label center/Msg: 您的金币不足，是否使用点金？", show);
         Assert.Contains("pages shown: PageMsgBox", show);
-        Run("click CommonPageMgr Temp/PageMsgBox/center/btn_cancel", "wait 1");
-        Assert.DoesNotContain("pages shown: PageMsgBox", f.Player.Show());
+        Run("click CommonPageMgr Temp/PageMsgBox/center/oneBtn/btn_ok", "wait 1");
+        show = f.Player.Show();
+        Assert.DoesNotContain("pages shown: PageMsgBox", show);
+        Assert.Contains("PagePurchaseGoldCoin", show.Substring(show.IndexOf("pages shown:")).Split('\n')[0]);
         Assert.Equal(gold - 500, Gold);
 
         // The welcome mail's gold pays one more: two paid draws from a box of two heroes, after a free one, give an
@@ -146,6 +148,10 @@ public class DrawJobTests : IClassFixture<DrawJobFixture>
         int diam = Diam;
         Assert.True(dear.price > diam);
         Run("click " + Pages + "PageStore/ScrollView/Grid/002/ClickBuy", "wait 1", "click pageStoreItemInfoCtx.Buy", "wait 1");
+        string box = f.Player.Show();
+        Assert.Contains("label center/Msg: 您的钻石不足，是否马上充值？", box);
+        Run("click CommonPageMgr Temp/PageMsgBox/center/btn_cancel", "wait 1");
+        Assert.DoesNotContain("pages shown: PageMsgBox", f.Player.Show());
         TextWriter stdout = Console.Out;
         var replies = new StringWriter();
         Console.SetOut(replies);
@@ -158,5 +164,13 @@ public class DrawJobTests : IClassFixture<DrawJobFixture>
         Assert.Contains("\"infocode\":\"diam_not_enough\"", replies.ToString());
         Assert.Equal(diam, Diam);
         Assert.Equal(0, DataSingleton<UserMgr>.instance.GetItemCtn(dear.CID));
+
+        // The second slot, ten sweep tickets (121998) for 20 diamonds; the bag opens here for the first time.
+        Run("click pageLobbyCtx.OnClickStore", "wait 2", "click " + Pages + "PageStore/ScrollView/Grid/001/ClickBuy", "wait 1",
+            "click pageStoreItemInfoCtx.Buy", "wait 2");
+        Assert.Equal(diam - 20, Diam);
+        int exceptions = UnityEngine.PlayerLoop.exceptionCount;
+        Run("click pageLobbyCtx.OnClickBag", "wait 2");
+        Assert.Equal(exceptions, UnityEngine.PlayerLoop.exceptionCount);
     }
 }
