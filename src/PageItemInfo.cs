@@ -121,8 +121,8 @@ public class PageItemInfo : TweenPage
             Context.bagItemCtx.AttrValues.Add(bagItemCtx.AttrValues.GetItem(i));
         }
 
-        // Selling is offered only when the configured price is not zero. The price field must
-        // parse as a plain integer here, whereas the sell dialog splits item prices on '&'.
+        // Selling is offered only when the configured price is not zero. An equipment price is a
+        // plain integer; an item price is "resource&price", as the sell dialog splits it.
         if (Tools.GetDataIdType(cid,false) == DataIdType.Equip)
         {
             int price = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.price + (string.Empty)));
@@ -130,7 +130,7 @@ public class PageItemInfo : TweenPage
         }
         else
         {
-            int price = int.Parse(DataSingleton<ItemMgr>.instance._GetValueByPropertyName(cid, ItemKey.price + (string.Empty)));
+            int price = int.Parse(DataSingleton<ItemMgr>.instance._GetValueByPropertyName(cid, ItemKey.price + (string.Empty)).Split('&')[1]);
             Context.isCanSell = price == 0 ? false : true;
         }
     }

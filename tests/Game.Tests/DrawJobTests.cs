@@ -165,12 +165,18 @@ public class DrawJobTests : IClassFixture<DrawJobFixture>
         Assert.Equal(diam, Diam);
         Assert.Equal(0, DataSingleton<UserMgr>.instance.GetItemCtn(dear.CID));
 
-        // The second slot, ten sweep tickets (121998) for 20 diamonds; the bag opens here for the first time.
+        // The second slot, ten sweep tickets (121998) for 20 diamonds; the bag, opened here for the first time, lists them.
         Run("click pageLobbyCtx.OnClickStore", "wait 2", "click " + Pages + "PageStore/ScrollView/Grid/001/ClickBuy", "wait 1",
             "click pageStoreItemInfoCtx.Buy", "wait 2");
         Assert.Equal(diam - 20, Diam);
         int exceptions = UnityEngine.PlayerLoop.exceptionCount;
-        Run("click pageLobbyCtx.OnClickBag", "wait 2");
+        Run("click pageLobbyCtx.OnClickBag", "wait 2", "click pageBagCtx.OnClickProp", "wait 1");
         Assert.Equal(exceptions, UnityEngine.PlayerLoop.exceptionCount);
+        var props = MonoSingleton<MainPageMgr>.instance.Context.pageBagCtx.PropItems;
+        int tickets = -1;
+        for (int i = 0; i < props.Count; i++) if (props.GetItem(i).cid == "121998") tickets = i;
+        Assert.True(tickets >= 0, f.Player.Show());
+        Assert.Equal(10, props.GetItem(tickets).Amount);
+        Assert.True(props.GetItem(tickets).CanSell);
     }
 }
