@@ -11,10 +11,12 @@ public class LocalizationMgr : DataSingleton<LocalizationMgr>
 
     /// <summary>
     /// Loads the bundled localization text straight away, so text is available before the table
-    /// loads. Existing entries are cleared first.
+    /// loads. Existing entries are cleared first. This Awake hides DataSingleton's, so it keeps the
+    /// manager across scene loads itself, as the base does for the other tables.
     /// </summary>
     void Awake()
     {
+        DontDestroyOnLoad(gameObject);
         idDataDic.Clear();
 
         TextAsset textasset = Resources.Load("DataTxt/Localization") as TextAsset;

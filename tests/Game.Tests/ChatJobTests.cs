@@ -121,7 +121,14 @@ public class ChatJobTests : IClassFixture<ChatJobFixture>
         FriendsTab(4);
         Do("click pageFriendsCtx.OnClickRefreshRecommend", "wait 2");
         Assert.Contains("label PageFriends/Recommend/Scroll/Grid/000/Name: " + f.B["nickname"], f.Player.Show());
-        Do("type PageFriends/AddPanel/Input " + f.C["nickname"], "click PageFriends/AddPanel/Confirm", "wait 2");
+
+        // An empty name, then the player's own: the server refuses (infocode), the tip shows its type_localization text.
+        Do("click PageFriends/AddPanel/Confirm", "wait 0.5");
+        Assert.Contains("label CommonPageMgr Temp/TextTip/Label: 账号不存在", f.Player.Show());
+        Do("wait 2", "type PageFriends/AddPanel/Input " + DataSingleton<UserMgr>.instance.GetValue("nickname"), "click PageFriends/AddPanel/Confirm", "wait 0.5");
+        Assert.Contains("label CommonPageMgr Temp/TextTip/Label: 不能添加自己为好友", f.Player.Show());
+
+        Do("wait 2", "type PageFriends/AddPanel/Input " + f.C["nickname"], "click PageFriends/AddPanel/Confirm", "wait 2");
         var requests = (List<object>)((Dictionary<string, object>)ChatJobFixture.As(f.C, "7101")["data"])["friendRequestList"];
         Assert.Contains(requests, o => ((Dictionary<string, object>)o)["uid"].ToString() == DataSingleton<UserMgr>.instance.GetValue("uid"));
     }
