@@ -1,0 +1,99 @@
+// Stand-in for the game server: stamina and gold purchase (7010/7011), stamina over time (2012).
+using System;
+using System.Collections.Generic;
+
+namespace GameServer
+{
+	public partial class Handlers
+	{
+		// The player's VIP level, as VipMgr.VipLevel counts it: the last type_vip row whose rmb the recharge reaches.
+		int Vip(Player p)
+		{
+			int vip = 0;
+			foreach (string id in T["vip"].Ids)
+			{
+				int rmb;
+				if (int.TryParse(T["vip"].Get(id, "rmb", "0"), out rmb) && rmb <= p.Num("recharge")) int.TryParse(id, out vip);
+			}
+			return vip;
+		}
+
+		int VipLimit(Player p, string column) { return int.Parse(T["vip"].Get(Vip(p).ToString(), column, "0")); }
+
+		// The sum of a type_buyPower column over the next n purchases after those bought (rows bought+1..bought+n),
+		// as BuyPowerMgr.GetAddValue counts the price; -1 when the rows run out.
+		int BuyRows(int bought, int n, string column)
+		{
+			int sum = 0;
+			for (int i = bought + 1; i <= bought + n; i++)
+			{
+				int v;
+				if (!T["buyPower"].Rows.ContainsKey(i.ToString())) return -1;
+				int.TryParse(T["buyPower"].Get(i.ToString(), column, "0"), out v);
+				sum += v;
+			}
+			return sum;
+		}
+
+		// n (count) more purchases within the VIP level's limit, paid in diamonds at the table's price of those purchases:
+		// the changed fields, or the refusal (infocode).
+		Dictionary<string, object> BuyTimes(Request r, string counter, string limit, string costColumn, out int n)
+		{
+			Player p = r.Player;
+			if (!int.TryParse(r.Str("count"), out n) || n < 1) n = 1;
+			int bought = (int)p.Num(counter), cost = BuyRows(bought, n, costColumn);
+			if (bought + n > VipLimit(p, limit) || cost < 0) return Info("buy_count_not_enough");
+			var changed = new Dictionary<string, object>();
+			if (!Pay(p, "2&" + cost, changed)) return Info("diam_not_enough");
+			p.Set(counter, bought + n);
+			changed["diam"] = p.Num("diam");
+			changed[counter] = bought + n;
+			return changed;
+		}
+
+		// 7010 {count} -> HttpCallBack.BuyPower (PageBuyPower.BuyPower): purchase_power stamina a purchase.
+		[Cmd("7010")]
+		object BuyPowerTimes(Request r)
+		{
+			int n;
+			Dictionary<string, object> changed = BuyTimes(r, "buyPowerCount", "powerLimit", "powerCost", out n);
+			if (changed.ContainsKey("infocode")) return changed;
+			Player p = r.Player;
+			p.Set("power", p.Num("power") + n * T.ConstantInt("purchase_power", 0));
+			changed["power"] = p.Num("power");
+			Log.Write("7010: uid " + p.Uid + " bought stamina x" + n + ", diam now " + p.Num("diam"));
+			return Ok(changed);
+		}
+
+		// 7011 {count} -> HttpCallBack.PurchaseGoldCoin: the gold column of those purchases; goldOffset is the gold given.
+		[Cmd("7011")]
+		object BuyGoldTimes(Request r)
+		{
+			int n;
+			Player p = r.Player;
+			Dictionary<string, object> changed = BuyTimes(r, "buyGoldCount", "clickGoldLimit", "goldHandCost", out n);
+			if (changed.ContainsKey("infocode")) return changed;
+			int gold = BuyRows((int)p.Num("buyGoldCount") - n, n, "gold");
+			p.Set("gold", p.Num("gold") + gold);
+			changed["gold"] = p.Num("gold");
+			changed["goldOffset"] = gold;
+			Log.Write("7011: uid " + p.Uid + " bought gold x" + n + " (" + gold + "), diam now " + p.Num("diam"));
+			return Ok(changed);
+		}
+
+		// 2012 -> HttpCallBack.UpdatePowerCallBack: stamina grows by one each power_cd seconds since powtims, up to the
+		// level's manual (type_level); at the top, powtims restarts from now.
+		[Cmd("2012")]
+		object PowerOverTime(Request r)
+		{
+			Player p = r.Player;
+			long now = Store.Now(), cd = T.ConstantInt("power_cd", 360) * 1000L, since = p.Num("powtims");
+			int max;
+			int.TryParse(T["level"].Get(Level(p).ToString(), "manual", "0"), out max);
+			long grown = p.Num("power") < max ? (now - since) / cd : 0;
+			if (grown > 0) p.Set("power", Math.Min(max, p.Num("power") + grown));
+			p.Set("powtims", p.Num("power") >= max ? now : since + grown * cd);
+			return Ok(Obj("power", p.Num("power"), "powtims", p.Num("powtims")));
+		}
+	}
+}
