@@ -1,4 +1,5 @@
-// Stand-in for the game server: stamina and gold purchase (7010/7011), stamina over time (2012).
+// Stand-in for the game server: stamina and gold purchase (7010/7011), stamina over time (2012), the profile's name
+// (2026/2027) and gift codes (2030).
 using System;
 using System.Collections.Generic;
 
@@ -94,6 +95,62 @@ namespace GameServer
 			if (grown > 0) p.Set("power", Math.Min(max, p.Num("power") + grown));
 			p.Set("powtims", p.Num("power") >= max ? now : since + grown * cd);
 			return Ok(Obj("power", p.Num("power"), "powtims", p.Num("powtims")));
+		}
+
+		// 2026 -> HttpCallBack.RandomSummonerName: a name no player of the server holds.
+		[Cmd("2026")]
+		object RandomName(Request r)
+		{
+			string name;
+			do name = "player" + store.RandomLetters(6); while (NameTaken(r.Player, name));
+			return Ok(Obj("name", name));
+		}
+
+		bool NameTaken(Player self, string name)
+		{
+			foreach (Player p in store.PlayersOn(self.ServerId)) if (p != self && p.Str("nickname") == name) return true;
+			return false;
+		}
+
+		// 2027 {name} -> HttpCallBack.CorrectSummonerName: the first rename is free, each later one costs
+		// modify_user_name_cost diamonds (the client's default, 100, unless type_constant holds it); a name held by
+		// another player is refused.
+		[Cmd("2027")]
+		object Rename(Request r)
+		{
+			Player p = r.Player;
+			string name = r.Str("name").Trim();
+			if (name.Length == 0) return Info("name_empty");
+			if (NameTaken(p, name)) return Info("name_exist");
+			var changed = new Dictionary<string, object>();
+			if (p.Num("modifyNameCount") >= 1 && !Pay(p, "2&" + T.ConstantInt("modify_user_name_cost", 100), changed)) return Info("diam_not_enough");
+			p.Set("nickname", name);
+			p.Set("modifyNameCount", p.Num("modifyNameCount") + 1);
+			Log.Write("2027: uid " + p.Uid + " renamed to " + name);
+			return Ok(Obj("name", name, "diam", p.Num("diam"), "modifyNameCount", p.Num("modifyNameCount")));
+		}
+
+		// 2030 {code} -> HttpCallBack.ExchangeCodeGetGoods: a gift code of the server's settings pays its reward
+		// ("id&amount|...") once per player; data = the new totals of what changed (UserMgr.UpdateAndShowRewards).
+		readonly Dictionary<Player, HashSet<string>> usedCodes = new Dictionary<Player, HashSet<string>>();
+
+		[Cmd("2030")]
+		object GiftCode(Request r)
+		{
+			Player p = r.Player;
+			string code = r.Str("code").Trim(), reward;
+			if (!settings.GiftCodes.TryGetValue(code, out reward)) return Info("code_not_exist");
+			if (!usedCodes.ContainsKey(p)) usedCodes[p] = new HashSet<string>();
+			if (!usedCodes[p].Add(code)) return Info("code_used");
+			var changed = new Dictionary<string, object>();
+			foreach (string item in reward.Split('|'))
+			{
+				string[] kv = item.Split('&');
+				int n;
+				if (kv.Length == 2 && int.TryParse(kv[1], out n)) GiveItem(p, kv[0], n, changed);
+			}
+			Log.Write("2030: uid " + p.Uid + " used gift code " + code);
+			return Ok(changed);
 		}
 	}
 }

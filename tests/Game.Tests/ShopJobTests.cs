@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using GamePlayer;
 using Xunit;
@@ -26,6 +27,21 @@ public class ShopJobTests : IClassFixture<ShopJobFixture>
     void Run(params string[] lines) { foreach (string l in lines) Assert.True(f.Player.Execute(l), l); }
 
     static int User(string key) { return int.Parse(DataSingleton<UserMgr>.instance.GetValue(key)); }
+
+    const string Pages = "UI Root/Camera/MainPageMgr/";
+
+    static string Nickname { get { return DataSingleton<UserMgr>.instance.GetValue("nickname"); } }
+
+    // The server's replies to what lines send, as the client logs them.
+    string Replies(params string[] lines)
+    {
+        TextWriter stdout = Console.Out;
+        var replies = new StringWriter();
+        Console.SetOut(replies);
+        try { Run(lines); }
+        finally { Console.SetOut(stdout); }
+        return replies.ToString();
+    }
 
     static int BuyCost(int row, BuyPowerKey key) { return int.Parse(DataSingleton<BuyPowerMgr>.instance._GetValueByPropertyName(row.ToString(), key.ToString())); }
 
@@ -62,5 +78,54 @@ public class ShopJobTests : IClassFixture<ShopJobFixture>
         Assert.Contains("label PageSummonerInformation/Top/Gold: " + gold, show);
         Assert.Contains("label PagePurchaseGoldCoin/Count: (今日已购买次数: 2/5)", show);
         Run("click purchaseGoldCoinContext.CancelPurchase", "click pageBuyPowerCtx.CancelPurchase", "wait 1");
+    }
+
+    [Fact]
+    public void GiftCodePaysOnceThenTheNameIsChangedRandomThenTyped()
+    {
+        // WELCOME2026 (the server's settings): 200 diamonds and 1000 gold, once per player.
+        int diam = User("diam"), gold = User("gold");
+        Run("click summonerInforContext.ShowSummonerDetail", "wait 1", "click summonerDetailContext.GetFoodsByExchangeCode", "wait 1",
+            "type \"" + Pages + "PageExchangeCode/Input\" WELCOME2026", "click exchangeCodeContext.SendExchangeCode", "wait 2");
+        Assert.Equal(diam + 200, User("diam"));
+        Assert.Equal(gold + 1000, User("gold"));
+        Assert.Contains("list PageGetReward/ScrollView/Grid (getRewardCtx.Rewards): 2 items", f.Player.Show());
+        string again = Replies("click summonerDetailContext.GetFoodsByExchangeCode", "wait 1",
+            "type \"" + Pages + "PageExchangeCode/Input\" WELCOME2026", "click exchangeCodeContext.SendExchangeCode", "wait 2");
+        Assert.Contains("\"infocode\":\"code_used\"", again);
+        Assert.Equal(diam + 200, User("diam"));
+
+        // The first rename (a random name from the server) is free; the second (typed) costs modify_user_name_cost.
+        string before = Nickname;
+        Run("click summonerDetailContext.SetUpSummonerName", "wait 1");
+        Assert.Contains("label PageCorrectSummonerName/Cost: 免费", f.Player.Show());
+        Run("click correctSummonerNameContext.RandomGetSN", "wait 2");
+        string random = MonoSingleton<MainPageMgr>.instance.Context.correctSummonerNameContext.SummonerName;
+        Assert.NotEqual(before, random);
+        Run("click correctSummonerNameContext.CorrectSummonerName", "wait 2");
+        Assert.Equal(random, Nickname);
+        Assert.Contains("label PageSummonerDetail/Name: " + random, f.Player.Show());
+
+        diam = User("diam");
+        string typed = "Bob" + Guid.NewGuid().ToString("N").Substring(0, 6);
+        Run("click summonerDetailContext.SetUpSummonerName", "wait 1", "type \"" + Pages + "PageCorrectSummonerName/Input\" " + typed,
+            "click correctSummonerNameContext.CorrectSummonerName", "wait 2");
+        Assert.Equal(typed, Nickname);
+        Assert.Equal(diam - int.Parse(Constant.modify_user_name_cost), User("diam"));
+        Assert.Contains("label PageSummonerInformation/Top/Name: " + typed, f.Player.Show());
+    }
+
+    [Fact]
+    public void RenameToAnEmptyOrSensitiveNameIsRefusedByThePage()
+    {
+        string before = Nickname;
+        Run("click summonerInforContext.ShowSummonerDetail", "wait 1", "click summonerDetailContext.SetUpSummonerName", "wait 1");
+        string sent = Replies("type \"" + Pages + "PageCorrectSummonerName/Input\" ", "click correctSummonerNameContext.CorrectSummonerName", "wait 2");
+        Assert.Contains("PageCorrectSummonerName", f.Player.Show().Substring(f.Player.Show().IndexOf("pages shown:")));
+        // A sensitive word (sensitivewords.txt) is masked and the name is not sent.
+        sent += Replies("type \"" + Pages + "PageCorrectSummonerName/Input\" xGMx", "click correctSummonerNameContext.CorrectSummonerName", "wait 2");
+        Assert.DoesNotContain("Client Data=2027", sent);
+        Assert.Equal(before, Nickname);
+        Assert.Equal(string.Empty, MonoSingleton<MainPageMgr>.instance.Context.correctSummonerNameContext.SummonerName);
     }
 }
