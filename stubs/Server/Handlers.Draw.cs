@@ -1,4 +1,5 @@
-// Stand-in for the game server: the draw (7000/7001, PageLucky) and the normal store (3000-3003, PageStore) requests.
+// Stand-in for the game server: the draw (7000/7001, PageLucky) and the stores' (PageStore: normal 3000-3003, hunter
+// 7023-7025, PvP 2040-2042, guild 7216-7218, God PvP 2062/2063) requests.
 using System;
 using System.Collections.Generic;
 
@@ -14,7 +15,7 @@ namespace GameServer
 			public bool DiamOpened;
 		}
 
-		// The normal store of a player: the rows on sale, those bought, and the refreshes used today.
+		// A store of a player: the rows on sale, those bought, and the refreshes used today.
 		class ShopState
 		{
 			public List<string> Rows = new List<string>();
@@ -25,7 +26,7 @@ namespace GameServer
 		}
 
 		readonly Dictionary<Player, RaffleState> raffles = new Dictionary<Player, RaffleState>();
-		readonly Dictionary<Player, ShopState> shops = new Dictionary<Player, ShopState>();
+		readonly Dictionary<string, ShopState> shops = new Dictionary<string, ShopState>();
 		readonly Random drawRandom = new Random();
 		const long DayMs = 24L * 3600 * 1000;
 
@@ -210,28 +211,53 @@ namespace GameServer
 			return Ok(data);
 		}
 
-		// ---- normal store (PageStore, StoreType.Mystical) ----
-		// type_store: block = slot on the shelf, dataTable = store (1 = the normal store), item = "cid&num",
-		// sale = "resId&price", lverq = "minLevel&maxLevel", rate = weight among the slot's rows.
-		static readonly int[] RestockHours = { 9, 12, 18, 21 };
+		// ---- the stores (PageStore) ----
+		// type_store: block = slot on the shelf, dataTable = store (StoreType + 1: 1 normal, 2 PvP, 3 guild, 4 hunter,
+		// 5 God PvP), item = "cid&num", sale = "resId&price", lverq = "minLevel&maxLevel", rate = weight among the slot's rows.
+		// Each store restocks at its local hours (PageStore: the normal one at 9/12/18/21, the others at 5) and pays a
+		// refresh with its coin (type_resources id, as PageStore.ShowDiffStoreData shows it) at the type_buyPower column's
+		// price for the refresh's ordinal; the normal store also takes a refresh ticket (121997).
+		class StoreKind
+		{
+			public string DataTable, CostColumn, Coin;
+			public int[] Hours;
+		}
 
-		// The last restock time (local hours 9/12/18/21, as PageStore counts them) at or before t.
-		static long LastRestock(long t)
+		static readonly StoreKind NormalStore = new StoreKind { DataTable = "1", Hours = new[] { 9, 12, 18, 21 }, CostColumn = "storeCost", Coin = "2" };
+		static readonly Dictionary<string, StoreKind> StoreKinds = new Dictionary<string, StoreKind>
+		{
+			{ "3", NormalStore },
+			{ "2", new StoreKind { DataTable = "2", Hours = new[] { 5 }, CostColumn = "pvpStoreCost", Coin = "10" } },
+			{ "72", new StoreKind { DataTable = "3", Hours = new[] { 5 }, CostColumn = "guildStoreCost", Coin = "16" } },
+			{ "70", new StoreKind { DataTable = "4", Hours = new[] { 5 }, CostColumn = "huntStoreCost", Coin = "14" } },
+			{ "20", new StoreKind { DataTable = "5", Hours = new[] { 5 }, Coin = "29" } },
+		};
+
+		// The store a request is for: 300x normal, 702x hunter, 204x PvP, 721x guild, 206x God PvP.
+		static StoreKind StoreOf(string cmd)
+		{
+			if (cmd.StartsWith("206")) return StoreKinds["20"];
+			if (cmd.StartsWith("20")) return StoreKinds["2"];
+			return StoreKinds[cmd.StartsWith("3") ? "3" : cmd.Substring(0, 2)];
+		}
+
+		// The last restock time (the store's local hours, as PageStore counts them) at or before t.
+		static long LastRestock(long t, int[] hours)
 		{
 			DateTime local = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddMilliseconds(t).ToLocalTime();
-			DateTime best = local.Date.AddDays(-1).AddHours(RestockHours[RestockHours.Length - 1]);
-			foreach (int h in RestockHours) if (local >= local.Date.AddHours(h)) best = local.Date.AddHours(h);
+			DateTime best = local.Date.AddDays(-1).AddHours(hours[hours.Length - 1]);
+			foreach (int h in hours) if (local >= local.Date.AddHours(h)) best = local.Date.AddHours(h);
 			return (long)(best.ToUniversalTime() - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds;
 		}
 
-		void Restock(Player p, ShopState s)
+		void Restock(Player p, ShopState s, StoreKind kind)
 		{
 			Table t = T["store"];
 			int level = Level(p);
 			var slots = new SortedDictionary<int, List<string>>();
 			foreach (string id in t.Ids)
 			{
-				if (t.Get(id, "dataTable") != "1") continue;
+				if (t.Get(id, "dataTable") != kind.DataTable) continue;
 				string[] lv = t.Get(id, "lverq", "0&999").Split('&');
 				int lo, hi;
 				if (!int.TryParse(lv[0], out lo)) lo = 0;
@@ -259,19 +285,20 @@ namespace GameServer
 			s.RolledAt = Store.Now();
 		}
 
-		ShopState Shop(Player p)
+		ShopState Shop(Player p, StoreKind kind)
 		{
 			ShopState s;
-			if (!shops.TryGetValue(p, out s)) shops[p] = s = new ShopState();
+			if (!shops.TryGetValue(p.Uid + "/" + kind.DataTable, out s)) shops[p.Uid + "/" + kind.DataTable] = s = new ShopState();
 			long now = Store.Now();
 			if (s.RefreshDay != now / DayMs) { s.RefreshDay = now / DayMs; s.Refreshes = 0; }
-			if (s.Rows.Count == 0 || LastRestock(now) > s.RolledAt) Restock(p, s);
+			if (s.Rows.Count == 0 || LastRestock(now, kind.Hours) > s.RolledAt) Restock(p, s, kind);
 			return s;
 		}
 
 		int MaxRefreshes() { return T.ConstantInt("store_refresh_max", 10); }
 
-		Dictionary<string, object> ShopData(ShopState s)
+		// The shelf; a store other than the normal one also sends its coin (PageStore.GetStoreData reads huntCoin, coin, ...).
+		Dictionary<string, object> ShopData(Player p, ShopState s, StoreKind kind)
 		{
 			var items = new List<object>();
 			foreach (string id in s.Rows)
@@ -279,40 +306,52 @@ namespace GameServer
 				string[] item = T["store"].Get(id, "item").Split('&');
 				items.Add(Obj("id", id, "item", item[0], "num", item.Length > 1 ? item[1] : "1", "buy", s.Bought.Contains(id) ? "1" : "0"));
 			}
-			return Obj("items", items, "refreshStoreCount", s.Refreshes, "maxRefreshStoreCount", MaxRefreshes());
+			var data = Obj("items", items, "refreshStoreCount", s.Refreshes, "maxRefreshStoreCount", MaxRefreshes());
+			string coin = T["resources"].Get(kind.Coin, "userField");
+			if (kind != NormalStore && coin.Length > 0) data[coin] = p.Num(coin);
+			return data;
 		}
 
-		// 3001 -> HttpCallBack.GetStoreData: the shelf (restocked at each restock hour passed).
-		[Cmd("3001")]
+		// 3001, 7023, 2040, 7216, 2062 -> HttpCallBack.GetStoreData, GetHunterStoreData, GetPVPStoreData,
+		// GetSocietyStoreData, GetGodPvpStoreData: the shelf (restocked at each restock hour passed); the guild store
+		// only for a guild's member.
+		[Cmd("3001"), Cmd("7023"), Cmd("2040"), Cmd("7216"), Cmd("2062")]
 		object StoreData(Request r)
 		{
-			return Ok(ShopData(Shop(r.Player)));
+			StoreKind kind = StoreOf(r.Cmd);
+			if (kind == StoreKinds["72"] && r.Player.Str("guildName").Length == 0) return Info("not_in_guild");
+			return Ok(ShopData(r.Player, Shop(r.Player, kind), kind));
 		}
 
 		// 3003 -> HttpCallBack.GetRefreshTimes: refreshes used today and the day's maximum.
 		[Cmd("3003")]
 		object StoreRefreshTimes(Request r)
 		{
-			ShopState s = Shop(r.Player);
+			ShopState s = Shop(r.Player, NormalStore);
 			return Ok(Obj("refreshStoreCount", s.Refreshes, "maxRefreshStoreCount", MaxRefreshes()));
 		}
 
-		// 3000 -> HttpCallBack.RefreshStoreData: a new shelf for a refresh ticket (121997) or diamonds
-		// (type_buyPower storeCost of the refresh's ordinal), while refreshes remain today.
-		[Cmd("3000")]
+		// 3000, 7025, 2041, 7218 -> HttpCallBack.RefreshStoreData, RefreshHunterStoreData, RefreshPVPStoreData,
+		// RefreshSocietyStoreData: a new shelf for a refresh ticket (121997, normal store) or the store's coin at the
+		// price of the refresh's ordinal, while refreshes remain today.
+		[Cmd("3000"), Cmd("7025"), Cmd("2041"), Cmd("7218")]
 		object StoreRefresh(Request r)
 		{
 			Player p = r.Player;
-			ShopState s = Shop(p);
+			StoreKind kind = StoreOf(r.Cmd);
+			ShopState s = Shop(p, kind);
 			if (s.Refreshes >= MaxRefreshes()) return Info("refresh_count_not_enough");
 			var changed = new Dictionary<string, object>();
 			int tickets;
 			p.Items.TryGetValue("121997", out tickets);
-			if (tickets > 0) p.Items["121997"] = tickets - 1;
-			else if (!Pay(p, "2&" + T["buyPower"].Get((s.Refreshes + 1).ToString(), "storeCost", "0"), changed)) return Info("diam_not_enough");
+			string price = kind.Coin + "&" + T["buyPower"].Get((s.Refreshes + 1).ToString(), kind.CostColumn, "0");
+			if (kind == NormalStore && tickets > 0) p.Items["121997"] = tickets - 1;
+			else if (!Pay(p, price, changed)) return Info(ShortCode(T["resources"], price));
 			s.Refreshes++;
-			Restock(p, s);
-			var data = ShopData(s);
+			Restock(p, s, kind);
+			var data = ShopData(p, s, kind);
+			Log.Write(r.Cmd + ": uid " + p.Uid + " refreshed store " + kind.DataTable + " (refresh " + s.Refreshes + ")");
+			if (kind != NormalStore) return Ok(data);
 			data["diam"] = p.Num("diam");
 			int left;
 			p.Items.TryGetValue("121997", out left);
@@ -320,13 +359,14 @@ namespace GameServer
 			return Ok(data);
 		}
 
-		// 3002 {item: store row} -> HttpCallBack.BuyStoreItem: a row on the shelf not bought yet, paid with its sale
-		// price (refused with <field>_not_enough when short); the reply is the changed user fields and res.
-		[Cmd("3002")]
+		// 3002, 7024, 2042, 7217, 2063 {item: store row} -> HttpCallBack.BuyStoreItem, BuyHunterStoreItem, BuyPVPStoreItem,
+		// BuySocietyStoreItem, BuyGodPvpStoreItem: a row on the shelf not bought yet, paid with its sale price (refused
+		// with <field>_not_enough when short); the reply is the changed user fields and res.
+		[Cmd("3002"), Cmd("7024"), Cmd("2042"), Cmd("7217"), Cmd("2063")]
 		object StoreBuy(Request r)
 		{
 			Player p = r.Player;
-			ShopState s = Shop(p);
+			ShopState s = Shop(p, StoreOf(r.Cmd));
 			string id = r.Str("item");
 			if (!s.Rows.Contains(id)) return Info("store_item_not_exist");
 			if (s.Bought.Contains(id)) return Info("store_item_sold");
@@ -339,7 +379,7 @@ namespace GameServer
 			if (T["hero"].Rows.ContainsKey(item[0])) Grant(p, item[0] + "&" + n, changed);
 			else GiveItem(p, item[0], n, changed);
 			s.Bought.Add(id);
-			Log.Write("3002: uid " + p.Uid + " bought store row " + id + " (" + item[0] + " x" + n + ") for " + sale);
+			Log.Write(r.Cmd + ": uid " + p.Uid + " bought store row " + id + " (" + item[0] + " x" + n + ") for " + sale);
 			return Ok(changed);
 		}
 	}

@@ -128,4 +128,53 @@ public class ShopJobTests : IClassFixture<ShopJobFixture>
         Assert.Equal(before, Nickname);
         Assert.Equal(string.Empty, MonoSingleton<MainPageMgr>.instance.Context.correctSummonerNameContext.SummonerName);
     }
+
+    const string Tabs = Pages + "PageStore/MainPageTab(Clone)/vAnchor/ScrollView/Grid/MainPageTabButton(Clone)";
+
+    static PageStoreContext StoreCtx { get { return MonoSingleton<MainPageMgr>.instance.Context.pageStoreCtx; } }
+
+    // Buys the shelf's first item through PageStoreItemInfo: its price in the store's coin (user field) is paid.
+    void BuyFirst(string coin)
+    {
+        StoreItemCtx first = StoreCtx.StoreItemCollection.GetItem(0);
+        int have = User(coin), items = DataSingleton<UserMgr>.instance.GetItemCtn(first.CID);
+        Run("click " + Pages + "PageStore/ScrollView/Grid/000/ClickBuy", "wait 1", "click pageStoreItemInfoCtx.Buy", "wait 2");
+        Assert.Equal(have - first.price, User(coin));
+        Assert.True(DataSingleton<UserMgr>.instance.GetItemCtn(first.CID) > items);
+    }
+
+    [Fact]
+    public void HunterAndPvpStoresSellForTheirCoinsAndARefreshCostsWhatItsCountSays()
+    {
+        // STORE2026 (the server's settings): exp to level 15, where both stores open, and 1000 of each coin.
+        Run("click summonerInforContext.ShowSummonerDetail", "wait 1", "click summonerDetailContext.GetFoodsByExchangeCode", "wait 1",
+            "type \"" + Pages + "PageExchangeCode/Input\" STORE2026", "click exchangeCodeContext.SendExchangeCode", "wait 2");
+        Assert.Equal(15, DataSingleton<UserMgr>.instance.GetLevel());
+
+        // The normal store's refresh costs type_buyPower storeCost of its ordinal in diamonds.
+        Run("click pageLobbyCtx.OnClickStore", "wait 2");
+        int diam = User("diam"), left = StoreCtx.RemainRefreshTime;
+        Assert.Equal(BuyCost(1, BuyPowerKey.storeCost), StoreCtx.AddRefreshTimePriceAmount);
+        Run("click " + Pages + "PageStore/Refresh", "wait 2");
+        Assert.Equal(diam - BuyCost(1, BuyPowerKey.storeCost), User("diam"));
+        Assert.Equal(left - 1, StoreCtx.RemainRefreshTime);
+        Assert.Equal(BuyCost(2, BuyPowerKey.storeCost), StoreCtx.AddRefreshTimePriceAmount);
+
+        // The hunter store (tab 3) pays in hunt coins: two refreshes at huntStoreCost rows 1 and 2, then an item.
+        Run("click " + Tabs + "[3]", "wait 2");
+        Assert.Contains("label PageStore/Title: label_shop03", f.Player.Show());
+        int hunt = User("huntCoin");
+        Run("click " + Pages + "PageStore/Refresh", "wait 2", "click " + Pages + "PageStore/Refresh", "wait 2");
+        hunt -= BuyCost(1, BuyPowerKey.huntStoreCost) + BuyCost(2, BuyPowerKey.huntStoreCost);
+        Assert.Equal(hunt, User("huntCoin"));
+        Assert.Equal(hunt, StoreCtx.RemainMoney);
+        Assert.Equal(14, StoreCtx.StoreItemCollection.GetItem(0).PriceType);
+        BuyFirst("huntCoin");
+
+        // The PvP store (tab 1) pays in its coin.
+        Run("click " + Tabs + "[1]", "wait 2");
+        Assert.Contains("label PageStore/Title: label_shop02", f.Player.Show());
+        Assert.Equal(10, StoreCtx.StoreItemCollection.GetItem(0).PriceType);
+        BuyFirst("coin");
+    }
 }
