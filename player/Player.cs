@@ -75,6 +75,11 @@ namespace GamePlayer
             mgr.guiCamera = camera.GetComponent<Camera>();
             mgr.ClickMaskCollider = Child(pages, "ClickMask").AddComponent<BoxCollider>();
             ui.SetActive(true);
+            // The lobby's music: ControllerLobbyMusic plays its clip (blank art) on the object's AudioSource.
+            GameObject music = Root("LobbyMusic");
+            music.AddComponent<AudioSource>().playOnAwake = false;
+            music.AddComponent<ControllerLobbyMusic>().MusicFile = Resources.Load<AudioClip>("Sound/LobbyMusic");
+            music.SetActive(true);
         }
 
         // Roots are built inactive, their fields set, then activated: Awake sees a whole scene as in Unity.

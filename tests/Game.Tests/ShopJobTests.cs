@@ -10,7 +10,7 @@ public sealed class ShopJobFixture : IDisposable
 {
     public readonly ServerProcess Server = new ServerProcess();
     public readonly StringWriter Log = new StringWriter();
-    public readonly Player Player;
+    public Player Player;
 
     public ShopJobFixture() { Player = ServerProcess.ToLobby(Log); }
 
@@ -176,5 +176,28 @@ public class ShopJobTests : IClassFixture<ShopJobFixture>
         Assert.Contains("label PageStore/Title: label_shop02", f.Player.Show());
         Assert.Equal(10, StoreCtx.StoreItemCollection.GetItem(0).PriceType);
         BuyFirst("coin");
+    }
+
+    static bool LobbyMusicPlays { get { return UnityEngine.GameObject.Find("LobbyMusic").GetComponent<UnityEngine.AudioSource>().isPlaying; } }
+
+    [Fact]
+    public void MusicOffInTheSettingsStopsTheLobbyMusicAndStaysOffAfterANewLogin()
+    {
+        if (UnityEngine.PlayerPrefs.GetString("SystemMusic") == "0") Run("click summonerInforContext.ShowSummonerDetail", "wait 1", "click summonerDetailContext.SettingSystem", "wait 1", "click settingSystemContext.SetMusic", "wait 1");
+        Assert.True(LobbyMusicPlays);
+        Run("click summonerInforContext.ShowSummonerDetail", "wait 1", "click summonerDetailContext.SettingSystem", "wait 1");
+        Assert.Contains("label PageSettingSystem/MusicLabel: 开", f.Player.Show());
+        Run("click settingSystemContext.SetMusic", "wait 1");
+        Assert.False(LobbyMusicPlays);
+        Assert.Contains("label PageSettingSystem/MusicLabel: 关", f.Player.Show());
+
+        // A new login (the game's objects gone, the start again): the lobby's music stays off.
+        foreach (UnityEngine.GameObject go in UnityEngine.Object.FindObjectsOfType<UnityEngine.GameObject>())
+            if (go && go.transform.parent == null) UnityEngine.Object.DestroyImmediate(go);
+        f.Player = ServerProcess.ToLobby(f.Log);
+        Assert.Contains("pages shown: PageLobby", f.Player.Show());
+        Assert.False(LobbyMusicPlays);
+        Run("click summonerInforContext.ShowSummonerDetail", "wait 1", "click summonerDetailContext.SettingSystem", "wait 1", "click settingSystemContext.SetMusic", "wait 1");
+        Assert.True(LobbyMusicPlays);
     }
 }

@@ -179,7 +179,7 @@ namespace UnityEngine
             if (!m_Playing || clip == null) return;
             m_Time += Time.unscaledDeltaTime;
             if (m_Time < clip.length) return;
-            if (loop && clip.length > 0f) m_Time %= clip.length;
+            if (loop) { if (clip.length > 0f) m_Time %= clip.length; }
             else { m_Playing = false; m_Time = 0f; }
         }
     }
