@@ -22,6 +22,8 @@ namespace GameServer
 		public string ConfigDir;
 		public string ConfigVersion = "1";
 		public string MinClientVersion = "0";
+		// The level new players start at (type_level userExp of the levels below it), for jobs behind a type_module level.
+		public int InitLevel = 1;
 		public long StartTime = Store.Now();
 		public readonly List<ServerEntry> Servers = new List<ServerEntry>();
 
@@ -55,7 +57,7 @@ namespace GameServer
 		{
 			var host = new GameServerHost { Settings = settings };
 			if (settings.Servers.Count == 0) settings.Servers.Add(new ServerEntry { Id = "1", Name = "Local 1" });
-			host.Store = new Store(Tables.Load(settings.ConfigDir));
+			host.Store = new Store(Tables.Load(settings.ConfigDir)) { InitLevel = settings.InitLevel };
 			var handlers = new Handlers(host.Store, settings);
 			host.Socket = new SocketServer(host.Store, settings);
 			host.Http = new HttpServer(handlers, host.Store, settings);
@@ -74,7 +76,7 @@ namespace GameServer
 
 	public static class Program
 	{
-		// Server.exe [--http 8080] [--socket 8081] [--config DIR] [--cfg 1] [--min-client 0] [--servers N]
+		// Server.exe [--http 8080] [--socket 8081] [--config DIR] [--cfg 1] [--min-client 0] [--servers N] [--init-level 1]
 		public static int Main(string[] args)
 		{
 			var s = new Settings();
@@ -91,6 +93,7 @@ namespace GameServer
 					case "--cfg": s.ConfigVersion = v; break;
 					case "--min-client": s.MinClientVersion = v; break;
 					case "--servers": servers = int.Parse(v); break;
+					case "--init-level": s.InitLevel = int.Parse(v); break;
 					default: Console.Error.WriteLine("unknown option " + args[i]); return 2;
 				}
 			}

@@ -66,6 +66,7 @@ namespace GameServer
 		readonly string secret = Guid.NewGuid().ToString("N");
 		readonly Random random = new Random();
 		int nextUid = 10001, nextPlatform = 1, nextRole = 1;
+		public int InitLevel = 1;
 
 		public Store(Tables tables) { Tables = tables; }
 
@@ -169,6 +170,9 @@ namespace GameServer
 			p.Set("nickname", "player" + p.Uid);
 			p.Set("gold", t.ConstantInt("init_gold", 0));
 			p.Set("diam", t.ConstantInt("init_diam", 0));
+			long exp = 0;
+			for (int lv = 1; lv < InitLevel; lv++) exp += int.Parse(t["level"].Get(lv.ToString(), "userExp", "0"));
+			p.Set("exp", exp);
 			string firstLevel = t["level"].Ids.Count > 0 ? t["level"].Ids[0] : "1";
 			p.Set("power", int.Parse(t["level"].Get(firstLevel, "manual", "0")));
 			p.Set("regtime", p.RegTime);

@@ -28,7 +28,8 @@ public sealed class ServerProcess : IDisposable
             if (go && go.transform.parent == null) UnityEngine.Object.DestroyImmediate(go);
     }
 
-    public ServerProcess()
+    // options: more of the server's command line (e.g. "--init-level 15").
+    public ServerProcess(string options = "")
     {
         ClearScene();
         root = AppDomain.CurrentDomain.BaseDirectory;
@@ -44,7 +45,7 @@ public sealed class ServerProcess : IDisposable
         l.Start();
         int socketPort = ((IPEndPoint)l.LocalEndpoint).Port;
         l.Stop();
-        string args = "--http 8080 --socket " + socketPort + " --config \"" + Path.Combine(root, "stubs/Server/config") + "\"";
+        string args = "--http 8080 --socket " + socketPort + " --config \"" + Path.Combine(root, "stubs/Server/config") + "\" " + options;
         bool windows = Path.DirectorySeparatorChar == '\\';
         var started = new ManualResetEventSlim();
         server = Process.Start(new ProcessStartInfo(windows ? exe : "mono", windows ? args : "\"" + exe + "\" " + args) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });

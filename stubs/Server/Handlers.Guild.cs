@@ -1,0 +1,288 @@
+// Stand-in for the game server: guilds (7200-7215): create, find, apply and accept, members, the log, prayer and its progress chests.
+using System;
+using System.Collections.Generic;
+
+namespace GameServer
+{
+	public partial class Handlers
+	{
+		// Guilds (GuildKey fields); members of all guilds (GuildMemberKey fields, job 0 = applicant, 1 member, 2 vice, 3 leader);
+		// gid -> log (GuildLogKey fields); uid -> the prayer chests claimed ("0000", one char per stage).
+		readonly List<Dictionary<string, object>> guilds = new List<Dictionary<string, object>>();
+		readonly List<Dictionary<string, object>> guildMembers = new List<Dictionary<string, object>>();
+		readonly Dictionary<string, List<object>> guildLogs = new Dictionary<string, List<object>>();
+		readonly Dictionary<string, string> prayChests = new Dictionary<string, string>();
+		int nextGuild = 1, nextMember = 1;
+
+		Dictionary<string, object> Guild(string gid)
+		{
+			foreach (var g in guilds) if (g["id"].ToString() == gid) return g;
+			return null;
+		}
+
+		// The player's row in a guild (not an application).
+		Dictionary<string, object> MemberRow(string uid)
+		{
+			foreach (var m in guildMembers) if (m["uid"].ToString() == uid && Int(m["job"]) > 0) return m;
+			return null;
+		}
+
+		List<Dictionary<string, object>> RowsOf(string gid)
+		{
+			return guildMembers.FindAll(m => m["gid"].ToString() == gid);
+		}
+
+		int MemberCount(string gid) { return RowsOf(gid).FindAll(m => Int(m["job"]) > 0).Count; }
+
+		// TypeGuildMgr.LevelAndProgress: each type_guild row's demand of contribution takes the guild one level up.
+		int GuildLevel(Dictionary<string, object> g)
+		{
+			int level = 1, left = Int(g["contribution"]);
+			while (T["guild"].Rows.ContainsKey((level + 1).ToString()) && left >= Int(T["guild"].Get(level.ToString(), "demand", "0")))
+			{
+				left -= Int(T["guild"].Get(level.ToString(), "demand", "0"));
+				level++;
+			}
+			return level;
+		}
+
+		string GuildRule(Dictionary<string, object> g, string column) { return T["guild"].Get(GuildLevel(g).ToString(), column, "0"); }
+
+		// The guild as the lists show it to p: curMembers counted, limitType "2" where p has applied.
+		Dictionary<string, object> GuildView(Dictionary<string, object> g, Player p)
+		{
+			var d = new Dictionary<string, object>(g);
+			d["curMembers"] = MemberCount(g["id"].ToString());
+			if (guildMembers.Exists(m => m["gid"].ToString() == g["id"].ToString() && m["uid"].ToString() == p.Uid && Int(m["job"]) == 0)) d["limitType"] = "2";
+			return d;
+		}
+
+		List<object> MemberList(string gid)
+		{
+			var list = new List<object>();
+			foreach (var m in RowsOf(gid)) list.Add(new Dictionary<string, object>(m));
+			return list;
+		}
+
+		string Chests(Player p) { string c; return prayChests.TryGetValue(p.Uid, out c) ? c : "0000"; }
+
+		void GuildLog(string gid, string title, string info)
+		{
+			if (!guildLogs.ContainsKey(gid)) guildLogs[gid] = new List<object>();
+			guildLogs[gid].Insert(0, Obj("id", (guildLogs[gid].Count + 1).ToString(), "title", title, "info", info, "logTime", Store.Now()));
+		}
+
+		Dictionary<string, object> NewMemberRow(Player p, string gid, int job)
+		{
+			var m = Obj("id", (nextMember++).ToString(), "uid", p.Uid, "gid", gid, "job", job, "contribution", 0, "stateTime", Store.Now(),
+				"nickname", p.Str("nickname"), "head", p.Str("head"), "logintime", p.Num("logintime"), "exp", p.Num("exp"), "recharge", p.Num("recharge"),
+				"guildCoin", p.Num("guildCoin"), "blessCount", 0, "dailyMaterial", 0, "protossLootCount", 0, "protossLootStamp", 0, "protossSafeStamp", 0, "title", "");
+			guildMembers.Add(m);
+			return m;
+		}
+
+		// The guild, its members and p's prayer chests, as CreateGuild / GetGuildInfor / JoinGuild read them.
+		Dictionary<string, object> GuildData(Dictionary<string, object> g, Player p)
+		{
+			return Obj("guildInfo", GuildView(g, p), "memberList", MemberList(g["id"].ToString()), "rewardProgress", Chests(p));
+		}
+
+		// Joins p to g: p's applications elsewhere are dropped.
+		void Enter(Player p, Dictionary<string, object> g, int job)
+		{
+			guildMembers.RemoveAll(m => m["uid"].ToString() == p.Uid);
+			NewMemberRow(p, g["id"].ToString(), job);
+			p.Set("guildName", g["name"]);
+			GuildLog(g["id"].ToString(), "join", p.Str("nickname"));
+		}
+
+		// The level type_module asks for the guild pages.
+		string GuildOpenLevel()
+		{
+			foreach (var row in T["module"].Rows.Values) if (row["pageName"] == "PageCreateGuild") return row["levelLimit"];
+			return "1";
+		}
+
+		// 7202 -> HttpCallBack.GetGuildInfor: the guild with its members, or (no guild) the first page of guilds to join.
+		[Cmd("7202")]
+		object GuildInfo(Request r)
+		{
+			var m = MemberRow(r.Player.Uid);
+			if (m != null) return Ok(GuildData(Guild(m["gid"].ToString()), r.Player));
+			return Ok(Obj("guildPage", "1", "guildList", GuildPage(r.Player, 1)));
+		}
+
+		List<object> GuildPage(Player p, int page)
+		{
+			const int size = 10;
+			var list = new List<object>();
+			for (int i = (page - 1) * size; i >= 0 && i < guilds.Count && i < page * size; i++) list.Add(GuildView(guilds[i], p));
+			return list;
+		}
+
+		// 7208 {guildPage} -> RefreshGuildList: the next page of guilds, back to the first after the last.
+		[Cmd("7208")]
+		object GuildList(Request r)
+		{
+			int page = Int(r.Str("guildPage")) + 1;
+			if (GuildPage(r.Player, page).Count == 0) page = 1;
+			return Ok(Obj("guildList", GuildPage(r.Player, page), "guildPage", page.ToString()));
+		}
+
+		// 7204 {param} -> FindGuildList: guilds whose name holds the text, or of that id.
+		[Cmd("7204")]
+		object FindGuild(Request r)
+		{
+			string q = r.Str("param");
+			var list = new List<object>();
+			foreach (var g in guilds) if (q.Length > 0 && (g["name"].ToString().Contains(q) || g["id"].ToString() == q)) list.Add(GuildView(g, r.Player));
+			return Ok(list);
+		}
+
+		// 7201 {name, icon, manifesto} -> CreateGuild: costs type_constant create_guild_cost diamonds; the creator leads it.
+		[Cmd("7201")]
+		object CreateGuild(Request r)
+		{
+			Player p = r.Player;
+			string name = r.Str("name").Trim();
+			int cost = T.ConstantInt("create_guild_cost", 0);
+			if (MemberRow(p.Uid) != null) return Info("already_in_guild");
+			if (name.Length == 0) return Info("guild_name_empty");
+			if (guilds.Exists(g => g["name"].ToString() == name)) return Info("guild_name_exist");
+			if (p.Num("diam") < cost) return Info("diam_not_enough");
+			p.Set("diam", p.Num("diam") - cost);
+			var guild = Obj("id", (nextGuild++).ToString(), "name", name, "icon", r.Str("icon"), "manifesto", r.Str("manifesto"), "curMembers", 1,
+				"contribution", 0, "material", 0, "limitType", "1", "requireLv", GuildOpenLevel(), "createTime", Store.Now(), "protoss", 0, "blessProgress", 0);
+			guilds.Add(guild);
+			Enter(p, guild, 3);
+			var data = GuildData(guild, p);
+			data["diam"] = p.Num("diam");
+			return Ok(data);
+		}
+
+		// 7203 {gid} -> JoinGuild: an open guild (limitType 0) takes p at once, else p's application waits for a leader.
+		[Cmd("7203")]
+		object JoinGuild(Request r)
+		{
+			Player p = r.Player;
+			var g = Guild(r.Str("gid"));
+			if (g == null) return Info("guild_not_exist");
+			if (MemberRow(p.Uid) != null) return Info("already_in_guild");
+			if (LevelOf(p.Num("exp"), "userExp") < Int(g["requireLv"])) return Info("level_not_enough");
+			if (MemberCount(g["id"].ToString()) >= Int(GuildRule(g, "maxmember"))) return Info("guild_member_full");
+			if (g["limitType"].ToString() == "0")
+			{
+				Enter(p, g, 1);
+				return Ok(GuildData(g, p));
+			}
+			var row = guildMembers.Find(m => m["gid"].ToString() == g["id"].ToString() && m["uid"].ToString() == p.Uid) ?? NewMemberRow(p, g["id"].ToString(), 0);
+			return Ok(Obj("memberInfo", new Dictionary<string, object>(row)));
+		}
+
+		// 7206 -> GetMemberList: the members and applicants of p's guild.
+		[Cmd("7206")]
+		object GuildMemberList(Request r)
+		{
+			var m = MemberRow(r.Player.Uid);
+			return m == null ? Info("not_in_guild") : Ok(MemberList(m["gid"].ToString()));
+		}
+
+		// 7207 {target, action} -> AgreeGuildMember: a leader or vice accepts (1) or refuses (2) an applicant.
+		[Cmd("7207")]
+		object AgreeMember(Request r)
+		{
+			var me = MemberRow(r.Player.Uid);
+			if (me == null) return Info("not_in_guild");
+			if (Int(me["job"]) < 2) return Info("guild_no_power");
+			var g = Guild(me["gid"].ToString());
+			var row = guildMembers.Find(m => m["gid"].ToString() == g["id"].ToString() && m["uid"].ToString() == r.Str("target") && Int(m["job"]) == 0);
+			Player target;
+			if (row == null || !store.PlayersByUid.TryGetValue(r.Str("target"), out target)) return Info("guild_apply_not_exist");
+			if (r.Str("action") != "1")
+			{
+				guildMembers.Remove(row);
+				return Ok(Obj("refuse", target.Uid));
+			}
+			if (MemberRow(target.Uid) != null)
+			{
+				guildMembers.Remove(row);
+				return Info("already_in_guild");
+			}
+			if (MemberCount(g["id"].ToString()) >= Int(GuildRule(g, "maxmember"))) return Info("guild_member_full");
+			Enter(target, g, 1);
+			return Ok(Obj("agree", Obj("uid", target.Uid, "job", 1)));
+		}
+
+		// 7214 -> GuilLogList
+		[Cmd("7214")]
+		object GuildLogList(Request r)
+		{
+			var m = MemberRow(r.Player.Uid);
+			List<object> log;
+			if (m == null) return Info("not_in_guild");
+			return Ok(guildLogs.TryGetValue(m["gid"].ToString(), out log) ? new List<object>(log) : new List<object>());
+		}
+
+		int VipLevel(Player p)
+		{
+			int level = 0;
+			foreach (string id in T["vip"].Ids) if (Int(T["vip"].Get(id, "rmb", "0")) <= p.Num("recharge")) level = Math.Max(level, Int(id));
+			return level;
+		}
+
+		// 7215 {type} -> GuildPray: a type_guildqf row: its sale (id&num) is paid, output1 (15&n) adds n to the guild's contribution and
+		// material and the member's, output2 (16&n) n guild coins, progress to the guild's blessProgress; type_guild pray plus the VIP
+		// row's guildBlessCount prayers a day.
+		[Cmd("7215")]
+		object Pray(Request r)
+		{
+			Player p = r.Player;
+			var me = MemberRow(p.Uid);
+			string type = r.Str("type");
+			if (me == null) return Info("not_in_guild");
+			if (!T["guildqf"].Rows.ContainsKey(type)) return Info("param_error");
+			var g = Guild(me["gid"].ToString());
+			if (Int(me["blessCount"]) >= Int(GuildRule(g, "pray")) + Int(T["vip"].Get(VipLevel(p).ToString(), "guildBlessCount", "0"))) return Info("guild_pray_count_limit");
+			string[] sale = T["guildqf"].Get(type, "sale", "1&0").Split('&');
+			string field = T["resources"].Get(sale[0], "userField");
+			if (p.Num(field) < Int(sale[1])) return Info(field + "_not_enough");
+			p.Set(field, p.Num(field) - Int(sale[1]));
+			int contribution = Int(T["guildqf"].Get(type, "output1", "15&0").Split('&')[1]);
+			int coins = Int(T["guildqf"].Get(type, "output2", "16&0").Split('&')[1]);
+			foreach (string k in new[] { "contribution", "material" }) g[k] = Int(g[k]) + contribution;
+			foreach (string k in new[] { "contribution", "dailyMaterial" }) me[k] = Int(me[k]) + contribution;
+			g["blessProgress"] = Int(g["blessProgress"]) + Int(T["guildqf"].Get(type, "progress", "0"));
+			me["blessCount"] = Int(me["blessCount"]) + 1;
+			p.Set("guildCoin", p.Num("guildCoin") + coins);
+			me["guildCoin"] = p.Num("guildCoin");
+			GuildLog(g["id"].ToString(), "pray", p.Str("nickname"));
+			var data = Obj(field, p.Num(field), "guildCoin", p.Num("guildCoin"), "contribution", contribution, "progress", g["blessProgress"],
+				"blessCount", me["blessCount"], "type", type, "rewardProgress", Chests(p));
+			return Ok(data);
+		}
+
+		// 7200 {stage} -> GetPrayProgressRewards: once the guild's blessProgress reaches stageN of the type_guildqfjd row of its level,
+		// each member takes rewardN (id&num,...) once.
+		[Cmd("7200")]
+		object PrayChest(Request r)
+		{
+			Player p = r.Player;
+			var me = MemberRow(p.Uid);
+			int stage = Int(r.Str("stage"));
+			if (me == null) return Info("not_in_guild");
+			var g = Guild(me["gid"].ToString());
+			string level = GuildLevel(g).ToString();
+			string need = T["guildqfjd"].Get(level, "stage" + stage);
+			if (stage < 1 || stage > 4 || need.Length == 0) return Info("param_error");
+			if (Int(g["blessProgress"]) < Int(need)) return Info("guild_pray_progress_not_enough");
+			char[] chests = Chests(p).ToCharArray();
+			if (chests[stage - 1] == '1') return Info("reward_received");
+			var reward = new Dictionary<string, object>();
+			foreach (string pair in T["guildqfjd"].Get(level, "reward" + stage).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+				Give(p, pair.Split('&')[0], Int(pair.Split('&')[1]), reward);
+			chests[stage - 1] = '1';
+			prayChests[p.Uid] = new string(chests);
+			return Ok(Obj("reward", reward, "rewardProgress", prayChests[p.Uid]));
+		}
+	}
+}
