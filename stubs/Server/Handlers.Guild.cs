@@ -1,4 +1,4 @@
-// Stand-in for the game server: guilds (7200-7215): create, find, apply and accept, members, the log, prayer and its progress chests.
+// Stand-in for the game server: guilds (7200-7215, 7242-7244, 7260-7263): create, find, apply and accept, members, the log, prayer and its progress chests, red bags and soul-stone wishes.
 using System;
 using System.Collections.Generic;
 
@@ -283,6 +283,193 @@ namespace GameServer
 			chests[stage - 1] = '1';
 			prayChests[p.Uid] = new string(chests);
 			return Ok(Obj("reward", reward, "rewardProgress", prayChests[p.Uid]));
+		}
+	}
+}
+
+namespace GameServer
+{
+	// Red bags (7242-7244) and soul-stone wishes (7260-7263) of a guild.
+	public partial class Handlers
+	{
+		// Sent red bags: id (sender uid _ taskId), gid, uid, taskId, createTime, records (who took how much), totalTime once emptied.
+		readonly List<Dictionary<string, object>> redBags = new List<Dictionary<string, object>>();
+		// Wishes (uid, gid, ssId, progress, prayTime, donors) and each player's wish record (WishRecordInfor: time, ssId, tName, type 1 given / 2 got).
+		readonly List<Dictionary<string, object>> wishes = new List<Dictionary<string, object>>();
+		readonly Dictionary<string, List<object>> wishRecords = new Dictionary<string, List<object>>();
+		readonly Random redBagRandom = new Random();
+
+		static string[] Reward(string text) { return (text.Length > 0 ? text : "1&0").Split('&'); }
+
+		// A bag as viewer p sees it (PageGuildRedBag.SetDatas): state 0 not sent (own), 1 can be taken, 2 taken by p, 3 all taken.
+		Dictionary<string, object> RedBagView(Dictionary<string, object> bag, Player p)
+		{
+			var records = (List<object>)bag["records"];
+			int total = 0, mine = 0;
+			foreach (Dictionary<string, object> r in records)
+			{
+				total += Int(r["receiveAmount"]);
+				if (r["uid"].ToString() == p.Uid) mine = Int(r["receiveAmount"]);
+			}
+			bool empty = records.Count >= Int(T["guildRedBag"].Get(bag["taskId"].ToString(), "redBagNum", "1"));
+			Player sender = store.PlayersByUid[bag["uid"].ToString()];
+			return Obj("id", bag["id"], "state", mine > 0 ? 2 : empty ? 3 : 1, "taskId", bag["taskId"], "createTime", bag["createTime"], "sendName", sender.Str("nickname"),
+				"sendIcon", sender.Str("head"), "sendLv", LevelOf(sender.Num("exp"), "userExp"), "hasReceiveAmount", total.ToString(), "hasReceiveNum", records.Count,
+				"ownReceiveAmount", mine.ToString(), "receiveRecords", new List<object>(records), "totalTime", bag["totalTime"]);
+		}
+
+		// 7242 {gid} -> GetGuildRedBagData: p's bags, one per type_guildRedBag task (sendable once the member's count named by tasktype
+		// reaches param), the bags the other members sent, and what p sent and took in diamonds and gold.
+		[Cmd("7242")]
+		object RedBagList(Request r)
+		{
+			Player p = r.Player;
+			var me = MemberRow(p.Uid);
+			if (me == null) return Info("not_in_guild");
+			var mine = new List<object>();
+			var guild = new List<object>();
+			long sendDiam = 0, sendGold = 0, obtainDiam = 0, obtainGold = 0;
+			foreach (string task in T["guildRedBag"].Ids)
+			{
+				var bag = redBags.Find(b => b["id"].ToString() == p.Uid + "_" + task);
+				if (bag != null) mine.Add(RedBagView(bag, p));
+				else mine.Add(Obj("id", p.Uid + "_" + task, "state", 0, "taskId", task, "taskNum", Int(me[T["guildRedBag"].Get(task, "tasktype")]),
+					"createTime", 0, "sendIcon", p.Str("head"), "sendLv", LevelOf(p.Num("exp"), "userExp")));
+			}
+			foreach (var bag in redBags)
+			{
+				string[] reward = Reward(T["guildRedBag"].Get(bag["taskId"].ToString(), "taskReward"));
+				var view = RedBagView(bag, p);
+				if (bag["uid"].ToString() == p.Uid)
+				{
+					if (reward[0] == "2") sendDiam += Int(reward[1]); else sendGold += Int(reward[1]);
+				}
+				else if (bag["gid"].ToString() == me["gid"].ToString()) guild.Add(view);
+				if (reward[0] == "2") obtainDiam += Int(view["ownReceiveAmount"]); else obtainGold += Int(view["ownReceiveAmount"]);
+			}
+			return Ok(Obj("myRedBags", mine, "guildRedBags", guild, "sendDiam", sendDiam, "sendGold", sendGold, "obtainDiam", obtainDiam, "obtainGold", obtainGold));
+		}
+
+		// 7244 {gid, id} -> SendGuildRedBag: p hands a finished task's bag (taskReward, in redBagNum parts) to the guild.
+		[Cmd("7244")]
+		object SendRedBag(Request r)
+		{
+			Player p = r.Player;
+			var me = MemberRow(p.Uid);
+			string id = r.Str("id"), task = id.Substring(id.IndexOf('_') + 1);
+			if (me == null) return Info("not_in_guild");
+			if (!id.StartsWith(p.Uid + "_") || !T["guildRedBag"].Rows.ContainsKey(task)) return Info("param_error");
+			if (redBags.Exists(b => b["id"].ToString() == id)) return Info("red_bag_sent");
+			if (Int(me[T["guildRedBag"].Get(task, "tasktype")]) < Int(T["guildRedBag"].Get(task, "param", "0"))) return Info("red_bag_task_not_done");
+			redBags.Add(Obj("id", id, "gid", me["gid"], "uid", p.Uid, "taskId", task, "createTime", Store.Now(), "records", new List<object>(), "totalTime", ""));
+			GuildLog(me["gid"].ToString(), "redBag", p.Str("nickname"));
+			return Ok(Obj("id", id));
+		}
+
+		// 7243 {gid, id} -> GetGuildRedBagReward: another member of the guild takes a random part of what is left (the last part all of it);
+		// data = the new total of that resource.
+		[Cmd("7243")]
+		object TakeRedBag(Request r)
+		{
+			Player p = r.Player;
+			var me = MemberRow(p.Uid);
+			var bag = redBags.Find(b => b["id"].ToString() == r.Str("id"));
+			if (me == null) return Info("not_in_guild");
+			if (bag == null || bag["gid"].ToString() != me["gid"].ToString() || bag["uid"].ToString() == p.Uid) return Info("param_error");
+			var view = RedBagView(bag, p);
+			if (Int(view["state"]) == 2) return Info("red_bag_received");
+			if (Int(view["state"]) == 3) return Info("red_bag_empty");
+			string[] reward = Reward(T["guildRedBag"].Get(bag["taskId"].ToString(), "taskReward"));
+			int left = Int(reward[1]) - Int(view["hasReceiveAmount"]);
+			int parts = Int(T["guildRedBag"].Get(bag["taskId"].ToString(), "redBagNum", "1")) - Int(view["hasReceiveNum"]);
+			int amount = parts <= 1 ? left : Math.Min(left - parts + 1, 1 + redBagRandom.Next(Math.Max(1, 2 * left / parts)));
+			var records = (List<object>)bag["records"];
+			records.Add(Obj("uid", p.Uid, "receiveName", p.Str("nickname"), "receiveIcon", p.Str("head"), "receiveLv", LevelOf(p.Num("exp"), "userExp"),
+				"receiveAmount", amount, "receiveTime", DateTime.Now.ToString("HH:mm")));
+			if (parts <= 1) bag["totalTime"] = DateTime.Now.ToString("HH:mm");
+			var data = new Dictionary<string, object>();
+			Give(p, reward[0], amount, data);
+			return Ok(data);
+		}
+
+		List<object> WishRecords(string uid)
+		{
+			if (!wishRecords.ContainsKey(uid)) wishRecords[uid] = new List<object>();
+			return wishRecords[uid];
+		}
+
+		// The guild's wishes as PageGuildWish reads them (hasDonate where p gave to it) and whether p may still wish.
+		Dictionary<string, object> WishData(Player p, Dictionary<string, object> me)
+		{
+			var list = new List<object>();
+			foreach (var w in wishes)
+			{
+				var row = MemberRow(w["uid"].ToString());
+				if (row == null || row["gid"].ToString() != me["gid"].ToString()) continue;
+				Player who = store.PlayersByUid[w["uid"].ToString()];
+				var d = Obj("uid", who.Uid, "nickname", who.Str("nickname"), "head", who.Str("head"), "job", row["job"], "recharge", who.Num("recharge"),
+					"ssId", w["ssId"], "progress", w["progress"], "prayTime", w["prayTime"]);
+				if (((List<string>)w["donors"]).Contains(p.Uid)) d["hasDonate"] = "1";
+				list.Add(d);
+			}
+			return Obj("canPray", wishes.Exists(w => w["uid"].ToString() == p.Uid) ? "0" : "1", "prayInfo", list);
+		}
+
+		// 7260 -> GetGuildWishData
+		[Cmd("7260")]
+		object WishList(Request r)
+		{
+			var me = MemberRow(r.Player.Uid);
+			return me == null ? Info("not_in_guild") : Ok(WishData(r.Player, me));
+		}
+
+		// 7261 {ssid} -> StartOnGuildWishData: p wishes for a hero's soul stone (a type_item row), once.
+		[Cmd("7261")]
+		object MakeWish(Request r)
+		{
+			var me = MemberRow(r.Player.Uid);
+			string ss = r.Str("ssid");
+			if (me == null) return Info("not_in_guild");
+			if (!ss.StartsWith("122") || !T["item"].Rows.ContainsKey(ss)) return Info("param_error");
+			if (wishes.Exists(w => w["uid"].ToString() == r.Player.Uid)) return Info("guild_wish_done");
+			wishes.Add(Obj("uid", r.Player.Uid, "ssId", ss, "progress", 0, "prayTime", Store.Now(), "donors", new List<string>()));
+			return Ok(WishData(r.Player, me));
+		}
+
+		// 7262 {tuid} -> GuildWishDonateMagicStone: one of p's stones goes to a guild mate's wish, up to soul_pray_max_progress; p gets
+		// soul_pray_donate_reward (id&num).
+		[Cmd("7262")]
+		object DonateStone(Request r)
+		{
+			Player p = r.Player;
+			var me = MemberRow(p.Uid);
+			var w = wishes.Find(x => x["uid"].ToString() == r.Str("tuid"));
+			if (me == null) return Info("not_in_guild");
+			var row = w == null ? null : MemberRow(w["uid"].ToString());
+			if (row == null || row["gid"].ToString() != me["gid"].ToString() || w["uid"].ToString() == p.Uid) return Info("param_error");
+			string ss = w["ssId"].ToString();
+			if (((List<string>)w["donors"]).Contains(p.Uid)) return Info("guild_wish_donated");
+			if (Int(w["progress"]) >= T.ConstantInt("soul_pray_max_progress", 10)) return Info("guild_wish_full");
+			if (ItemCount(p, ss) < 1) return Info("item_not_enough");
+			Player to = store.PlayersByUid[w["uid"].ToString()];
+			p.Items[ss] = ItemCount(p, ss) - 1;
+			to.Items[ss] = ItemCount(to, ss) + 1;
+			w["progress"] = Int(w["progress"]) + 1;
+			((List<string>)w["donors"]).Add(p.Uid);
+			long now = Store.Now();
+			WishRecords(p.Uid).Add(Obj("time", now, "ssId", ss, "tName", to.Str("nickname"), "type", "1"));
+			WishRecords(to.Uid).Add(Obj("time", now, "ssId", ss, "tName", p.Str("nickname"), "type", "2"));
+			var rewards = new Dictionary<string, object>();
+			string[] reward = Reward(T.Constant("soul_pray_donate_reward", string.Empty));
+			Give(p, reward[0], Int(reward[1]), rewards);
+			return Ok(Obj("mItem", MiniJSON.Json.Serialize(p.Items), "tPrayInfo", Obj("uid", to.Uid, "progress", w["progress"], "ssId", ss), "rewards", rewards));
+		}
+
+		// 7263 -> ShowGuildWishRecord: what p gave and got.
+		[Cmd("7263")]
+		object WishRecordList(Request r)
+		{
+			return Ok(new List<object>(WishRecords(r.Player.Uid)));
 		}
 	}
 }

@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using GamePlayer;
 using Xunit;
+using Xunit.Abstractions;
+using Xunit.Sdk;
 
 // J26 guild core, J31 red bags and wish, J32 auction: the lobby player drives the guild pages; a second account (B) sends its
 // requests over HTTP as its client would. The guild pages open at level 15 (type_module), so new players start there.
@@ -40,7 +43,17 @@ public sealed class GuildJobFixture : IDisposable
     }
 }
 
+// The jobs build on each other (one guild, one login): they run in the order written.
+public class DeclarationOrder : ITestCaseOrderer
+{
+    public IEnumerable<T> OrderTestCases<T>(IEnumerable<T> cases) where T : ITestCase
+    {
+        return cases.OrderBy(c => ((IReflectionMethodInfo)c.TestMethod.Method).MethodInfo.MetadataToken);
+    }
+}
+
 [Collection("PlayerLoop")]
+[TestCaseOrderer("DeclarationOrder", "Game.Tests")]
 public class GuildJobTests : IClassFixture<GuildJobFixture>
 {
     const string Tab = "PageGuild/MainPageTab(Clone)/vAnchor/ScrollView/Grid/MainPageTabButton(Clone)";
@@ -66,9 +79,10 @@ public class GuildJobTests : IClassFixture<GuildJobFixture>
         int diam = User("diam");
         Assert.Contains("label PageCreateGuild/Create/Cost: " + f.Server.Constant("create_guild_cost"), f.Player.Show());
 
-        // No name typed (the field still holds its prompt): the page refuses before any request.
-        f.Player.Execute("click PageCreateGuild/Create/Confirm");
-        Run("wait 2");
+        // No name typed (the field still holds its prompt): the page's alert refuses it before any request.
+        Run("click PageCreateGuild/Create/Confirm", "wait 1");
+        Assert.Contains("label center/Msg: 请输入战队名称", f.Player.Show());
+        Run("click PageAlert/center/oneBtn/btn_ok", "wait 1");
         Assert.Equal(diam, User("diam"));
         Assert.Empty((List<object>)f.As("7204", "param", "Wolves"));
 
@@ -98,5 +112,33 @@ public class GuildJobTests : IClassFixture<GuildJobFixture>
         Run("click PageGuildPray/Chests/Grid/000/Open", "wait 2");
         Assert.Equal(gold + 100, User("gold"));
         Assert.Contains("label PageSummonerInformation/Top/Gold: " + (gold + 100), f.Player.Show());
+    }
+
+    [Fact]
+    public void RedBagIsSentAndTakenAndAStoneDonatedToAWish()
+    {
+        // Praying once (the core job) finished red bag task 1 (type_guildRedBag: 60 diamonds in 3 parts): sent to the guild, B takes a part.
+        const string Bags = "PageGuild/PageGuildRedBag/Mine/Scroll/Grid/000/";
+        Run("click pageLobbyCtx.OnClickGuild", "wait 2", "click " + Tab + "[2]", "wait 2");
+        Assert.Contains("label " + Bags + "Title: 战队祈福1次", f.Player.Show());
+        Run("click " + Bags + "Send", "wait 2");
+        Assert.Contains("label " + Bags + "Name: 红包已发出", f.Player.Show());
+        var bag = D(((List<object>)D(f.As("7242"))["guildRedBags"])[0]);
+        int diam = Convert.ToInt32(D(f.As("7243", "id", bag["id"]))["diam"]), got = diam - Convert.ToInt32(f.B["diam"]);
+        Assert.InRange(got, 1, 58);
+        Run("click " + Tab + "[2]", "wait 2");
+        Assert.Contains("label " + Bags + "Tip: 当前已领取1/3个，共" + got + "/60", f.Player.Show());
+
+        // B wishes for a hero01 stone; the player gives one (and gets soul_pray_donate_reward's 5 guild coins), then wishes too.
+        f.As("7261", "ssid", "12201");
+        int stones = DataSingleton<UserMgr>.instance.GetItemCtn("12201"), coins = User("guildCoin");
+        Run("click " + Tab + "[3]", "wait 2", "click PageGuild/PageGuildWish/Scroll/Grid/000/Donate", "wait 2");
+        Assert.Equal(stones - 1, DataSingleton<UserMgr>.instance.GetItemCtn("12201"));
+        Assert.Equal(coins + 5, User("guildCoin"));
+        Assert.Equal(1, Convert.ToInt32(D(((List<object>)D(f.As("7260"))["prayInfo"])[0])["progress"]));
+        Run("click PageGuild/PageGuildWish/PutOut", "wait 1", "click PageSelectHeroStone/Scroll/Grid/000/Wish", "wait 1", "click PageAlert/center/oneBtn/btn_ok", "wait 2");
+        Assert.Contains("list PageGuild/PageGuildWish/Scroll/Grid (WishLists): 2 items", f.Player.Show());
+        Run("click PageGuild/PageGuildWish/Record", "wait 2");
+        Assert.Contains("label PageWishRecord/Scroll/Grid/000/Text: 您向[ffc720]" + f.B["nickname"] + "[-]捐赠1颗[cf36da]hero01魂石[-]", f.Player.Show());
     }
 }
