@@ -1,4 +1,4 @@
-// Stand-in for the game server: guilds (7200-7215, 7242-7244, 7260-7263): create, find, apply and accept, members, the log, prayer and its progress chests, red bags and soul-stone wishes.
+// Stand-in for the game server: guilds (7200-7215, 7242-7244, 7260-7263) and the auction houses (12001-12004): create, find, apply and accept, members, the log, prayer and its chests, red bags, soul-stone wishes, bids and buys.
 using System;
 using System.Collections.Generic;
 
@@ -470,6 +470,120 @@ namespace GameServer
 		object WishRecordList(Request r)
 		{
 			return Ok(new List<object>(WishRecords(r.Player.Uid)));
+		}
+	}
+}
+
+namespace GameServer
+{
+	// The auction houses (12001-12004): each guild's (status 1) and the world's (status 2), with the goods of auction.txt.
+	public partial class Handlers
+	{
+		// Goods on sale (AuctionItemKey fields) and the sales (AuctionRecordKey fields, with status, gid and the buyer's uid).
+		readonly List<Dictionary<string, object>> goods = new List<Dictionary<string, object>>();
+		readonly List<Dictionary<string, object>> auctionLogs = new List<Dictionary<string, object>>();
+		readonly HashSet<string> stockedHouses = new HashSet<string>();
+		int nextGoods = 1;
+
+		// The rows of auction.txt of that status put up in a house the first time it is opened ("0" is the world's).
+		void Stock(string gid, string status)
+		{
+			if (!stockedHouses.Add(gid)) return;
+			foreach (string id in T["auction.txt"].Ids)
+				if (T["auction.txt"].Get(id, "status") == status)
+					goods.Add(Obj("id", (nextGoods++).ToString(), "gid", gid, "fixedPrice", Int(T["auction.txt"].Get(id, "fixedPrice")), "item", T["auction.txt"].Get(id, "item"),
+						"callUid", "0", "endtime", Store.Now() + Int(T["auction.txt"].Get(id, "hours", "24")) * 3600000L, "salePrice", Int(T["auction.txt"].Get(id, "salePrice")), "status", status));
+		}
+
+		// Goods past their end: the highest bid buys them; a guild's unbid goods go on to the world's house, the world's are taken down.
+		void SettleAuctions()
+		{
+			foreach (var g in goods.ToArray())
+			{
+				if (Convert.ToInt64(g["endtime"]) > Store.Now()) continue;
+				if (g["callUid"].ToString() != "0") Sell(g, store.PlayersByUid[g["callUid"].ToString()], Int(g["salePrice"]), "2");
+				else if (g["status"].ToString() == "1")
+				{
+					g["status"] = "2";
+					g["gid"] = "0";
+					g["endtime"] = Store.Now() + 24 * 3600000L;
+				}
+				else goods.Remove(g);
+			}
+		}
+
+		// The goods go to the buyer by mail and the sale into the log (type 1 fixed price, 2 highest bid).
+		void Sell(Dictionary<string, object> g, Player buyer, int cost, string type)
+		{
+			goods.Remove(g);
+			string item = g["item"].ToString(), id = item.Split('&')[0];
+			string name = T["item"].Get(id, "name", T["resources"].Get(id, "name"));
+			Mails(buyer).Add(NewMail(buyer, T.Constant("auction_mail_title", string.Empty), T.Constant("auction_mail_content", string.Empty), item, Store.Now()));
+			auctionLogs.Add(Obj("time", Store.Now(), "cost", cost, "type", type, "nickname", buyer.Str("nickname"), "itemname", name,
+				"status", g["status"], "gid", g["gid"], "uid", buyer.Uid));
+		}
+
+		// 12001 / 12002 {page} -> Get{Guild,World}AuctionProductData: 30 goods a page; "page" answers 0-based, as the page adds one.
+		[Cmd("12001")]
+		[Cmd("12002")]
+		object AuctionGoods(Request r)
+		{
+			var me = MemberRow(r.Player.Uid);
+			string status = r.Cmd == "12001" ? "1" : "2", gid = status == "2" ? "0" : me == null ? null : me["gid"].ToString();
+			if (gid != null) Stock(gid, status);
+			SettleAuctions();
+			var list = goods.FindAll(g => g["status"].ToString() == status && g["gid"].ToString() == gid);
+			int page = Math.Max(1, Int(r.Str("page")));
+			var shown = new List<object>();
+			foreach (var g in list.GetRange(Math.Min(list.Count, (page - 1) * 30), Math.Max(0, Math.Min(30, list.Count - (page - 1) * 30)))) shown.Add(new Dictionary<string, object>(g));
+			return Ok(Obj("goods", shown, "page", page - 1, "totalSize", list.Count));
+		}
+
+		// 12003 {itemid, type, price} -> AuctionBuyProduct: the fixed price buys at once; a lower price is a bid of at least the next
+		// price the page shows (the sale price, or 15% over the last bid), the last bidder getting his diamonds back.
+		[Cmd("12003")]
+		object AuctionBuy(Request r)
+		{
+			Player p = r.Player;
+			SettleAuctions();
+			var g = goods.Find(x => x["id"].ToString() == r.Str("itemid"));
+			if (g == null) return Ok(Obj("isRefresh", 1, "isDown", 1, "diam", p.Num("diam")));
+			var me = MemberRow(p.Uid);
+			if (g["status"].ToString() == "1" && (me == null || me["gid"].ToString() != g["gid"].ToString())) return Info("not_in_guild");
+			int price = Int(r.Str("price")), fixedPrice = Int(g["fixedPrice"]), sale = Int(g["salePrice"]);
+			bool bid = g["callUid"].ToString() != "0";
+			int least = bid ? Math.Min(fixedPrice, (int)(sale * 1.15)) : sale;
+			if (price < least) return Ok(Obj("isRefresh", 1, "isDown", 0, "goods", new Dictionary<string, object>(g), "diam", p.Num("diam")));
+			price = Math.Min(price, fixedPrice);
+			if (p.Num("diam") < price) return Info("diam_not_enough");
+			p.Set("diam", p.Num("diam") - price);
+			if (bid)
+			{
+				Player last = store.PlayersByUid[g["callUid"].ToString()];
+				last.Set("diam", last.Num("diam") + sale);
+			}
+			if (price >= fixedPrice)
+			{
+				Sell(g, p, price, "1");
+				return Ok(Obj("isRefresh", 0, "isDown", 1, "goods", new Dictionary<string, object>(g), "diam", p.Num("diam")));
+			}
+			g["salePrice"] = price;
+			g["callUid"] = p.Uid;
+			return Ok(Obj("isRefresh", 0, "isDown", 0, "goods", new Dictionary<string, object>(g), "diam", p.Num("diam")));
+		}
+
+		// 12004 {type} -> GetAuctionRecord: the sales of the player's guild house (1), of the world's (2), or the player's own (3).
+		[Cmd("12004")]
+		object AuctionRecord(Request r)
+		{
+			SettleAuctions();
+			var me = MemberRow(r.Player.Uid);
+			string type = r.Str("type");
+			var logs = new List<object>();
+			foreach (var l in auctionLogs)
+				if (type == "3" ? l["uid"].ToString() == r.Player.Uid : type == "2" ? l["status"].ToString() == "2" : me != null && l["status"].ToString() == "1" && l["gid"].ToString() == me["gid"].ToString())
+					logs.Add(new Dictionary<string, object>(l));
+			return Ok(Obj("logs", logs));
 		}
 	}
 }

@@ -141,4 +141,28 @@ public class GuildJobTests : IClassFixture<GuildJobFixture>
         Run("click PageGuild/PageGuildWish/Record", "wait 2");
         Assert.Contains("label PageWishRecord/Scroll/Grid/000/Text: 您向[ffc720]" + f.B["nickname"] + "[-]捐赠1颗[cf36da]hero01魂石[-]", f.Player.Show());
     }
+
+    [Fact]
+    public void AuctionGoodsAreBidOnAndBoughtAndShowInTheRecord()
+    {
+        // The world house (auction.txt, status 2), dearest first: a bid at the sale price, then the other bought at its fixed price.
+        const string Goods = "PageAuction/Scroll/Grid/";
+        Run("click pageLobbyCtx.OnClickAuction", "wait 2");
+        Assert.Contains("label " + Goods + "000/BidPrice: 20", f.Player.Show());
+        int diam = User("diam");
+        Run("click " + Goods + "000/Bid", "wait 2");
+        Assert.Equal(diam - 20, User("diam"));
+        Assert.Contains("label " + Goods + "000/BidPrice: 23", f.Player.Show());
+        Run("click " + Goods + "001/Buy", "wait 1", "click PageAlert/center/oneBtn/btn_ok", "wait 2");
+        Assert.Equal(diam - 50, User("diam"));
+        Run("click PageAuction/RecordButton", "wait 2");
+        string show = f.Player.Show();
+        Assert.Contains("label PageAuction/Record/Scroll/Grid/000/Name: 金币袋", show);
+        Assert.Contains("label PageAuction/Record/Scroll/Grid/000/Type: 一口价成交", show);
+        Assert.Contains("label PageAuction/Record/Scroll/Grid/000/Buyer: " + DataSingleton<UserMgr>.instance.GetValue("nickname"), show);
+
+        // The guild's house has its own goods (status 1).
+        Run("click PageAuction/Tabs/000", "wait 2");
+        Assert.Contains("label " + Goods + "000/Name: [289eff]hero131魂石[-]", f.Player.Show());
+    }
 }
