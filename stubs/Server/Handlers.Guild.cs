@@ -12,6 +12,8 @@ namespace GameServer
 		readonly List<Dictionary<string, object>> guildMembers = new List<Dictionary<string, object>>();
 		readonly Dictionary<string, List<object>> guildLogs = new Dictionary<string, List<object>>();
 		readonly Dictionary<string, string> prayChests = new Dictionary<string, string>();
+		// uid -> when the player last left a guild (left, expelled or dissolved): joining again waits guild_into_interval seconds.
+		readonly Dictionary<string, long> guildExits = new Dictionary<string, long>();
 		int nextGuild = 1, nextMember = 1;
 
 		Dictionary<string, object> Guild(string gid)
@@ -69,14 +71,14 @@ namespace GameServer
 		void GuildLog(string gid, string title, string info)
 		{
 			if (!guildLogs.ContainsKey(gid)) guildLogs[gid] = new List<object>();
-			guildLogs[gid].Insert(0, Obj("id", (guildLogs[gid].Count + 1).ToString(), "title", title, "info", info, "logTime", Store.Now()));
+			guildLogs[gid].Insert(0, Obj("id", (guildLogs[gid].Count + 1).ToString(), "title", title, "info", info, "logTime", DateTime.Now.ToString("MM-dd HH:mm")));
 		}
 
 		Dictionary<string, object> NewMemberRow(Player p, string gid, int job)
 		{
 			var m = Obj("id", (nextMember++).ToString(), "uid", p.Uid, "gid", gid, "job", job, "contribution", 0, "stateTime", Store.Now(),
 				"nickname", p.Str("nickname"), "head", p.Str("head"), "logintime", p.Num("logintime"), "exp", p.Num("exp"), "recharge", p.Num("recharge"),
-				"guildCoin", p.Num("guildCoin"), "blessCount", 0, "dailyMaterial", 0, "protossLootCount", 0, "protossLootStamp", 0, "protossSafeStamp", 0, "title", "");
+				"guildCoin", p.Num("guildCoin"), "blessCount", 0, "dailyMaterial", 0, "protossLootCount", 0, "protossLootStamp", 0, "protossSafeStamp", 0, "title", p.Str("titleId").Length > 0 ? p.Str("titleId") : "0");
 			guildMembers.Add(m);
 			return m;
 		}
@@ -93,7 +95,7 @@ namespace GameServer
 			guildMembers.RemoveAll(m => m["uid"].ToString() == p.Uid);
 			NewMemberRow(p, g["id"].ToString(), job);
 			p.Set("guildName", g["name"]);
-			GuildLog(g["id"].ToString(), "join", p.Str("nickname"));
+			GuildLog(g["id"].ToString(), "加入战队", p.Str("nickname"));
 		}
 
 		// The level type_module asks for the guild pages.
@@ -109,7 +111,9 @@ namespace GameServer
 		{
 			var m = MemberRow(r.Player.Uid);
 			if (m != null) return Ok(GuildData(Guild(m["gid"].ToString()), r.Player));
-			return Ok(Obj("guildPage", "1", "guildList", GuildPage(r.Player, 1)));
+			var data = Obj("guildPage", "1", "guildList", GuildPage(r.Player, 1));
+			if (guildExits.ContainsKey(r.Player.Uid)) data["exitTime"] = guildExits[r.Player.Uid];
+			return Ok(data);
 		}
 
 		List<object> GuildPage(Player p, int page)
@@ -168,6 +172,7 @@ namespace GameServer
 			var g = Guild(r.Str("gid"));
 			if (g == null) return Info("guild_not_exist");
 			if (MemberRow(p.Uid) != null) return Info("already_in_guild");
+			if (guildExits.ContainsKey(p.Uid) && Store.Now() < guildExits[p.Uid] + T.ConstantInt("guild_into_interval", 0) * 1000L) return Info("guild_join_cd");
 			if (LevelOf(p.Num("exp"), "userExp") < Int(g["requireLv"])) return Info("level_not_enough");
 			if (MemberCount(g["id"].ToString()) >= Int(GuildRule(g, "maxmember"))) return Info("guild_member_full");
 			if (g["limitType"].ToString() == "0")
@@ -213,6 +218,96 @@ namespace GameServer
 			return Ok(Obj("agree", Obj("uid", target.Uid, "job", 1)));
 		}
 
+		// p leaves the guild (its applications elsewhere stay).
+		void Leave(Player p, Dictionary<string, object> row)
+		{
+			guildMembers.Remove(row);
+			p.Set("guildName", string.Empty);
+			guildExits[p.Uid] = Store.Now();
+			GuildLog(row["gid"].ToString(), "离开战队", p.Str("nickname"));
+		}
+
+		// 7205 {manifesto | icon, type 1} or {name, icon, limitType, requireLv, type 2} -> CorrectGuildInformation: a leader or vice
+		// edits the guild; a new name costs type_constant modify_guildName_cost diamonds.
+		[Cmd("7205")]
+		object EditGuild(Request r)
+		{
+			Player p = r.Player;
+			var me = MemberRow(p.Uid);
+			if (me == null) return Info("not_in_guild");
+			if (Int(me["job"]) < 2) return Info("guild_no_power");
+			var g = Guild(me["gid"].ToString());
+			string name = r.Str("name").Trim();
+			int cost = T.ConstantInt("modify_guildName_cost", 0);
+			bool rename = name.Length > 0 && name != g["name"].ToString();
+			if (rename && guilds.Exists(x => x["name"].ToString() == name)) return Info("guild_name_exist");
+			if (rename && p.Num("diam") < cost) return Info("diam_not_enough");
+			if (rename)
+			{
+				p.Set("diam", p.Num("diam") - cost);
+				g["name"] = name;
+				foreach (var m in RowsOf(g["id"].ToString())) if (Int(m["job"]) > 0) store.PlayersByUid[m["uid"].ToString()].Set("guildName", name);
+			}
+			foreach (string k in new[] { "manifesto", "icon", "limitType", "requireLv" }) if (r.Body.ContainsKey(k)) g[k] = r.Str(k);
+			var data = Obj("guildInfo", GuildView(g, p), "type", r.Str("type"));
+			if (rename) data["diam"] = p.Num("diam");
+			return Ok(data);
+		}
+
+		// 7210 -> DissolutionGuild: the leader ends the guild; its members and applications go.
+		[Cmd("7210")]
+		object DissolveGuild(Request r)
+		{
+			var me = MemberRow(r.Player.Uid);
+			if (me == null) return Info("not_in_guild");
+			if (Int(me["job"]) != 3) return Info("guild_no_power");
+			string gid = me["gid"].ToString();
+			foreach (var m in RowsOf(gid))
+			{
+				if (Int(m["job"]) > 0) Leave(store.PlayersByUid[m["uid"].ToString()], m);
+				else guildMembers.Remove(m);
+			}
+			guilds.Remove(Guild(gid));
+			return Ok(new Dictionary<string, object>());
+		}
+
+		// 7211 -> ExitGuild: a member who does not lead it leaves.
+		[Cmd("7211")]
+		object ExitGuild(Request r)
+		{
+			var me = MemberRow(r.Player.Uid);
+			if (me == null) return Info("not_in_guild");
+			if (Int(me["job"]) == 3) return Info("guild_leader_cannot_exit");
+			Leave(r.Player, me);
+			return Ok(new Dictionary<string, object>());
+		}
+
+		// 7212 {target, action} -> ExChangeGuildPost: the leader makes a member vice (1) or a vice member again (2).
+		[Cmd("7212")]
+		object ChangePost(Request r)
+		{
+			var me = MemberRow(r.Player.Uid);
+			var target = MemberRow(r.Str("target"));
+			if (me == null) return Info("not_in_guild");
+			if (Int(me["job"]) != 3) return Info("guild_no_power");
+			if (target == null || target["gid"].ToString() != me["gid"].ToString() || Int(target["job"]) != (r.Str("action") == "1" ? 1 : 2)) return Info("param_error");
+			target["job"] = r.Str("action") == "1" ? 2 : 1;
+			return Ok(new List<object> { Obj("uid", target["uid"], "job", target["job"]) });
+		}
+
+		// 7213 {target} -> ExpulsionGuild: a leader or vice sends away a member of a lower post.
+		[Cmd("7213")]
+		object ExpelMember(Request r)
+		{
+			var me = MemberRow(r.Player.Uid);
+			var target = MemberRow(r.Str("target"));
+			if (me == null) return Info("not_in_guild");
+			if (target == null || target["gid"].ToString() != me["gid"].ToString()) return Info("param_error");
+			if (Int(me["job"]) < 2 || Int(target["job"]) >= Int(me["job"])) return Info("guild_no_power");
+			Leave(store.PlayersByUid[target["uid"].ToString()], target);
+			return Ok(Obj("target", target["uid"]));
+		}
+
 		// 7214 -> GuilLogList
 		[Cmd("7214")]
 		object GuildLogList(Request r)
@@ -255,7 +350,7 @@ namespace GameServer
 			me["blessCount"] = Int(me["blessCount"]) + 1;
 			p.Set("guildCoin", p.Num("guildCoin") + coins);
 			me["guildCoin"] = p.Num("guildCoin");
-			GuildLog(g["id"].ToString(), "pray", p.Str("nickname"));
+			GuildLog(g["id"].ToString(), "战队祈福", p.Str("nickname"));
 			var data = Obj(field, p.Num(field), "guildCoin", p.Num("guildCoin"), "contribution", contribution, "progress", g["blessProgress"],
 				"blessCount", me["blessCount"], "type", type, "rewardProgress", Chests(p));
 			return Ok(data);
@@ -362,7 +457,7 @@ namespace GameServer
 			if (redBags.Exists(b => b["id"].ToString() == id)) return Info("red_bag_sent");
 			if (Int(me[T["guildRedBag"].Get(task, "tasktype")]) < Int(T["guildRedBag"].Get(task, "param", "0"))) return Info("red_bag_task_not_done");
 			redBags.Add(Obj("id", id, "gid", me["gid"], "uid", p.Uid, "taskId", task, "createTime", Store.Now(), "records", new List<object>(), "totalTime", ""));
-			GuildLog(me["gid"].ToString(), "redBag", p.Str("nickname"));
+			GuildLog(me["gid"].ToString(), "发出红包", p.Str("nickname"));
 			return Ok(Obj("id", id));
 		}
 

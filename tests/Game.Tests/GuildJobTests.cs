@@ -32,14 +32,19 @@ public sealed class GuildJobFixture : IDisposable
 
     public void Dispose() { Server.Dispose(); }
 
-    // B's request to the game server; the reply's data.
+    // B's request to the game server: the reply's data (As, which must not be refused) or the reply (Send).
     public object As(string cmd, params object[] kv)
+    {
+        var reply = Send(cmd, kv);
+        Assert.False(reply.ContainsKey("infocode"), cmd + ": " + MiniJSON.Json.Serialize(reply));
+        return reply["data"];
+    }
+
+    public Dictionary<string, object> Send(string cmd, params object[] kv)
     {
         var body = new Dictionary<string, object> { { "cmd", cmd }, { "uid", B["uid"] }, { "token", B["token"] } };
         for (int i = 0; i + 1 < kv.Length; i += 2) body[(string)kv[i]] = kv[i + 1];
-        var reply = ChatJobFixture.Raw("http://127.0.0.1:8080/va", body);
-        Assert.False(reply.ContainsKey("infocode"), cmd + ": " + MiniJSON.Json.Serialize(reply));
-        return reply["data"];
+        return ChatJobFixture.Raw("http://127.0.0.1:8080/va", body);
     }
 }
 
@@ -112,6 +117,9 @@ public class GuildJobTests : IClassFixture<GuildJobFixture>
         Run("click PageGuildPray/Chests/Grid/000/Open", "wait 2");
         Assert.Equal(gold + 100, User("gold"));
         Assert.Contains("label PageSummonerInformation/Top/Gold: " + (gold + 100), f.Player.Show());
+        // Each member takes a chest once.
+        Assert.Equal(Convert.ToInt32(f.B["gold"]) + 200 - 100, Convert.ToInt32(D(D(f.As("7200", "stage", 1))["reward"])["gold"]));
+        Assert.Equal("reward_received", f.Send("7200", "stage", 1)["infocode"]);
     }
 
     [Fact]
@@ -126,6 +134,7 @@ public class GuildJobTests : IClassFixture<GuildJobFixture>
         var bag = D(((List<object>)D(f.As("7242"))["guildRedBags"])[0]);
         int diam = Convert.ToInt32(D(f.As("7243", "id", bag["id"]))["diam"]), got = diam - Convert.ToInt32(f.B["diam"]);
         Assert.InRange(got, 1, 58);
+        Assert.Equal("red_bag_received", f.Send("7243", "id", bag["id"])["infocode"]);
         Run("click " + Tab + "[2]", "wait 2");
         Assert.Contains("label " + Bags + "Tip: 当前已领取1/3个，共" + got + "/60", f.Player.Show());
 
@@ -164,5 +173,35 @@ public class GuildJobTests : IClassFixture<GuildJobFixture>
         // The guild's house has its own goods (status 1).
         Run("click PageAuction/Tabs/000", "wait 2");
         Assert.Contains("label " + Goods + "000/Name: [289eff]hero131魂石[-]", f.Player.Show());
+    }
+
+    [Fact]
+    public void GuildIsManagedAndDissolved()
+    {
+        const string Member = "PageGuild/PageNManageMember/Scroll/Grid/001/", Ok = "click PageAlert/center/oneBtn/btn_ok";
+        Run("click pageLobbyCtx.OnClickGuild", "wait 2", "click " + Tab, "wait 1", "type PageGuild/PageGuildNHall/VowsInput Hunt together",
+            "click PageGuild/PageGuildNHall/SaveVows", "wait 2");
+        Assert.Equal("Hunt together", D(D(f.As("7202"))["guildInfo"])["manifesto"]);
+
+        // B (the second row, after the leader) is made vice, member again, then sent away; he must wait guild_into_interval to join again.
+        Func<object> bJob = () => D(((List<object>)D(f.As("7202"))["memberList"]).Find(m => D(m)["uid"].ToString() == f.B["uid"].ToString()))["job"];
+        Run("click " + Tab + "[1]", "wait 1", "click " + Member + "Promote", "wait 1", Ok, "wait 2", Ok, "wait 1");
+        Assert.Equal(2, Convert.ToInt32(bJob()));
+        Run("click " + Member + "Relieve", "wait 1", Ok, "wait 2", Ok, "wait 1");
+        Assert.Equal(1, Convert.ToInt32(bJob()));
+        Run("click " + Member + "Relieve", "wait 1", Ok, "wait 2", Ok, "wait 1");
+        Assert.True(D(f.As("7202")).ContainsKey("guildPage"));
+        string gid = DataSingleton<GuildMgr>.instance.GetValue(GuildKey.id);
+        Assert.Equal("guild_join_cd", f.Send("7203", "gid", gid)["infocode"]);
+        Run("click " + Tab, "wait 1", "click PageGuild/PageGuildNHall/Log", "wait 2");
+        string show = f.Player.Show();
+        Assert.Contains("label PageGuildLog/Scroll/Grid/000/Title: 离开战队", show);
+        Assert.Contains("label PageGuildLog/Scroll/Grid/000/Text: " + f.B["nickname"], show);
+
+        // The leader dissolves it: the guild is gone and the lobby's guild button opens the create page again.
+        Run("click PageGuild/PageGuildNHall/Leave", "wait 1", Ok, "wait 3");
+        Assert.Equal("", DataSingleton<UserMgr>.instance.GetValue("guildName"));
+        Assert.Empty((List<object>)f.As("7204", "param", "Wolves"));
+        Assert.Contains("PageCreateGuild", f.Player.Show().Split('\n').First(l => l.Contains("pages shown")));
     }
 }
