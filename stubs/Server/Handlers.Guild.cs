@@ -379,17 +379,11 @@ namespace GameServer
 			prayChests[p.Uid] = new string(chests);
 			return Ok(Obj("reward", reward, "rewardProgress", prayChests[p.Uid]));
 		}
-	}
-}
 
-namespace GameServer
-{
-	// Red bags (7242-7244) and soul-stone wishes (7260-7263) of a guild.
-	public partial class Handlers
-	{
+		// Red bags (7242-7244) and soul-stone wishes (7260-7263) of a guild.
 		// Sent red bags: id (sender uid _ taskId), gid, uid, taskId, createTime, records (who took how much), totalTime once emptied.
 		readonly List<Dictionary<string, object>> redBags = new List<Dictionary<string, object>>();
-		// Wishes (uid, gid, ssId, progress, prayTime, donors) and each player's wish record (WishRecordInfor: time, ssId, tName, type 1 given / 2 got).
+		// Wishes (uid, ssId, progress, prayTime, donors) and each player's wish record (WishRecordInfor: time, ssId, tName, type 1 given / 2 got).
 		readonly List<Dictionary<string, object>> wishes = new List<Dictionary<string, object>>();
 		readonly Dictionary<string, List<object>> wishRecords = new Dictionary<string, List<object>>();
 		readonly Random redBagRandom = new Random();
@@ -566,14 +560,8 @@ namespace GameServer
 		{
 			return Ok(new List<object>(WishRecords(r.Player.Uid)));
 		}
-	}
-}
 
-namespace GameServer
-{
-	// The auction houses (12001-12004): each guild's (status 1) and the world's (status 2), with the goods of auction.txt.
-	public partial class Handlers
-	{
+		// The auction houses (12001-12004): each guild's (status 1) and the world's (status 2), with the goods of auction.txt.
 		// Goods on sale (AuctionItemKey fields) and the sales (AuctionRecordKey fields, with status, gid and the buyer's uid).
 		readonly List<Dictionary<string, object>> goods = new List<Dictionary<string, object>>();
 		readonly List<Dictionary<string, object>> auctionLogs = new List<Dictionary<string, object>>();
