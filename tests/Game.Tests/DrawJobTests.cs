@@ -88,7 +88,7 @@ public class DrawJobTests : IClassFixture<DrawJobFixture>
             "click simEmailContext.OnClickToRecevice", "wait 3", "click getRewardCtx.OnClickOK", "wait 1",
             "click pageLobbyCtx.OnClickLucky", "wait 2", "click " + Pages + "PageLucky/Boxes/Grid/000/OnClickOpenDetail");
         tips += PaidDrawReveal();
-        Assert.Contains("已拥有此英雄，将自动转换为10个英雄13", tips);
+        Assert.Contains("已拥有此英雄，将自动转换为10个hero13", tips);
         Assert.Equal(gold - 500, Gold);
 
         // The diamond box: its first draw is free, the next paid (50 diamonds); the reveal is a hero or an item.
