@@ -201,6 +201,7 @@ namespace GamePlayer
             GameObject go = path.Length == 0 ? null : Find(path);
             UIInput input = go == null ? null : go.GetComponent<UIInput>();
             if (input == null) { Error("no input " + path); return; }
+            if (!UICamera.IsTouchable(go)) { Error(path + " is not touchable"); return; }
             input.value = text;
             input.Submit();
         }

@@ -144,6 +144,19 @@ public class ChatJobTests : IClassFixture<ChatJobFixture>
     }
 
     [Fact]
+    public void WorldChannelIsClosedUnderLevel15()
+    {
+        Do("click pageLobbyCtx.OnClickChat", "wait 1");
+        PageChat chat = UnityEngine.GameObject.Find("PageLobby/Chat").GetComponent<PageChat>();
+        Assert.True(UICamera.Click(chat.tabButtons[1].tabButton.gameObject));
+        Do("wait 1");
+        // A level-1 player: the channel's label says why (type_localization need_level_15); input and send are gone.
+        Assert.Contains("label PageLobby/Chat/Window/DontTalk: 15级后才能在世界频道发言", f.Player.Show());
+        Assert.False(UICamera.IsTouchable(UnityEngine.GameObject.Find("PageLobby/Chat/Window/Input")));
+        Assert.False(UICamera.IsTouchable(UnityEngine.GameObject.Find("PageLobby/Chat/Window/Send")));
+    }
+
+    [Fact]
     public void PrivateChatReachesTheOtherPlayerAndShowsInTheChatList()
     {
         FriendsTab(4);

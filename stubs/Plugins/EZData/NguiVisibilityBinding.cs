@@ -5,6 +5,9 @@ public class NguiVisibilityBinding : NguiPropertyBinding<bool>
 {
     private bool _value = true;
 
+    /// <summary>Shows the objects while the bound value is false (e.g. an input bar hidden while a channel is closed).</summary>
+    public bool Invert;
+
     /// <summary>True when this binding and every visibility binding above it (or beside it) show their objects.</summary>
     public bool ComponentVisible
     {
@@ -20,7 +23,7 @@ public class NguiVisibilityBinding : NguiPropertyBinding<bool>
     protected override void OnChange()
     {
         base.OnChange();
-        _value = Value;
+        _value = Value != Invert;
         Apply(transform, ComponentVisible);
     }
 
