@@ -15,6 +15,7 @@ public sealed class ChatJobFixture : IDisposable
     public readonly Player Player;
     public readonly Dictionary<string, object> B, C;
     public readonly TcpClient BSocket;
+    public readonly int LoginExceptions;
 
     public ChatJobFixture()
     {
@@ -27,7 +28,9 @@ public sealed class ChatJobFixture : IDisposable
             BSocket = new TcpClient("127.0.0.1", socketPort);
             SocketSend(BSocket, 1, new Dictionary<object, object> { { "uid", B["uid"] }, { "bindID", "b" } });
             Assert.Equal("b", SocketRead(BSocket)["bindID"]);
+            int exceptions = UnityEngine.PlayerLoop.exceptionCount;
             Player = ServerProcess.ToLobby(Log);
+            LoginExceptions = UnityEngine.PlayerLoop.exceptionCount - exceptions;
         }
         catch
         {
@@ -141,6 +144,18 @@ public class ChatJobTests : IClassFixture<ChatJobFixture>
         string show = f.Player.Show();
         Assert.Contains("label PageLookInfo/Name: " + f.B["nickname"], show);
         Assert.Contains("label PageLookInfo/Level: LV1", show);
+    }
+
+    [Fact]
+    public void OtherPlayersWalkInTheLobby()
+    {
+        // B and C were on the server before this login: the lobby shows them with their heroes' skin models (type_heroSkin).
+        Assert.Equal(0, f.LoginExceptions);
+        var models = new List<string>();
+        foreach (LobbyAIControl ai in UnityEngine.Object.FindObjectsOfType<LobbyAIControl>())
+            if (ai.lobbyAiData != null) models.Add(ai.lobbyAiData.nickname + " " + ai.lobbyAiData.model);
+        Assert.Contains(f.B["nickname"] + " hero01A1", models);
+        Assert.Contains(f.C["nickname"] + " hero01A1", models);
     }
 
     [Fact]
