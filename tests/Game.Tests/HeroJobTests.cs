@@ -73,11 +73,17 @@ public class HeroJobTests : IClassFixture<HeroJobFixture>
         Assert.Contains("label PageItemSell/Amount: 5", show);
         Assert.Contains("label PageItemSell/AllPrice: 250", show);
 
-        Run("click pageItemSellCtx.OnClickSell", "wait 2");
+        Run("click pageItemSellCtx.OnClickSell", "wait 1");
+        Assert.Contains("label CommonPageMgr Temp/TextTip/Label: 出售成功！", f.Player.Show());
+        Run("wait 1");
         show = f.Player.Show();
         Assert.Equal(gold + 250, int.Parse(DataSingleton<UserMgr>.instance.GetValue("gold")));
         Assert.Equal(0, Items("121003"));
         Assert.Contains("label PageSummonerInformation/Top/Gold: " + (gold + 250), show);
         Assert.DoesNotContain("PageItemSell", Shown(show));
+
+        // None left: the row hides (IsShow), so it can no longer be sold again.
+        string row = "PageBag/Props/Grid/" + bag.ToString("000");
+        Assert.False(UICamera.IsTouchable(UnityEngine.GameObject.Find(row + "/Sell")));
     }
 }
