@@ -1,5 +1,5 @@
 // Stand-in for the game server: stamina and gold purchase (7010/7011), stamina over time (2012), the profile's name
-// (2026/2027) and gift codes (2030).
+// (2026/2027), icon (2029) and gift codes (2030).
 using System;
 using System.Collections.Generic;
 
@@ -128,6 +128,21 @@ namespace GameServer
 			p.Set("modifyNameCount", p.Num("modifyNameCount") + 1);
 			Log.Write("2027: uid " + p.Uid + " renamed to " + name);
 			return Ok(Obj("name", name, "diam", p.Num("diam"), "modifyNameCount", p.Num("modifyNameCount")));
+		}
+
+		// 2029 {head: "heroCid&skinId[&1]"} -> HttpCallBack.CorrectSummonerIcon: the icon of a hero the player holds (that
+		// cid), in a skin of that hero (type_heroSkin heroId); "&1" is the awakened look.
+		[Cmd("2029")]
+		object ChangeIcon(Request r)
+		{
+			Player p = r.Player;
+			string[] head = r.Str("head").Split('&');
+			bool owned = false;
+			foreach (var role in p.Roles) if (role["cid"].ToString() == head[0]) owned = true;
+			if (!owned || head.Length < 2 || T["heroSkin"].Get(head[1], "heroId") != T["hero"].Get(head[0], "heroId")) return Info("head_not_own");
+			p.Set("head", r.Str("head"));
+			Log.Write("2029: uid " + p.Uid + " took icon " + r.Str("head"));
+			return Ok(Obj("head", r.Str("head")));
 		}
 
 		// 2030 {code} -> HttpCallBack.ExchangeCodeGetGoods: a gift code of the server's settings pays its reward
