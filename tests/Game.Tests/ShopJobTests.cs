@@ -60,6 +60,12 @@ public class ShopJobTests : IClassFixture<ShopJobFixture>
         Assert.Contains("label PageSummonerInformation/Top/Diamond: " + diam, show);
         Assert.Contains("label PageBuyPower/Count: (今日已购买次数: 1/2)", show);
         Assert.Contains("label PageBuyPower/Diamonds: " + BuyCost(2, BuyPowerKey.powerCost), show);
+        // Past the VIP level's limit (type_vip powerLimit 2 at VIP 0) the server refuses, and nothing is paid.
+        MonoSingleton<HttpRequestControl>.instance.SendRequest("7010", new Dictionary<string, object> { { "count", "2" } }, true);
+        string over = Replies("wait 2");
+        Assert.Contains("\"infocode\":\"buy_count_not_enough\"", over);
+        Assert.Equal(diam, User("diam"));
+        Assert.Equal(1, User("buyPowerCount"));
 
         // Gold: each purchase costs the next row of goldHandCost (10, then 20) and gives its gold column.
         Run("click summonerInforContext.OnClickAddGold", "wait 1", "click purchaseGoldCoinContext.PurchaseGoldCoin", "wait 2");
