@@ -80,6 +80,14 @@ namespace GamePlayer
             music.AddComponent<AudioSource>().playOnAwake = false;
             music.AddComponent<ControllerLobbyMusic>().MusicFile = Resources.Load<AudioClip>("Sound/LobbyMusic");
             music.SetActive(true);
+            // The lobby's sounds: LobbyAudioManager plays each LobbyAudioType's clip (blank art) on its AudioSource.
+            GameObject sounds = Root("LobbyAudio");
+            sounds.AddComponent<AudioSource>().playOnAwake = false;
+            LobbyAudioManager lobbyAudio = sounds.AddComponent<LobbyAudioManager>();
+            lobbyAudio.audioList = new List<LobbyAudioData>();
+            foreach (LobbyAudioType t in Enum.GetValues(typeof(LobbyAudioType)))
+                lobbyAudio.audioList.Add(new LobbyAudioData { AudioType = t, CurrentAudio = Resources.Load<AudioClip>("Sound/Lobby" + t) });
+            sounds.SetActive(true);
         }
 
         // Roots are built inactive, their fields set, then activated: Awake sees a whole scene as in Unity.

@@ -223,4 +223,25 @@ public class ShopJobTests : IClassFixture<ShopJobFixture>
         Run("click summonerInforContext.ShowSummonerDetail", "wait 1", "click summonerDetailContext.SettingSystem", "wait 1", "click settingSystemContext.SetMusic", "wait 1");
         Assert.True(LobbyMusicPlays);
     }
+
+    static UnityEngine.AudioClip LobbySound { get { return UnityEngine.GameObject.Find("LobbyAudio").GetComponent<UnityEngine.AudioSource>().clip; } }
+
+    [Fact]
+    public void SoundOffInTheSettingsSilencesTheLobbySounds()
+    {
+        // A refused rename plays TaskFailAudio on the lobby's sound source, unless the settings turned sound off.
+        string[] refusedRename = { "click summonerInforContext.ShowSummonerDetail", "wait 1", "click summonerDetailContext.SetUpSummonerName", "wait 1",
+            "type \"" + Pages + "PageCorrectSummonerName/Input\" xGMx", "click correctSummonerNameContext.CorrectSummonerName", "wait 1" };
+        string[] toggleSound = { "click summonerInforContext.ShowSummonerDetail", "wait 1", "click summonerDetailContext.SettingSystem", "wait 1", "click settingSystemContext.SetAudio", "wait 1" };
+        if (UnityEngine.PlayerPrefs.GetString("SystemAudio") == "0") Run(toggleSound);
+        Run(toggleSound);
+        Assert.Contains("label PageSettingSystem/AudioLabel: 关", f.Player.Show());
+        UnityEngine.GameObject.Find("LobbyAudio").GetComponent<UnityEngine.AudioSource>().clip = null;
+        Run(refusedRename);
+        Assert.Null(LobbySound);
+        Run(toggleSound);
+        Assert.Contains("label PageSettingSystem/AudioLabel: 开", f.Player.Show());
+        Run(refusedRename);
+        Assert.Equal("LobbyTaskFailAudio", LobbySound.name);
+    }
 }
