@@ -1,0 +1,81 @@
+using System;
+using System.IO;
+using GamePlayer;
+using Xunit;
+
+// J6 (a hero's quality, star and skills, one-key equip) and J7 (wash and reset) from the lobby, as the player drives the pages.
+public sealed class HeroGrowthJobFixture : IDisposable
+{
+    public readonly ServerProcess Server = new ServerProcess();
+    public readonly StringWriter Log = new StringWriter();
+    public readonly Player Player;
+
+    public HeroGrowthJobFixture() { Player = ServerProcess.ToLobby(Log); }
+
+    public void Dispose() { Server.Dispose(); }
+}
+
+[Collection("PlayerLoop")]
+public class HeroGrowthJobTests : IClassFixture<HeroGrowthJobFixture>
+{
+    readonly HeroGrowthJobFixture f;
+
+    public HeroGrowthJobTests(HeroGrowthJobFixture f) { this.f = f; }
+
+    void Run(params string[] lines) { foreach (string l in lines) Assert.True(f.Player.Execute(l), l); }
+
+    static string Shown(string show) { return show.Substring(show.IndexOf("pages shown:")).Split('\n')[0]; }
+
+    static int Items(string id) { return DataSingleton<UserMgr>.instance.GetItemCtn(id); }
+
+    static int Gold() { return DataSingleton<UserMgr>.instance.GetGold(); }
+
+    static string Hero() { return MonoSingleton<MainPageMgr>.instance.Context.pageHeroCtx.CurHeroId; }
+
+    static string Role(string key) { return DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(Hero(), key); }
+
+    // The roles the server sends again (2001) replace the client's.
+    void Reload()
+    {
+        MonoSingleton<HttpRequestControl>.instance.SendRequest("2001", null, true);
+        Run("wait 2");
+    }
+
+    [Fact]
+    public void StarGoesUpForStonesAndGoldThenIsRefusedShortOfStones()
+    {
+        Run("click pageLobbyCtx.OnClickHero", "wait 2", "click pageHeroCtx.OnClickUpStar", "wait 1");
+        string show = f.Player.Show();
+        Assert.Contains("label PageHero/Info/Star: 1", show);
+        Assert.Contains("label PageHero/Info/FightVal: 121", show);
+        // type_starlevel row 2: 20 soul stones (122 + heroId 01) and 500 gold.
+        Assert.Contains("label PageUpStarInfo/Info/Stone: 40/20", show);
+        Assert.Contains("label PageUpStarInfo/Info/Gold: 500", show);
+        int gold = Gold();
+
+        Run("click pageUpStarInfoContext.UpStar", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("PageStarUpSuccess", Shown(show));
+        // type_heroStar hero01: attRise 10 at one star, 20 at two.
+        Assert.Contains("label PageStarUpSuccess/Center/Attrs/000/Old: 10", show);
+        Assert.Contains("label PageStarUpSuccess/Center/Attrs/000/New: 20", show);
+        Assert.Equal(20, Items("12201"));
+        Assert.Equal(gold - 500, Gold());
+        Run("wait 3", "click PageStarUpSuccess/Back", "wait 1");
+        show = f.Player.Show();
+        Assert.Contains("label PageHero/Info/Star: 2", show);
+        Assert.Contains("label PageHero/Info/FightVal: 129", show);
+        Reload();
+        Assert.Equal("2", Role("starlv"));
+
+        // Row 3 needs 50 stones: the page refuses with the game's tip and asks nothing.
+        Run("click pageHeroCtx.OnClickUpStar", "wait 1", "click pageUpStarInfoContext.UpStar", "wait 0.5");
+        show = f.Player.Show();
+        Assert.Contains("TextTip/Label: 英雄魂石不足", show);
+        Run("click pageUpStarInfoContext.OnClickClose", "wait 2");
+        Reload();
+        Assert.Equal("2", Role("starlv"));
+        Assert.Equal(20, Items("12201"));
+        Assert.Contains("label PageHero/Info/Star: 2", f.Player.Show());
+    }
+}
