@@ -169,6 +169,7 @@ namespace GameServer
 			p.Set("nickname", "player" + p.Uid);
 			p.Set("gold", t.ConstantInt("init_gold", 0));
 			p.Set("diam", t.ConstantInt("init_diam", 0));
+			p.Set("spar", t.ConstantInt("init_spar", 0));
 			string firstLevel = t["level"].Ids.Count > 0 ? t["level"].Ids[0] : "1";
 			p.Set("power", int.Parse(t["level"].Get(firstLevel, "manual", "0")));
 			p.Set("regtime", p.RegTime);

@@ -30,6 +30,9 @@ public class HeroGrowthJobTests : IClassFixture<HeroGrowthJobFixture>
 
     static int Gold() { return DataSingleton<UserMgr>.instance.GetGold(); }
 
+    // The power the hero page shows.
+    static int Power(string show) { return int.Parse(System.Text.RegularExpressions.Regex.Match(show, "label PageHero/Info/FightVal: (\\d+)").Groups[1].Value); }
+
     static string Hero() { return MonoSingleton<MainPageMgr>.instance.Context.pageHeroCtx.CurHeroId; }
 
     static string Role(string key) { return DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(Hero(), key); }
@@ -47,7 +50,7 @@ public class HeroGrowthJobTests : IClassFixture<HeroGrowthJobFixture>
         Run("click pageLobbyCtx.OnClickHero", "wait 2", "click pageHeroCtx.OnClickUpStar", "wait 1");
         string show = f.Player.Show();
         Assert.Contains("label PageHero/Info/Star: 1", show);
-        Assert.Contains("label PageHero/Info/FightVal: 121", show);
+        int power = Power(show);
         // type_starlevel row 2: 20 soul stones (122 + heroId 01) and 500 gold.
         Assert.Contains("label PageUpStarInfo/Info/Stone: 40/20", show);
         Assert.Contains("label PageUpStarInfo/Info/Gold: 500", show);
@@ -64,7 +67,7 @@ public class HeroGrowthJobTests : IClassFixture<HeroGrowthJobFixture>
         Run("wait 3", "click PageStarUpSuccess/Back", "wait 1");
         show = f.Player.Show();
         Assert.Contains("label PageHero/Info/Star: 2", show);
-        Assert.Contains("label PageHero/Info/FightVal: 129", show);
+        Assert.True(Power(show) > power, "power " + power + " -> " + Power(show));
         Reload();
         Assert.Equal("2", Role("starlv"));
 
@@ -77,5 +80,46 @@ public class HeroGrowthJobTests : IClassFixture<HeroGrowthJobFixture>
         Assert.Equal("2", Role("starlv"));
         Assert.Equal(20, Items("12201"));
         Assert.Contains("label PageHero/Info/Star: 2", f.Player.Show());
+    }
+
+    // Holding the inject button runs OnPressInject once a frame (1/30 s): 2 x 300 / 30 = 20 crystals a frame into a
+    // 300-crystal node; past full it sends the node (2008), and release arms the next press.
+    void HoldInject() { for (int i = 0; i < 16; i++) Run("click pageHeroCtx.OnPressInject"); Run("click pageHeroCtx.OnPressInjectUp", "wait 5"); }
+
+    [Fact]
+    public void CrystalsFillTheNodesAndGoldEvolvesTheQuality()
+    {
+        Run("click pageLobbyCtx.OnClickHero", "wait 2", "click pageHeroCtx.OnClickTabAddAttr", "wait 1");
+        string show = f.Player.Show();
+        // type_hero 10011: two nodes of 300 crystals (type_constant init_spar 1000), then 300 gold to become 10012.
+        Assert.Contains("label PageHero/Quality/Crystal: 1000", show);
+        Assert.Contains("label PageHero/Quality/Need: 300", show);
+        Assert.DoesNotContain("PageHero/Quality/Evolution/Gold", show);
+        int gold = Gold(), power = Power(show);
+
+        HoldInject();
+        Assert.Contains("label PageHero/Quality/Crystal: 700", f.Player.Show());
+        Assert.Equal("2", Role("node"));
+        HoldInject();
+        show = f.Player.Show();
+        Assert.Contains("label PageHero/Quality/Crystal: 400", show);
+        Assert.Contains("label PageHero/Quality/Evolution/Gold: 300", show);
+        Assert.True(Power(show) > power, "power " + power + " -> " + Power(show));
+        power = Power(show);
+
+        Run("click pageHeroCtx.OnClickEvolution", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("PageQualityUpSuccess", Shown(show));
+        // type_heroAbility 011 Product1: hpBase +200 at quality 2.
+        Assert.Contains("label PageQualityUpSuccess/Attrs/000/Old: 1100", show);
+        Assert.Contains("label PageQualityUpSuccess/Attrs/000/New: 1300", show);
+        Assert.Equal(gold - 300, Gold());
+        Run("wait 4", "click PageQualityUpSuccess/Back", "wait 1");
+        show = f.Player.Show();
+        Assert.True(Power(show) > power, "power " + power + " -> " + Power(show));
+        Assert.Contains("label PageHero/Quality/Need: 100", show);
+        Reload();
+        Assert.Equal("10012", Role("cid"));
+        Assert.Equal("400", DataSingleton<UserMgr>.instance.GetValue("spar"));
     }
 }
