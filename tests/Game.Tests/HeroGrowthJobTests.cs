@@ -111,8 +111,9 @@ public class HeroGrowthJobTests : IClassFixture<HeroGrowthJobFixture>
         show = f.Player.Show();
         Assert.Contains("PageQualityUpSuccess", Shown(show));
         // type_heroAbility 011 Product1: hpBase +200 at quality 2.
-        Assert.Contains("label PageQualityUpSuccess/Attrs/000/Old: 1100", show);
-        Assert.Contains("label PageQualityUpSuccess/Attrs/000/New: 1300", show);
+        Assert.Contains("label PageQualityUpSuccess/Attrs/000/Name: hpBase", show);
+        var hp = System.Text.RegularExpressions.Regex.Match(show, "Attrs/000/Old: (\\d+)\n  label PageQualityUpSuccess/Attrs/000/New: (\\d+)");
+        Assert.Equal(int.Parse(hp.Groups[1].Value) + 200, int.Parse(hp.Groups[2].Value));
         Assert.Equal(gold - 300, Gold());
         Run("wait 4", "click PageQualityUpSuccess/Back", "wait 1");
         show = f.Player.Show();
@@ -121,5 +122,28 @@ public class HeroGrowthJobTests : IClassFixture<HeroGrowthJobFixture>
         Reload();
         Assert.Equal("10012", Role("cid"));
         Assert.Equal("400", DataSingleton<UserMgr>.instance.GetValue("spar"));
+    }
+
+    [Fact]
+    public void SkillGoesUpForAPointAndGold()
+    {
+        // A skill's level stays below the hero's level (heroPerLv 1): an exp potion brings the hero to level 2 first.
+        Run("click pageLobbyCtx.OnClickHero", "wait 2", "click pageHeroCtx.pageUpLevelCtx.ExpItemCollection.0.OnPress", "wait 0.5",
+            "click pageHeroCtx.pageUpLevelCtx.ExpItemCollection.0.OnPressUp", "wait 2", "click pageHeroCtx.OnClickTabSkillAttr", "wait 1");
+        string show = f.Player.Show();
+        Assert.Contains("label PageHero/Skills/Scroll/Grid/000/Name: hero01 skill 1", show);
+        Assert.Contains("label PageHero/Skills/Scroll/Grid/000/Level: Lv1", show);
+        int gold = Gold(), points = int.Parse(DataSingleton<UserMgr>.instance.GetValue("skillpots")), power = Power(show);
+        Assert.True(points > 0, "skill points " + points);
+
+        // Clicks are sent together a second later (2023); type_level row 1 skillwhitegold: 100 gold.
+        Run("click pageHeroCtx.SkillInfo.SkillCollection.0.OnClickLevelUp", "wait 3");
+        show = f.Player.Show();
+        Assert.Contains("label PageHero/Skills/Scroll/Grid/000/Level: Lv2", show);
+        Assert.Contains("label PageHero/Skills/SkillPoint: 剩余技能点数：" + (points - 1) + "/10", show);
+        Assert.Equal(gold - 100, Gold());
+        Assert.True(Power(show) > power, "power " + power + " -> " + Power(show));
+        Reload();
+        Assert.Equal("[2,1,1,1,1,1]", Role("skills"));
     }
 }
