@@ -65,7 +65,7 @@ namespace GameServer
 		public readonly Dictionary<string, string> SmsCodes = new Dictionary<string, string>();
 		readonly string secret = Guid.NewGuid().ToString("N");
 		readonly Random random = new Random();
-		int nextUid = 10001, nextPlatform = 1, nextRole = 1;
+		int nextUid = 10001, nextPlatform = 1, nextRole = 1, nextEquip = 1;
 
 		public Store(Tables tables) { Tables = tables; }
 
@@ -194,6 +194,8 @@ namespace GameServer
 				int n;
 				if (kv.Length == 2 && int.TryParse(kv[1], out n)) p.Items[kv[0]] = n;
 			}
+			foreach (string cid in t.Constant("init_equips", string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+				if (t["equipment"].Rows.ContainsKey(cid)) AddEquip(p, cid);
 			return p;
 		}
 
@@ -228,6 +230,18 @@ namespace GameServer
 			r["star"] = r["starlv"];
 			p.Roles.Add(r);
 			return r;
+		}
+
+		// A piece of equipment in the bag (the columns of src's UserEquipKey; rid 0: worn by no hero).
+		public Dictionary<string, object> AddEquip(Player p, string cid)
+		{
+			var e = new Dictionary<string, object>();
+			e["id"] = (nextEquip++).ToString();
+			e["uid"] = p.Uid;
+			e["cid"] = cid;
+			foreach (string k in new[] { "rid", "exp", "pos", "soul", "suit", "star", "lossAddRate" }) e[k] = 0;
+			p.Equips.Add(e);
+			return e;
 		}
 
 		// The columns of src's UserKey enum.

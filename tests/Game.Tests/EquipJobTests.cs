@@ -78,4 +78,48 @@ public class EquipJobTests : IClassFixture<EquipJobFixture>
         Assert.Contains("label PageHeroChange/Item2/HeroName: [ffffff]hero01[-]", show);
         Run("click summonerInforContext.OnClickBack", "wait 2");
     }
+
+    static UserEquipMgr Equips { get { return DataSingleton<UserEquipMgr>.instance; } }
+
+    // The first piece of equipment of a type_equipment row (init_equips seeds them).
+    static string Eid(string cid, int skip = 0)
+    {
+        foreach (var e in Equips.IdDataDic.Values) if (e["cid"] == cid && skip-- == 0) return e["id"];
+        return null;
+    }
+
+    static int Index<T>(EZData.Collection<T> list, Func<T, bool> match) where T : EZData.Context
+    {
+        for (int i = 0; i < list.Count; i++) if (match(list.GetItem(i))) return i;
+        return -1;
+    }
+
+    [Fact]
+    public void APieceFromTheBagIsPutOnAndTheHerosValuesRise()
+    {
+        Run("click pageLobbyCtx.OnClickHero", "wait 2", "click pageHeroCtx.OnClickBag", "wait 1");
+        string hid = MonoSingleton<MainPageMgr>.instance.Context.pageHeroCtx.CurHeroId;
+        int fight = DataSingleton<RoleMgr>.instance.GetFightVal(hid);
+        Assert.Contains("label PageHero/Info/FightVal: " + fight, f.Player.Show());
+        string eid = Eid("140014");
+        int item = Index(MonoSingleton<MainPageMgr>.instance.Context.pageBagCtx.EquipItems, b => b.eid == eid);
+        Assert.True(item >= 0, "紫刃 (init_equips) in the hero's bag");
+
+        // 紫刃: attBase 40 (type_equipment) goes to the hero; it sits in slot 1 (component 1).
+        Run("click pageBagCtx.EquipItems." + item + ".OnClickItem", "wait 1");
+        Assert.Contains("label PageHero/Bag/SelEquip/Name: [c850ff]紫刃[-]", f.Player.Show());
+        Run("click pageBagCtx.SelectEquipInfo.EquipUp", "wait 2");
+        string show = f.Player.Show();
+        Assert.Equal(hid, Equips.IdDataDic[eid]["rid"]);
+        Assert.True(DataSingleton<RoleMgr>.instance.GetFightVal(hid) > fight);
+        Assert.Contains("label PageHero/Info/FightVal: " + DataSingleton<RoleMgr>.instance.GetFightVal(hid), show);
+        Assert.Contains("[3cdc3c]attBase+40[-]", show);
+        Assert.Contains("label PageHero/EquipPanel/Boxes/000/Level: Lv1", show);
+
+        // The server holds it: the equipment it sends again is worn by the hero.
+        Equips.IdDataDic[eid]["rid"] = "0";
+        MonoSingleton<HttpRequestControl>.instance.SendRequest("2003", null, true);
+        Run("wait 2", "click summonerInforContext.OnClickBack", "wait 1");
+        Assert.Equal(hid, Equips.IdDataDic[eid]["rid"]);
+    }
 }
