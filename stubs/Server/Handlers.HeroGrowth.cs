@@ -70,5 +70,44 @@ namespace GameServer
 			role["proexp"] = 0;
 			return Ok(Obj("role", new Dictionary<string, object>(role), "user", p.UserData(), "obtains", new Dictionary<string, object>()));
 		}
+
+		// 2006 {rid, op} -> HttpCallBack.OneKeyEquip: op 1 puts on, in each slot (type_equipment component 1-6), the best
+		// bag piece the hero may wear (profNeed, wearNeedStar) when it beats the worn one: a higher color, then more exp
+		// (UserEquipMgr.HasBetterEquip); op 0 takes every piece off.
+		[Cmd("2006")]
+		object OneKeyEquip(Request r)
+		{
+			Player p = r.Player;
+			var role = RoleOf(p, r.Str("rid"));
+			if (role == null) return Info("param_error");
+			string rid = role["id"].ToString(), career = T["hero"].Get(role["cid"].ToString(), "career");
+			var changed = new List<object>();
+			Func<Dictionary<string, object>, int> color = e => Int(T["equipment"].Get(e["cid"].ToString(), "color"));
+			Func<Dictionary<string, object>, Dictionary<string, object>, bool> better = (a, b) => b == null || color(a) > color(b) || color(a) == color(b) && Int(a["exp"]) > Int(b["exp"]);
+			for (int slot = 1; slot <= 6; slot++)
+			{
+				var worn = p.Equips.Find(e => e["rid"].ToString() == rid && Int(e["pos"]) == slot);
+				if (r.Str("op") != "1")
+				{
+					if (worn != null) { worn["rid"] = 0; worn["pos"] = 0; changed.Add(worn); }
+					continue;
+				}
+				Dictionary<string, object> best = null;
+				foreach (var e in p.Equips)
+				{
+					string cid = e["cid"].ToString(), need = T["equipment"].Get(cid, "profNeed", "0");
+					if (Int(e["rid"]) != 0 || Int(T["equipment"].Get(cid, "component")) != slot) continue;
+					if (need != "0" && need != career) continue;
+					if (Int(role["starlv"]) < Int(T["equipConsume"].Get(color(e).ToString(), "wearNeedStar", "0"))) continue;
+					if (better(e, best)) best = e;
+				}
+				if (best == null || !better(best, worn)) continue;
+				if (worn != null) { worn["rid"] = 0; worn["pos"] = 0; changed.Add(worn); }
+				best["rid"] = rid;
+				best["pos"] = slot;
+				changed.Add(best);
+			}
+			return Ok(Obj("roles", new List<object> { role }, "equis", changed));
+		}
 	}
 }

@@ -146,4 +146,23 @@ public class HeroGrowthJobTests : IClassFixture<HeroGrowthJobFixture>
         Reload();
         Assert.Equal("[2,1,1,1,1,1]", Role("skills"));
     }
+
+    [Fact]
+    public void OneKeyEquipPutsOnTheBestPiecesOfTheBag()
+    {
+        Run("click pageLobbyCtx.OnClickHero", "wait 2");
+        string show = f.Player.Show();
+        Assert.DoesNotContain("label PageHero/EquipPanel/Boxes/000/Level", show);
+        int power = Power(show);
+
+        // init_equips: per slot the purple pieces win (color 4: sword 140014 over 130011, armour 140024 over 130021).
+        Run("click pageHeroCtx.OneKeyEquip", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label PageHero/EquipPanel/Boxes/000/Level: Lv1", show);
+        Assert.True(Power(show) > power, "power " + power + " -> " + Power(show));
+        var worn = new System.Collections.Generic.List<string>();
+        foreach (var e in DataSingleton<UserEquipMgr>.instance.IdDataDic.Values) if (e["rid"] == Hero()) worn.Add(e["cid"] + "@" + e["pos"]);
+        worn.Sort();
+        Assert.Equal(new[] { "140014@1", "140024@2" }, worn.ToArray());
+    }
 }
