@@ -109,5 +109,130 @@ namespace GameServer
 			}
 			return Ok(Obj("roles", new List<object> { role }, "equis", changed));
 		}
+
+		static readonly Random washRandom = new Random();
+
+		static Dictionary<string, object> JsonObj(object v) { return MiniJSON.Json.Deserialize(v == null ? "{}" : v.ToString()) as Dictionary<string, object> ?? new Dictionary<string, object>(); }
+
+		// type_changeBorn of the hero's career: the five wash attributes and each one's caps per limit tier ("D&C&B&A&S").
+		List<string> WashTypes(Dictionary<string, object> role)
+		{
+			var list = new List<string>();
+			string career = T["hero"].Get(role["cid"].ToString(), "career");
+			for (int i = 1; i <= 5; i++) if (T["changeBorn"].Get(career, "att" + i + "Type").Length > 0) list.Add(T["changeBorn"].Get(career, "att" + i + "Type"));
+			return list;
+		}
+
+		int WashCap(Dictionary<string, object> role, string att, int tier)
+		{
+			string career = T["hero"].Get(role["cid"].ToString(), "career");
+			for (int i = 1; i <= 5; i++)
+				if (T["changeBorn"].Get(career, "att" + i + "Type") == att)
+				{
+					string[] caps = T["changeBorn"].Get(career, "att" + i + "limit").Split('&');
+					return Int(caps[Math.Max(0, Math.Min(caps.Length - 1, tier - 1))]);
+				}
+			return 0;
+		}
+
+		// The user fields and items a wash reply hands back (UserMgr.UpdateUserProperty reads them beside the role).
+		Dictionary<string, object> WashReply(Player p, Dictionary<string, object> role, params object[] kv)
+		{
+			var d = Obj(kv);
+			d["role"] = new Dictionary<string, object>(role);
+			d["gold"] = p.Num("gold");
+			d["diam"] = p.Num("diam");
+			var res = new Dictionary<string, object>();
+			foreach (var it in p.Items) res[it.Key] = it.Value;
+			d["res"] = res;
+			return Ok(d);
+		}
+
+		// 2073 {rid, washType, washTimes} -> HttpCallBack.RequestWash: type_heroWash's row of the wash type costs its
+		// matirals ("id&n") and cost (1 gold, 2 the hero's soul stones, 3 diamonds); each attribute then moves up by
+		// 1..upRange (upRate %) or down by 1..downRange, within 0 and its cap, into washTempAtt until saved.
+		[Cmd("2073")]
+		object Wash(Request r)
+		{
+			Player p = r.Player;
+			var role = RoleOf(p, r.Str("rid"));
+			string type = r.Str("washType");
+			if (role == null || !T["heroWash"].Rows.ContainsKey(type)) return Info("param_error");
+			int cost = Int(T["heroWash"].Get(type, "cost", "0"));
+			string[] mat = T["heroWash"].Get(type, "matirals").Split('&');
+			string stone = "122" + T["hero"].Get(role["cid"].ToString(), "heroId");
+			if (mat.Length == 2 && ItemCount(p, mat[0]) < Int(mat[1])) return Info("item_not_enough");
+			if (type == "1" && p.Num("gold") < cost) return Info("gold_not_enough");
+			if (type == "2" && ItemCount(p, stone) < cost) return Info("stone_not_enough");
+			if (type == "3" && p.Num("diam") < cost) return Info("diam_not_enough");
+			if (mat.Length == 2) p.Items[mat[0]] = ItemCount(p, mat[0]) - Int(mat[1]);
+			if (type == "1") p.Set("gold", p.Num("gold") - cost);
+			if (type == "2") p.Items[stone] = ItemCount(p, stone) - cost;
+			if (type == "3") p.Set("diam", p.Num("diam") - cost);
+			var att = JsonObj(role["washAtt"]);
+			var limits = JsonObj(role["washLimits"]);
+			var temp = new Dictionary<string, object>();
+			int upRate = Int(T["heroWash"].Get(type, "upRate", "50")), up = Int(T["heroWash"].Get(type, "upRange", "1")), down = Int(T["heroWash"].Get(type, "downRange", "1"));
+			foreach (string a in WashTypes(role))
+			{
+				int cur = att.ContainsKey(a) ? Int(att[a]) : 0, cap = WashCap(role, a, limits.ContainsKey(a) ? Int(limits[a]) : 1);
+				int delta = washRandom.Next(100) < upRate ? washRandom.Next(1, up + 1) : -washRandom.Next(1, down + 1);
+				temp[a] = Math.Max(0, Math.Min(cap, cur + delta)) - cur;
+			}
+			role["washTempAtt"] = MiniJSON.Json.Serialize(temp);
+			return WashReply(p, role);
+		}
+
+		// 2074 {rid, save} -> HttpCallBack.SaveWash: save 1 adds washTempAtt to washAtt, 0 drops it.
+		[Cmd("2074")]
+		object SaveWash(Request r)
+		{
+			var role = RoleOf(r.Player, r.Str("rid"));
+			if (role == null) return Info("param_error");
+			var temp = JsonObj(role["washTempAtt"]);
+			if (temp.Count == 0) return Info("wash_nothing_to_save");
+			if (r.Str("save") == "1")
+			{
+				var att = JsonObj(role["washAtt"]);
+				foreach (var kv in temp) att[kv.Key] = (att.ContainsKey(kv.Key) ? Int(att[kv.Key]) : 0) + Int(kv.Value);
+				role["washAtt"] = MiniJSON.Json.Serialize(att);
+			}
+			role["washTempAtt"] = "{}";
+			return WashReply(r.Player, role, "save", r.Str("save"));
+		}
+
+		// 2072 {rid} -> HttpCallBack.GetWashResult: a limit break costs type_changeBorn costBoneNum bones (125121), or
+		// costDiamRate diamonds when the player holds too few, and draws each attribute a new tier 1-5 into
+		// washTempLimits; while one waits to be saved it is only sent again.
+		[Cmd("2072")]
+		object WashLimit(Request r)
+		{
+			Player p = r.Player;
+			var role = RoleOf(p, r.Str("rid"));
+			if (role == null) return Info("param_error");
+			if (JsonObj(role["washTempLimits"]).Count != 0) return WashReply(p, role);
+			string career = T["hero"].Get(role["cid"].ToString(), "career");
+			int bones = Int(T["changeBorn"].Get(career, "costBoneNum", "0")), diam = Int(T["changeBorn"].Get(career, "costDiamRate", "0"));
+			if (ItemCount(p, "125121") >= bones) p.Items["125121"] = ItemCount(p, "125121") - bones;
+			else if (p.Num("diam") >= diam) p.Set("diam", p.Num("diam") - diam);
+			else return Info("diam_not_enough");
+			var temp = new Dictionary<string, object>();
+			foreach (string a in WashTypes(role)) temp[a] = washRandom.Next(1, 6);
+			role["washTempLimits"] = MiniJSON.Json.Serialize(temp);
+			return WashReply(p, role);
+		}
+
+		// 2075 {rid, save} -> HttpCallBack.SaveWashLimit: save 1 makes washTempLimits the hero's limits, 0 drops them.
+		[Cmd("2075")]
+		object SaveWashLimit(Request r)
+		{
+			var role = RoleOf(r.Player, r.Str("rid"));
+			if (role == null) return Info("param_error");
+			var temp = JsonObj(role["washTempLimits"]);
+			if (temp.Count == 0) return Info("wash_nothing_to_save");
+			if (r.Str("save") == "1") role["washLimits"] = MiniJSON.Json.Serialize(temp);
+			role["washTempLimits"] = "{}";
+			return WashReply(r.Player, role, "save", r.Str("save"));
+		}
 	}
 }

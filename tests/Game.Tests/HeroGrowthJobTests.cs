@@ -59,9 +59,9 @@ public class HeroGrowthJobTests : IClassFixture<HeroGrowthJobFixture>
         Run("click pageUpStarInfoContext.UpStar", "wait 2");
         show = f.Player.Show();
         Assert.Contains("PageStarUpSuccess", Shown(show));
-        // type_heroStar hero01: attRise 10 at one star, 20 at two.
-        Assert.Contains("label PageStarUpSuccess/Center/Attrs/000/Old: 10", show);
-        Assert.Contains("label PageStarUpSuccess/Center/Attrs/000/New: 20", show);
+        // type_heroStar hero01: attRise 10 at one star, 20 at two (beside what washes keep).
+        var rise = System.Text.RegularExpressions.Regex.Match(show, "Center/Attrs/000/Old: (\\d+)\n  label PageStarUpSuccess/Center/Attrs/000/New: (\\d+)");
+        Assert.Equal(int.Parse(rise.Groups[1].Value) + 10, int.Parse(rise.Groups[2].Value));
         Assert.Equal(20, Items("12201"));
         Assert.Equal(gold - 500, Gold());
         Run("wait 3", "click PageStarUpSuccess/Back", "wait 1");
@@ -164,5 +164,65 @@ public class HeroGrowthJobTests : IClassFixture<HeroGrowthJobFixture>
         foreach (var e in DataSingleton<UserEquipMgr>.instance.IdDataDic.Values) if (e["rid"] == Hero()) worn.Add(e["cid"] + "@" + e["pos"]);
         worn.Sort();
         Assert.Equal(new[] { "140014@1", "140024@2" }, worn.ToArray());
+    }
+
+    // The first wash attribute (attRise) as the detail tab shows it: "[color]value[-]/cap".
+    static int WashShown(string show) { return int.Parse(System.Text.RegularExpressions.Regex.Match(show, "label PageHero/Wash/Grid/000/Value: \\[\\w+\\](-?\\d+)\\[-\\]/").Groups[1].Value); }
+
+    static int Wash(string key) { var d = MiniJSON.Json.Deserialize(Role(key)) as System.Collections.Generic.Dictionary<string, object>; return d.ContainsKey("attRise") ? int.Parse(d["attRise"].ToString()) : 0; }
+
+    [Fact]
+    public void WashShowsNewValuesThatAreKeptOnlyWhenSaved()
+    {
+        Run("click pageLobbyCtx.OnClickHero", "wait 2", "click pageHeroCtx.OnClickTabDetailAttr", "wait 1");
+        int kept = WashShown(f.Player.Show()), diam = DataSingleton<UserMgr>.instance.GetDiam(), tickets = Items("125122");
+        Assert.Equal(kept, Wash("washAtt"));
+
+        // type_heroWash row 3: a ticket (125122) and 1 diamond; the result waits beside the kept values.
+        Run("click pageHeroCtx.OnClickDiam", "wait 2");
+        int change = Wash("washTempAtt");
+        string show = f.Player.Show();
+        Assert.Equal(kept + change, WashShown(show));
+        Assert.Contains("label PageHero/Wash/Grid/000/Amount: " + (change < 0 ? "" : "+") + change, show);
+        Assert.Equal(diam - 1, DataSingleton<UserMgr>.instance.GetDiam());
+        Assert.Equal(tickets - 1, Items("125122"));
+        Run("click pageHeroCtx.OnClickCancel", "wait 2");
+        Assert.Equal(kept, WashShown(f.Player.Show()));
+        Reload();
+        Assert.Equal(kept, Wash("washAtt"));
+        Assert.Equal("{}", Role("washTempAtt"));
+
+        Run("click pageHeroCtx.OnClickDiam", "wait 2");
+        change = Wash("washTempAtt");
+        Run("click pageHeroCtx.OnClickSave", "wait 2");
+        Assert.Equal(kept + change, WashShown(f.Player.Show()));
+        Reload();
+        Assert.Equal(kept + change, Wash("washAtt"));
+    }
+
+    [Fact]
+    public void LimitBreakForABoneShowsTheNewTiersAndSavesThem()
+    {
+        Run("click pageLobbyCtx.OnClickHero", "wait 2", "click pageHeroCtx.OnClickTabDetailAttr", "wait 1", "click pageHeroCtx.OnClickWash", "wait 1");
+        Assert.Contains("pages shown: PageMsgBox", f.Player.Show());
+        int bones = Items("125121");
+        // type_changeBorn career 1: one bone (125121); each attribute draws a tier D-S (caps 10&20&30&40&50 for attRise).
+        Run("click CommonPageMgr Temp/PageMsgBox/center/oneBtn/btn_ok", "wait 2");
+        string show = f.Player.Show();
+        Assert.Contains("PageWash", Shown(show));
+        Assert.Equal(bones - 1, Items("125121"));
+        var tiers = MiniJSON.Json.Deserialize(Role("washTempLimits")) as System.Collections.Generic.Dictionary<string, object>;
+        int tier = int.Parse(tiers["attRise"].ToString());
+        Assert.Contains("label PageWash/After/000/Name: ", show);
+        Assert.Contains("attRise：" + "DCBAS"[tier - 1] + "[-]", show);
+        Assert.Matches("label PageWash/After/000/Value: -?\\d+/(\\[\\w+\\])?" + 10 * tier, show);
+
+        Run("click pageWashCtx.OnClickSave", "wait 2");
+        show = f.Player.Show();
+        Assert.DoesNotContain("PageWash", Shown(show));
+        Assert.Contains("[-]/" + 10 * tier, show.Substring(show.IndexOf("label PageHero/Wash/Grid/000/Value")));
+        Reload();
+        Assert.Contains("\"attRise\":" + tier, Role("washLimits"));
+        Assert.Equal("{}", Role("washTempLimits"));
     }
 }
