@@ -234,5 +234,61 @@ namespace GameServer
 			role["washTempLimits"] = "{}";
 			return WashReply(r.Player, role, "save", r.Str("save"));
 		}
+
+		// 6002 {rid, isGet, isKeepStar} -> HttpCallBack.GetHeroResetData: a rebirth (the hero at type_constant
+		// hero_bornagain_limit or above) takes the hero back to level 1, its skills to 1 and, unless the star is kept, to its
+		// first star. It gives back the exp as exp potions (type_expadd, largest first), the gold of the skill levels
+		// (type_level costGoldRule columns) and type_starlevel returnStone soul stones of each star above the first; it
+		// costs a rebirth potion (121995) or hero_bornagain_diam diamonds. isGet 0 only shows gains and costs.
+		[Cmd("6002")]
+		object HeroReset(Request r)
+		{
+			Player p = r.Player;
+			var role = RoleOf(p, r.Str("rid"));
+			if (role == null) return Info("param_error");
+			string cid = role["cid"].ToString(), stone = "122" + T["hero"].Get(cid, "heroId");
+			if (LevelOf(Int(role["exp"]), "heroExp") < T.ConstantInt("hero_bornagain_limit", 0)) return Info("hero_level_not_enough");
+			bool keepStar = r.Str("isKeepStar") == "1";
+			int firstStar = Int(T["hero"].Get(cid, "star", "1")), star = Int(role["starlv"]), diam = T.ConstantInt("hero_bornagain_diam", 0);
+			var gains = new Dictionary<string, object>();
+			long exp = Int(role["exp"]);
+			var potions = new List<string>(T["expadd"].Ids);
+			potions.Sort((a, b) => Int(T["expadd"].Get(b, "exp")).CompareTo(Int(T["expadd"].Get(a, "exp"))));
+			foreach (string med in potions)
+			{
+				int each = Int(T["expadd"].Get(med, "exp"));
+				if (each > 0 && exp / each > 0) { gains[med] = (int)(exp / each); exp %= each; }
+			}
+			int stones = 0;
+			for (int s = firstStar + 1; !keepStar && s <= star; s++) stones += Int(T["starlevel"].Get(s.ToString(), "returnStone", "0"));
+			if (stones > 0) gains[stone] = stones;
+			var levels = MiniJSON.Json.Deserialize(role["skills"].ToString()) as List<object>;
+			int gold = 0;
+			for (int slot = 0; slot < levels.Count; slot++)
+			{
+				string rule = T["skill"].Get(T["hero"].Get(cid, "skill" + (slot + 1)), "costGoldRule");
+				for (int lv = 1; lv < Int(levels[slot]); lv++) gold += Int(T["level"].Get(lv.ToString(), rule, "0"));
+			}
+			if (gold > 0) gains["1"] = gold;
+			int water = ItemCount(p, "121995");
+			if (r.Str("isGet") != "1") return Ok(Obj("gains", gains, "costDiam", diam, "bornWaterNum", water));
+			if (water < 1 && p.Num("diam") < diam) return Info("diam_not_enough");
+			if (water >= 1) p.Items["121995"] = water - 1; else p.Set("diam", p.Num("diam") - diam);
+			var res = new Dictionary<string, object>();
+			foreach (var g in gains)
+			{
+				if (g.Key == "1") continue;
+				p.Items[g.Key] = ItemCount(p, g.Key) + (int)g.Value;
+				res[g.Key] = p.Items[g.Key];
+			}
+			if (water >= 1) res["121995"] = p.Items["121995"];
+			p.Set("gold", p.Num("gold") + gold);
+			role["exp"] = 0;
+			role["lv"] = 1;
+			for (int slot = 0; slot < levels.Count; slot++) levels[slot] = 1;
+			role["skills"] = MiniJSON.Json.Serialize(levels);
+			if (!keepStar) { role["starlv"] = firstStar; role["star"] = firstStar; }
+			return Ok(Obj("role", new Dictionary<string, object>(role), "diam", p.Num("diam"), "rewards", Obj("res", res, "gold", p.Num("gold"))));
+		}
 	}
 }

@@ -225,4 +225,35 @@ public class HeroGrowthJobTests : IClassFixture<HeroGrowthJobFixture>
         Assert.Contains("\"attRise\":" + tier, Role("washLimits"));
         Assert.Equal("{}", Role("washTempLimits"));
     }
+
+    [Fact]
+    public void RebirthGivesBackTheExpAndSkillGoldForDiamonds()
+    {
+        // type_constant hero_bornagain_limit 2: an exp potion (type_expadd 121001: 100 exp) first.
+        Run("click pageLobbyCtx.OnClickHero", "wait 2", "click pageHeroCtx.pageUpLevelCtx.ExpItemCollection.0.OnPress", "wait 0.5",
+            "click pageHeroCtx.pageUpLevelCtx.ExpItemCollection.0.OnPressUp", "wait 2");
+        int exp = int.Parse(Role("exp")), star = int.Parse(Role("starlv"));
+        Run("click pageHeroCtx.OnClickReset", "wait 2", "click pageHeroResetCtx.OnClickKeepStar", "wait 2");
+        string show = f.Player.Show();
+        Assert.Contains("PageHeroReset", Shown(show));
+        Assert.Contains("label PageHeroReset/CostDiam: 20", show);
+        var gains = new System.Collections.Generic.Dictionary<string, int>();
+        var items = MonoSingleton<MainPageMgr>.instance.Context.pageHeroResetCtx.Items;
+        for (int i = 0; i < items.Count; i++) gains[items.GetItem(i).CID] = int.Parse(items.GetItem(i).Amount);
+        Assert.Equal(exp / 100, gains["121001"]);
+        Assert.False(gains.ContainsKey("12201"), "the star is kept: no soul stones back");
+        int potions = Items("121001"), gold = Gold(), diam = DataSingleton<UserMgr>.instance.GetDiam();
+
+        Run("click pageHeroResetCtx.OnClickReset", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("PageGetReward", Shown(show));
+        Assert.Contains("label PageHero/Info/Level: 1", show);
+        Assert.Equal(potions + exp / 100, Items("121001"));
+        Assert.Equal(gold + (gains.ContainsKey("1") ? gains["1"] : 0), Gold());
+        Assert.Equal(diam - 20, DataSingleton<UserMgr>.instance.GetDiam());
+        Reload();
+        Assert.Equal("0", Role("exp"));
+        Assert.Equal("[1,1,1,1,1,1]", Role("skills"));
+        Assert.Equal(star.ToString(), Role("starlv"));
+    }
 }
