@@ -256,4 +256,21 @@ public class HeroGrowthJobTests : IClassFixture<HeroGrowthJobFixture>
         Assert.Equal("[1,1,1,1,1,1]", Role("skills"));
         Assert.Equal(star.ToString(), Role("starlv"));
     }
+
+    [Fact]
+    public void SkillPointsAreNotSoldPastTheVipLimit()
+    {
+        // type_vip row 0: buySkillLimit 0, so a VIP 0 player meets the game's message and buys nothing.
+        Run("click pageLobbyCtx.OnClickHero", "wait 2", "click pageHeroCtx.OnClickTabSkillAttr", "wait 1");
+        string points = DataSingleton<UserMgr>.instance.GetValue("skillpots");
+        int diam = DataSingleton<UserMgr>.instance.GetDiam();
+        Run("click PageHero/Skills/BuySkill", "wait 1");
+        string show = f.Player.Show();
+        Assert.Contains("pages shown: PageMsgBox", show);
+        Assert.Contains("label center/Msg: 技能点数的购买今日已达到上限0次,请提升VIP等级增加购买次数", show);
+        Run("click CommonPageMgr Temp/PageMsgBox/center/oneBtn/btn_ok", "wait 2");
+        Assert.DoesNotContain("pages shown: PageMsgBox", f.Player.Show());
+        Assert.Equal(points, DataSingleton<UserMgr>.instance.GetValue("skillpots"));
+        Assert.Equal(diam, DataSingleton<UserMgr>.instance.GetDiam());
+    }
 }
