@@ -69,5 +69,146 @@ namespace GameServer
 			equip["pos"] = slot;
 			return Ok(Obj("roles", roles, "equis", changed));
 		}
+
+		static readonly string[] ColorNames = { "white", "green", "blue", "purple", "orange" };
+
+		// ExpMgr.GetEquipExpKey: the type_level column of a piece's exp (weapons, component 1, have their own).
+		string EquipExpColumn(string cid)
+		{
+			int color = Math.Max(1, Math.Min(5, Int(T["equipment"].Get(cid, "color", "1"))));
+			string name = ColorNames[color - 1];
+			return T["equipment"].Get(cid, "component") == "1" ? "weapon" + char.ToUpper(name[0]) + name.Substring(1) + "Exp" : name + "Exp";
+		}
+
+		// ExpMgr.GetMaxExpByType: the exp of the rows below the first 0 cell (the top level).
+		int EquipMaxExp(string cid)
+		{
+			string column = EquipExpColumn(cid);
+			int total = 0;
+			for (int i = 1; T["level"].Rows.ContainsKey(i.ToString()); i++)
+			{
+				int need = Int(T["level"].Get(i.ToString(), column, "0"));
+				if (need == 0) break;
+				total += need;
+			}
+			return total;
+		}
+
+		// UserEquipMgr.GetEquipMaterialExp: strengthen stones give their type_constant exp, other pieces their color's
+		// type_equipConsume strengthenExp and the exp put into them.
+		int MaterialExp(Dictionary<string, object> e)
+		{
+			string cid = e["cid"].ToString();
+			if (cid == "119997" || cid == "119998" || cid == "119999") return T.ConstantInt(cid, 0);
+			return Int(T["equipConsume"].Get(T["equipment"].Get(cid, "color"), "strengthenExp", "0")) + Int(e["exp"]);
+		}
+
+		// Pieces used up as material: each in the bag, worn by no hero, not the main piece and named once.
+		List<Dictionary<string, object>> Materials(Player p, Dictionary<string, object> main, IEnumerable<object> ids)
+		{
+			var list = new List<Dictionary<string, object>>();
+			foreach (object id in ids)
+			{
+				var e = EquipOf(p, id == null ? string.Empty : id.ToString());
+				if (e == null || e == main || list.Contains(e) || Int(e["rid"]) != 0) return null;
+				list.Add(e);
+			}
+			return list;
+		}
+
+		// 2021 {tid, stuff [eid]} -> HttpCallBack.EquipStrengthenSuccess: the materials' exp goes to the piece (up to its top
+		// level); each material costs the type_equipConsume strengthen gold of the piece's color.
+		[Cmd("2021")]
+		object Strengthen(Request r)
+		{
+			Player p = r.Player;
+			var main = EquipOf(p, r.Str("tid"));
+			var ids = r.Body.ContainsKey("stuff") ? r.Body["stuff"] as List<object> : null;
+			var stuff = main == null || ids == null ? null : Materials(p, main, ids);
+			if (stuff == null || stuff.Count == 0) return Info("param_error");
+			string cid = main["cid"].ToString();
+			int max = EquipMaxExp(cid), exp = Int(main["exp"]);
+			if (exp >= max) return Info("equip_exp_full");
+			long gold = (long)stuff.Count * Int(T["equipConsume"].Get(T["equipment"].Get(cid, "color"), "strengthen", "0"));
+			if (p.Num("gold") < gold) return Info("gold_not_enough");
+			foreach (var e in stuff)
+			{
+				exp += MaterialExp(e);
+				p.Equips.Remove(e);
+			}
+			main["exp"] = Math.Min(max, exp);
+			p.Set("gold", p.Num("gold") - gold);
+			return Ok(Obj("id", main["id"], "exp", main["exp"], "stuff", ids, "gold", p.Num("gold")));
+		}
+
+		// 2022 {tid, stuff, keepSoul} -> HttpCallBack.EquipAdvanceSuccess: a free piece of the same color, at its top level or
+		// an advance stone (component 8), is used up with the type_equipConsume advance gold of the color; with the color's
+		// rate (plus the player's equipAdvanceFailureRate bonus for it) the piece becomes one of its type_equipment advance
+		// pieces. keepSoul 1 keeps a soul for keepSoulPrice diamonds.
+		[Cmd("2022")]
+		object Advance(Request r)
+		{
+			Player p = r.Player;
+			var main = EquipOf(p, r.Str("tid"));
+			var stuff = main == null ? null : Materials(p, main, new object[] { r.Str("stuff") });
+			if (stuff == null) return Info("param_error");
+			string cid = main["cid"].ToString(), color = T["equipment"].Get(cid, "color"), scid = stuff[0]["cid"].ToString();
+			string[] next = T["equipment"].Get(cid, "advance", "0").Split('&');
+			if (next[0] == "0") return Info("equip_advance_max");
+			if (T["equipment"].Get(scid, "color") != color || (Int(stuff[0]["exp"]) < EquipMaxExp(scid) && T["equipment"].Get(scid, "component") != "8"))
+				return Info("param_error");
+			long gold = Int(T["equipConsume"].Get(color, "advance", "0"));
+			long diam = r.Str("keepSoul") == "1" && Int(main["soul"]) != 0 ? Int(T["equipConsume"].Get(color, "keepSoulPrice", "0")) : 0;
+			if (p.Num("gold") < gold) return Info("gold_not_enough");
+			if (p.Num("diam") < diam) return Info("diam_not_enough");
+			p.Set("gold", p.Num("gold") - gold);
+			p.Set("diam", p.Num("diam") - diam);
+			p.Equips.Remove(stuff[0]);
+			var bonus = MiniJSON.Json.Deserialize(p.Str("equipAdvanceFailureRate")) as Dictionary<string, object>;
+			int rate = Int(T["equipConsume"].Get(color, "rate", "0")) + (bonus != null && bonus.ContainsKey(color) ? Int(bonus[color]) : 0);
+			bool success = store.Roll(100) < rate;
+			if (success)
+			{
+				main["cid"] = next[store.Roll(next.Length)];
+				if (diam == 0) main["soul"] = 0;
+			}
+			return Ok(Obj("isSuccess", success ? "1" : "0", "equi", main, "stuff", stuff[0]["id"], "gold", p.Num("gold"), "diam", p.Num("diam"),
+				"equipAdvanceFailureRate", p.Str("equipAdvanceFailureRate")));
+		}
+
+		static double Dbl(object v) { double d; return double.TryParse(v == null ? string.Empty : v.ToString(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out d) ? d : 0; }
+
+		// 2071 {tid[, autoUp, autoStarLv, autoBuyMatiral]} -> HttpCallBack.EquipUpStar: the next star's type_equipStar
+		// materials are used up (auto-buy pays a missing one with its type_item dailyPurchaseCost in diamonds); with upRate
+		// (plus the piece's lossAddRate) the piece gains the star, else with downRate it loses one.
+		[Cmd("2071")]
+		object UpStarEquip(Request r)
+		{
+			Player p = r.Player;
+			var main = EquipOf(p, r.Str("tid"));
+			if (main == null) return Info("param_error");
+			int star = Int(main["star"]);
+			string next = (star + 1).ToString();
+			if (Int(T["equipment"].Get(main["cid"].ToString(), "color")) < 4 || !T["equipStar"].Rows.ContainsKey(next)) return Info("equip_star_max");
+			bool buy = r.Str("autoBuyMatiral").ToLowerInvariant() == "true";
+			long diam = 0;
+			var need = new Dictionary<string, int>();
+			foreach (string pair in T["equipStar"].Get(next, "matiral", "0").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+			{
+				string[] kv = pair.Split('&');
+				if (kv.Length != 2) continue;
+				need[kv[0]] = Int(kv[1]);
+				int missing = Math.Max(0, Int(kv[1]) - ItemCount(p, kv[0]));
+				if (missing > 0 && !buy) return Info("props_not_enough");
+				diam += (long)missing * Int(T["item"].Get(kv[0], "dailyPurchaseCost", "0"));
+			}
+			if (p.Num("diam") < diam) return Info("diam_not_enough");
+			foreach (var kv in need) p.Items[kv.Key] = Math.Max(0, ItemCount(p, kv.Key) - kv.Value);
+			p.Set("diam", p.Num("diam") - diam);
+			double roll = store.Roll(10000) / 10000.0;
+			if (roll < Dbl(T["equipStar"].Get(next, "upRate", "0")) + Dbl(main["lossAddRate"])) main["star"] = star + 1;
+			else if (roll < Dbl(T["equipStar"].Get(next, "downRate", "0")) && star > 0) main["star"] = star - 1;
+			return Ok(Obj("res", MiniJSON.Json.Serialize(p.Items), "equis", new List<object> { main }, "diam", p.Num("diam")));
+		}
 	}
 }

@@ -78,6 +78,8 @@ namespace GameServer
 			return sb.ToString();
 		}
 
+		public int Roll(int n) { return random.Next(n); }
+
 		public string RandomLetters(int n)
 		{
 			const string chars = "abcdefghijkmnpqrstuvwxyz23456789";

@@ -101,25 +101,89 @@ public class EquipJobTests : IClassFixture<EquipJobFixture>
         string hid = MonoSingleton<MainPageMgr>.instance.Context.pageHeroCtx.CurHeroId;
         int fight = DataSingleton<RoleMgr>.instance.GetFightVal(hid);
         Assert.Contains("label PageHero/Info/FightVal: " + fight, f.Player.Show());
-        string eid = Eid("140014");
+        string eid = Eid("114024");
         int item = Index(MonoSingleton<MainPageMgr>.instance.Context.pageBagCtx.EquipItems, b => b.eid == eid);
-        Assert.True(item >= 0, "紫刃 (init_equips) in the hero's bag");
+        Assert.True(item >= 0, "紫甲 (init_equips) in the hero's bag");
 
-        // 紫刃: attBase 40 (type_equipment) goes to the hero; it sits in slot 1 (component 1).
+        // 紫甲: hpBase 200 (type_equipment) goes to the hero; it sits in slot 2 (component 2).
         Run("click pageBagCtx.EquipItems." + item + ".OnClickItem", "wait 1");
-        Assert.Contains("label PageHero/Bag/SelEquip/Name: [c850ff]紫刃[-]", f.Player.Show());
+        Assert.Contains("label PageHero/Bag/SelEquip/Name: [c850ff]紫甲[-]", f.Player.Show());
         Run("click pageBagCtx.SelectEquipInfo.EquipUp", "wait 2");
         string show = f.Player.Show();
         Assert.Equal(hid, Equips.IdDataDic[eid]["rid"]);
         Assert.True(DataSingleton<RoleMgr>.instance.GetFightVal(hid) > fight);
         Assert.Contains("label PageHero/Info/FightVal: " + DataSingleton<RoleMgr>.instance.GetFightVal(hid), show);
-        Assert.Contains("[3cdc3c]attBase+40[-]", show);
-        Assert.Contains("label PageHero/EquipPanel/Boxes/000/Level: Lv1", show);
+        Assert.Contains("[3cdc3c]hpBase+200[-]", show);
+        Assert.Equal(eid, MonoSingleton<MainPageMgr>.instance.Context.pageHeroCtx.EquipBoxCollection.GetItem(1).eid);
 
         // The server holds it: the equipment it sends again is worn by the hero.
         Equips.IdDataDic[eid]["rid"] = "0";
         MonoSingleton<HttpRequestControl>.instance.SendRequest("2003", null, true);
         Run("wait 2", "click summonerInforContext.OnClickBack", "wait 1");
         Assert.Equal(hid, Equips.IdDataDic[eid]["rid"]);
+    }
+
+    static int Gold { get { return int.Parse(DataSingleton<UserMgr>.instance.GetValue("gold")); } }
+
+    // The blacksmith's list slot of a piece.
+    static string Slot(string eid)
+    {
+        var list = MonoSingleton<MainPageMgr>.instance.Context.pageBlacksmithCtx.EquipsCollection;
+        return "click pageBlacksmithCtx.EquipsCollection." + Index(list, b => b.Eid == eid && b.ItemIsShow) + ".OnClickSelect";
+    }
+
+    [Fact]
+    public void TheBlacksmithStrengthensAdvancesAndStarsAPieceForItsCosts()
+    {
+        // The lobby's blacksmith opens on the first piece, 紫刃 (eid 1, init_equips), on the strengthen tab.
+        string eid = Equips.IdDataDic.ContainsKey("1") ? "1" : null;
+        Assert.NotNull(eid);
+        Run("click pageLobbyCtx.OnClickBlacksmith", "wait 1");
+        var ctx = MonoSingleton<MainPageMgr>.instance.Context.pageBlacksmithCtx;
+        Assert.Contains("PageBlacksmith", Shown(f.Player.Show()));
+        Assert.Equal(eid, ctx.StrengthenCtx.MainItem.Eid);
+
+        // Two 强化石 (type_constant 119999: 40 exp each) at type_equipConsume strengthen 40 gold each (color 4).
+        string stone1 = Eid("119999"), stone2 = Eid("119999", 1);
+        int gold = Gold;
+        Run(Slot(stone1));
+        Run(Slot(stone2));
+        Assert.Contains("label PageBlacksmith/Strengthen/Gold: 80", f.Player.Show());
+        Run("click pageBlacksmithCtx.LevelUpInfoCtx.OnClickStrengthen", "wait 2");
+        Assert.Equal(gold - 80, Gold);
+        Assert.Equal("80", Equips.IdDataDic[eid]["exp"]);
+        Assert.False(Equips.IdDataDic.ContainsKey(stone1) || Equips.IdDataDic.ContainsKey(stone2));
+        Assert.Contains("label PageBlacksmith/Strengthen/Main/Level: Lv2", f.Player.Show());
+
+        // Advance with the 紫晶进阶石 for 400 gold: the alert warns that the orange piece needs a 2-star hero; OK sends it.
+        string advanceStone = Eid("118004");
+        Run("click pageBlacksmithCtx.LevelUpInfoCtx.ToAdvance", "wait 1");
+        Run(Slot(advanceStone));
+        string show = f.Player.Show();
+        Assert.Contains("label PageBlacksmith/Advance/Gold: 400", show);
+        Assert.Contains("label PageBlacksmith/Advance/Rate: 成功率：100% [00ff00]+[-] 0%", show);
+        Run("click pageBlacksmithCtx.AdvanceCtx.OnClickAdvance", "wait 1");
+        Assert.Contains("label center/Msg: 橙阶装备，需要英雄达到2星才可穿戴！", f.Player.Show());
+        Run("click CommonPageMgr Temp/PageAlert/center/oneBtn/btn_ok", "wait 4");
+        Assert.Equal(gold - 480, Gold);
+        Assert.Equal("115015", Equips.IdDataDic[eid]["cid"]);
+        Assert.False(Equips.IdDataDic.ContainsKey(advanceStone));
+        Assert.Contains("label PageEquipAdvanceSuccess/Name: [ff8c1a]橙刃[-]", f.Player.Show());
+        Run("click pageEquipAdvanceSuccessCtx.OnClickOK", "wait 1");
+
+        // Stars 1 and 2 take 1 and 2 星辰石 (type_equipStar, upRate 1); the third needs 3 and the server refuses.
+        int stones = DataSingleton<UserMgr>.instance.GetItemCtn("121201");
+        Run("click PageBlacksmith/MainPageTab(Clone)/vAnchor/ScrollView/Grid/MainPageTabButton(Clone)[2]", "wait 1");
+        Assert.Contains("label PageBlacksmith/UpStar/Main/Name: [ff8c1a]橙刃[-]", f.Player.Show());
+        Run("click pageBlacksmithCtx.upStarCtx.OnClickUpStar", "wait 2", "click pageBlacksmithCtx.upStarCtx.OnClickUpStar", "wait 2");
+        Assert.Equal("2", Equips.IdDataDic[eid]["star"]);
+        Assert.Equal(stones - 3, DataSingleton<UserMgr>.instance.GetItemCtn("121201"));
+        Assert.Contains("label PageBlacksmith/UpStar/Items/000/Amount: [ff0000]0[-]/3", f.Player.Show());
+        Run("click pageBlacksmithCtx.upStarCtx.OnClickUpStar", "wait 1");
+        // The refusal (infocode props_not_enough) shows as the game's tip; the star and the stones stay.
+        Assert.Contains("label CommonPageMgr Temp/TextTip/Label: " + DataSingleton<LocalizationMgr>.instance.GetValue("props_not_enough"), f.Player.Show());
+        Assert.Equal("2", Equips.IdDataDic[eid]["star"]);
+        Assert.Equal(gold - 480, Gold);
+        Run("click summonerInforContext.OnClickBack", "wait 1");
     }
 }
