@@ -210,5 +210,26 @@ namespace GameServer
 			else if (roll < Dbl(T["equipStar"].Get(next, "downRate", "0")) && star > 0) main["star"] = star - 1;
 			return Ok(Obj("res", MiniJSON.Json.Serialize(p.Items), "equis", new List<object> { main }, "diam", p.Num("diam")));
 		}
+
+		// 2049 {equipIds [eid]} -> HttpCallBack.OnQuickSellEquip: pieces worn by no hero sell at once for their type_equipment
+		// prices (a price of 0: not for sale).
+		[Cmd("2049")]
+		object QuickSell(Request r)
+		{
+			Player p = r.Player;
+			var ids = r.Body.ContainsKey("equipIds") ? r.Body["equipIds"] as List<object> : null;
+			var sold = ids == null ? null : Materials(p, null, ids);
+			if (sold == null || sold.Count == 0) return Info("param_error");
+			long gold = 0;
+			foreach (var e in sold)
+			{
+				int price = Int(T["equipment"].Get(e["cid"].ToString(), "price", "0"));
+				if (price <= 0) return Info("item_cannot_sell");
+				gold += price;
+			}
+			foreach (var e in sold) p.Equips.Remove(e);
+			p.Set("gold", p.Num("gold") + gold);
+			return Ok(Obj("gold", p.Num("gold"), "equipIds", ids));
+		}
 	}
 }

@@ -61,6 +61,11 @@ public class EquipJobTests : IClassFixture<EquipJobFixture>
         // Both go down; the second put up first takes slot 1, the first slot 2.
         Run("click pageHeroChangeCtx.Item1.OnClickDown", "click pageHeroChangeCtx.Item2.OnClickDown");
         Assert.Contains("label PageHeroChange/TeamFightVal: 队伍战斗力：0", f.Player.Show());
+        // Leaving with no hero in the main slots is refused.
+        Run("click summonerInforContext.OnClickBack", "wait 1");
+        string refused = f.Player.Show();
+        Assert.Contains("label CommonPageMgr Temp/TextTip/Label: 主力队伍至少需要一个英雄在队伍中", refused);
+        Assert.Contains("PageHeroChange", Shown(refused));
         Run("click pageBottomCtx.HeroCollection." + Bottom(second) + ".OnClick", "click pageBottomCtx.HeroCollection." + Bottom(first) + ".OnClick");
         show = f.Player.Show();
         Assert.Contains("label PageHeroChange/Item1/HeroName: [ffffff]hero02[-]", show);
@@ -115,6 +120,15 @@ public class EquipJobTests : IClassFixture<EquipJobFixture>
         Assert.Contains("label PageHero/Info/FightVal: " + DataSingleton<RoleMgr>.instance.GetFightVal(hid), show);
         Assert.Contains("[3cdc3c]hpBase+200[-]", show);
         Assert.Equal(eid, MonoSingleton<MainPageMgr>.instance.Context.pageHeroCtx.EquipBoxCollection.GetItem(1).eid);
+
+        // 橙刃 (color 5) needs a 2-star hero (type_equipConsume wearNeedStar): the server refuses, nothing changes.
+        string orange = Eid("115015");
+        fight = DataSingleton<RoleMgr>.instance.GetFightVal(hid);
+        Run("click pageBagCtx.EquipItems." + Index(MonoSingleton<MainPageMgr>.instance.Context.pageBagCtx.EquipItems, b => b.eid == orange) + ".OnClickItem", "wait 1",
+            "click pageBagCtx.SelectEquipInfo.EquipUp", "wait 1");
+        Assert.Contains("label CommonPageMgr Temp/TextTip/Label: " + DataSingleton<LocalizationMgr>.instance.GetValue("hero_star_not_enough"), f.Player.Show());
+        Assert.Equal("0", Equips.IdDataDic[orange]["rid"]);
+        Assert.Equal(fight, DataSingleton<RoleMgr>.instance.GetFightVal(hid));
 
         // The server holds it: the equipment it sends again is worn by the hero.
         Equips.IdDataDic[eid]["rid"] = "0";
@@ -184,6 +198,32 @@ public class EquipJobTests : IClassFixture<EquipJobFixture>
         Assert.Contains("label CommonPageMgr Temp/TextTip/Label: " + DataSingleton<LocalizationMgr>.instance.GetValue("props_not_enough"), f.Player.Show());
         Assert.Equal("2", Equips.IdDataDic[eid]["star"]);
         Assert.Equal(gold - 480, Gold);
+        Run("click summonerInforContext.OnClickBack", "wait 1");
+    }
+
+    [Fact]
+    public void QuickSellSellsSeveralPiecesAtOnce()
+    {
+        Run("click pageLobbyCtx.OnClickHero", "wait 2", "click pageHeroCtx.OnClickBag", "wait 1", "click pageBagCtx.EquipItems.0.OnClickSell", "wait 1");
+        Assert.Contains("PageQuickSell", Shown(f.Player.Show()));
+        Run("click pageQuickSellContext.OnClickSell");
+        Assert.Contains("label CommonPageMgr Temp/TextTip/Label: 请选择装备", f.Player.Show());
+
+        // Two 铁剑 (price 100) and a 布甲 (price 80), ticked one by one: 3 pieces for 280 gold.
+        var sold = new[] { Eid("111011"), Eid("111011", 1), Eid("111021") };
+        var list = MonoSingleton<MainPageMgr>.instance.Context.pageQuickSellContext.BagSellItemCollection;
+        foreach (string eid in sold) Run("click pageQuickSellContext.BagSellItemCollection." + Index(list, b => b.eid == eid && b.IsShow) + ".OnClickCheck");
+        string show = f.Player.Show();
+        Assert.Contains("label PageQuickSell/SellGold: 280", show);
+        Assert.Contains("label PageQuickSell/SellCountStr: 3/", show);
+        int gold = Gold, pieces = Equips.IdDataDic.Count;
+        Run("click pageQuickSellContext.OnClickSell", "wait 2");
+        show = f.Player.Show();
+        Assert.Equal(gold + 280, Gold);
+        Assert.Equal(pieces - 3, Equips.IdDataDic.Count);
+        foreach (string eid in sold) Assert.False(Equips.IdDataDic.ContainsKey(eid));
+        Assert.Contains("label PageSummonerInformation/Top/Gold: " + (gold + 280), show);
+        Assert.DoesNotContain("PageQuickSell", Shown(show));
         Run("click summonerInforContext.OnClickBack", "wait 1");
     }
 }
