@@ -231,5 +231,38 @@ namespace GameServer
 			p.Set("gold", p.Num("gold") + gold);
 			return Ok(Obj("gold", p.Num("gold"), "equipIds", ids));
 		}
+
+		// 2053 {equid, suitid} -> HttpCallBack.OnEquipAddSuit: a piece of color 3 or more in slot 2-6 takes the suit; the suit's
+		// type_suit ticket for that slot (property{slot-1}_id) is used up with its stuffs{slot-1} costs ("resource&n;item&n").
+		[Cmd("2053")]
+		object AddSuit(Request r)
+		{
+			Player p = r.Player;
+			var equip = EquipOf(p, r.Str("equid"));
+			string suit = r.Str("suitid");
+			if (equip == null || !T["suit"].Rows.ContainsKey(suit)) return Info("param_error");
+			string cid = equip["cid"].ToString();
+			int pos = Int(T["equipment"].Get(cid, "component")) - 1;
+			if (pos < 1 || pos > 5 || Int(T["equipment"].Get(cid, "color")) < 3 || equip["suit"].ToString() == suit) return Info("param_error");
+			var items = new Dictionary<string, int> { { T["suit"].Get(suit, "property" + pos + "_id"), 1 } };
+			string field = null;
+			long price = 0;
+			foreach (string cost in T["suit"].Get(suit, "stuffs" + pos).Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+			{
+				string[] kv = cost.Split('&');
+				if (kv.Length != 2) continue;
+				if (field == null) { field = T["resources"].Get(kv[0], "userField", "gold"); price = Int(kv[1]); }
+				else items[kv[0]] = (items.ContainsKey(kv[0]) ? items[kv[0]] : 0) + Int(kv[1]);
+			}
+			foreach (var kv in items) if (ItemCount(p, kv.Key) < kv.Value) return Info("props_not_enough");
+			if (field != null && p.Num(field) < price) return Info(field + "_not_enough");
+			var res = new Dictionary<string, object>();
+			foreach (var kv in items) res[kv.Key] = p.Items[kv.Key] = ItemCount(p, kv.Key) - kv.Value;
+			if (field != null) p.Set(field, p.Num(field) - price);
+			equip["suit"] = Int(suit);
+			var data = Obj("res", res, "equis", new List<object> { equip });
+			if (field != null) data[field] = p.Num(field);
+			return Ok(data);
+		}
 	}
 }

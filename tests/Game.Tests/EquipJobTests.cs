@@ -226,4 +226,25 @@ public class EquipJobTests : IClassFixture<EquipJobFixture>
         Assert.DoesNotContain("PageQuickSell", Shown(show));
         Run("click summonerInforContext.OnClickBack", "wait 1");
     }
+
+    [Fact]
+    public void ASuitTicketEnchantsAPieceForItsCost()
+    {
+        // 蓝靴 (color 3, slot 3) from the hero's bag to the blacksmith's suit tab; the 百战 ticket for its slot (124102).
+        string eid = Eid("113031");
+        Run("click pageLobbyCtx.OnClickHero", "wait 2", "click pageHeroCtx.OnClickBag", "wait 1");
+        Run("click pageBagCtx.EquipItems." + Index(MonoSingleton<MainPageMgr>.instance.Context.pageBagCtx.EquipItems, b => b.eid == eid) + ".OnClickItem", "wait 1",
+            "click pageBagCtx.SelectEquipInfo.OnClickSuit", "wait 1");
+        Assert.Contains("label PageBlacksmith/Suit/EquipName: [289eff]蓝靴[-]", f.Player.Show());
+        var suit = MonoSingleton<MainPageMgr>.instance.Context.pageBlacksmithCtx.suitCtx;
+        Run("click pageBlacksmithCtx.suitCtx.SuitTickets." + Index(suit.SuitTickets, t => t.CID == "124102") + ".OnClickSelect", "wait 1");
+        Assert.Contains("label PageBlacksmith/Suit/Gold: 100", f.Player.Show());
+
+        int gold = Gold;
+        Run("click pageBlacksmithCtx.suitCtx.OnClickSuit", "wait 1", "click CommonPageMgr Temp/PageAlert/center/oneBtn/btn_ok", "wait 2");
+        Assert.Equal("1", Equips.IdDataDic[eid]["suit"]);
+        Assert.Equal(gold - 100, Gold);
+        Assert.Equal(0, DataSingleton<UserMgr>.instance.GetItemCtn("124102"));
+        Run("click summonerInforContext.OnClickBack", "wait 1");
+    }
 }
