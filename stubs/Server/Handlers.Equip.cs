@@ -264,5 +264,49 @@ namespace GameServer
 			if (field != null) data[field] = p.Num(field);
 			return Ok(data);
 		}
+
+		// 2050 {equid, soulTicket, soulStones {stone: n}} -> HttpCallBack.OnEquipAddSoul: a weapon (component 1) of color 3 or
+		// more uses up the soul tickets (121996) and stones; it succeeds with tickets / type_equipConsume soulNeed, and then
+		// takes the soul of a type_equipSoul hero of its profNeed career, each weighing 1 plus the stones ("122" + heroId)
+		// put on it.
+		[Cmd("2050")]
+		object AddSoul(Request r)
+		{
+			Player p = r.Player;
+			var equip = EquipOf(p, r.Str("equid"));
+			int tickets = Int(r.Str("soulTicket"));
+			var stones = r.Body.ContainsKey("soulStones") ? r.Body["soulStones"] as Dictionary<string, object> : new Dictionary<string, object>();
+			if (equip == null || stones == null || tickets <= 0) return Info("param_error");
+			string cid = equip["cid"].ToString(), color = T["equipment"].Get(cid, "color");
+			if (T["equipment"].Get(cid, "component") != "1" || Int(color) < 3) return Info("param_error");
+			var heroes = new List<string>();
+			foreach (string id in T["equipSoul"].Ids)
+				foreach (var row in T["hero"].Rows.Values)
+					if (row["heroId"] == id) { if (row["career"] == T["equipment"].Get(cid, "profNeed")) heroes.Add(id); break; }
+			var use = new Dictionary<string, int> { { "121996", tickets } };
+			foreach (var kv in stones)
+			{
+				if (!heroes.Contains(kv.Key.Length > 3 ? kv.Key.Substring(3) : string.Empty) || Int(kv.Value) < 0) return Info("param_error");
+				use[kv.Key] = Int(kv.Value);
+			}
+			if (heroes.Count == 0) return Info("param_error");
+			foreach (var kv in use) if (ItemCount(p, kv.Key) < kv.Value) return Info("props_not_enough");
+			var res = new Dictionary<string, object>();
+			foreach (var kv in use) res[kv.Key] = p.Items[kv.Key] = ItemCount(p, kv.Key) - kv.Value;
+			int need = Math.Max(1, Int(T["equipConsume"].Get(color, "soulNeed", "1")));
+			bool success = store.Roll(need) < tickets;
+			if (success)
+			{
+				int total = 0;
+				foreach (string h in heroes) total += 1 + (use.ContainsKey("122" + h) ? use["122" + h] : 0);
+				int roll = store.Roll(total);
+				foreach (string h in heroes)
+				{
+					roll -= 1 + (use.ContainsKey("122" + h) ? use["122" + h] : 0);
+					if (roll < 0) { equip["soul"] = h; break; }
+				}
+			}
+			return Ok(Obj("result", success ? "1" : "0", "res", res, "equis", new List<object> { equip }));
+		}
 	}
 }

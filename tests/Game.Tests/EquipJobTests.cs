@@ -247,4 +247,25 @@ public class EquipJobTests : IClassFixture<EquipJobFixture>
         Assert.Equal(0, DataSingleton<UserMgr>.instance.GetItemCtn("124102"));
         Run("click summonerInforContext.OnClickBack", "wait 1");
     }
+
+    [Fact]
+    public void ASoulTicketGivesAWeaponAHerosSoul()
+    {
+        // 蓝锋 (color 3 weapon for career 1) to the soul tab; one 铸魂券 is type_equipConsume soulNeed 1: a sure cast, and
+        // hero01 is the only career-1 hero of type_equipSoul.
+        string eid = Eid("113011");
+        Run("click pageLobbyCtx.OnClickHero", "wait 2", "click pageHeroCtx.OnClickBag", "wait 1");
+        Run("click pageBagCtx.EquipItems." + Index(MonoSingleton<MainPageMgr>.instance.Context.pageBagCtx.EquipItems, b => b.eid == eid) + ".OnClickItem", "wait 1",
+            "click pageBagCtx.SelectEquipInfo.OnClickSoul", "wait 1");
+        string show = f.Player.Show();
+        Assert.Contains("label PageBlacksmith/Soul/Tickets: 1/1", show);
+        Assert.Contains("label PageBlacksmith/Soul/Ratio: 100%", show);
+        Assert.Contains("label PageBlacksmith/Soul/Grid/000/Title: hero01", show);
+
+        Run("click pageBlacksmithCtx.soulCtx.OnClickAddSoul", "wait 1", "click CommonPageMgr Temp/PageAlert/center/oneBtn/btn_ok", "wait 4");
+        Assert.Equal("01", Equips.IdDataDic[eid]["soul"]);
+        Assert.Equal(0, DataSingleton<UserMgr>.instance.GetItemCtn("121996"));
+        Assert.Contains("label PageEquipAdvanceSuccess/Name: [289eff]蓝锋·hero01[-]", f.Player.Show());
+        Run("click pageEquipAdvanceSuccessCtx.OnClickOK", "wait 1", "click summonerInforContext.OnClickBack", "wait 1");
+    }
 }
