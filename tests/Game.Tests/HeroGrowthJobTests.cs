@@ -155,7 +155,8 @@ public class HeroGrowthJobTests : IClassFixture<HeroGrowthJobFixture>
         Assert.DoesNotContain("label PageHero/EquipPanel/Boxes/000/Level", show);
         int power = Power(show);
 
-        // init_equips: per slot the purple pieces win (color 4: sword 140014 over 130011, armour 140024 over 130021).
+        // init_equips: per slot the best piece the hero may wear wins (sword 114014 over 111011 and 113011, the orange 115015
+        // needing two stars; armour 114024 over 111021; boots 113031).
         Run("click pageHeroCtx.OneKeyEquip", "wait 2");
         show = f.Player.Show();
         Assert.Contains("label PageHero/EquipPanel/Boxes/000/Level: Lv1", show);
@@ -163,7 +164,7 @@ public class HeroGrowthJobTests : IClassFixture<HeroGrowthJobFixture>
         var worn = new System.Collections.Generic.List<string>();
         foreach (var e in DataSingleton<UserEquipMgr>.instance.IdDataDic.Values) if (e["rid"] == Hero()) worn.Add(e["cid"] + "@" + e["pos"]);
         worn.Sort();
-        Assert.Equal(new[] { "140014@1", "140024@2" }, worn.ToArray());
+        Assert.Equal(new[] { "113031@3", "114014@1", "114024@2" }, worn.ToArray());
     }
 
     // The first wash attribute (attRise) as the detail tab shows it: "[color]value[-]/cap".
