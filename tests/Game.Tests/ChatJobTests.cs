@@ -39,7 +39,7 @@ public sealed class ChatJobFixture : IDisposable
     public void Dispose() { if (BSocket != null) BSocket.Close(); Server.Dispose(); }
 
     // A tourist account (997) logged in to server 1 (1001): the user data, with its token.
-    static Dictionary<string, object> Register()
+    public static Dictionary<string, object> Register()
     {
         var reg = Raw("http://127.0.0.1:8080/va_cent/request", new Dictionary<string, object> { { "cmd", "997" }, { "type", "1" } });
         var user = Raw("http://127.0.0.1:8080/va", new Dictionary<string, object> { { "cmd", "1001" }, { "loginData", MiniJSON.Json.Serialize(reg["data"]) }, { "serverId", "1" } });

@@ -1,0 +1,125 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using GamePlayer;
+using Xunit;
+
+// J34 friends and invite codes, J36 rankings, J37 bounty tasks, achievements and titles: a lobby player drives the pages; a
+// second account (Other) lives on the server and sends its requests as its client would.
+public sealed class SocialJobFixture : IDisposable
+{
+    public readonly ServerProcess Server = new ServerProcess();
+    public readonly StringWriter Log = new StringWriter();
+    public readonly Player Player;
+    public readonly Dictionary<string, object> Other;
+
+    public SocialJobFixture()
+    {
+        try
+        {
+            Other = ChatJobFixture.Register();
+            Player = ServerProcess.ToLobby(Log);
+        }
+        catch
+        {
+            Dispose();
+            throw;
+        }
+    }
+
+    public void Dispose() { Server.Dispose(); }
+
+    // A request the other account sends to the game server: its "data", or the reply itself when it is a refusal.
+    public object As(string cmd, params string[] kv)
+    {
+        var body = new Dictionary<string, object> { { "cmd", cmd }, { "uid", Other["uid"] }, { "token", Other["token"] } };
+        for (int i = 0; i + 1 < kv.Length; i += 2) body[kv[i]] = kv[i + 1];
+        var reply = ChatJobFixture.Raw("http://127.0.0.1:8080/va", body);
+        return reply.ContainsKey("data") ? reply["data"] : reply;
+    }
+}
+
+[Collection("PlayerLoop")]
+public class SocialJobTests : IClassFixture<SocialJobFixture>
+{
+    readonly SocialJobFixture f;
+
+    public SocialJobTests(SocialJobFixture f) { this.f = f; }
+
+    void Do(params string[] lines)
+    {
+        foreach (string line in lines) Assert.True(f.Player.Execute(line), line);
+        Assert.DoesNotContain("error:", f.Log.ToString());
+    }
+
+    static string User(string key) { return DataSingleton<UserMgr>.instance.GetValue(key); }
+
+    // What the other players did reaches the player with the heartbeat.
+    void HeartBeat()
+    {
+        MonoSingleton<HttpRequestControl>.instance.SendHeartBeat();
+        Do("wait 2");
+    }
+
+    // A touch on one of the friends page's tabs.
+    void FriendsTab(int tab)
+    {
+        PageFriends page = (PageFriends)MonoSingleton<MainPageMgr>.instance.pageFriends;
+        Assert.True(UICamera.Click(page.tabButtons[tab - 1].tabButton.gameObject));
+        Do("wait 1");
+    }
+
+    [Fact]
+    public void FriendIsAcceptedGivenStaminaLookedAtBlacklistedAndDeleted()
+    {
+        string other = f.Other["nickname"].ToString();
+        f.As("7102", "searchText", User("uid"));
+        HeartBeat();
+        Do("click PageLobby/Bottom/Friend", "wait 1");
+        FriendsTab(3);
+        Assert.Contains("label PageFriends/Requests/Scroll/Grid/000/Name: " + other, f.Player.Show());
+        Do("click PageFriends/Requests/Scroll/Grid/000/Agree", "wait 2");
+        FriendsTab(1);
+        string show = f.Player.Show();
+        Assert.Contains("list PageFriends/Friends/Scroll/Grid (pageFriendsCtx.Friends): 1 items", show);
+        Assert.Contains("label PageFriends/Friends/Scroll/Grid/000/Name: " + other, show);
+
+        // Stamina each way (type_constant friend_power 5): given by the player, collected by the other, and back.
+        Do("click PageFriends/Friends/Scroll/Grid/000/SendPower", "wait 2");
+        Assert.Contains("label PageFriends/Friends/Scroll/Grid/000/SendPowerState: 1", f.Player.Show());
+        long otherPower = Convert.ToInt64(f.Other["power"]);
+        Assert.Equal(otherPower + 5, Convert.ToInt64(((Dictionary<string, object>)f.As("7106", "type", "3", "targetUid", User("uid")))["power"]));
+        f.As("7106", "type", "1", "targetUid", User("uid"));
+        HeartBeat();
+        Assert.Contains("label PageFriends/Friends/Scroll/Grid/000/GetPowerState: 1", f.Player.Show());
+        int power = int.Parse(User("power"));
+        Do("click PageFriends/Friends/Scroll/Grid/000/GetPower", "wait 2");
+        Assert.Equal(power + 5, int.Parse(User("power")));
+        show = f.Player.Show();
+        Assert.Contains("label PageFriends/Friends/Scroll/Grid/000/GetPowerState: 2", show);
+        Assert.Contains("label PageFriends/TodayGetPower: 9/10", show);
+
+        // A second gift the same day is refused, and nothing more reaches the other.
+        Do("click PageFriends/Friends/Scroll/Grid/000/SendPower", "wait 1");
+        Assert.Contains("TextTip: " + DataSingleton<LocalizationMgr>.instance.GetValue("power_given_today"), f.Player.Show());
+        Assert.Equal("no_power_to_get", ((Dictionary<string, object>)f.As("7106", "type", "3", "targetUid", User("uid")))["infocode"]);
+
+        // The other's information and one of its heroes.
+        Do("click PageFriends/Friends/Scroll/Grid/000/LookInfo", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label PageLookInfo/Name: " + other, show);
+        Assert.Contains("list PageLookInfo/Heros/Grid (lookInfoCtx.Heros): 1 items", show);
+        Do("click PageLookInfo/Heros/Grid/000", "wait 1");
+        Assert.Contains("label PageOtherHero/HeroName: ", f.Player.Show());
+
+        // Into the blacklist (no longer friends on either side), then deleted.
+        Do("click PageLookInfo/ToBlackList", "wait 2");
+        FriendsTab(2);
+        show = f.Player.Show();
+        Assert.Contains("label PageFriends/Blacks/Scroll/Grid/000/Name: " + other, show);
+        Assert.Empty((List<object>)((Dictionary<string, object>)f.As("7100"))["friendList"]);
+        Do("click PageFriends/Blacks/Scroll/Grid/000/Delete", "wait 2");
+        Assert.DoesNotContain("label PageFriends/Blacks/Scroll/Grid/000/Name", f.Player.Show());
+        Assert.Equal(3, DataSingleton<UserFriendMgr>.instance.GetFriendState(f.Other["uid"].ToString()));
+    }
+}
