@@ -65,7 +65,8 @@ namespace GameServer
 		public readonly Dictionary<string, string> SmsCodes = new Dictionary<string, string>();
 		readonly string secret = Guid.NewGuid().ToString("N");
 		readonly Random random = new Random();
-		int nextUid = 10001, nextPlatform = 1, nextRole = 1;
+		// Players' uids start at 10000000: the client names a lower uid (a robot) from type_rankRewards.
+		int nextUid = 10000001, nextPlatform = 1, nextRole = 1;
 
 		public Store(Tables tables) { Tables = tables; }
 

@@ -122,4 +122,30 @@ public class SocialJobTests : IClassFixture<SocialJobFixture>
         Assert.DoesNotContain("label PageFriends/Blacks/Scroll/Grid/000/Name", f.Player.Show());
         Assert.Equal(3, DataSingleton<UserFriendMgr>.instance.GetFriendState(f.Other["uid"].ToString()));
     }
+
+    // The boards list the players of the server; the other reports a higher fight value, as its client does after a battle.
+    [Fact]
+    public void LevelAndPowerRankingsListBothPlayersInOrder()
+    {
+        string other = f.Other["nickname"].ToString(), me = User("nickname");
+        f.As("1016", "sword", "999999", "psword", "0");
+        Do("click pageLobbyCtx.OnClickRanking", "wait 2");
+        Assert.Contains("label PageRanking/MaxPower/Scroll/Grid/000/Name: " + other, f.Player.Show());
+        RankingContext ranking = MonoSingleton<MainPageMgr>.instance.Context.rankingContext;
+        PageRanking page = (PageRanking)MonoSingleton<MainPageMgr>.instance.pageRanking;
+
+        Assert.True(UICamera.Click(page.tabButtons[1].tabButton.gameObject));
+        Do("wait 2");
+        string show = f.Player.Show();
+        Assert.Contains("label PageRanking/Name: 战力排行", show);
+        Assert.Contains("label PageRanking/Board/Scroll/Grid/000/FightVal: 999999", show);
+        Assert.Equal(new[] { other, me }, new[] { ranking.PowerList.GetItem(0).Name, ranking.PowerList.GetItem(1).Name });
+
+        // Both at level 1: the earlier player first.
+        Assert.True(UICamera.Click(page.tabButtons[2].tabButton.gameObject));
+        Do("wait 2");
+        Assert.Contains("label PageRanking/Name: 等级排行", f.Player.Show());
+        Assert.Equal(new[] { other, me }, new[] { ranking.PowerList.GetItem(0).Name, ranking.PowerList.GetItem(1).Name });
+        Assert.Equal("1", ranking.PowerList.GetItem(1).Level);
+    }
 }
