@@ -1083,9 +1083,8 @@ public class PageBottom : TweenPage
         for (int i = 0; i < pageBottomContext.HeroCollection.Count; i++)
         {
             HeroBottomCtx hbc = pageBottomContext.HeroCollection.GetItem(i);
-            // Masks heroes below the task's star limit, and heroes already on a bounty. StarCount
-            // must parse as int.
-            hbc.ShowMask = int.Parse(hbc.StarCount) < bti.starLimit || DataSingleton<UserDailyTaskMgr>.instance.IsBountyUpHero(hbc.hid);
+            // Masks heroes below the task's star limit, and heroes already on a bounty.
+            hbc.ShowMask = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hbc.hid, UserRolesKey.starlv + string.Empty)) < bti.starLimit || DataSingleton<UserDailyTaskMgr>.instance.IsBountyUpHero(hbc.hid);
         }
     }
 

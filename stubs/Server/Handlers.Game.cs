@@ -151,7 +151,7 @@ namespace GameServer
 				"noEnforceGuilds", MiniJSON.Json.Serialize(p.Steps),
 				"purchase", new List<object>(),
 				"tasks", DailyTasks(p),
-				"bountytask", Obj("taskList", new List<object>(), "taskInfo", new Dictionary<string, object>()),
+				"bountytask", BountyData(p),
 				"hallUsers", HallUsers(p),
 				"thirtyDailySign", Obj("signDays", p.Str("signDays").Length > 0 ? p.Str("signDays") : new string('0', 30),
 					"canSignDays", days, "resignCount", 0, "lastDate", p.Num("lastSignDate"), "thirtydaysData", ThirtyDaysData()),

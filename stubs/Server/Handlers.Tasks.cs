@@ -1,5 +1,5 @@
 // Stand-in for the game server: the daily tasks (type_dailyTask), their progress from what the player did today, and
-// the daily task page's title tab (4013); 4000 pays a finished task's rewards.
+// the daily task page's title tab (4013); 4000 pays a finished task's or achievement's rewards (Handlers.Social.cs).
 using System;
 using System.Collections.Generic;
 
@@ -31,6 +31,8 @@ namespace GameServer
 			int n;
 			Today(p).Done.TryGetValue(functionId, out n);
 			Today(p).Done[functionId] = n + 1;
+			Ever(p).TryGetValue(functionId, out n);
+			Ever(p)[functionId] = n + 1;
 		}
 
 		// functionId "login": logged in today; any other: the count of CountDone today.
@@ -53,10 +55,12 @@ namespace GameServer
 				"state", state, "submitTime", 0);
 		}
 
+		// The day's tasks and the achievements under way.
 		List<object> DailyTasks(Player p)
 		{
 			var list = new List<object>();
 			foreach (string id in T["dailyTask"].Ids) list.Add(TaskEntry(p, id));
+			list.AddRange(Achievements(p, null));
 			return list;
 		}
 
@@ -66,6 +70,7 @@ namespace GameServer
 			var list = new List<object>();
 			foreach (string id in T["dailyTask"].Ids)
 				if (T["dailyTask"].Get(id, "functionId") == functionId) list.Add(TaskEntry(p, id));
+			list.AddRange(Achievements(p, functionId));
 			return Obj("progress", list);
 		}
 
@@ -73,20 +78,12 @@ namespace GameServer
 		[Cmd("4001")]
 		object DailyTaskList(Request r) { return Ok(DailyTasks(r.Player)); }
 
-		// 4013 -> OpenTitlePage: the daily task page opens; data = the title tab (titles of type_title by type 1-3, none
-		// obtained), "tasks" = the day's tasks, which the client applies after the page is open.
+		// 4013 -> OpenTitlePage: the daily task page opens; data = the title tab (TitleTab), "tasks" = the day's tasks, which
+		// the client applies after the page is open.
 		[Cmd("4013")]
 		object TaskPage(Request r)
 		{
-			var types = new List<object>();
-			foreach (string type in new[] { "1", "2", "3" })
-			{
-				var titles = new List<object>();
-				foreach (string id in T["title"].Ids)
-					if (T["title"].Get(id, "type") == type) titles.Add(Obj("titleId", id, "process", 0));
-				types.Add(Obj("type", type, "maxTypeProcess", titles.Count, "curTypeProcess", 0, "titleInfos", titles));
-			}
-			var reply = Ok(Obj("titleInfos", types));
+			var reply = Ok(TitleTab(r.Player));
 			reply["tasks"] = DailyTasks(r.Player);
 			return reply;
 		}
@@ -98,6 +95,7 @@ namespace GameServer
 		{
 			Player p = r.Player;
 			string id = r.Str("task");
+			if (T["task"].Rows.ContainsKey(id)) return ClaimAchievement(p, id);
 			if (!T["dailyTask"].Rows.ContainsKey(id)) return Info("task_not_exist");
 			if (TaskEntry(p, id)["state"].ToString() != "3") return Info("task_not_finish");
 			var data = new Dictionary<string, object>();

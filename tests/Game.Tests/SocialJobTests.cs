@@ -148,4 +148,58 @@ public class SocialJobTests : IClassFixture<SocialJobFixture>
         Assert.Equal(new[] { other, me }, new[] { ranking.PowerList.GetItem(0).Name, ranking.PowerList.GetItem(1).Name });
         Assert.Equal("1", ranking.PowerList.GetItem(1).Level);
     }
+
+    // A touch on one of the daily task page's tabs (1 tasks, 2 achievements, 3 bounty, 4 titles).
+    void TaskTab(int tab)
+    {
+        Assert.True(UICamera.Click(MonoSingleton<MainPageMgr>.instance.Context.pageDailyTask.tabButtons[tab - 1].tabButton.gameObject));
+        Do("wait 2");
+    }
+
+    // A bounty task (type_bountyTask 1: one hero, no hours) is started with a hero of the bottom bar and its reward taken; that
+    // finishes the achievement of the first bounty and reaches the title of the first bounty, which is obtained and worn.
+    [Fact]
+    public void BountyTaskRewardAchievementAndTitle()
+    {
+        Do("click pageLobbyCtx.OnClickDailyTask", "wait 3");
+        TaskTab(3);
+        string show = f.Player.Show();
+        Assert.Contains("label PageDailyTask/Bounty/RemainTimes: 3/3", show);
+        Assert.Contains("label PageDailyTask/Bounty/ScrollView/Grid/000/Name: 商队护卫", show);
+        Do("click PageDailyTask/Bounty/ScrollView/Grid/000/LookTask", "wait 1", "click PageBottom/Scroll/Grid/000", "wait 1");
+        Assert.Contains("label PageShowBountyInfo/Task/Name: 商队护卫", f.Player.Show());
+        Do("click PageShowBountyInfo/Task/Go", "wait 3");
+        show = f.Player.Show();
+        Assert.Contains("label PageDailyTask/Bounty/RemainTimes: 2/3", show);
+        Assert.Contains("label PageDailyTask/Bounty/ScrollView/Grid/000/State: 3", show);
+        int gold = int.Parse(User("gold"));
+        Do("click PageDailyTask/Bounty/ScrollView/Grid/000/Get", "wait 2");
+        Assert.Equal(gold + 500, int.Parse(User("gold")));
+        show = f.Player.Show();
+        Assert.Contains("label PageBountyReward/Rewards/000/Amount: 500", show);
+        Assert.Contains("label PageDailyTask/Bounty/ScrollView/Grid/000/State: 0", show);
+
+        // The achievement (type_task 101, 2&30) is taken; the next one (102) takes its place.
+        TaskTab(2);
+        show = f.Player.Show();
+        Assert.Contains("label PageDailyTask/Achieve/ScrollView/Grid/000/Name: 初出茅庐", show);
+        Assert.Contains("label PageDailyTask/Achieve/ScrollView/Grid/000/State: 3", show);
+        int diam = int.Parse(User("diam"));
+        Do("click PageDailyTask/Achieve/ScrollView/Grid/000/GetReward", "wait 2");
+        Assert.Equal(diam + 30, int.Parse(User("diam")));
+        show = f.Player.Show();
+        Assert.Contains("label PageDailyTask/Achieve/ScrollView/Grid/000/Name: 赏金猎人", show);
+        Assert.Contains("label PageDailyTask/Achieve/ScrollView/Grid/000/Progress: 1/5", show);
+
+        // The title (type_title 1), reached by the bounty, is obtained: the lobby's button asks for the title tab again.
+        Do("click pageLobbyCtx.OnClickDailyTask", "wait 2");
+        TaskTab(4);
+        show = f.Player.Show();
+        Assert.Contains("label PageDailyTask/Title/ScrollView/Grid/000/Name: 见习猎手", show);
+        Assert.Contains("label PageDailyTask/Title/ScrollView/Grid/000/State: 3", show);
+        Do("click PageDailyTask/Title/ScrollView/Grid/000/GetReward", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label PageRewardTitle/Title: 见习猎手", show);
+        Assert.Contains("label PageDailyTask/Title/ScrollView/Grid/000/Name: 资深猎手", show);
+    }
 }
