@@ -238,9 +238,9 @@ public class PageTitle : TweenPage
     private void InitData()
     {
         string value = DataSingleton<UserMgr>.instance.GetValue(UserKey.head.ToString());
-        // The head value must contain '&', and the skin id after it selects the hero model.
-        // Without it, indexing [1] throws.
-        string str = value.Split(new char[] { '&' })[1];
+        // A head with a skin ("head&skinId") selects the hero model by the skin id after '&'; a head
+        // without one (UserMgr.GetHeroIconInfo's other form) selects none.
+        string str = value.Split(new char[] { '&' })[value.Contains("&") ? 1 : 0];
         Context.HeroModel = DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(str, HeroSkinKey.model);
         CurWearTitleId = DataSingleton<TitleMgr>.instance.CurTitle;
         // ObtainTitleList is a JSON array of owned title ids. Entries are compared as strings, so

@@ -201,5 +201,14 @@ public class SocialJobTests : IClassFixture<SocialJobFixture>
         show = f.Player.Show();
         Assert.Contains("label PageRewardTitle/Title: 见习猎手", show);
         Assert.Contains("label PageDailyTask/Title/ScrollView/Grid/000/Name: 资深猎手", show);
+
+        // Worn from the player's details (the top bar's head): the title page lists the titles obtained.
+        Do("click PageSummonerInformation/Top/Head", "wait 1", "click PageSummonerDetail/Title", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label PageTitle/Scroll/Grid/000/Name: 见习猎手", show);
+        Assert.Contains("label PageTitle/State: 1", show);
+        Do("click PageTitle/Wear", "wait 2");
+        Assert.Equal("1", User("titleId"));
+        Assert.Contains("label PageTitle/State: 2", f.Player.Show());
     }
 }
