@@ -1,5 +1,6 @@
 // Stand-in for the game server: rankings of the players of a server (1014 level, 1015 and 1017 fight value); achievements
-// (type_task) and titles (type_title) reached by what the player ever did; bounty tasks (type_bountyTask, 4002-4006).
+// (type_task) and titles (type_title) reached by what the player ever did; bounty tasks (type_bountyTask, 4002-4006); invite
+// codes (12201-12203, type_friendprize).
 using System;
 using System.Collections.Generic;
 
@@ -285,6 +286,106 @@ namespace GameServer
 			}
 			b.Fetch[i - 1] = '2';
 			return Ok(Obj("rewards", rewards, "fetchState", new string(b.Fetch)));
+		}
+
+		// Per player: its own invite code, the code it entered, and the type_friendprize rewards taken (row id -> times).
+		readonly Dictionary<string, string> inviteCodes = new Dictionary<string, string>();
+		readonly Dictionary<string, string> usedCodes = new Dictionary<string, string>();
+		readonly Dictionary<string, Dictionary<string, int>> invitesTaken = new Dictionary<string, Dictionary<string, int>>();
+
+		string InviteCode(Player p)
+		{
+			string code;
+			if (!inviteCodes.TryGetValue(p.Uid, out code)) inviteCodes[p.Uid] = code = store.RandomLetters(8);
+			return code;
+		}
+
+		Player CodeOwner(string code)
+		{
+			foreach (var kv in inviteCodes)
+				if (kv.Value == code) return store.PlayersByUid[kv.Key];
+			return null;
+		}
+
+		// The players who entered p's code.
+		List<Player> Invited(Player p)
+		{
+			var list = new List<Player>();
+			foreach (var kv in usedCodes)
+				if (kv.Value == InviteCode(p)) list.Add(store.PlayersByUid[kv.Key]);
+			return list;
+		}
+
+		// Row id -> "rewards to take,rewards taken" for the type_friendprize rows of functionId: each `number` players who
+		// entered p's code and reached level numberlimit earn the row's reward once more, up to `times` (0: no limit).
+		Dictionary<string, object> InviteRecords(Player p, string functionId)
+		{
+			Table t = T["friendprize"];
+			Dictionary<string, int> taken;
+			if (!invitesTaken.TryGetValue(p.Uid, out taken)) invitesTaken[p.Uid] = taken = new Dictionary<string, int>();
+			var records = new Dictionary<string, object>();
+			foreach (string id in t.Ids)
+			{
+				if (t.Get(id, "functionId") != functionId) continue;
+				int need = Math.Max(1, int.Parse(t.Get(id, "number", "1"))), level = int.Parse(t.Get(id, "numberlimit", "0"));
+				int times = int.Parse(t.Get(id, "times", "0")), got, count = Invited(p).FindAll(o => Level(o) >= level).Count;
+				taken.TryGetValue(id, out got);
+				int earned = times > 0 ? Math.Min(times, count / need) : count / need;
+				records[id] = Math.Max(0, earned - got) + "," + got;
+			}
+			return records;
+		}
+
+		// The fields of the invite page's replies: p's code, the code it entered and its owner, how many entered p's code.
+		Dictionary<string, object> InviteData(Player p, string functionId)
+		{
+			var data = Obj("invitedCode", InviteCode(p), "usedCount", Invited(p).Count, "functionId", functionId,
+				"rewardsRecords", InviteRecords(p, functionId));
+			string used;
+			if (usedCodes.TryGetValue(p.Uid, out used))
+			{
+				data["usedInvitedCode"] = used;
+				data["targetNickname"] = CodeOwner(used).Str("nickname");
+			}
+			return data;
+		}
+
+		// 12201 {functionId} -> GetInviteCdkInfo (opens PageFriendInvite).
+		[Cmd("12201")]
+		object InviteInfo(Request r) { return Ok(InviteData(r.Player, r.Str("functionId"))); }
+
+		// 12203 {code} -> GetFriendCDKCallBack: another player's code, entered once; it counts for its owner.
+		[Cmd("12203")]
+		object EnterInviteCode(Request r)
+		{
+			Player p = r.Player, owner = CodeOwner(r.Str("code"));
+			if (owner == null) return Info("cdk_not_exist");
+			if (owner == p) return Info("my_cdk_code");
+			if (usedCodes.ContainsKey(p.Uid)) return Info("cdk_used");
+			usedCodes[p.Uid] = r.Str("code");
+			return Ok(Obj("usedInvitedCode", r.Str("code"), "invitedCode", InviteCode(p), "targetNickname", owner.Str("nickname")));
+		}
+
+		// 12202 {functionId, rewardId} -> GetInviteReward: an earned type_friendprize reward ("id&num;id&num") to the record.
+		[Cmd("12202")]
+		object TakeInviteReward(Request r)
+		{
+			Player p = r.Player;
+			string id = r.Str("rewardId"), functionId = T["friendprize"].Get(id, "functionId");
+			object record;
+			if (!InviteRecords(p, functionId).TryGetValue(id, out record) || record.ToString().StartsWith("0,")) return Info("reward_not_reach");
+			var rewards = new Dictionary<string, object>();
+			foreach (string pair in T["friendprize"].Get(id, "reward").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+			{
+				string[] kv = pair.Split('&');
+				if (kv.Length == 2) Give(p, kv[0], int.Parse(kv[1]), rewards);
+			}
+			int got;
+			invitesTaken[p.Uid].TryGetValue(id, out got);
+			invitesTaken[p.Uid][id] = got + 1;
+			var data = InviteData(p, functionId);
+			data["rewards"] = rewards;
+			return Ok(data);
 		}
 	}
 }

@@ -211,4 +211,34 @@ public class SocialJobTests : IClassFixture<SocialJobFixture>
         Assert.Equal("1", User("titleId"));
         Assert.Contains("label PageTitle/State: 2", f.Player.Show());
     }
+
+    // The other enters the player's code (12203, as its client sends it): the player's co-op reward for one friend
+    // (type_friendprize 301: 1&1000;2&50) is earned and taken. The player enters the other's code on its page.
+    [Fact]
+    public void InviteCodeEnteredByAnotherPaysItsOwner()
+    {
+        Do("click pageLobbyCtx.OnClickFriendInvite", "wait 2");
+        PageFriendInviteContext invite = MonoSingleton<MainPageMgr>.instance.Context.pageFriendInviteContext;
+        string code = invite.PageInputCDKCtx.CDK;
+        Assert.Contains("label PageFriendInvite/Code/CDK: " + code, f.Player.Show());
+        Assert.Equal(code, ((Dictionary<string, object>)f.As("12203", "code", code))["usedInvitedCode"]);
+
+        PageFriendInvite page = (PageFriendInvite)MonoSingleton<MainPageMgr>.instance.pageFriendInvite;
+        Assert.True(UICamera.Click(page.tabButtons[1].tabButton.gameObject));
+        Do("wait 2");
+        string show = f.Player.Show();
+        Assert.Contains("label PageFriendInvite/Code/UserCount: 已有[cf3535]1[-]位好友使用~", show);
+        Assert.Contains("label PageFriendInvite/Together/Scroll/Grid/000/Amount: 1位好友使用你的邀请码", show);
+        Assert.Contains("label PageFriendInvite/Together/Scroll/Grid/000/State: 0", show);
+        int gold = int.Parse(User("gold")), diam = int.Parse(User("diam"));
+        Do("click PageFriendInvite/Together/Scroll/Grid/000/Get", "wait 2");
+        Assert.Equal(gold + 1000, int.Parse(User("gold")));
+        Assert.Equal(diam + 50, int.Parse(User("diam")));
+        Assert.Equal(RebateItemState.Received, invite.PageFriendTogetherCtx.InviteRebateItems.GetItem(1).State);
+
+        string otherCode = ((Dictionary<string, object>)f.As("12201", "functionId", "3"))["invitedCode"].ToString();
+        Assert.True(UICamera.Click(page.tabButtons[0].tabButton.gameObject));
+        Do("type PageFriendInvite/Code/Input " + otherCode, "click PageFriendInvite/Code/OK", "wait 2");
+        Assert.Contains("已使用邀请码:[cf3535]" + otherCode, invite.PageInputCDKCtx.GetCdkWanted);
+    }
 }
