@@ -187,7 +187,31 @@ namespace GameServer
 			data["title"] = r.Str("title");
 			data["openFight"] = false;
 			data["roles"] = new List<object>(target.Roles);
+			data["heroList"] = FetterHeroes(target);
 			return Ok(data);
+		}
+
+		// Per hero of p (PvpFetterHeroKey): its four bond heroes (type_fetters row of its heroId, roleId1-4) with p's best star
+		// of each ("" when p has none), as JSON text.
+		List<object> FetterHeroes(Player p)
+		{
+			var list = new List<object>();
+			foreach (var role in p.Roles)
+			{
+				string heroId = T["hero"].Get(role["cid"].ToString(), "heroId");
+				var bonds = new List<object>();
+				for (int i = 1; i <= 4; i++)
+				{
+					string bond = T["fetters"].Get(heroId, "roleId" + i);
+					int star = 0;
+					foreach (var r in p.Roles)
+						if (T["hero"].Get(r["cid"].ToString(), "heroId") == bond) star = Math.Max(star, int.Parse(r["starlv"].ToString()));
+					bonds.Add(Obj("cid", bond, "star", star > 0 ? star.ToString() : string.Empty));
+				}
+				list.Add(Obj("id", role["id"], "cid", role["cid"], "fetterStarInfos", MiniJSON.Json.Serialize(bonds), "star", role["starlv"],
+					"sword", role["sword"], "level", role["lv"], "skinId", role["skinId"]));
+			}
+			return list;
 		}
 
 		// 7105 {targetUid, type 1 into the blacklist (no longer friends) / 2 out of it} -> AddOrDelBlackList.

@@ -109,8 +109,11 @@ public class SocialJobTests : IClassFixture<SocialJobFixture>
         show = f.Player.Show();
         Assert.Contains("label PageLookInfo/Name: " + other, show);
         Assert.Contains("list PageLookInfo/Heros/Grid (lookInfoCtx.Heros): 1 items", show);
+        Assert.Contains("label PageLookInfo/Heros/Grid/000/Level: LV1", show);
         Do("click PageLookInfo/Heros/Grid/000", "wait 1");
-        Assert.Contains("label PageOtherHero/HeroName: ", f.Player.Show());
+        show = f.Player.Show();
+        Assert.Contains("label PageOtherHero/HeroName: ", show);
+        Assert.Contains("label PageOtherHero/Level: 1", show);
 
         // Into the blacklist (no longer friends on either side), then deleted.
         Do("click PageLookInfo/ToBlackList", "wait 2");
