@@ -290,7 +290,7 @@ namespace GameServer
 
 		// Per player: its own invite code, the code it entered, and the type_friendprize rewards taken (row id -> times).
 		readonly Dictionary<string, string> inviteCodes = new Dictionary<string, string>();
-		readonly Dictionary<string, string> usedCodes = new Dictionary<string, string>();
+		readonly Dictionary<string, string> enteredCodes = new Dictionary<string, string>();
 		readonly Dictionary<string, Dictionary<string, int>> invitesTaken = new Dictionary<string, Dictionary<string, int>>();
 
 		string InviteCode(Player p)
@@ -311,7 +311,7 @@ namespace GameServer
 		List<Player> Invited(Player p)
 		{
 			var list = new List<Player>();
-			foreach (var kv in usedCodes)
+			foreach (var kv in enteredCodes)
 				if (kv.Value == InviteCode(p)) list.Add(store.PlayersByUid[kv.Key]);
 			return list;
 		}
@@ -342,7 +342,7 @@ namespace GameServer
 			var data = Obj("invitedCode", InviteCode(p), "usedCount", Invited(p).Count, "functionId", functionId,
 				"rewardsRecords", InviteRecords(p, functionId));
 			string used;
-			if (usedCodes.TryGetValue(p.Uid, out used))
+			if (enteredCodes.TryGetValue(p.Uid, out used))
 			{
 				data["usedInvitedCode"] = used;
 				data["targetNickname"] = CodeOwner(used).Str("nickname");
@@ -361,8 +361,8 @@ namespace GameServer
 			Player p = r.Player, owner = CodeOwner(r.Str("code"));
 			if (owner == null) return Info("cdk_not_exist");
 			if (owner == p) return Info("my_cdk_code");
-			if (usedCodes.ContainsKey(p.Uid)) return Info("cdk_used");
-			usedCodes[p.Uid] = r.Str("code");
+			if (enteredCodes.ContainsKey(p.Uid)) return Info("cdk_used");
+			enteredCodes[p.Uid] = r.Str("code");
 			return Ok(Obj("usedInvitedCode", r.Str("code"), "invitedCode", InviteCode(p), "targetNickname", owner.Str("nickname")));
 		}
 

@@ -67,6 +67,7 @@ namespace GameServer
 		readonly Random random = new Random();
 		// Players' uids start at 10000000: the client names a lower uid (a robot) from type_rankRewards.
 		int nextUid = 10000001, nextPlatform = 1, nextRole = 1;
+		public int InitLevel = 1;
 
 		public Store(Tables tables) { Tables = tables; }
 
@@ -170,6 +171,9 @@ namespace GameServer
 			p.Set("nickname", "player" + p.Uid);
 			p.Set("gold", t.ConstantInt("init_gold", 0));
 			p.Set("diam", t.ConstantInt("init_diam", 0));
+			long exp = 0;
+			for (int lv = 1; lv < InitLevel; lv++) exp += int.Parse(t["level"].Get(lv.ToString(), "userExp", "0"));
+			p.Set("exp", exp);
 			string firstLevel = t["level"].Ids.Count > 0 ? t["level"].Ids[0] : "1";
 			p.Set("power", int.Parse(t["level"].Get(firstLevel, "manual", "0")));
 			p.Set("regtime", p.RegTime);

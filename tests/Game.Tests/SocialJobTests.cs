@@ -101,7 +101,7 @@ public class SocialJobTests : IClassFixture<SocialJobFixture>
 
         // A second gift the same day is refused, and nothing more reaches the other.
         Do("click PageFriends/Friends/Scroll/Grid/000/SendPower", "wait 1");
-        Assert.Contains("TextTip: " + DataSingleton<LocalizationMgr>.instance.GetValue("power_given_today"), f.Player.Show());
+        Assert.Contains("TextTip/Label: " + DataSingleton<LocalizationMgr>.instance.GetValue("power_given_today"), f.Player.Show());
         Assert.Equal("no_power_to_get", ((Dictionary<string, object>)f.As("7106", "type", "3", "targetUid", User("uid")))["infocode"]);
 
         // The other's information and one of its heroes.
@@ -205,8 +205,8 @@ public class SocialJobTests : IClassFixture<SocialJobFixture>
         Assert.Contains("label PageRewardTitle/Title: 见习猎手", show);
         Assert.Contains("label PageDailyTask/Title/ScrollView/Grid/000/Name: 资深猎手", show);
 
-        // Worn from the player's details (the top bar's head): the title page lists the titles obtained.
-        Do("click PageSummonerInformation/Top/Head", "wait 1", "click PageSummonerDetail/Title", "wait 2");
+        // Worn from the player's profile: the title page lists the titles obtained.
+        Do("click summonerInforContext.ShowSummonerDetail", "wait 1", "click PageSummonerDetail/Title", "wait 2");
         show = f.Player.Show();
         Assert.Contains("label PageTitle/Scroll/Grid/000/Name: 见习猎手", show);
         Assert.Contains("label PageTitle/State: 1", show);

@@ -1,0 +1,203 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using GamePlayer;
+using Xunit;
+
+// J39 (the hunter, PvP and normal stores' refresh) and J40 (stamina, gold, profile, settings, audio) from the lobby,
+// as the player drives the pages; one lobby for all.
+public sealed class ShopJobFixture : IDisposable
+{
+    public readonly ServerProcess Server = new ServerProcess();
+    public readonly StringWriter Log = new StringWriter();
+    public Player Player;
+
+    public ShopJobFixture() { Player = ServerProcess.ToLobby(Log); }
+
+    public void Dispose() { Server.Dispose(); }
+}
+
+[Collection("PlayerLoop")]
+public class ShopJobTests : IClassFixture<ShopJobFixture>
+{
+    readonly ShopJobFixture f;
+
+    public ShopJobTests(ShopJobFixture f) { this.f = f; }
+
+    void Run(params string[] lines) { foreach (string l in lines) Assert.True(f.Player.Execute(l), l); }
+
+    static int User(string key) { return int.Parse(DataSingleton<UserMgr>.instance.GetValue(key)); }
+
+    const string Pages = "UI Root/Camera/MainPageMgr/";
+
+    static string Nickname { get { return DataSingleton<UserMgr>.instance.GetValue("nickname"); } }
+
+    // The server's replies to what lines send, as the client logs them.
+    string Replies(params string[] lines)
+    {
+        TextWriter stdout = Console.Out;
+        var replies = new StringWriter();
+        Console.SetOut(replies);
+        try { Run(lines); }
+        finally { Console.SetOut(stdout); }
+        return replies.ToString();
+    }
+
+    static int BuyCost(int row, BuyPowerKey key) { return int.Parse(DataSingleton<BuyPowerMgr>.instance._GetValueByPropertyName(row.ToString(), key.ToString())); }
+
+    [Fact]
+    public void StaminaAndGoldAreBoughtAtTheTablesRisingPrice()
+    {
+        int power = User("power"), diam = User("diam"), gold = User("gold");
+        Run("click summonerInforContext.OnClickAddPower", "wait 1");
+        Assert.Contains("label PageBuyPower/Diamonds: " + BuyCost(1, BuyPowerKey.powerCost), f.Player.Show());
+        Run("click pageBuyPowerCtx.PurchaseGoldCoin", "wait 2");
+        int stamina = (int)DataSingleton<ConstantMgr>.instance.GetValue("purchase_power");
+        diam -= BuyCost(1, BuyPowerKey.powerCost);
+        Assert.Equal(power + stamina, User("power"));
+        Assert.Equal(diam, User("diam"));
+        string show = f.Player.Show();
+        Assert.Contains("label PageSummonerInformation/Top/Diamond: " + diam, show);
+        Assert.Contains("label PageBuyPower/Count: (今日已购买次数: 1/2)", show);
+        Assert.Contains("label PageBuyPower/Diamonds: " + BuyCost(2, BuyPowerKey.powerCost), show);
+
+        // Gold: each purchase costs the next row of goldHandCost (10, then 20) and gives its gold column.
+        Run("click summonerInforContext.OnClickAddGold", "wait 1", "click purchaseGoldCoinContext.PurchaseGoldCoin", "wait 2");
+        diam -= BuyCost(1, BuyPowerKey.goldHandCost);
+        gold += BuyCost(1, BuyPowerKey.gold);
+        Assert.Equal(diam, User("diam"));
+        Assert.Equal(gold, User("gold"));
+        Assert.True(BuyCost(2, BuyPowerKey.goldHandCost) > BuyCost(1, BuyPowerKey.goldHandCost));
+        Assert.Contains("label PagePurchaseGoldCoin/Diamonds: " + BuyCost(2, BuyPowerKey.goldHandCost), f.Player.Show());
+        Run("click purchaseGoldCoinContext.PurchaseGoldCoin", "wait 2");
+        diam -= BuyCost(2, BuyPowerKey.goldHandCost);
+        gold += BuyCost(2, BuyPowerKey.gold);
+        Assert.Equal(diam, User("diam"));
+        Assert.Equal(2, User("buyGoldCount"));
+        show = f.Player.Show();
+        Assert.Contains("label PageSummonerInformation/Top/Gold: " + gold, show);
+        Assert.Contains("label PagePurchaseGoldCoin/Count: (今日已购买次数: 2/5)", show);
+        Run("click purchaseGoldCoinContext.CancelPurchase", "click pageBuyPowerCtx.CancelPurchase", "wait 1");
+    }
+
+    [Fact]
+    public void GiftCodePaysOnceThenTheNameIsChangedRandomThenTyped()
+    {
+        // WELCOME2026 (the server's settings): 200 diamonds and 1000 gold, once per player.
+        int diam = User("diam"), gold = User("gold");
+        Run("click summonerInforContext.ShowSummonerDetail", "wait 1", "click summonerDetailContext.GetFoodsByExchangeCode", "wait 1",
+            "type \"" + Pages + "PageExchangeCode/Input\" WELCOME2026", "click exchangeCodeContext.SendExchangeCode", "wait 2");
+        Assert.Equal(diam + 200, User("diam"));
+        Assert.Equal(gold + 1000, User("gold"));
+        Assert.Contains("list PageGetReward/ScrollView/Grid (getRewardCtx.Rewards): 2 items", f.Player.Show());
+        string again = Replies("click summonerDetailContext.GetFoodsByExchangeCode", "wait 1",
+            "type \"" + Pages + "PageExchangeCode/Input\" WELCOME2026", "click exchangeCodeContext.SendExchangeCode", "wait 2");
+        Assert.Contains("\"infocode\":\"code_used\"", again);
+        Assert.Equal(diam + 200, User("diam"));
+
+        // The first rename (a random name from the server) is free; the second (typed) costs modify_user_name_cost.
+        string before = Nickname;
+        Run("click summonerDetailContext.SetUpSummonerName", "wait 1");
+        Assert.Contains("label PageCorrectSummonerName/Cost: 免费", f.Player.Show());
+        Run("click correctSummonerNameContext.RandomGetSN", "wait 2");
+        string random = MonoSingleton<MainPageMgr>.instance.Context.correctSummonerNameContext.SummonerName;
+        Assert.NotEqual(before, random);
+        Run("click correctSummonerNameContext.CorrectSummonerName", "wait 2");
+        Assert.Equal(random, Nickname);
+        Assert.Contains("label PageSummonerDetail/Name: " + random, f.Player.Show());
+
+        diam = User("diam");
+        string typed = "Bob" + Guid.NewGuid().ToString("N").Substring(0, 6);
+        Run("click summonerDetailContext.SetUpSummonerName", "wait 1", "type \"" + Pages + "PageCorrectSummonerName/Input\" " + typed,
+            "click correctSummonerNameContext.CorrectSummonerName", "wait 2");
+        Assert.Equal(typed, Nickname);
+        Assert.Equal(diam - int.Parse(Constant.modify_user_name_cost), User("diam"));
+        Assert.Contains("label PageSummonerInformation/Top/Name: " + typed, f.Player.Show());
+    }
+
+    [Fact]
+    public void RenameToAnEmptyOrSensitiveNameIsRefusedByThePage()
+    {
+        string before = Nickname;
+        Run("click summonerInforContext.ShowSummonerDetail", "wait 1", "click summonerDetailContext.SetUpSummonerName", "wait 1");
+        string sent = Replies("type \"" + Pages + "PageCorrectSummonerName/Input\" ", "click correctSummonerNameContext.CorrectSummonerName", "wait 2");
+        Assert.Contains("PageCorrectSummonerName", f.Player.Show().Substring(f.Player.Show().IndexOf("pages shown:")));
+        // A sensitive word (sensitivewords.txt) is masked and the name is not sent.
+        sent += Replies("type \"" + Pages + "PageCorrectSummonerName/Input\" xGMx", "click correctSummonerNameContext.CorrectSummonerName", "wait 2");
+        Assert.DoesNotContain("Client Data=2027", sent);
+        Assert.Equal(before, Nickname);
+        Assert.Equal(string.Empty, MonoSingleton<MainPageMgr>.instance.Context.correctSummonerNameContext.SummonerName);
+    }
+
+    const string Tabs = Pages + "PageStore/MainPageTab(Clone)/vAnchor/ScrollView/Grid/MainPageTabButton(Clone)";
+
+    static PageStoreContext StoreCtx { get { return MonoSingleton<MainPageMgr>.instance.Context.pageStoreCtx; } }
+
+    // Buys the shelf's first item through PageStoreItemInfo: its price in the store's coin (user field) is paid.
+    void BuyFirst(string coin)
+    {
+        StoreItemCtx first = StoreCtx.StoreItemCollection.GetItem(0);
+        int have = User(coin), items = DataSingleton<UserMgr>.instance.GetItemCtn(first.CID);
+        Run("click " + Pages + "PageStore/ScrollView/Grid/000/ClickBuy", "wait 1", "click pageStoreItemInfoCtx.Buy", "wait 2");
+        Assert.Equal(have - first.price, User(coin));
+        Assert.True(DataSingleton<UserMgr>.instance.GetItemCtn(first.CID) > items);
+    }
+
+    [Fact]
+    public void HunterAndPvpStoresSellForTheirCoinsAndARefreshCostsWhatItsCountSays()
+    {
+        // STORE2026 (the server's settings): exp to level 15, where both stores open, and 1000 of each coin.
+        Run("click summonerInforContext.ShowSummonerDetail", "wait 1", "click summonerDetailContext.GetFoodsByExchangeCode", "wait 1",
+            "type \"" + Pages + "PageExchangeCode/Input\" STORE2026", "click exchangeCodeContext.SendExchangeCode", "wait 2");
+        Assert.Equal(15, DataSingleton<UserMgr>.instance.GetLevel());
+
+        // The normal store's refresh costs type_buyPower storeCost of its ordinal in diamonds.
+        Run("click pageLobbyCtx.OnClickStore", "wait 2");
+        int diam = User("diam"), left = StoreCtx.RemainRefreshTime;
+        Assert.Equal(BuyCost(1, BuyPowerKey.storeCost), StoreCtx.AddRefreshTimePriceAmount);
+        Run("click " + Pages + "PageStore/Refresh", "wait 2");
+        Assert.Equal(diam - BuyCost(1, BuyPowerKey.storeCost), User("diam"));
+        Assert.Equal(left - 1, StoreCtx.RemainRefreshTime);
+        Assert.Equal(BuyCost(2, BuyPowerKey.storeCost), StoreCtx.AddRefreshTimePriceAmount);
+
+        // The hunter store (tab 3) pays in hunt coins: two refreshes at huntStoreCost rows 1 and 2, then an item.
+        Run("click " + Tabs + "[3]", "wait 2");
+        Assert.Contains("label PageStore/Title: label_shop03", f.Player.Show());
+        int hunt = User("huntCoin");
+        Run("click " + Pages + "PageStore/Refresh", "wait 2", "click " + Pages + "PageStore/Refresh", "wait 2");
+        hunt -= BuyCost(1, BuyPowerKey.huntStoreCost) + BuyCost(2, BuyPowerKey.huntStoreCost);
+        Assert.Equal(hunt, User("huntCoin"));
+        Assert.Equal(hunt, StoreCtx.RemainMoney);
+        Assert.Equal(14, StoreCtx.StoreItemCollection.GetItem(0).PriceType);
+        BuyFirst("huntCoin");
+
+        // The PvP store (tab 1) pays in its coin.
+        Run("click " + Tabs + "[1]", "wait 2");
+        Assert.Contains("label PageStore/Title: label_shop02", f.Player.Show());
+        Assert.Equal(10, StoreCtx.StoreItemCollection.GetItem(0).PriceType);
+        BuyFirst("coin");
+    }
+
+    static bool LobbyMusicPlays { get { return UnityEngine.GameObject.Find("LobbyMusic").GetComponent<UnityEngine.AudioSource>().isPlaying; } }
+
+    [Fact]
+    public void MusicOffInTheSettingsStopsTheLobbyMusicAndStaysOffAfterANewLogin()
+    {
+        if (UnityEngine.PlayerPrefs.GetString("SystemMusic") == "0") Run("click summonerInforContext.ShowSummonerDetail", "wait 1", "click summonerDetailContext.SettingSystem", "wait 1", "click settingSystemContext.SetMusic", "wait 1");
+        Assert.True(LobbyMusicPlays);
+        Run("click summonerInforContext.ShowSummonerDetail", "wait 1", "click summonerDetailContext.SettingSystem", "wait 1");
+        Assert.Contains("label PageSettingSystem/MusicLabel: 开", f.Player.Show());
+        Run("click settingSystemContext.SetMusic", "wait 1");
+        Assert.False(LobbyMusicPlays);
+        Assert.Contains("label PageSettingSystem/MusicLabel: 关", f.Player.Show());
+
+        // A new login (the game's objects gone, the start again): the lobby's music stays off.
+        foreach (UnityEngine.GameObject go in UnityEngine.Object.FindObjectsOfType<UnityEngine.GameObject>())
+            if (go && go.transform.parent == null) UnityEngine.Object.DestroyImmediate(go);
+        f.Player = ServerProcess.ToLobby(f.Log);
+        Assert.Contains("pages shown: PageLobby", f.Player.Show());
+        Assert.False(LobbyMusicPlays);
+        Run("click summonerInforContext.ShowSummonerDetail", "wait 1", "click summonerDetailContext.SettingSystem", "wait 1", "click settingSystemContext.SetMusic", "wait 1");
+        Assert.True(LobbyMusicPlays);
+    }
+}
