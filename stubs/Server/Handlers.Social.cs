@@ -1,6 +1,6 @@
-// Stand-in for the game server: rankings of the players of a server (1014 level, 1015 and 1017 fight value); achievements
-// (type_task) and titles (type_title) reached by what the player ever did; bounty tasks (type_bountyTask, 4002-4006); invite
-// codes (12201-12203, type_friendprize).
+// Stand-in for the game server: rankings of the players of a server (1014 level, 1015 and 1017 fight value) and of the
+// guilds (7241); achievements (type_task) and titles (type_title) reached by what the player ever did; bounty tasks
+// (type_bountyTask, 4002-4006); invite codes (12201-12203, type_friendprize).
 using System;
 using System.Collections.Generic;
 
@@ -36,6 +36,25 @@ namespace GameServer
 		{
 			List<object> list = Ranking(r.Player, o => o.Sword);
 			return Ok(list.GetRange(0, Math.Min(4, list.Count)));
+		}
+
+		// 7241 -> GetGuildRankingData: the guilds by contribution (then age), with their leader, and the player's guild id.
+		[Cmd("7241")]
+		object GuildRanking(Request r)
+		{
+			var sorted = new List<Dictionary<string, object>>(guilds);
+			sorted.Sort((a, b) => Int(a["contribution"]) != Int(b["contribution"]) ? Int(b["contribution"]).CompareTo(Int(a["contribution"])) : Int(a["id"]).CompareTo(Int(b["id"])));
+			var list = new List<object>();
+			foreach (var g in sorted)
+			{
+				var leader = RowsOf(g["id"].ToString()).Find(m => Int(m["job"]) == 3);
+				Player lp = null;
+				if (leader != null) store.PlayersByUid.TryGetValue(leader["uid"].ToString(), out lp);
+				list.Add(Obj("rank", list.Count + 1, "id", g["id"], "icon", g["icon"], "contribution", g["contribution"], "name", g["name"],
+					"nickname", lp != null ? lp.Str("nickname") : string.Empty, "manifesto", g["manifesto"]));
+			}
+			var mine = MemberRow(r.Player.Uid);
+			return Ok(Obj("guild_id", mine != null ? mine["gid"] : string.Empty, "guild_rank_data", list));
 		}
 
 		// Per player: what it ever did (functionId -> count), the achievements claimed and the titles obtained.
