@@ -108,7 +108,7 @@ public class SocialJobTests : IClassFixture<SocialJobFixture>
         Do("click PageFriends/Friends/Scroll/Grid/000/LookInfo", "wait 2");
         show = f.Player.Show();
         Assert.Contains("label PageLookInfo/Name: " + other, show);
-        Assert.Contains("list PageLookInfo/Heros/Grid (lookInfoCtx.Heros): 1 items", show);
+        Assert.Contains("list PageLookInfo/Heros/Grid (lookInfoCtx.Heros): " + ((List<object>)f.Other["roles"]).Count + " items", show);
         Assert.Contains("label PageLookInfo/Heros/Grid/000/Level: LV1", show);
         Do("click PageLookInfo/Heros/Grid/000", "wait 1");
         show = f.Player.Show();
