@@ -155,7 +155,7 @@ namespace GameServer
 				"hallUsers", HallUsers(p),
 				"thirtyDailySign", Obj("signDays", p.Str("signDays").Length > 0 ? p.Str("signDays") : new string('0', 30),
 					"canSignDays", days, "resignCount", 0, "lastDate", p.Num("lastSignDate"), "thirtydaysData", ThirtyDaysData()),
-				"activitys", new List<object>(),
+				"activitys", Activities(),
 				"friendList", FriendList(p),
 				"friendRequestList", RequestList(p),
 				"recommendFriendList", RecommendList(p, 0));

@@ -1,0 +1,301 @@
+// Stand-in for the game server: the lobby mini-events (J43): lucky turntable 8903, golden eggs 8904, dice 8923/8924, slot machine 8932.
+using System;
+using System.Collections.Generic;
+
+namespace GameServer
+{
+	public partial class Handlers
+	{
+		// A player's state in the events: the day it was counted for, the wheel and the eggs on show.
+		class EventState
+		{
+			public long Day = -1;
+			public int TurnFree, TurnLeft, EggFree, EggLeft, EggSmashed;
+			public List<string> Wheel = new List<string>(), Eggs = new List<string>();
+		}
+
+		readonly Dictionary<Player, EventState> events = new Dictionary<Player, EventState>();
+		readonly long eventsStart = Store.Now();
+
+		// The day's counts come back each day: type_constant *_free_count (free) and *_max_count (paid).
+		EventState Events(Player p)
+		{
+			EventState s;
+			if (!events.TryGetValue(p, out s)) events[p] = s = new EventState();
+			if (s.Day != Store.Now() / DayMs)
+			{
+				s.Day = Store.Now() / DayMs;
+				s.TurnFree = T.ConstantInt("luckyturning_free_count", 1);
+				s.TurnLeft = T.ConstantInt("luckyturning_max_count", 10);
+				s.EggFree = T.ConstantInt("poundsEgg_free_count", 1);
+				s.EggLeft = T.ConstantInt("poundsEgg_max_count", 10);
+			}
+			return s;
+		}
+
+		// The activities on now, as UserPayActivityMgr.ApplyData reads them: each type_amazingActivity row, from the
+		// server's start for its time in days.
+		List<object> Activities()
+		{
+			var list = new List<object>();
+			Table t = T["amazingActivity"];
+			foreach (string id in t.Ids)
+			{
+				double days;
+				double.TryParse(t.Get(id, "time", "0"), out days);
+				list.Add(Obj("id", id, "activityType", t.Get(id, "activityType"), "activityId", t.Get(id, "activityId"),
+					"starttime", eventsStart, "endtime", eventsStart + (long)(days * DayMs), "needRemind", 0));
+			}
+			return list;
+		}
+
+		// A weighted pick among ids by their rate; null when none has weight.
+		string Weighted(List<string> ids, Func<string, int> rate)
+		{
+			int total = 0;
+			foreach (string id in ids) total += Math.Max(0, rate(id));
+			if (total <= 0) return null;
+			int roll = drawRandom.Next(total);
+			foreach (string id in ids)
+			{
+				roll -= Math.Max(0, rate(id));
+				if (roll < 0) return id;
+			}
+			return null;
+		}
+
+		static int Rate(Table t, string id, string column)
+		{
+			int v;
+			return int.TryParse(t.Get(id, column, "0"), out v) ? v : 0;
+		}
+
+		// The prizes of a type_raffleitem bag, one for each row in a random order: the row's item is the id prefix of
+		// a type_store pool, drawn by the pool's rate (as StoreMgr.GetRandomIdByIdString reads it); "item&num&rate".
+		List<string> DrawBag(string bag)
+		{
+			Table items = T["raffleitem"], stores = T["store"];
+			var rows = new List<string>();
+			foreach (string id in items.Ids) if (items.Get(id, "bags") == bag) rows.Add(id);
+			var prizes = new List<string>();
+			while (rows.Count > 0)
+			{
+				string row = rows[drawRandom.Next(rows.Count)];
+				rows.Remove(row);
+				string prefix = items.Get(row, "item").Split('&')[0];
+				var pool = new List<string>();
+				foreach (string id in stores.Ids) if (id.StartsWith(prefix)) pool.Add(id);
+				string pick = Weighted(pool, id => Rate(stores, id, "rate"));
+				if (pick != null) prizes.Add(stores.Get(pick, "item") + "&" + items.Get(row, "rate", "0"));
+			}
+			return prizes;
+		}
+
+		// Gives "cid&num[&rate]" and returns the changed fields (the rewards the client shows).
+		Dictionary<string, object> GivePrize(Player p, string prize, Dictionary<string, object> changed)
+		{
+			string[] kv = prize.Split('&');
+			int n;
+			if (kv.Length < 2 || !int.TryParse(kv[1], out n)) n = 1;
+			if (T["hero"].Rows.ContainsKey(kv[0])) Grant(p, kv[0] + "&" + n, changed);
+			else GiveItem(p, kv[0], n, changed);
+			return changed;
+		}
+
+		// ---- lucky turntable (PageLuckyTurntable): the wheel is type_raffleitem bag 14 ----
+		// 8903 {isGet 0} -> HttpCallBack.GetLuckyTurntableReward: free turns left today (count), paid turns left
+		// (maxCount) and the wheel (rewardData "item&num&rate,..."). {isGet 1, item} spins: the item the pointer
+		// stopped on must be on the wheel; a free turn is used first, else luckyturning_expend_diam diamonds;
+		// the reply carries the rewards, the diamonds and the next wheel.
+		[Cmd("8903")]
+		object LuckyTurntable(Request r)
+		{
+			Player p = r.Player;
+			EventState s = Events(p);
+			if (s.Wheel.Count == 0) s.Wheel = DrawBag("14");
+			if (r.Str("isGet") != "1") return Ok(Obj("count", s.TurnFree, "maxCount", s.TurnLeft, "rewardData", string.Join(",", s.Wheel)));
+			string item = r.Str("item");
+			string slot = s.Wheel.Find(w => w.StartsWith(item + "&"));
+			if (item.Length == 0 || slot == null) return Info("turntable_item_not_exist");
+			var changed = new Dictionary<string, object>();
+			if (s.TurnFree > 0) s.TurnFree--;
+			else if (s.TurnLeft <= 0) return Info("turntable_count_not_enough");
+			else if (!Pay(p, "2&" + T.Constant("luckyturning_expend_diam", "0"), new Dictionary<string, object>())) return Info("diam_not_enough");
+			else s.TurnLeft--;
+			GivePrize(p, slot, changed);
+			s.Wheel = DrawBag("14");
+			Log.Write("8903: uid " + p.Uid + " turned " + item);
+			return Ok(Obj("count", s.TurnFree, "maxCount", s.TurnLeft, "rewardData", string.Join(",", s.Wheel), "rewards", changed, "diam", p.Num("diam")));
+		}
+
+		// ---- golden eggs (PageSmashGoldEgg, PageGetGoldEggReward): the eggs are type_raffleitem bag 16 ----
+		// 8904 {isGet 0} -> HttpCallBack.GetSmashGoldEggData: free openings (count) and openings left today (maxCount).
+		// {isGet 3} opens the eggs with a free opening, {isGet 1} for poundsEgg_expend_diam diamonds: the eggs
+		// drawn ("item&num" each) come as items. {isGet 2, number} smashes one: the first is free, the second costs
+		// poundsEgg_cost_diam; the prize is drawn among the eggs not smashed, by their rate.
+		[Cmd("8904")]
+		object SmashGoldEgg(Request r)
+		{
+			Player p = r.Player;
+			EventState s = Events(p);
+			string isGet = r.Str("isGet");
+			var changed = new Dictionary<string, object>();
+			if (isGet == "1" || isGet == "3")
+			{
+				if (s.EggLeft <= 0) return Info("egg_count_not_enough");
+				if (isGet == "3" && s.EggFree <= 0) return Info("egg_free_not_enough");
+				if (isGet == "1" && !Pay(p, "2&" + T.Constant("poundsEgg_expend_diam", "0"), changed)) return Info("diam_not_enough");
+				if (isGet == "3") s.EggFree--;
+				s.EggLeft--;
+				s.EggSmashed = 0;
+				s.Eggs = DrawBag("16");
+				var items = new List<object>();
+				foreach (string egg in s.Eggs) items.Add(egg.Substring(0, egg.LastIndexOf('&')));
+				var data = Obj("count", s.EggFree, "maxCount", s.EggLeft, "isGet", isGet, "items", items);
+				if (isGet == "1") data["diam"] = p.Num("diam");
+				return Ok(data);
+			}
+			if (isGet == "2")
+			{
+				if (s.Eggs.Count == 0 || s.EggSmashed >= 2) return Info("egg_not_exist");
+				if (s.EggSmashed == 1 && !Pay(p, "2&" + T.Constant("poundsEgg_cost_diam", "0"), new Dictionary<string, object>())) return Info("diam_not_enough");
+				string egg = Weighted(s.Eggs, e => int.Parse(e.Substring(e.LastIndexOf('&') + 1)));
+				if (egg == null) egg = s.Eggs[0];
+				s.Eggs.Remove(egg);
+				s.EggSmashed++;
+				GivePrize(p, egg, changed);
+				Log.Write("8904: uid " + p.Uid + " smashed " + egg);
+				return Ok(Obj("rewards", changed, "count", s.EggFree, "diam", p.Num("diam")));
+			}
+			return Ok(Obj("count", s.EggFree, "maxCount", s.EggLeft));
+		}
+
+		// ---- gold-diamond dice (PageBaccarat, PageBaccaratRank): the board is the type_raffleitem bag of the
+		// activity's type_raffle row (bags1); a raffleitem id's 4th-5th digits are its square ----
+		class DiceDraw { public string Uid, UserName, Item; public int Number; }
+		readonly List<DiceDraw> diceDraws = new List<DiceDraw>();
+
+		Dictionary<string, object> DiceData(Player p)
+		{
+			var records = new List<object>();
+			for (int i = diceDraws.Count - 1; i >= 0 && records.Count < 15; i--) records.Add(Obj("userName", diceDraws[i].UserName, "item", diceDraws[i].Item));
+			return Obj("issue", "1", "myGoldDiam", "0", "goldDiamPool", "0", "isEndDay", "0", "records", records);
+		}
+
+		// 8923 {isGet 0} -> HttpCallBack.GetBaccaratData: the board's round, the last winners. {isGet 1, extractNum}
+		// draws that many times (1, 10 or 50) for goldDiam_extract_cost_diam diamonds each, each by the bag's rates;
+		// the reply lists the squares hit (raffleList) and the prizes (extractList), applied by rewards.
+		[Cmd("8923")]
+		object Dice(Request r)
+		{
+			Player p = r.Player;
+			var data = DiceData(p);
+			if (r.Str("isGet") != "1") return Ok(data);
+			int n;
+			if (!int.TryParse(r.Str("extractNum"), out n) || (n != 1 && n != 10 && n != 50)) return Info("activity_over");
+			string activity = "";
+			foreach (string id in T["amazingActivity"].Ids) if (T["amazingActivity"].Get(id, "activityType") == "type_goldDiam") activity = T["amazingActivity"].Get(id, "activityId");
+			Table items = T["raffleitem"];
+			var board = new List<string>();
+			foreach (string id in items.Ids) if (items.Get(id, "bags") == T["raffle"].Get(activity, "bags1", "-")) board.Add(id);
+			if (board.Count == 0) return Info("activity_over");
+			if (!Pay(p, "2&" + T.ConstantInt("goldDiam_extract_cost_diam", 0) * n, new Dictionary<string, object>())) return Info("diam_not_enough");
+			var changed = new Dictionary<string, object>();
+			var extract = new List<object>();
+			var raffle = new List<object>();
+			int mine = 0;
+			foreach (DiceDraw d in diceDraws) if (d.Uid == p.Uid) mine++;
+			for (int i = 0; i < n; i++)
+			{
+				string hit = Weighted(board, id => Rate(items, id, "rate"));
+				GivePrize(p, items.Get(hit, "item"), changed);
+				var draw = new DiceDraw { Uid = p.Uid, UserName = p.Str("nickname"), Item = items.Get(hit, "item"), Number = ++mine };
+				diceDraws.Add(draw);
+				extract.Add(Obj("userName", draw.UserName, "item", draw.Item));
+				raffle.Add(Obj("raffleIndex", hit));
+			}
+			Log.Write("8923: uid " + p.Uid + " threw " + n + " times");
+			data = DiceData(p);
+			data["diam"] = p.Num("diam");
+			data["rewards"] = changed;
+			data["extractList"] = extract;
+			data["raffleList"] = raffle;
+			return Ok(data);
+		}
+
+		// 8924 {isGet 0|1, index, length} -> HttpCallBack.GetBaccaratRankData: a page of the gold-diamond prizes
+		// (item 28) of all players, or of the player's own draws (newest first).
+		[Cmd("8924")]
+		object DiceRecords(Request r)
+		{
+			bool own = r.Str("isGet") == "1";
+			int index, length;
+			int.TryParse(r.Str("index"), out index);
+			if (!int.TryParse(r.Str("length"), out length) || length <= 0) length = 15;
+			var all = new List<object>();
+			for (int i = diceDraws.Count - 1; i >= 0; i--)
+			{
+				DiceDraw d = diceDraws[i];
+				if (own && d.Uid == r.Player.Uid) all.Add(Obj("extractNum", d.Number, "item", d.Item));
+				else if (!own && d.Item.StartsWith("28&")) all.Add(Obj("issue", "1", "userName", d.UserName, "item", d.Item));
+			}
+			var page = all.GetRange(Math.Min(all.Count, index * length), Math.Max(0, Math.Min(length, all.Count - index * length)));
+			return Ok(Obj("hasNextPage", all.Count > (index + 1) * length ? "1" : "0", own ? "myRecords" : "bigRewardRecords", page));
+		}
+
+		// ---- slot machine (PageLHJ): each pull is one row of type_raffleitem bag 40 drawn by its rate: item
+		// "stop&diamonds", three reels on that stop (1-10), or with stop 0 three stops that don't all match ----
+		class SlotState { public long Day = -1; public int Pulls; public List<object> Records = new List<object>(); }
+		readonly Dictionary<Player, SlotState> slots = new Dictionary<Player, SlotState>();
+		readonly List<object> slotRecords = new List<object>();
+
+		// Pulls come back each day (type_constant lhj_pull_count).
+		SlotState Slot(Player p)
+		{
+			SlotState s;
+			if (!slots.TryGetValue(p, out s)) slots[p] = s = new SlotState();
+			if (s.Day != Store.Now() / DayMs) { s.Day = Store.Now() / DayMs; s.Pulls = T.ConstantInt("lhj_pull_count", 0); }
+			return s;
+		}
+
+		// 8932 {isGet 0} -> HttpCallBack.GetLHJData: the activity's times, the pool base (lhj_pool_base), the money
+		// paid in, pulls left and the pull records of all and of the player. {isGet 1} pulls: the reels' stops
+		// (pullIds), the diamonds won (rewardDiam) and the diamonds held.
+		[Cmd("8932")]
+		object SlotMachine(Request r)
+		{
+			Player p = r.Player;
+			SlotState s = Slot(p);
+			var data = Obj("pullTimes", s.Pulls, "records", new List<object>(slotRecords), "myRecords", new List<object>(s.Records));
+			if (r.Str("isGet") != "1")
+			{
+				long end = eventsStart;
+				foreach (Dictionary<string, object> a in Activities()) if ((string)a["id"] == "40") end = (long)a["endtime"];
+				data["startTime"] = eventsStart;
+				data["endTime"] = end;
+				data["poolBase"] = T.Constant("lhj_pool_base", "0");
+				data["rechargeMoney"] = p.Num("recharge");
+				return Ok(data);
+			}
+			if (s.Pulls <= 0) return Info("pull_count_not_enough");
+			Table items = T["raffleitem"];
+			var rows = new List<string>();
+			foreach (string id in items.Ids) if (items.Get(id, "bags") == "40") rows.Add(id);
+			string row = Weighted(rows, id => Rate(items, id, "rate"));
+			if (row == null) return Info("activity_over");
+			string[] prize = items.Get(row, "item").Split('&');
+			int stop = int.Parse(prize[0]), diam = prize.Length > 1 ? int.Parse(prize[1]) : 0;
+			var ids = new List<object>();
+			for (int i = 0; i < 3; i++) ids.Add(stop > 0 ? stop : drawRandom.Next(1, 11));
+			if (stop == 0 && ids[0].Equals(ids[1]) && ids[1].Equals(ids[2])) ids[2] = (int)ids[2] % 10 + 1;
+			s.Pulls--;
+			p.Set("diam", p.Num("diam") + diam);
+			string record = p.Str("nickname") + " 拉出 " + ids[0] + "-" + ids[1] + "-" + ids[2] + "，获得" + diam + "钻石";
+			slotRecords.Add(record);
+			s.Records.Add(record);
+			Log.Write("8932: uid " + p.Uid + " pulled " + record);
+			return Ok(Obj("pullIds", ids, "rewardDiam", diam, "diam", p.Num("diam"), "pullTimes", s.Pulls,
+				"records", new List<object>(slotRecords), "myRecords", new List<object>(s.Records)));
+		}
+	}
+}

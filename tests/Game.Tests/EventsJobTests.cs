@@ -1,0 +1,127 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using GamePlayer;
+using Xunit;
+
+// J43 (lobby mini-events) from the lobby, as the player drives the event pages; one lobby for the class.
+public sealed class EventsJobFixture : IDisposable
+{
+    public readonly ServerProcess Server = new ServerProcess();
+    public readonly StringWriter Log = new StringWriter();
+    public readonly Player Player;
+
+    public EventsJobFixture() { Player = ServerProcess.ToLobby(Log); }
+
+    public void Dispose() { Server.Dispose(); }
+}
+
+[Collection("PlayerLoop")]
+public class EventsJobTests : IClassFixture<EventsJobFixture>
+{
+    static readonly string[] Held = { "gold", "diam", "121001", "121002", "121003" };
+    readonly EventsJobFixture f;
+
+    public EventsJobTests(EventsJobFixture f) { this.f = f; }
+
+    void Run(params string[] lines) { foreach (string l in lines) Assert.True(f.Player.Execute(l), l); }
+
+    static int Diam { get { return int.Parse(DataSingleton<UserMgr>.instance.GetValue("diam")); } }
+    static MainView Ctx { get { return MonoSingleton<MainPageMgr>.instance.Context; } }
+
+    static Dictionary<string, int> Holdings()
+    {
+        var h = new Dictionary<string, int>();
+        foreach (string k in Held) h[k] = k.StartsWith("12") ? DataSingleton<UserMgr>.instance.GetItemCtn(k) : int.Parse(DataSingleton<UserMgr>.instance.GetValue(k));
+        return h;
+    }
+
+    // The one holding that rose since before, as "cid&amount" (gold is resource 1); diamonds spent are left out.
+    string Gain(Dictionary<string, int> before, string what)
+    {
+        var gains = new List<string>();
+        foreach (var kv in Holdings())
+            if (kv.Value > before[kv.Key]) gains.Add((kv.Key == "gold" ? "1" : kv.Key == "diam" ? "2" : kv.Key) + "&" + (kv.Value - before[kv.Key]));
+        Assert.True(gains.Count == 1, what + " gave " + string.Join(",", gains) + "\n" + f.Player.Show());
+        return gains[0];
+    }
+
+    static string Shown()
+    {
+        var rewards = new List<string>();
+        for (int i = 0; i < Ctx.getRewardCtx.Rewards.Count; i++) rewards.Add(Ctx.getRewardCtx.Rewards.GetItem(i).CID + "&" + Ctx.getRewardCtx.Rewards.GetItem(i).Amount);
+        return string.Join(",", rewards);
+    }
+
+    [Fact]
+    public void DrawsPayTheirPrizesAndRefuseWhenShort()
+    {
+        // Golden eggs: the free opening shows four eggs; the first smash is free, the second costs poundsEgg_cost_diam.
+        Run("click pageLobbyCtx.OnClickOpenSmashGoldEgg", "wait 2");
+        Assert.Contains("label PageSmashGoldEgg/LeftNumber: 今日剩余开启次数:" + f.Server.Constant("poundsEgg_max_count"), f.Player.Show());
+        Run("click smashGoldEggContext.GotoSmashGoldEgg", "wait 7");
+        Assert.Equal(4, Ctx.getGoldEggRewardContext.EggList.Count);
+        int diam = Diam;
+        for (int egg = 0; egg < 2; egg++)
+        {
+            var before = Holdings();
+            Run("click getGoldEggRewardContext.EggList." + egg + ".OnClickSmashEgg", "wait 3");
+            Assert.Equal(Gain(before, "egg " + egg), Shown());
+            Run("click getRewardCtx.OnClickOK");
+        }
+        Assert.Equal(diam - int.Parse(f.Server.Constant("poundsEgg_cost_diam")), Diam);
+        Run("wait 3", "click getGoldEggRewardContext.OnClickBackOrOver", "click smashGoldEggContext.OnClickClosePlane");
+
+        // Turntable: the pointer's prize is one of the wheel's six; the first turn of the day is free, the next paid.
+        Run("click pageLobbyCtx.OnClickOpenXYJP", "wait 2");
+        diam = Diam;
+        for (int turn = 0; turn < 2; turn++)
+        {
+            var wheel = new List<string>();
+            for (int i = 0; i < Ctx.luckyTurntableContext.RewardList.Count; i++)
+                wheel.Add(Ctx.luckyTurntableContext.RewardList.GetItem(i).CID + "&" + Ctx.luckyTurntableContext.RewardList.GetItem(i).Amount);
+            Assert.Equal(6, wheel.Count);
+            var before = Holdings();
+            Run("click luckyTurntableContext.OnClickTurnRound", "wait 6");
+            Assert.Contains(Gain(before, "turn " + turn), wheel);
+            Run("click getRewardCtx.OnClickOK", "wait 2");
+        }
+        Assert.Equal(diam - int.Parse(f.Server.Constant("luckyturning_expend_diam")), Diam);
+        Run("click luckyTurntableContext.ClosePlane");
+
+        // Dice: two single throws at goldDiam_extract_cost_diam, each paying its square; fifty throws cost more
+        // than is held, and the page refuses them itself.
+        Run("click pageLobbyCtx.OnClickBaccarat", "wait 2");
+        diam = Diam;
+        for (int i = 0; i < 2; i++)
+        {
+            var before = Holdings();
+            Run("click baccaratContent.OnClickDrawReward", "wait 7");
+            string[] gain = Gain(before, "throw " + i).Split('&');
+            Assert.Contains("GoodName: " + Tools.GetNameByDataId(gain[0]) + "  X " + gain[1], f.Player.Show());
+        }
+        Assert.Equal(diam - 2 * int.Parse(f.Server.Constant("goldDiam_extract_cost_diam")), Diam);
+        Run("click baccaratContent.OnclickHistory", "wait 2", "click baccaratRankContext.tagList.1.OnClickBaccaraRank", "wait 2");
+        Assert.Equal(2, Ctx.baccaratRankContext.MyRecord.Count);
+        Run("click baccaratContent.SelectList.2.OnClickWhite", "click baccaratContent.OnClickDrawReward", "wait 2");
+        Assert.Contains("label center/Msg: 当前钻石不足，是否充值？", f.Player.Show());
+        Assert.Equal(diam - 40, Diam);
+        Run("click PageAlert/center/btn_cancel", "click baccaratContent.ClosePlane");
+
+        // Slot machine: the day's pulls (lhj_pull_count) each pay the diamonds shown; with none left the page refuses.
+        Run("click pageLobbyCtx.OnClickLHJ", "wait 2");
+        Assert.Equal(f.Server.Constant("lhj_pull_count"), Ctx.pageLHJCtx.GetNum);
+        for (int pull = 0; pull < 2; pull++)
+        {
+            diam = Diam;
+            Run("click pageLHJCtx.OnClickLa", "wait 10");
+            Assert.Equal("2&" + (Diam - diam), Shown());
+            Assert.True(Diam > diam);
+            Run("click getRewardCtx.OnClickOK");
+        }
+        Assert.Equal("0", Ctx.pageLHJCtx.GetNum);
+        Assert.Equal(2, Ctx.pageLHJCtx.Log.Count);
+        Run("click pageLHJCtx.OnClickLa", "wait 2");
+        Assert.Contains("您的拉杆次数已用完，请充值", f.Player.Show());
+    }
+}
