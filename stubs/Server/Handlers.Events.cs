@@ -1,4 +1,5 @@
-// Stand-in for the game server: the lobby mini-events (J43): lucky turntable 8903, golden eggs 8904, dice 8923/8924, slot machine 8932.
+// Stand-in for the game server: the lobby mini-events (J43): lucky turntable 8903, golden eggs 8904, dice 8923/8924, slot machine 8932;
+// 30-day sign-in 8002, online gift 8012, module-open reward 8013.
 using System;
 using System.Collections.Generic;
 
@@ -11,13 +12,14 @@ namespace GameServer
 		{
 			public long Day = -1;
 			public int TurnFree, TurnLeft, EggFree, EggLeft, EggSmashed;
+			public HashSet<string> Gifts = new HashSet<string>();
 			public List<string> Wheel = new List<string>(), Eggs = new List<string>();
 		}
 
 		readonly Dictionary<Player, EventState> events = new Dictionary<Player, EventState>();
 		readonly long eventsStart = Store.Now();
 
-		// The day's counts come back each day: type_constant *_free_count (free) and *_max_count (paid).
+		// The day's counts come back each day: type_constant *_free_count (free) and *_max_count (paid); online gifts too.
 		EventState Events(Player p)
 		{
 			EventState s;
@@ -29,6 +31,7 @@ namespace GameServer
 				s.TurnLeft = T.ConstantInt("luckyturning_max_count", 10);
 				s.EggFree = T.ConstantInt("poundsEgg_free_count", 1);
 				s.EggLeft = T.ConstantInt("poundsEgg_max_count", 10);
+				s.Gifts.Clear();
 			}
 			return s;
 		}
@@ -296,6 +299,107 @@ namespace GameServer
 			Log.Write("8932: uid " + p.Uid + " pulled " + record);
 			return Ok(Obj("pullIds", ids, "rewardDiam", diam, "diam", p.Num("diam"), "pullTimes", s.Pulls,
 				"records", new List<object>(slotRecords), "myRecords", new List<object>(s.Records)));
+		}
+
+		// ---- sign-ins and gifts ----
+		static DateTime LocalDay(long ms) { return new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddMilliseconds(ms).ToLocalTime().Date; }
+
+		// The 30-day sign-in as SignIn30DayMgr.SetData reads it: a '1' for each day signed, the days since the
+		// player's start (up to 30), the make-ups done, the last sign-in and each day's reward id.
+		Dictionary<string, object> ThirtySign(Player p)
+		{
+			int days = (int)Math.Min(30, (Store.Now() - p.RegTime) / DayMs + 1);
+			return Obj("signDays", p.Str("signDays").Length > 0 ? p.Str("signDays") : new string('0', 30), "canSignDays", days,
+				"resignCount", p.Num("resignCount"), "lastDate", p.Num("lastSignDate"), "thirtydaysData", ThirtyDaysData());
+		}
+
+		// 8002 {isGet 0} -> HttpCallBack.Get30SignInData: the sign-in. {isGet 1} signs the next day: once a (local)
+		// day, else as a make-up of a day since the start for type_buyPower thirtyDayResetCost of the make-up's
+		// ordinal (diam in the reply is the cost); the day's type_thirtydailySign reward comes as rewards.
+		[Cmd("8002")]
+		object ThirtyDaySignIn(Request r)
+		{
+			Player p = r.Player;
+			var data = ThirtySign(p);
+			if (r.Str("isGet") != "1") return Ok(data);
+			string signed = (string)data["signDays"];
+			int day = signed.Replace("0", "").Length + 1;
+			bool today = p.Num("lastSignDate") > 0 && LocalDay(p.Num("lastSignDate")) == LocalDay(Store.Now());
+			if (day > 30 || (today && day > (int)data["canSignDays"])) return Info("sign_already");
+			int cost = 0;
+			if (today)
+			{
+				cost = int.Parse(T["buyPower"].Get((p.Num("resignCount") + 1).ToString(), "thirtyDayResetCost", "0"));
+				if (!Pay(p, "2&" + cost, new Dictionary<string, object>())) return Info("diam_not_enough");
+				p.Set("resignCount", p.Num("resignCount") + 1);
+			}
+			else p.Set("lastSignDate", Store.Now());
+			p.Set("signDays", signed.Substring(0, day - 1) + "1" + signed.Substring(day));
+			data = ThirtySign(p);
+			data["rewards"] = GivePrize(p, T["thirtydailySign"].Get(day.ToString(), "reward"), new Dictionary<string, object>());
+			if (cost > 0) data["diam"] = cost;
+			Log.Write("8002: uid " + p.Uid + " signed day " + day + (cost > 0 ? " for " + cost : ""));
+			return Ok(data);
+		}
+
+		// 8012 {isGet 0} -> HttpCallBack.GetOnlineGift: the seconds online today (olTime, from the login) and each
+		// type_online_reward row's state (0 to take, 1 taken today, 2 not yet online long enough). {isGet 1, id}
+		// takes a gift whose time is reached: its rewards ("cid&num;...").
+		[Cmd("8012")]
+		object OnlineGift(Request r)
+		{
+			Player p = r.Player;
+			EventState s = Events(p);
+			long now = Store.Now(), midnight = (long)(LocalDay(now).ToUniversalTime() - new DateTime(1970, 1, 1)).TotalMilliseconds;
+			long seconds = (now - Math.Max(p.Num("logintime"), midnight)) / 1000;
+			Table t = T["online_reward"];
+			string id = r.Str("id");
+			if (r.Str("isGet") == "1")
+			{
+				if (!t.Rows.ContainsKey(id) || s.Gifts.Contains(id)) return Info("gift_already_got");
+				if (seconds < int.Parse(t.Get(id, "online", "0")) * 60L) return Info("online_time_not_enough");
+				s.Gifts.Add(id);
+				var changed = new Dictionary<string, object>();
+				foreach (string prize in t.Get(id, "rewards").Split(';')) GivePrize(p, prize, changed);
+				Log.Write("8012: uid " + p.Uid + " took online gift " + id);
+				return Ok(Obj("id", id, "rewards", changed));
+			}
+			var list = new List<object>();
+			foreach (string row in t.Ids)
+				list.Add(Obj("id", row, "state", s.Gifts.Contains(row) ? 1 : seconds >= int.Parse(t.Get(row, "online", "0")) * 60L ? 0 : 2));
+			return Ok(Obj("olTime", seconds, "list", list));
+		}
+
+		// 8013 {isGet 0} -> HttpCallBack.GetModuleOpenReward: each type_moduleOpen_rewards row's state (0 to take:
+		// its module's type_module levelLimit is reached; 1 taken; 2 not open yet). {isGet 1, id} takes one: id
+		// (a list) and its rewards.
+		[Cmd("8013")]
+		object ModuleOpenReward(Request r)
+		{
+			Player p = r.Player;
+			Table t = T["moduleOpen_rewards"], modules = T["module"];
+			var taken = new List<string>(p.Str("moduleRewards").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
+			Func<string, int> state = id =>
+			{
+				if (taken.Contains(id)) return 1;
+				foreach (string m in modules.Ids)
+					if (modules.Get(m, "pageName") == t.Get(id, "module")) return Level(p) >= int.Parse(modules.Get(m, "levelLimit", "1")) ? 0 : 2;
+				return 2;
+			};
+			string want = r.Str("id");
+			if (r.Str("isGet") == "1")
+			{
+				if (!t.Rows.ContainsKey(want) || state(want) != 0) return Info(taken.Contains(want) ? "reward_already_got" : "module_not_open");
+				taken.Add(want);
+				p.Set("moduleRewards", string.Join(",", taken));
+				var changed = new Dictionary<string, object>();
+				foreach (string prize in t.Get(want, "rewards").Split(',')) GivePrize(p, prize, changed);
+				Log.Write("8013: uid " + p.Uid + " took module reward " + want);
+				return Ok(Obj("id", new List<object> { want }, "rewards", changed));
+			}
+			var list = new List<object>();
+			foreach (string id in t.Ids) list.Add(Obj("id", id, "state", state(id)));
+			return Ok(Obj("list", list));
 		}
 	}
 }

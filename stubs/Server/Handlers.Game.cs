@@ -143,8 +143,6 @@ namespace GameServer
 		object LoadingPacket(Request r)
 		{
 			Player p = r.Player;
-			long day = 24L * 3600 * 1000;
-			int days = (int)Math.Min(30, (Store.Now() - p.RegTime) / day + 1);
 			var data = Obj(
 				"guildName", p.Str("guildName"),
 				"titleId", p.Str("titleId"),
@@ -153,8 +151,7 @@ namespace GameServer
 				"tasks", DailyTasks(p),
 				"bountytask", Obj("taskList", new List<object>(), "taskInfo", new Dictionary<string, object>()),
 				"hallUsers", HallUsers(p),
-				"thirtyDailySign", Obj("signDays", p.Str("signDays").Length > 0 ? p.Str("signDays") : new string('0', 30),
-					"canSignDays", days, "resignCount", 0, "lastDate", p.Num("lastSignDate"), "thirtydaysData", ThirtyDaysData()),
+				"thirtyDailySign", ThirtySign(p),
 				"activitys", Activities(),
 				"friendList", FriendList(p),
 				"friendRequestList", RequestList(p),

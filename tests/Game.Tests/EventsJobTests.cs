@@ -124,4 +124,56 @@ public class EventsJobTests : IClassFixture<EventsJobFixture>
         Run("click pageLHJCtx.OnClickLa", "wait 2");
         Assert.Contains("您的拉杆次数已用完，请充值", f.Player.Show());
     }
+
+    // The server's answer to a request sent past the page, as the player's log prints it.
+    string Reply(string cmd, Dictionary<string, object> body)
+    {
+        TextWriter stdout = Console.Out;
+        var replies = new StringWriter();
+        Console.SetOut(replies);
+        try
+        {
+            MonoSingleton<HttpRequestControl>.instance.SendRequest(cmd, body, true);
+            Run("wait 2");
+        }
+        finally { Console.SetOut(stdout); }
+        return replies.ToString();
+    }
+
+    [Fact]
+    public void SignInsAndGiftsAreTakenOnce()
+    {
+        // 30-day sign-in: day 1's type_thirtydailySign reward (1000 gold); day 2 waits for tomorrow, on the page
+        // and on the server.
+        Run("click pageLobbyCtx.OnClick30DaySignIn", "wait 2");
+        Assert.Contains("label Page30DaySignIn/Total: 0天", f.Player.Show());
+        var before = Holdings();
+        foreach (string day in new[] { "0", "1" })
+            Run("click page30SignInCtx.SignInItems." + day + ".OnPressItemDown", "click page30SignInCtx.SignInItems." + day + ".OnPressItemUp",
+                "click page30SignInCtx.SignInItems." + day + ".OnClickItem", "wait 2");
+        Assert.Equal("1&1000", Gain(before, "sign-in"));
+        Run("click getRewardCtx.OnClickOK");
+        Assert.Contains("label Page30DaySignIn/Total: 1天", f.Player.Show());
+        Assert.Contains("\"infocode\":\"sign_already\"", Reply("8002", new Dictionary<string, object> { { "isGet", 1 } }));
+
+        // Online gift: the one of 0 minutes is taken, once; the others wait for their time online.
+        Run("click pageLobbyCtx.OnClickOnlineReward", "wait 2");
+        Assert.Equal(new[] { 0, 2, 2 }, new[] { Ctx.pageOnlineGiftCtx.Items.GetItem(0).State, Ctx.pageOnlineGiftCtx.Items.GetItem(1).State, Ctx.pageOnlineGiftCtx.Items.GetItem(2).State });
+        before = Holdings();
+        Run("click pageOnlineGiftCtx.Items.0.OnClickGet", "wait 2", "click getRewardCtx.OnClickOK");
+        Assert.Equal("1&500", Gain(before, "online gift"));
+        Assert.Equal(1, Ctx.pageOnlineGiftCtx.Items.GetItem(0).State);
+        Assert.Contains("\"infocode\":\"gift_already_got\"", Reply("8012", new Dictionary<string, object> { { "id", "1" }, { "isGet", 1 } }));
+        Assert.Contains("\"infocode\":\"online_time_not_enough\"", Reply("8012", new Dictionary<string, object> { { "id", "3" }, { "isGet", 1 } }));
+        Run("click pageOnlineGiftCtx.OnClickBack");
+
+        // Module-open reward: PageLucky's (open from level 1) is taken once; PagePvp's waits for level 10.
+        Run("click pageLobbyCtx.OnClickModuleOpen", "wait 2");
+        Assert.Equal("1", Ctx.pageModuleOpenRewardCtx.id);
+        before = Holdings();
+        Run("click pageModuleOpenRewardCtx.OnClickGet", "wait 2", "click getRewardCtx.OnClickOK");
+        Assert.Equal("2&50", Gain(before, "module reward"));
+        Assert.Contains("\"infocode\":\"reward_already_got\"", Reply("8013", new Dictionary<string, object> { { "id", "1" }, { "isGet", 1 } }));
+        Assert.Contains("\"infocode\":\"module_not_open\"", Reply("8013", new Dictionary<string, object> { { "id", "2" }, { "isGet", 1 } }));
+    }
 }
