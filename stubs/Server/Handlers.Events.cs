@@ -1,5 +1,5 @@
 // Stand-in for the game server: the lobby mini-events (J43): lucky turntable 8903, golden eggs 8904, dice 8923/8924, slot machine 8932;
-// 30-day sign-in 8002, online gift 8012, module-open reward 8013.
+// 30-day sign-in 8002, online gift 8012, module-open reward 8013; resource retrieval 8920/8921.
 using System;
 using System.Collections.Generic;
 
@@ -400,6 +400,59 @@ namespace GameServer
 			var list = new List<object>();
 			foreach (string id in t.Ids) list.Add(Obj("id", id, "state", state(id)));
 			return Ok(Obj("list", list));
+		}
+
+		// ---- resource retrieval (PageResFind): each type_resourcerecover row can be bought back maxnumber times a day,
+		// each time for its cost ("resId&amount") and its reward ----
+		class FindState { public long Day = -1; public Dictionary<string, int> Bought = new Dictionary<string, int>(); }
+		readonly Dictionary<Player, FindState> finds = new Dictionary<Player, FindState>();
+
+		List<object> FindList(Player p, FindState s)
+		{
+			var list = new List<object>();
+			foreach (string id in T["resourcerecover"].Ids) list.Add(Obj("id", id, "num", FindLeft(s, id)));
+			return list;
+		}
+
+		int FindLeft(FindState s, string id)
+		{
+			int bought;
+			s.Bought.TryGetValue(id, out bought);
+			return Math.Max(0, Rate(T["resourcerecover"], id, "maxnumber") - bought);
+		}
+
+		// 8920 -> HttpCallBack.GetResFindData: the times left of each row (list). 8921 {id, batch} ->
+		// BuyResFindData: batch 0 buys one time of id, batch 1 every time left of id (id -1: of every row); the cost
+		// and the rewards come as rewards, with the list again.
+		[Cmd("8920")]
+		[Cmd("8921")]
+		object ResFind(Request r)
+		{
+			Player p = r.Player;
+			FindState s;
+			if (!finds.TryGetValue(p, out s)) finds[p] = s = new FindState();
+			if (s.Day != Store.Now() / DayMs) { s.Day = Store.Now() / DayMs; s.Bought.Clear(); }
+			if (r.Cmd == "8920") return Ok(Obj("list", FindList(p, s)));
+			Table t = T["resourcerecover"];
+			var buy = new Dictionary<string, int>();
+			foreach (string id in t.Ids)
+				if (r.Str("id") == "-1" || r.Str("id") == id) buy[id] = r.Str("batch") == "1" ? FindLeft(s, id) : Math.Min(1, FindLeft(s, id));
+			int total = 0;
+			foreach (var kv in buy) total += kv.Value * int.Parse(t.Get(kv.Key, "cost", "2&0").Split('&')[1]);
+			var changed = new Dictionary<string, object>();
+			if (total == 0) return Info("resfind_not_enough");
+			if (!Pay(p, "2&" + total, changed)) return Info("diam_not_enough");
+			foreach (var kv in buy)
+			{
+				if (kv.Value == 0) continue;
+				string[] reward = t.Get(kv.Key, "reward").Split('&');
+				GivePrize(p, reward[0] + "&" + int.Parse(reward[1]) * kv.Value, changed);
+				int bought;
+				s.Bought.TryGetValue(kv.Key, out bought);
+				s.Bought[kv.Key] = bought + kv.Value;
+			}
+			Log.Write("8921: uid " + p.Uid + " bought back " + r.Str("id") + " for " + total);
+			return Ok(Obj("rewards", changed, "list", FindList(p, s)));
 		}
 	}
 }

@@ -105,7 +105,7 @@ public class EventsJobTests : IClassFixture<EventsJobFixture>
         Assert.Equal(2, Ctx.baccaratRankContext.MyRecord.Count);
         Run("click baccaratContent.SelectList.2.OnClickWhite", "click baccaratContent.OnClickDrawReward", "wait 2");
         Assert.Contains("label center/Msg: 当前钻石不足，是否充值？", f.Player.Show());
-        Assert.Equal(diam - 40, Diam);
+        Assert.Equal(diam - 2 * int.Parse(f.Server.Constant("goldDiam_extract_cost_diam")), Diam);
         Run("click PageAlert/center/btn_cancel", "click baccaratContent.ClosePlane");
 
         // Slot machine: the day's pulls (lhj_pull_count) each pay the diamonds shown; with none left the page refuses.
@@ -175,5 +175,30 @@ public class EventsJobTests : IClassFixture<EventsJobFixture>
         Assert.Equal("2&50", Gain(before, "module reward"));
         Assert.Contains("\"infocode\":\"reward_already_got\"", Reply("8013", new Dictionary<string, object> { { "id", "1" }, { "isGet", 1 } }));
         Assert.Contains("\"infocode\":\"module_not_open\"", Reply("8013", new Dictionary<string, object> { { "id", "2" }, { "isGet", 1 } }));
+    }
+
+    [Fact]
+    public void RetrievalIsBoughtBackForDiamonds()
+    {
+        // Each type_resourcerecover row can be bought back maxnumber times a day, at its cost each time.
+        Run("click pageLobbyCtx.OnClickResFind", "wait 2");
+        string show = f.Player.Show();
+        Assert.Contains("label PageResFind/ScrollView/Grid/000/RemainTimes: 剩余次数：3/3", show);
+        Assert.Contains("label PageResFind/AllCost: 25", show);
+        var before = Holdings();
+        Run("click pageResFindCtx.Items.0.OnClickOneFind", "wait 1", "click PageMsgBox/center/oneBtn/btn_ok", "wait 2");
+        Assert.Equal("1&2000", Gain(before, "one time back"));
+        Assert.Equal(before["diam"] - 5, Diam);
+        Assert.Contains("label PageResFind/ScrollView/Grid/000/RemainTimes: 剩余次数：2/3", f.Player.Show());
+        Run("click getRewardCtx.OnClickOK");
+
+        // Everything left at once: two more gold times and two potion times, 20 diamonds.
+        before = Holdings();
+        Run("click pageResFindCtx.OnClickGetAll", "wait 1", "click PageMsgBox/center/oneBtn/btn_ok", "wait 2", "click getRewardCtx.OnClickOK");
+        Assert.Equal(before["gold"] + 4000, Holdings()["gold"]);
+        Assert.Equal(before["121001"] + 4, Holdings()["121001"]);
+        Assert.Equal(before["diam"] - 20, Diam);
+        Assert.Equal("0", Ctx.pageResFindCtx.GetAllCostAmount);
+        Assert.Contains("\"infocode\":\"resfind_not_enough\"", Reply("8921", new Dictionary<string, object> { { "id", "1" }, { "batch", 0 } }));
     }
 }
