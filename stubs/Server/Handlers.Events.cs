@@ -1,5 +1,5 @@
 // Stand-in for the game server: the lobby mini-events (J43): lucky turntable 8903, golden eggs 8904, dice 8923/8924, slot machine 8932;
-// 30-day sign-in 8002, online gift 8012, module-open reward 8013; resource retrieval 8920/8921.
+// 30-day sign-in 8002, online gift 8012, module-open reward 8013; resource retrieval 8920/8921; points draw 8905 and store 8907/8908.
 using System;
 using System.Collections.Generic;
 
@@ -453,6 +453,60 @@ namespace GameServer
 			}
 			Log.Write("8921: uid " + p.Uid + " bought back " + r.Str("id") + " for " + total);
 			return Ok(Obj("rewards", changed, "list", FindList(p, s)));
+		}
+
+		// ---- points (PageIntegralLucky, PageIntegralStore): the player's points of the activities (integralPoints) ----
+		// A time as Tools.GetActivityTime parses it: local date and time text.
+		static string LocalTime(long ms) { return new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddMilliseconds(ms).ToLocalTime().ToString("yyyy-MM-dd HH:mm:ss"); }
+
+		string ActivityEnd(string id)
+		{
+			foreach (Dictionary<string, object> a in Activities()) if ((string)a["id"] == id) return LocalTime((long)a["endtime"]);
+			return LocalTime(eventsStart);
+		}
+
+		// 8905 {isGet 0} -> HttpCallBack.GetIntegralLucky: the points held, the day's total and the time of activity 19.
+		// {isGet 1, index} draws a card for accumulationLottery_expend points, refused when short.
+		[Cmd("8905")]
+		object IntegralLucky(Request r)
+		{
+			Player p = r.Player;
+			if (r.Str("isGet") == "1" && p.Num("integralPoints") < T.ConstantInt("accumulationLottery_expend", 1)) return Info("integral_not_enough");
+			return Ok(Obj("accumulation", p.Num("integralPoints"), "total", p.Num("integralPoints"), "startTime", LocalTime(eventsStart), "endTime", ActivityEnd("19")));
+		}
+
+		// 8907 -> HttpCallBack.GetIntegralStoreData: the points held, the time of activity 20 and the type_store rows of
+		// that store (dataTable 20): "item", "num", bought ("buy"). 8908 {item} -> BuyIntegralStoreData: a row not
+		// bought yet, for its sale price in points, refused when short.
+		[Cmd("8907")]
+		object IntegralStore(Request r)
+		{
+			Player p = r.Player;
+			Table t = T["store"];
+			var bought = new List<string>(p.Str("integralBought").Split(','));
+			var items = new List<object>();
+			foreach (string id in t.Ids)
+			{
+				if (t.Get(id, "dataTable") != "20") continue;
+				string[] item = t.Get(id, "item").Split('&');
+				items.Add(Obj("id", id, "item", item[0], "num", item.Length > 1 ? item[1] : "1", "buy", bought.Contains(id) ? "1" : "0"));
+			}
+			return Ok(Obj("points", p.Num("integralPoints"), "startTime", LocalTime(eventsStart), "endTime", ActivityEnd("20"), "items", items));
+		}
+
+		[Cmd("8908")]
+		object IntegralStoreBuy(Request r)
+		{
+			Player p = r.Player;
+			string id = r.Str("item");
+			Table t = T["store"];
+			if (t.Get(id, "dataTable") != "20") return Info("store_item_not_exist");
+			if (new List<string>(p.Str("integralBought").Split(',')).Contains(id)) return Info("store_item_sold");
+			int price = int.Parse(t.Get(id, "sale", "0&0").Split('&')[1]);
+			if (p.Num("integralPoints") < price) return Info("integral_not_enough");
+			p.Set("integralPoints", p.Num("integralPoints") - price);
+			p.Set("integralBought", p.Str("integralBought") + "," + id);
+			return Ok(GivePrize(p, t.Get(id, "item"), new Dictionary<string, object>()));
 		}
 	}
 }

@@ -178,7 +178,7 @@ public class EventsJobTests : IClassFixture<EventsJobFixture>
     }
 
     [Fact]
-    public void RetrievalIsBoughtBackForDiamonds()
+    public void RetrievalIsBoughtBackAndThePointsStoreAsksForPoints()
     {
         // Each type_resourcerecover row can be bought back maxnumber times a day, at its cost each time.
         Run("click pageLobbyCtx.OnClickResFind", "wait 2");
@@ -200,5 +200,17 @@ public class EventsJobTests : IClassFixture<EventsJobFixture>
         Assert.Equal(before["diam"] - 20, Diam);
         Assert.Equal("0", Ctx.pageResFindCtx.GetAllCostAmount);
         Assert.Contains("\"infocode\":\"resfind_not_enough\"", Reply("8921", new Dictionary<string, object> { { "id", "1" }, { "batch", 0 } }));
+        Run("click pageResFindCtx.OnClickBack");
+
+        // The points store shows its type_store rows (dataTable 20) at their points; with no points a row is refused.
+        Run("click pageLobbyCtx.OnClickIntegralStore", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label PageIntegralStore/IntegralNum: 0", show);
+        Assert.Contains("label PageIntegralStore/ScrollView/Grid/000/Price: 10积分", show);
+        Assert.Equal(2, Ctx.pageIntegralStoreCtx.Items.Count);
+        Run("click pageIntegralStoreCtx.Items.0.ClickBuy", "wait 1");
+        before = Holdings();
+        Assert.Contains("\"infocode\":\"integral_not_enough\"", Reply("8908", new Dictionary<string, object> { { "item", Ctx.pageIntegralStoreCtx.Items.GetItem(0).id } }));
+        Assert.Equal(before["121001"], Holdings()["121001"]);
     }
 }
