@@ -70,6 +70,7 @@ namespace GameServer
 			if (field.Length == 0 || p.Num(field) < amount) return false;
 			p.Set(field, p.Num(field) - amount);
 			changed[field] = p.Num(field);
+			if (field == "diam") Spent(p, amount);
 			return true;
 		}
 

@@ -1,5 +1,6 @@
 // Stand-in for the game server: the lobby mini-events (J43): lucky turntable 8903, golden eggs 8904, dice 8923/8924, slot machine 8932;
-// 30-day sign-in 8002, online gift 8012, module-open reward 8013; resource retrieval 8920/8921; points draw 8905 and store 8907/8908.
+// 30-day sign-in 8002, online gift 8012, module-open reward 8013; resource retrieval 8920/8921; points draw 8905 and store 8907/8908;
+// staff level-up 8909, red envelope 8910.
 using System;
 using System.Collections.Generic;
 
@@ -507,6 +508,68 @@ namespace GameServer
 			p.Set("integralPoints", p.Num("integralPoints") - price);
 			p.Set("integralBought", p.Str("integralBought") + "," + id);
 			return Ok(GivePrize(p, t.Get(id, "item"), new Dictionary<string, object>()));
+		}
+
+		// ---- staff level-up (PageStaffLevelUp): type_lv_up rows, reached at the player's level lv, taken once ----
+		// 8909 {isGet 0} -> HttpCallBack.GetStaffLevelUpData: the time of activity 28 and each row's state (0 to take,
+		// 1 taken, 2 not reached). {isGet 1, id} takes a reached row: id and its rewards ("cid&num;...").
+		[Cmd("8909")]
+		object StaffLevelUp(Request r)
+		{
+			Player p = r.Player;
+			Table t = T["lv_up"];
+			var taken = new List<string>(p.Str("lvUpRewards").Split(','));
+			Func<string, int> state = id => taken.Contains(id) ? 1 : Level(p) >= Rate(t, id, "lv") ? 0 : 2;
+			string want = r.Str("id");
+			if (r.Str("isGet") == "1")
+			{
+				if (!t.Rows.ContainsKey(want) || state(want) != 0) return Info(taken.Contains(want) ? "reward_already_got" : "level_not_enough");
+				p.Set("lvUpRewards", p.Str("lvUpRewards") + "," + want);
+				var changed = new Dictionary<string, object>();
+				foreach (string prize in t.Get(want, "rewards").Split(';')) GivePrize(p, prize, changed);
+				return Ok(Obj("id", want, "rewards", changed));
+			}
+			var list = new List<object>();
+			foreach (string id in t.Ids) list.Add(Obj("id", id, "state", state(id)));
+			return Ok(Obj("startTime", LocalTime(eventsStart), "endTime", ActivityEnd("28"), "list", list));
+		}
+
+		// ---- red envelope (PageGetRedBag): RedBagPercent % of the diamonds spent each day of activity 21 is kept,
+		// seven days, and taken on the eighth ----
+		readonly Dictionary<Player, long[]> diamSpent = new Dictionary<Player, long[]>();
+
+		// Called by Pay for each payment in diamonds.
+		void Spent(Player p, int amount)
+		{
+			long day = (Store.Now() - eventsStart) / DayMs;
+			if (day >= 7) return;
+			if (!diamSpent.ContainsKey(p)) diamSpent[p] = new long[7];
+			diamSpent[p][day] += amount;
+		}
+
+		// 8910 {isGet 0} -> HttpCallBack.GetRedBagData: the day of the activity (1-8), each past day's keeping (list of
+		// num) and whether it was taken (state). {isGet 1} on the eighth day takes it all: rewards.
+		[Cmd("8910")]
+		object RedEnvelope(Request r)
+		{
+			Player p = r.Player;
+			long[] spent;
+			if (!diamSpent.TryGetValue(p, out spent)) spent = new long[7];
+			int day = (int)Math.Min(8, (Store.Now() - eventsStart) / DayMs + 1), total = 0;
+			var list = new List<object>();
+			for (int i = 0; i < Math.Min(day, 7); i++)
+			{
+				int num = (int)(spent[i] * T.ConstantInt("RedBagPercent", 0) / 100);
+				list.Add(Obj("num", num));
+				total += num;
+			}
+			var data = Obj("days", day, "state", p.Str("redEnvelopeTaken").Length > 0 ? "1" : "0", "list", list);
+			if (r.Str("isGet") != "1") return Ok(data);
+			if (day < 8 || p.Str("redEnvelopeTaken").Length > 0) return Info("red_bag_not_open");
+			p.Set("redEnvelopeTaken", "1");
+			data["state"] = "1";
+			data["rewards"] = GivePrize(p, "2&" + total, new Dictionary<string, object>());
+			return Ok(data);
 		}
 	}
 }

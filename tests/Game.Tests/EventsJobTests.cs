@@ -146,7 +146,8 @@ public class EventsJobTests : IClassFixture<EventsJobFixture>
         // 30-day sign-in: day 1's type_thirtydailySign reward (1000 gold); day 2 waits for tomorrow, on the page
         // and on the server.
         Run("click pageLobbyCtx.OnClick30DaySignIn", "wait 2");
-        Assert.Contains("label Page30DaySignIn/Total: 0天", f.Player.Show());
+        string show = f.Player.Show();
+        Assert.Contains("label Page30DaySignIn/Total: 0天", show);
         var before = Holdings();
         foreach (string day in new[] { "0", "1" })
             Run("click page30SignInCtx.SignInItems." + day + ".OnPressItemDown", "click page30SignInCtx.SignInItems." + day + ".OnPressItemUp",
@@ -175,6 +176,23 @@ public class EventsJobTests : IClassFixture<EventsJobFixture>
         Assert.Equal("2&50", Gain(before, "module reward"));
         Assert.Contains("\"infocode\":\"reward_already_got\"", Reply("8013", new Dictionary<string, object> { { "id", "1" }, { "isGet", 1 } }));
         Assert.Contains("\"infocode\":\"module_not_open\"", Reply("8013", new Dictionary<string, object> { { "id", "2" }, { "isGet", 1 } }));
+
+        // Level-up rewards (type_lv_up): level 1's is taken once; level 5's waits.
+        Run("click pageLobbyCtx.OnClickStaffLevelUp", "wait 2");
+        before = Holdings();
+        Run("click staffLevelUpContext.RewardList.0.OnClickGetStaffLevelUp", "wait 2", "click getRewardCtx.OnClickOK");
+        Assert.Equal("1&1000", Gain(before, "level-up reward"));
+        Assert.True(Ctx.staffLevelUpContext.RewardList.GetItem(0).GotReward);
+        Assert.True(Ctx.staffLevelUpContext.RewardList.GetItem(1).NoGetReward);
+        Assert.Contains("\"infocode\":\"level_not_enough\"", Reply("8909", new Dictionary<string, object> { { "id", "2" }, { "isGet", 1 } }));
+        Run("click staffLevelUpContext.OnClickClosePlane");
+
+        // Red envelope: day 1 of 8 keeps RedBagPercent of the day's diamonds spent, to be taken on the eighth day.
+        Run("click pageLobbyCtx.OnClickGetRedBag", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label PageGetRedBag/DistanceDay: 距离领取还有：[ffdf13]7天[-]", show);
+        Assert.Contains("label PageGetRedBag/Get/Label: 时间未到", show);
+        Assert.Contains("\"infocode\":\"red_bag_not_open\"", Reply("8910", new Dictionary<string, object> { { "isGet", 1 } }));
     }
 
     [Fact]
