@@ -1,6 +1,6 @@
 // Stand-in for the game server: the lobby mini-events (J43): lucky turntable 8903, golden eggs 8904, dice 8923/8924, slot machine 8932;
 // 30-day sign-in 8002, online gift 8012, module-open reward 8013; resource retrieval 8920/8921; points draw 8905 and store 8907/8908;
-// staff level-up 8909, red envelope 8910.
+// staff level-up 8909, red envelope 8910, wishing pool 8922.
 using System;
 using System.Collections.Generic;
 
@@ -570,6 +570,20 @@ namespace GameServer
 			data["state"] = "1";
 			data["rewards"] = GivePrize(p, "2&" + total, new Dictionary<string, object>());
 			return Ok(data);
+		}
+
+		// ---- wishing pool (PageXuYuanChi): the grades of type_wishwell, one wish each ----
+		// 8922 {isGet 0} -> HttpCallBack.GetXuYuanChiData: the player's next grade, the end of activity 36 and the wishes
+		// made. A wish of a grade the table doesn't hold is refused; the table holds none, so the page shows it closed.
+		[Cmd("8922")]
+		object WishingPool(Request r)
+		{
+			Player p = r.Player;
+			int grade = (int)p.Num("wishGrade") + 1;
+			if (r.Str("isGet") == "1" && !T["wishwell"].Rows.ContainsKey(grade.ToString())) return Info("wish_not_open");
+			long end = eventsStart;
+			foreach (Dictionary<string, object> a in Activities()) if ((string)a["id"] == "36") end = (long)a["endtime"];
+			return Ok(Obj("grade", grade, "endTime", end, "wishRecords", new List<object>()));
 		}
 	}
 }

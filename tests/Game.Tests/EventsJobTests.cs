@@ -230,5 +230,10 @@ public class EventsJobTests : IClassFixture<EventsJobFixture>
         before = Holdings();
         Assert.Contains("\"infocode\":\"integral_not_enough\"", Reply("8908", new Dictionary<string, object> { { "item", Ctx.pageIntegralStoreCtx.Items.GetItem(0).id } }));
         Assert.Equal(before["121001"], Holdings()["121001"]);
+
+        // The wishing pool: type_wishwell holds no grade, so the page opens with its time and no wish to make.
+        Run("click pageLobbyCtx.OnClickXuYuanChi", "wait 2");
+        Assert.Contains("label PageXuYuanChi/LastTime: 活动倒计时：", f.Player.Show());
+        Assert.False(Ctx.pageXuYuanChiCtx.CanXuYuan);
     }
 }
