@@ -75,6 +75,19 @@ namespace GamePlayer
             mgr.guiCamera = camera.GetComponent<Camera>();
             mgr.ClickMaskCollider = Child(pages, "ClickMask").AddComponent<BoxCollider>();
             ui.SetActive(true);
+            // The lobby's music: ControllerLobbyMusic plays its clip (blank art) on the object's AudioSource.
+            GameObject music = Root("LobbyMusic");
+            music.AddComponent<AudioSource>().playOnAwake = false;
+            music.AddComponent<ControllerLobbyMusic>().MusicFile = Resources.Load<AudioClip>("Sound/LobbyMusic");
+            music.SetActive(true);
+            // The lobby's sounds: LobbyAudioManager plays each LobbyAudioType's clip (blank art) on its AudioSource.
+            GameObject sounds = Root("LobbyAudio");
+            sounds.AddComponent<AudioSource>().playOnAwake = false;
+            LobbyAudioManager lobbyAudio = sounds.AddComponent<LobbyAudioManager>();
+            lobbyAudio.audioList = new List<LobbyAudioData>();
+            foreach (LobbyAudioType t in Enum.GetValues(typeof(LobbyAudioType)))
+                lobbyAudio.audioList.Add(new LobbyAudioData { AudioType = t, CurrentAudio = Resources.Load<AudioClip>("Sound/Lobby" + t) });
+            sounds.SetActive(true);
         }
 
         // Roots are built inactive, their fields set, then activated: Awake sees a whole scene as in Unity.
@@ -201,6 +214,7 @@ namespace GamePlayer
             GameObject go = path.Length == 0 ? null : Find(path);
             UIInput input = go == null ? null : go.GetComponent<UIInput>();
             if (input == null) { Error("no input " + path); return; }
+            if (!UICamera.IsTouchable(go)) { Error(path + " is not touchable"); return; }
             input.value = text;
             input.Submit();
         }

@@ -15,6 +15,7 @@ public sealed class ChatJobFixture : IDisposable
     public readonly Player Player;
     public readonly Dictionary<string, object> B, C;
     public readonly TcpClient BSocket;
+    public readonly int LoginExceptions;
 
     public ChatJobFixture()
     {
@@ -27,7 +28,9 @@ public sealed class ChatJobFixture : IDisposable
             BSocket = new TcpClient("127.0.0.1", socketPort);
             SocketSend(BSocket, 1, new Dictionary<object, object> { { "uid", B["uid"] }, { "bindID", "b" } });
             Assert.Equal("b", SocketRead(BSocket)["bindID"]);
+            int exceptions = UnityEngine.PlayerLoop.exceptionCount;
             Player = ServerProcess.ToLobby(Log);
+            LoginExceptions = UnityEngine.PlayerLoop.exceptionCount - exceptions;
         }
         catch
         {
@@ -39,7 +42,7 @@ public sealed class ChatJobFixture : IDisposable
     public void Dispose() { if (BSocket != null) BSocket.Close(); Server.Dispose(); }
 
     // A tourist account (997) logged in to server 1 (1001): the user data, with its token.
-    static Dictionary<string, object> Register()
+    public static Dictionary<string, object> Register()
     {
         var reg = Raw("http://127.0.0.1:8080/va_cent/request", new Dictionary<string, object> { { "cmd", "997" }, { "type", "1" } });
         var user = Raw("http://127.0.0.1:8080/va", new Dictionary<string, object> { { "cmd", "1001" }, { "loginData", MiniJSON.Json.Serialize(reg["data"]) }, { "serverId", "1" } });
@@ -121,7 +124,14 @@ public class ChatJobTests : IClassFixture<ChatJobFixture>
         FriendsTab(4);
         Do("click pageFriendsCtx.OnClickRefreshRecommend", "wait 2");
         Assert.Contains("label PageFriends/Recommend/Scroll/Grid/000/Name: " + f.B["nickname"], f.Player.Show());
-        Do("type PageFriends/AddPanel/Input " + f.C["nickname"], "click PageFriends/AddPanel/Confirm", "wait 2");
+
+        // An empty name, then the player's own: the server refuses (infocode), the tip shows its type_localization text.
+        Do("click PageFriends/AddPanel/Confirm", "wait 0.5");
+        Assert.Contains("label CommonPageMgr Temp/TextTip/Label: 账号不存在", f.Player.Show());
+        Do("wait 2", "type PageFriends/AddPanel/Input " + DataSingleton<UserMgr>.instance.GetValue("nickname"), "click PageFriends/AddPanel/Confirm", "wait 0.5");
+        Assert.Contains("label CommonPageMgr Temp/TextTip/Label: 不能添加自己为好友", f.Player.Show());
+
+        Do("wait 2", "type PageFriends/AddPanel/Input " + f.C["nickname"], "click PageFriends/AddPanel/Confirm", "wait 2");
         var requests = (List<object>)((Dictionary<string, object>)ChatJobFixture.As(f.C, "7101")["data"])["friendRequestList"];
         Assert.Contains(requests, o => ((Dictionary<string, object>)o)["uid"].ToString() == DataSingleton<UserMgr>.instance.GetValue("uid"));
     }
@@ -134,6 +144,31 @@ public class ChatJobTests : IClassFixture<ChatJobFixture>
         string show = f.Player.Show();
         Assert.Contains("label PageLookInfo/Name: " + f.B["nickname"], show);
         Assert.Contains("label PageLookInfo/Level: LV1", show);
+    }
+
+    [Fact]
+    public void OtherPlayersWalkInTheLobby()
+    {
+        // B and C were on the server before this login: the lobby shows them with their heroes' skin models (type_heroSkin).
+        Assert.Equal(0, f.LoginExceptions);
+        var models = new List<string>();
+        foreach (LobbyAIControl ai in UnityEngine.Object.FindObjectsOfType<LobbyAIControl>())
+            if (ai.lobbyAiData != null) models.Add(ai.lobbyAiData.nickname + " " + ai.lobbyAiData.model);
+        Assert.Contains(f.B["nickname"] + " hero01A1", models);
+        Assert.Contains(f.C["nickname"] + " hero01A1", models);
+    }
+
+    [Fact]
+    public void WorldChannelIsClosedUnderLevel15()
+    {
+        Do("click pageLobbyCtx.OnClickChat", "wait 1");
+        PageChat chat = UnityEngine.GameObject.Find("PageLobby/Chat").GetComponent<PageChat>();
+        Assert.True(UICamera.Click(chat.tabButtons[1].tabButton.gameObject));
+        Do("wait 1");
+        // A level-1 player: the channel's label says why (type_localization need_level_15); input and send are gone.
+        Assert.Contains("label PageLobby/Chat/Window/DontTalk: 15级后才能在世界频道发言", f.Player.Show());
+        Assert.False(UICamera.IsTouchable(UnityEngine.GameObject.Find("PageLobby/Chat/Window/Input")));
+        Assert.False(UICamera.IsTouchable(UnityEngine.GameObject.Find("PageLobby/Chat/Window/Send")));
     }
 
     [Fact]

@@ -65,11 +65,62 @@ public class DrawJobTests : IClassFixture<DrawJobFixture>
 
         // The next draw of the box waits for its free time, so it is paid (type_raffle price of box 1 in gold).
         int roles = RoleCids().Count, stones = DataSingleton<UserMgr>.instance.GetItemCtn("122131") + DataSingleton<UserMgr>.instance.GetItemCtn("122132");
-        Run("click " + Pages + "PageLucky/Detail/OnClickOpenOne", "wait 5", "click pageGetHeroCtx.OnClickMask", "wait 2");
+        string tips = PaidDrawReveal();
         Assert.Equal(gold - 500, Gold);
         int stonesNow = DataSingleton<UserMgr>.instance.GetItemCtn("122131") + DataSingleton<UserMgr>.instance.GetItemCtn("122132");
         Assert.True(RoleCids().Count == roles + 1 || stonesNow > stones, f.Player.Show());
         Assert.Contains("label PageSummonerInformation/Top/Gold: " + (gold - 500), f.Player.Show());
+
+        // Ten draws cost 4500 gold: the page's message box says so; its OK closes it and opens the gold purchase.
+        Run("click " + Pages + "PageLucky/Detail/OnClickOpenTen", "wait 1");
+        show = f.Player.Show();
+        Assert.Contains("label center/Msg: 您的金币不足，是否使用点金？", show);
+        Assert.Contains("pages shown: PageMsgBox", show);
+        Run("click CommonPageMgr Temp/PageMsgBox/center/oneBtn/btn_ok", "wait 1");
+        show = f.Player.Show();
+        Assert.DoesNotContain("pages shown: PageMsgBox", show);
+        Assert.Contains("PagePurchaseGoldCoin", show.Substring(show.IndexOf("pages shown:")).Split('\n')[0]);
+        Assert.Equal(gold - 500, Gold);
+
+        // The welcome mail's gold pays one more: two paid draws from a box of two heroes, after a free one, give an
+        // owned hero at least once, whose reveal names the soul stones it turns into (their type_item row).
+        Run("click pageLobbyCtx.OnClikEmail", "wait 2", "click emailContext.EmailList.0.ReadEmail", "wait 2",
+            "click simEmailContext.OnClickToRecevice", "wait 3", "click getRewardCtx.OnClickOK", "wait 1",
+            "click pageLobbyCtx.OnClickLucky", "wait 2", "click " + Pages + "PageLucky/Boxes/Grid/000/OnClickOpenDetail");
+        tips += PaidDrawReveal();
+        Assert.Contains("已拥有此英雄，将自动转换为10个hero13", tips);
+        Assert.Equal(gold - 500, Gold);
+
+        // The diamond box: its first draw is free, the next paid (50 diamonds); the reveal is a hero or an item.
+        int diam = Diam;
+        Run("click " + Pages + "PageLucky/Boxes/Grid/001/OnClickOpenDetail", "click " + Pages + "PageLucky/Detail/OnClickOpenOne", "wait 5");
+        Reveal();
+        Assert.Equal(diam, Diam);
+        Run("click " + Pages + "PageLucky/Detail/OnClickOpenOne", "wait 5");
+        Reveal();
+        Assert.Equal(diam - 50, Diam);
+        Assert.DoesNotContain("error:", f.Log.ToString());
+    }
+
+    // A paid single draw of the open box: a hero reveal (PageGetHero) with its tip, closed by its mask.
+    string PaidDrawReveal()
+    {
+        Run("click " + Pages + "PageLucky/Detail/OnClickOpenOne", "wait 5");
+        string show = f.Player.Show();
+        Assert.Contains("PageGetHero", show.Substring(show.IndexOf("pages shown:")).Split('\n')[0]);
+        string tip = show.Substring(show.IndexOf("label PageGetHero/Tip: ")).Split('\n')[0];
+        Run("click pageGetHeroCtx.OnClickMask", "wait 2");
+        return tip;
+    }
+
+    // The reveal of a single draw: the hero page (closed by its mask) or the box's reward row.
+    void Reveal()
+    {
+        string show = f.Player.Show();
+        if (show.Substring(show.IndexOf("pages shown:")).Split('\n')[0].Contains("PageGetHero"))
+            Run("click pageGetHeroCtx.OnClickMask", "wait 2");
+        else
+            Assert.Contains("list PageLucky/Detail/OneRewards/Grid (OneRewards): 1 items", show);
     }
 
     [Fact]
@@ -97,6 +148,10 @@ public class DrawJobTests : IClassFixture<DrawJobFixture>
         int diam = Diam;
         Assert.True(dear.price > diam);
         Run("click " + Pages + "PageStore/ScrollView/Grid/002/ClickBuy", "wait 1", "click pageStoreItemInfoCtx.Buy", "wait 1");
+        string box = f.Player.Show();
+        Assert.Contains("label center/Msg: 您的钻石不足，是否马上充值？", box);
+        Run("click CommonPageMgr Temp/PageMsgBox/center/btn_cancel", "wait 1");
+        Assert.DoesNotContain("pages shown: PageMsgBox", f.Player.Show());
         TextWriter stdout = Console.Out;
         var replies = new StringWriter();
         Console.SetOut(replies);
@@ -109,5 +164,19 @@ public class DrawJobTests : IClassFixture<DrawJobFixture>
         Assert.Contains("\"infocode\":\"diam_not_enough\"", replies.ToString());
         Assert.Equal(diam, Diam);
         Assert.Equal(0, DataSingleton<UserMgr>.instance.GetItemCtn(dear.CID));
+
+        // The second slot, ten sweep tickets (121998) for 20 diamonds; the bag, opened here for the first time, lists them.
+        Run("click pageLobbyCtx.OnClickStore", "wait 2", "click " + Pages + "PageStore/ScrollView/Grid/001/ClickBuy", "wait 1",
+            "click pageStoreItemInfoCtx.Buy", "wait 2");
+        Assert.Equal(diam - 20, Diam);
+        int exceptions = UnityEngine.PlayerLoop.exceptionCount;
+        Run("click pageLobbyCtx.OnClickBag", "wait 2", "click pageBagCtx.OnClickProp", "wait 1");
+        Assert.Equal(exceptions, UnityEngine.PlayerLoop.exceptionCount);
+        var props = MonoSingleton<MainPageMgr>.instance.Context.pageBagCtx.PropItems;
+        int tickets = -1;
+        for (int i = 0; i < props.Count; i++) if (props.GetItem(i).cid == "121998") tickets = i;
+        Assert.True(tickets >= 0, f.Player.Show());
+        Assert.Equal(10, props.GetItem(tickets).Amount);
+        Assert.True(props.GetItem(tickets).CanSell);
     }
 }
