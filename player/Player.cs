@@ -80,6 +80,8 @@ namespace GamePlayer
             music.AddComponent<AudioSource>().playOnAwake = false;
             music.AddComponent<ControllerLobbyMusic>().MusicFile = Resources.Load<AudioClip>("Sound/LobbyMusic");
             music.SetActive(true);
+            // The SDK's answers in the lobby (a purchase's pay result) reach the object of this name.
+            Root("VellatroCallback").AddComponent<Vellatro.VellatroCallback>().gameObject.SetActive(true);
         }
 
         // Roots are built inactive, their fields set, then activated: Awake sees a whole scene as in Unity.

@@ -201,16 +201,10 @@ namespace GameServer
 		[Cmd("2064")]
 		object Skins(Request r) { return Ok(new List<object>(r.Player.Skins)); }
 
-		// Billing answers unpaid: 8887 -> GetUserIAPData, no purchases; 8998 -> UpdateOrderInfo, no paid order
-		// left to finish (havOld "0"); a purchase (8888 BuyIAP, 8898 order id, 8899/8999 payment result, 8900
-		// the editor's free buy) is refused with the client's own "purchase failed" text, so nothing is granted.
-		[Cmd("8887")]
-		object Purchases(Request r) { return Ok(new List<object>()); }
-
-		[Cmd("8998")]
-		object PendingOrder(Request r) { return Ok(Obj("havOld", "0")); }
-
-		[Cmd("8888"), Cmd("8898"), Cmd("8899"), Cmd("8900"), Cmd("8999")]
+		// Billing answers unpaid: a purchase's result for another payment path (8888 BuyIAP, 8999 the other SDK's
+		// result, 8900 the editor's free buy) is refused with the client's own "purchase failed" text, so nothing is
+		// granted. The orders of the selected payment path (8898, 8998, 8899) are Handlers.Pay.cs's.
+		[Cmd("8888"), Cmd("8900"), Cmd("8999")]
 		object Purchase(Request r) { return Info("购买失败"); }
 	}
 }

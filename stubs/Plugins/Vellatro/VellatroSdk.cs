@@ -1,4 +1,4 @@
-// Stand-in for the Vellatro Android SDK (the Java side VellatroManager calls through the activity): sign-in answers with the player's account; purchases stay unpaid.
+// Stand-in for the Vellatro Android SDK (the Java side VellatroManager calls through the activity): sign-in answers with the player's account; a purchase answers unpaid.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -42,8 +42,11 @@ namespace Vellatro
                     answers.Enqueue(new KeyValuePair<string, string>("OnLogoutListener", "{\"status\":\"1\"}"));
                     break;
                 case "purchase":
-                    // Nothing is paid: the SDK sends no pay result (for these operators any pay callback counts as paid).
+                    // Nothing is paid: the pay dialog closes with a failed result. For operators 101 and 102 the client
+                    // takes any pay callback as the end of the dialog and asks the game server, which has no payment for
+                    // the order.
                     Debug.Log("Vellatro SDK: purchase not paid");
+                    answers.Enqueue(new KeyValuePair<string, string>("OnPayProcessListener", "{\"result\":\"1\",\"status\":\"0\",\"msg\":\"not paid\"}"));
                     break;
             }
         }
