@@ -1,0 +1,119 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using GamePlayer;
+using Xunit;
+
+// J41 (diamond shop and VIP) from the lobby, as the player drives the pages; one lobby for all.
+public sealed class PayJobFixture : IDisposable
+{
+    public readonly ServerProcess Server = new ServerProcess();
+    public readonly StringWriter Log = new StringWriter();
+    public readonly Player Player;
+
+    public PayJobFixture() { Player = ServerProcess.ToLobby(Log); }
+
+    public void Dispose() { Server.Dispose(); }
+}
+
+[Collection("PlayerLoop")]
+public class PayJobTests : IClassFixture<PayJobFixture>
+{
+    const string Pages = "UI Root/Camera/MainPageMgr/";
+    readonly PayJobFixture f;
+
+    public PayJobTests(PayJobFixture f) { this.f = f; }
+
+    void Run(params string[] lines) { foreach (string l in lines) Assert.True(f.Player.Execute(l), l); }
+
+    static int Diam { get { return int.Parse(DataSingleton<UserMgr>.instance.GetValue("diam")); } }
+
+    // The lines the client logs while the commands run (its requests and the server's replies).
+    string Logged(params string[] lines)
+    {
+        TextWriter stdout = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        try { Run(lines); }
+        finally { Console.SetOut(stdout); }
+        return log.ToString();
+    }
+
+    [Fact]
+    public void DiamondPackGoesThroughTheSdkAndEndsUnpaid()
+    {
+        Run("click pageLobbyCtx.OnClickOpenIap", "wait 2");
+        string show = f.Player.Show();
+        Assert.Contains("pages shown: PageLobby, PageSummonerInformation, Page30DaySignIn, PageIAP", show);
+        // type_iap's rows 1-3; row 1 is a first-buy pack (tagType 2) with its bonus (firstGet).
+        Assert.Contains("list PageIAP/Shop/ScrollView/Grid (pageIAPCtx.IAPItemCollection): 3 items", show);
+        Assert.Contains("label PageIAP/Shop/ScrollView/Grid/000/Name: 60钻石", show);
+        Assert.Contains("label PageIAP/Shop/ScrollView/Grid/000/Price: 6元", show);
+        Assert.Contains("label PageIAP/Shop/ScrollView/Grid/000/Tag: 推荐", show);
+        Assert.Contains("label PageIAP/Top/CurrentVIP: 0", show);
+        Assert.Contains("label PageIAP/Top/ExpStr: 0/59", show);
+
+        int diam = Diam;
+        string log = Logged("click " + Pages + "PageIAP/Shop/ScrollView/Grid/000/Buy", "wait 1");
+        show = f.Player.Show();
+        // Order id (8898), the SDK's pay dialog, which closes unpaid, the server asked for open orders (8998) and for
+        // the order's result (8899), which it refuses: nothing was paid.
+        Assert.Contains("Server Data:8898\t\t{\"data\":{\"orderId\":", log);
+        Assert.Contains("Vellatro SDK: purchase not paid", log);
+        Assert.Contains("Server Data:8998\t\t{\"data\":{\"havOld\":\"1\"", log);
+        Assert.Contains("Server Data:8899\t\t{\"infocode\":\"购买失败\"", log);
+        Assert.Contains("label CommonPageMgr Temp/TextTip/Label: 购买失败", show);
+        Assert.Equal(diam, Diam);
+        Assert.Equal(0, DataSingleton<VipMgr>.instance.VipLevel());
+        Assert.Contains("label PageSummonerInformation/Top/Diamond: " + diam, show);
+
+        // The order is closed: the next check finds none open, and the pack is still a first buy.
+        log = Logged("wait 4");
+        Assert.DoesNotContain("Client Data=8899", log);
+        Assert.True(DataSingleton<UserIAPMgr>.instance.IsFirstBuy("1"));
+    }
+
+    [Fact]
+    public void StoreRowAboveTheDiamondsOffersTheShop()
+    {
+        if (f.Player.Show().Contains("PageIAP")) Run("click " + Pages + "PageIAP/Back", "wait 1");
+        Assert.DoesNotContain(", PageIAP", f.Player.Show());
+        // The store's third slot costs 500 diamonds: the page's message box offers a recharge, whose OK opens the shop.
+        Run("click pageLobbyCtx.OnClickStore", "wait 2", "click " + Pages + "PageStore/ScrollView/Grid/002/ClickBuy", "wait 1",
+            "click pageStoreItemInfoCtx.Buy", "wait 1");
+        Assert.Contains("label center/Msg: 您的钻石不足，是否马上充值？", f.Player.Show());
+        int exceptions = UnityEngine.PlayerLoop.exceptionCount;
+        Run("click CommonPageMgr Temp/PageMsgBox/center/oneBtn/btn_ok", "wait 1");
+        Assert.Equal(exceptions, UnityEngine.PlayerLoop.exceptionCount);
+        string show = f.Player.Show();
+        Assert.Contains(", PageIAP", show);
+        Assert.Contains("list PageIAP/Shop/ScrollView/Grid (pageIAPCtx.IAPItemCollection): 3 items", show);
+    }
+
+    [Fact]
+    public void VipPackageIsRefusedBelowItsLevel()
+    {
+        Run("click pageLobbyCtx.OnClickOpenIap", "wait 2", "click pageIAPCtx.OnClickVIP", "wait 1");
+        string show = f.Player.Show();
+        // VIP 0 shows level 1's page: its helpVIP text and its package (type_vip 1: 50 diamonds).
+        Assert.Contains("label PageIAP/Vip/Level: 1", show);
+        Assert.Contains("label PageIAP/Vip/Descript: 每日可购买体力3次", show);
+        Assert.Contains("label PageIAP/Vip/Price: 50", show);
+        Assert.Contains("list PageIAP/Vip/ScrollView/Grid (pageIAPCtx.RewardItems): 2 items", show);
+        Run("click pageIAPCtx.OnClickRight", "wait 0.5");
+        Assert.Contains("label PageIAP/Vip/Level: 2", f.Player.Show());
+        Run("click pageIAPCtx.OnClickLeft", "wait 0.5");
+
+        int diam = Diam;
+        Assert.True(diam >= 50);
+        string log = Logged("click pageIAPCtx.OnClickBuyPackage", "wait 0.5");
+        Assert.Contains("label CommonPageMgr Temp/TextTip/Label: 请先提升VIP等级", f.Player.Show());
+        Assert.DoesNotContain("Client Data=8008", log);
+        // The server refuses it too when asked anyway.
+        Run("wait 2");
+        MonoSingleton<HttpRequestControl>.instance.SendRequest("8008", new Dictionary<string, object> { { "vipLv", 1 } });
+        Assert.Contains("Server Data:8008\t\t{\"infocode\":\"请先提升VIP等级\"", Logged("wait 2"));
+        Assert.Equal(diam, Diam);
+        Assert.DoesNotContain(1, DataSingleton<UserMgr>.instance.GetBuyVipPackageState());
+    }
+}
