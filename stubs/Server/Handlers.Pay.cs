@@ -1,5 +1,6 @@
-// Stand-in for the game server: the diamond shop's orders (8887, 8898, 8998, 8899) and the VIP packages (8008).
-// Billing is not rebuilt: no payment service ever reports an order paid here, so an order ends unpaid and gives nothing.
+// Stand-in for the game server: the diamond shop's orders (8887, 8898, 8998, 8899), the VIP packages (8008) and the
+// pay-activity page's list (8000), sign-in (8001) and level gifts (8003). Billing is not rebuilt: no payment service
+// ever reports an order paid here, so an order ends unpaid and gives nothing.
 using System.Collections.Generic;
 
 namespace GameServer
@@ -83,6 +84,87 @@ namespace GameServer
 			p.Set("buyVipPackageState", string.Join(",", bought));
 			Log.Write("8008: uid " + p.Uid + " bought VIP " + level + "'s package");
 			return Ok(Obj("diamCost", p.Num("diam"), "rewards", rewards, "buyVipPackageState", p.Str("buyVipPackageState")));
+		}
+
+		// 8000 -> HttpCallBack.GetPayActivityData (UserPayActivityMgr.ApplyData): the activities of type_amazingActivity
+		// open at the player's level; time 0 is always open.
+		[Cmd("8000")]
+		object PayActivities(Request r)
+		{
+			var list = new List<object>();
+			Table t = T["amazingActivity"];
+			foreach (string id in t.Ids)
+			{
+				int need;
+				int.TryParse(t.Get(id, "needLevel", "0"), out need);
+				if (need > Level(r.Player)) continue;
+				long start = r.Player.RegTime, days;
+				long.TryParse(t.Get(id, "time", "0"), out days);
+				list.Add(Obj("id", id, "activityType", t.Get(id, "activityType"), "activityId", t.Get(id, "activityId"),
+					"starttime", start, "endtime", start + days * 86400000L, "needRemind", "1"));
+			}
+			return Ok(list);
+		}
+
+		// The player's sign-ins: days signed and the time of the last.
+		readonly Dictionary<Player, long[]> signIns = new Dictionary<Player, long[]>();
+
+		// 8001 {id, signId, isGet} -> HttpCallBack.GetSignInData (PageSignIn): the days signed (day) and the last
+		// (lastDate); isGet 1 signs the next day, once a day, and gives its rewards (type_dailySign's row of signId and
+		// that day: "main;cid&n,cid&n").
+		[Cmd("8001")]
+		object SignIn(Request r)
+		{
+			Player p = r.Player;
+			if (!signIns.ContainsKey(p)) signIns[p] = new long[2];
+			long[] s = signIns[p];
+			var data = Obj("id", r.Str("id"), "signId", r.Str("signId"), "lastDate", s[1], "day", s[0]);
+			if (r.Str("isGet") != "1") return Ok(data);
+			string row = null;
+			foreach (string id in T["dailySign"].Ids)
+				if (T["dailySign"].Get(id, "signId") == r.Str("signId") && T["dailySign"].Get(id, "day") == (s[0] + 1).ToString()) row = id;
+			if (row == null) return Info("已领取");
+			if (s[1] > 0 && s[1] / 86400000L == Store.Now() / 86400000L) return Info("今日已领取");
+			var rewards = new Dictionary<string, object>();
+			foreach (string item in T["dailySign"].Get(row, "rewards").Split(';')[1].Split(','))
+				GiveItem(p, item.Split('&')[0], int.Parse(item.Split('&')[1]), rewards);
+			s[0]++;
+			s[1] = Store.Now();
+			Log.Write("8001: uid " + p.Uid + " signed day " + s[0]);
+			data["day"] = s[0];
+			data["lastDate"] = s[1];
+			data["rewards"] = rewards;
+			return Ok(data);
+		}
+
+		// The level gifts each player has taken.
+		readonly Dictionary<Player, List<string>> levelGifts = new Dictionary<Player, List<string>>();
+
+		// 8003 {id, isGet 0} -> HttpCallBack.GetLevelReward (LevelRewardMgr.SetData): the levels taken (list);
+		// {lv, isGet 1}: type_lvgifts' reward of that level, once, when the player's level reaches it.
+		[Cmd("8003")]
+		object LevelGift(Request r)
+		{
+			Player p = r.Player;
+			if (!levelGifts.ContainsKey(p)) levelGifts[p] = new List<string>();
+			List<string> taken = levelGifts[p];
+			if (r.Str("isGet") != "1")
+			{
+				var list = new List<object>();
+				foreach (string lv in taken) list.Add(Obj("lv", lv));
+				return Ok(Obj("id", r.Str("id"), "list", list));
+			}
+			string level = r.Str("lv"), row = null;
+			foreach (string id in T["lvgifts"].Ids) if (T["lvgifts"].Get(id, "lv") == level) row = id;
+			if (row == null) return Info("server_error");
+			if (int.Parse(level) > Level(p)) return Info("等级不足");
+			if (taken.Contains(level)) return Info("已领取");
+			var rewards = new Dictionary<string, object>();
+			foreach (string item in T["lvgifts"].Get(row, "reward").Split(';'))
+				GiveItem(p, item.Split('&')[0], int.Parse(item.Split('&')[1]), rewards);
+			taken.Add(level);
+			Log.Write("8003: uid " + p.Uid + " took level " + level + "'s gift");
+			return Ok(Obj("lv", level, "rewards", rewards));
 		}
 	}
 }

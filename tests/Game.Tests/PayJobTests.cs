@@ -117,3 +117,70 @@ public class PayJobTests : IClassFixture<PayJobFixture>
         Assert.DoesNotContain(1, DataSingleton<UserMgr>.instance.GetBuyVipPackageState());
     }
 }
+
+// J42 (pay-activity pages) from the lobby: the container with a tab per activity; the sign-in and level gifts pay once.
+public sealed class PayActivityJobFixture : IDisposable
+{
+    public readonly ServerProcess Server = new ServerProcess();
+    public readonly StringWriter Log = new StringWriter();
+    public readonly Player Player;
+
+    public PayActivityJobFixture() { Player = ServerProcess.ToLobby(Log); }
+
+    public void Dispose() { Server.Dispose(); }
+}
+
+[Collection("PlayerLoop")]
+public class PayActivityJobTests : IClassFixture<PayActivityJobFixture>
+{
+    const string Activity = "UI Root/Camera/MainPageMgr/PagePayActivity/";
+    readonly PayActivityJobFixture f;
+
+    public PayActivityJobTests(PayActivityJobFixture f) { this.f = f; }
+
+    void Run(params string[] lines) { foreach (string l in lines) Assert.True(f.Player.Execute(l), l); }
+
+    static int User(string key) { return int.Parse(DataSingleton<UserMgr>.instance.GetValue(key)); }
+
+    [Fact]
+    public void SignInAndLevelGiftPayOnce()
+    {
+        Run("click pageLobbyCtx.OnClickPayActivity", "wait 3");
+        string show = f.Player.Show();
+        Assert.Contains(", PagePayActivity", show);
+        // type_amazingActivity's two activities, each a tab; the level gifts (type_lvgifts) open first.
+        Assert.Contains("/MainPageTabButton(Clone)[1]/vObj/NoSelectIcon/Label: 七日签到", show);
+        Assert.Contains("label PagePayActivity/Name: 等级礼包", show);
+        Assert.Contains("label PagePayActivity/PageLevelReward/Scroll/Grid/000/Level: 1级", show);
+        Assert.Contains("label PagePayActivity/PageLevelReward/Scroll/Grid/000/State: 1", show);
+
+        // Level 1's gift (1&1000;2&20) is taken; level 5's, not reached, is marked so (state 2) and refused.
+        int gold = User("gold"), diam = User("diam");
+        Run("click " + Activity + "PageLevelReward/Scroll/Grid/000/Get", "wait 2");
+        Assert.Equal(gold + 1000, User("gold"));
+        Assert.Equal(diam + 20, User("diam"));
+        show = f.Player.Show();
+        Assert.Contains("label PagePayActivity/PageLevelReward/Scroll/Grid/000/Level: 5级", show);
+        Assert.Contains("label PagePayActivity/PageLevelReward/Scroll/Grid/000/State: 2", show);
+        Run("click " + Activity + "PageLevelReward/Scroll/Grid/000/Get", "wait 0.5");
+        Assert.Contains("label CommonPageMgr Temp/TextTip/Label: 等级不足", f.Player.Show());
+        Run("wait 2", "click " + Activity + "PageLevelReward/Scroll/Grid/001/Get", "wait 0.5");
+        Assert.Contains("label CommonPageMgr Temp/TextTip/Label: 已领取", f.Player.Show());
+        Assert.Equal(gold + 1000, User("gold"));
+
+        // The sign-in tab: day 1 (0;1&500,2&10) is taken once; the next take the same day is refused.
+        Run("wait 2", "click " + Activity + "MainPageTab(Clone)/vAnchor/ScrollView/Grid/MainPageTabButton(Clone)[1]", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label PagePayActivity/PageSignIn/Scroll/Grid/000/Title: 第1天", show);
+        Assert.Contains("label PagePayActivity/PageSignIn/Scroll/Grid/000/State: 1", show);
+        diam = User("diam");
+        Run("click " + Activity + "PageSignIn/Scroll/Grid/000/Get", "wait 2");
+        Assert.Equal(diam + 10, User("diam"));
+        show = f.Player.Show();
+        Assert.Contains("label PagePayActivity/PageSignIn/Scroll/Grid/000/Tip: 已经累积登录1天", show);
+        Assert.Contains("label PagePayActivity/PageSignIn/Scroll/Grid/000/State: 2", show);
+        Run("click " + Activity + "PageSignIn/Scroll/Grid/000/Get", "wait 0.5");
+        Assert.Contains("label CommonPageMgr Temp/TextTip/Label: 今日已领取", f.Player.Show());
+        Assert.Equal(diam + 10, User("diam"));
+    }
+}
