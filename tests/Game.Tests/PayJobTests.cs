@@ -118,7 +118,8 @@ public class PayJobTests : IClassFixture<PayJobFixture>
     }
 }
 
-// J42 (pay-activity pages) from the lobby: the container with a tab per activity; the sign-in and level gifts pay once.
+// J42 (pay-activity pages) from the lobby: the container with a tab per activity; the sign-in and level gifts pay once;
+// the VIP packages wait for the VIP level.
 public sealed class PayActivityJobFixture : IDisposable
 {
     public readonly ServerProcess Server = new ServerProcess();
@@ -148,7 +149,7 @@ public class PayActivityJobTests : IClassFixture<PayActivityJobFixture>
         Run("click pageLobbyCtx.OnClickPayActivity", "wait 3");
         string show = f.Player.Show();
         Assert.Contains(", PagePayActivity", show);
-        // type_amazingActivity's two activities, each a tab; the level gifts (type_lvgifts) open first.
+        // type_amazingActivity's activities, each a tab; the level gifts (type_lvgifts) open first.
         Assert.Contains("/MainPageTabButton(Clone)[1]/vObj/NoSelectIcon/Label: 七日签到", show);
         Assert.Contains("label PagePayActivity/Name: 等级礼包", show);
         Assert.Contains("label PagePayActivity/PageLevelReward/Scroll/Grid/000/Level: 1级", show);
@@ -181,6 +182,15 @@ public class PayActivityJobTests : IClassFixture<PayActivityJobFixture>
         Assert.Contains("label PagePayActivity/PageSignIn/Scroll/Grid/000/State: 2", show);
         Run("click " + Activity + "PageSignIn/Scroll/Grid/000/Get", "wait 0.5");
         Assert.Contains("label CommonPageMgr Temp/TextTip/Label: 今日已领取", f.Player.Show());
+        Assert.Equal(diam + 10, User("diam"));
+
+        // The VIP packages tab: at VIP 0 each level's package (type_vip) is marked not reached (1), and its buy refused.
+        Run("wait 2", "click " + Activity + "MainPageTab(Clone)/vAnchor/ScrollView/Grid/MainPageTabButton(Clone)[2]", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label PagePayActivity/PageVipGift/Scroll/Grid/000/Price: 50", show);
+        Assert.Contains("label PagePayActivity/PageVipGift/Scroll/Grid/000/State: 1", show);
+        Run("click " + Activity + "PageVipGift/Scroll/Grid/000/Buy", "wait 0.5");
+        Assert.Contains("label CommonPageMgr Temp/TextTip/Label: 请先提升VIP等级", f.Player.Show());
         Assert.Equal(diam + 10, User("diam"));
     }
 }
