@@ -1,5 +1,5 @@
 // Stand-in for the game server: the diamond shop's orders (8887, 8898, 8998, 8899), the VIP packages (8008) and the
-// pay-activity page's list (8000), sign-in (8001) and level gifts (8003). Billing is not rebuilt: no payment service
+// pay-activity page's list (8000), sign-in (8001), level gifts (8003) and fight-value rewards (8009). Billing is not rebuilt: no payment service
 // ever reports an order paid here, so an order ends unpaid and gives nothing.
 using System.Collections.Generic;
 
@@ -165,6 +165,37 @@ namespace GameServer
 			taken.Add(level);
 			Log.Write("8003: uid " + p.Uid + " took level " + level + "'s gift");
 			return Ok(Obj("lv", level, "rewards", rewards));
+		}
+
+		// The fight-value rewards each player has taken.
+		readonly Dictionary<Player, List<string>> swordRewards = new Dictionary<Player, List<string>>();
+
+		// 8009 {id, isGet 0} -> HttpCallBack.GetSwordReward (SwordRewardMgr.SetData): the tiers taken (list); {sword,
+		// isGet 1}: type_sword_rewards' rewards of that tier, once, when the fight value the client last sent (1016)
+		// reaches it.
+		[Cmd("8009")]
+		object SwordReward(Request r)
+		{
+			Player p = r.Player;
+			if (!swordRewards.ContainsKey(p)) swordRewards[p] = new List<string>();
+			List<string> taken = swordRewards[p];
+			if (r.Str("isGet") != "1")
+			{
+				var list = new List<object>();
+				foreach (string sword in taken) list.Add(Obj("sword", sword));
+				return Ok(Obj("id", r.Str("id"), "list", list));
+			}
+			string tier = r.Str("sword"), row = null;
+			foreach (string id in T["sword_rewards"].Ids) if (T["sword_rewards"].Get(id, "sword") == tier) row = id;
+			if (row == null) return Info("server_error");
+			if (int.Parse(tier) > p.Sword) return Info("战力不足");
+			if (taken.Contains(tier)) return Info("已领取");
+			var rewards = new Dictionary<string, object>();
+			foreach (string item in T["sword_rewards"].Get(row, "rewards").Split(';'))
+				GiveItem(p, item.Split('&')[0], int.Parse(item.Split('&')[1]), rewards);
+			taken.Add(tier);
+			Log.Write("8009: uid " + p.Uid + " took fight value " + tier + "'s reward");
+			return Ok(Obj("sword", tier, "rewards", rewards));
 		}
 	}
 }

@@ -119,7 +119,7 @@ public class PayJobTests : IClassFixture<PayJobFixture>
 }
 
 // J42 (pay-activity pages) from the lobby: the container with a tab per activity; the sign-in and level gifts pay once;
-// the VIP packages wait for the VIP level.
+// the VIP packages wait for the VIP level, the fight-value rewards for the fight value.
 public sealed class PayActivityJobFixture : IDisposable
 {
     public readonly ServerProcess Server = new ServerProcess();
@@ -192,5 +192,19 @@ public class PayActivityJobTests : IClassFixture<PayActivityJobFixture>
         Run("click " + Activity + "PageVipGift/Scroll/Grid/000/Buy", "wait 0.5");
         Assert.Contains("label CommonPageMgr Temp/TextTip/Label: 请先提升VIP等级", f.Player.Show());
         Assert.Equal(diam + 10, User("diam"));
+
+        // The fight-value tab (type_sword_rewards): the tier of 100, reached at the start, is taken; 1000 is refused.
+        Run("wait 2", "click " + Activity + "MainPageTab(Clone)/vAnchor/ScrollView/Grid/MainPageTabButton(Clone)[3]", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label PagePayActivity/PageFightValReward/Scroll/Grid/000/FightVal: 100", show);
+        Assert.Contains("label PagePayActivity/PageFightValReward/Scroll/Grid/000/State: 1", show);
+        Run("click " + Activity + "PageFightValReward/Scroll/Grid/000/Get", "wait 2");
+        Assert.Equal(diam + 25, User("diam"));
+        show = f.Player.Show();
+        Assert.Contains("label PagePayActivity/PageFightValReward/Scroll/Grid/000/FightVal: 1000", show);
+        Assert.Contains("label PagePayActivity/PageFightValReward/Scroll/Grid/000/State: 2", show);
+        Run("click " + Activity + "PageFightValReward/Scroll/Grid/000/Get", "wait 0.5");
+        Assert.Contains("label CommonPageMgr Temp/TextTip/Label: 战力不足", f.Player.Show());
+        Assert.Equal(diam + 25, User("diam"));
     }
 }
