@@ -88,6 +88,8 @@ namespace GamePlayer
             foreach (LobbyAudioType t in Enum.GetValues(typeof(LobbyAudioType)))
                 lobbyAudio.audioList.Add(new LobbyAudioData { AudioType = t, CurrentAudio = Resources.Load<AudioClip>("Sound/Lobby" + t) });
             sounds.SetActive(true);
+            // The SDK's answers in the lobby (a purchase's pay result) reach the object of this name.
+            Root("VellatroCallback").AddComponent<Vellatro.VellatroCallback>().gameObject.SetActive(true);
         }
 
         // Roots are built inactive, their fields set, then activated: Awake sees a whole scene as in Unity.
