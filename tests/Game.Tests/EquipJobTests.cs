@@ -263,7 +263,7 @@ public class EquipJobTests : IClassFixture<EquipJobFixture>
         Assert.Contains("label PageBlacksmith/Soul/Grid/000/Title: hero01", show);
 
         Run("click pageBlacksmithCtx.soulCtx.OnClickAddSoul", "wait 1", "click CommonPageMgr Temp/PageAlert/center/oneBtn/btn_ok", "wait 4");
-        Assert.Equal("01", Equips.IdDataDic[eid]["soul"]);
+        Assert.Equal("001", Equips.IdDataDic[eid]["soul"]);
         Assert.Equal(0, DataSingleton<UserMgr>.instance.GetItemCtn("121996"));
         Assert.Contains("label PageEquipAdvanceSuccess/Name: [289eff]蓝锋·hero01[-]", f.Player.Show());
         Run("click pageEquipAdvanceSuccessCtx.OnClickOK", "wait 1", "click summonerInforContext.OnClickBack", "wait 1");

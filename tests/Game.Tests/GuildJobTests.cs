@@ -139,10 +139,10 @@ public class GuildJobTests : IClassFixture<GuildJobFixture>
         Assert.Contains("label " + Bags + "Tip: 当前已领取1/3个，共" + got + "/60", f.Player.Show());
 
         // B wishes for a hero01 stone; the player gives one (and gets soul_pray_donate_reward's 5 guild coins), then wishes too.
-        f.As("7261", "ssid", "12201");
-        int stones = DataSingleton<UserMgr>.instance.GetItemCtn("12201"), coins = User("guildCoin");
+        f.As("7261", "ssid", "122001");
+        int stones = DataSingleton<UserMgr>.instance.GetItemCtn("122001"), coins = User("guildCoin");
         Run("click " + Tab + "[3]", "wait 2", "click PageGuild/PageGuildWish/Scroll/Grid/000/Donate", "wait 2");
-        Assert.Equal(stones - 1, DataSingleton<UserMgr>.instance.GetItemCtn("12201"));
+        Assert.Equal(stones - 1, DataSingleton<UserMgr>.instance.GetItemCtn("122001"));
         Assert.Equal(coins + 5, User("guildCoin"));
         Assert.Equal(1, Convert.ToInt32(D(((List<object>)D(f.As("7260"))["prayInfo"])[0])["progress"]));
         Run("click PageGuild/PageGuildWish/PutOut", "wait 1", "click PageSelectHeroStone/Scroll/Grid/000/Wish", "wait 1", "click PageAlert/center/oneBtn/btn_ok", "wait 2");

@@ -51,7 +51,7 @@ public class HeroGrowthJobTests : IClassFixture<HeroGrowthJobFixture>
         string show = f.Player.Show();
         Assert.Contains("label PageHero/Info/Star: 1", show);
         int power = Power(show);
-        // type_starlevel row 2: 20 soul stones (122 + heroId 01) and 500 gold.
+        // type_starlevel row 2: 20 soul stones (122 + heroId 001) and 500 gold.
         Assert.Contains("label PageUpStarInfo/Info/Stone: 40/20", show);
         Assert.Contains("label PageUpStarInfo/Info/Gold: 500", show);
         int gold = Gold();
@@ -62,7 +62,7 @@ public class HeroGrowthJobTests : IClassFixture<HeroGrowthJobFixture>
         // type_heroStar hero01: attRise 10 at one star, 20 at two (beside what washes keep).
         var rise = System.Text.RegularExpressions.Regex.Match(show, "Center/Attrs/000/Old: (\\d+)\n  label PageStarUpSuccess/Center/Attrs/000/New: (\\d+)");
         Assert.Equal(int.Parse(rise.Groups[1].Value) + 10, int.Parse(rise.Groups[2].Value));
-        Assert.Equal(20, Items("12201"));
+        Assert.Equal(20, Items("122001"));
         Assert.Equal(gold - 500, Gold());
         Run("wait 3", "click PageStarUpSuccess/Back", "wait 1");
         show = f.Player.Show();
@@ -78,7 +78,7 @@ public class HeroGrowthJobTests : IClassFixture<HeroGrowthJobFixture>
         Run("click pageUpStarInfoContext.OnClickClose", "wait 2");
         Reload();
         Assert.Equal("2", Role("starlv"));
-        Assert.Equal(20, Items("12201"));
+        Assert.Equal(20, Items("122001"));
         Assert.Contains("label PageHero/Info/Star: 2", f.Player.Show());
     }
 
@@ -91,7 +91,7 @@ public class HeroGrowthJobTests : IClassFixture<HeroGrowthJobFixture>
     {
         Run("click pageLobbyCtx.OnClickHero", "wait 2", "click pageHeroCtx.OnClickTabAddAttr", "wait 1");
         string show = f.Player.Show();
-        // type_hero 10011: two nodes of 300 crystals (type_constant init_spar 1000), then 300 gold to become 10012.
+        // type_hero 100011: two nodes of 300 crystals (type_constant init_spar 1000), then 300 gold to become 100012.
         Assert.Contains("label PageHero/Quality/Crystal: 1000", show);
         Assert.Contains("label PageHero/Quality/Need: 300", show);
         Assert.DoesNotContain("PageHero/Quality/Evolution/Gold", show);
@@ -110,7 +110,7 @@ public class HeroGrowthJobTests : IClassFixture<HeroGrowthJobFixture>
         Run("click pageHeroCtx.OnClickEvolution", "wait 2");
         show = f.Player.Show();
         Assert.Contains("PageQualityUpSuccess", Shown(show));
-        // type_heroAbility 011 Product1: hpBase +200 at quality 2.
+        // type_heroAbility 001 (the cid's characters 2-4) Product1: hpBase +200 at quality 2.
         Assert.Contains("label PageQualityUpSuccess/Attrs/000/Name: hpBase", show);
         var hp = System.Text.RegularExpressions.Regex.Match(show, "Attrs/000/Old: (\\d+)\n  label PageQualityUpSuccess/Attrs/000/New: (\\d+)");
         Assert.Equal(int.Parse(hp.Groups[1].Value) + 200, int.Parse(hp.Groups[2].Value));
@@ -120,7 +120,7 @@ public class HeroGrowthJobTests : IClassFixture<HeroGrowthJobFixture>
         Assert.True(Power(show) > power, "power " + power + " -> " + Power(show));
         Assert.Contains("label PageHero/Quality/Need: 100", show);
         Reload();
-        Assert.Equal("10012", Role("cid"));
+        Assert.Equal("100012", Role("cid"));
         Assert.Equal("400", DataSingleton<UserMgr>.instance.GetValue("spar"));
     }
 
@@ -242,7 +242,7 @@ public class HeroGrowthJobTests : IClassFixture<HeroGrowthJobFixture>
         var items = MonoSingleton<MainPageMgr>.instance.Context.pageHeroResetCtx.Items;
         for (int i = 0; i < items.Count; i++) gains[items.GetItem(i).CID] = int.Parse(items.GetItem(i).Amount);
         Assert.Equal(exp / 100, gains["121001"]);
-        Assert.False(gains.ContainsKey("12201"), "the star is kept: no soul stones back");
+        Assert.False(gains.ContainsKey("122001"), "the star is kept: no soul stones back");
         int potions = Items("121001"), gold = Gold(), diam = DataSingleton<UserMgr>.instance.GetDiam();
 
         Run("click pageHeroResetCtx.OnClickReset", "wait 2");

@@ -124,7 +124,7 @@ public class ShopJobTests : IClassFixture<ShopJobFixture>
     [Fact]
     public void IconIsChangedToASkinOfAnOwnedHero()
     {
-        // The first icon is the starting hero (10011); its skin 200101 unlocks at its star (type_heroSkin unlockLv 1).
+        // The first icon is the starting hero (100011); its skin 200101 unlocks at its star (type_heroSkin unlockLv 1).
         const string Icon = Pages + "PageCorrectSumIcon/";
         Run("click summonerInforContext.ShowSummonerDetail", "wait 1", "click summonerDetailContext.ChangeSummonerHead", "wait 1",
             "click " + Icon + "Icons/Grid/000/OnClickIcon", "wait 1");
@@ -132,7 +132,7 @@ public class ShopJobTests : IClassFixture<ShopJobFixture>
         Run("click " + Icon + "Skins/000/OnClickSkin", "wait 1");
         Assert.Contains("label PageCorrectSumIcon/Button: 保   存", f.Player.Show());
         Run("click correctSumIconContext.OnClickSaveIcon", "wait 2");
-        Assert.Equal("10011&200101", DataSingleton<UserMgr>.instance.GetValue("head"));
+        Assert.Equal("100011&200101", DataSingleton<UserMgr>.instance.GetValue("head"));
         Run("click correctSumIconContext.OnClickClosePlane", "wait 1");
         // The profile shows the skin's frame (type_heroSkin borderLv 1, unlockLv not 0).
         Assert.Equal("head_box11a", MonoSingleton<MainPageMgr>.instance.Context.summonerDetailContext.HeroBox);
