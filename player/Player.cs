@@ -25,11 +25,16 @@ namespace GamePlayer
         public Player(TextWriter output) { this.output = output; }
 
         /// <summary>The root objects of each scene the code loads (Unity scenes hold them; here they are built in code).</summary>
-        public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>
+        // Scene names are matched as Unity matches them, without regard to case.
+        public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>(StringComparer.OrdinalIgnoreCase)
         {
             { "FanChenmi", FanChenmi },
             { "Empty", () => { } },
             { "MainGUI", MainGUI },
+            { "scene_1_1", Terrain },
+            { "scene_1_2", Terrain },
+            { "Level1.1", () => Level("xiaoguaiId&1", "xiaoguaiId&2") },
+            { "Level1.2", () => Level("xiaoguaiId&1", "xiaoguaiId&2", "bossId&1") },
         };
 
         /// <summary>Boots as Unity does: registers the loader, loads scene FanChenmi and runs a second of frames.</summary>
@@ -75,6 +80,95 @@ namespace GamePlayer
             mgr.guiCamera = camera.GetComponent<Camera>();
             mgr.ClickMaskCollider = Child(pages, "ClickMask").AddComponent<BoxCollider>();
             ui.SetActive(true);
+        }
+
+        // A story stage's terrain (type_scene terrain): the ground its level stands on.
+        static void Terrain()
+        {
+            Root("Terrain").SetActive(true);
+        }
+
+        // A story stage's level (GameControl.sceneName, added on top of its terrain): the fight's UI root (LevelManager puts UI/Camera
+        // under it), the camera that follows the leading hero, LevelManager with its star conditions, InitPlayer (the heroes, at the
+        // formation points of Axis), and the monsters, one a "<type_scene column>&<n>" (MonsterCreator reads the n-th id of that
+        // column), waiting 15 units ahead.
+        static void Level(params string[] monsters)
+        {
+            List<GameObject> roots = new List<GameObject>();
+            GameObject ui = Root("UI Root (2D)");
+            ui.AddComponent<UIRoot>();
+            GameObject camera = Root("Main Camera");
+            camera.tag = "MainCamera";
+            camera.AddComponent<Camera>();
+            camera.AddComponent<OrbitGameObject>();
+            CameraManager cameras = camera.AddComponent<CameraManager>();
+            cameras.audioListener = camera.AddComponent<AudioListener>();
+            GameObject axis = Root("Axis");
+            axis.AddComponent<AxisControl>();
+            Child(axis, "BAxis");
+            Child(axis, "DAxis").transform.localPosition = new Vector3(-2f, 0f, -2f);
+            Child(axis, "FAxis").transform.localPosition = new Vector3(2f, 0f, -2f);
+            // The stage is won when every monster is dead; its stars: no hero lost, won within 90 seconds, every monster killed.
+            GameObject save = Root("SaveData");
+            Add<SaveLevelData>(save);
+            GameObject level = Root("LevelManager");
+            Add<LevelManager>(level);
+            StarCondision stars = Add<StarCondision>(level);
+            stars.IsGameVictory = true;
+            stars.IsGameVictoryMonsterName = "monster";
+            stars.IsGameVictoryMonsterNumber = monsters.Length;
+            stars.conditionTypeModels = new[]
+            {
+                new ConditionTypeModel { IsLiveHero = true, IsLiveHeroNumber = 1, IsLiveHeroTaskPosition = TaskPositionModel.FirstPositon },
+                new ConditionTypeModel { IsLimitedPass = true, IsLimitedPassMaxTime = 90f, IsLimitedPassTaskPosition = TaskPositionModel.SecondPosition },
+                new ConditionTypeModel { IsKillNumberMonster = true, IsKillNumberMonsterName = "monster", IsKillNumberMonsterNumber = monsters.Length, IsKillNumberMonsterTaskPosition = TaskPositionModel.ThirdPositon },
+            };
+            // The win's show: the heroes line up at Position, where the monsters stood, before the settlement.
+            GameObject show = Root("GameSuccessShow");
+            Add<GameSuccessShow>(show).PositonGo = Child(show, "Position");
+            show.transform.position = new Vector3(0f, 0f, 15f);
+            // InitPlayer hands the stage's drops to the monsters of RecordMonsterAIs, which drop them as coins or chests when they die.
+            GameObject players = Root("InitPlayer");
+            InitPlayer init = Add<InitPlayer>(players);
+            init.GoldCoinsPrefab = Resources.Load<GameObject>("Prefabs/drop_gold01");
+            init.EquipmentPrefab = Resources.Load<GameObject>("Prefabs/drop_chest01");
+            roots.AddRange(new[] { ui, axis, save, level, camera, show });
+            for (int i = 0; i < monsters.Length; i++)
+            {
+                GameObject monster = Root("monster");
+                monster.tag = "Monster";
+                monster.transform.position = new Vector3(3f * i - 3f * (monsters.Length - 1) / 2f, 0f, 15f);
+                monster.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
+                monster.AddComponent<NavMeshAgent>();
+                monster.AddComponent<CharacterController>();
+                GameObject ai = Child(monster, "AI");
+                ai.AddComponent<CharacterStatus>();
+                AI brain = Add<AI>(ai);
+                brain.data = new AIData { monsterId = monsters[i] };
+                brain.damageTextPrefab = Resources.Load<GameObject>("UI/DamageText");
+                level.GetComponent<LevelManager>().RecordMonsterAIs.Add(brain);
+                roots.Add(monster);
+            }
+            roots.Add(players);
+            foreach (GameObject go in roots) go.SetActive(true);
+        }
+
+        // A component of a scene object, with what Unity's scene loading gives its null public fields: an empty string, array or
+        // list, a new [Serializable] object.
+        static T Add<T>(GameObject go) where T : Component
+        {
+            T c = go.AddComponent<T>();
+            for (System.Type t = typeof(T); t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsInitOnly || f.IsNotSerialized || !f.IsPublic || f.GetValue(c) != null) continue;
+                    System.Type ft = f.FieldType;
+                    if (ft == typeof(string)) f.SetValue(c, string.Empty);
+                    else if (ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
+                    else if (ft.IsClass && ft.IsSerializable && !typeof(UnityEngine.Object).IsAssignableFrom(ft) && ft.GetConstructor(System.Type.EmptyTypes) != null) f.SetValue(c, Activator.CreateInstance(ft));
+                }
+            return c;
         }
 
         // Roots are built inactive, their fields set, then activated: Awake sees a whole scene as in Unity.
@@ -157,7 +251,8 @@ namespace GamePlayer
             GameObject go = Find(path);
             if (go != null)
             {
-                if (!UICamera.Click(go)) Error(path + " is not touchable");
+                if (go.GetComponent<Renderer>() != null && go.GetComponent<Collider>() != null) Tap(go, path);
+                else if (!UICamera.Click(go)) Error(path + " is not touchable");
                 return;
             }
             // A command path: "<object with a data context>/<command>" or a command of any active page's context.
@@ -171,6 +266,27 @@ namespace GamePlayer
             foreach (NguiDataContext dc in Contexts())
                 if (RunCommand(dc, path)) return;
             Error("no object or context command " + path);
+        }
+
+        // A world object (a rendered one; NGUI widgets are not Renderers) is touched on the screen: the pointer is pressed and
+        // released, a frame each, where the frontmost camera (not a UI camera) that renders its layer shows its collider.
+        void Tap(GameObject go, string path)
+        {
+            Camera front = null;
+            Vector3 at = Vector3.zero;
+            foreach (Camera cam in UnityEngine.Object.FindObjectsOfType<Camera>())
+            {
+                if (!cam.enabled || cam.GetComponent<UICamera>() != null || (cam.cullingMask & (1 << go.layer)) == 0) continue;
+                Vector3 p = cam.WorldToScreenPoint(go.GetComponent<Collider>().bounds.center);
+                if (p.z <= 0f || p.x < 0f || p.y < 0f || p.x > Screen.width || p.y > Screen.height) continue;
+                if (front == null || cam.depth > front.depth) { front = cam; at = p; }
+            }
+            if (front == null) { Error(path + " is not on screen"); return; }
+            output.WriteLine("tap " + path + " at " + (int)at.x + "," + (int)at.y);
+            Input.SetMousePosition(at);
+            Input.SetMouseButton(0, true);
+            Frame();
+            Input.SetMouseButton(0, false);
         }
 
         bool RunCommand(NguiDataContext dc, string path)

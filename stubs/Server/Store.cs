@@ -194,7 +194,19 @@ namespace GameServer
 				int n;
 				if (kv.Length == 2 && int.TryParse(kv[1], out n)) p.Items[kv[0]] = n;
 			}
+			// The stages a new player has won already (type_constant "init_ckpot": the lobby tutorial's fight, 1-0).
+			foreach (string ckid in t.Constant("init_ckpot", string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+				Ckpot(p, ckid)["passed"] = 1;
 			return p;
+		}
+
+		// The player's record of a stage (UserCkpotKey columns), made on first use.
+		public Dictionary<string, object> Ckpot(Player p, string ckid)
+		{
+			foreach (var c in p.Ckpot) if (c["ckid"].ToString() == ckid) return c;
+			var r = new Dictionary<string, object> { { "id", ckid }, { "uid", p.Uid }, { "ckid", ckid }, { "count", 0 }, { "star", 0 }, { "passed", 0 }, { "resetCount", 0 }, { "rewards", 0 } };
+			p.Ckpot.Add(r);
+			return r;
 		}
 
 		public Dictionary<string, object> AddRole(Player p, string cid, int pos)

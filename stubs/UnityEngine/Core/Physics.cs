@@ -90,6 +90,37 @@ namespace UnityEngine
             return hits.ToArray();
         }
 
+        // Trigger messages, once a frame after the engine's movement: a trigger collider and a CharacterController whose bounds
+        // start or stop overlapping each get OnTriggerEnter / OnTriggerExit with the other collider.
+        static HashSet<KeyValuePair<Collider, Collider>> s_Touching = new HashSet<KeyValuePair<Collider, Collider>>();
+
+        internal static void StepTriggers()
+        {
+            HashSet<KeyValuePair<Collider, Collider>> now = new HashSet<KeyValuePair<Collider, Collider>>();
+            Collider[] all = Collider.s_All.ToArray();
+            foreach (Collider t in all)
+                if (t.isTrigger && t.enabled && !t.m_Destroyed)
+                    foreach (Collider c in all)
+                        if (c is CharacterController && c.enabled && !c.m_Destroyed && c.gameObject != t.gameObject && Overlap(t.bounds, c.bounds))
+                            now.Add(new KeyValuePair<Collider, Collider>(t, c));
+            foreach (KeyValuePair<Collider, Collider> pair in now)
+                if (!s_Touching.Contains(pair)) Touch(pair, "OnTriggerEnter");
+            foreach (KeyValuePair<Collider, Collider> pair in s_Touching)
+                if (!now.Contains(pair) && !pair.Key.m_Destroyed && !pair.Value.m_Destroyed) Touch(pair, "OnTriggerExit");
+            s_Touching = now;
+        }
+
+        static bool Overlap(Bounds a, Bounds b)
+        {
+            return a.min.x <= b.max.x && b.min.x <= a.max.x && a.min.y <= b.max.y && b.min.y <= a.max.y && a.min.z <= b.max.z && b.min.z <= a.max.z;
+        }
+
+        static void Touch(KeyValuePair<Collider, Collider> pair, string message)
+        {
+            pair.Key.gameObject.SendMessage(message, pair.Value, SendMessageOptions.DontRequireReceiver);
+            if (!pair.Value.m_Destroyed) pair.Value.gameObject.SendMessage(message, pair.Key, SendMessageOptions.DontRequireReceiver);
+        }
+
         // Ray against an axis-aligned box; d = entry distance (0 when the origin is inside).
         static bool Slab(Ray ray, Bounds b, out float d, out Vector3 normal)
         {

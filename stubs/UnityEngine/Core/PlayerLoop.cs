@@ -5,7 +5,7 @@
 //      and runs the actions queued with NextFrame;
 //   2. fixed steps (fixedDeltaTime of scaled time each): pending Starts, FixedUpdate, WaitForFixedUpdate coroutines;
 //   3. pending Starts, Update; due Invokes; coroutines waiting on null / WaitForSeconds / polled instructions;
-//   4. built-in components (Animation, NavMeshAgent, AudioSource, ParticleSystem) advance;
+//   4. built-in components (Animation, NavMeshAgent, AudioSource, ParticleSystem) advance; trigger messages (Physics.cs);
 //   5. pending Starts, LateUpdate; WaitForEndOfFrame coroutines; due Destroy calls (OnDisable, then OnDestroy, children too).
 // Only components of GameObjects in the scene (not templates: prefabs/views from Resources, see MakeTemplate) that are
 // active in hierarchy get Awake; OnEnable/OnDisable follow activeInHierarchy && enabled; Start comes before the first
@@ -95,6 +95,7 @@ namespace UnityEngine
                 RunInvokes();
                 ResumeCoroutines(WaitFrame);
                 Phase(EnginePhase);
+                Physics.StepTriggers();
                 StartPending();
                 Phase(LatePhase);
                 s_EndOfFramePass = true;
