@@ -48,7 +48,7 @@ namespace GameServer
 			var reply = Ok(data);
 			reply["token"] = p.Token;
 			reply["regtime"] = p.RegTime;
-			reply["talent"] = new List<object>();
+			reply["talent"] = new List<object>(p.Talents.Values);
 			reply["createNew"] = p.Created ? "1" : "0";
 			// Only its presence is read: it marks a first login.
 			if (p.Created) reply["analysisData"] = p.Uid;

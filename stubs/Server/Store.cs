@@ -31,6 +31,8 @@ namespace GameServer
 		public readonly List<Dictionary<string, object>> Ckpot = new List<Dictionary<string, object>>();
 		public readonly List<Dictionary<string, object>> Skins = new List<Dictionary<string, object>>();
 		public readonly Dictionary<string, object> Modules = new Dictionary<string, object>();
+		// Learned talents by talent id (UserTalentKey: cid, lv, enabled, type).
+		public readonly Dictionary<string, Dictionary<string, object>> Talents = new Dictionary<string, Dictionary<string, object>>();
 		public readonly List<string> Steps = new List<string>();
 		public readonly List<Dictionary<string, object>> Pushes = new List<Dictionary<string, object>>();
 		public int Sword, PvpSword;
@@ -174,6 +176,7 @@ namespace GameServer
 			for (int lv = 1; lv < InitLevel; lv++) exp += int.Parse(t["level"].Get(lv.ToString(), "userExp", "0"));
 			p.Set("exp", exp);
 			p.Set("spar", t.ConstantInt("init_spar", 0));
+			p.Set("talpot", t.ConstantInt("init_talpot", 0));
 			string firstLevel = t["level"].Ids.Count > 0 ? t["level"].Ids[0] : "1";
 			p.Set("power", int.Parse(t["level"].Get(firstLevel, "manual", "0")));
 			p.Set("regtime", p.RegTime);

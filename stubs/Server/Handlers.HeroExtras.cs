@@ -1,0 +1,75 @@
+// Stand-in for the game server: talents, hero skins, fetters and the gallery, hero stones and the 30-day hero.
+using System;
+using System.Collections.Generic;
+
+namespace GameServer
+{
+	public partial class Handlers
+	{
+		// A talent's currency: awake talents (3-character ids) are paid in magicka, the others in talent points (PageTalent.SetTalentLeaf).
+		static string TalentCurrency(string id) { return id.Length == 3 ? "magicka" : "talpot"; }
+
+		int TalentLevel(Player p, string id)
+		{
+			Dictionary<string, object> t;
+			return p.Talents.TryGetValue(id, out t) ? Int(t["lv"]) : 0;
+		}
+
+		// The cost of each level of a talent: type_talent upLvNeed, five costs indexed by the current level (TalentMgr.GetUpLevelNeedStar).
+		string[] TalentCosts(string id) { return T["talent"].Get(id, "upLvNeed").Split(','); }
+
+		// 2028 {id} -> HttpCallBack.UpLevelTalent: one level for the cost of upLvNeed at the current level, once each talent of
+		// preId is at level 5.
+		[Cmd("2028")]
+		object LearnTalent(Request r)
+		{
+			Player p = r.Player;
+			string id = r.Str("id");
+			string[] costs = TalentCosts(id);
+			if (!T["talent"].Rows.ContainsKey(id) || costs.Length != 5) return Info("param_error");
+			int lv = TalentLevel(p, id);
+			if (lv >= 5) return Info("talent_level_max");
+			foreach (string pre in T["talent"].Get(id, "preId", "0").Split('&'))
+				if (pre != "0" && TalentLevel(p, pre) < 5) return Info("talent_pre_not_enough");
+			string currency = TalentCurrency(id);
+			int cost = Int(costs[lv]);
+			if (p.Num(currency) < cost) return Info(currency + "_not_enough");
+			p.Set(currency, p.Num(currency) - cost);
+			Dictionary<string, object> talent;
+			if (!p.Talents.TryGetValue(id, out talent))
+				p.Talents[id] = talent = Obj("cid", id, "lv", 0, "enabled", 0, "type", T["talent"].Get(id, "type"));
+			talent["lv"] = lv + 1;
+			return Ok(Obj("talentObj", new Dictionary<string, object>(talent), currency, p.Num(currency)));
+		}
+
+		// 2031 -> HttpCallBack.ResetTalent: for one reset potion (121999) every talent is forgotten and the costs of its levels come back.
+		[Cmd("2031")]
+		object ResetTalents(Request r)
+		{
+			Player p = r.Player;
+			if (ItemCount(p, "121999") < 1) return Info("item_not_enough");
+			if (p.Talents.Count == 0) return Info("talent_not_learned");
+			foreach (var t in p.Talents.Values)
+			{
+				string id = t["cid"].ToString(), currency = TalentCurrency(id);
+				string[] costs = TalentCosts(id);
+				int back = 0;
+				for (int i = 0; i < Int(t["lv"]) && i < costs.Length; i++) back += Int(costs[i]);
+				p.Set(currency, p.Num(currency) + back);
+			}
+			p.Talents.Clear();
+			p.Items["121999"] = ItemCount(p, "121999") - 1;
+			return Ok(Obj("talpot", p.Num("talpot"), "magicka", p.Num("magicka"), "res", Obj("121999", p.Items["121999"])));
+		}
+
+		// 2110 {select, cid} -> HttpCallBack.TalentSelectTeamSkill: a learned team-skill talent is taken into the team (1) or out (0).
+		[Cmd("2110")]
+		object SelectTeamSkill(Request r)
+		{
+			Dictionary<string, object> talent;
+			if (!r.Player.Talents.TryGetValue(r.Str("cid"), out talent)) return Info("talent_not_learned");
+			talent["enabled"] = r.Str("select") == "1" ? 1 : 0;
+			return Ok(new Dictionary<string, object>(talent));
+		}
+	}
+}

@@ -1,0 +1,69 @@
+using System;
+using System.IO;
+using GamePlayer;
+using Xunit;
+
+// J12 talents, J10 skins, J11 fetters and the gallery, the rest of J9 (hero stones, the 30-day hero), as the player drives
+// the pages. The talent page opens at level 10 (type_module), so new players start at level 15.
+public sealed class HeroExtrasJobFixture : IDisposable
+{
+    public readonly ServerProcess Server = new ServerProcess("--init-level 15");
+    public readonly StringWriter Log = new StringWriter();
+    public readonly Player Player;
+
+    public HeroExtrasJobFixture() { Player = ServerProcess.ToLobby(Log); }
+
+    public void Dispose() { Server.Dispose(); }
+}
+
+[Collection("PlayerLoop")]
+public class HeroExtrasJobTests : IClassFixture<HeroExtrasJobFixture>
+{
+    readonly HeroExtrasJobFixture f;
+
+    public HeroExtrasJobTests(HeroExtrasJobFixture f) { this.f = f; }
+
+    void Run(params string[] lines) { foreach (string l in lines) Assert.True(f.Player.Execute(l), l); }
+
+    static string User(UserKey key) { return DataSingleton<UserMgr>.instance.GetValue(key); }
+
+    const string MsgBox = "CommonPageMgr Temp/PageMsgBox/center/";
+
+    [Fact]
+    public void TalentIsLearnedForItsPointsAndResetGivesThemBack()
+    {
+        Run("click pageLobbyCtx.OnClickTalent", "wait 2", "click PageTalent/Tree/TreeRoot/1", "wait 1");
+        string show = f.Player.Show();
+        // type_constant init_talpot 3; type_talent 1 costs 1,1,2,2,3 by level.
+        Assert.Contains("label PageTalent/Points: 3", show);
+        Assert.Contains("label PageTalent/Detail/Lv: 0/5", show);
+        Run("click PageTalent/Detail/Learn", "wait 2", "click PageTalent/Detail/Learn", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label PageTalent/Points: 1", show);
+        Assert.Contains("label PageTalent/Detail/Lv: 2/5", show);
+        Assert.Equal(2, DataSingleton<UserTalentMgr>.instance.GetTalentLevel("1"));
+
+        // Level 3 costs 2 points: the page refuses with the game's tip and asks nothing.
+        Run("click PageTalent/Detail/Learn", "wait 0.5");
+        Assert.Contains("TextTip/Label: 天赋点不足", f.Player.Show());
+        Run("wait 2");
+        Assert.Equal("1", User(UserKey.talpot));
+        Assert.Equal(2, DataSingleton<UserTalentMgr>.instance.GetTalentLevel("1"));
+
+        // Reset for the one potion (121999 in init_items): the four points come back.
+        Run("click PageTalent/Reset", "wait 0.5");
+        Assert.Contains("label center/Msg: 是否重置天赋?\\n消耗遗忘药水1", f.Player.Show());
+        Run("click " + MsgBox + "oneBtn/btn_ok", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label PageTalent/Points: 3", show);
+        Assert.Contains("label PageTalent/Potions: 剩余遗忘药水：0", show);
+        Assert.Contains("label PageTalent/Detail/Lv: 0/5", show);
+        Assert.Equal(0, DataSingleton<UserTalentMgr>.instance.IdDataDic.Count);
+
+        // No potion left: the page's message, and nothing is sent.
+        Run("click PageTalent/Reset", "wait 0.5");
+        Assert.Contains("label center/Msg: 天赋药水不足", f.Player.Show());
+        Run("click " + MsgBox + "oneBtn/btn_ok", "click PageTalent/Back", "wait 1");
+        Assert.Equal("3", User(UserKey.talpot));
+    }
+}
