@@ -71,5 +71,42 @@ namespace GameServer
 			talent["enabled"] = r.Str("select") == "1" ? 1 : 0;
 			return Ok(new Dictionary<string, object>(talent));
 		}
+
+		// 2065 {skinId} -> HttpCallBack.MakeHeroSkin: a skin made from the pieces of its type_heroSkin chipCost ("item&count").
+		[Cmd("2065")]
+		object MakeSkin(Request r)
+		{
+			Player p = r.Player;
+			string id = r.Str("skinId");
+			string[] cost = T["heroSkin"].Get(id, "chipCost", "0").Split('&');
+			if (cost.Length != 2) return Info("param_error");
+			if (p.Skins.Exists(s => s["cid"].ToString() == id)) return Info("skin_owned");
+			if (ItemCount(p, cost[0]) < Int(cost[1])) return Info("skin_chip_not_enough");
+			p.Items[cost[0]] = ItemCount(p, cost[0]) - Int(cost[1]);
+			var skin = Obj("id", id, "uid", p.Uid, "cid", id, "ownTime", Store.Now());
+			p.Skins.Add(skin);
+			var shown = new Dictionary<string, object>(skin);
+			// The hero the reward card shows: the player's hero of the skin's heroId, else its first quality.
+			string heroId = T["heroSkin"].Get(id, "heroId");
+			shown["h3id"] = "10" + heroId + "1";
+			foreach (var role in p.Roles) if (T["hero"].Get(role["cid"].ToString(), "heroId") == heroId) shown["h3id"] = role["cid"];
+			return Ok(Obj("skins", new List<object> { shown }, "res", Obj(cost[0], p.Items[cost[0]])));
+		}
+
+		// 2066 {cid, rid} -> HttpCallBack.UseHeroSkin: a hero wears a skin of its heroId that the player owns, or one that its quality
+		// (the cid's last digit) unlocks (unlockLv, HeroSkinMgr.GetSkinIdByCid).
+		[Cmd("2066")]
+		object WearSkin(Request r)
+		{
+			Player p = r.Player;
+			var role = RoleOf(p, r.Str("rid"));
+			string id = r.Str("cid");
+			if (role == null || T["heroSkin"].Get(id, "heroId") != T["hero"].Get(role["cid"].ToString(), "heroId")) return Info("param_error");
+			string cid = role["cid"].ToString();
+			int unlock = Int(T["heroSkin"].Get(id, "unlockLv", "0"));
+			if (unlock == 0 ? !p.Skins.Exists(s => s["cid"].ToString() == id) : Int(cid.Substring(cid.Length - 1)) < unlock) return Info("skin_not_owned");
+			role["skinId"] = id;
+			return Ok(Obj("id", role["id"], "skinId", id));
+		}
 	}
 }

@@ -66,4 +66,37 @@ public class HeroExtrasJobTests : IClassFixture<HeroExtrasJobFixture>
         Run("click " + MsgBox + "oneBtn/btn_ok", "click PageTalent/Back", "wait 1");
         Assert.Equal("3", User(UserKey.talpot));
     }
+    static string Shown(string show) { return show.Substring(show.IndexOf("pages shown:")).Split('\n')[0]; }
+
+    [Fact]
+    public void SkinIsMadeFromItsPiecesAndWornThenRefusedShortOfPieces()
+    {
+        Run("click pageLobbyCtx.OnClickHero", "wait 2", "click pageHeroCtx.OnClickShowSkin", "wait 1");
+        var skins = MonoSingleton<MainPageMgr>.instance.Context.pageHeroCtx.Skins;
+        // type_heroSkin 200102 and 200103 of hero 01 cost 10 and 20 pieces 127012 (15 in init_items): state 5 can be made, 4 is short.
+        Assert.Equal("200103", skins.GetItem(1).CID);
+        Assert.Equal(4, skins.GetItem(1).State);
+        Run("click PageHero/Skins/Grid/001/Make", "wait 0.5");
+        Assert.Contains("TextTip/Label: 皮肤碎片不足", f.Player.Show());
+        Run("wait 2");
+        Assert.Equal(15, DataSingleton<UserMgr>.instance.GetItemCtn("127012"));
+        Assert.False(DataSingleton<UserHeroSkinMgr>.instance.HaveSkin("200103"));
+
+        string show = f.Player.Show();
+        Assert.Contains("label PageHero/Skins/Grid/000/State: 5", show);
+        Assert.Contains("label PageHero/Skins/Grid/000/Pieces: 15/10", show);
+        Run("click PageHero/Skins/Grid/000/Make", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("PageGetHero", Shown(show));
+        Assert.Contains("label PageGetHero/Name: 星辰战甲", show);
+        Run("click pageGetHeroCtx.OnClickMask", "wait 2");
+        Assert.Equal(5, DataSingleton<UserMgr>.instance.GetItemCtn("127012"));
+        Assert.Contains("label PageHero/Skins/Grid/000/State: 2", f.Player.Show());
+
+        Run("click PageHero/Skins/Grid/000/Wear", "wait 2");
+        Assert.Contains("label PageHero/Skins/Grid/000/State: 1", f.Player.Show());
+        string hero = MonoSingleton<MainPageMgr>.instance.Context.pageHeroCtx.CurHeroId;
+        Assert.Equal("200102", DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hero, "skinId"));
+        Run("click summonerInforContext.OnClickBack", "wait 2");
+    }
 }
