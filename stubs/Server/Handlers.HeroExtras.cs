@@ -108,5 +108,32 @@ namespace GameServer
 			role["skinId"] = id;
 			return Ok(Obj("id", role["id"], "skinId", id));
 		}
+
+		// 2033 -> HttpCallBack.GetEquipPictureInfo: the gallery's equipment seen, each piece the player holds (cid -> "1").
+		[Cmd("2033")]
+		object Gallery(Request r)
+		{
+			var seen = new Dictionary<string, object>();
+			foreach (var e in r.Player.Equips) seen[e["cid"].ToString()] = "1";
+			return Ok(seen);
+		}
+
+		// 6000 {cid} -> HttpCallBack.GetNewHero: a hero not yet held is summoned for the soul stones ("122" + heroId) of the
+		// type_starlevel rows up to its star (RoleStarMgr.GetNeedStone).
+		[Cmd("6000")]
+		object SummonHero(Request r)
+		{
+			Player p = r.Player;
+			string cid = r.Str("cid"), heroId = T["hero"].Get(cid, "heroId");
+			if (heroId.Length == 0) return Info("param_error");
+			if (p.Roles.Exists(role => T["hero"].Get(role["cid"].ToString(), "heroId") == heroId)) return Info("hero_exist");
+			string stone = "122" + heroId;
+			int need = 0;
+			for (int i = 1; i <= Int(T["hero"].Get(cid, "star", "1")); i++) need += Int(T["starlevel"].Get(i.ToString(), "stone", "0"));
+			if (ItemCount(p, stone) < need) return Info("stone_not_enough");
+			p.Items[stone] = ItemCount(p, stone) - need;
+			var added = store.AddRole(p, cid, 0);
+			return Ok(Obj("roles", new List<object> { new Dictionary<string, object>(added) }, "res", Obj(stone, p.Items[stone])));
+		}
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using GamePlayer;
 using Xunit;
 
@@ -98,5 +99,31 @@ public class HeroExtrasJobTests : IClassFixture<HeroExtrasJobFixture>
         string hero = MonoSingleton<MainPageMgr>.instance.Context.pageHeroCtx.CurHeroId;
         Assert.Equal("200102", DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hero, "skinId"));
         Run("click summonerInforContext.OnClickBack", "wait 2");
+    }
+    [Fact]
+    public void GalleryShowsThePlayersHeroesAndSummonsOneForItsStones()
+    {
+        Run("click pageLobbyCtx.OnClickPicture", "wait 2");
+        string show = f.Player.Show();
+        var have = MonoSingleton<MainPageMgr>.instance.Context.pagePictureContext.HaveHeroCollection;
+        // The two starting heroes, and first hero 132 (101321), whose 10 stones (init_items) pay type_starlevel row 1.
+        Assert.Equal(3, have.Count);
+        Assert.Equal(1, have.GetItem(0).State);
+        Assert.Contains("label PagePicture/Heros/Have/000/Name: [ffffff]hero132[-]", show);
+        Assert.Contains("label PagePicture/Heros/Have/000/Stone: 10/10", show);
+        Assert.Contains("label PagePicture/Heros/NoHave/000/Name: [ffffff]hero131[-]", show);
+        int roles = DataSingleton<UserRolesMgr>.instance.IdDataDic.Count;
+
+        Run("click PagePicture/Heros/Have/000", "wait 3");
+        show = f.Player.Show();
+        Assert.Contains("label PageGetHero/Name: hero132", show);
+        Assert.Equal(roles + 1, DataSingleton<UserRolesMgr>.instance.IdDataDic.Count);
+        Assert.Equal(0, DataSingleton<UserMgr>.instance.GetItemCtn("122132"));
+        Run("click pageGetHeroCtx.OnClickMask", "wait 2");
+        // Held now: among the heroes with state 2, none left to summon.
+        var held = Enumerable.Range(0, have.Count).Select(i => have.GetItem(i)).ToList();
+        Assert.Contains(held, h => h.Hcid == "101321" && h.State == 2);
+        Assert.DoesNotContain(held, h => h.State == 1);
+        Run("click PagePicture/Back", "wait 1");
     }
 }
