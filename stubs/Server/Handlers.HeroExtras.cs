@@ -118,6 +118,13 @@ namespace GameServer
 			return Ok(seen);
 		}
 
+		int SummonStones(string cid)
+		{
+			int need = 0;
+			for (int i = 1; i <= Int(T["hero"].Get(cid, "star", "1")); i++) need += Int(T["starlevel"].Get(i.ToString(), "stone", "0"));
+			return need;
+		}
+
 		// 6000 {cid} -> HttpCallBack.GetNewHero: a hero not yet held is summoned for the soul stones ("122" + heroId) of the
 		// type_starlevel rows up to its star (RoleStarMgr.GetNeedStone).
 		[Cmd("6000")]
@@ -128,12 +135,58 @@ namespace GameServer
 			if (heroId.Length == 0) return Info("param_error");
 			if (p.Roles.Exists(role => T["hero"].Get(role["cid"].ToString(), "heroId") == heroId)) return Info("hero_exist");
 			string stone = "122" + heroId;
-			int need = 0;
-			for (int i = 1; i <= Int(T["hero"].Get(cid, "star", "1")); i++) need += Int(T["starlevel"].Get(i.ToString(), "stone", "0"));
+			int need = SummonStones(cid);
 			if (ItemCount(p, stone) < need) return Info("stone_not_enough");
 			p.Items[stone] = ItemCount(p, stone) - need;
 			var added = store.AddRole(p, cid, 0);
 			return Ok(Obj("roles", new List<object> { new Dictionary<string, object>(added) }, "res", Obj(stone, p.Items[stone])));
+		}
+
+		static bool SameDay(long a, long b) { return new DateTime(1970, 1, 1).AddMilliseconds(a).ToLocalTime().Date == new DateTime(1970, 1, 1).AddMilliseconds(b).ToLocalTime().Date; }
+
+		// 8011 {isGet "0"} -> HttpCallBack.Get30Hero: the days taken (fetchDays) and the last claim's time; {day, isGet "1"}: the
+		// rewards of that day's type_thirtydailySign hero30Reward ("id&count,..."), once a day (Page30GetHero.Init).
+		[Cmd("8011")]
+		object ThirtyDayHero(Request r)
+		{
+			Player p = r.Player;
+			// Nothing taken yet reads as a last claim a day before the player's first day, so the first claim is open that day.
+			long last = p.Num("lastFetchTime") > 0 ? p.Num("lastFetchTime") : p.RegTime - 24L * 3600 * 1000;
+			if (r.Str("isGet") != "1") return Ok(Obj("fetchDays", p.Num("fetchDays"), "lastFetchTime", last));
+			int day = Int(r.Str("day"));
+			string rewards = T["thirtydailySign"].Get(day.ToString(), "hero30Reward");
+			if (day <= p.Num("fetchDays") || rewards.Length == 0) return Info("param_error");
+			if (SameDay(last, Store.Now())) return Info("today_got");
+			var got = new Dictionary<string, object>();
+			var res = new Dictionary<string, object>();
+			var roles = new List<object>();
+			foreach (string pair in rewards.Split(','))
+			{
+				string[] kv = pair.Split('&');
+				string id = kv[0];
+				int n = Int(kv[1]);
+				if (T["hero"].Rows.ContainsKey(id))
+				{
+					// A hero already held comes as the soul stones of its summon.
+					string heroId = T["hero"].Get(id, "heroId");
+					if (!p.Roles.Exists(role => T["hero"].Get(role["cid"].ToString(), "heroId") == heroId)) roles.Add(new Dictionary<string, object>(store.AddRole(p, id, 0)));
+					else res["122" + heroId] = p.Items["122" + heroId] = ItemCount(p, "122" + heroId) + SummonStones(id);
+				}
+				else if (T["resources"].Rows.ContainsKey(id))
+				{
+					string field = T["resources"].Get(id, "userField");
+					p.Set(field, p.Num(field) + n);
+					got[field] = p.Num(field);
+				}
+				else
+					res[id] = p.Items[id] = ItemCount(p, id) + n;
+			}
+			// res holds the new totals of the items given only: the client makes a reward card of each id it sends.
+			got["res"] = res;
+			if (roles.Count > 0) got["roles"] = roles;
+			p.Set("fetchDays", day);
+			p.Set("lastFetchTime", Store.Now());
+			return Ok(Obj("rewards", got, "fetchDays", day, "lastFetchTime", p.Num("lastFetchTime")));
 		}
 	}
 }

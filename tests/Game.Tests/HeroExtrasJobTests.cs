@@ -106,13 +106,12 @@ public class HeroExtrasJobTests : IClassFixture<HeroExtrasJobFixture>
         Run("click pageLobbyCtx.OnClickPicture", "wait 2");
         string show = f.Player.Show();
         var have = MonoSingleton<MainPageMgr>.instance.Context.pagePictureContext.HaveHeroCollection;
-        // The two starting heroes, and first hero 132 (101321), whose 10 stones (init_items) pay type_starlevel row 1.
-        Assert.Equal(3, have.Count);
+        int roles = DataSingleton<UserRolesMgr>.instance.IdDataDic.Count;
+        // The player's heroes, and first hero 132 (101321), whose 10 stones (init_items) pay type_starlevel row 1.
+        Assert.Equal(roles + 1, have.Count);
         Assert.Equal(1, have.GetItem(0).State);
         Assert.Contains("label PagePicture/Heros/Have/000/Name: [ffffff]hero132[-]", show);
         Assert.Contains("label PagePicture/Heros/Have/000/Stone: 10/10", show);
-        Assert.Contains("label PagePicture/Heros/NoHave/000/Name: [ffffff]hero131[-]", show);
-        int roles = DataSingleton<UserRolesMgr>.instance.IdDataDic.Count;
 
         Run("click PagePicture/Heros/Have/000", "wait 3");
         show = f.Player.Show();
@@ -125,5 +124,33 @@ public class HeroExtrasJobTests : IClassFixture<HeroExtrasJobFixture>
         Assert.Contains(held, h => h.Hcid == "101321" && h.State == 2);
         Assert.DoesNotContain(held, h => h.State == 1);
         Run("click PagePicture/Back", "wait 1");
+    }
+    [Fact]
+    public void ThirtyDayHeroIsTakenOnItsDayThenRefusedTillTomorrow()
+    {
+        Run("click pageLobbyCtx.OnClick30GetHero", "wait 2");
+        string show = f.Player.Show();
+        // Nothing taken counts as day 1 (Page30GetHero.Init), so type_thirtydailySign day 2 shows: hero 131, 50 diamonds, 2 potions.
+        Assert.Contains("label Page30GetHero/Rewards/000/Name: [ffffff]hero131[-]", show);
+        int diam = DataSingleton<UserMgr>.instance.GetDiam(), potions = DataSingleton<UserMgr>.instance.GetItemCtn("121001");
+        Run("click Page30GetHero/Get", "wait 3");
+        show = f.Player.Show();
+        Assert.Contains("label PageGetHero/Name: hero131", show);
+        Assert.True(DataSingleton<UserRolesMgr>.instance.HaveHeroID("131"));
+        Assert.Equal(diam + 50, DataSingleton<UserMgr>.instance.GetDiam());
+        Assert.Equal(potions + 2, DataSingleton<UserMgr>.instance.GetItemCtn("121001"));
+        Assert.Equal("2", User(UserKey.fetchDays));
+        Run("click pageGetHeroCtx.OnClickMask", "wait 2", "click getRewardCtx.OnClickOK", "wait 1");
+        show = f.Player.Show();
+        // Day 3 next, after the day turns.
+        Assert.Contains("label Page30GetHero/Rewards/000/Name: [289eff]hero131魂石[-]", show);
+        Assert.Contains("后领取", show.Substring(show.IndexOf("label Page30GetHero/Wait: ")).Split('\n')[0]);
+
+        Run("click Page30GetHero/Get", "wait 0.5");
+        Assert.Contains("TextTip/Label: 今天已经领取了，明天再来吧！", f.Player.Show());
+        Run("wait 2");
+        Assert.Equal("2", User(UserKey.fetchDays));
+        Assert.Equal(diam + 50, DataSingleton<UserMgr>.instance.GetDiam());
+        Run("click rewardGetHeroContext.ClosePlane", "wait 1");
     }
 }
