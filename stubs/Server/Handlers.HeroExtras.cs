@@ -188,5 +188,64 @@ namespace GameServer
 			p.Set("lastFetchTime", Store.Now());
 			return Ok(Obj("rewards", got, "fetchDays", day, "lastFetchTime", p.Num("lastFetchTime")));
 		}
+
+		// Today's exchange list: each hero's stones ("122" + heroId) with how many were taken (Player.Exchanged). Heroes of
+		// 2-digit ids are left out: their 5-character stone ids read as money on the client (Tools.GetDataIdType).
+		Dictionary<string, object> ExchangeList(Player p)
+		{
+			var items = new List<object>();
+			var seen = new List<string>();
+			foreach (string cid in T["hero"].Ids)
+			{
+				string stone = "122" + T["hero"].Get(cid, "heroId");
+				if (stone.Length != 6 || seen.Contains(stone)) continue;
+				seen.Add(stone);
+				int taken;
+				p.Exchanged.TryGetValue(stone, out taken);
+				items.Add(Obj("hunshiId", stone, "exchangeLimitNum", T.ConstantInt("exchange_stone_limit", 0), "exchangeNum", taken));
+			}
+			long left = Math.Max(0, T.ConstantInt("exchange_stone_refresh_times", 0) - p.Num("hunshiExchangeNum"));
+			return Obj("items", items, "exchangeRefreshTimes", left);
+		}
+
+		// 6003 -> HttpCallBack.GetConvertStoneData: the exchange page with today's list.
+		[Cmd("6003")]
+		object ExchangeStones(Request r) { return Ok(ExchangeList(r.Player)); }
+
+		// 6001 {num, stoneid} -> HttpCallBack.ToConvertStone: num of a listed hero's stones for exchange_stone_rate common soul
+		// stones (122999) each, up to exchange_stone_limit a day.
+		[Cmd("6001")]
+		object ConvertStones(Request r)
+		{
+			Player p = r.Player;
+			string stone = r.Str("stoneid");
+			int num = Int(r.Str("num")), cost = num * T.ConstantInt("exchange_stone_rate", 0), taken;
+			p.Exchanged.TryGetValue(stone, out taken);
+			if (num <= 0 || stone.Length != 6 || !stone.StartsWith("122") || !T["hero"].Ids.Exists(c => "122" + T["hero"].Get(c, "heroId") == stone)) return Info("param_error");
+			if (taken + num > T.ConstantInt("exchange_stone_limit", 0)) return Info("exchange_stone_info5");
+			if (ItemCount(p, "122999") < cost) return Info("exchange_stone_info1");
+			p.Items["122999"] = ItemCount(p, "122999") - cost;
+			p.Items[stone] = ItemCount(p, stone) + num;
+			p.Exchanged[stone] = taken + num;
+			return Ok(Obj("user", p.UserData()));
+		}
+
+		// 6004 -> HttpCallBack.ConvertStoneRefresh: for hunshiExchangeRefreshCostDiam diamonds, a fresh list (today's counts back
+		// to 0), exchange_stone_refresh_times a day (hunshiExchangeNum counts them).
+		[Cmd("6004")]
+		object RefreshExchange(Request r)
+		{
+			Player p = r.Player;
+			int diam = T.ConstantInt("hunshiExchangeRefreshCostDiam", 0);
+			if (p.Num("hunshiExchangeNum") >= T.ConstantInt("exchange_stone_refresh_times", 0)) return Info("param_error");
+			if (p.Num("diam") < diam) return Info("diam_not_enough");
+			p.Set("diam", p.Num("diam") - diam);
+			p.Set("hunshiExchangeNum", p.Num("hunshiExchangeNum") + 1);
+			p.Exchanged.Clear();
+			var reply = ExchangeList(p);
+			reply["diam"] = p.Num("diam");
+			reply["hunshiExchangeNum"] = p.Num("hunshiExchangeNum");
+			return Ok(reply);
+		}
 	}
 }

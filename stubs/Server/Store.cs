@@ -33,6 +33,8 @@ namespace GameServer
 		public readonly Dictionary<string, object> Modules = new Dictionary<string, object>();
 		// Learned talents by talent id (UserTalentKey: cid, lv, enabled, type).
 		public readonly Dictionary<string, Dictionary<string, object>> Talents = new Dictionary<string, Dictionary<string, object>>();
+		// Hero stones taken today from the exchange (6001) by stone id.
+		public readonly Dictionary<string, int> Exchanged = new Dictionary<string, int>();
 		public readonly List<string> Steps = new List<string>();
 		public readonly List<Dictionary<string, object>> Pushes = new List<Dictionary<string, object>>();
 		public int Sword, PvpSword;

@@ -153,4 +153,38 @@ public class HeroExtrasJobTests : IClassFixture<HeroExtrasJobFixture>
         Assert.Equal(diam + 50, DataSingleton<UserMgr>.instance.GetDiam());
         Run("click rewardGetHeroContext.ClosePlane", "wait 1");
     }
+    [Fact]
+    public void HeroStonesAreBoughtWithCommonStonesThenRefusedShortOfThemAndTheListRefreshes()
+    {
+        Run("click pageLobbyCtx.OnClickLucky", "wait 2", "click PageLucky/Convert", "wait 2");
+        string show = f.Player.Show();
+        var ctx = MonoSingleton<MainPageMgr>.instance.Context.pageConvertStoneCtx;
+        string stone = ctx.CurItem.CID;
+        int held = DataSingleton<UserMgr>.instance.GetItemCtn(stone), diam = DataSingleton<UserMgr>.instance.GetDiam();
+        // 30 common stones (122999, init_items) at type_constant exchange_stone_rate 5: six of the ten a day.
+        Assert.Equal(2, ctx.Items.Count);
+        Assert.Contains("label PageConvertStone/Common: 30", show);
+        Assert.Contains("label PageConvertStone/Cur/Cost: 消耗30通用魂石", show);
+        Assert.Contains("label PageConvertStone/Scroll/Grid/000/Left: 剩余数量:10", show);
+        Run("click PageConvertStone/Cur/Convert", "wait 0.5");
+        show = f.Player.Show();
+        Assert.Contains("TextTip/Label: 兑换成功！", show);
+        Assert.Contains("label PageConvertStone/Common: 0", show);
+        Assert.Contains("label PageConvertStone/Scroll/Grid/000/Left: 剩余数量:4", show);
+        Assert.Equal(held + 6, DataSingleton<UserMgr>.instance.GetItemCtn(stone));
+
+        // None left to pay with: the page's own tip, and nothing is sent.
+        Run("wait 2", "click PageConvertStone/Cur/Convert", "wait 0.5");
+        Assert.Contains("TextTip/Label: 通用魂石不足", f.Player.Show());
+        Run("wait 2");
+        Assert.Equal(held + 6, DataSingleton<UserMgr>.instance.GetItemCtn(stone));
+
+        // A refresh for hunshiExchangeRefreshCostDiam (20) diamonds: today's counts start again.
+        Run("click PageConvertStone/Refresh", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label PageConvertStone/Refresh/Label: 刷新(2)", show);
+        Assert.Contains("label PageConvertStone/Scroll/Grid/000/Left: 剩余数量:10", show);
+        Assert.Equal(diam - 20, DataSingleton<UserMgr>.instance.GetDiam());
+        Run("click PageConvertStone/Back", "wait 1", "click summonerInforContext.OnClickBack", "wait 2");
+    }
 }
