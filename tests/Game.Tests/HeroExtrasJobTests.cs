@@ -33,6 +33,11 @@ public class HeroExtrasJobTests : IClassFixture<HeroExtrasJobFixture>
     [Fact]
     public void TalentIsLearnedForItsPointsAndResetGivesThemBack()
     {
+        // A reset potion (121999) from the gift code TALENT2026 (the server's settings).
+        Run("click summonerInforContext.ShowSummonerDetail", "wait 1", "click summonerDetailContext.GetFoodsByExchangeCode", "wait 1",
+            "type \"UI Root/Camera/MainPageMgr/PageExchangeCode/Input\" TALENT2026", "click exchangeCodeContext.SendExchangeCode", "wait 2",
+            "click getRewardCtx.OnClickOK", "wait 1", "click summonerInforContext.OnClickBack", "wait 1");
+        Assert.Equal(1, DataSingleton<UserMgr>.instance.GetItemCtn("121999"));
         Run("click pageLobbyCtx.OnClickTalent", "wait 2", "click PageTalent/Tree/TreeRoot/1", "wait 1");
         string show = f.Player.Show();
         // type_constant init_talpot 3; type_talent 1 costs 1,1,2,2,3 by level.
@@ -51,7 +56,7 @@ public class HeroExtrasJobTests : IClassFixture<HeroExtrasJobFixture>
         Assert.Equal("1", User(UserKey.talpot));
         Assert.Equal(2, DataSingleton<UserTalentMgr>.instance.GetTalentLevel("1"));
 
-        // Reset for the one potion (121999 in init_items): the four points come back.
+        // Reset for the one potion: the four points come back.
         Run("click PageTalent/Reset", "wait 0.5");
         Assert.Contains("label center/Msg: 是否重置天赋?\\n消耗遗忘药水1", f.Player.Show());
         Run("click " + MsgBox + "oneBtn/btn_ok", "wait 2");
