@@ -69,7 +69,8 @@ namespace GameServer
 		public readonly Dictionary<string, string> SmsCodes = new Dictionary<string, string>();
 		readonly string secret = Guid.NewGuid().ToString("N");
 		readonly Random random = new Random();
-		int nextUid = 10001, nextPlatform = 1, nextRole = 1, nextEquip = 1;
+		// Players' uids start at 10000000: the client names a lower uid (a robot) from type_rankRewards.
+		int nextUid = 10000001, nextPlatform = 1, nextRole = 1, nextEquip = 1;
 		public int InitLevel = 1;
 
 		public Store(Tables tables) { Tables = tables; }
@@ -82,6 +83,8 @@ namespace GameServer
 			for (int i = 0; i < n; i++) sb.Append((char)('0' + random.Next(10)));
 			return sb.ToString();
 		}
+
+		public int Roll(int n) { return random.Next(n); }
 
 		public string RandomLetters(int n)
 		{

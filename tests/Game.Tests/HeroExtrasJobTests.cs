@@ -79,32 +79,35 @@ public class HeroExtrasJobTests : IClassFixture<HeroExtrasJobFixture>
     {
         Run("click pageLobbyCtx.OnClickHero", "wait 2", "click pageHeroCtx.OnClickShowSkin", "wait 1");
         var skins = MonoSingleton<MainPageMgr>.instance.Context.pageHeroCtx.Skins;
-        // type_heroSkin 200102 and 200103 of hero 01 cost 10 and 20 pieces 127012 (15 in init_items): state 5 can be made, 4 is short.
-        Assert.Equal("200103", skins.GetItem(1).CID);
-        Assert.Equal(4, skins.GetItem(1).State);
-        Run("click PageHero/Skins/Grid/001/Make", "wait 0.5");
+        // By order: hero 01's own skin 200101 (worn, state 1), then 200102 and 200103, which cost 10 and 20 pieces 127012
+        // (15 in init_items): state 5 can be made, 4 is short.
+        Assert.Equal("200101|200102|200103", string.Join("|", Enumerable.Range(0, skins.Count).Select(i => skins.GetItem(i).CID)));
+        Assert.Equal(1, skins.GetItem(0).State);
+        Assert.Equal(4, skins.GetItem(2).State);
+        Run("click PageHero/Skins/Grid/002/Make", "wait 0.5");
         Assert.Contains("TextTip/Label: 皮肤碎片不足", f.Player.Show());
         Run("wait 2");
         Assert.Equal(15, DataSingleton<UserMgr>.instance.GetItemCtn("127012"));
         Assert.False(DataSingleton<UserHeroSkinMgr>.instance.HaveSkin("200103"));
 
+        Assert.Equal(5, skins.GetItem(1).State);
+        Assert.Equal("15/10", skins.GetItem(1).ProgressDis);
+        Run("click PageHero/Skins/Grid/001/Make", "wait 2");
         string show = f.Player.Show();
-        Assert.Contains("label PageHero/Skins/Grid/000/State: 5", show);
-        Assert.Contains("label PageHero/Skins/Grid/000/Pieces: 15/10", show);
-        Run("click PageHero/Skins/Grid/000/Make", "wait 2");
-        show = f.Player.Show();
         Assert.Contains("PageGetHero", Shown(show));
         Assert.Contains("label PageGetHero/Name: 星辰战甲", show);
         Run("click pageGetHeroCtx.OnClickMask", "wait 2");
         Assert.Equal(5, DataSingleton<UserMgr>.instance.GetItemCtn("127012"));
-        Assert.Contains("label PageHero/Skins/Grid/000/State: 2", f.Player.Show());
+        Assert.Equal(2, skins.GetItem(1).State);
 
-        Run("click PageHero/Skins/Grid/000/Wear", "wait 2");
-        Assert.Contains("label PageHero/Skins/Grid/000/State: 1", f.Player.Show());
+        Run("click PageHero/Skins/Grid/001/Wear", "wait 2");
+        Assert.Equal(1, skins.GetItem(1).State);
+        Assert.NotEqual(1, skins.GetItem(0).State);
         string hero = MonoSingleton<MainPageMgr>.instance.Context.pageHeroCtx.CurHeroId;
         Assert.Equal("200102", DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hero, "skinId"));
         Run("click summonerInforContext.OnClickBack", "wait 2");
     }
+
     [Fact]
     public void GalleryShowsThePlayersHeroesAndSummonsOneForItsStones()
     {

@@ -60,6 +60,12 @@ public class ShopJobTests : IClassFixture<ShopJobFixture>
         Assert.Contains("label PageSummonerInformation/Top/Diamond: " + diam, show);
         Assert.Contains("label PageBuyPower/Count: (今日已购买次数: 1/2)", show);
         Assert.Contains("label PageBuyPower/Diamonds: " + BuyCost(2, BuyPowerKey.powerCost), show);
+        // Past the VIP level's limit (type_vip powerLimit 2 at VIP 0) the server refuses, and nothing is paid.
+        MonoSingleton<HttpRequestControl>.instance.SendRequest("7010", new Dictionary<string, object> { { "count", "2" } }, true);
+        string over = Replies("wait 2");
+        Assert.Contains("\"infocode\":\"buy_count_not_enough\"", over);
+        Assert.Equal(diam, User("diam"));
+        Assert.Equal(1, User("buyPowerCount"));
 
         // Gold: each purchase costs the next row of goldHandCost (10, then 20) and gives its gold column.
         Run("click summonerInforContext.OnClickAddGold", "wait 1", "click purchaseGoldCoinContext.PurchaseGoldCoin", "wait 2");
@@ -113,6 +119,23 @@ public class ShopJobTests : IClassFixture<ShopJobFixture>
         Assert.Equal(typed, Nickname);
         Assert.Equal(diam - int.Parse(Constant.modify_user_name_cost), User("diam"));
         Assert.Contains("label PageSummonerInformation/Top/Name: " + typed, f.Player.Show());
+    }
+
+    [Fact]
+    public void IconIsChangedToASkinOfAnOwnedHero()
+    {
+        // The first icon is the starting hero (10011); its skin 200101 unlocks at its star (type_heroSkin unlockLv 1).
+        const string Icon = Pages + "PageCorrectSumIcon/";
+        Run("click summonerInforContext.ShowSummonerDetail", "wait 1", "click summonerDetailContext.ChangeSummonerHead", "wait 1",
+            "click " + Icon + "Icons/Grid/000/OnClickIcon", "wait 1");
+        Assert.Contains("label PageCorrectSumIcon/Button: 时装获取途径", f.Player.Show());
+        Run("click " + Icon + "Skins/000/OnClickSkin", "wait 1");
+        Assert.Contains("label PageCorrectSumIcon/Button: 保   存", f.Player.Show());
+        Run("click correctSumIconContext.OnClickSaveIcon", "wait 2");
+        Assert.Equal("10011&200101", DataSingleton<UserMgr>.instance.GetValue("head"));
+        Run("click correctSumIconContext.OnClickClosePlane", "wait 1");
+        // The profile shows the skin's frame (type_heroSkin borderLv 1, unlockLv not 0).
+        Assert.Equal("head_box11a", MonoSingleton<MainPageMgr>.instance.Context.summonerDetailContext.HeroBox);
     }
 
     [Fact]
@@ -199,5 +222,26 @@ public class ShopJobTests : IClassFixture<ShopJobFixture>
         Assert.False(LobbyMusicPlays);
         Run("click summonerInforContext.ShowSummonerDetail", "wait 1", "click summonerDetailContext.SettingSystem", "wait 1", "click settingSystemContext.SetMusic", "wait 1");
         Assert.True(LobbyMusicPlays);
+    }
+
+    static UnityEngine.AudioClip LobbySound { get { return UnityEngine.GameObject.Find("LobbyAudio").GetComponent<UnityEngine.AudioSource>().clip; } }
+
+    [Fact]
+    public void SoundOffInTheSettingsSilencesTheLobbySounds()
+    {
+        // A refused rename plays TaskFailAudio on the lobby's sound source, unless the settings turned sound off.
+        string[] refusedRename = { "click summonerInforContext.ShowSummonerDetail", "wait 1", "click summonerDetailContext.SetUpSummonerName", "wait 1",
+            "type \"" + Pages + "PageCorrectSummonerName/Input\" xGMx", "click correctSummonerNameContext.CorrectSummonerName", "wait 1" };
+        string[] toggleSound = { "click summonerInforContext.ShowSummonerDetail", "wait 1", "click summonerDetailContext.SettingSystem", "wait 1", "click settingSystemContext.SetAudio", "wait 1" };
+        if (UnityEngine.PlayerPrefs.GetString("SystemAudio") == "0") Run(toggleSound);
+        Run(toggleSound);
+        Assert.Contains("label PageSettingSystem/AudioLabel: 关", f.Player.Show());
+        UnityEngine.GameObject.Find("LobbyAudio").GetComponent<UnityEngine.AudioSource>().clip = null;
+        Run(refusedRename);
+        Assert.Null(LobbySound);
+        Run(toggleSound);
+        Assert.Contains("label PageSettingSystem/AudioLabel: 开", f.Player.Show());
+        Run(refusedRename);
+        Assert.Equal("LobbyTaskFailAudio", LobbySound.name);
     }
 }

@@ -1,0 +1,239 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using GamePlayer;
+using Xunit;
+
+// J43 (lobby mini-events) from the lobby, as the player drives the event pages; one lobby for the class.
+public sealed class EventsJobFixture : IDisposable
+{
+    public readonly ServerProcess Server = new ServerProcess();
+    public readonly StringWriter Log = new StringWriter();
+    public readonly Player Player;
+
+    public EventsJobFixture() { Player = ServerProcess.ToLobby(Log); }
+
+    public void Dispose() { Server.Dispose(); }
+}
+
+[Collection("PlayerLoop")]
+public class EventsJobTests : IClassFixture<EventsJobFixture>
+{
+    static readonly string[] Held = { "gold", "diam", "121001", "121002", "121003" };
+    readonly EventsJobFixture f;
+
+    public EventsJobTests(EventsJobFixture f) { this.f = f; }
+
+    void Run(params string[] lines) { foreach (string l in lines) Assert.True(f.Player.Execute(l), l); }
+
+    static int Diam { get { return int.Parse(DataSingleton<UserMgr>.instance.GetValue("diam")); } }
+    static MainView Ctx { get { return MonoSingleton<MainPageMgr>.instance.Context; } }
+
+    static Dictionary<string, int> Holdings()
+    {
+        var h = new Dictionary<string, int>();
+        foreach (string k in Held) h[k] = k.StartsWith("12") ? DataSingleton<UserMgr>.instance.GetItemCtn(k) : int.Parse(DataSingleton<UserMgr>.instance.GetValue(k));
+        return h;
+    }
+
+    // The one holding that rose since before, as "cid&amount" (gold is resource 1); diamonds spent are left out.
+    string Gain(Dictionary<string, int> before, string what)
+    {
+        var gains = new List<string>();
+        foreach (var kv in Holdings())
+            if (kv.Value > before[kv.Key]) gains.Add((kv.Key == "gold" ? "1" : kv.Key == "diam" ? "2" : kv.Key) + "&" + (kv.Value - before[kv.Key]));
+        Assert.True(gains.Count == 1, what + " gave " + string.Join(",", gains) + "\n" + f.Player.Show());
+        return gains[0];
+    }
+
+    static string Shown()
+    {
+        var rewards = new List<string>();
+        for (int i = 0; i < Ctx.getRewardCtx.Rewards.Count; i++) rewards.Add(Ctx.getRewardCtx.Rewards.GetItem(i).CID + "&" + Ctx.getRewardCtx.Rewards.GetItem(i).Amount);
+        return string.Join(",", rewards);
+    }
+
+    [Fact]
+    public void DrawsPayTheirPrizesAndRefuseWhenShort()
+    {
+        // Golden eggs: the free opening shows four eggs; the first smash is free, the second costs poundsEgg_cost_diam.
+        Run("click pageLobbyCtx.OnClickOpenSmashGoldEgg", "wait 2");
+        Assert.Contains("label PageSmashGoldEgg/LeftNumber: 今日剩余开启次数:" + f.Server.Constant("poundsEgg_max_count"), f.Player.Show());
+        Run("click smashGoldEggContext.GotoSmashGoldEgg", "wait 7");
+        Assert.Equal(4, Ctx.getGoldEggRewardContext.EggList.Count);
+        int diam = Diam;
+        for (int egg = 0; egg < 2; egg++)
+        {
+            var before = Holdings();
+            Run("click getGoldEggRewardContext.EggList." + egg + ".OnClickSmashEgg", "wait 3");
+            Assert.Equal(Gain(before, "egg " + egg), Shown());
+            Run("click getRewardCtx.OnClickOK");
+        }
+        Assert.Equal(diam - int.Parse(f.Server.Constant("poundsEgg_cost_diam")), Diam);
+        Run("wait 3", "click getGoldEggRewardContext.OnClickBackOrOver", "click smashGoldEggContext.OnClickClosePlane");
+
+        // Turntable: the pointer's prize is one of the wheel's six; the first turn of the day is free, the next paid.
+        Run("click pageLobbyCtx.OnClickOpenXYJP", "wait 2");
+        diam = Diam;
+        for (int turn = 0; turn < 2; turn++)
+        {
+            var wheel = new List<string>();
+            for (int i = 0; i < Ctx.luckyTurntableContext.RewardList.Count; i++)
+                wheel.Add(Ctx.luckyTurntableContext.RewardList.GetItem(i).CID + "&" + Ctx.luckyTurntableContext.RewardList.GetItem(i).Amount);
+            Assert.Equal(6, wheel.Count);
+            var before = Holdings();
+            Run("click luckyTurntableContext.OnClickTurnRound", "wait 6");
+            Assert.Contains(Gain(before, "turn " + turn), wheel);
+            Run("click getRewardCtx.OnClickOK", "wait 2");
+        }
+        Assert.Equal(diam - int.Parse(f.Server.Constant("luckyturning_expend_diam")), Diam);
+        Run("click luckyTurntableContext.ClosePlane");
+
+        // Dice: two single throws at goldDiam_extract_cost_diam, each paying its square; fifty throws cost more
+        // than is held, and the page refuses them itself.
+        Run("click pageLobbyCtx.OnClickBaccarat", "wait 2");
+        diam = Diam;
+        for (int i = 0; i < 2; i++)
+        {
+            var before = Holdings();
+            Run("click baccaratContent.OnClickDrawReward", "wait 7");
+            string[] gain = Gain(before, "throw " + i).Split('&');
+            Assert.Contains("GoodName: " + Tools.GetNameByDataId(gain[0]) + "  X " + gain[1], f.Player.Show());
+        }
+        Assert.Equal(diam - 2 * int.Parse(f.Server.Constant("goldDiam_extract_cost_diam")), Diam);
+        Run("click baccaratContent.OnclickHistory", "wait 2", "click baccaratRankContext.tagList.1.OnClickBaccaraRank", "wait 2");
+        Assert.Equal(2, Ctx.baccaratRankContext.MyRecord.Count);
+        Run("click baccaratContent.SelectList.2.OnClickWhite", "click baccaratContent.OnClickDrawReward", "wait 2");
+        Assert.Contains("label center/Msg: 当前钻石不足，是否充值？", f.Player.Show());
+        Assert.Equal(diam - 2 * int.Parse(f.Server.Constant("goldDiam_extract_cost_diam")), Diam);
+        Run("click PageAlert/center/btn_cancel", "click baccaratContent.ClosePlane");
+
+        // Slot machine: the day's pulls (lhj_pull_count) each pay the diamonds shown; with none left the page refuses.
+        Run("click pageLobbyCtx.OnClickLHJ", "wait 2");
+        Assert.Equal(f.Server.Constant("lhj_pull_count"), Ctx.pageLHJCtx.GetNum);
+        for (int pull = 0; pull < 2; pull++)
+        {
+            diam = Diam;
+            Run("click pageLHJCtx.OnClickLa", "wait 10");
+            Assert.Equal("2&" + (Diam - diam), Shown());
+            Assert.True(Diam > diam);
+            Run("click getRewardCtx.OnClickOK");
+        }
+        Assert.Equal("0", Ctx.pageLHJCtx.GetNum);
+        Assert.Equal(2, Ctx.pageLHJCtx.Log.Count);
+        Run("click pageLHJCtx.OnClickLa", "wait 2");
+        Assert.Contains("您的拉杆次数已用完，请充值", f.Player.Show());
+    }
+
+    // The server's answer to a request sent past the page, as the player's log prints it.
+    string Reply(string cmd, Dictionary<string, object> body)
+    {
+        TextWriter stdout = Console.Out;
+        var replies = new StringWriter();
+        Console.SetOut(replies);
+        try
+        {
+            MonoSingleton<HttpRequestControl>.instance.SendRequest(cmd, body, true);
+            Run("wait 2");
+        }
+        finally { Console.SetOut(stdout); }
+        return replies.ToString();
+    }
+
+    [Fact]
+    public void SignInsAndGiftsAreTakenOnce()
+    {
+        // 30-day sign-in: day 1's type_thirtydailySign reward (1000 gold); day 2 waits for tomorrow, on the page
+        // and on the server.
+        Run("click pageLobbyCtx.OnClick30DaySignIn", "wait 2");
+        string show = f.Player.Show();
+        Assert.Contains("label Page30DaySignIn/Total: 0天", show);
+        var before = Holdings();
+        foreach (string day in new[] { "0", "1" })
+            Run("click page30SignInCtx.SignInItems." + day + ".OnPressItemDown", "click page30SignInCtx.SignInItems." + day + ".OnPressItemUp",
+                "click page30SignInCtx.SignInItems." + day + ".OnClickItem", "wait 2");
+        Assert.Equal("1&1000", Gain(before, "sign-in"));
+        Run("click getRewardCtx.OnClickOK");
+        Assert.Contains("label Page30DaySignIn/Total: 1天", f.Player.Show());
+        Assert.Contains("\"infocode\":\"sign_already\"", Reply("8002", new Dictionary<string, object> { { "isGet", 1 } }));
+
+        // Online gift: the one of 0 minutes is taken, once; the others wait for their time online.
+        Run("click pageLobbyCtx.OnClickOnlineReward", "wait 2");
+        Assert.Equal(new[] { 0, 2, 2 }, new[] { Ctx.pageOnlineGiftCtx.Items.GetItem(0).State, Ctx.pageOnlineGiftCtx.Items.GetItem(1).State, Ctx.pageOnlineGiftCtx.Items.GetItem(2).State });
+        before = Holdings();
+        Run("click pageOnlineGiftCtx.Items.0.OnClickGet", "wait 2", "click getRewardCtx.OnClickOK");
+        Assert.Equal("1&500", Gain(before, "online gift"));
+        Assert.Equal(1, Ctx.pageOnlineGiftCtx.Items.GetItem(0).State);
+        Assert.Contains("\"infocode\":\"gift_already_got\"", Reply("8012", new Dictionary<string, object> { { "id", "1" }, { "isGet", 1 } }));
+        Assert.Contains("\"infocode\":\"online_time_not_enough\"", Reply("8012", new Dictionary<string, object> { { "id", "3" }, { "isGet", 1 } }));
+        Run("click pageOnlineGiftCtx.OnClickBack");
+
+        // Module-open reward: PageLucky's (open from level 1) is taken once; PagePvp's waits for level 10.
+        Run("click pageLobbyCtx.OnClickModuleOpen", "wait 2");
+        Assert.Equal("1", Ctx.pageModuleOpenRewardCtx.id);
+        before = Holdings();
+        Run("click pageModuleOpenRewardCtx.OnClickGet", "wait 2", "click getRewardCtx.OnClickOK");
+        Assert.Equal("2&50", Gain(before, "module reward"));
+        Assert.Contains("\"infocode\":\"reward_already_got\"", Reply("8013", new Dictionary<string, object> { { "id", "1" }, { "isGet", 1 } }));
+        Assert.Contains("\"infocode\":\"module_not_open\"", Reply("8013", new Dictionary<string, object> { { "id", "2" }, { "isGet", 1 } }));
+
+        // Level-up rewards (type_lv_up): level 1's is taken once; level 5's waits.
+        Run("click pageLobbyCtx.OnClickStaffLevelUp", "wait 2");
+        before = Holdings();
+        Run("click staffLevelUpContext.RewardList.0.OnClickGetStaffLevelUp", "wait 2", "click getRewardCtx.OnClickOK");
+        Assert.Equal("1&1000", Gain(before, "level-up reward"));
+        Assert.True(Ctx.staffLevelUpContext.RewardList.GetItem(0).GotReward);
+        Assert.True(Ctx.staffLevelUpContext.RewardList.GetItem(1).NoGetReward);
+        Assert.Contains("\"infocode\":\"level_not_enough\"", Reply("8909", new Dictionary<string, object> { { "id", "2" }, { "isGet", 1 } }));
+        Run("click staffLevelUpContext.OnClickClosePlane");
+
+        // Red envelope: day 1 of 8 keeps RedBagPercent of the day's diamonds spent, to be taken on the eighth day.
+        Run("click pageLobbyCtx.OnClickGetRedBag", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label PageGetRedBag/DistanceDay: 距离领取还有：[ffdf13]7天[-]", show);
+        Assert.Contains("label PageGetRedBag/Get/Label: 时间未到", show);
+        Assert.Contains("\"infocode\":\"red_bag_not_open\"", Reply("8910", new Dictionary<string, object> { { "isGet", 1 } }));
+    }
+
+    [Fact]
+    public void RetrievalIsBoughtBackAndThePointsStoreAsksForPoints()
+    {
+        // Each type_resourcerecover row can be bought back maxnumber times a day, at its cost each time.
+        Run("click pageLobbyCtx.OnClickResFind", "wait 2");
+        string show = f.Player.Show();
+        Assert.Contains("label PageResFind/ScrollView/Grid/000/RemainTimes: 剩余次数：3/3", show);
+        Assert.Contains("label PageResFind/AllCost: 25", show);
+        var before = Holdings();
+        Run("click pageResFindCtx.Items.0.OnClickOneFind", "wait 1", "click PageMsgBox/center/oneBtn/btn_ok", "wait 2");
+        Assert.Equal("1&2000", Gain(before, "one time back"));
+        Assert.Equal(before["diam"] - 5, Diam);
+        Assert.Contains("label PageResFind/ScrollView/Grid/000/RemainTimes: 剩余次数：2/3", f.Player.Show());
+        Run("click getRewardCtx.OnClickOK");
+
+        // Everything left at once: two more gold times and two potion times, 20 diamonds.
+        before = Holdings();
+        Run("click pageResFindCtx.OnClickGetAll", "wait 1", "click PageMsgBox/center/oneBtn/btn_ok", "wait 2", "click getRewardCtx.OnClickOK");
+        Assert.Equal(before["gold"] + 4000, Holdings()["gold"]);
+        Assert.Equal(before["121001"] + 4, Holdings()["121001"]);
+        Assert.Equal(before["diam"] - 20, Diam);
+        Assert.Equal("0", Ctx.pageResFindCtx.GetAllCostAmount);
+        Assert.Contains("\"infocode\":\"resfind_not_enough\"", Reply("8921", new Dictionary<string, object> { { "id", "1" }, { "batch", 0 } }));
+        Run("click pageResFindCtx.OnClickBack");
+
+        // The points store shows its type_store rows (dataTable 20) at their points; with no points a row is refused.
+        Run("click pageLobbyCtx.OnClickIntegralStore", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label PageIntegralStore/IntegralNum: 0", show);
+        Assert.Contains("label PageIntegralStore/ScrollView/Grid/000/Price: 10积分", show);
+        Assert.Equal(2, Ctx.pageIntegralStoreCtx.Items.Count);
+        Run("click pageIntegralStoreCtx.Items.0.ClickBuy", "wait 1");
+        before = Holdings();
+        Assert.Contains("\"infocode\":\"integral_not_enough\"", Reply("8908", new Dictionary<string, object> { { "item", Ctx.pageIntegralStoreCtx.Items.GetItem(0).id } }));
+        Assert.Equal(before["121001"], Holdings()["121001"]);
+
+        // The wishing pool: type_wishwell holds no grade, so the page opens with its time and no wish to make.
+        Run("click pageLobbyCtx.OnClickXuYuanChi", "wait 2");
+        Assert.Contains("label PageXuYuanChi/LastTime: 活动倒计时：", f.Player.Show());
+        Assert.False(Ctx.pageXuYuanChiCtx.CanXuYuan);
+    }
+}
