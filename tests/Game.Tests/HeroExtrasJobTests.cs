@@ -1,0 +1,198 @@
+using System;
+using System.IO;
+using System.Linq;
+using GamePlayer;
+using Xunit;
+
+// J12 talents, J10 skins, J11 fetters and the gallery, the rest of J9 (hero stones, the 30-day hero), as the player drives
+// the pages. The talent page opens at level 10 (type_module), so new players start at level 15.
+public sealed class HeroExtrasJobFixture : IDisposable
+{
+    public readonly ServerProcess Server = new ServerProcess("--init-level 15");
+    public readonly StringWriter Log = new StringWriter();
+    public readonly Player Player;
+
+    public HeroExtrasJobFixture() { Player = ServerProcess.ToLobby(Log); }
+
+    public void Dispose() { Server.Dispose(); }
+}
+
+[Collection("PlayerLoop")]
+public class HeroExtrasJobTests : IClassFixture<HeroExtrasJobFixture>
+{
+    readonly HeroExtrasJobFixture f;
+
+    public HeroExtrasJobTests(HeroExtrasJobFixture f) { this.f = f; }
+
+    void Run(params string[] lines) { foreach (string l in lines) Assert.True(f.Player.Execute(l), l); }
+
+    static string User(UserKey key) { return DataSingleton<UserMgr>.instance.GetValue(key); }
+
+    const string MsgBox = "CommonPageMgr Temp/PageMsgBox/center/";
+
+    [Fact]
+    public void TalentIsLearnedForItsPointsAndResetGivesThemBack()
+    {
+        // A reset potion (121999) from the gift code TALENT2026 (the server's settings).
+        Run("click summonerInforContext.ShowSummonerDetail", "wait 1", "click summonerDetailContext.GetFoodsByExchangeCode", "wait 1",
+            "type \"UI Root/Camera/MainPageMgr/PageExchangeCode/Input\" TALENT2026", "click exchangeCodeContext.SendExchangeCode", "wait 2",
+            "click getRewardCtx.OnClickOK", "wait 1", "click summonerInforContext.OnClickBack", "wait 1");
+        Assert.Equal(1, DataSingleton<UserMgr>.instance.GetItemCtn("121999"));
+        Run("click pageLobbyCtx.OnClickTalent", "wait 2", "click PageTalent/Tree/TreeRoot/1", "wait 1");
+        string show = f.Player.Show();
+        // type_constant init_talpot 3; type_talent 1 costs 1,1,2,2,3 by level.
+        Assert.Contains("label PageTalent/Points: 3", show);
+        Assert.Contains("label PageTalent/Detail/Lv: 0/5", show);
+        Run("click PageTalent/Detail/Learn", "wait 2", "click PageTalent/Detail/Learn", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label PageTalent/Points: 1", show);
+        Assert.Contains("label PageTalent/Detail/Lv: 2/5", show);
+        Assert.Equal(2, DataSingleton<UserTalentMgr>.instance.GetTalentLevel("1"));
+
+        // Level 3 costs 2 points: the page refuses with the game's tip and asks nothing.
+        Run("click PageTalent/Detail/Learn", "wait 0.5");
+        Assert.Contains("TextTip/Label: 天赋点不足", f.Player.Show());
+        Run("wait 2");
+        Assert.Equal("1", User(UserKey.talpot));
+        Assert.Equal(2, DataSingleton<UserTalentMgr>.instance.GetTalentLevel("1"));
+
+        // Reset for the one potion: the four points come back.
+        Run("click PageTalent/Reset", "wait 0.5");
+        Assert.Contains("label center/Msg: 是否重置天赋?\\n消耗遗忘药水1", f.Player.Show());
+        Run("click " + MsgBox + "oneBtn/btn_ok", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label PageTalent/Points: 3", show);
+        Assert.Contains("label PageTalent/Potions: 剩余遗忘药水：0", show);
+        Assert.Contains("label PageTalent/Detail/Lv: 0/5", show);
+        Assert.Equal(0, DataSingleton<UserTalentMgr>.instance.IdDataDic.Count);
+
+        // No potion left: the page's message, and nothing is sent.
+        Run("click PageTalent/Reset", "wait 0.5");
+        Assert.Contains("label center/Msg: 天赋药水不足", f.Player.Show());
+        Run("click " + MsgBox + "oneBtn/btn_ok", "click PageTalent/Back", "wait 1");
+        Assert.Equal("3", User(UserKey.talpot));
+    }
+    static string Shown(string show) { return show.Substring(show.IndexOf("pages shown:")).Split('\n')[0]; }
+
+    [Fact]
+    public void SkinIsMadeFromItsPiecesAndWornThenRefusedShortOfPieces()
+    {
+        Run("click pageLobbyCtx.OnClickHero", "wait 2", "click pageHeroCtx.OnClickShowSkin", "wait 1");
+        var skins = MonoSingleton<MainPageMgr>.instance.Context.pageHeroCtx.Skins;
+        // By order: hero 01's own skin 200101 (worn, state 1), then 200102 and 200103, which cost 10 and 20 pieces 127012
+        // (15 in init_items): state 5 can be made, 4 is short.
+        Assert.Equal("200101|200102|200103", string.Join("|", Enumerable.Range(0, skins.Count).Select(i => skins.GetItem(i).CID)));
+        Assert.Equal(1, skins.GetItem(0).State);
+        Assert.Equal(4, skins.GetItem(2).State);
+        Run("click PageHero/Skins/Grid/002/Make", "wait 0.5");
+        Assert.Contains("TextTip/Label: 皮肤碎片不足", f.Player.Show());
+        Run("wait 2");
+        Assert.Equal(15, DataSingleton<UserMgr>.instance.GetItemCtn("127012"));
+        Assert.False(DataSingleton<UserHeroSkinMgr>.instance.HaveSkin("200103"));
+
+        Assert.Equal(5, skins.GetItem(1).State);
+        Assert.Equal("15/10", skins.GetItem(1).ProgressDis);
+        Run("click PageHero/Skins/Grid/001/Make", "wait 2");
+        string show = f.Player.Show();
+        Assert.Contains("PageGetHero", Shown(show));
+        Assert.Contains("label PageGetHero/Name: 星辰战甲", show);
+        Run("click pageGetHeroCtx.OnClickMask", "wait 2");
+        Assert.Equal(5, DataSingleton<UserMgr>.instance.GetItemCtn("127012"));
+        Assert.Equal(2, skins.GetItem(1).State);
+
+        Run("click PageHero/Skins/Grid/001/Wear", "wait 2");
+        Assert.Equal(1, skins.GetItem(1).State);
+        Assert.NotEqual(1, skins.GetItem(0).State);
+        string hero = MonoSingleton<MainPageMgr>.instance.Context.pageHeroCtx.CurHeroId;
+        Assert.Equal("200102", DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hero, "skinId"));
+        Run("click summonerInforContext.OnClickBack", "wait 2");
+    }
+
+    [Fact]
+    public void GalleryShowsThePlayersHeroesAndSummonsOneForItsStones()
+    {
+        Run("click pageLobbyCtx.OnClickPicture", "wait 2");
+        string show = f.Player.Show();
+        var have = MonoSingleton<MainPageMgr>.instance.Context.pagePictureContext.HaveHeroCollection;
+        int roles = DataSingleton<UserRolesMgr>.instance.IdDataDic.Count;
+        // The player's heroes, and first hero 132 (101321), whose 10 stones (init_items) pay type_starlevel row 1.
+        Assert.Equal(roles + 1, have.Count);
+        Assert.Equal(1, have.GetItem(0).State);
+        Assert.Contains("label PagePicture/Heros/Have/000/Name: [ffffff]hero132[-]", show);
+        Assert.Contains("label PagePicture/Heros/Have/000/Stone: 10/10", show);
+
+        Run("click PagePicture/Heros/Have/000", "wait 3");
+        show = f.Player.Show();
+        Assert.Contains("label PageGetHero/Name: hero132", show);
+        Assert.Equal(roles + 1, DataSingleton<UserRolesMgr>.instance.IdDataDic.Count);
+        Assert.Equal(0, DataSingleton<UserMgr>.instance.GetItemCtn("122132"));
+        Run("click pageGetHeroCtx.OnClickMask", "wait 2");
+        // Held now: among the heroes with state 2, none left to summon.
+        var held = Enumerable.Range(0, have.Count).Select(i => have.GetItem(i)).ToList();
+        Assert.Contains(held, h => h.Hcid == "101321" && h.State == 2);
+        Assert.DoesNotContain(held, h => h.State == 1);
+        Run("click PagePicture/Back", "wait 1");
+    }
+    [Fact]
+    public void ThirtyDayHeroIsTakenOnItsDayThenRefusedTillTomorrow()
+    {
+        Run("click pageLobbyCtx.OnClick30GetHero", "wait 2");
+        string show = f.Player.Show();
+        // Nothing taken counts as day 1 (Page30GetHero.Init), so type_thirtydailySign day 2 shows: hero 131, 50 diamonds, 2 potions.
+        Assert.Contains("label Page30GetHero/Rewards/000/Name: [ffffff]hero131[-]", show);
+        int diam = DataSingleton<UserMgr>.instance.GetDiam(), potions = DataSingleton<UserMgr>.instance.GetItemCtn("121001");
+        Run("click Page30GetHero/Get", "wait 3");
+        show = f.Player.Show();
+        Assert.Contains("label PageGetHero/Name: hero131", show);
+        Assert.True(DataSingleton<UserRolesMgr>.instance.HaveHeroID("131"));
+        Assert.Equal(diam + 50, DataSingleton<UserMgr>.instance.GetDiam());
+        Assert.Equal(potions + 2, DataSingleton<UserMgr>.instance.GetItemCtn("121001"));
+        Assert.Equal("2", User(UserKey.fetchDays));
+        Run("click pageGetHeroCtx.OnClickMask", "wait 2", "click getRewardCtx.OnClickOK", "wait 1");
+        show = f.Player.Show();
+        // Day 3 next, after the day turns.
+        Assert.Contains("label Page30GetHero/Rewards/000/Name: [289eff]hero131魂石[-]", show);
+        Assert.Contains("后领取", show.Substring(show.IndexOf("label Page30GetHero/Wait: ")).Split('\n')[0]);
+
+        Run("click Page30GetHero/Get", "wait 0.5");
+        Assert.Contains("TextTip/Label: 今天已经领取了，明天再来吧！", f.Player.Show());
+        Run("wait 2");
+        Assert.Equal("2", User(UserKey.fetchDays));
+        Assert.Equal(diam + 50, DataSingleton<UserMgr>.instance.GetDiam());
+        Run("click rewardGetHeroContext.ClosePlane", "wait 1");
+    }
+    [Fact]
+    public void HeroStonesAreBoughtWithCommonStonesThenRefusedShortOfThemAndTheListRefreshes()
+    {
+        Run("click pageLobbyCtx.OnClickLucky", "wait 2", "click PageLucky/Convert", "wait 2");
+        string show = f.Player.Show();
+        var ctx = MonoSingleton<MainPageMgr>.instance.Context.pageConvertStoneCtx;
+        string stone = ctx.CurItem.CID;
+        int held = DataSingleton<UserMgr>.instance.GetItemCtn(stone), diam = DataSingleton<UserMgr>.instance.GetDiam();
+        // 30 common stones (122999, init_items) at type_constant exchange_stone_rate 5: six of the ten a day.
+        Assert.Equal(2, ctx.Items.Count);
+        Assert.Contains("label PageConvertStone/Common: 30", show);
+        Assert.Contains("label PageConvertStone/Cur/Cost: 消耗30通用魂石", show);
+        Assert.Contains("label PageConvertStone/Scroll/Grid/000/Left: 剩余数量:10", show);
+        Run("click PageConvertStone/Cur/Convert", "wait 0.5");
+        show = f.Player.Show();
+        Assert.Contains("TextTip/Label: 兑换成功！", show);
+        Assert.Contains("label PageConvertStone/Common: 0", show);
+        Assert.Contains("label PageConvertStone/Scroll/Grid/000/Left: 剩余数量:4", show);
+        Assert.Equal(held + 6, DataSingleton<UserMgr>.instance.GetItemCtn(stone));
+
+        // None left to pay with: the page's own tip, and nothing is sent.
+        Run("wait 2", "click PageConvertStone/Cur/Convert", "wait 0.5");
+        Assert.Contains("TextTip/Label: 通用魂石不足", f.Player.Show());
+        Run("wait 2");
+        Assert.Equal(held + 6, DataSingleton<UserMgr>.instance.GetItemCtn(stone));
+
+        // A refresh for hunshiExchangeRefreshCostDiam (20) diamonds: today's counts start again.
+        Run("click PageConvertStone/Refresh", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label PageConvertStone/Refresh/Label: 刷新(2)", show);
+        Assert.Contains("label PageConvertStone/Scroll/Grid/000/Left: 剩余数量:10", show);
+        Assert.Equal(diam - 20, DataSingleton<UserMgr>.instance.GetDiam());
+        Run("click PageConvertStone/Back", "wait 1", "click summonerInforContext.OnClickBack", "wait 2");
+    }
+}
