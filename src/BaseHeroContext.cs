@@ -345,7 +345,7 @@ public class BaseHeroContext : BaseUnitContext
         IsShowSkillInfo = false;
         if (!string.IsNullOrEmpty(ID))
         {
-            HeroModelName = DataSingleton<HeroSkinMgr>.instance.GetHeroSkinModel(ID);
+            HeroModelName = DataSingleton<HeroSkinMgr>.instance.GetHeroSkinModel(ID, true);
         }
         else
         {

@@ -170,7 +170,7 @@ public class HeroExtrasJobTests : IClassFixture<HeroExtrasJobFixture>
         string stone = ctx.CurItem.CID;
         int held = DataSingleton<UserMgr>.instance.GetItemCtn(stone), diam = DataSingleton<UserMgr>.instance.GetDiam();
         // 30 common stones (122999, init_items) at type_constant exchange_stone_rate 5: six of the ten a day.
-        Assert.Equal(2, ctx.Items.Count);
+        Assert.Equal(4, ctx.Items.Count); // heroes 001, 002, 131 and 132
         Assert.Contains("label PageConvertStone/Common: 30", show);
         Assert.Contains("label PageConvertStone/Cur/Cost: 消耗30通用魂石", show);
         Assert.Contains("label PageConvertStone/Scroll/Grid/000/Left: 剩余数量:10", show);
