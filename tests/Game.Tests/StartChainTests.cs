@@ -86,12 +86,20 @@ public sealed class ServerProcess : IDisposable
         return player;
     }
 
-    // The player's login lines; on a slow machine the lobby may take longer than the 20 seconds typed, so up to a minute more is waited.
+    // The player's login lines; the test waits a second at a time (up to 80) until the lobby has loaded, where the README types wait 20.
     public static void Login(Player player)
     {
-        foreach (string line in new[] { "click sysLoginOn", "wait 3", "click OnClickAgree", "click OnClickLogin", "wait 20" })
+        foreach (string line in new[] { "click sysLoginOn", "wait 3", "click OnClickAgree", "click OnClickLogin" })
             Assert.True(player.Execute(line), line);
-        for (int i = 0; i < 60 && !player.Show().Contains("pages shown: PageLobby"); i++) player.Execute("wait 1");
+        for (int i = 0; i < 80 && !(LobbyLoaded() && player.Show().Contains("pages shown: PageLobby")); i++)
+            player.Execute("wait 1");
+        player.Execute("wait 2");
+    }
+
+    static bool LobbyLoaded()
+    {
+        MainPageMgr lobby = UnityEngine.Object.FindObjectOfType<MainPageMgr>();
+        return lobby != null && lobby.isLoadOver;
     }
 }
 
