@@ -374,7 +374,7 @@ namespace GameServer
 			if (chests[stage - 1] == '1') return Info("reward_received");
 			var reward = new Dictionary<string, object>();
 			foreach (string pair in T["guildqfjd"].Get(level, "reward" + stage).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
-				Give(p, pair.Split('&')[0], Int(pair.Split('&')[1]), reward);
+				GiveItem(p, pair.Split('&')[0], Int(pair.Split('&')[1]), reward);
 			chests[stage - 1] = '1';
 			prayChests[p.Uid] = new string(chests);
 			return Ok(Obj("reward", reward, "rewardProgress", prayChests[p.Uid]));
@@ -477,7 +477,7 @@ namespace GameServer
 				"receiveAmount", amount, "receiveTime", DateTime.Now.ToString("HH:mm")));
 			if (parts <= 1) bag["totalTime"] = DateTime.Now.ToString("HH:mm");
 			var data = new Dictionary<string, object>();
-			Give(p, reward[0], amount, data);
+			GiveItem(p, reward[0], amount, data);
 			return Ok(data);
 		}
 
@@ -550,7 +550,7 @@ namespace GameServer
 			WishRecords(to.Uid).Add(Obj("time", now, "ssId", ss, "tName", p.Str("nickname"), "type", "2"));
 			var rewards = new Dictionary<string, object>();
 			string[] reward = Reward(T.Constant("soul_pray_donate_reward", string.Empty));
-			Give(p, reward[0], Int(reward[1]), rewards);
+			GiveItem(p, reward[0], Int(reward[1]), rewards);
 			return Ok(Obj("mItem", MiniJSON.Json.Serialize(p.Items), "tPrayInfo", Obj("uid", to.Uid, "progress", w["progress"], "ssId", ss), "rewards", rewards));
 		}
 

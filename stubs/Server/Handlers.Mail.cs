@@ -97,7 +97,7 @@ namespace GameServer
 				foreach (object o in (List<object>)MiniJSON.Json.Deserialize(m["annex"].ToString()))
 				{
 					var a = (Dictionary<string, object>)o;
-					Give(p, a["type"].ToString(), Convert.ToInt32(a["num"]), data);
+					GiveItem(p, a["type"].ToString(), Convert.ToInt32(a["num"]), data);
 				}
 				Mails(p).Remove(m);
 				del.Add(m["id"]);
@@ -117,24 +117,6 @@ namespace GameServer
 			if (m == null) return Info("mail_not_exist");
 			Mails(r.Player).Remove(m);
 			return Ok(Obj("delId", m["id"], "unreadEmailNum", Unread(r.Player)));
-		}
-
-		// Adds num of a data id to the record: a type_resources row names its user field (gold, diam, exp...), anything
-		// else is an item in res. changed gets the new totals, as the client's reward replies carry them.
-		void Give(Player p, string id, int num, Dictionary<string, object> changed)
-		{
-			string field = T["resources"].Get(id, "userField");
-			if (field.Length > 0 && p.User.ContainsKey(field))
-			{
-				p.Set(field, p.Num(field) + num);
-				changed[field] = p.Num(field);
-				return;
-			}
-			int have;
-			p.Items.TryGetValue(id, out have);
-			p.Items[id] = have + num;
-			var res = changed.ContainsKey("res") ? (Dictionary<string, object>)changed["res"] : (Dictionary<string, object>)(changed["res"] = new Dictionary<string, object>());
-			res[id] = p.Items[id];
 		}
 	}
 }

@@ -121,7 +121,7 @@ namespace GameServer
 			foreach (string pair in T["task"].Get(id, "rewards", "0").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
 			{
 				string[] kv = pair.Split('&');
-				if (kv.Length == 2) Give(p, kv[0], int.Parse(kv[1]), data);
+				if (kv.Length == 2) GiveItem(p, kv[0], int.Parse(kv[1]), data);
 			}
 			Achieved(p).Add(id);
 			var next = new List<object>();
@@ -267,7 +267,7 @@ namespace GameServer
 			}
 			var rewards = new Dictionary<string, object>();
 			string[] kv = T["bountyTask"].Get(cid, "rewards").Split('&');
-			if (kv.Length == 2) Give(p, kv[0], int.Parse(kv[1]), rewards);
+			if (kv.Length == 2) GiveItem(p, kv[0], int.Parse(kv[1]), rewards);
 			var roles = new Dictionary<string, object>();
 			foreach (string hid in task["heros"].ToString().Split(','))
 			{
@@ -301,7 +301,7 @@ namespace GameServer
 			foreach (string pair in T["dailyActivity"].Get("100" + i, "bountyRewards").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
 			{
 				string[] kv = pair.Split('&');
-				if (kv.Length == 2) Give(p, kv[0], int.Parse(kv[1]), rewards);
+				if (kv.Length == 2) GiveItem(p, kv[0], int.Parse(kv[1]), rewards);
 			}
 			b.Fetch[i - 1] = '2';
 			return Ok(Obj("rewards", rewards, "fetchState", new string(b.Fetch)));
@@ -397,7 +397,7 @@ namespace GameServer
 			foreach (string pair in T["friendprize"].Get(id, "reward").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
 			{
 				string[] kv = pair.Split('&');
-				if (kv.Length == 2) Give(p, kv[0], int.Parse(kv[1]), rewards);
+				if (kv.Length == 2) GiveItem(p, kv[0], int.Parse(kv[1]), rewards);
 			}
 			int got;
 			invitesTaken[p.Uid].TryGetValue(id, out got);

@@ -102,7 +102,7 @@ namespace GameServer
 			foreach (string pair in T["dailyTask"].Get(id, "rewards", "0").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
 			{
 				string[] kv = pair.Split('&');
-				if (kv.Length == 2) Give(p, kv[0], int.Parse(kv[1]), data);
+				if (kv.Length == 2) GiveItem(p, kv[0], int.Parse(kv[1]), data);
 			}
 			Today(p).Claimed.Add(id);
 			var reply = Ok(data);
