@@ -19,7 +19,7 @@ namespace GamePlayer
         readonly Stopwatch clock = Stopwatch.StartNew();
         double frameDue;
         public bool quit;
-        /// <summary>Frames keep pace with the wall clock (30 a second); false runs them back to back.</summary>
+        /// <summary>Frames keep pace with the wall clock (30 a second); false runs them back to back, each after the requests sent so far are answered.</summary>
         public bool realTime = true;
 
         public Player(TextWriter output) { this.output = output; }
@@ -214,6 +214,7 @@ namespace GamePlayer
         // ---- frames ----
         public void Frame()
         {
+            for (int i = 0; !realTime && WWW.inFlight > 0 && i < 1000; i++) System.Threading.Thread.Sleep(10);
             PlayerLoop.RunFrame(FrameSeconds);
             frameDue += FrameSeconds;
             if (!realTime) return;

@@ -13,7 +13,7 @@ public sealed class BattleJobFixture : IDisposable
     public readonly Player Player;
 
     // The fight's frames run back to back: the game's clock still counts them, the test waits less.
-    public BattleJobFixture() { Player = ServerProcess.ToLobby(Log); Player.realTime = false; }
+    public BattleJobFixture() { Player = ServerProcess.ToLobby(Log); }
 
     public void Dispose() { Server.Dispose(); }
 }

@@ -80,7 +80,7 @@ public sealed class ServerProcess : IDisposable
     // A new user typed through the start chain to the lobby, as a player would.
     public static Player ToLobby(StringWriter log)
     {
-        var player = new Player(log);
+        var player = new Player(log) { realTime = false };
         player.Start("chain" + Guid.NewGuid().ToString("N").Substring(0, 8));
         Login(player);
         return player;
@@ -114,7 +114,7 @@ public class StartChainTests : IDisposable
     public void NewUserReachesTheLobby()
     {
         var log = new StringWriter();
-        var player = new Player(log);
+        var player = new Player(log) { realTime = false };
         player.Start("chain" + Guid.NewGuid().ToString("N").Substring(0, 8));
         Assert.Contains("page UI Root/FirstLoadingUI (LoginContext)", player.Show());
         ServerProcess.Login(player);

@@ -14,12 +14,17 @@ namespace UnityEngine
         byte[] result;
         string failure;
         AudioClip clip;
+        static int s_InFlight;
+
+        /// <summary>Requests not answered yet (a player that runs frames back to back waits for them).</summary>
+        public static int inFlight { get { return s_InFlight; } }
 
         public WWW(string url) : this(url, null) { }
 
         public WWW(string url, byte[] postData)
         {
             this.url = url;
+            Interlocked.Increment(ref s_InFlight);
             ThreadPool.QueueUserWorkItem(_ => Fetch(postData));
         }
 
@@ -64,6 +69,7 @@ namespace UnityEngine
             finally
             {
                 done = true;
+                Interlocked.Decrement(ref s_InFlight);
             }
         }
 
