@@ -1,0 +1,32 @@
+using System;
+using System.IO;
+using GamePlayer;
+using Xunit;
+
+// J2: the second of the stand-in's two servers is chosen by hand on the login screen and logged into.
+[Collection("PlayerLoop")]
+public class ServerChoiceJobTests : IDisposable
+{
+    readonly ServerProcess server = new ServerProcess("--servers 2");
+
+    public void Dispose() { server.Dispose(); }
+
+    [Fact]
+    public void SecondServerIsChosenByHandAndLoggedInto()
+    {
+        var player = new Player(new StringWriter()) { realTime = false };
+        player.Start("pick" + Guid.NewGuid().ToString("N").Substring(0, 8));
+        foreach (string line in new[] { "click sysLoginOn", "wait 3", "click OnClickAgree", "click OnClickSelectServicePage", "wait 2" })
+            Assert.True(player.Execute(line), line);
+        string show = player.Show();
+        Assert.Contains("label Login/ServiceName: Local 1", show);
+        Assert.Contains("list Mine/Scroll/Hot (RecommendServices): 2 items", show);
+        Assert.True(player.Execute("click PageSelectService/Mine/Scroll/Hot/001"));
+        Assert.Contains("label Login/ServiceName: Local 2", player.Show());
+        Assert.DoesNotContain("pages shown: PageSelectService", player.Show());
+        Assert.True(player.Execute("click OnClickLogin"));
+        for (int i = 0; i < 80 && !player.Show().Contains("pages shown: PageLobby"); i++) player.Execute("wait 1");
+        Assert.Contains("pages shown: PageLobby", player.Show());
+        Assert.Equal("2", MonoSingleton<ServiceManager>.instance.currentServiceData.id);
+    }
+}
