@@ -44,6 +44,8 @@ namespace GamePlayer
             Application.sceneLoader = LoadScene;
             Application.quitHandler = () => quit = true;
             Application.LoadLevel("FanChenmi");
+            // The QQ / WeChat sign-in (YingYongBao stand-in) answers with the same account.
+            MonoSingleton<YingYongBao.YingYongBaoManager>.instance.account = account;
             Frames(1f);
         }
 

@@ -19,8 +19,15 @@ namespace GameServer
 				if (login == null) return Err("login_failure");
 				var l = new Request { Body = login };
 				platformId = l.Str("platformId");
-				if (platformId.Length == 0 || l.Str("sign") != store.Sign(platformId, l.Str("time"))) return Err("login_failure");
-				Account a = store.FindByPlatform(platformId);
+				Account a;
+				if (platformId.Length == 0 && l.Str("openId").Length > 0 && l.Str("openKey").Length > 0)
+				{
+					// QQ / WeChat (LoginControl.LoginGame): the sign-in service's openId, an account of its own per platform.
+					platformId = l.Str("pf") + ":" + l.Str("openId");
+					a = store.FindByPlatform(platformId) ?? store.AddAccount(platformId, string.Empty, true);
+				}
+				else if (platformId.Length == 0 || l.Str("sign") != store.Sign(platformId, l.Str("time"))) return Err("login_failure");
+				else a = store.FindByPlatform(platformId);
 				if (a == null) return Err("login_failure");
 				if (login.ContainsKey("password") && !a.Sdk && a.Password != l.Str("password")) return Err("password_error");
 			}

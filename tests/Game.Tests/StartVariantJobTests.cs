@@ -30,3 +30,30 @@ public class ServerChoiceJobTests : IDisposable
         Assert.Equal("2", MonoSingleton<ServiceManager>.instance.currentServiceData.id);
     }
 }
+
+// J2: the QQ button signs in through the YingYongBao stand-in; the server keeps that sign-in as an account of its own.
+[Collection("PlayerLoop")]
+public class QQSignInJobTests : IDisposable
+{
+    readonly ServerProcess server = new ServerProcess();
+
+    public void Dispose() { server.Dispose(); }
+
+    [Fact]
+    public void QQSignInReachesTheLobbyUnderItsOwnAccount()
+    {
+        var player = new Player(new StringWriter()) { realTime = false };
+        string account = "qq" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        player.Start(account);
+        foreach (string line in new[] { "click OnClickAgree", "click OnQQClickListener", "wait 2" })
+            Assert.True(player.Execute(line), line);
+        // The QQ sign-in's answer is what 1001 sends (once in the lobby, the game signs in to its own SDK as well).
+        var login = (System.Collections.Generic.Dictionary<string, object>)MiniJSON.Json.Deserialize(MonoSingleton<FirstInitData>.instance.sdkLoginData);
+        Assert.Equal("QQ", login["pf"]);
+        Assert.Equal(account, login["openId"]);
+        Assert.True(player.Execute("click OnClickLogin"));
+        for (int i = 0; i < 80 && !player.Show().Contains("pages shown: PageLobby"); i++) player.Execute("wait 1");
+        Assert.Contains("pages shown: PageLobby", player.Show());
+        Assert.False(string.IsNullOrEmpty(DataSingleton<UserMgr>.instance.GetValue("uid")));
+    }
+}
