@@ -163,6 +163,10 @@ namespace GameServer
 				"friendList", FriendList(p),
 				"friendRequestList", RequestList(p),
 				"recommendFriendList", RecommendList(p, 0));
+			var broadcasts = new List<object>();
+			foreach (string text in settings.Broadcasts)
+				broadcasts.Add(Obj("id", broadcasts.Count + 1, "level", 0, "content", text, "rangeTime", 0, "startTime", Store.Now(), "repeat", 1));
+			data["broadCastInfos"] = broadcasts;
 			return Ok(data);
 		}
 

@@ -26,6 +26,8 @@ namespace GameServer
 		public int InitLevel = 1;
 		public long StartTime = Store.Now();
 		public readonly List<ServerEntry> Servers = new List<ServerEntry>();
+		// Broadcasts (--broadcast TEXT, repeatable): sent with the loading packet (1020), shown once in the lobby's ticker.
+		public readonly List<string> Broadcasts = new List<string>();
 		// Gift codes (PageExchangeCode, 2030): code -> reward "id&amount|..." (type_resources ids or items), each used once per player.
 		public readonly Dictionary<string, string> GiftCodes = new Dictionary<string, string> { { "WELCOME2026", "2&200|1&1000" }, { "STORE2026", "4&10500|14&1000|10&1000" }, { "TALENT2026", "121999&1" } };
 
@@ -78,7 +80,7 @@ namespace GameServer
 
 	public static class Program
 	{
-		// Server.exe [--http 8080] [--socket 8081] [--config DIR] [--cfg 1] [--min-client 0] [--servers N] [--init-level 1]
+		// Server.exe [--http 8080] [--socket 8081] [--config DIR] [--cfg 1] [--min-client 0] [--servers N] [--init-level 1] [--broadcast TEXT]
 		public static int Main(string[] args)
 		{
 			var s = new Settings();
@@ -96,6 +98,7 @@ namespace GameServer
 					case "--min-client": s.MinClientVersion = v; break;
 					case "--servers": servers = int.Parse(v); break;
 					case "--init-level": s.InitLevel = int.Parse(v); break;
+					case "--broadcast": s.Broadcasts.Add(v); break;
 					default: Console.Error.WriteLine("unknown option " + args[i]); return 2;
 				}
 			}

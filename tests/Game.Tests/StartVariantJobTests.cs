@@ -57,3 +57,23 @@ public class QQSignInJobTests : IDisposable
         Assert.False(string.IsNullOrEmpty(DataSingleton<UserMgr>.instance.GetValue("uid")));
     }
 }
+
+// J3: a broadcast the server was started with comes in the loading packet (1020) and runs across the lobby's ticker once.
+[Collection("PlayerLoop")]
+public class BroadcastJobTests : IDisposable
+{
+    readonly ServerProcess server = new ServerProcess("--broadcast \"Maintenance at noon\"");
+
+    public void Dispose() { server.Dispose(); }
+
+    [Fact]
+    public void ServerBroadcastRunsAcrossTheLobbyTickerOnce()
+    {
+        Player player = ServerProcess.ToLobby(new StringWriter());
+        const string ticker = "label CommonPageMgr Temp/PageNotice/Ticker/Item[1]: Maintenance at noon";
+        int seen = 0;
+        for (int i = 0; i < 40; i++, player.Execute("wait 0.5")) if (player.Show().Contains(ticker)) seen++;
+        Assert.InRange(seen, 1, 30);
+        Assert.DoesNotContain(ticker, player.Show());
+    }
+}
