@@ -77,3 +77,39 @@ public class BroadcastJobTests : IDisposable
         Assert.DoesNotContain(ticker, player.Show());
     }
 }
+
+// J3: a module that opens at the player's level once a stage is cleared (type_module 34: level 6, stage 1-2) pops up after
+// that stage's first win, and the settlement goes on when it is closed.
+[Collection("PlayerLoop")]
+public class ModulePopJobTests : IDisposable
+{
+    readonly ServerProcess server = new ServerProcess("--init-level 6");
+
+    public void Dispose() { server.Dispose(); }
+
+    [Fact]
+    public void ModuleOpenedByAFirstWinAtItsLevelPopsUp()
+    {
+        Player player = ServerProcess.ToLobby(new StringWriter());
+        Func<string, int, string> waitFor = (text, seconds) =>
+        {
+            for (int i = 0; i < seconds && !player.Show().Contains(text); i++) player.Execute("wait 1");
+            Assert.Contains(text, player.Show());
+            return player.Show();
+        };
+        foreach (string line in new[] { "click page30SignInCtx.OnClickBack", "click pageLobbyCtx.OnClickMission", "wait 5",
+            "click missionMap(Clone)/1_2", "wait 1", "click pageMissionInfoCtx.OnClickFight" })
+            Assert.True(player.Execute(line), line);
+        waitFor("page UI Root (2D)/Camera/UI_fight (UIFightContext)", 20);
+        Assert.True(player.Execute("click ClickAutoFightBtn"));
+        Assert.True(player.Execute("click OnClickAddRate"));
+        waitFor("SettlementBigStar1 = star", 90);
+        Assert.True(player.Execute("click ComeInSettlementExp"));
+        string show = waitFor("pages shown: PagePopNewModule", 10);
+        Assert.Contains("Icon = module_34", show);
+        Assert.True(player.Execute("click PagePopNewModule/Mask"));
+        Assert.DoesNotContain("pages shown: PagePopNewModule", player.Show());
+        Assert.True(player.Execute("click BackMainGUI"));
+        waitFor("pages shown: PageLobby, PageSummonerInformation, PageMission", 30);
+    }
+}
