@@ -33,6 +33,7 @@ namespace GamePlayer
             { "MainGUI", MainGUI },
             { "scene_1_1", Terrain },
             { "scene_1_2", Terrain },
+            { "Level1.0", () => Level("xiaoguaiId&1") },
             { "Level1.1", () => Level("xiaoguaiId&1", "xiaoguaiId&2") },
             { "Level1.2", () => Level("xiaoguaiId&1", "xiaoguaiId&2", "bossId&1") },
         };

@@ -187,12 +187,9 @@ namespace GameServer
 		[Cmd("2003")]
 		object Equips(Request r) { return Ok(new List<object>(r.Player.Equips)); }
 
-		// 2045 -> GetUserMissionInfo (mission records); 2047 -> GetUserMissionChapterReward (chapter star rewards)
+		// 2045 -> GetUserMissionInfo (mission records); 2047 is Handlers.Mission.cs's
 		[Cmd("2045")]
 		object Missions(Request r) { return Ok(new List<object>(r.Player.Ckpot)); }
-
-		[Cmd("2047")]
-		object ChapterRewards(Request r) { return Ok(new List<object>()); }
 
 		// 2064 -> GetAllHeroSkinData (the player's hero skins)
 		[Cmd("2064")]
