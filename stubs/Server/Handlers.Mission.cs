@@ -77,11 +77,9 @@ namespace GameServer
 			int tickets;
 			p.Items.TryGetValue("121998", out tickets);
 			tickets = Math.Min(tickets, n);
-			long diam = (long)(n - tickets) * T.ConstantInt("pve_sweep_diam_cost", 1);
-			if (p.Num("diam") < diam) return Info("diam_not_enough");
 			var totals = new Dictionary<string, object>();
+			if (!Pay(p, "2&" + (n - tickets) * T.ConstantInt("pve_sweep_diam_cost", 1), totals)) return Info("diam_not_enough");
 			p.Set("power", p.Num("power") - cost);
-			if (diam > 0) GiveItem(p, "2", (int)-diam, totals);
 			if (tickets > 0) GiveItem(p, "121998", -tickets, totals);
 			ckpot["count"] = Convert.ToInt32(ckpot["count"]) + n;
 			var every = new List<object>();
@@ -117,8 +115,7 @@ namespace GameServer
 			int resets = Convert.ToInt32(ckpot["resetCount"]);
 			if (resets >= VipLimit(p, "jyMission")) return Info("reset_count_limit");
 			int cost = BuyRows(resets, 1, "eliteResetCost");
-			if (cost < 0 || p.Num("diam") < cost) return Info("diam_not_enough");
-			GiveItem(p, "2", -cost, new Dictionary<string, object>());
+			if (cost < 0 || !Pay(p, "2&" + cost, new Dictionary<string, object>())) return Info("diam_not_enough");
 			ckpot["resetCount"] = resets + 1;
 			ckpot["count"] = 0;
 			return Ok(Obj("diam", p.Num("diam"), "info", ckpot));
