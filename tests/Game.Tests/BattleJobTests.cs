@@ -28,14 +28,16 @@ public class BattleJobTests : IClassFixture<BattleJobFixture>
 
     void Run(params string[] lines) { foreach (string l in lines) Assert.True(f.Player.Execute(l), l); }
 
+    string WaitFor(string text, int seconds) { return WaitFor(f.Player, text, seconds); }
+
     // Waits a second at a time, up to the given seconds of the game's clock, until the player shows the text.
-    string WaitFor(string text, int seconds)
+    internal static string WaitFor(Player player, string text, int seconds)
     {
-        string show = f.Player.Show();
+        string show = player.Show();
         for (int i = 0; i < seconds && !show.Contains(text); i++)
         {
-            Run("wait 1");
-            show = f.Player.Show();
+            Assert.True(player.Execute("wait 1"));
+            show = player.Show();
         }
         Assert.Contains(text, show);
         return show;

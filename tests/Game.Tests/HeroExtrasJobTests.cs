@@ -161,6 +161,69 @@ public class HeroExtrasJobTests : IClassFixture<HeroExtrasJobFixture>
         Assert.Equal(diam + 50, DataSingleton<UserMgr>.instance.GetDiam());
         Run("click rewardGetHeroContext.ClosePlane", "wait 1");
     }
+
+    string WaitFor(string text, int seconds) { return BattleJobTests.WaitFor(f.Player, text, seconds); }
+
+    static BaseHeroFeterContext Fetter(int slot) { return MonoSingleton<MainPageMgr>.instance.Context.baseHeroFetersContext.FeterHeroList.GetItem(slot); }
+
+    static bool Locked() { return ((PageFetersAttri)MonoSingleton<MainPageMgr>.instance.pageFetersAttri).lockUI.activeSelf; }
+
+    [Fact]
+    public void FetterHeroIsCalledForItsStonesOnceStageOneTwoIsWon()
+    {
+        int exceptions = UnityEngine.PlayerLoop.exceptionCount;
+        // Module 34 opens once 1-2 is won: till then the hero's fetters show under the lock, with type_moduleOpen_rewards 18's tip.
+        Run("click pageLobbyCtx.OnClickHero", "wait 2", "click pageHeroCtx.OnClickFetters", "wait 1");
+        Assert.True(Locked());
+        Assert.Contains("label PageFetersAttri/Lock/Tip: 通关1-2开启羁绊", f.Player.Show());
+        Run("click CommonPageMgr Temp/Mask", "wait 1", "click summonerInforContext.OnClickBack", "wait 2");
+
+        // 1-2 won by the auto fight from the stage map (1-1 is won at the start).
+        Run("click page30SignInCtx.OnClickBack", "wait 1", "click pageLobbyCtx.OnClickMission", "wait 5",
+            "click missionMap(Clone)/1_2", "wait 1", "click pageMissionInfoCtx.OnClickFight");
+        WaitFor("page UI Root (2D)/Camera/UI_fight (UIFightContext)", 20);
+        for (int i = 0; i < 3 && !MonoSingleton<ControlAutoFight>.instance.IsAutoToFight; i++) Run("click ClickAutoFightBtn");
+        if (!f.Player.Show().Contains("AddRate = button_speed_open")) Run("click OnClickAddRate");
+        WaitFor("SettlementBigStar1 = star", 90);
+        Run("click ComeInSettlementExp", "wait 3", "click BackMainGUI");
+        WaitFor("pages shown: PageLobby, PageSummonerInformation, PageMission", 30);
+        Assert.True(DataSingleton<UserMgr>.instance.GetMissionInfo("10102").hasWin);
+        Run("click pageMissionCtx.OnClickBack", "wait 3");
+
+        // Hero 01's fetters (type_fetters 001): slot 3 is hero 133, not held, with none of the 10 stones its summon takes
+        // (type_starlevel 1): the page offers where to get them, and no call.
+        Run("click pageLobbyCtx.OnClickHero", "wait 2", "click pageHeroCtx.OnClickFetters", "wait 1");
+        Assert.False(Locked());
+        Assert.Equal("101331", Fetter(2).CID);
+        Assert.Equal("0/10", Fetter(2).StoneText);
+        Assert.True(Fetter(2).CanGet);
+        Assert.False(Fetter(2).CanCall);
+        Run("click PageFetersAttri/Grid/002/Call", "wait 2");
+        Assert.Contains("error: PageFetersAttri/Grid/002/Call is not touchable", f.Log.ToString());
+        Assert.False(DataSingleton<UserRolesMgr>.instance.HaveHeroID("133"));
+        Run("click CommonPageMgr Temp/Mask", "wait 1", "click summonerInforContext.OnClickBack", "wait 2");
+
+        // Ten stones from the gift code FETTER2026 (the server's settings): the call summons hero 133 for them (6000).
+        Run("click summonerInforContext.ShowSummonerDetail", "wait 1", "click summonerDetailContext.GetFoodsByExchangeCode", "wait 1",
+            "type \"UI Root/Camera/MainPageMgr/PageExchangeCode/Input\" FETTER2026", "click exchangeCodeContext.SendExchangeCode", "wait 2",
+            "click getRewardCtx.OnClickOK", "wait 1", "click summonerInforContext.OnClickBack", "wait 1");
+        Run("click pageLobbyCtx.OnClickHero", "wait 2", "click pageHeroCtx.OnClickFetters", "wait 1");
+        Assert.Equal("10/10", Fetter(2).StoneText);
+        Assert.True(Fetter(2).CanCall);
+        Run("click PageFetersAttri/Grid/002/Call", "wait 3");
+        Assert.Contains("label PageGetHero/Name: hero133", f.Player.Show());
+        Assert.True(DataSingleton<UserRolesMgr>.instance.HaveHeroID("133"));
+        Assert.Equal(0, DataSingleton<UserMgr>.instance.GetItemCtn("122133"));
+        Run("click pageGetHeroCtx.OnClickMask", "wait 2", "click CommonPageMgr Temp/Mask", "wait 1");
+
+        // Held now, the fetter counts at its star, and nothing is left to call.
+        Run("click pageHeroCtx.OnClickFetters", "wait 1");
+        Assert.True(Fetter(2).IsHave);
+        Assert.False(Fetter(2).CanCall);
+        Run("click CommonPageMgr Temp/Mask", "wait 1", "click summonerInforContext.OnClickBack", "wait 2");
+        Assert.Equal(exceptions, UnityEngine.PlayerLoop.exceptionCount);
+    }
+
     [Fact]
     public void HeroStonesAreBoughtWithCommonStonesThenRefusedShortOfThemAndTheListRefreshes()
     {
@@ -170,7 +233,7 @@ public class HeroExtrasJobTests : IClassFixture<HeroExtrasJobFixture>
         string stone = ctx.CurItem.CID;
         int held = DataSingleton<UserMgr>.instance.GetItemCtn(stone), diam = DataSingleton<UserMgr>.instance.GetDiam();
         // 30 common stones (122999, init_items) at type_constant exchange_stone_rate 5: six of the ten a day.
-        Assert.Equal(4, ctx.Items.Count); // heroes 001, 002, 131 and 132
+        Assert.Equal(5, ctx.Items.Count); // heroes 001, 002, 131, 132 and 133
         Assert.Contains("label PageConvertStone/Common: 30", show);
         Assert.Contains("label PageConvertStone/Cur/Cost: 消耗30通用魂石", show);
         Assert.Contains("label PageConvertStone/Scroll/Grid/000/Left: 剩余数量:10", show);
