@@ -1,6 +1,7 @@
 // Stand-in for the game server: the diamond shop's orders (8887, 8898, 8998, 8899), the VIP packages (8008) and the
-// pay-activity page's list (8000), sign-in (8001), level gifts (8003) and fight-value rewards (8009). Billing is not rebuilt: no payment service
-// ever reports an order paid here, so an order ends unpaid and gives nothing.
+// pay-activity page's list (8000), sign-in (8001), level gifts (8003) and fight-value rewards (8009). Billing is not rebuilt: an
+// order is paid only by the payment service's notice, which the SDK stand-in sends only when a test sets it paid; else it
+// ends unpaid and gives nothing.
 using System.Collections.Generic;
 
 namespace GameServer
@@ -10,7 +11,7 @@ namespace GameServer
 		class Order
 		{
 			public string Id, ProductId;
-			public bool Open = true;
+			public bool Open = true, Paid;
 		}
 
 		readonly Dictionary<Player, List<Order>> orders = new Dictionary<Player, List<Order>>();
@@ -22,9 +23,37 @@ namespace GameServer
 			return orders[p];
 		}
 
-		// 8887 -> HttpCallBack.GetUserIAPData: the player's paid purchases (UserIAPMgr); none is ever paid.
+		// The paid purchases of each player, one row a product (UserIAPMgr: cid, effictive, lastBuyDate, buyCount, expiryDate).
+		readonly Dictionary<Player, List<Dictionary<string, object>>> purchases = new Dictionary<Player, List<Dictionary<string, object>>>();
+
+		List<Dictionary<string, object>> PurchasesOf(Player p)
+		{
+			if (!purchases.ContainsKey(p)) purchases[p] = new List<Dictionary<string, object>>();
+			return purchases[p];
+		}
+
+		// 8887 -> HttpCallBack.GetUserIAPData: the player's paid purchases (UserIAPMgr).
 		[Cmd("8887")]
-		object Purchases(Request r) { return Ok(new List<object>()); }
+		object Purchases(Request r) { return Ok(new List<object>(PurchasesOf(r.Player))); }
+
+		// The payment service's notice (/pay/notify, "orderId=..&amount=.."): an open order is paid when the amount is its
+		// type_iap price.
+		public string PaymentNotice(string body)
+		{
+			var form = new Dictionary<string, string>();
+			foreach (string pair in body.Split('&'))
+				if (pair.IndexOf('=') > 0) form[pair.Substring(0, pair.IndexOf('='))] = System.Uri.UnescapeDataString(pair.Substring(pair.IndexOf('=') + 1));
+			lock (store.Lock)
+				foreach (var list in orders)
+					foreach (Order o in list.Value)
+						if (form.ContainsKey("orderId") && o.Id == form["orderId"] && o.Open && form.ContainsKey("amount") && T["iap"].Get(o.ProductId, "price") == form["amount"])
+						{
+							o.Paid = true;
+							Log.Write("pay notice: order " + o.Id + " paid");
+							return "success";
+						}
+			return "fail";
+		}
 
 		// 8898 {productId} -> HttpCallBack.RequestOrderId: a new order for a type_iap row, which the client hands to
 		// the payment SDK.
@@ -49,16 +78,36 @@ namespace GameServer
 			return Ok(Obj("havOld", "0"));
 		}
 
-		// 8899 {orderId, opcode} -> HttpCallBack.RequestIapResult: the order's result. The payment service never
-		// reports it paid, so the order closes unpaid and is refused with the client's own "purchase failed" text.
+		// 8899 {orderId, opcode} -> HttpCallBack.RequestIapResult: the order's result. Unpaid, the order closes and is refused
+		// with the client's own "purchase failed" text; paid, it closes giving type_iap's diamonds (and firstGet on the product's
+		// first buy) and its vipExp to the recharge (the VIP level).
 		[Cmd("8899")]
 		object OrderResult(Request r)
 		{
-			foreach (Order o in OrdersOf(r.Player))
+			Player p = r.Player;
+			foreach (Order o in OrdersOf(p))
 				if (o.Id == r.Str("orderId") && o.Open)
 				{
 					o.Open = false;
-					Log.Write("8899: uid " + r.Player.Uid + " order " + o.Id + " closed unpaid");
+					if (!o.Paid)
+					{
+						Log.Write("8899: uid " + p.Uid + " order " + o.Id + " closed unpaid");
+						break;
+					}
+					var bought = PurchasesOf(p).Find(row => row["cid"].ToString() == o.ProductId);
+					bool firstPay = p.Num("recharge") == 0;
+					var rewards = new Dictionary<string, object>();
+					GiveItem(p, "2", Int(T["iap"].Get(o.ProductId, "diamond", "0")) + (bought == null ? Int(T["iap"].Get(o.ProductId, "firstGet", "0")) : 0), rewards);
+					p.Set("recharge", p.Num("recharge") + Int(T["iap"].Get(o.ProductId, "vipExp", "0")));
+					if (bought == null) PurchasesOf(p).Add(bought = Obj("cid", o.ProductId, "effictive", "1", "buyCount", 0, "expiryDate", 0));
+					bought["buyCount"] = Int(bought["buyCount"]) + 1;
+					bought["lastBuyDate"] = Store.Now();
+					rewards["recharge"] = p.Num("recharge");
+					rewards["isFirst"] = firstPay ? "1" : "0";
+					Log.Write("8899: uid " + p.Uid + " order " + o.Id + " paid: " + rewards["diam"] + " diamonds");
+					// The client applies rewards under dailyReward's branch: empty, the daily rewards of a card are not taken here.
+					return Ok(Obj("orderId", o.Id, "productId", o.ProductId, "purchase", new Dictionary<string, object>(bought), "rewards", rewards,
+						"dailyReward", new Dictionary<string, object>()));
 				}
 			return Info("购买失败");
 		}

@@ -1,4 +1,5 @@
-// Stand-in for the game server: the HTTP side (login server /va_cent/request, game server /va, file server /files/).
+// Stand-in for the game server: the HTTP side (login server /va_cent/request, game server /va, file server /files/, the
+// payment service's notices /pay/notify).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -58,6 +59,10 @@ namespace GameServer
 				if (path == "/va_cent/request" || path == "/va")
 				{
 					reply = Call(ReadAll(ctx.Request.InputStream), path == "/va");
+				}
+				else if (path == "/pay/notify")
+				{
+					reply = Encoding.UTF8.GetBytes(handlers.PaymentNotice(Encoding.UTF8.GetString(ReadAll(ctx.Request.InputStream))));
 				}
 				else if (path.StartsWith("/files/"))
 				{

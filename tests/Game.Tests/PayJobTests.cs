@@ -118,6 +118,66 @@ public class PayJobTests : IClassFixture<PayJobFixture>
     }
 }
 
+// J41's VIP package bought at the level a paid pack gives, with a login of its own: the paid pack changes the VIP level and
+// the first-buy state that PayJobTests reads at VIP 0.
+public sealed class PaidVipJobFixture : IDisposable
+{
+    public readonly ServerProcess Server = new ServerProcess();
+    public readonly StringWriter Log = new StringWriter();
+    public readonly Player Player;
+
+    public PaidVipJobFixture() { Player = ServerProcess.ToLobby(Log); }
+
+    public void Dispose() { Server.Dispose(); }
+}
+
+[Collection("PlayerLoop")]
+public class PaidVipJobTests : IClassFixture<PaidVipJobFixture>
+{
+    const string Pages = "UI Root/Camera/MainPageMgr/";
+    readonly PaidVipJobFixture f;
+
+    public PaidVipJobTests(PaidVipJobFixture f) { this.f = f; }
+
+    void Run(params string[] lines) { foreach (string l in lines) Assert.True(f.Player.Execute(l), l); }
+
+    static int Diam { get { return int.Parse(DataSingleton<UserMgr>.instance.GetValue("diam")); } }
+
+    [Fact]
+    public void VipPackageIsBoughtOnceAPaidPackRaisesTheVipLevel()
+    {
+        Run("click pageLobbyCtx.OnClickOpenIap", "wait 2");
+        int diam = Diam;
+        // This test's own call has the SDK stand-in pay: the payment service's notice reaches the server, whose 8899 gives
+        // the 60 diamonds pack with its first-buy bonus (type_iap 1: 60 + 60) and its vipExp 60 to the recharge: VIP 1.
+        Vellatro.VellatroSdk.paid = true;
+        try
+        {
+            Run("click " + Pages + "PageIAP/Shop/ScrollView/Grid/000/Buy", "wait 1");
+        }
+        finally { Vellatro.VellatroSdk.paid = false; }
+        string show = f.Player.Show();
+        Assert.Contains("label CommonPageMgr Temp/TextTip/Label: 购买成功", show);
+        Assert.Equal(diam + 120, Diam);
+        Assert.Equal(1, DataSingleton<VipMgr>.instance.VipLevel());
+        Assert.False(DataSingleton<UserIAPMgr>.instance.IsFirstBuy("1"));
+
+        // Level 1's package now: its 50 diamonds paid, its rewards (1&10000;2&100) given, once.
+        int gold = int.Parse(DataSingleton<UserMgr>.instance.GetValue("gold"));
+        Run("wait 2", "click pageIAPCtx.OnClickVIP", "wait 0.5");
+        Assert.Contains("label PageIAP/Vip/Level: 1", f.Player.Show());
+        Run("click pageIAPCtx.OnClickBuyPackage", "wait 2", "click getRewardCtx.OnClickOK", "wait 1");
+        Assert.Equal(diam + 170, Diam);
+        Assert.Equal(gold + 10000, int.Parse(DataSingleton<UserMgr>.instance.GetValue("gold")));
+        Assert.Contains(1, DataSingleton<UserMgr>.instance.GetBuyVipPackageState());
+        // A second buy is the server's to refuse.
+        Run("click pageIAPCtx.OnClickBuyPackage", "wait 0.5");
+        Assert.Contains("label CommonPageMgr Temp/TextTip/Label: 已经购买过了", f.Player.Show());
+        Run("wait 2");
+        Assert.Equal(diam + 170, Diam);
+    }
+}
+
 // J42 (pay-activity pages) from the lobby: the container with a tab per activity; the sign-in and level gifts pay once;
 // the VIP packages wait for the VIP level, the fight-value rewards for the fight value.
 public sealed class PayActivityJobFixture : IDisposable

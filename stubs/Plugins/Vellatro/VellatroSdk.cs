@@ -1,4 +1,4 @@
-// Stand-in for the Vellatro Android SDK (the Java side VellatroManager calls through the activity): sign-in answers with the player's account; a purchase answers unpaid.
+// Stand-in for the Vellatro Android SDK (the Java side VellatroManager calls through the activity): sign-in answers with the player's account; a purchase answers unpaid (a test's own call may set it paid).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -8,6 +8,10 @@ namespace Vellatro
     {
         /// <summary>The account the user signs in with (the player's start argument).</summary>
         public static string account = string.Empty;
+
+        /// <summary>Unpaid by default. Only a test's own call sets it (no run, setting or command line does): then a purchase is
+        /// paid, and the payment service tells the game server so, as its notice does, before the pay dialog closes.</summary>
+        public static bool paid;
 
         static readonly Queue<KeyValuePair<string, string>> answers = new Queue<KeyValuePair<string, string>>();
         static bool loginOpen;
@@ -42,6 +46,16 @@ namespace Vellatro
                     answers.Enqueue(new KeyValuePair<string, string>("OnLogoutListener", "{\"status\":\"1\"}"));
                     break;
                 case "purchase":
+                    if (paid)
+                    {
+                        // Operator 101's order: GameExtra "channel,orderId", Amount the price; the notice goes to the current game server.
+                        Dictionary<string, object> order = MiniJSON.Json.Deserialize(args[0].ToString()) as Dictionary<string, object>;
+                        string notice = "orderId=" + order["GameExtra"].ToString().Split(',')[1] + "&amount=" + order["Amount"];
+                        using (System.Net.WebClient web = new System.Net.WebClient())
+                            Debug.Log("Vellatro SDK: purchase paid, notice " + web.UploadString(new System.Uri(new System.Uri(MonoSingleton<ServiceManager>.instance.currentServiceData.httpUrl), "/pay/notify"), notice));
+                        answers.Enqueue(new KeyValuePair<string, string>("OnPayProcessListener", "{\"result\":\"0\",\"status\":\"1\",\"msg\":\"paid\"}"));
+                        break;
+                    }
                     // Nothing is paid: the pay dialog closes with a failed result. For operators 101 and 102 the client
                     // takes any pay callback as the end of the dialog and asks the game server, which has no payment for
                     // the order.
