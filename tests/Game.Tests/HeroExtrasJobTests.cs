@@ -191,7 +191,7 @@ public class HeroExtrasJobTests : IClassFixture<HeroExtrasJobFixture>
         Run("click pageMissionCtx.OnClickBack", "wait 3");
 
         // Hero 01's fetters (type_fetters 001): slot 3 is hero 133, not held, with none of the 10 stones its summon takes
-        // (type_starlevel 1): the page offers where to get them, and no call.
+        // (type_starlevel 1): the page offers no call, only where to get them, which its stones' dropguide does not say.
         Run("click pageLobbyCtx.OnClickHero", "wait 2", "click pageHeroCtx.OnClickFetters", "wait 1");
         Assert.False(Locked());
         Assert.Equal("101331", Fetter(2).CID);
@@ -200,8 +200,10 @@ public class HeroExtrasJobTests : IClassFixture<HeroExtrasJobFixture>
         Assert.False(Fetter(2).CanCall);
         Run("click PageFetersAttri/Grid/002/Call", "wait 2");
         Assert.Contains("error: PageFetersAttri/Grid/002/Call is not touchable", f.Log.ToString());
+        Run("click PageFetersAttri/Grid/002/Get", "wait 1");
+        Assert.Contains("label PageNewGetInfo/NoHaveTip: 此物可遇不可求，期待来日降临！", f.Player.Show());
         Assert.False(DataSingleton<UserRolesMgr>.instance.HaveHeroID("133"));
-        Run("click CommonPageMgr Temp/Mask", "wait 1", "click summonerInforContext.OnClickBack", "wait 2");
+        Run("click CommonPageMgr Temp/Mask", "wait 1", "click CommonPageMgr Temp/Mask", "wait 1", "click summonerInforContext.OnClickBack", "wait 2");
 
         // Ten stones from the gift code FETTER2026 (the server's settings): the call summons hero 133 for them (6000).
         Run("click summonerInforContext.ShowSummonerDetail", "wait 1", "click summonerDetailContext.GetFoodsByExchangeCode", "wait 1",
