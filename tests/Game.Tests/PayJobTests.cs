@@ -146,6 +146,7 @@ public class PaidVipJobTests : IClassFixture<PaidVipJobFixture>
     [Fact]
     public void VipPackageIsBoughtOnceAPaidPackRaisesTheVipLevel()
     {
+        int exceptions = UnityEngine.PlayerLoop.exceptionCount;
         Run("click pageLobbyCtx.OnClickOpenIap", "wait 2");
         int diam = Diam;
         // This test's own call has the SDK stand-in pay: the payment service's notice reaches the server, whose 8899 gives
@@ -175,6 +176,7 @@ public class PaidVipJobTests : IClassFixture<PaidVipJobFixture>
         Assert.Contains("label CommonPageMgr Temp/TextTip/Label: 已经购买过了", f.Player.Show());
         Run("wait 2");
         Assert.Equal(diam + 170, Diam);
+        Assert.Equal(exceptions, UnityEngine.PlayerLoop.exceptionCount);
     }
 }
 
