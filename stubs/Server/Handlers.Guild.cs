@@ -471,7 +471,7 @@ namespace GameServer
 			string[] reward = Reward(T["guildRedBag"].Get(bag["taskId"].ToString(), "taskReward"));
 			int left = Int(reward[1]) - Int(view["hasReceiveAmount"]);
 			int parts = Int(T["guildRedBag"].Get(bag["taskId"].ToString(), "redBagNum", "1")) - Int(view["hasReceiveNum"]);
-			int amount = parts <= 1 ? left : Math.Min(left - parts + 1, 1 + redBagRandom.Next(Math.Max(1, 2 * left / parts)));
+			int amount = RedBagPart(left, parts);
 			var records = (List<object>)bag["records"];
 			records.Add(Obj("uid", p.Uid, "receiveName", p.Str("nickname"), "receiveIcon", p.Str("head"), "receiveLv", LevelOf(p.Num("exp"), "userExp"),
 				"receiveAmount", amount, "receiveTime", DateTime.Now.ToString("HH:mm")));

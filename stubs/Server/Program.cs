@@ -27,7 +27,7 @@ namespace GameServer
 		public long StartTime = Store.Now();
 		public readonly List<ServerEntry> Servers = new List<ServerEntry>();
 		// Gift codes (PageExchangeCode, 2030): code -> reward "id&amount|..." (type_resources ids or items), each used once per player.
-		public readonly Dictionary<string, string> GiftCodes = new Dictionary<string, string> { { "WELCOME2026", "2&200|1&1000" }, { "STORE2026", "4&10500|14&1000|10&1000" }, { "TALENT2026", "121999&1" } };
+		public readonly Dictionary<string, string> GiftCodes = new Dictionary<string, string> { { "WELCOME2026", "2&200|1&1000" }, { "STORE2026", "4&10500|14&1000|10&1000" }, { "TALENT2026", "121999&1" }, { "REDBAG2026", "1&50000" } };
 
 		public string HttpUrl { get { return "http://" + Host + ":" + HttpPort + "/va"; } }
 		public string FileUrl { get { return "http://" + Host + ":" + HttpPort + "/files/"; } }

@@ -4,16 +4,40 @@ using System.IO;
 using GamePlayer;
 using Xunit;
 
-// J43 (lobby mini-events) from the lobby, as the player drives the event pages; one lobby for the class.
+// J43 (lobby mini-events) from the lobby, as the player drives the event pages; one lobby for the class. A second
+// account (Other) sends its requests over HTTP as its client would.
 public sealed class EventsJobFixture : IDisposable
 {
     public readonly ServerProcess Server = new ServerProcess();
     public readonly StringWriter Log = new StringWriter();
     public readonly Player Player;
+    public readonly Dictionary<string, object> Other;
 
-    public EventsJobFixture() { Player = ServerProcess.ToLobby(Log); }
+    public EventsJobFixture()
+    {
+        try
+        {
+            Other = ChatJobFixture.Register();
+            Player = ServerProcess.ToLobby(Log);
+        }
+        catch
+        {
+            Dispose();
+            throw;
+        }
+    }
 
     public void Dispose() { Server.Dispose(); }
+
+    // The other account's request: the reply's data, which must not be a refusal.
+    public Dictionary<string, object> As(string cmd, params object[] kv)
+    {
+        var body = new Dictionary<string, object> { { "cmd", cmd }, { "uid", Other["uid"] }, { "token", Other["token"] } };
+        for (int i = 0; i + 1 < kv.Length; i += 2) body[(string)kv[i]] = kv[i + 1];
+        var reply = ChatJobFixture.Raw("http://127.0.0.1:8080/va", body);
+        Assert.False(reply.ContainsKey("infocode"), cmd + ": " + MiniJSON.Json.Serialize(reply));
+        return (Dictionary<string, object>)reply["data"];
+    }
 }
 
 [Collection("PlayerLoop")]
@@ -235,5 +259,73 @@ public class EventsJobTests : IClassFixture<EventsJobFixture>
         Run("click pageLobbyCtx.OnClickXuYuanChi", "wait 2");
         Assert.Contains("label PageXuYuanChi/LastTime: 活动倒计时：", f.Player.Show());
         Assert.False(Ctx.pageXuYuanChiCtx.CanXuYuan);
+    }
+
+    [Fact]
+    public void RedBagIsSentByOneAccountAndGrabbedByAnother()
+    {
+        // Without a guild the lobby's button only tells the player to join one.
+        Run("click pageLobbyCtx.OnClickRedShare", "wait 1");
+        Assert.Contains("TextTip/Label: 您加入战队，才可以进入红包分享！", f.Player.Show());
+
+        // The gift codes give 200 diamonds (a guild costs create_guild_cost) and 50000 gold (the least gold bag); the guild
+        // pages open at level 15, so the guild is made by the client's own request.
+        foreach (string code in new[] { "WELCOME2026", "REDBAG2026" })
+            Run("click summonerInforContext.ShowSummonerDetail", "wait 1", "click summonerDetailContext.GetFoodsByExchangeCode", "wait 1",
+                "type \"UI Root/Camera/MainPageMgr/PageExchangeCode/Input\" " + code, "click exchangeCodeContext.SendExchangeCode", "wait 2", "click getRewardCtx.OnClickOK");
+        Reply("7201", new Dictionary<string, object> { { "name", "RedBags" }, { "icon", "1" }, { "manifesto", "" } });
+        Assert.Equal("RedBags", DataSingleton<UserMgr>.instance.GetValue("guildName"));
+
+        // The page opens on the send tab: the gold held, no diamonds to send (only diamonds bought while the activity
+        // runs may be sent, and none were), so the diamond bag asks to recharge.
+        Run("click pageLobbyCtx.OnClickRedShare", "wait 2");
+        var ctx = Ctx.redBagManageContext;
+        int gold = int.Parse(DataSingleton<UserMgr>.instance.GetValue("gold"));
+        Assert.Equal(Tools.ExchangeNumberWWW(gold), ctx.CGoldCoin);
+        Assert.Equal("0", ctx.CDiamous);
+        Run("click redBagManageContext.SendDiamousRedBag", "wait 1");
+        Assert.Contains("label center/Msg: 活动期间充值钻石将额外获得等量钻石红包发放资格，您当前可发送钻石红包不足，是否充值？", f.Player.Show());
+        Run("click PageAlert/center/btn_cancel");
+
+        // A gold bag of 50000 in five random parts; the other account takes one.
+        Run("click redBagManageContext.SendGoldCoinRedBag", "wait 1");
+        Assert.Equal("5", Ctx.sendRedBagContext.RedBagNumber);
+        Run("click sendRedBagContext.SendRandomRedBag", "wait 2");
+        Assert.Equal(gold - 50000, int.Parse(DataSingleton<UserMgr>.instance.GetValue("gold")));
+        var bags = (List<object>)f.As("8928", "index", 0, "length", 4)["redBags"];
+        var bag = (Dictionary<string, object>)bags[0];
+        Assert.Equal("1", bag["canReceive"].ToString());
+        long otherGold = Convert.ToInt64(f.As("8927", "isGet", 0)["redGold"]);
+        long got = Convert.ToInt64(((Dictionary<string, object>)f.As("8929", "redBagId", bag["redBagId"])["rewards"])["gold"]) - otherGold;
+        Assert.InRange(got, 1, 50000 - 4);
+
+        // The player's bags (tab 3, "sent"): one of five parts taken, by the other, for what it got.
+        Run("click redBagManageContext.MTags.2.OnClickRedFunction", "wait 1", "click redBagManageContext.MyRBTags.1.OnClickGetRedBag", "wait 2");
+        Assert.Equal("1/5", ctx.MySendRBList[0].LeftNumber);
+        Assert.Equal(f.Other["nickname"].ToString(), ctx.MySendDetail[0].UserName);
+        Assert.Equal(got.ToString(), ctx.MySendDetail[0].ItemNumber);
+
+        // The other sends 50000 gold in five equal parts; the player grabs one (tab 2) and is paid 10000, once.
+        f.As("2030", "code", "REDBAG2026");
+        f.As("8927", "isGet", 1, "type", "0", "sendAmount", 50000, "sendNum", 5, "receiveType", "0");
+        Run("click redBagManageContext.MTags.1.OnClickRedFunction", "wait 2");
+        Assert.Equal(2, ctx.QHBTotalList.Count);
+        Assert.True(ctx.QHBTotalList[0].canReceive);
+        Assert.False(ctx.QHBTotalList[1].canReceive);
+        var before = Holdings();
+        Run("click redBagManageContext.QHBTotalList.0.GeReward", "wait 2");
+        Assert.Equal("1&10000", Gain(before, "red bag"));
+        Assert.Equal("1&10000", Shown());
+        Run("click getRewardCtx.OnClickOK");
+        Assert.Contains("label PageRedBagManage/Bags/000/Taken: 1/5", f.Player.Show());
+        Assert.Contains("\"infocode\":\"red_bag_received\"", Reply("8929", new Dictionary<string, object> { { "redBagId", ctx.QHBTotalList[0].RecordId } }));
+
+        // The ranks (tab 4): no diamond bags; in gold both sent 50000.
+        Run("click redBagManageContext.MTags.3.OnClickRedFunction", "wait 2");
+        Assert.True(ctx.NoRankData);
+        Run("click redBagManageContext.RankTags.1.OnClickRBRank", "wait 2");
+        Assert.Equal(2, ctx.RankList.Count);
+        Assert.Equal("50000", ctx.myRank.ItemNumber);
+        Run("click redBagManageContext.ClosePlane");
     }
 }

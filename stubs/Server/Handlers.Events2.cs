@@ -1,0 +1,153 @@
+// Stand-in for the game server: more lobby mini-events (J43): red-bag sharing 8927-8931.
+using System;
+using System.Collections.Generic;
+
+namespace GameServer
+{
+	public partial class Handlers
+	{
+		// ---- red-bag sharing (PageRedBagManage, PageSendRedBag): bags of gold (type 0) or diamonds (type 1) that any
+		// player of the server sends, in sendNum parts, random (receiveType 1) or equal (0); each other player takes one part ----
+		class ShareBag
+		{
+			public string Id, Type;
+			public Player Sender;
+			public int Amount, Num;
+			public bool Random;
+			public List<Player> Takers = new List<Player>();
+			public List<int> Parts = new List<int>();
+		}
+
+		readonly List<ShareBag> shareBags = new List<ShareBag>();
+
+		// A part of what is left of a bag: random around the mean of the parts left, at least one each; the last takes all.
+		int RedBagPart(int left, int parts)
+		{
+			return parts <= 1 ? left : Math.Min(left - parts + 1, 1 + redBagRandom.Next(Math.Max(1, 2 * left / parts)));
+		}
+
+		static int Sum(List<int> parts) { int s = 0; foreach (int n in parts) s += n; return s; }
+
+		// What each sender gave in bags of a type, the most first.
+		List<KeyValuePair<Player, int>> BagRanks(string type)
+		{
+			var sums = new Dictionary<Player, int>();
+			foreach (ShareBag b in shareBags)
+				if (b.Type == type) { int n; sums.TryGetValue(b.Sender, out n); sums[b.Sender] = n + b.Amount; }
+			var list = new List<KeyValuePair<Player, int>>(sums);
+			list.Sort((a, b) => b.Value.CompareTo(a.Value));
+			return list;
+		}
+
+		bool CanTake(ShareBag b, Player p) { return b.Sender != p && !b.Takers.Contains(p) && b.Takers.Count < b.Num; }
+
+		Dictionary<string, object> BagView(ShareBag b, Player p)
+		{
+			var records = new List<object>();
+			for (int i = 0; i < b.Takers.Count; i++) records.Add(Obj("receiveName", b.Takers[i].Str("nickname"), "receiveAmount", b.Parts[i]));
+			return Obj("redBagId", b.Id, "sendName", b.Sender.Str("nickname"), "type", b.Type, "receiveMax", b.Num, "receiveNum", b.Takers.Count,
+				"canReceive", CanTake(b, p) ? "1" : "0", "receiveRecords", records);
+		}
+
+		// A page of a list, with hasNextPage as the paging reads it.
+		static Dictionary<string, object> BagPage(List<object> all, Request r, string key)
+		{
+			int index, length;
+			int.TryParse(r.Str("index"), out index);
+			if (!int.TryParse(r.Str("length"), out length) || length <= 0) length = 4;
+			int from = Math.Min(all.Count, index * length);
+			return Obj("hasNextPage", all.Count > from + length ? "1" : "0", key, all.GetRange(from, Math.Min(length, all.Count - from)));
+		}
+
+		// 8927 {isGet 0} -> HttpCallBack.SendRedBagData: the kings (who sent the most gold, diamonds), the diamonds the player may
+		// send in bags (redBagDiam: diamonds bought while the activity runs, less those sent; the billing stand-in never pays, so
+		// none), the gold and whether a bag waits (redRemind). {isGet 1, type, sendAmount, sendNum, receiveType} sends a bag of
+		// at least 50000 gold or 100 diamonds in 5-50 parts, paid from the gold or the diamonds it may send.
+		[Cmd("8927")]
+		object RedShare(Request r)
+		{
+			Player p = r.Player;
+			string success = null;
+			if (r.Str("isGet") == "1")
+			{
+				string type = r.Str("type");
+				int amount = Int(r.Str("sendAmount")), num = Int(r.Str("sendNum"));
+				if ((type != "0" && type != "1") || num < 5 || num > 50 || amount < (type == "0" ? 50000 : 100)) return Info("param_error");
+				string field = type == "0" ? "gold" : "redBagDiam";
+				if (p.Num(field) < amount) return Info(type == "0" ? "gold_not_enough" : "diam_not_enough");
+				if (r.Str("receiveType") == "0") amount -= amount % num;
+				p.Set(field, p.Num(field) - amount);
+				shareBags.Add(new ShareBag { Id = (shareBags.Count + 1).ToString(), Type = type, Sender = p, Amount = amount, Num = num, Random = r.Str("receiveType") == "1" });
+				success = "红包发送成功";
+				Log.Write("8927: uid " + p.Uid + " sent a bag of " + amount + (type == "0" ? " gold" : " diamonds") + " in " + num);
+			}
+			var gold = BagRanks("0");
+			var diam = BagRanks("1");
+			var data = Obj("goldKing", gold.Count > 0 ? gold[0].Key.Str("nickname") : "", "goldKingHead", gold.Count > 0 ? gold[0].Key.Str("head") : "",
+				"diamKing", diam.Count > 0 ? diam[0].Key.Str("nickname") : "", "diamKingHead", diam.Count > 0 ? diam[0].Key.Str("head") : "",
+				"redDiam", p.Num("redBagDiam"), "redGold", p.Num("gold"), "redRemind", shareBags.Exists(b => CanTake(b, p)) ? "1" : "0");
+			if (success != null) data["success"] = success;
+			return Ok(data);
+		}
+
+		// 8928 {index, length} -> HttpCallBack.GrabRedBagData: a page of the bags sent, newest first.
+		[Cmd("8928")]
+		object RedShareList(Request r)
+		{
+			var all = new List<object>();
+			for (int i = shareBags.Count - 1; i >= 0; i--) all.Add(BagView(shareBags[i], r.Player));
+			return Ok(BagPage(all, r, "redBags"));
+		}
+
+		// 8929 {redBagId} -> HttpCallBack.GrabRBGetReward: the player takes a part of another's bag, once: rewards (the new total).
+		[Cmd("8929")]
+		object RedShareTake(Request r)
+		{
+			Player p = r.Player;
+			ShareBag b = shareBags.Find(x => x.Id == r.Str("redBagId"));
+			if (b == null || !CanTake(b, p)) return Info(b != null && b.Takers.Contains(p) ? "red_bag_received" : "red_bag_empty");
+			int left = b.Amount - Sum(b.Parts), parts = b.Num - b.Takers.Count;
+			int amount = b.Random ? RedBagPart(left, parts) : b.Amount / b.Num;
+			b.Takers.Add(p);
+			b.Parts.Add(amount);
+			var changed = new Dictionary<string, object>();
+			GiveItem(p, b.Type == "0" ? "1" : "2", amount, changed);
+			Log.Write("8929: uid " + p.Uid + " took " + amount + " of bag " + b.Id);
+			return Ok(Obj("rewards", changed));
+		}
+
+		// 8930 {isGet 0|1, index, length} -> HttpCallBack.GetMyRedBagData: the parts the player took (receiveRedBags) or the
+		// bags it sent with who took them (sendRedBags), newest first.
+		[Cmd("8930")]
+		object MyRedShare(Request r)
+		{
+			Player p = r.Player;
+			var all = new List<object>();
+			for (int i = shareBags.Count - 1; i >= 0; i--)
+			{
+				ShareBag b = shareBags[i];
+				if (r.Str("isGet") == "1" && b.Sender == p) all.Add(BagView(b, p));
+				int mine = b.Takers.IndexOf(p);
+				if (r.Str("isGet") != "1" && mine >= 0) all.Add(Obj("userName", b.Sender.Str("nickname"), "type", b.Type, "amount", b.Parts[mine]));
+			}
+			return Ok(BagPage(all, r, r.Str("isGet") == "1" ? "sendRedBags" : "receiveRedBags"));
+		}
+
+		// 8931 {type} -> HttpCallBack.GetRedBagRankData: the senders of gold (type 0) or diamond bags by what they sent, the
+		// player's rank (-1 when it sent none) and what it sent.
+		[Cmd("8931")]
+		object RedShareRanks(Request r)
+		{
+			string type = r.Str("type") == "0" ? "0" : "1";
+			var ranks = BagRanks(type);
+			var list = new List<object>();
+			int mine = -1, sent = 0;
+			for (int i = 0; i < ranks.Count; i++)
+			{
+				list.Add(Obj("head", ranks[i].Key.Str("head"), "nickName", ranks[i].Key.Str("nickname"), "sendMoney", ranks[i].Value));
+				if (ranks[i].Key == r.Player) { mine = i + 1; sent = ranks[i].Value; }
+			}
+			return Ok(Obj("myRank", mine, "mySendMoney", sent, type == "0" ? "goldRanks" : "diamRanks", list));
+		}
+	}
+}
