@@ -199,6 +199,7 @@ namespace GameServer
 				string item = PickFromBag(bag);
 				if (item != null) drops.Add(Grant(p, item, changed));
 			}
+			if (box > 0) TimeLuckyPoints(p, picks);
 			int level = Level(p);
 			string gift = t.Get(id, level <= 20 ? "gift1" : level <= 40 ? "gift2" : "gift3");
 			string[] g = gift.Split('&');

@@ -1,4 +1,4 @@
-// Stand-in for the game server: more lobby mini-events (J43): red-bag sharing 8927-8931.
+// Stand-in for the game server: more lobby mini-events (J43): red-bag sharing 8927-8931, time lucky 8911.
 using System;
 using System.Collections.Generic;
 
@@ -148,6 +148,57 @@ namespace GameServer
 				if (ranks[i].Key == r.Player) { mine = i + 1; sent = ranks[i].Value; }
 			}
 			return Ok(Obj("myRank", mine, "mySendMoney", sent, type == "0" ? "goldRanks" : "diamRanks", list));
+		}
+
+		// ---- time lucky (PageTimeLucky, activity 24): each pick of a diamond box (PageLucky) while the activity runs is a
+		// point; the players rank by points (type_timeLuckyReward shows the rank rewards), and each type_rafflePoint_terRewards
+		// row pays its rewards1 once its points are reached ----
+		long ActivityEndMs(string id)
+		{
+			foreach (Dictionary<string, object> a in Activities()) if ((string)a["id"] == id) return (long)a["endtime"];
+			return eventsStart;
+		}
+
+		// Called by the draws (7001) with the picks of a diamond box.
+		void TimeLuckyPoints(Player p, int picks)
+		{
+			if (Store.Now() < ActivityEndMs("24")) p.Set("rafflePoint", p.Num("rafflePoint") + picks);
+		}
+
+		// 8911 {isGet 0} -> HttpCallBack.GetTimeLuckyData: the activity's times, the ranks, the player's rank and points and
+		// each stage's state (0 not reached, 1 to take, 2 taken). {isGet 1, index} takes a reached stage: rewards.
+		[Cmd("8911")]
+		object TimeLucky(Request r)
+		{
+			Player p = r.Player;
+			Table stages = T["rafflePoint_terRewards"];
+			var taken = new List<string>(p.Str("rafflePointTaken").Split(','));
+			Func<string, int> state = id => taken.Contains(id) ? 2 : p.Num("rafflePoint") >= Rate(stages, id, "point") ? 1 : 0;
+			var data = Obj("startTime", eventsStart, "endTime", ActivityEndMs("24"), "curRafflePoint", p.Num("rafflePoint"));
+			if (r.Str("isGet") == "1")
+			{
+				string index = r.Str("index");
+				if (!stages.Rows.ContainsKey(index) || state(index) != 1) return Info(taken.Contains(index) ? "reward_already_got" : "integral_not_enough");
+				p.Set("rafflePointTaken", p.Str("rafflePointTaken") + "," + index);
+				var changed = new Dictionary<string, object>();
+				foreach (string prize in stages.Get(index, "rewards1").Split(';')) GivePrize(p, prize, changed);
+				data["rewards"] = changed;
+				Log.Write("8911: uid " + p.Uid + " took stage " + index);
+			}
+			var players = new List<Player>(store.PlayersByUid.Values);
+			players.RemoveAll(x => x.Num("rafflePoint") <= 0);
+			players.Sort((a, b) => b.Num("rafflePoint").CompareTo(a.Num("rafflePoint")));
+			var ranks = new List<object>();
+			for (int i = 0; i < players.Count; i++)
+			{
+				ranks.Add(Obj("rank", i + 1, "nickName", players[i].Str("nickname"), "rafflePoint", players[i].Num("rafflePoint")));
+				if (players[i] == p) data["curRank"] = i + 1;
+			}
+			data["allRankInfos"] = ranks;
+			var grades = new List<object>();
+			for (int i = 1; stages.Rows.ContainsKey(i.ToString()); i++) grades.Add(Obj("state", state(i.ToString())));
+			data["gradeInfos"] = grades;
+			return Ok(data);
 		}
 	}
 }

@@ -43,6 +43,7 @@ public sealed class EventsJobFixture : IDisposable
 [Collection("PlayerLoop")]
 public class EventsJobTests : IClassFixture<EventsJobFixture>
 {
+    const string Pages = "UI Root/Camera/MainPageMgr/";
     static readonly string[] Held = { "gold", "diam", "121001", "121002", "121003" };
     readonly EventsJobFixture f;
 
@@ -147,6 +148,29 @@ public class EventsJobTests : IClassFixture<EventsJobFixture>
         Assert.Equal(2, Ctx.pageLHJCtx.Log.Count);
         Run("click pageLHJCtx.OnClickLa", "wait 2");
         Assert.Contains("您的拉杆次数已用完，请充值", f.Player.Show());
+
+        // Time lucky: a pick of the diamond box (its first draw is free) is a point; with it the player ranks first and
+        // takes the stage of one point (type_rafflePoint_terRewards 1: 2000 gold), once.
+        Run("click pageLobbyCtx.OnClickTimeLucky", "wait 2");
+        Assert.Contains("label PageTimeLucky/MyPoints: 0", f.Player.Show());
+        Run("click pageTimeLuckyCtx.OnClickLucky", "wait 2", "click " + Pages + "PageLucky/Boxes/Grid/001/OnClickOpenDetail",
+            "click " + Pages + "PageLucky/Detail/OnClickOpenOne", "wait 5", "click pageGetHeroCtx.OnClickMask", "wait 2");
+        Run("click pageLobbyCtx.OnClickTimeLucky", "wait 2", "click PageTimeLucky/MainPageTab(Clone)/vAnchor/ScrollView/Grid/MainPageTabButton(Clone)[1]", "wait 1");
+        string show = f.Player.Show();
+        Assert.Contains("label PageTimeLucky/MyPoints: 1", show);
+        Assert.Contains("label PageTimeLucky/MyRank: 1", show);
+        int stage = 0;
+        while (Ctx.pageTimeLuckyCtx.Rewards.GetItem(stage).Id != 1) stage++;
+        Assert.Equal(1, Ctx.pageTimeLuckyCtx.Rewards.GetItem(stage).State);
+        var held = Holdings();
+        string press = "click pageTimeLuckyCtx.Rewards." + stage + ".Rewards.0.OnPressItem";
+        Run(press + "Down", press + "Up", "wait 2", "click getRewardCtx.OnClickOK", "wait 2");
+        Assert.Equal("1&2000", Gain(held, "time lucky stage"));
+        stage = 0;
+        while (Ctx.pageTimeLuckyCtx.Rewards.GetItem(stage).Id != 1) stage++;
+        Assert.Equal(2, Ctx.pageTimeLuckyCtx.Rewards.GetItem(stage).State);
+        Assert.Contains("\"infocode\":\"reward_already_got\"", Reply("8911", new Dictionary<string, object> { { "isGet", 1 }, { "index", 1 } }));
+        Run("click pageTimeLuckyCtx.OnClickBack");
     }
 
     // The server's answer to a request sent past the page, as the player's log prints it.
