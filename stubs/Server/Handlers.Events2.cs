@@ -1,4 +1,5 @@
-// Stand-in for the game server: more lobby mini-events (J43): red-bag sharing 8927-8931, time lucky 8911.
+// Stand-in for the game server: more lobby mini-events (J43): red-bag sharing 8927-8931, time lucky 8911,
+// seven good manners 8913.
 using System;
 using System.Collections.Generic;
 
@@ -198,6 +199,50 @@ namespace GameServer
 			var grades = new List<object>();
 			for (int i = 1; stages.Rows.ContainsKey(i.ToString()); i++) grades.Add(Obj("state", state(i.ToString())));
 			data["gradeInfos"] = grades;
+			return Ok(data);
+		}
+
+		// ---- seven good manners (PageSevenGoodManners): the type_SevenPrize rows of the player's first seven days; tab 1 a
+		// gift to take, 4 a pack bought for number diamonds, 5 the VIP shop (tabs 2 and 3, tasks, hold no rows here) ----
+		// 8913 {isGet 0, day} -> HttpCallBack.GetDailyBenefitsData: the day reached (currDay, from the player's start), the days
+		// with a gift to take (remind) and the rows of the day asked (day -1: the day reached) with their state (0 to take or
+		// buy, 1 taken, 2 not yet). {isGet 1, id, day} takes or buys a row of a day reached, once: id and rewards.
+		[Cmd("8913")]
+		object SevenGoodManners(Request r)
+		{
+			Player p = r.Player;
+			Table t = T["SevenPrize"];
+			int reached = (int)Math.Min(7, (Store.Now() - p.RegTime) / DayMs + 1);
+			var taken = new List<string>(p.Str("sevenTaken").Split(','));
+			Func<string, int> state = id => taken.Contains(id) ? 1 : Rate(t, id, "dayTime") <= reached ? 0 : 2;
+			string day = Int(r.Str("day")) > 0 ? r.Str("day") : reached.ToString();
+			var data = Obj("currDay", reached);
+			if (r.Str("isGet") == "1")
+			{
+				string id = r.Str("id");
+				if (!t.Rows.ContainsKey(id) || state(id) != 0) return Info(taken.Contains(id) ? "reward_already_got" : "time_not_reached");
+				var changed = new Dictionary<string, object>();
+				if (t.Get(id, "tab") == "4" || t.Get(id, "tab") == "5")
+				{
+					if (t.Get(id, "tab") == "5" && VipLevel(p) < 1) return Info("vip_not_enough");
+					if (!Pay(p, "2&" + t.Get(id, "number", "0"), changed)) return Info("diam_not_enough");
+				}
+				p.Set("sevenTaken", p.Str("sevenTaken") + "," + id);
+				taken.Add(id);
+				foreach (string prize in t.Get(id, "reward").Split(',')) GivePrize(p, prize, changed);
+				data["id"] = id;
+				data["rewards"] = changed;
+				Log.Write("8913: uid " + p.Uid + " took " + id);
+			}
+			var list = new List<object>();
+			var remind = new List<object>();
+			foreach (string id in t.Ids)
+			{
+				if (t.Get(id, "dayTime") == day) list.Add(Obj("id", id, "state", state(id), "currNum", 0));
+				if (t.Get(id, "tab") == "1" && state(id) == 0 && !remind.Contains(t.Get(id, "dayTime"))) remind.Add(t.Get(id, "dayTime"));
+			}
+			data["list"] = list;
+			data["remind"] = remind;
 			return Ok(data);
 		}
 	}

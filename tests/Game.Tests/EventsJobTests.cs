@@ -283,6 +283,30 @@ public class EventsJobTests : IClassFixture<EventsJobFixture>
         Run("click pageLobbyCtx.OnClickXuYuanChi", "wait 2");
         Assert.Contains("label PageXuYuanChi/LastTime: 活动倒计时：", f.Player.Show());
         Assert.False(Ctx.pageXuYuanChiCtx.CanXuYuan);
+        Run("click pageXuYuanChiCtx.OnClickBack");
+
+        // Seven good manners (type_SevenPrize, day 1 of the player's seven): the day's gift is taken once; the pack
+        // (tab 4) is bought for its price in diamonds; the VIP shop (tab 5) asks for VIP 1 first.
+        Run("click pageLobbyCtx.OnClickSevenMall", "wait 2");
+        var seven = Ctx.sevenGoodMannersContext;
+        Assert.Equal(0, seven.BtnState);
+        before = Holdings();
+        Run("click sevenGoodMannersContext.GetDailyReward", "wait 2");
+        Assert.Equal("121001&2,1&5000", Shown());
+        Assert.Equal(before["gold"] + 5000, Holdings()["gold"]);
+        Assert.Equal(before["121001"] + 2, Holdings()["121001"]);
+        Run("click getRewardCtx.OnClickOK");
+        Assert.Equal(1, seven.BtnState);
+        Assert.Contains("\"infocode\":\"reward_already_got\"", Reply("8913", new Dictionary<string, object> { { "isGet", 1 }, { "id", "1" }, { "day", "1" } }));
+        Run("click sevenGoodMannersContext.FucntionTagList.3.OnclickFunction", "wait 1");
+        Assert.Equal("20", seven.CurrentPrice);
+        before = Holdings();
+        Run("click sevenGoodMannersContext.GetSelfMallReward", "wait 2", "click getRewardCtx.OnClickOK");
+        Assert.Equal("121002&5", Gain(before, "seven-day pack"));
+        Assert.Equal(before["diam"] - 20, Diam);
+        Run("click sevenGoodMannersContext.FucntionTagList.4.OnclickFunction", "wait 1", "click sevenGoodMannersContext.VipMallList.0.OnClickGet", "wait 1");
+        Assert.Contains("label center/Msg: VIP1即可购买，是否前往充值？", f.Player.Show());
+        Run("click PageAlert/center/btn_cancel", "click sevenGoodMannersContext.ClosePlane");
     }
 
     [Fact]
