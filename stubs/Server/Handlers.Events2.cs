@@ -1,5 +1,5 @@
 // Stand-in for the game server: more lobby mini-events (J43): red-bag sharing 8927-8931, time lucky 8911,
-// seven good manners 8913.
+// seven good manners 8913, integral gift 8925, server welfare 8926.
 using System;
 using System.Collections.Generic;
 
@@ -243,6 +243,95 @@ namespace GameServer
 			}
 			data["list"] = list;
 			data["remind"] = remind;
+			return Ok(data);
+		}
+
+		// ---- integral gift (PageIntegralGift, activity 37) and server welfare (PageServerWelfare, activity 38): a player's
+		// points are the diamonds it spent while the activities run (Spent) ----
+		long Points(Player p)
+		{
+			long[] spent;
+			long sum = 0;
+			if (diamSpent.TryGetValue(p, out spent)) foreach (long d in spent) sum += d;
+			return sum;
+		}
+
+		// The players of the server by points, the most first (none without points).
+		List<Player> ByPoints()
+		{
+			var players = new List<Player>(diamSpent.Keys);
+			players.RemoveAll(x => Points(x) <= 0);
+			players.Sort((a, b) => Points(b).CompareTo(Points(a)));
+			return players;
+		}
+
+		// Who took each day's first prize (type_pointGift_firstReward gradeId -> player): the first of the ranks once the
+		// row's day has passed since the start; its firstReward is given then.
+		readonly Dictionary<string, Player> firstPrizes = new Dictionary<string, Player>();
+
+		// 8925 -> HttpCallBack.GetIntegralGiftData: the activity's times, the ranks (type_pointGift_rankReward shows their
+		// rewards), the player's rank and points and the day prizes given (receiveGrades).
+		[Cmd("8925")]
+		object IntegralGift(Request r)
+		{
+			Player p = r.Player;
+			var ranks = ByPoints();
+			Table first = T["pointGift_firstReward"];
+			foreach (string id in first.Ids)
+				if (!firstPrizes.ContainsKey(id) && ranks.Count > 0 && Store.Now() >= eventsStart + Rate(first, id, "day") * DayMs)
+				{
+					firstPrizes[id] = ranks[0];
+					foreach (string prize in first.Get(id, "firstReward").Split(',')) GivePrize(ranks[0], prize, new Dictionary<string, object>());
+				}
+			var list = new List<object>();
+			for (int i = 0; i < ranks.Count; i++) list.Add(Obj("rank", i + 1, "userName", ranks[i].Str("nickname"), "consumeValue", Points(ranks[i])));
+			var grades = new List<object>();
+			foreach (var kv in firstPrizes) grades.Add(Obj("gradeId", kv.Key, "receiveName", kv.Value.Str("nickname")));
+			var data = Obj("startTime", eventsStart, "endTime", ActivityEndMs("37"), "ranks", list, "receiveGrades", grades);
+			if (ranks.Contains(p)) { data["myRank"] = ranks.IndexOf(p) + 1; data["myConsumeValue"] = Points(p); }
+			return Ok(data);
+		}
+
+		// 8926 {isGet 0} -> HttpCallBack.GetServerWelfareData: the end, the tier the player is at (grade, from 1), the points of
+		// the server (totalPoint) and the player's, and the buys made (buyNum). {isGet 2} buys pointBenifit_buy_cost_diam points
+		// for as many diamonds, pointBenifit_buy_num times; {isGet 1, grade} takes the tier's prize once the server's points
+		// reach its totalpoints and the player's its personalPoints (type_pointGift_gradeReward), then the next tier.
+		[Cmd("8926")]
+		object ServerWelfare(Request r)
+		{
+			Player p = r.Player;
+			Table t = T["pointGift_gradeReward"];
+			int grade = (int)p.Num("welfareGrade") + 1;
+			long total = 0;
+			foreach (Player x in ByPoints()) total += Points(x);
+			var changed = new Dictionary<string, object>();
+			if (r.Str("isGet") == "1")
+			{
+				string g = grade.ToString();
+				if (r.Str("grade") != g || !t.Rows.ContainsKey(g)) return Info("reward_already_got");
+				if (total < Rate(t, g, "totalpoints") || Points(p) < Rate(t, g, "personalPoints")) return Info("integral_not_enough");
+				p.Set("welfareGrade", grade);
+				foreach (string prize in t.Get(g, "prize").Split(',')) GivePrize(p, prize, changed);
+				Log.Write("8926: uid " + p.Uid + " took tier " + g);
+				return Ok(Obj("grade", grade + 1, "rewards", changed));
+			}
+			if (r.Str("isGet") == "2")
+			{
+				if (p.Num("welfareBuys") >= T.ConstantInt("pointBenifit_buy_num", 0)) return Info("buy_count_not_enough");
+				if (!Pay(p, "2&" + T.ConstantInt("pointBenifit_buy_cost_diam", 0), changed)) return Info("diam_not_enough");
+				p.Set("welfareBuys", p.Num("welfareBuys") + 1);
+				total = 0;
+				foreach (Player x in ByPoints()) total += Points(x);
+			}
+			var data = Obj("totalPoint", total, "personalPoint", Points(p), "buyNum", p.Num("welfareBuys"));
+			if (r.Str("isGet") == "2")
+			{
+				data["diam"] = p.Num("diam");
+				data["rewards"] = new Dictionary<string, object>();
+				return Ok(data);
+			}
+			data["endTime"] = ActivityEndMs("38");
+			data["grade"] = grade;
 			return Ok(data);
 		}
 	}

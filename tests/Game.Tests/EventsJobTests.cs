@@ -307,6 +307,31 @@ public class EventsJobTests : IClassFixture<EventsJobFixture>
         Run("click sevenGoodMannersContext.FucntionTagList.4.OnclickFunction", "wait 1", "click sevenGoodMannersContext.VipMallList.0.OnClickGet", "wait 1");
         Assert.Contains("label center/Msg: VIP1即可购买，是否前往充值？", f.Player.Show());
         Run("click PageAlert/center/btn_cancel", "click sevenGoodMannersContext.ClosePlane");
+
+        // Server welfare: points are the diamonds spent while it runs; a buy is pointBenifit_buy_cost_diam more (one of
+        // pointBenifit_buy_num). With the server's and the player's points at tier 1's (type_pointGift_gradeReward), its
+        // prize is taken and tier 2 shows.
+        Run("click pageLobbyCtx.OnClickServerWelfare", "wait 2");
+        var welfare = Ctx.pageServerWelfareCtx;
+        int points = int.Parse(welfare.MyIntegralNum), cost = int.Parse(f.Server.Constant("pointBenifit_buy_cost_diam"));
+        Assert.Equal("5/5", welfare.RemainTimes);
+        int diam = Diam;
+        Run("click pageServerWelfareCtx.OnClickBuy", "wait 1", "click PageMsgBox/center/oneBtn/btn_ok", "wait 2");
+        Assert.Equal(diam - cost, Diam);
+        Assert.Equal((points + cost).ToString(), welfare.MyIntegralNum);
+        Assert.Equal("4/5", welfare.RemainTimes);
+        Assert.True(welfare.CanGet);
+        before = Holdings();
+        Run("click pageServerWelfareCtx.OnClickGet", "wait 2", "click getRewardCtx.OnClickOK");
+        Assert.Equal("1&3000", Gain(before, "server welfare tier 1"));
+        Assert.Equal("2档全服积分达到", welfare.AllIntegralTex);
+        Run("click pageServerWelfareCtx.OnClickBack");
+
+        // Integral gift: the same points rank the players; the player is the only one who spent diamonds.
+        Run("click pageLobbyCtx.OnClickIntegralGift", "wait 2");
+        Assert.Equal("1", Ctx.pageIntegralGiftCtx.Me.Rank);
+        Assert.Equal((points + cost).ToString(), Ctx.pageIntegralGiftCtx.Ranks.GetItem(0).IntegralNum);
+        Run("click pageIntegralGiftCtx.OnClickBack");
     }
 
     [Fact]
