@@ -1,5 +1,5 @@
 // Stand-in for the game server: more lobby mini-events (J43): red-bag sharing 8927-8931, time lucky 8911,
-// seven good manners 8913, integral gift 8925, server welfare 8926.
+// seven good manners 8913, integral gift 8925, server welfare 8926, combine-server gifts 8936 and exchange 7329-7331.
 using System;
 using System.Collections.Generic;
 
@@ -332,6 +332,117 @@ namespace GameServer
 			}
 			data["endTime"] = ActivityEndMs("38");
 			data["grade"] = grade;
+			return Ok(data);
+		}
+
+		// ---- combine-server gifts (PageCombineActivity): the type_giftPackage rows of a type_giftPackage activity; a row of
+		// money_type 0 is taken once the player's recharge reaches its needs, another is bought for needs of that resource ----
+		int GiftState(Player p, Table t, string id)
+		{
+			if (new List<string>(p.Str("giftPackages").Split(',')).Contains(id)) return 1;
+			if (t.Get(id, "money_type", "0") != "0") return 2;
+			return p.Num("recharge") >= Rate(t, id, "needs") ? 0 : 2;
+		}
+
+		// 8936 {activityId, isGet 0} -> HttpCallBack.GetCombineActivityData: the activity's rows with their state (0 to take,
+		// 1 taken, 2 not reached or to buy) and the recharge. {isGet 1, activityId, id} takes or buys a row: rewards.
+		[Cmd("8936")]
+		object CombineActivity(Request r)
+		{
+			Player p = r.Player;
+			Table t = T["giftPackage"];
+			string id = r.Str("id");
+			if (r.Str("isGet") == "1")
+			{
+				if (t.Get(id, "activityId") != r.Str("activityId") || GiftState(p, t, id) == 1) return Info("reward_already_got");
+				var changed = new Dictionary<string, object>();
+				if (t.Get(id, "money_type", "0") != "0")
+				{
+					string price = t.Get(id, "money_type") + "&" + t.Get(id, "needs", "0");
+					if (!Pay(p, price, changed)) return Info(ShortCode(T["resources"], price));
+				}
+				else if (GiftState(p, t, id) != 0) return Info("recharge_not_enough");
+				p.Set("giftPackages", p.Str("giftPackages") + "," + id);
+				foreach (string prize in t.Get(id, "rewards").Split(';')) GivePrize(p, prize, changed);
+				Log.Write("8936: uid " + p.Uid + " took gift " + id);
+				return Ok(Obj("rewards", changed));
+			}
+			var list = new List<object>();
+			foreach (string row in t.Ids) if (t.Get(row, "activityId") == r.Str("activityId")) list.Add(Obj("id", row, "state", GiftState(p, t, row)));
+			return Ok(Obj("list", list, "recharge", p.Num("recharge")));
+		}
+
+		// ---- combine-server exchange (PageCombineExchange): type_exchange_activity rows by tab (signId); a tab whose
+		// conditionType is a type_resources id is a store paid in it (needNum, buyLimit times, 0 without limit), another a
+		// list of tasks on that condition (consumeDiam: the diamonds spent while the activities run), each taken once ----
+		Dictionary<string, object> ExchangeInfo(Player p)
+		{
+			Table t = T["exchange_activity"];
+			var bought = new Dictionary<string, object>();
+			var tasks = new Dictionary<string, object>();
+			var taken = new Dictionary<string, object>();
+			foreach (string id in t.Ids)
+			{
+				string type = t.Get(id, "conditionType"), numId = t.Get(id, "numId");
+				if (T["resources"].Rows.ContainsKey(type)) bought[numId] = p.Num("exchangeBuy" + numId);
+				else
+				{
+					tasks[type] = type == "consumeDiam" ? Points(p) : 0;
+					var got = new List<object>();
+					foreach (string n in p.Str("exchangeTasks" + type).Split(',')) if (n.Length > 0) got.Add(n);
+					taken[type] = got;
+				}
+			}
+			return Obj("exchangeCoin", p.Num("exchangeCoin"), "exchangeBuyInfos", bought, "taskInfos", tasks, "taskRewardInfos", taken);
+		}
+
+		// 7329 -> HttpCallBack.OpenCombineExchange: the end of activity 42, the coin held and the buys and tasks.
+		[Cmd("7329")]
+		object CombineExchange(Request r)
+		{
+			var data = ExchangeInfo(r.Player);
+			data["endTime"] = ActivityEndMs("42");
+			return Ok(data);
+		}
+
+		// 7330 {numId} -> BuyCombineExchange: a store row bought for its price, within its limit: rewards, the coin, the buys.
+		[Cmd("7330")]
+		object CombineExchangeBuy(Request r)
+		{
+			Player p = r.Player;
+			Table t = T["exchange_activity"];
+			string row = null;
+			foreach (string id in t.Ids) if (t.Get(id, "numId") == r.Str("numId") && T["resources"].Rows.ContainsKey(t.Get(id, "conditionType"))) row = id;
+			if (row == null) return Info("param_error");
+			string numId = t.Get(row, "numId"), price = t.Get(row, "conditionType") + "&" + t.Get(row, "needNum", "0");
+			if (Rate(t, row, "buyLimit") > 0 && p.Num("exchangeBuy" + numId) >= Rate(t, row, "buyLimit")) return Info("buy_count_not_enough");
+			if (!Pay(p, price, new Dictionary<string, object>())) return Info(ShortCode(T["resources"], price));
+			p.Set("exchangeBuy" + numId, p.Num("exchangeBuy" + numId) + 1);
+			var data = ExchangeInfo(p);
+			data["rewards"] = GivePrize(p, t.Get(row, "rewards"), new Dictionary<string, object>());
+			data["exchangeCoin"] = p.Num("exchangeCoin");
+			Log.Write("7330: uid " + p.Uid + " bought " + row);
+			return Ok(data);
+		}
+
+		// 7331 {numId, type} -> GetCombineExchange: a task whose condition reached its needNum, once: rewards, the tasks.
+		[Cmd("7331")]
+		object CombineExchangeTask(Request r)
+		{
+			Player p = r.Player;
+			Table t = T["exchange_activity"];
+			string type = r.Str("type"), row = null;
+			foreach (string id in t.Ids) if (t.Get(id, "numId") == r.Str("numId") && t.Get(id, "conditionType") == type) row = id;
+			if (row == null || T["resources"].Rows.ContainsKey(type)) return Info("param_error");
+			var info = ExchangeInfo(p);
+			if (((List<object>)((Dictionary<string, object>)info["taskRewardInfos"])[type]).Contains(r.Str("numId"))) return Info("reward_already_got");
+			if (Convert.ToInt64(((Dictionary<string, object>)info["taskInfos"])[type]) < Rate(t, row, "needNum")) return Info("task_not_finished");
+			p.Set("exchangeTasks" + type, p.Str("exchangeTasks" + type) + "," + r.Str("numId"));
+			var changed = new Dictionary<string, object>();
+			foreach (string prize in t.Get(row, "rewards").Split(',')) GivePrize(p, prize, changed);
+			var data = ExchangeInfo(p);
+			data["rewards"] = changed;
+			Log.Write("7331: uid " + p.Uid + " took task " + row);
 			return Ok(data);
 		}
 	}

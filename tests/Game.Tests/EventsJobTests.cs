@@ -40,7 +40,9 @@ public sealed class EventsJobFixture : IDisposable
     }
 }
 
+// The tests share the player's diamonds (one login): they run in the order written.
 [Collection("PlayerLoop")]
+[TestCaseOrderer("DeclarationOrder", "Game.Tests")]
 public class EventsJobTests : IClassFixture<EventsJobFixture>
 {
     const string Pages = "UI Root/Camera/MainPageMgr/";
@@ -244,7 +246,7 @@ public class EventsJobTests : IClassFixture<EventsJobFixture>
     }
 
     [Fact]
-    public void RetrievalIsBoughtBackAndThePointsStoreAsksForPoints()
+    public void RetrievalStoresAndExchangesSellAtTheirPrices()
     {
         // Each type_resourcerecover row can be bought back maxnumber times a day, at its cost each time.
         Run("click pageLobbyCtx.OnClickResFind", "wait 2");
@@ -332,6 +334,37 @@ public class EventsJobTests : IClassFixture<EventsJobFixture>
         Assert.Equal("1", Ctx.pageIntegralGiftCtx.Me.Rank);
         Assert.Equal((points + cost).ToString(), Ctx.pageIntegralGiftCtx.Ranks.GetItem(0).IntegralNum);
         Run("click pageIntegralGiftCtx.OnClickBack");
+
+        // Combine-server gifts (type_giftPackage of the one type_giftPackage activity): the first waits for a recharge of 60
+        // (its button opens the diamond shop); the second is bought for 30 diamonds, once.
+        Run("click pageLobbyCtx.OnClickCombineActivity", "wait 2");
+        Assert.Equal("充值礼包", Ctx.pageCombineActivityCtx.ButtonName);
+        Run("click PageCombineActivity/MainPageTab(Clone)/vAnchor/ScrollView/Grid/MainPageTabButton(Clone)[1]", "wait 1");
+        Assert.Equal(2, Ctx.pageCombineActivityCtx.State);
+        before = Holdings();
+        Run("click pageCombineActivityCtx.OnClickButton", "wait 2", "click getRewardCtx.OnClickOK", "wait 2");
+        Assert.Equal("121003&5", Gain(before, "combine-server gift"));
+        Assert.Equal(before["diam"] - 30, Diam);
+        Assert.Equal(1, Ctx.pageCombineActivityCtx.State);
+        Assert.Equal("已购买", Ctx.pageCombineActivityCtx.ButtonName);
+        Run("click pageCombineActivityCtx.OnClickBack");
+
+        // Combine-server exchange (type_exchange_activity): the task of 10 diamonds spent pays 20 exchange coins, which buy
+        // the store's first good (limited to 2); with the coins gone the next buy is refused.
+        Run("click pageLobbyCtx.OnClickCExchange", "wait 2");
+        var exchange = Ctx.pageCombineExchangeCtx;
+        int task = 0;
+        while (exchange.Tasks.GetItem(task).CID != "1") task++;
+        Run("click pageCombineExchangeCtx.Tasks." + task + ".OnClickGetReward", "wait 2", "click getRewardCtx.OnClickOK");
+        Assert.Equal("20", exchange.ResNum);
+        Run("click PageCombineExchange/MainPageTab(Clone)/vAnchor/ScrollView/Grid/MainPageTabButton(Clone)[1]", "wait 1");
+        Assert.Equal("限购2次", exchange.Items.GetItem(0).BuyLimit);
+        before = Holdings();
+        Run("click pageCombineExchangeCtx.Items.0.ClickBuy", "wait 2", "click getRewardCtx.OnClickOK");
+        Assert.Equal("121002&5", Gain(before, "exchange"));
+        Assert.Equal("0", exchange.ResNum);
+        Assert.Equal("限购1次", exchange.Items.GetItem(0).BuyLimit);
+        Assert.Contains("\"infocode\":\"exchangeCoin_not_enough\"", Reply("7330", new Dictionary<string, object> { { "numId", "1" } }));
     }
 
     [Fact]
