@@ -12,7 +12,7 @@ namespace GameServer
 		class EventState
 		{
 			public long Day = -1;
-			public int TurnFree, TurnLeft, EggFree, EggLeft, EggSmashed;
+			public int TurnFree, TurnLeft, EggFree, EggLeft, EggSmashed, PointsToday;
 			public HashSet<string> Gifts = new HashSet<string>();
 			public List<string> Wheel = new List<string>(), Eggs = new List<string>();
 		}
@@ -20,7 +20,7 @@ namespace GameServer
 		readonly Dictionary<Player, EventState> events = new Dictionary<Player, EventState>();
 		readonly long eventsStart = Store.Now();
 
-		// The day's counts come back each day: type_constant *_free_count (free) and *_max_count (paid); online gifts too.
+		// The day's counts come back each day: type_constant *_free_count (free) and *_max_count (paid); online gifts and points too.
 		EventState Events(Player p)
 		{
 			EventState s;
@@ -33,6 +33,7 @@ namespace GameServer
 				s.EggFree = T.ConstantInt("poundsEgg_free_count", 1);
 				s.EggLeft = T.ConstantInt("poundsEgg_max_count", 10);
 				s.Gifts.Clear();
+				s.PointsToday = 0;
 			}
 			return s;
 		}
@@ -466,14 +467,37 @@ namespace GameServer
 			return LocalTime(eventsStart);
 		}
 
-		// 8905 {isGet 0} -> HttpCallBack.GetIntegralLucky: the points held, the day's total and the time of activity 19.
-		// {isGet 1, index} draws a card for accumulationLottery_expend points, refused when short.
+		// 8905 {isGet 0} -> HttpCallBack.GetIntegralLucky: the points held, the day's points earned and the time of activity 19.
+		// {isGet 1, index} draws for accumulationLottery_expend points, refused when short: the nine cards of type_raffleitem
+		// bag 19 in a random order, the prize (drawn by their rates) on the card tapped (list), and rewards.
 		[Cmd("8905")]
 		object IntegralLucky(Request r)
 		{
 			Player p = r.Player;
-			if (r.Str("isGet") == "1" && p.Num("integralPoints") < T.ConstantInt("accumulationLottery_expend", 1)) return Info("integral_not_enough");
-			return Ok(Obj("accumulation", p.Num("integralPoints"), "total", p.Num("integralPoints"), "startTime", LocalTime(eventsStart), "endTime", ActivityEnd("19")));
+			EventState s = Events(p);
+			var data = Obj("accumulation", p.Num("integralPoints"), "total", s.PointsToday, "startTime", LocalTime(eventsStart), "endTime", ActivityEnd("19"));
+			if (r.Str("isGet") != "1") return Ok(data);
+			int cost = T.ConstantInt("accumulationLottery_expend", 1), index;
+			if (p.Num("integralPoints") < cost) return Info("integral_not_enough");
+			Table items = T["raffleitem"];
+			var cards = new List<string>();
+			foreach (string id in items.Ids) if (items.Get(id, "bags") == "19") cards.Insert(drawRandom.Next(cards.Count + 1), id);
+			string prize = Weighted(cards, id => Rate(items, id, "rate"));
+			if (prize == null || !int.TryParse(r.Str("index"), out index) || index < 0 || index >= cards.Count) return Info("activity_over");
+			cards[cards.IndexOf(prize)] = cards[index];
+			cards[index] = prize;
+			p.Set("integralPoints", p.Num("integralPoints") - cost);
+			var list = new List<object>();
+			foreach (string id in cards)
+			{
+				string[] item = items.Get(id, "item").Split('&');
+				list.Add(Obj("id", item[0], "num", item.Length > 1 ? item[1] : "1"));
+			}
+			data["accumulation"] = p.Num("integralPoints");
+			data["rewards"] = GivePrize(p, items.Get(prize, "item"), new Dictionary<string, object>());
+			data["list"] = list;
+			Log.Write("8905: uid " + p.Uid + " drew " + items.Get(prize, "item"));
+			return Ok(data);
 		}
 
 		// 8907 -> HttpCallBack.GetIntegralStoreData: the points held, the time of activity 20 and the type_store rows of
@@ -538,13 +562,21 @@ namespace GameServer
 		// seven days, and taken on the eighth ----
 		readonly Dictionary<Player, long[]> diamSpent = new Dictionary<Player, long[]>();
 
-		// Called by Pay for each payment in diamonds.
+		// Called by Pay for each payment in diamonds. Each type_integraldraw row 1 number of diamonds spent is also a point of
+		// the points draw and store, up to accumulationLottery_max points a day.
 		void Spent(Player p, int amount)
 		{
 			long day = (Store.Now() - eventsStart) / DayMs;
 			if (day >= 7) return;
 			if (!diamSpent.ContainsKey(p)) diamSpent[p] = new long[7];
 			diamSpent[p][day] += amount;
+			int per = Rate(T["integraldraw"], "1", "number");
+			if (per <= 0) return;
+			EventState s = Events(p);
+			long diams = p.Num("integralDiam") + amount, points = Math.Min(diams / per, Math.Max(0, T.ConstantInt("accumulationLottery_max", 0) - s.PointsToday));
+			p.Set("integralDiam", diams % per);
+			p.Set("integralPoints", p.Num("integralPoints") + points);
+			s.PointsToday += (int)points;
 		}
 
 		// 8910 {isGet 0} -> HttpCallBack.GetRedBagData: the day of the activity (1-8), each past day's keeping (list of

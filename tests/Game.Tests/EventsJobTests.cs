@@ -270,10 +270,11 @@ public class EventsJobTests : IClassFixture<EventsJobFixture>
         Assert.Contains("\"infocode\":\"resfind_not_enough\"", Reply("8921", new Dictionary<string, object> { { "id", "1" }, { "batch", 0 } }));
         Run("click pageResFindCtx.OnClickBack");
 
-        // The points store shows its type_store rows (dataTable 20) at their points; with no points a row is refused.
+        // The points store shows its type_store rows (dataTable 20) at their points (a point for each type_integraldraw 1
+        // number of diamonds spent: fewer than 10 so far); with too few points a row is refused.
         Run("click pageLobbyCtx.OnClickIntegralStore", "wait 2");
         show = f.Player.Show();
-        Assert.Contains("label PageIntegralStore/IntegralNum: 0", show);
+        Assert.InRange(int.Parse(Ctx.pageIntegralStoreCtx.IntegralNum), 0, 9);
         Assert.Contains("label PageIntegralStore/ScrollView/Grid/000/Price: 10积分", show);
         Assert.Equal(2, Ctx.pageIntegralStoreCtx.Items.Count);
         Run("click pageIntegralStoreCtx.Items.0.ClickBuy", "wait 1");
@@ -365,6 +366,19 @@ public class EventsJobTests : IClassFixture<EventsJobFixture>
         Assert.Equal("0", exchange.ResNum);
         Assert.Equal("限购1次", exchange.Items.GetItem(0).BuyLimit);
         Assert.Contains("\"infocode\":\"exchangeCoin_not_enough\"", Reply("7330", new Dictionary<string, object> { { "numId", "1" } }));
+
+        // The points draw: with the diamonds spent above the player holds accumulationLottery_expend points or more; the card
+        // tapped turns up the prize paid, one of type_raffleitem bag 19's nine; with too few points left the draw is refused.
+        Run("click pageLobbyCtx.OnClickIntegralLucky", "wait 2");
+        int held = int.Parse(Ctx.pageIntegralLuckyCtx.IntegralNum), price = int.Parse(f.Server.Constant("accumulationLottery_expend"));
+        Assert.InRange(held, price, 2 * price - 1);
+        before = Holdings();
+        Run("click pageIntegralLuckyCtx.OnClickLucky", "click pageIntegralLuckyCtx.Items.4.OnClickShow", "wait 10");
+        var card = Ctx.pageIntegralLuckyCtx.Items.GetItem(4);
+        Assert.Equal(card.CID + "&" + card.Amount, Gain(before, "points draw"));
+        Assert.Equal((held - price).ToString(), Ctx.pageIntegralLuckyCtx.IntegralNum);
+        Assert.Contains("\"infocode\":\"integral_not_enough\"", Reply("8905", new Dictionary<string, object> { { "isGet", 1 }, { "index", 0 } }));
+        Run("click pageIntegralLuckyCtx.OnClickBack1", "click pageIntegralLuckyCtx.OnClickBack");
     }
 
     [Fact]
