@@ -388,12 +388,13 @@ public class EventsJobTests : IClassFixture<EventsJobFixture>
         Run("click pageLobbyCtx.OnClickRedShare", "wait 1");
         Assert.Contains("TextTip/Label: 您加入战队，才可以进入红包分享！", f.Player.Show());
 
-        // The gift codes give 200 diamonds (a guild costs create_guild_cost) and 50000 gold (the least gold bag); the guild
-        // pages open at level 15, so the guild is made by the client's own request.
-        foreach (string code in new[] { "WELCOME2026", "REDBAG2026" })
+        // The gift codes give 200 diamonds (a guild costs create_guild_cost), the exp of level 15 (where the guild pages open;
+        // this test runs last) and 50000 gold (the least gold bag); the player makes a guild.
+        foreach (string code in new[] { "WELCOME2026", "STORE2026", "REDBAG2026" })
             Run("click summonerInforContext.ShowSummonerDetail", "wait 1", "click summonerDetailContext.GetFoodsByExchangeCode", "wait 1",
                 "type \"UI Root/Camera/MainPageMgr/PageExchangeCode/Input\" " + code, "click exchangeCodeContext.SendExchangeCode", "wait 2", "click getRewardCtx.OnClickOK");
-        Reply("7201", new Dictionary<string, object> { { "name", "RedBags" }, { "icon", "1" }, { "manifesto", "" } });
+        Run("click pageLobbyCtx.OnClickGuild", "wait 2", "click PageCreateGuild/MainPageTab(Clone)/vAnchor/ScrollView/Grid/MainPageTabButton(Clone)[1]", "wait 1",
+            "type PageCreateGuild/Create/Name RedBags", "click PageCreateGuild/Create/Confirm", "wait 2");
         Assert.Equal("RedBags", DataSingleton<UserMgr>.instance.GetValue("guildName"));
 
         // The page opens on the send tab: the gold held, no diamonds to send (only diamonds bought while the activity
