@@ -4,21 +4,48 @@ using System.IO;
 using GamePlayer;
 using Xunit;
 
-// J43 (lobby mini-events) from the lobby, as the player drives the event pages; one lobby for the class.
+// J43 (lobby mini-events) from the lobby, as the player drives the event pages; one lobby for the class. A second
+// account (Other) sends its requests over HTTP as its client would.
 public sealed class EventsJobFixture : IDisposable
 {
     public readonly ServerProcess Server = new ServerProcess();
     public readonly StringWriter Log = new StringWriter();
     public readonly Player Player;
+    public readonly Dictionary<string, object> Other;
 
-    public EventsJobFixture() { Player = ServerProcess.ToLobby(Log); }
+    public EventsJobFixture()
+    {
+        try
+        {
+            Other = ChatJobFixture.Register();
+            Player = ServerProcess.ToLobby(Log);
+        }
+        catch
+        {
+            Dispose();
+            throw;
+        }
+    }
 
     public void Dispose() { Server.Dispose(); }
+
+    // The other account's request: the reply's data, which must not be a refusal.
+    public Dictionary<string, object> As(string cmd, params object[] kv)
+    {
+        var body = new Dictionary<string, object> { { "cmd", cmd }, { "uid", Other["uid"] }, { "token", Other["token"] } };
+        for (int i = 0; i + 1 < kv.Length; i += 2) body[(string)kv[i]] = kv[i + 1];
+        var reply = ChatJobFixture.Raw("http://127.0.0.1:8080/va", body);
+        Assert.False(reply.ContainsKey("infocode"), cmd + ": " + MiniJSON.Json.Serialize(reply));
+        return (Dictionary<string, object>)reply["data"];
+    }
 }
 
+// The tests share the player's diamonds (one login): they run in the order written.
 [Collection("PlayerLoop")]
+[TestCaseOrderer("DeclarationOrder", "Game.Tests")]
 public class EventsJobTests : IClassFixture<EventsJobFixture>
 {
+    const string Pages = "UI Root/Camera/MainPageMgr/";
     static readonly string[] Held = { "gold", "diam", "121001", "121002", "121003" };
     readonly EventsJobFixture f;
 
@@ -123,6 +150,29 @@ public class EventsJobTests : IClassFixture<EventsJobFixture>
         Assert.Equal(2, Ctx.pageLHJCtx.Log.Count);
         Run("click pageLHJCtx.OnClickLa", "wait 2");
         Assert.Contains("您的拉杆次数已用完，请充值", f.Player.Show());
+
+        // Time lucky: a pick of the diamond box (its first draw is free) is a point; with it the player ranks first and
+        // takes the stage of one point (type_rafflePoint_terRewards 1: 2000 gold), once.
+        Run("click pageLobbyCtx.OnClickTimeLucky", "wait 2");
+        Assert.Contains("label PageTimeLucky/MyPoints: 0", f.Player.Show());
+        Run("click pageTimeLuckyCtx.OnClickLucky", "wait 2", "click " + Pages + "PageLucky/Boxes/Grid/001/OnClickOpenDetail",
+            "click " + Pages + "PageLucky/Detail/OnClickOpenOne", "wait 5", "click pageGetHeroCtx.OnClickMask", "wait 2");
+        Run("click pageLobbyCtx.OnClickTimeLucky", "wait 2", "click PageTimeLucky/MainPageTab(Clone)/vAnchor/ScrollView/Grid/MainPageTabButton(Clone)[1]", "wait 1");
+        string show = f.Player.Show();
+        Assert.Contains("label PageTimeLucky/MyPoints: 1", show);
+        Assert.Contains("label PageTimeLucky/MyRank: 1", show);
+        int stage = 0;
+        while (Ctx.pageTimeLuckyCtx.Rewards.GetItem(stage).Id != 1) stage++;
+        Assert.Equal(1, Ctx.pageTimeLuckyCtx.Rewards.GetItem(stage).State);
+        var held = Holdings();
+        string press = "click pageTimeLuckyCtx.Rewards." + stage + ".Rewards.0.OnPressItem";
+        Run(press + "Down", press + "Up", "wait 2", "click getRewardCtx.OnClickOK", "wait 2");
+        Assert.Equal("1&2000", Gain(held, "time lucky stage"));
+        stage = 0;
+        while (Ctx.pageTimeLuckyCtx.Rewards.GetItem(stage).Id != 1) stage++;
+        Assert.Equal(2, Ctx.pageTimeLuckyCtx.Rewards.GetItem(stage).State);
+        Assert.Contains("\"infocode\":\"reward_already_got\"", Reply("8911", new Dictionary<string, object> { { "isGet", 1 }, { "index", 1 } }));
+        Run("click pageTimeLuckyCtx.OnClickBack");
     }
 
     // The server's answer to a request sent past the page, as the player's log prints it.
@@ -196,7 +246,7 @@ public class EventsJobTests : IClassFixture<EventsJobFixture>
     }
 
     [Fact]
-    public void RetrievalIsBoughtBackAndThePointsStoreAsksForPoints()
+    public void RetrievalStoresAndExchangesSellAtTheirPrices()
     {
         // Each type_resourcerecover row can be bought back maxnumber times a day, at its cost each time.
         Run("click pageLobbyCtx.OnClickResFind", "wait 2");
@@ -220,10 +270,11 @@ public class EventsJobTests : IClassFixture<EventsJobFixture>
         Assert.Contains("\"infocode\":\"resfind_not_enough\"", Reply("8921", new Dictionary<string, object> { { "id", "1" }, { "batch", 0 } }));
         Run("click pageResFindCtx.OnClickBack");
 
-        // The points store shows its type_store rows (dataTable 20) at their points; with no points a row is refused.
+        // The points store shows its type_store rows (dataTable 20) at their points (a point for each type_integraldraw 1
+        // number of diamonds spent: fewer than 10 so far); with too few points a row is refused.
         Run("click pageLobbyCtx.OnClickIntegralStore", "wait 2");
         show = f.Player.Show();
-        Assert.Contains("label PageIntegralStore/IntegralNum: 0", show);
+        Assert.InRange(int.Parse(Ctx.pageIntegralStoreCtx.IntegralNum), 0, 9);
         Assert.Contains("label PageIntegralStore/ScrollView/Grid/000/Price: 10积分", show);
         Assert.Equal(2, Ctx.pageIntegralStoreCtx.Items.Count);
         Run("click pageIntegralStoreCtx.Items.0.ClickBuy", "wait 1");
@@ -235,5 +286,167 @@ public class EventsJobTests : IClassFixture<EventsJobFixture>
         Run("click pageLobbyCtx.OnClickXuYuanChi", "wait 2");
         Assert.Contains("label PageXuYuanChi/LastTime: 活动倒计时：", f.Player.Show());
         Assert.False(Ctx.pageXuYuanChiCtx.CanXuYuan);
+        Run("click pageXuYuanChiCtx.OnClickBack");
+
+        // Seven good manners (type_SevenPrize, day 1 of the player's seven): the day's gift is taken once; the pack
+        // (tab 4) is bought for its price in diamonds; the VIP shop (tab 5) asks for VIP 1 first.
+        Run("click pageLobbyCtx.OnClickSevenMall", "wait 2");
+        var seven = Ctx.sevenGoodMannersContext;
+        Assert.Equal(0, seven.BtnState);
+        before = Holdings();
+        Run("click sevenGoodMannersContext.GetDailyReward", "wait 2");
+        Assert.Equal("121001&2,1&5000", Shown());
+        Assert.Equal(before["gold"] + 5000, Holdings()["gold"]);
+        Assert.Equal(before["121001"] + 2, Holdings()["121001"]);
+        Run("click getRewardCtx.OnClickOK");
+        Assert.Equal(1, seven.BtnState);
+        Assert.Contains("\"infocode\":\"reward_already_got\"", Reply("8913", new Dictionary<string, object> { { "isGet", 1 }, { "id", "1" }, { "day", "1" } }));
+        Run("click sevenGoodMannersContext.FucntionTagList.3.OnclickFunction", "wait 1");
+        Assert.Equal("20", seven.CurrentPrice);
+        before = Holdings();
+        Run("click sevenGoodMannersContext.GetSelfMallReward", "wait 2", "click getRewardCtx.OnClickOK");
+        Assert.Equal("121002&5", Gain(before, "seven-day pack"));
+        Assert.Equal(before["diam"] - 20, Diam);
+        Run("click sevenGoodMannersContext.FucntionTagList.4.OnclickFunction", "wait 1", "click sevenGoodMannersContext.VipMallList.0.OnClickGet", "wait 1");
+        Assert.Contains("label center/Msg: VIP1即可购买，是否前往充值？", f.Player.Show());
+        Run("click PageAlert/center/btn_cancel", "click sevenGoodMannersContext.ClosePlane");
+
+        // Server welfare: points are the diamonds spent while it runs; a buy is pointBenifit_buy_cost_diam more (one of
+        // pointBenifit_buy_num). With the server's and the player's points at tier 1's (type_pointGift_gradeReward), its
+        // prize is taken and tier 2 shows.
+        Run("click pageLobbyCtx.OnClickServerWelfare", "wait 2");
+        var welfare = Ctx.pageServerWelfareCtx;
+        int points = int.Parse(welfare.MyIntegralNum), cost = int.Parse(f.Server.Constant("pointBenifit_buy_cost_diam"));
+        Assert.Equal("5/5", welfare.RemainTimes);
+        int diam = Diam;
+        Run("click pageServerWelfareCtx.OnClickBuy", "wait 1", "click PageMsgBox/center/oneBtn/btn_ok", "wait 2");
+        Assert.Equal(diam - cost, Diam);
+        Assert.Equal((points + cost).ToString(), welfare.MyIntegralNum);
+        Assert.Equal("4/5", welfare.RemainTimes);
+        Assert.True(welfare.CanGet);
+        before = Holdings();
+        Run("click pageServerWelfareCtx.OnClickGet", "wait 2", "click getRewardCtx.OnClickOK");
+        Assert.Equal("1&3000", Gain(before, "server welfare tier 1"));
+        Assert.Equal("2档全服积分达到", welfare.AllIntegralTex);
+        Run("click pageServerWelfareCtx.OnClickBack");
+
+        // Integral gift: the same points rank the players; the player is the only one who spent diamonds.
+        Run("click pageLobbyCtx.OnClickIntegralGift", "wait 2");
+        Assert.Equal("1", Ctx.pageIntegralGiftCtx.Me.Rank);
+        Assert.Equal((points + cost).ToString(), Ctx.pageIntegralGiftCtx.Ranks.GetItem(0).IntegralNum);
+        Run("click pageIntegralGiftCtx.OnClickBack");
+
+        // Combine-server gifts (type_giftPackage of the one type_giftPackage activity): the first waits for a recharge of 60
+        // (its button opens the diamond shop); the second is bought for 30 diamonds, once.
+        Run("click pageLobbyCtx.OnClickCombineActivity", "wait 2");
+        Assert.Equal("充值礼包", Ctx.pageCombineActivityCtx.ButtonName);
+        Run("click PageCombineActivity/MainPageTab(Clone)/vAnchor/ScrollView/Grid/MainPageTabButton(Clone)[1]", "wait 1");
+        Assert.Equal(2, Ctx.pageCombineActivityCtx.State);
+        before = Holdings();
+        Run("click pageCombineActivityCtx.OnClickButton", "wait 2", "click getRewardCtx.OnClickOK", "wait 2");
+        Assert.Equal("121003&5", Gain(before, "combine-server gift"));
+        Assert.Equal(before["diam"] - 30, Diam);
+        Assert.Equal(1, Ctx.pageCombineActivityCtx.State);
+        Assert.Equal("已购买", Ctx.pageCombineActivityCtx.ButtonName);
+        Run("click pageCombineActivityCtx.OnClickBack");
+
+        // Combine-server exchange (type_exchange_activity): the task of 10 diamonds spent pays 20 exchange coins, which buy
+        // the store's first good (limited to 2); with the coins gone the next buy is refused.
+        Run("click pageLobbyCtx.OnClickCExchange", "wait 2");
+        var exchange = Ctx.pageCombineExchangeCtx;
+        int task = 0;
+        while (exchange.Tasks.GetItem(task).CID != "1") task++;
+        Run("click pageCombineExchangeCtx.Tasks." + task + ".OnClickGetReward", "wait 2", "click getRewardCtx.OnClickOK");
+        Assert.Equal("20", exchange.ResNum);
+        Run("click PageCombineExchange/MainPageTab(Clone)/vAnchor/ScrollView/Grid/MainPageTabButton(Clone)[1]", "wait 1");
+        Assert.Equal("限购2次", exchange.Items.GetItem(0).BuyLimit);
+        before = Holdings();
+        Run("click pageCombineExchangeCtx.Items.0.ClickBuy", "wait 2", "click getRewardCtx.OnClickOK");
+        Assert.Equal("121002&5", Gain(before, "exchange"));
+        Assert.Equal("0", exchange.ResNum);
+        Assert.Equal("限购1次", exchange.Items.GetItem(0).BuyLimit);
+        Assert.Contains("\"infocode\":\"exchangeCoin_not_enough\"", Reply("7330", new Dictionary<string, object> { { "numId", "1" } }));
+
+        // The points draw: with the diamonds spent above the player holds accumulationLottery_expend points or more; the card
+        // tapped turns up the prize paid, one of type_raffleitem bag 19's nine; with too few points left the draw is refused.
+        Run("click pageLobbyCtx.OnClickIntegralLucky", "wait 2");
+        int held = int.Parse(Ctx.pageIntegralLuckyCtx.IntegralNum), price = int.Parse(f.Server.Constant("accumulationLottery_expend"));
+        Assert.InRange(held, price, 2 * price - 1);
+        before = Holdings();
+        Run("click pageIntegralLuckyCtx.OnClickLucky", "click pageIntegralLuckyCtx.Items.4.OnClickShow", "wait 10");
+        var card = Ctx.pageIntegralLuckyCtx.Items.GetItem(4);
+        Assert.Equal(card.CID + "&" + card.Amount, Gain(before, "points draw"));
+        Assert.Equal((held - price).ToString(), Ctx.pageIntegralLuckyCtx.IntegralNum);
+        Assert.Contains("\"infocode\":\"integral_not_enough\"", Reply("8905", new Dictionary<string, object> { { "isGet", 1 }, { "index", 0 } }));
+        Run("click pageIntegralLuckyCtx.OnClickBack1", "click pageIntegralLuckyCtx.OnClickBack");
+    }
+
+    [Fact]
+    public void RedBagIsSentByOneAccountAndGrabbedByAnother()
+    {
+        // Without a guild the lobby's button only tells the player to join one.
+        Run("click pageLobbyCtx.OnClickRedShare", "wait 1");
+        Assert.Contains("TextTip/Label: 您加入战队，才可以进入红包分享！", f.Player.Show());
+
+        // The gift codes give 200 diamonds (a guild costs create_guild_cost), the exp of level 15 (where the guild pages open;
+        // this test runs last) and 50000 gold (the least gold bag); the player makes a guild.
+        foreach (string code in new[] { "WELCOME2026", "STORE2026", "REDBAG2026" })
+            Run("click summonerInforContext.ShowSummonerDetail", "wait 1", "click summonerDetailContext.GetFoodsByExchangeCode", "wait 1",
+                "type \"UI Root/Camera/MainPageMgr/PageExchangeCode/Input\" " + code, "click exchangeCodeContext.SendExchangeCode", "wait 2", "click getRewardCtx.OnClickOK");
+        Run("click pageLobbyCtx.OnClickGuild", "wait 2", "click PageCreateGuild/MainPageTab(Clone)/vAnchor/ScrollView/Grid/MainPageTabButton(Clone)[1]", "wait 1",
+            "type PageCreateGuild/Create/Name RedBags", "click PageCreateGuild/Create/Confirm", "wait 2");
+        Assert.Equal("RedBags", DataSingleton<UserMgr>.instance.GetValue("guildName"));
+
+        // The page opens on the send tab: the gold held, no diamonds to send (only diamonds bought while the activity
+        // runs may be sent, and none were), so the diamond bag asks to recharge.
+        Run("click pageLobbyCtx.OnClickRedShare", "wait 2");
+        var ctx = Ctx.redBagManageContext;
+        int gold = int.Parse(DataSingleton<UserMgr>.instance.GetValue("gold"));
+        Assert.Equal(Tools.ExchangeNumberWWW(gold), ctx.CGoldCoin);
+        Assert.Equal("0", ctx.CDiamous);
+        Run("click redBagManageContext.SendDiamousRedBag", "wait 1");
+        Assert.Contains("label center/Msg: 活动期间充值钻石将额外获得等量钻石红包发放资格，您当前可发送钻石红包不足，是否充值？", f.Player.Show());
+        Run("click PageAlert/center/btn_cancel");
+
+        // A gold bag of 50000 in five random parts; the other account takes one.
+        Run("click redBagManageContext.SendGoldCoinRedBag", "wait 1");
+        Assert.Equal("5", Ctx.sendRedBagContext.RedBagNumber);
+        Run("click sendRedBagContext.SendRandomRedBag", "wait 2");
+        Assert.Equal(gold - 50000, int.Parse(DataSingleton<UserMgr>.instance.GetValue("gold")));
+        var bags = (List<object>)f.As("8928", "index", 0, "length", 4)["redBags"];
+        var bag = (Dictionary<string, object>)bags[0];
+        Assert.Equal("1", bag["canReceive"].ToString());
+        long otherGold = Convert.ToInt64(f.As("8927", "isGet", 0)["redGold"]);
+        long got = Convert.ToInt64(((Dictionary<string, object>)f.As("8929", "redBagId", bag["redBagId"])["rewards"])["gold"]) - otherGold;
+        Assert.InRange(got, 1, 50000 - 4);
+
+        // The player's bags (tab 3, "sent"): one of five parts taken, by the other, for what it got.
+        Run("click redBagManageContext.MTags.2.OnClickRedFunction", "wait 1", "click redBagManageContext.MyRBTags.1.OnClickGetRedBag", "wait 2");
+        Assert.Equal("1/5", ctx.MySendRBList[0].LeftNumber);
+        Assert.Equal(f.Other["nickname"].ToString(), ctx.MySendDetail[0].UserName);
+        Assert.Equal(got.ToString(), ctx.MySendDetail[0].ItemNumber);
+
+        // The other sends 50000 gold in five equal parts; the player grabs one (tab 2) and is paid 10000, once.
+        f.As("2030", "code", "REDBAG2026");
+        f.As("8927", "isGet", 1, "type", "0", "sendAmount", 50000, "sendNum", 5, "receiveType", "0");
+        Run("click redBagManageContext.MTags.1.OnClickRedFunction", "wait 2");
+        Assert.Equal(2, ctx.QHBTotalList.Count);
+        Assert.True(ctx.QHBTotalList[0].canReceive);
+        Assert.False(ctx.QHBTotalList[1].canReceive);
+        var before = Holdings();
+        Run("click redBagManageContext.QHBTotalList.0.GeReward", "wait 2");
+        Assert.Equal("1&10000", Gain(before, "red bag"));
+        Assert.Equal("1&10000", Shown());
+        Run("click getRewardCtx.OnClickOK");
+        Assert.Contains("label PageRedBagManage/Bags/000/Taken: 1/5", f.Player.Show());
+        Assert.Contains("\"infocode\":\"red_bag_received\"", Reply("8929", new Dictionary<string, object> { { "redBagId", ctx.QHBTotalList[0].RecordId } }));
+
+        // The ranks (tab 4): no diamond bags; in gold both sent 50000.
+        Run("click redBagManageContext.MTags.3.OnClickRedFunction", "wait 2");
+        Assert.True(ctx.NoRankData);
+        Run("click redBagManageContext.RankTags.1.OnClickRBRank", "wait 2");
+        Assert.Equal(2, ctx.RankList.Count);
+        Assert.Equal("50000", ctx.myRank.ItemNumber);
+        Run("click redBagManageContext.ClosePlane");
     }
 }
