@@ -35,6 +35,8 @@ namespace GamePlayer
             { "scene_1_2", Terrain },
             { "Level1.1", () => Level("xiaoguaiId&1", "xiaoguaiId&2") },
             { "Level1.2", () => Level("xiaoguaiId&1", "xiaoguaiId&2", "bossId&1") },
+            { "Climb1", () => ClimbLevel("xiaoguaiId&1") },
+            { "Climb2", () => ClimbLevel("xiaoguaiId&1", "xiaoguaiId&2") },
         };
 
         /// <summary>Boots as Unity does: registers the loader, loads scene FanChenmi and runs a second of frames.</summary>
@@ -166,6 +168,16 @@ namespace GamePlayer
             }
             roots.Add(players);
             foreach (GameObject go in roots) go.SetActive(true);
+        }
+
+        // A climb-tower floor (type_climbTower Configuration): a level whose monsters are the floor's columns, with the tower's
+        // fight panel (time, loot, stamina).
+        static void ClimbLevel(params string[] monsters)
+        {
+            Level(monsters);
+            GameObject panel = Root("ClimbFightUI");
+            panel.AddComponent<ClimbFightUI>().View = panel.AddComponent<NguiRootContext>();
+            panel.SetActive(true);
         }
 
         // A component of a scene object, with what Unity's scene loading gives its null public fields: an empty string, array or

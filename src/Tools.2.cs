@@ -417,7 +417,6 @@ public partial class Tools
         if (GameControl.instance.gameType == GameType.Climb_Tower)
         {
             string CBuffs = DataSingleton<climbTowerMgr>.instance._GetValueByPropertyName(GameControl.instance.ClimbId, climbTowerKey.buffs);
-            CBuffs = "0";
             if (CBuffs != "0")
             {
                 if (DataSingleton<climbTowerMgr>.instance.ClimbAddBuffData == null ||

@@ -72,6 +72,7 @@ namespace GameServer
 		// Players' uids start at 10000000: the client names a lower uid (a robot) from type_rankRewards.
 		int nextUid = 10000001, nextPlatform = 1, nextRole = 1, nextEquip = 1;
 		public int InitLevel = 1;
+		public string InitCkpot;
 
 		public Store(Tables tables) { Tables = tables; }
 
@@ -185,6 +186,7 @@ namespace GameServer
 			string firstLevel = t["level"].Ids.Count > 0 ? t["level"].Ids[0] : "1";
 			p.Set("power", int.Parse(t["level"].Get(firstLevel, "manual", "0")));
 			p.Set("regtime", p.RegTime);
+			p.Set("powtims", p.RegTime);
 			p.Set("logintime", p.RegTime);
 			p.Set("activity", "{}");
 			p.Set("guildName", string.Empty);
@@ -210,7 +212,7 @@ namespace GameServer
 			foreach (string cid in t.Constant("init_equips", string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
 				if (t["equipment"].Rows.ContainsKey(cid)) AddEquip(p, cid);
 			// The stages a new player has won already (type_constant "init_ckpot": the lobby tutorial's fight, 1-0).
-			foreach (string ckid in t.Constant("init_ckpot", string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+			foreach (string ckid in (InitCkpot ?? t.Constant("init_ckpot", string.Empty)).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
 				Ckpot(p, ckid)["passed"] = 1;
 			return p;
 		}

@@ -1,0 +1,115 @@
+// Stand-in for the game server: the climb tower (2170-2176), from type_climbTower; the record keeps the floor to fight, the
+// buffs chosen and the floors passed.
+using System;
+using System.Collections.Generic;
+
+namespace GameServer
+{
+	public partial class Handlers
+	{
+		// towerInfo as PageClimbTower and the callbacks read it: the floor to fight, resets offered once a floor is passed, the
+		// buffs chosen ({floor: type_halo id}) as JSON text.
+		Dictionary<string, object> TowerInfo(Player p)
+		{
+			long level = Math.Max(1, p.Num("towerLevel"));
+			string buffs = p.Str("towerBuffs");
+			return Obj("level", level, "resetCount", level > 1 ? 1 : 0, "buffs", buffs.Length > 0 ? buffs : "{}");
+		}
+
+		// The floors passed, one entry a floor from floor 1 (LoopSelectClimbTower shows who passed it: head, lv, nickName, passFp).
+		Dictionary<string, object> TowerPage(Player p)
+		{
+			var passed = new List<object>();
+			for (long i = 1; i < Math.Max(1, p.Num("towerLevel")); i++)
+				passed.Add(Obj("head", p.Str("head"), "lv", LevelOf(p.Num("exp"), "userExp"), "nickName", p.Str("nickname"), "passFp", p.Sword));
+			return Obj("towerInfo", TowerInfo(p), "fastPassInfos", passed);
+		}
+
+		// 2170 {length} -> HttpCallBack.OpenClimbTower.
+		[Cmd("2170")]
+		object OpenClimbTower(Request r) { return Ok(TowerPage(r.Player)); }
+
+		// 2176 {length} -> HttpCallBack.ResetClimbTowerData: back to floor 1, the buffs gone.
+		[Cmd("2176")]
+		object ResetClimbTower(Request r)
+		{
+			if (r.Player.Num("towerLevel") <= 1) return Info("climb_no_reset");
+			r.Player.Set("towerLevel", 1);
+			r.Player.Set("towerBuffs", string.Empty);
+			return Ok(TowerPage(r.Player));
+		}
+
+		// 2171 {level} -> HttpCallBack.EnterClimbTower: a floor up to the one reached, for climb_tower_enter_cost_power stamina.
+		[Cmd("2171")]
+		object EnterClimbTower(Request r)
+		{
+			Player p = r.Player;
+			string level = r.Str("level");
+			if (!T["climbTower"].Rows.ContainsKey(level) || Int(level) > Math.Max(1, p.Num("towerLevel"))) return Info("climb_level_locked");
+			int cost = T.ConstantInt("climb_tower_enter_cost_power", 0);
+			if (p.Num("power") < cost) return Info("power_not_enough");
+			p.Set("power", p.Num("power") - cost);
+			p.Set("towerToken", store.RandomLetters(8));
+			var info = TowerInfo(p);
+			info["level"] = level;
+			return Ok(Obj("power", p.Num("power"), "validateToken", p.Str("towerToken"), "towerInfo", info));
+		}
+
+		// 2172 {level, buffId} -> HttpCallBack.ClimbSaveBuffData: one of the floor's type_climbTower buffs, kept for the climb.
+		[Cmd("2172")]
+		object ClimbSaveBuff(Request r)
+		{
+			Player p = r.Player;
+			string level = r.Str("level"), buff = r.Str("buffId");
+			if (Array.IndexOf(T["climbTower"].Get(level, "buffs").Split('&'), buff) < 0) return Info("climb_buff_not_exist");
+			var buffs = MiniJSON.Json.Deserialize(TowerInfo(p)["buffs"].ToString()) as Dictionary<string, object>;
+			buffs[level] = buff;
+			p.Set("towerBuffs", MiniJSON.Json.Serialize(buffs));
+			return Ok(Obj("towerInfo", TowerInfo(p)));
+		}
+
+		// 2173 {lastUpdateTime} -> HttpCallBack.ClimbUpdatePower: staying in the tower costs climb_tower_update_cost_power.
+		[Cmd("2173")]
+		object ClimbUpdatePower(Request r)
+		{
+			Player p = r.Player;
+			int cost = T.ConstantInt("climb_tower_update_cost_power", 0);
+			if (p.Num("power") < cost) return Info("power_not_enough");
+			p.Set("power", p.Num("power") - cost);
+			return Ok(Obj("power", p.Num("power")));
+		}
+
+		// 2174 {items {id: count}, level, validateToken} -> HttpCallBack.GetClimbRewards: of the drops the client names, those the
+		// floor's drop columns ("kind&chance&count", comma-separated) hold, up to their count, for the fight's token.
+		[Cmd("2174")]
+		object GetClimbRewards(Request r)
+		{
+			Player p = r.Player;
+			string level = r.Str("level");
+			if (r.Str("validateToken") != p.Str("towerToken") || !T["climbTower"].Rows.ContainsKey(level)) return Info("climb_token_failure");
+			var items = r.Body["items"] as Dictionary<string, object>;
+			var changed = new Dictionary<string, object>();
+			foreach (string column in new[] { "xiaoguai_drop", "jingying_drop", "boss_drop" })
+				foreach (string drop in T["climbTower"].Get(level, column).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+				{
+					string[] d = drop.Split('&');
+					if (d.Length < 3 || items == null || !items.ContainsKey(d[0])) continue;
+					GiveItem(p, d[0], Math.Min(Int(items[d[0]]), Int(d[2])), changed);
+					items.Remove(d[0]);
+				}
+			return Ok(Obj("rewards", changed, "validateToken", p.Str("towerToken")));
+		}
+
+		// 2175 {level, passTime} -> HttpCallBack.ClimbTowerOverData: a floor fought is passed; the floor reached opens the next.
+		[Cmd("2175")]
+		object ClimbTowerOver(Request r)
+		{
+			Player p = r.Player;
+			long level = Int(r.Str("level"));
+			if (level > Math.Max(1, p.Num("towerLevel")) || p.Str("towerToken").Length == 0) return Info("climb_level_locked");
+			p.Set("towerToken", string.Empty);
+			if (level == Math.Max(1, p.Num("towerLevel")) && T["climbTower"].Rows.ContainsKey((level + 1).ToString())) p.Set("towerLevel", level + 1);
+			return Ok(Obj("towerInfo", TowerInfo(p)));
+		}
+	}
+}

@@ -1,0 +1,131 @@
+using System;
+using System.IO;
+using GamePlayer;
+using Xunit;
+
+// J24 (climb tower), J23 (light battle) and J25 (world boss) from the lobby, as the player drives the pages; the player has won
+// the story up to 2-1, which opens the tower and the light battle (type_module 41 and 43).
+public sealed class TowerJobFixture : IDisposable
+{
+    public readonly ServerProcess Server = new ServerProcess("--init-ckpot 10100,10101,10102,10201");
+    public readonly StringWriter Log = new StringWriter();
+    public readonly Player Player;
+
+    public TowerJobFixture() { Player = ServerProcess.ToLobby(Log); }
+
+    public void Dispose() { Server.Dispose(); }
+}
+
+[Collection("PlayerLoop")]
+public class TowerJobTests : IClassFixture<TowerJobFixture>
+{
+    readonly TowerJobFixture f;
+
+    public TowerJobTests(TowerJobFixture f) { this.f = f; }
+
+    void Run(params string[] lines) { foreach (string l in lines) Assert.True(f.Player.Execute(l), l); }
+
+    // Waits a second at a time, up to the given seconds of the game's clock, until the player shows the text.
+    string WaitFor(string text, int seconds)
+    {
+        string show = f.Player.Show();
+        for (int i = 0; i < seconds && !show.Contains(text); i++)
+        {
+            Run("wait 1");
+            show = f.Player.Show();
+        }
+        Assert.Contains(text, show);
+        return show;
+    }
+
+    static int User(string key) { return int.Parse(DataSingleton<UserMgr>.instance.GetValue(key)); }
+
+    void OpenTower()
+    {
+        Run("click pageLobbyCtx.OnClickMission", "wait 3", "click pageMissionCtx.OnClickClimbTower", "wait 2");
+        WaitFor("pages shown: PageLobby, PageSummonerInformation, PageMission, PageClimbTower", 5);
+    }
+
+    // A floor's fight, the game's AI fighting it faster, until its end page shows the floor won.
+    string FightFloor(string floor)
+    {
+        WaitFor("page ClimbFightUI (ClimbFightContest)", 20);
+        string show = f.Player.Show();
+        if (show.Contains("IsAutoFight = False") && show.Contains("IsHalfAutoFight = False")) Run("click ClickAutoFightBtn");
+        if (!f.Player.Show().Contains("AddRate = button_speed_open")) Run("click OnClickAddRate");
+        show = WaitFor("label CurrentLayer: 第" + floor + "层", 60);
+        Assert.Contains("IsWin = True", show);
+        return show;
+    }
+
+    [Fact]
+    public void TwoTowerFloorsAreFoughtWithABuffBetweenAndTheTowerIsReset()
+    {
+        int exceptions = UnityEngine.PlayerLoop.exceptionCount;
+        Run("click page30SignInCtx.OnClickBack", "wait 1");
+        int power = User("power");
+        OpenTower();
+        string show = f.Player.Show();
+        Assert.Contains("label PageClimbTower/Name: 第1层", show);
+        Assert.Contains("label PageClimbTower/Power: 10", show);
+        Assert.Contains("ShowReset = False", show);
+
+        // Floor 1 (type_climbTower 1: one monster dropping 100 gold) for climb_tower_enter_cost_power stamina; its end page
+        // offers the next floor.
+        Run("click pageClimbTowerCtx.OnClickFight");
+        show = FightFloor("1");
+        Assert.Contains("BtnType = 1", show);
+        Assert.Contains("label Rewards/000/Number: 100", show);
+        Assert.Equal(power - 10, User("power"));
+
+        // Floor 2 has buffs: its fight waits for one of its three (type_halo), kept by the server for the climb.
+        Run("click DoNextScene");
+        show = WaitFor("page UI Root (2D)/Camera/PageAddBuff (AddBuffContext)", 20);
+        Assert.Contains("label Buff01/Title: 生命祝福", show);
+        Assert.Contains("label Buff02/Title: 攻击祝福", show);
+        Assert.False(LevelManager.instance.FightStart);
+        Run("click Buff02.OnClickSelectBuff", "wait 1");
+        Assert.Equal("19002", DataSingleton<climbTowerMgr>.instance.ClimbAddBuffData["2"]);
+        show = FightFloor("2");
+        Assert.Contains("BtnType = 2", show);
+        Assert.Equal(power - 20, User("power"));
+
+        // Back in the lobby the tower stands at floor 2, floor 1 passed by the player; a reset starts over from floor 1.
+        Run("click BackMainGUI");
+        WaitFor("pages shown: PageLobby, PageSummonerInformation", 30);
+        OpenTower();
+        show = f.Player.Show();
+        Assert.Contains("label PageClimbTower/Name: 第2层", show);
+        Assert.Contains("IsPass/SummonerName: " + DataSingleton<UserMgr>.instance.GetValue("nickname"), show);
+        Assert.Contains("ShowReset = True", show);
+        Run("click pageClimbTowerCtx.OnClickReset", "wait 1", "click CommonPageMgr Temp/PageAlert/center/oneBtn/btn_ok", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label PageClimbTower/Name: 第1层", show);
+        Assert.Contains("ShowReset = False", show);
+        Assert.Empty(DataSingleton<climbTowerMgr>.instance.ClimbAddBuffData);
+
+        // Climbed again (floor 2 twice), 2 stamina is left: the tower page's own check refuses the next fight, no fight starts.
+        Run("click pageClimbTowerCtx.OnClickFight");
+        FightFloor("1");
+        Run("click DoNextScene");
+        WaitFor("page UI Root (2D)/Camera/PageAddBuff (AddBuffContext)", 20);
+        Run("click Buff01.OnClickSelectBuff");
+        FightFloor("2");
+        Run("click BackMainGUI");
+        WaitFor("pages shown: PageLobby, PageSummonerInformation", 30);
+        OpenTower();
+        Run("click pageClimbTowerCtx.OnClickFight");
+        FightFloor("2");
+        Run("click BackMainGUI");
+        WaitFor("pages shown: PageLobby, PageSummonerInformation", 30);
+        OpenTower();
+        Assert.Equal(power - 50, User("power"));
+        Run("click pageClimbTowerCtx.OnClickFight", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label center/Msg: 您的体力不足，是否马上购买？", show);
+        Assert.Contains("scene MainGUI", show);
+        Assert.Equal(power - 50, User("power"));
+        Run("click CommonPageMgr Temp/PageMsgBox/center/btn_cancel");
+        Assert.Equal(exceptions, UnityEngine.PlayerLoop.exceptionCount);
+    }
+}
