@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using GamePlayer;
 using Xunit;
@@ -75,7 +76,7 @@ public class TowerJobTests : IClassFixture<TowerJobFixture>
         Run("click pageClimbTowerCtx.OnClickFight");
         show = FightFloor("1");
         Assert.Contains("BtnType = 1", show);
-        Assert.Contains("label Rewards/000/Number: 100", show);
+        WaitFor("label Rewards/000/Number: 100", 5);
         Assert.Equal(power - 10, User("power"));
 
         // Floor 2 has buffs: its fight waits for one of its three (type_halo), kept by the server for the climb.
@@ -127,5 +128,49 @@ public class TowerJobTests : IClassFixture<TowerJobFixture>
         Assert.Equal(power - 50, User("power"));
         Run("click CommonPageMgr Temp/PageMsgBox/center/btn_cancel");
         Assert.Equal(exceptions, UnityEngine.PlayerLoop.exceptionCount);
+    }
+
+    // The tower's rules on the server, for a second player (the client's own wire format): a floor above the one reached and a
+    // fight with too little stamina are refused; a buff must be one of the floor's; of the drops named, only the floor's drop
+    // columns count, up to their count, and only with the fight's token; a floor's end opens the next; a reset needs a floor passed.
+    [Fact]
+    public void ServerKeepsTheTowersRules()
+    {
+        Dictionary<string, object> u = ChatJobFixture.Register();
+        Func<string, Dictionary<string, object>, Dictionary<string, object>> send = (cmd, body) =>
+        {
+            body["cmd"] = cmd;
+            body["uid"] = u["uid"];
+            body["token"] = u["token"];
+            return ChatJobFixture.Raw("http://127.0.0.1:8080/va", body);
+        };
+        Func<Dictionary<string, object>, string, object> data = (reply, key) => ((Dictionary<string, object>)reply["data"])[key];
+        long gold = Convert.ToInt64(u["gold"]);
+
+        Assert.Equal("climb_no_reset", send("2176", new Dictionary<string, object>())["infocode"]);
+        Assert.Equal("climb_level_locked", send("2171", new Dictionary<string, object> { { "level", 2 } })["infocode"]);
+        var enter = send("2171", new Dictionary<string, object> { { "level", 1 } });
+        Assert.Equal(42L, Convert.ToInt64(data(enter, "power")));
+        string token = data(enter, "validateToken").ToString();
+        Assert.Equal("climb_token_failure", send("2174", new Dictionary<string, object> { { "level", "1" }, { "validateToken", "x" },
+            { "items", new Dictionary<string, object> { { "1", "100" } } } })["infocode"]);
+        var drops = send("2174", new Dictionary<string, object> { { "level", "1" }, { "validateToken", token },
+            { "items", new Dictionary<string, object> { { "1", "500" }, { "121001", "3" } } } });
+        var rewards = (Dictionary<string, object>)data(drops, "rewards");
+        Assert.Equal(gold + 100, Convert.ToInt64(rewards["gold"]));
+        Assert.False(rewards.ContainsKey("res"));
+
+        var over = (Dictionary<string, object>)data(send("2175", new Dictionary<string, object> { { "level", "1" }, { "passTime", 3 } }), "towerInfo");
+        Assert.Equal(2L, Convert.ToInt64(over["level"]));
+        Assert.Equal("climb_level_locked", send("2175", new Dictionary<string, object> { { "level", "1" } })["infocode"]);
+        Assert.Equal("climb_buff_not_exist", send("2172", new Dictionary<string, object> { { "level", "2" }, { "buffId", "19999" } })["infocode"]);
+        var buff = (Dictionary<string, object>)data(send("2172", new Dictionary<string, object> { { "level", "2" }, { "buffId", "19003" } }), "towerInfo");
+        Assert.Equal("{\"2\":\"19003\"}", buff["buffs"]);
+
+        for (int i = 0; i < 4; i++) send("2171", new Dictionary<string, object> { { "level", 2 } });
+        Assert.Equal("power_not_enough", send("2171", new Dictionary<string, object> { { "level", 2 } })["infocode"]);
+        var reset = (Dictionary<string, object>)data(send("2176", new Dictionary<string, object>()), "towerInfo");
+        Assert.Equal(1L, Convert.ToInt64(reset["level"]));
+        Assert.Equal("{}", reset["buffs"]);
     }
 }
