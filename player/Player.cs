@@ -37,6 +37,8 @@ namespace GamePlayer
             { "Level1.2", () => Level("xiaoguaiId&1", "xiaoguaiId&2", "bossId&1") },
             { "Climb1", () => ClimbLevel("xiaoguaiId&1") },
             { "Climb2", () => ClimbLevel("xiaoguaiId&1", "xiaoguaiId&2") },
+            { "gvg01_01", Terrain },
+            { "Gvg1.3", LightLevel },
         };
 
         /// <summary>Boots as Unity does: registers the loader, loads scene FanChenmi and runs a second of frames.</summary>
@@ -178,6 +180,25 @@ namespace GamePlayer
             GameObject panel = Root("ClimbFightUI");
             panel.AddComponent<ClimbFightUI>().View = panel.AddComponent<NguiRootContext>();
             panel.SetActive(true);
+        }
+
+        // The light battle's field: a level without monsters, won when the first heroes of the three other players ("Enemy1") have
+        // fallen three times, lost after 60 seconds; the born points pos1, pos2 (the player's side) and pos3-pos5 (the other side), each with places 1-3.
+        static void LightLevel()
+        {
+            for (int i = 1; i <= 5; i++)
+            {
+                GameObject pos = Root("pos" + i);
+                pos.transform.position = new Vector3(i <= 2 ? 6f * i - 9f : 6f * i - 24f, 0f, i <= 2 ? -2f : 15f);
+                pos.transform.rotation = Quaternion.Euler(0f, i <= 2 ? 0f : 180f, 0f);
+                for (int j = 1; j <= 3; j++) Child(pos, j.ToString()).transform.localPosition = new Vector3(2f * j - 4f, 0f, 0f);
+                pos.SetActive(true);
+            }
+            Level();
+            StarCondision stars = UnityEngine.Object.FindObjectOfType<StarCondision>();
+            stars.IsGameVictoryMonsterName = "Enemy1";
+            stars.IsGameVictoryMonsterNumber = 3;
+            stars.IsGameFailureMaxTime = 60;
         }
 
         // A component of a scene object, with what Unity's scene loading gives its null public fields: an empty string, array or

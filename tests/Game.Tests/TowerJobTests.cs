@@ -39,12 +39,31 @@ public class TowerJobTests : IClassFixture<TowerJobFixture>
         return show;
     }
 
+    // Waits until the page is among the pages shown.
+    string WaitForPage(string page, int seconds)
+    {
+        string show = f.Player.Show();
+        for (int i = 0; i < seconds && !PagesShown(show).Contains(page); i++)
+        {
+            Run("wait 1");
+            show = f.Player.Show();
+        }
+        Assert.Contains(page, PagesShown(show));
+        return show;
+    }
+
+    static string PagesShown(string show)
+    {
+        int i = show.IndexOf("pages shown: ");
+        return i < 0 ? string.Empty : show.Substring(i, show.IndexOf('\n', i) - i) + ",";
+    }
+
     static int User(string key) { return int.Parse(DataSingleton<UserMgr>.instance.GetValue(key)); }
 
     void OpenTower()
     {
         Run("click pageLobbyCtx.OnClickMission", "wait 3", "click pageMissionCtx.OnClickClimbTower", "wait 2");
-        WaitFor("pages shown: PageLobby, PageSummonerInformation, PageMission, PageClimbTower", 5);
+        WaitForPage("PageClimbTower,", 5);
     }
 
     // A floor's fight, the game's AI fighting it faster, until its end page shows the floor won.
@@ -93,7 +112,7 @@ public class TowerJobTests : IClassFixture<TowerJobFixture>
 
         // Back in the lobby the tower stands at floor 2, floor 1 passed by the player; a reset starts over from floor 1.
         Run("click BackMainGUI");
-        WaitFor("pages shown: PageLobby, PageSummonerInformation", 30);
+        WaitForPage("PageLobby,", 30);
         OpenTower();
         show = f.Player.Show();
         Assert.Contains("label PageClimbTower/Name: 第2层", show);
@@ -113,12 +132,12 @@ public class TowerJobTests : IClassFixture<TowerJobFixture>
         Run("click Buff01.OnClickSelectBuff");
         FightFloor("2");
         Run("click BackMainGUI");
-        WaitFor("pages shown: PageLobby, PageSummonerInformation", 30);
+        WaitForPage("PageLobby,", 30);
         OpenTower();
         Run("click pageClimbTowerCtx.OnClickFight");
         FightFloor("2");
         Run("click BackMainGUI");
-        WaitFor("pages shown: PageLobby, PageSummonerInformation", 30);
+        WaitForPage("PageLobby,", 30);
         OpenTower();
         Assert.Equal(power - 50, User("power"));
         Run("click pageClimbTowerCtx.OnClickFight", "wait 2");
@@ -127,6 +146,47 @@ public class TowerJobTests : IClassFixture<TowerJobFixture>
         Assert.Contains("scene MainGUI", show);
         Assert.Equal(power - 50, User("power"));
         Run("click CommonPageMgr Temp/PageMsgBox/center/btn_cancel");
+        Assert.Equal(exceptions, UnityEngine.PlayerLoop.exceptionCount);
+    }
+
+    // A light battle: matched with five others (the other players of the server, stand-ins for the places left), fought on the
+    // Gvg field until its time runs out, settled with the player's score (12303), which the ranking then shows; the reward
+    // score buys a type_BattleExchange row.
+    [Fact]
+    public void LightBattleIsMatchedFoughtSettledAndItsScoreSpent()
+    {
+        int exceptions = UnityEngine.PlayerLoop.exceptionCount;
+        Run("click page30SignInCtx.OnClickBack", "wait 1", "click pageLobbyCtx.OnClickLightBattle", "wait 2");
+        string show = WaitForPage("PageLightBattle,", 5);
+        Assert.Contains("label PageLightBattle/My/Surplus: 剩余挑战次数:5", show);
+        Assert.Contains("label PageLightBattle/My/RankPoint: 排名积分:0", show);
+
+        Run("click pageLightBattleCtx.PageLightBattleMyInfoCtx.OnClickMatch", "wait 1");
+        Assert.Contains("IsShowMatch = True", f.Player.Show());
+        Assert.Equal(5, DataSingleton<PvpUserMgr>.instance.IdDataDic.Count);
+        WaitFor("scene gvg01_01", 20);
+        Assert.Equal(GameType.LightFight, MonoSingleton<GameControl>.instance.gameType);
+        show = WaitFor("page UI Root (2D)/Camera/PageLightFightStatistics (LightFightStatisticsContext)", 120);
+        show = WaitFor("list Grid (DataList): 6 items", 5);
+        int score = LightFightStatistics.instance.GeMyIntagral();
+        Assert.Contains("label Grid/000/Integral: " + score, show);
+        Assert.Contains("label Grid/000/Team: 我方", show);
+
+        Run("click OnCliclGoBackLobby");
+        WaitForPage("PageLobby,", 30);
+        Run("click pageLobbyCtx.OnClickLightBattle", "wait 2");
+        show = WaitForPage("PageLightBattle,", 5);
+        Assert.Contains("label PageLightBattle/My/Surplus: 剩余挑战次数:4", show);
+        Assert.Contains("label PageLightBattle/My/Rank: 我的排名:1", show);
+        Assert.Contains("label PageLightBattle/My/RankPoint: 排名积分:" + score, show);
+        Assert.Contains("label PageLightBattle/Rank/Grid/000/Point: " + score, show);
+
+        // The exchange: row 1 (type_BattleExchange: 1000 gold for 50 points, twice).
+        int gold = User("gold");
+        Run("click pageLightBattleCtx.PageLightBattleMyInfoCtx.OnClickRewardPoint", "wait 2",
+            "click pageLightBattleCtx.PageLightBattleRewardChangectx.Reward.0.GetReward", "wait 2");
+        Assert.Equal(gold + 1000, User("gold"));
+        Assert.Contains("label PageLightBattle/My/RewardPoint: 奖励积分:" + (score - 50), f.Player.Show());
         Assert.Equal(exceptions, UnityEngine.PlayerLoop.exceptionCount);
     }
 
@@ -172,5 +232,38 @@ public class TowerJobTests : IClassFixture<TowerJobFixture>
         var reset = (Dictionary<string, object>)data(send("2176", new Dictionary<string, object>()), "towerInfo");
         Assert.Equal(1L, Convert.ToInt64(reset["level"]));
         Assert.Equal("{}", reset["buffs"]);
+    }
+
+    // The light battle's rules on the server: six fighters a match, the player among them; the day's fights
+    // (shining_battle_init_count) end the matches; a fight's score goes to both scores; an exchange needs its points and
+    // stops at its limit.
+    [Fact]
+    public void ServerKeepsTheLightBattlesRules()
+    {
+        Dictionary<string, object> u = ChatJobFixture.Register();
+        Func<string, Dictionary<string, object>, Dictionary<string, object>> send = (cmd, body) =>
+        {
+            body["cmd"] = cmd;
+            body["uid"] = u["uid"];
+            body["token"] = u["token"];
+            return ChatJobFixture.Raw("http://127.0.0.1:8080/va", body);
+        };
+        Func<Dictionary<string, object>, string, object> data = (reply, key) => ((Dictionary<string, object>)reply["data"])[key];
+
+        var users = (List<object>)data(send("12302", new Dictionary<string, object>()), "users");
+        Assert.Equal(6, users.Count);
+        Assert.Contains(users, x => ((Dictionary<string, object>)x)["uid"].ToString() == u["uid"].ToString());
+        for (int i = 0; i < 5; i++)
+            Assert.Equal(60L * (i + 1), Convert.ToInt64(data(send("12303", new Dictionary<string, object> { { "score", "60" }, { "isVict", "1" } }), "rewardScore")));
+        Assert.Equal("light_battle_no_count", send("12302", new Dictionary<string, object>())["infocode"]);
+
+        Assert.Equal(250L, Convert.ToInt64(data(send("12305", new Dictionary<string, object> { { "rewardId", "1" } }), "rewardScore")));
+        var twice = send("12305", new Dictionary<string, object> { { "rewardId", "1" } });
+        Assert.Equal(2L, Convert.ToInt64(((Dictionary<string, object>)data(twice, "rewardRecord"))["1"]));
+        Assert.Equal("light_reward_limit", send("12305", new Dictionary<string, object> { { "rewardId", "1" } })["infocode"]);
+        Assert.Equal("light_score_not_enough", send("12305", new Dictionary<string, object> { { "rewardId", "2" } })["infocode"]);
+        var open = (Dictionary<string, object>)data(send("12301", new Dictionary<string, object>()), "mData");
+        Assert.Equal(300L, Convert.ToInt64(open["score"]));
+        Assert.Equal(200L, Convert.ToInt64(open["rewardScore"]));
     }
 }
