@@ -39,6 +39,8 @@ namespace GamePlayer
             { "Climb2", () => ClimbLevel("xiaoguaiId&1", "xiaoguaiId&2") },
             { "gvg01_01", Terrain },
             { "Gvg1.3", LightLevel },
+            { "boss01_02", Terrain },
+            { "worldBoss1.0", BossLevel },
         };
 
         /// <summary>Boots as Unity does: registers the loader, loads scene FanChenmi and runs a second of frames.</summary>
@@ -110,7 +112,7 @@ namespace GamePlayer
         // A story stage's level (GameControl.sceneName, added on top of its terrain): the fight's UI root (LevelManager puts UI/Camera
         // under it), the camera that follows the leading hero, LevelManager with its star conditions, InitPlayer (the heroes, at the
         // formation points of Axis), and the monsters, one a "<type_scene column>&<n>" (MonsterCreator reads the n-th id of that
-        // column), waiting 15 units ahead.
+        // column; "<name>:<id>" names the monster's root, e.g. the world boss's "monster_boss"), waiting 15 units ahead.
         static void Level(params string[] monsters)
         {
             List<GameObject> roots = new List<GameObject>();
@@ -154,7 +156,8 @@ namespace GamePlayer
             roots.AddRange(new[] { ui, axis, save, level, camera, show });
             for (int i = 0; i < monsters.Length; i++)
             {
-                GameObject monster = Root("monster");
+                string[] named = monsters[i].Split(':');
+                GameObject monster = Root(named.Length > 1 ? named[0] : "monster");
                 monster.tag = "Monster";
                 monster.transform.position = new Vector3(3f * i - 3f * (monsters.Length - 1) / 2f, 0f, 15f);
                 monster.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
@@ -163,7 +166,7 @@ namespace GamePlayer
                 GameObject ai = Child(monster, "AI");
                 ai.AddComponent<CharacterStatus>();
                 AI brain = Add<AI>(ai);
-                brain.data = new AIData { monsterId = monsters[i] };
+                brain.data = new AIData { monsterId = named[named.Length - 1] };
                 brain.damageTextPrefab = Resources.Load<GameObject>("UI/DamageText");
                 level.GetComponent<LevelManager>().RecordMonsterAIs.Add(brain);
                 roots.Add(monster);
@@ -199,6 +202,15 @@ namespace GamePlayer
             stars.IsGameVictoryMonsterName = "Enemy1";
             stars.IsGameVictoryMonsterNumber = 3;
             stars.IsGameFailureMaxTime = 60;
+        }
+
+        // The world boss's field: the boss (type_monster 300010, GameControl.WorldBoss_MonsterId), fought for 20 seconds.
+        static void BossLevel()
+        {
+            Level("monster_boss:300010");
+            StarCondision stars = UnityEngine.Object.FindObjectOfType<StarCondision>();
+            stars.IsGameVictoryMonsterName = "monster_boss";
+            stars.IsGameFailureMaxTime = 20;
         }
 
         // A component of a scene object, with what Unity's scene loading gives its null public fields: an empty string, array or

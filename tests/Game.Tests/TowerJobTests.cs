@@ -190,6 +190,48 @@ public class TowerJobTests : IClassFixture<TowerJobFixture>
         Assert.Equal(exceptions, UnityEngine.PlayerLoop.exceptionCount);
     }
 
+    // The world boss (type_monster 300010, come with the server): fought until the field's time runs out, its damage comes off
+    // the boss's hit points (shared by all players) and is the player's points, which the ranking shows; right after, the
+    // page's own check refuses another fight until the wait (worldboss_cd_time) is over.
+    [Fact]
+    public void WorldBossIsFoughtItsHitPointsDropAndTheRankingShowsIt()
+    {
+        int exceptions = UnityEngine.PlayerLoop.exceptionCount;
+        Run("click page30SignInCtx.OnClickBack", "wait 1", "click pageLobbyCtx.OnClickWorldBoss", "wait 2");
+        string show = WaitForPage("PageWorldBoss,", 5);
+        Assert.Contains("label PageWorldBoss/Stage: 第一阶段", show);
+        Assert.Contains("list PageWorldBoss/Rank/Grid (pageWorldBossCtx.mainPanelCtx.WorldBossItemList): 0 items", show);
+
+        Run("click pageWorldBossCtx.mainPanelCtx.OnClickChallenge");
+        show = WaitFor("page UI Root (2D)/Camera/UI_fight (UIFightContext)", 20);
+        Assert.Contains("scene boss01_02", show);
+        if (show.Contains("IsAutoFight = False") && show.Contains("IsHalfAutoFight = False")) Run("click ClickAutoFightBtn");
+        show = WaitFor("page UI Root (2D)/Camera/PageWorldBossSettlement(Clone) (PageWorldBossSettlementContext)", 60);
+        show = WaitFor("label Hurt: ", 5);
+        int damage = int.Parse(LevelManager.instance.GetWorldBossTotalDamage());
+        Assert.True(damage > 0);
+        Assert.Contains("label Hurt: " + damage, show);
+        Assert.Contains("GetPoint = " + damage, show);
+
+        // Another player's fight starts from the hit points left.
+        Dictionary<string, object> u = ChatJobFixture.Register();
+        var start = ChatJobFixture.Raw("http://127.0.0.1:8080/va", new Dictionary<string, object> { { "cmd", "11003" }, { "uid", u["uid"] }, { "token", u["token"] } });
+        Assert.Equal(100000L - damage, Convert.ToInt64(((Dictionary<string, object>)start["data"])["hp"]));
+
+        Run("click BackLobby");
+        WaitForPage("PageLobby,", 30);
+        Run("click pageLobbyCtx.OnClickWorldBoss", "wait 2");
+        show = WaitForPage("PageWorldBoss,", 5);
+        Assert.Contains("label PageWorldBoss/Rank/Grid/000/Name: " + DataSingleton<UserMgr>.instance.GetValue("nickname"), show);
+        Assert.Contains("label PageWorldBoss/Rank/Grid/000/Point: " + damage, show);
+        Assert.Contains("label PageWorldBoss/My/Point: " + damage + "(第1名)", show);
+        Run("click pageWorldBossCtx.mainPanelCtx.OnClickChallenge", "wait 1");
+        show = f.Player.Show();
+        Assert.Contains("CommonPageMgr Temp/TextTip/Label: 挑战冷却中，请稍后再来", show);
+        Assert.Contains("scene MainGUI", show);
+        Assert.Equal(exceptions, UnityEngine.PlayerLoop.exceptionCount);
+    }
+
     // The tower's rules on the server, for a second player (the client's own wire format): a floor above the one reached and a
     // fight with too little stamina are refused; a buff must be one of the floor's; of the drops named, only the floor's drop
     // columns count, up to their count, and only with the fight's token; a floor's end opens the next; a reset needs a floor passed.

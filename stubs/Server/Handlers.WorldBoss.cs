@@ -1,0 +1,99 @@
+// Stand-in for the game server: the world boss (11001-11006). The boss (type_monster 300010) comes when the server starts and
+// stays auctionWorldBoss_duration seconds; its hit points are shared by all records and go down by each fight's damage; each
+// record keeps its points (the damage it did) and the time of its last fight (worldboss_cd_time seconds between fights).
+using System;
+using System.Collections.Generic;
+
+namespace GameServer
+{
+	public partial class Handlers
+	{
+		long worldBossHp = -1;
+		readonly List<object> worldBossNotices = new List<object>();
+
+		long WorldBossHp()
+		{
+			if (worldBossHp < 0) worldBossHp = Int(T["monster"].Get("300010", "hpBase", "0"));
+			return worldBossHp;
+		}
+
+		bool WorldBossOver()
+		{
+			return WorldBossHp() <= 0 || Store.Now() - settings.StartTime > T.ConstantInt("auctionWorldBoss_duration", 0) * 1000L;
+		}
+
+		// A rank row (WorldBossItemKey); head is "icon&skin" (the skin of the player's first hero).
+		Dictionary<string, object> WorldBossRow(Player p)
+		{
+			string cid = p.FirstRoleCid();
+			string skin = T["heroSkin"].Ids.Find(id => T["heroSkin"].Get(id, "heroId") == T["hero"].Get(cid, "heroId")) ?? string.Empty;
+			return Obj("id", p.Uid, "uid", p.Uid, "gid", string.Empty, "head", p.Str("head") + "&" + skin, "nickname", p.Str("nickname"),
+				"guildname", p.Str("guildName"), "exp", p.Num("exp"), "point", p.Num("wbPoint"), "num", 1, "sword", p.Sword, "version", 0);
+		}
+
+		List<Player> WorldBossRanking(Player self)
+		{
+			var ranked = new List<Player>();
+			foreach (Player p in store.PlayersOn(self.ServerId)) if (p.Num("wbPoint") > 0) ranked.Add(p);
+			ranked.Sort((a, b) => b.Num("wbPoint").CompareTo(a.Num("wbPoint")));
+			return ranked;
+		}
+
+		long WorldBossCd(Player p)
+		{
+			long left = p.Num("wbTime") + T.ConstantInt("worldboss_cd_time", 0) * 1000L - Store.Now();
+			return Math.Max(0, (left + 999) / 1000);
+		}
+
+		// 11001 -> HttpCallBack.GetSelfWorldBossRank: the players' ranking by points, the player's place (from 0), the boss's
+		// start, the seconds before the player's next fight.
+		[Cmd("11001")]
+		object WorldBossRank(Request r)
+		{
+			Player p = r.Player;
+			var ranked = WorldBossRanking(p);
+			var rows = new List<object>();
+			foreach (Player q in ranked) rows.Add(WorldBossRow(q));
+			int mine = ranked.IndexOf(p);
+			return Ok(Obj("myRank", mine < 0 ? ranked.Count : mine, "myGRank", 0, "starttime", settings.StartTime, "wb_cdtime", WorldBossCd(p),
+				"hunt_cdtime", 0, "totalSize", rows.Count, "page", 1, "rankData", rows, "myData", WorldBossRow(p),
+				"myGData", Obj("gid", string.Empty, "head", "&", "guildname", p.Str("guildName"), "point", 0, "num", 0)));
+		}
+
+		// 11002 -> HttpCallBack.GetGuildWorldBossRank: no guild ranking yet.
+		[Cmd("11002")]
+		object WorldBossGuildRank(Request r)
+		{
+			return Ok(Obj("totalSize", 0, "page", 1, "myGRank", 0, "rankData", new List<object>(),
+				"myGData", Obj("gid", string.Empty, "head", "&", "guildname", r.Player.Str("guildName"), "point", 0, "num", 0)));
+		}
+
+		// 11003 -> HttpCallBack.StartWorldBossFight: refused while the boss is gone or the player's wait is not over.
+		[Cmd("11003")]
+		object WorldBossStart(Request r)
+		{
+			if (WorldBossOver()) return Info("worldboss_over");
+			if (WorldBossCd(r.Player) > 0) return Info("worldboss_cd");
+			r.Player.Set("wbTime", Store.Now());
+			return Ok(Obj("hp", WorldBossHp()));
+		}
+
+		// 11004 {damage} -> HttpCallBack.WorldBossTotalSettle: the damage (up to the hit points left) comes off the boss and is
+		// the player's points; once the boss is gone, "isEnd".
+		[Cmd("11004")]
+		object WorldBossSettle(Request r)
+		{
+			Player p = r.Player;
+			if (WorldBossOver()) return Ok(Obj("isEnd", 1));
+			long damage = Math.Min(WorldBossHp(), Math.Max(0, Int(r.Str("damage"))));
+			worldBossHp -= damage;
+			p.Set("wbPoint", p.Num("wbPoint") + damage);
+			worldBossNotices.Add(Obj("time", Store.Now(), "content", p.Str("nickname") + " " + damage));
+			return Ok(Obj("userdata", Obj("point", p.Num("wbPoint")), "huntPoints", damage, "hp", worldBossHp));
+		}
+
+		// 11005 -> HttpCallBack.GetWorldBossNotices: the fights' notices.
+		[Cmd("11005")]
+		object WorldBossNotices(Request r) { return Ok(Obj("notices", worldBossNotices)); }
+	}
+}
