@@ -13,23 +13,23 @@ namespace GameServer
 			return (record.Length > 0 ? MiniJSON.Json.Deserialize(record) : null) as Dictionary<string, object> ?? new Dictionary<string, object>();
 		}
 
-		// The players of the server ranked by their light battle score, best first (those that have fought).
-		List<Player> LightRanking(Player self)
+		// The players of the server with points in the record's field, most first.
+		List<Player> RankedBy(Player self, string field)
 		{
 			var ranked = new List<Player>();
-			foreach (Player p in store.PlayersOn(self.ServerId)) if (p.Num("lbCount") > 0 || p.Num("lbScore") > 0) ranked.Add(p);
-			ranked.Sort((a, b) => b.Num("lbScore").CompareTo(a.Num("lbScore")));
+			foreach (Player p in store.PlayersOn(self.ServerId)) if (p.Num(field) > 0) ranked.Add(p);
+			ranked.Sort((a, b) => b.Num(field).CompareTo(a.Num(field)));
 			return ranked;
 		}
 
 		object LightRankRow(Player p) { return Obj("uid", p.Uid, "head", p.Str("head"), "nickname", p.Str("nickname"), "score", p.Num("lbScore")); }
 
-		// 12301 -> HttpCallBack.LightBattleOpenInfo: the ranking, the player's scores and fights, the exchanges made.
+		// 12301 -> HttpCallBack.LightBattleOpenInfo: the ranking (those that scored), the player's scores and fights, the exchanges made.
 		[Cmd("12301")]
 		object LightBattleOpen(Request r)
 		{
 			Player p = r.Player;
-			var ranked = LightRanking(p);
+			var ranked = RankedBy(p, "lbScore");
 			var rows = new List<object>();
 			foreach (Player q in ranked) rows.Add(LightRankRow(q));
 			return Ok(Obj("rankData", rows, "mRank", ranked.IndexOf(p) + 1,
@@ -42,7 +42,7 @@ namespace GameServer
 		object LightBattleRank(Request r)
 		{
 			var rows = new List<object>();
-			foreach (Player q in LightRanking(r.Player)) rows.Add(LightRankRow(q));
+			foreach (Player q in RankedBy(r.Player, "lbScore")) rows.Add(LightRankRow(q));
 			return Ok(Obj("rankData", rows));
 		}
 

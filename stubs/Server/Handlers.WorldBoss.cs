@@ -31,14 +31,6 @@ namespace GameServer
 				"guildname", p.Str("guildName"), "exp", p.Num("exp"), "point", p.Num("wbPoint"), "num", 1, "sword", p.Sword, "version", 0);
 		}
 
-		List<Player> WorldBossRanking(Player self)
-		{
-			var ranked = new List<Player>();
-			foreach (Player p in store.PlayersOn(self.ServerId)) if (p.Num("wbPoint") > 0) ranked.Add(p);
-			ranked.Sort((a, b) => b.Num("wbPoint").CompareTo(a.Num("wbPoint")));
-			return ranked;
-		}
-
 		long WorldBossCd(Player p)
 		{
 			long left = p.Num("wbTime") + T.ConstantInt("worldboss_cd_time", 0) * 1000L - Store.Now();
@@ -51,7 +43,7 @@ namespace GameServer
 		object WorldBossRank(Request r)
 		{
 			Player p = r.Player;
-			var ranked = WorldBossRanking(p);
+			var ranked = RankedBy(p, "wbPoint");
 			var rows = new List<object>();
 			foreach (Player q in ranked) rows.Add(WorldBossRow(q));
 			int mine = ranked.IndexOf(p);

@@ -58,6 +58,20 @@ public class TowerJobTests : IClassFixture<TowerJobFixture>
         return i < 0 ? string.Empty : show.Substring(i, show.IndexOf('\n', i) - i) + ",";
     }
 
+    // A second player's requests to the game server (the client's own wire format).
+    static Func<string, Dictionary<string, object>, Dictionary<string, object>> Sender(Dictionary<string, object> u)
+    {
+        return (cmd, body) =>
+        {
+            body["cmd"] = cmd;
+            body["uid"] = u["uid"];
+            body["token"] = u["token"];
+            return ChatJobFixture.Raw("http://127.0.0.1:8080/va", body);
+        };
+    }
+
+    static object Data(Dictionary<string, object> reply, string key) { return ((Dictionary<string, object>)reply["data"])[key]; }
+
     static int User(string key) { return int.Parse(DataSingleton<UserMgr>.instance.GetValue(key)); }
 
     void OpenTower()
@@ -214,9 +228,8 @@ public class TowerJobTests : IClassFixture<TowerJobFixture>
         Assert.Contains("GetPoint = " + damage, show);
 
         // Another player's fight starts from the hit points left.
-        Dictionary<string, object> u = ChatJobFixture.Register();
-        var start = ChatJobFixture.Raw("http://127.0.0.1:8080/va", new Dictionary<string, object> { { "cmd", "11003" }, { "uid", u["uid"] }, { "token", u["token"] } });
-        Assert.Equal(100000L - damage, Convert.ToInt64(((Dictionary<string, object>)start["data"])["hp"]));
+        var start = Sender(ChatJobFixture.Register())("11003", new Dictionary<string, object>());
+        Assert.Equal(100000L - damage, Convert.ToInt64(Data(start, "hp")));
 
         Run("click BackLobby");
         WaitForPage("PageLobby,", 30);
@@ -239,39 +252,32 @@ public class TowerJobTests : IClassFixture<TowerJobFixture>
     public void ServerKeepsTheTowersRules()
     {
         Dictionary<string, object> u = ChatJobFixture.Register();
-        Func<string, Dictionary<string, object>, Dictionary<string, object>> send = (cmd, body) =>
-        {
-            body["cmd"] = cmd;
-            body["uid"] = u["uid"];
-            body["token"] = u["token"];
-            return ChatJobFixture.Raw("http://127.0.0.1:8080/va", body);
-        };
-        Func<Dictionary<string, object>, string, object> data = (reply, key) => ((Dictionary<string, object>)reply["data"])[key];
+        Func<string, Dictionary<string, object>, Dictionary<string, object>> send = Sender(u);
         long gold = Convert.ToInt64(u["gold"]);
 
         Assert.Equal("climb_no_reset", send("2176", new Dictionary<string, object>())["infocode"]);
         Assert.Equal("climb_level_locked", send("2171", new Dictionary<string, object> { { "level", 2 } })["infocode"]);
         var enter = send("2171", new Dictionary<string, object> { { "level", 1 } });
-        Assert.Equal(42L, Convert.ToInt64(data(enter, "power")));
-        string token = data(enter, "validateToken").ToString();
+        Assert.Equal(42L, Convert.ToInt64(Data(enter, "power")));
+        string token = Data(enter, "validateToken").ToString();
         Assert.Equal("climb_token_failure", send("2174", new Dictionary<string, object> { { "level", "1" }, { "validateToken", "x" },
             { "items", new Dictionary<string, object> { { "1", "100" } } } })["infocode"]);
         var drops = send("2174", new Dictionary<string, object> { { "level", "1" }, { "validateToken", token },
             { "items", new Dictionary<string, object> { { "1", "500" }, { "121001", "3" } } } });
-        var rewards = (Dictionary<string, object>)data(drops, "rewards");
+        var rewards = (Dictionary<string, object>)Data(drops, "rewards");
         Assert.Equal(gold + 100, Convert.ToInt64(rewards["gold"]));
         Assert.False(rewards.ContainsKey("res"));
 
-        var over = (Dictionary<string, object>)data(send("2175", new Dictionary<string, object> { { "level", "1" }, { "passTime", 3 } }), "towerInfo");
+        var over = (Dictionary<string, object>)Data(send("2175", new Dictionary<string, object> { { "level", "1" }, { "passTime", 3 } }), "towerInfo");
         Assert.Equal(2L, Convert.ToInt64(over["level"]));
         Assert.Equal("climb_level_locked", send("2175", new Dictionary<string, object> { { "level", "1" } })["infocode"]);
         Assert.Equal("climb_buff_not_exist", send("2172", new Dictionary<string, object> { { "level", "2" }, { "buffId", "19999" } })["infocode"]);
-        var buff = (Dictionary<string, object>)data(send("2172", new Dictionary<string, object> { { "level", "2" }, { "buffId", "19003" } }), "towerInfo");
+        var buff = (Dictionary<string, object>)Data(send("2172", new Dictionary<string, object> { { "level", "2" }, { "buffId", "19003" } }), "towerInfo");
         Assert.Equal("{\"2\":\"19003\"}", buff["buffs"]);
 
         for (int i = 0; i < 4; i++) send("2171", new Dictionary<string, object> { { "level", 2 } });
         Assert.Equal("power_not_enough", send("2171", new Dictionary<string, object> { { "level", 2 } })["infocode"]);
-        var reset = (Dictionary<string, object>)data(send("2176", new Dictionary<string, object>()), "towerInfo");
+        var reset = (Dictionary<string, object>)Data(send("2176", new Dictionary<string, object>()), "towerInfo");
         Assert.Equal(1L, Convert.ToInt64(reset["level"]));
         Assert.Equal("{}", reset["buffs"]);
     }
@@ -283,28 +289,21 @@ public class TowerJobTests : IClassFixture<TowerJobFixture>
     public void ServerKeepsTheLightBattlesRules()
     {
         Dictionary<string, object> u = ChatJobFixture.Register();
-        Func<string, Dictionary<string, object>, Dictionary<string, object>> send = (cmd, body) =>
-        {
-            body["cmd"] = cmd;
-            body["uid"] = u["uid"];
-            body["token"] = u["token"];
-            return ChatJobFixture.Raw("http://127.0.0.1:8080/va", body);
-        };
-        Func<Dictionary<string, object>, string, object> data = (reply, key) => ((Dictionary<string, object>)reply["data"])[key];
+        Func<string, Dictionary<string, object>, Dictionary<string, object>> send = Sender(u);
 
-        var users = (List<object>)data(send("12302", new Dictionary<string, object>()), "users");
+        var users = (List<object>)Data(send("12302", new Dictionary<string, object>()), "users");
         Assert.Equal(6, users.Count);
         Assert.Contains(users, x => ((Dictionary<string, object>)x)["uid"].ToString() == u["uid"].ToString());
         for (int i = 0; i < 5; i++)
-            Assert.Equal(60L * (i + 1), Convert.ToInt64(data(send("12303", new Dictionary<string, object> { { "score", "60" }, { "isVict", "1" } }), "rewardScore")));
+            Assert.Equal(60L * (i + 1), Convert.ToInt64(Data(send("12303", new Dictionary<string, object> { { "score", "60" }, { "isVict", "1" } }), "rewardScore")));
         Assert.Equal("light_battle_no_count", send("12302", new Dictionary<string, object>())["infocode"]);
 
-        Assert.Equal(250L, Convert.ToInt64(data(send("12305", new Dictionary<string, object> { { "rewardId", "1" } }), "rewardScore")));
+        Assert.Equal(250L, Convert.ToInt64(Data(send("12305", new Dictionary<string, object> { { "rewardId", "1" } }), "rewardScore")));
         var twice = send("12305", new Dictionary<string, object> { { "rewardId", "1" } });
-        Assert.Equal(2L, Convert.ToInt64(((Dictionary<string, object>)data(twice, "rewardRecord"))["1"]));
+        Assert.Equal(2L, Convert.ToInt64(((Dictionary<string, object>)Data(twice, "rewardRecord"))["1"]));
         Assert.Equal("light_reward_limit", send("12305", new Dictionary<string, object> { { "rewardId", "1" } })["infocode"]);
         Assert.Equal("light_score_not_enough", send("12305", new Dictionary<string, object> { { "rewardId", "2" } })["infocode"]);
-        var open = (Dictionary<string, object>)data(send("12301", new Dictionary<string, object>()), "mData");
+        var open = (Dictionary<string, object>)Data(send("12301", new Dictionary<string, object>()), "mData");
         Assert.Equal(300L, Convert.ToInt64(open["score"]));
         Assert.Equal(200L, Convert.ToInt64(open["rewardScore"]));
     }
