@@ -36,6 +36,12 @@ namespace GamePlayer
             { "Level1.0", () => Level("xiaoguaiId&1") },
             { "Level1.1", () => Level("xiaoguaiId&1", "xiaoguaiId&2") },
             { "Level1.2", () => Level("xiaoguaiId&1", "xiaoguaiId&2", "bossId&1") },
+            { "Climb1", () => ClimbLevel("xiaoguaiId&1") },
+            { "Climb2", () => ClimbLevel("xiaoguaiId&1", "xiaoguaiId&2") },
+            { "gvg01_01", Terrain },
+            { "Gvg1.3", LightLevel },
+            { "boss01_02", Terrain },
+            { "worldBoss1.0", BossLevel },
         };
 
         /// <summary>Boots as Unity does: registers the loader, loads scene FanChenmi and runs a second of frames.</summary>
@@ -109,7 +115,7 @@ namespace GamePlayer
         // A story stage's level (GameControl.sceneName, added on top of its terrain): the fight's UI root (LevelManager puts UI/Camera
         // under it), the camera that follows the leading hero, LevelManager with its star conditions, InitPlayer (the heroes, at the
         // formation points of Axis), and the monsters, one a "<type_scene column>&<n>" (MonsterCreator reads the n-th id of that
-        // column), waiting 15 units ahead.
+        // column; "<name>:<id>" names the monster's root, e.g. the world boss's "monster_boss"), waiting 15 units ahead.
         static void Level(params string[] monsters)
         {
             List<GameObject> roots = new List<GameObject>();
@@ -153,7 +159,8 @@ namespace GamePlayer
             roots.AddRange(new[] { ui, axis, save, level, camera, show });
             for (int i = 0; i < monsters.Length; i++)
             {
-                GameObject monster = Root("monster");
+                string[] named = monsters[i].Split(':');
+                GameObject monster = Root(named.Length > 1 ? named[0] : "monster");
                 monster.tag = "Monster";
                 monster.transform.position = new Vector3(3f * i - 3f * (monsters.Length - 1) / 2f, 0f, 15f);
                 monster.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
@@ -162,13 +169,51 @@ namespace GamePlayer
                 GameObject ai = Child(monster, "AI");
                 ai.AddComponent<CharacterStatus>();
                 AI brain = Add<AI>(ai);
-                brain.data = new AIData { monsterId = monsters[i] };
+                brain.data = new AIData { monsterId = named[named.Length - 1] };
                 brain.damageTextPrefab = Resources.Load<GameObject>("UI/DamageText");
                 level.GetComponent<LevelManager>().RecordMonsterAIs.Add(brain);
                 roots.Add(monster);
             }
             roots.Add(players);
             foreach (GameObject go in roots) go.SetActive(true);
+        }
+
+        // A climb-tower floor (type_climbTower Configuration): a level whose monsters are the floor's columns, with the tower's
+        // fight panel (time, loot, stamina).
+        static void ClimbLevel(params string[] monsters)
+        {
+            Level(monsters);
+            GameObject panel = Root("ClimbFightUI");
+            panel.AddComponent<ClimbFightUI>().View = panel.AddComponent<NguiRootContext>();
+            panel.SetActive(true);
+        }
+
+        // The light battle's field: a level without monsters, won when the first heroes of the three other players ("Enemy1") have
+        // fallen three times, lost after 60 seconds; the born points pos1, pos2 (the player's side) and pos3-pos5 (the other side), each with places 1-3.
+        static void LightLevel()
+        {
+            for (int i = 1; i <= 5; i++)
+            {
+                GameObject pos = Root("pos" + i);
+                pos.transform.position = new Vector3(i <= 2 ? 6f * i - 9f : 6f * i - 24f, 0f, i <= 2 ? -2f : 15f);
+                pos.transform.rotation = Quaternion.Euler(0f, i <= 2 ? 0f : 180f, 0f);
+                for (int j = 1; j <= 3; j++) Child(pos, j.ToString()).transform.localPosition = new Vector3(2f * j - 4f, 0f, 0f);
+                pos.SetActive(true);
+            }
+            Level();
+            StarCondision stars = UnityEngine.Object.FindObjectOfType<StarCondision>();
+            stars.IsGameVictoryMonsterName = "Enemy1";
+            stars.IsGameVictoryMonsterNumber = 3;
+            stars.IsGameFailureMaxTime = 60;
+        }
+
+        // The world boss's field: the boss (type_monster 300010, GameControl.WorldBoss_MonsterId), fought for 20 seconds.
+        static void BossLevel()
+        {
+            Level("monster_boss:300010");
+            StarCondision stars = UnityEngine.Object.FindObjectOfType<StarCondision>();
+            stars.IsGameVictoryMonsterName = "monster_boss";
+            stars.IsGameFailureMaxTime = 20;
         }
 
         // A component of a scene object, with what Unity's scene loading gives its null public fields: an empty string, array or

@@ -1,0 +1,310 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using GamePlayer;
+using Xunit;
+
+// J24 (climb tower), J23 (light battle) and J25 (world boss) from the lobby, as the player drives the pages; the player has won
+// the story up to 2-1, which opens the tower and the light battle (type_module 41 and 43).
+public sealed class TowerJobFixture : IDisposable
+{
+    public readonly ServerProcess Server = new ServerProcess("--init-ckpot 10100,10101,10102,10201");
+    public readonly StringWriter Log = new StringWriter();
+    public readonly Player Player;
+
+    public TowerJobFixture() { Player = ServerProcess.ToLobby(Log); }
+
+    public void Dispose() { Server.Dispose(); }
+}
+
+[Collection("PlayerLoop")]
+public class TowerJobTests : IClassFixture<TowerJobFixture>
+{
+    readonly TowerJobFixture f;
+
+    public TowerJobTests(TowerJobFixture f) { this.f = f; }
+
+    void Run(params string[] lines) { foreach (string l in lines) Assert.True(f.Player.Execute(l), l); }
+
+    // Waits a second at a time, up to the given seconds of the game's clock, until the player shows the text.
+    string WaitFor(string text, int seconds)
+    {
+        string show = f.Player.Show();
+        for (int i = 0; i < seconds && !show.Contains(text); i++)
+        {
+            Run("wait 1");
+            show = f.Player.Show();
+        }
+        Assert.Contains(text, show);
+        return show;
+    }
+
+    // Waits until the page is among the pages shown.
+    string WaitForPage(string page, int seconds)
+    {
+        string show = f.Player.Show();
+        for (int i = 0; i < seconds && !PagesShown(show).Contains(page); i++)
+        {
+            Run("wait 1");
+            show = f.Player.Show();
+        }
+        Assert.Contains(page, PagesShown(show));
+        return show;
+    }
+
+    static string PagesShown(string show)
+    {
+        int i = show.IndexOf("pages shown: ");
+        return i < 0 ? string.Empty : show.Substring(i, show.IndexOf('\n', i) - i) + ",";
+    }
+
+    // A second player's requests to the game server (the client's own wire format).
+    static Func<string, Dictionary<string, object>, Dictionary<string, object>> Sender(Dictionary<string, object> u)
+    {
+        return (cmd, body) =>
+        {
+            body["cmd"] = cmd;
+            body["uid"] = u["uid"];
+            body["token"] = u["token"];
+            return ChatJobFixture.Raw("http://127.0.0.1:8080/va", body);
+        };
+    }
+
+    static object Data(Dictionary<string, object> reply, string key) { return ((Dictionary<string, object>)reply["data"])[key]; }
+
+    static int User(string key) { return int.Parse(DataSingleton<UserMgr>.instance.GetValue(key)); }
+
+    void OpenTower()
+    {
+        Run("click pageLobbyCtx.OnClickMission", "wait 3", "click pageMissionCtx.OnClickClimbTower", "wait 2");
+        WaitForPage("PageClimbTower,", 5);
+    }
+
+    // A floor's fight, the game's AI fighting it faster, until its end page shows the floor won.
+    string FightFloor(string floor)
+    {
+        WaitFor("page ClimbFightUI (ClimbFightContest)", 20);
+        string show = f.Player.Show();
+        if (show.Contains("IsAutoFight = False") && show.Contains("IsHalfAutoFight = False")) Run("click ClickAutoFightBtn");
+        if (!f.Player.Show().Contains("AddRate = button_speed_open")) Run("click OnClickAddRate");
+        show = WaitFor("label CurrentLayer: 第" + floor + "层", 60);
+        Assert.Contains("IsWin = True", show);
+        return show;
+    }
+
+    [Fact]
+    public void TwoTowerFloorsAreFoughtWithABuffBetweenAndTheTowerIsReset()
+    {
+        int exceptions = UnityEngine.PlayerLoop.exceptionCount;
+        Run("click page30SignInCtx.OnClickBack", "wait 1");
+        int power = User("power");
+        OpenTower();
+        string show = f.Player.Show();
+        Assert.Contains("label PageClimbTower/Name: 第1层", show);
+        Assert.Contains("label PageClimbTower/Power: 10", show);
+        Assert.Contains("ShowReset = False", show);
+
+        // Floor 1 (type_climbTower 1: one monster dropping 100 gold) for climb_tower_enter_cost_power stamina; its end page
+        // offers the next floor.
+        Run("click pageClimbTowerCtx.OnClickFight");
+        show = FightFloor("1");
+        Assert.Contains("BtnType = 1", show);
+        WaitFor("label Rewards/000/Number: 100", 5);
+        Assert.Equal(power - 10, User("power"));
+
+        // Floor 2 has buffs: its fight waits for one of its three (type_halo), kept by the server for the climb.
+        Run("click DoNextScene");
+        show = WaitFor("page UI Root (2D)/Camera/PageAddBuff (AddBuffContext)", 20);
+        Assert.Contains("label Buff01/Title: 生命祝福", show);
+        Assert.Contains("label Buff02/Title: 攻击祝福", show);
+        Assert.False(LevelManager.instance.FightStart);
+        Run("click Buff02.OnClickSelectBuff", "wait 1");
+        Assert.Equal("19002", DataSingleton<climbTowerMgr>.instance.ClimbAddBuffData["2"]);
+        show = FightFloor("2");
+        Assert.Contains("BtnType = 2", show);
+        Assert.Equal(power - 20, User("power"));
+
+        // Back in the lobby the tower stands at floor 2, floor 1 passed by the player; a reset starts over from floor 1.
+        Run("click BackMainGUI");
+        WaitForPage("PageLobby,", 30);
+        OpenTower();
+        show = f.Player.Show();
+        Assert.Contains("label PageClimbTower/Name: 第2层", show);
+        Assert.Contains("IsPass/SummonerName: " + DataSingleton<UserMgr>.instance.GetValue("nickname"), show);
+        Assert.Contains("ShowReset = True", show);
+        Run("click pageClimbTowerCtx.OnClickReset", "wait 1", "click CommonPageMgr Temp/PageAlert/center/oneBtn/btn_ok", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label PageClimbTower/Name: 第1层", show);
+        Assert.Contains("ShowReset = False", show);
+        Assert.Empty(DataSingleton<climbTowerMgr>.instance.ClimbAddBuffData);
+
+        // Climbed again (floor 2 twice), 2 stamina is left: the tower page's own check refuses the next fight, no fight starts.
+        Run("click pageClimbTowerCtx.OnClickFight");
+        FightFloor("1");
+        Run("click DoNextScene");
+        WaitFor("page UI Root (2D)/Camera/PageAddBuff (AddBuffContext)", 20);
+        Run("click Buff01.OnClickSelectBuff");
+        FightFloor("2");
+        Run("click BackMainGUI");
+        WaitForPage("PageLobby,", 30);
+        OpenTower();
+        Run("click pageClimbTowerCtx.OnClickFight");
+        FightFloor("2");
+        Run("click BackMainGUI");
+        WaitForPage("PageLobby,", 30);
+        OpenTower();
+        Assert.Equal(power - 50, User("power"));
+        Run("click pageClimbTowerCtx.OnClickFight", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label center/Msg: 您的体力不足，是否马上购买？", show);
+        Assert.Contains("scene MainGUI", show);
+        Assert.Equal(power - 50, User("power"));
+        Run("click CommonPageMgr Temp/PageMsgBox/center/btn_cancel");
+        Assert.Equal(exceptions, UnityEngine.PlayerLoop.exceptionCount);
+    }
+
+    // A light battle: matched with five others (the other players of the server, stand-ins for the places left), fought on the
+    // Gvg field until its time runs out, settled with the player's score (12303), which the ranking then shows; the reward
+    // score buys a type_BattleExchange row.
+    [Fact]
+    public void LightBattleIsMatchedFoughtSettledAndItsScoreSpent()
+    {
+        int exceptions = UnityEngine.PlayerLoop.exceptionCount;
+        Run("click page30SignInCtx.OnClickBack", "wait 1", "click pageLobbyCtx.OnClickLightBattle", "wait 2");
+        string show = WaitForPage("PageLightBattle,", 5);
+        Assert.Contains("label PageLightBattle/My/Surplus: 剩余挑战次数:5", show);
+        Assert.Contains("label PageLightBattle/My/RankPoint: 排名积分:0", show);
+
+        Run("click pageLightBattleCtx.PageLightBattleMyInfoCtx.OnClickMatch", "wait 1");
+        Assert.Contains("IsShowMatch = True", f.Player.Show());
+        Assert.Equal(5, DataSingleton<PvpUserMgr>.instance.IdDataDic.Count);
+        WaitFor("scene gvg01_01", 20);
+        Assert.Equal(GameType.LightFight, MonoSingleton<GameControl>.instance.gameType);
+        show = WaitFor("page UI Root (2D)/Camera/PageLightFightStatistics (LightFightStatisticsContext)", 120);
+        show = WaitFor("list Grid (DataList): 6 items", 5);
+        int score = LightFightStatistics.instance.GeMyIntagral();
+        Assert.Contains("label Grid/000/Integral: " + score, show);
+        Assert.Contains("label Grid/000/Team: 我方", show);
+
+        Run("click OnCliclGoBackLobby");
+        WaitForPage("PageLobby,", 30);
+        Run("click pageLobbyCtx.OnClickLightBattle", "wait 2");
+        show = WaitForPage("PageLightBattle,", 5);
+        Assert.Contains("label PageLightBattle/My/Surplus: 剩余挑战次数:4", show);
+        Assert.Contains("label PageLightBattle/My/Rank: 我的排名:1", show);
+        Assert.Contains("label PageLightBattle/My/RankPoint: 排名积分:" + score, show);
+        Assert.Contains("label PageLightBattle/Rank/Grid/000/Point: " + score, show);
+
+        // The exchange: row 1 (type_BattleExchange: 1000 gold for 50 points, twice).
+        int gold = User("gold");
+        Run("click pageLightBattleCtx.PageLightBattleMyInfoCtx.OnClickRewardPoint", "wait 2",
+            "click pageLightBattleCtx.PageLightBattleRewardChangectx.Reward.0.GetReward", "wait 2");
+        Assert.Equal(gold + 1000, User("gold"));
+        Assert.Contains("label PageLightBattle/My/RewardPoint: 奖励积分:" + (score - 50), f.Player.Show());
+        Assert.Equal(exceptions, UnityEngine.PlayerLoop.exceptionCount);
+    }
+
+    // The world boss (type_monster 300010, come with the server): fought until the field's time runs out, its damage comes off
+    // the boss's hit points (shared by all players) and is the player's points, which the ranking shows; right after, the
+    // page's own check refuses another fight until the wait (worldboss_cd_time) is over.
+    [Fact]
+    public void WorldBossIsFoughtItsHitPointsDropAndTheRankingShowsIt()
+    {
+        int exceptions = UnityEngine.PlayerLoop.exceptionCount;
+        Run("click page30SignInCtx.OnClickBack", "wait 1", "click pageLobbyCtx.OnClickWorldBoss", "wait 2");
+        string show = WaitForPage("PageWorldBoss,", 5);
+        Assert.Contains("label PageWorldBoss/Stage: 第一阶段", show);
+        Assert.Contains("list PageWorldBoss/Rank/Grid (pageWorldBossCtx.mainPanelCtx.WorldBossItemList): 0 items", show);
+
+        Run("click pageWorldBossCtx.mainPanelCtx.OnClickChallenge");
+        show = WaitFor("page UI Root (2D)/Camera/UI_fight (UIFightContext)", 20);
+        Assert.Contains("scene boss01_02", show);
+        if (show.Contains("IsAutoFight = False") && show.Contains("IsHalfAutoFight = False")) Run("click ClickAutoFightBtn");
+        show = WaitFor("page UI Root (2D)/Camera/PageWorldBossSettlement(Clone) (PageWorldBossSettlementContext)", 60);
+        show = WaitFor("label Hurt: ", 5);
+        int damage = int.Parse(LevelManager.instance.GetWorldBossTotalDamage());
+        Assert.True(damage > 0);
+        Assert.Contains("label Hurt: " + damage, show);
+        Assert.Contains("GetPoint = " + damage, show);
+
+        // Another player's fight starts from the hit points left.
+        var start = Sender(ChatJobFixture.Register())("11003", new Dictionary<string, object>());
+        Assert.Equal(100000L - damage, Convert.ToInt64(Data(start, "hp")));
+
+        Run("click BackLobby");
+        WaitForPage("PageLobby,", 30);
+        Run("click pageLobbyCtx.OnClickWorldBoss", "wait 2");
+        show = WaitForPage("PageWorldBoss,", 5);
+        Assert.Contains("label PageWorldBoss/Rank/Grid/000/Name: " + DataSingleton<UserMgr>.instance.GetValue("nickname"), show);
+        Assert.Contains("label PageWorldBoss/Rank/Grid/000/Point: " + damage, show);
+        Assert.Contains("label PageWorldBoss/My/Point: " + damage + "(第1名)", show);
+        Run("click pageWorldBossCtx.mainPanelCtx.OnClickChallenge", "wait 1");
+        show = f.Player.Show();
+        Assert.Contains("CommonPageMgr Temp/TextTip/Label: 挑战冷却中，请稍后再来", show);
+        Assert.Contains("scene MainGUI", show);
+        Assert.Equal(exceptions, UnityEngine.PlayerLoop.exceptionCount);
+    }
+
+    // The tower's rules on the server, for a second player (the client's own wire format): a floor above the one reached and a
+    // fight with too little stamina are refused; a buff must be one of the floor's; of the drops named, only the floor's drop
+    // columns count, up to their count, and only with the fight's token; a floor's end opens the next; a reset needs a floor passed.
+    [Fact]
+    public void ServerKeepsTheTowersRules()
+    {
+        Dictionary<string, object> u = ChatJobFixture.Register();
+        Func<string, Dictionary<string, object>, Dictionary<string, object>> send = Sender(u);
+        long gold = Convert.ToInt64(u["gold"]);
+
+        Assert.Equal("climb_no_reset", send("2176", new Dictionary<string, object>())["infocode"]);
+        Assert.Equal("climb_level_locked", send("2171", new Dictionary<string, object> { { "level", 2 } })["infocode"]);
+        var enter = send("2171", new Dictionary<string, object> { { "level", 1 } });
+        Assert.Equal(42L, Convert.ToInt64(Data(enter, "power")));
+        string token = Data(enter, "validateToken").ToString();
+        Assert.Equal("climb_token_failure", send("2174", new Dictionary<string, object> { { "level", "1" }, { "validateToken", "x" },
+            { "items", new Dictionary<string, object> { { "1", "100" } } } })["infocode"]);
+        var drops = send("2174", new Dictionary<string, object> { { "level", "1" }, { "validateToken", token },
+            { "items", new Dictionary<string, object> { { "1", "500" }, { "121001", "3" } } } });
+        var rewards = (Dictionary<string, object>)Data(drops, "rewards");
+        Assert.Equal(gold + 100, Convert.ToInt64(rewards["gold"]));
+        Assert.False(rewards.ContainsKey("res"));
+
+        var over = (Dictionary<string, object>)Data(send("2175", new Dictionary<string, object> { { "level", "1" }, { "passTime", 3 } }), "towerInfo");
+        Assert.Equal(2L, Convert.ToInt64(over["level"]));
+        Assert.Equal("climb_level_locked", send("2175", new Dictionary<string, object> { { "level", "1" } })["infocode"]);
+        Assert.Equal("climb_buff_not_exist", send("2172", new Dictionary<string, object> { { "level", "2" }, { "buffId", "19999" } })["infocode"]);
+        var buff = (Dictionary<string, object>)Data(send("2172", new Dictionary<string, object> { { "level", "2" }, { "buffId", "19003" } }), "towerInfo");
+        Assert.Equal("{\"2\":\"19003\"}", buff["buffs"]);
+
+        for (int i = 0; i < 4; i++) send("2171", new Dictionary<string, object> { { "level", 2 } });
+        Assert.Equal("power_not_enough", send("2171", new Dictionary<string, object> { { "level", 2 } })["infocode"]);
+        var reset = (Dictionary<string, object>)Data(send("2176", new Dictionary<string, object>()), "towerInfo");
+        Assert.Equal(1L, Convert.ToInt64(reset["level"]));
+        Assert.Equal("{}", reset["buffs"]);
+    }
+
+    // The light battle's rules on the server: six fighters a match, the player among them; the day's fights
+    // (shining_battle_init_count) end the matches; a fight's score goes to both scores; an exchange needs its points and
+    // stops at its limit.
+    [Fact]
+    public void ServerKeepsTheLightBattlesRules()
+    {
+        Dictionary<string, object> u = ChatJobFixture.Register();
+        Func<string, Dictionary<string, object>, Dictionary<string, object>> send = Sender(u);
+
+        var users = (List<object>)Data(send("12302", new Dictionary<string, object>()), "users");
+        Assert.Equal(6, users.Count);
+        Assert.Contains(users, x => ((Dictionary<string, object>)x)["uid"].ToString() == u["uid"].ToString());
+        for (int i = 0; i < 5; i++)
+            Assert.Equal(60L * (i + 1), Convert.ToInt64(Data(send("12303", new Dictionary<string, object> { { "score", "60" }, { "isVict", "1" } }), "rewardScore")));
+        Assert.Equal("light_battle_no_count", send("12302", new Dictionary<string, object>())["infocode"]);
+
+        Assert.Equal(250L, Convert.ToInt64(Data(send("12305", new Dictionary<string, object> { { "rewardId", "1" } }), "rewardScore")));
+        var twice = send("12305", new Dictionary<string, object> { { "rewardId", "1" } });
+        Assert.Equal(2L, Convert.ToInt64(((Dictionary<string, object>)Data(twice, "rewardRecord"))["1"]));
+        Assert.Equal("light_reward_limit", send("12305", new Dictionary<string, object> { { "rewardId", "1" } })["infocode"]);
+        Assert.Equal("light_score_not_enough", send("12305", new Dictionary<string, object> { { "rewardId", "2" } })["infocode"]);
+        var open = (Dictionary<string, object>)Data(send("12301", new Dictionary<string, object>()), "mData");
+        Assert.Equal(300L, Convert.ToInt64(open["score"]));
+        Assert.Equal(200L, Convert.ToInt64(open["rewardScore"]));
+    }
+}
