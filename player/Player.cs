@@ -35,6 +35,10 @@ namespace GamePlayer
             { "scene_1_2", Terrain },
             { "Level1.1", () => Level("xiaoguaiId&1", "xiaoguaiId&2") },
             { "Level1.2", () => Level("xiaoguaiId&1", "xiaoguaiId&2", "bossId&1") },
+            { "activity01_01", Terrain },
+            { "Activity1.1", () => { Activity(3f); Level("xiaoguaiId&1", "xiaoguaiId&2", "xiaoguaiId&3"); } },
+            { "boss01_01", Terrain },
+            { "boss1.1", () => Level("monster_boss", new[] { "bossId&1" }) },
         };
 
         /// <summary>Boots as Unity does: registers the loader, loads scene FanChenmi and runs a second of frames.</summary>
@@ -107,7 +111,10 @@ namespace GamePlayer
         // under it), the camera that follows the leading hero, LevelManager with its star conditions, InitPlayer (the heroes, at the
         // formation points of Axis), and the monsters, one a "<type_scene column>&<n>" (MonsterCreator reads the n-th id of that
         // column), waiting 15 units ahead.
-        static void Level(params string[] monsters)
+        static void Level(params string[] monsters) { Level("monster", monsters); }
+
+        // A level whose monsters have another name: a hunt's boss is "monster_boss" (AI.SetBoss gives it the hunt's boss id).
+        static void Level(string name, string[] monsters)
         {
             List<GameObject> roots = new List<GameObject>();
             GameObject ui = Root("UI Root (2D)");
@@ -130,13 +137,13 @@ namespace GamePlayer
             Add<LevelManager>(level);
             StarCondision stars = Add<StarCondision>(level);
             stars.IsGameVictory = true;
-            stars.IsGameVictoryMonsterName = "monster";
+            stars.IsGameVictoryMonsterName = name;
             stars.IsGameVictoryMonsterNumber = monsters.Length;
             stars.conditionTypeModels = new[]
             {
                 new ConditionTypeModel { IsLiveHero = true, IsLiveHeroNumber = 1, IsLiveHeroTaskPosition = TaskPositionModel.FirstPositon },
                 new ConditionTypeModel { IsLimitedPass = true, IsLimitedPassMaxTime = 90f, IsLimitedPassTaskPosition = TaskPositionModel.SecondPosition },
-                new ConditionTypeModel { IsKillNumberMonster = true, IsKillNumberMonsterName = "monster", IsKillNumberMonsterNumber = monsters.Length, IsKillNumberMonsterTaskPosition = TaskPositionModel.ThirdPositon },
+                new ConditionTypeModel { IsKillNumberMonster = true, IsKillNumberMonsterName = name, IsKillNumberMonsterNumber = monsters.Length, IsKillNumberMonsterTaskPosition = TaskPositionModel.ThirdPositon },
             };
             // The win's show: the heroes line up at Position, where the monsters stood, before the settlement.
             GameObject show = Root("GameSuccessShow");
@@ -150,7 +157,7 @@ namespace GamePlayer
             roots.AddRange(new[] { ui, axis, save, level, camera, show });
             for (int i = 0; i < monsters.Length; i++)
             {
-                GameObject monster = Root("monster");
+                GameObject monster = Root(name);
                 monster.tag = "Monster";
                 monster.transform.position = new Vector3(3f * i - 3f * (monsters.Length - 1) / 2f, 0f, 15f);
                 monster.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
@@ -166,6 +173,19 @@ namespace GamePlayer
             }
             roots.Add(players);
             foreach (GameObject go in roots) go.SetActive(true);
+        }
+
+        // An activity dungeon's goal (before its level, whose mission page reads it): the monsters killed, all of them
+        // (maxKills) for rewards1's most.
+        static void Activity(float maxKills)
+        {
+            GameObject go = Root("ActivityCondition");
+            go.AddComponent<ActivityCondition>().conditionModel = new ActivityConditionTypeModel
+            {
+                type = ActivityConditionType.IsKillStatistic, monsterName = "monster", Max_Degree = maxKills,
+                damageStage = new DamageStage[0], killStage = new KillStage[0],
+            };
+            go.SetActive(true);
         }
 
         // A component of a scene object, with what Unity's scene loading gives its null public fields: an empty string, array or

@@ -338,8 +338,7 @@ public class PageActivityInfo : MonoBehaviour
             return;
         }
 
-        // Only a negative remaining count blocks the request, so a value of 0 still gets through.
-        if (int.Parse(Context.pageActivityItemCtx.RemainPlayTime) < 0)
+        if (int.Parse(Context.pageActivityItemCtx.RemainPlayTime) <= 0)
         {
             MonoSingleton<CommonPageMgr>.instance.BringMsgBoxPageOne(DataSingleton<LocalizationMgr>.instance.GetValue("提示"), DataSingleton<LocalizationMgr>.instance.GetValue("挑战次数不足"), null, "确定", true, true);
             return;

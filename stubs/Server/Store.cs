@@ -35,6 +35,8 @@ namespace GameServer
 		public readonly Dictionary<string, Dictionary<string, object>> Talents = new Dictionary<string, Dictionary<string, object>>();
 		// Hero stones taken today from the exchange (6001) by stone id.
 		public readonly Dictionary<string, int> Exchanged = new Dictionary<string, int>();
+		// The monster hunt (UserHuntKey fields), made on first use by Handlers.Hunt.
+		public readonly Dictionary<string, object> Hunt = new Dictionary<string, object>();
 		public readonly List<string> Steps = new List<string>();
 		public readonly List<Dictionary<string, object>> Pushes = new List<Dictionary<string, object>>();
 		public int Sword, PvpSword;
@@ -241,7 +243,7 @@ namespace GameServer
 			r["node"] = 1;
 			r["proexp"] = 0;
 			foreach (string k in new[] { "relicPos", "huntPos", "huntEp", "guildPos", "protossPos", "hugemoneyPos", "activityPos", "robPos", "sword" }) r[k] = 0;
-			r["huntHpRate"] = 100;
+			r["huntHpRate"] = 1;
 			r["skinId"] = string.Empty;
 			r["washAtt"] = "{}";
 			r["washTempAtt"] = "{}";

@@ -1,0 +1,98 @@
+using System;
+using System.IO;
+using GamePlayer;
+using Xunit;
+
+// J17 (activity dungeons) and J18 (monster hunt) from the lobby, as the player drives the pages. The activities open at level 16
+// (type_module PageStarTrek, which the lobby's entry checks), so new players start there.
+public sealed class ActivityJobFixture : IDisposable
+{
+    public readonly ServerProcess Server = new ServerProcess("--init-level 16");
+    public readonly StringWriter Log = new StringWriter();
+    public readonly Player Player;
+
+    public ActivityJobFixture() { Player = ServerProcess.ToLobby(Log); }
+
+    public void Dispose() { Server.Dispose(); }
+}
+
+[Collection("PlayerLoop")]
+public class ActivityJobTests : IClassFixture<ActivityJobFixture>
+{
+    readonly ActivityJobFixture f;
+
+    public ActivityJobTests(ActivityJobFixture f) { this.f = f; }
+
+    void Run(params string[] lines) { foreach (string l in lines) Assert.True(f.Player.Execute(l), l); }
+
+    string WaitFor(string text, int seconds)
+    {
+        string show = f.Player.Show();
+        for (int i = 0; i < seconds && !show.Contains(text); i++)
+        {
+            Run("wait 1");
+            show = f.Player.Show();
+        }
+        Assert.Contains(text, show);
+        return show;
+    }
+
+    static int User(string key) { return int.Parse(DataSingleton<UserMgr>.instance.GetValue(key)); }
+
+    // The lobby's activity entry: the hero walks to the activities' area, which opens their list.
+    void ToActivities()
+    {
+        if (f.Player.Show().Contains("Page30DaySignIn")) Run("click page30SignInCtx.OnClickBack", "wait 1");
+        Run("click pageLobbyCtx.OnClickFightActivity");
+        WaitFor("PageSummonerInformation, PageAllActivity", 20);
+    }
+
+    // Once the fight page is up, the game's AI fights (auto fight, faster).
+    void AutoFight()
+    {
+        string show = WaitFor("page UI Root (2D)/Camera/UI_fight (UIFightContext)", 20);
+        for (int i = 0; i < 3 && show.Contains("IsAutoFight = False") && show.Contains("IsHalfAutoFight = False"); i++)
+        {
+            Run("click ClickAutoFightBtn");
+            show = f.Player.Show();
+        }
+        if (!show.Contains("AddRate = button_speed_open")) Run("click OnClickAddRate");
+    }
+
+    [Fact]
+    public void ActivityDungeonIsFoughtToItsSettlementOnceADay()
+    {
+        ToActivities();
+        Run("click pageAllActivityContext.OnClickActivity1", "wait 2");
+        // type_activityfb 80100: one try a day; its difficulty I is type_scene 80101 (6 stamina, three monsters).
+        string show = f.Player.Show();
+        Assert.Contains("label PageActivity/Info/Title: 怪物试炼", show);
+        Assert.Contains("label PageActivity/Info/Remain: 1", show);
+        Assert.Contains("label PageActivity/Info/Power: 6", show);
+        int power = User("power"), potions = DataSingleton<UserMgr>.instance.GetItemCtn("121001");
+
+        // 2032 takes the stamina and a try; the team page takes a hero of the bottom bar, and the fight loads its own scene.
+        Run("click pageActivityCtx.infoCxt.pageActivityItemCtx.OnClickFight", "wait 2");
+        Assert.Contains("PagePveTeam", f.Player.Show());
+        Run("click pageBottomCtx.HeroCollection.0.OnClick", "wait 1", "click PveTeamContext.OnClickPveFight");
+        AutoFight();
+        Assert.Contains("scene activity01_01", f.Player.Show());
+
+        // Every monster killed: rewards1's most (121001: 2 + 3), which 2036 gives.
+        show = WaitFor("label Middle/Goods/000/Number: 5", 150);
+        Assert.Contains("label Middle/DegreeNum: 3", show);
+        Assert.Equal(potions + 5, DataSingleton<UserMgr>.instance.GetItemCtn("121001"));
+        Assert.Equal(power - 6, User("power"));
+        Assert.Equal(1, DataSingleton<UserMgr>.instance.GetActivityFbCount("80100"));
+
+        // Back in the lobby the dungeon's page has no try left, and its fight button refuses before asking the server.
+        Run("click BackMainGUI");
+        WaitFor("label PageActivity/Info/Remain: 0", 30);
+        Run("click pageActivityCtx.infoCxt.pageActivityItemCtx.OnClickFight", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label center/Msg: 挑战次数不足", show);
+        Assert.DoesNotContain("PagePveTeam", show);
+        Assert.Equal(power - 6, User("power"));
+        Run("click CommonPageMgr Temp/PageMsgBox/center/oneBtn/btn_ok", "wait 1");
+    }
+}
