@@ -42,7 +42,9 @@ public class ActivityJobTests : IClassFixture<ActivityJobFixture>
     // The lobby's activity entry: the hero walks to the activities' area, which opens their list.
     void ToActivities()
     {
-        if (f.Player.Show().Contains("Page30DaySignIn")) Run("click page30SignInCtx.OnClickBack", "wait 1");
+        string show = f.Player.Show();
+        if (show.Contains("PageSummonerInformation, PageAllActivity")) return;
+        if (show.Contains("Page30DaySignIn")) Run("click page30SignInCtx.OnClickBack", "wait 1");
         Run("click pageLobbyCtx.OnClickFightActivity");
         WaitFor("PageSummonerInformation, PageAllActivity", 20);
     }
@@ -94,5 +96,68 @@ public class ActivityJobTests : IClassFixture<ActivityJobFixture>
         Assert.DoesNotContain("PagePveTeam", show);
         Assert.Equal(power - 6, User("power"));
         Run("click CommonPageMgr Temp/PageMsgBox/center/oneBtn/btn_ok", "wait 1");
+    }
+
+    static float HuntHp(string hid) { return float.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, "huntHpRate")); }
+
+    [Fact]
+    public void HuntFloorIsWonItsHeroesKeepTheirHitPointsAndItIsResetAndSwept()
+    {
+        ToActivities();
+        Run("click pageAllActivityContext.OnClickPageHunt", "wait 2");
+        string show = f.Player.Show();
+        Assert.Contains("label PageHunt/Title: 银河猎场1区", show);
+        Assert.Contains("label PageHunt/ResetCount: 1", show);
+        Assert.Contains("label PageHunt/Stars/000/Icon: icon_star2", show);
+        int gold = User("gold"), diam = User("diam"), tickets = DataSingleton<UserMgr>.instance.GetItemCtn("121998");
+
+        // The team window takes a hero of the bottom bar; the fight is the hunt's boss (type_monster 200901) in boss1.1.
+        Run("click pageHuntCtx.OnClickFight", "wait 1", "click pageBottomCtx.HeroCollection.0.OnClick", "wait 1");
+        string hid = DataSingleton<UserRolesMgr>.instance.GetHidByPos(1, PosType.huntPos.ToString());
+        Assert.Equal(1f, HuntHp(hid));
+        Run("click pageHuntCtx.huntFightPageCtx.OnClickFight");
+        AutoFight();
+        Assert.Contains("scene boss01_01", f.Player.Show());
+
+        // Won with three stars: floor 1's type_hunt_rewards (500 gold, 2 potions, 2 sweep tickets, 10 diamonds); the hero keeps
+        // the hit points it ended with.
+        show = WaitFor("list Goods (SettlementGood): 4 items", 150);
+        Assert.Contains("label Goods/000/Number: 500", show);
+        Assert.Contains("label Star3/Star: star01", show);
+        Assert.Equal(gold + 500, User("gold"));
+        Assert.Equal(diam + 10, User("diam"));
+        Assert.Equal(tickets + 2, DataSingleton<UserMgr>.instance.GetItemCtn("121998"));
+        float kept = HuntHp(hid);
+        Assert.InRange(kept, 0.3f, 0.999f);
+
+        // Floor 2 (boss 200902): the hero enters with those hit points; the back menu leaves the fight. (The page takes the back
+        // button once every reward has been shown.)
+        Run("wait 2", "click BackMainGUI");
+        WaitFor("label PageHunt/Title: 银河猎场2区", 30);
+        Run("click pageHuntCtx.OnClickFight", "wait 1", "click pageHuntCtx.huntFightPageCtx.OnClickFight");
+        show = WaitFor("label Avatars/Avatar1/Hp: ", 20);
+        string hp = show.Substring(show.IndexOf("label Avatars/Avatar1/Hp: ") + 26).Split('\n')[0];
+        int max = int.Parse(hp.Split('/')[1]);
+        Assert.Equal((int)(max * kept), int.Parse(hp.Split('/')[0]));
+        Run("click UI Root (2D)/Camera/UI_Mission/Pause", "wait 1", "click UI Root (2D)/Camera/UI_BackMenu/btn_back");
+        WaitFor("label PageHunt/Title: 银河猎场2区", 30);
+
+        // The reset (type_vip huntLimit: once at VIP 0): floor 1 again, the heroes at full hit points; a second one is refused.
+        Run("click pageHuntCtx.OnClickReset", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label PageHunt/Title: 银河猎场1区", show);
+        Assert.Contains("label PageHunt/ResetCount: 0", show);
+        Assert.Equal(1f, HuntHp(hid));
+        Run("click pageHuntCtx.OnClickReset", "wait 2");
+        Assert.Contains("label PageHunt/Title: 银河猎场1区", f.Player.Show());
+
+        // Boss 200901 has its three stars: the sweep beats floor 1 for its rollerCost (2 tickets) and pays its rewards again.
+        Assert.Contains("label PageHunt/Stars/000/Icon: icon_star1", show);
+        Run("click pageHuntCtx.OnClickNY", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label PageHunt/Title: 银河猎场2区", show);
+        Assert.Contains("PageGetReward", show);
+        Assert.Equal(gold + 1000, User("gold"));
+        Assert.Equal(tickets + 2, DataSingleton<UserMgr>.instance.GetItemCtn("121998"));
     }
 }
