@@ -136,13 +136,11 @@ namespace GameServer
 				foreach (object o in r.Body.ContainsKey("crops") ? (List<object>)r.Body["crops"] : new List<object>())
 				{
 					var crop = (Dictionary<string, object>)o;
-					foreach (var role in p.Roles)
-						if (role["id"].ToString() == crop["id"].ToString() && Int(role["huntPos"]) > 0)
-						{
-							role["huntHpRate"] = Math.Max(0, Math.Min(1, double.Parse(crop["huntHpRate"].ToString(), CultureInfo.InvariantCulture)));
-							role["huntEp"] = Int(crop["huntEp"]);
-							crops.Add(role);
-						}
+					var role = RoleOf(p, crop["id"].ToString());
+					if (role == null || Int(role["huntPos"]) <= 0) continue;
+					role["huntHpRate"] = Math.Max(0, Math.Min(1, double.Parse(crop["huntHpRate"].ToString(), CultureInfo.InvariantCulture)));
+					role["huntEp"] = Int(crop["huntEp"]);
+					crops.Add(role);
 				}
 				var stars = HuntStars(hunt);
 				int old;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using GamePlayer;
 using Xunit;
@@ -159,5 +160,50 @@ public class ActivityJobTests : IClassFixture<ActivityJobFixture>
         Assert.Contains("PageGetReward", show);
         Assert.Equal(gold + 1000, User("gold"));
         Assert.Equal(tickets + 2, DataSingleton<UserMgr>.instance.GetItemCtn("121998"));
+    }
+
+    // The server's rules behind both jobs, for a second player of the same server (the client's own wire format).
+    [Fact]
+    public void ServerCountsTriesCapsRewardsAndGuardsTheHunt()
+    {
+        var u = ChatJobFixture.Register();
+        Func<string, Dictionary<string, object>, Dictionary<string, object>> send = (cmd, body) =>
+        {
+            body["cmd"] = cmd;
+            body["uid"] = u["uid"];
+            body["token"] = u["token"];
+            return ChatJobFixture.Raw("http://127.0.0.1:8080/va", body);
+        };
+        Func<Dictionary<string, object>, Dictionary<string, object>> data = reply => (Dictionary<string, object>)reply["data"];
+        var enter = new Dictionary<string, object> { { "aid", "80100" }, { "dif", 1 } };
+
+        // One try a day: the second entry is refused.
+        Assert.Equal(0L, Convert.ToInt64(data(send("2032", enter))["count"]));
+        Assert.Equal("activity_count_not_enough", send("2032", enter)["infocode"]);
+
+        // The end pays rewards1's item, at most its 2 + 3, and none of another item the client names.
+        long potions = Convert.ToInt64(((Dictionary<string, object>)MiniJSON.Json.Deserialize(u["res"].ToString()))["121001"]);
+        var items = new Dictionary<string, object> { { "121001", 99 }, { "121003", 4 } };
+        var paid = (Dictionary<string, object>)((Dictionary<string, object>)data(send("2036", new Dictionary<string, object> {
+            { "id", "80101" }, { "type", 1 }, { "result", new Dictionary<string, object> { { "items", items } } } }))["rewards"])["res"];
+        Assert.Equal(potions + 5, Convert.ToInt64(paid["121001"]));
+        Assert.False(paid.ContainsKey("121003"));
+
+        // The hunt: another boss's end and a sweep without three stars are refused; a loss leaves the team's heroes dead and the
+        // boss with the hit points it had left; one reset a day at VIP 0 brings the heroes back.
+        string hid = ((Dictionary<string, object>)((List<object>)u["roles"])[0])["id"].ToString();
+        send("2005", new Dictionary<string, object> { { "roles", new List<object> { new Dictionary<string, object> { { "id", hid }, { "huntPos", "1" } } } } });
+        Assert.Equal("200901", data(send("7020", new Dictionary<string, object>()))["bossId"]);
+        Assert.Equal("hunt_monster_error", send("7021", new Dictionary<string, object> { { "monsterId", "200902" }, { "result", "1" } })["infocode"]);
+        Assert.Equal("hunt_star_not_enough", send("7028", new Dictionary<string, object> { { "monsterId", "200901" } })["infocode"]);
+        var lost = data(send("7021", new Dictionary<string, object> { { "monsterId", "200901" }, { "result", "2" }, { "bossHpRate", "0.400" } }));
+        Assert.Equal(0.4, Convert.ToDouble(((Dictionary<string, object>)lost["hunt"])["bossHpRate"]), 3);
+        var dead = (Dictionary<string, object>)((List<object>)lost["crops"])[0];
+        Assert.Equal(hid, dead["id"].ToString());
+        Assert.Equal(0.0, Convert.ToDouble(dead["huntHpRate"]));
+        var reset = data(send("7022", new Dictionary<string, object>()));
+        Assert.Equal(1L, Convert.ToInt64(((Dictionary<string, object>)reset["hunt"])["bossHpRate"]));
+        Assert.Contains(reset["roles"] as List<object>, o => ((Dictionary<string, object>)o)["id"].ToString() == hid && Convert.ToDouble(((Dictionary<string, object>)o)["huntHpRate"]) == 1);
+        Assert.Equal("hunt_reset_count_not_enough", send("7022", new Dictionary<string, object>())["infocode"]);
     }
 }
