@@ -42,6 +42,10 @@ namespace GamePlayer
             { "Gvg1.3", LightLevel },
             { "boss01_02", Terrain },
             { "worldBoss1.0", BossLevel },
+            { "activity01_01", Terrain },
+            { "Activity1.1", () => { Activity(3f); Level("xiaoguaiId&1", "xiaoguaiId&2", "xiaoguaiId&3"); } },
+            { "boss01_01", Terrain },
+            { "boss1.1", () => Level("monster_boss:bossId&1") },
         };
 
         /// <summary>Boots as Unity does: registers the loader, loads scene FanChenmi and runs a second of frames.</summary>
@@ -139,13 +143,13 @@ namespace GamePlayer
             Add<LevelManager>(level);
             StarCondision stars = Add<StarCondision>(level);
             stars.IsGameVictory = true;
-            stars.IsGameVictoryMonsterName = "monster";
+            stars.IsGameVictoryMonsterName = name;
             stars.IsGameVictoryMonsterNumber = monsters.Length;
             stars.conditionTypeModels = new[]
             {
                 new ConditionTypeModel { IsLiveHero = true, IsLiveHeroNumber = 1, IsLiveHeroTaskPosition = TaskPositionModel.FirstPositon },
                 new ConditionTypeModel { IsLimitedPass = true, IsLimitedPassMaxTime = 90f, IsLimitedPassTaskPosition = TaskPositionModel.SecondPosition },
-                new ConditionTypeModel { IsKillNumberMonster = true, IsKillNumberMonsterName = "monster", IsKillNumberMonsterNumber = monsters.Length, IsKillNumberMonsterTaskPosition = TaskPositionModel.ThirdPositon },
+                new ConditionTypeModel { IsKillNumberMonster = true, IsKillNumberMonsterName = name, IsKillNumberMonsterNumber = monsters.Length, IsKillNumberMonsterTaskPosition = TaskPositionModel.ThirdPositon },
             };
             // The win's show: the heroes line up at Position, where the monsters stood, before the settlement.
             GameObject show = Root("GameSuccessShow");
@@ -214,6 +218,19 @@ namespace GamePlayer
             StarCondision stars = UnityEngine.Object.FindObjectOfType<StarCondision>();
             stars.IsGameVictoryMonsterName = "monster_boss";
             stars.IsGameFailureMaxTime = 20;
+        }
+
+        // An activity dungeon's goal (before its level, whose mission page reads it): the monsters killed, all of them
+        // (maxKills) for rewards1's most.
+        static void Activity(float maxKills)
+        {
+            GameObject go = Root("ActivityCondition");
+            go.AddComponent<ActivityCondition>().conditionModel = new ActivityConditionTypeModel
+            {
+                type = ActivityConditionType.IsKillStatistic, monsterName = "monster", Max_Degree = maxKills,
+                damageStage = new DamageStage[0], killStage = new KillStage[0],
+            };
+            go.SetActive(true);
         }
 
         // A component of a scene object, with what Unity's scene loading gives its null public fields: an empty string, array or
