@@ -141,6 +141,7 @@ namespace GamePlayer
             Add<SaveLevelData>(save);
             GameObject level = Root("LevelManager");
             Add<LevelManager>(level);
+            string name = monsters.Length > 0 && monsters[0].Contains(":") ? monsters[0].Split(':')[0] : "monster";
             StarCondision stars = Add<StarCondision>(level);
             stars.IsGameVictory = true;
             stars.IsGameVictoryMonsterName = name;
