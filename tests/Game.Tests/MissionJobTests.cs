@@ -202,7 +202,7 @@ public class MissionJobTests : IClassFixture<MissionJobFixture>
         Assert.Equal("times_not_enough", info(send("2034", new object[] { "id", "10101", "count", 5 })));
         var sweep = (Dictionary<string, object>)send("2034", new object[] { "id", "10101", "count", 4 })["data"];
         Assert.Equal(5L, Convert.ToInt64(((Dictionary<string, object>)sweep["ckpot"])["count"]));
-        Assert.Equal(Convert.ToInt64(u["diam"]) - 4, Convert.ToInt64(((Dictionary<string, object>)sweep["totals"])["diam"]));
+        Assert.Equal(Convert.ToInt64(u["diam"]) - 4 * int.Parse(f.Server.Constant("pve_sweep_diam_cost")), Convert.ToInt64(((Dictionary<string, object>)sweep["totals"])["diam"]));
         Assert.Equal(5, ((List<object>)sweep["every"]).Count);
         Assert.Equal("ok", info(send("8010", new object[] { "id", "10101" })));
         Assert.Equal("reward_already_get", info(send("8010", new object[] { "id", "10101" })));

@@ -28,6 +28,7 @@ public class NguiTests
     [Fact]
     public void BannerTweenPlaysOverFramesAndItsFinishStartsTheNextBanner()
     {
+        Time.timeScale = 1f; // an earlier fight may have left it sped up or slowed
         MovieGUIAnimation first = Banner("first"), second = Banner("second");
         UIPlayTween firstTween = first.GetComponent<UIPlayTween>();
         EventDelegate next = new EventDelegate(second, "Play");
