@@ -21,6 +21,8 @@ namespace GamePlayer
         public bool quit;
         /// <summary>Frames keep pace with the wall clock (30 a second); false runs them back to back, each after the requests sent so far are answered.</summary>
         public bool realTime = true;
+        /// <summary>--update: scene FanChenmi's AssetBundleLoadMgr downloads the bundles from the server stand-in's /update/ (the Http build).</summary>
+        public static bool BundleUpdate;
 
         public Player(TextWriter output) { this.output = output; }
 
@@ -61,7 +63,13 @@ namespace GamePlayer
         static void FanChenmi()
         {
             GameObject mgr = Root("AssetBundleLoadMgr");
-            mgr.AddComponent<AssetBundleLoadMgr>();
+            AssetBundleLoadMgr loader = mgr.AddComponent<AssetBundleLoadMgr>();
+            if (BundleUpdate)
+            {
+                loader.isAssetbundle = true;
+                loader.downLoadType = AssetBundleDownLoadType.Http;
+                loader.downLoadPathUrl = "http://127.0.0.1:8080/update/";
+            }
             AssetBundleUncompress uncompress = mgr.AddComponent<AssetBundleUncompress>();
             uncompress.uncompress = Child(mgr, "uncompress");
             uncompress.hint = Child(mgr, "hint").AddComponent<UILabel>();
@@ -480,14 +488,15 @@ namespace GamePlayer
 
     public static class Program
     {
-        // Player.exe [--account NAME]: the account the sign-in SDK stand-in answers with (default "player1").
+        // Player.exe [--account NAME] [--update]: the account the sign-in SDK stand-in answers with (default "player1"); --update: see Player.BundleUpdate.
         public static int Main(string[] args)
         {
             string account = "player1";
             for (int i = 0; i < args.Length; i++)
             {
                 if (args[i] == "--account" && i + 1 < args.Length) account = args[++i];
-                else { Console.Error.WriteLine("usage: Player.exe [--account NAME]"); return 2; }
+                else if (args[i] == "--update") Player.BundleUpdate = true;
+                else { Console.Error.WriteLine("usage: Player.exe [--account NAME] [--update]"); return 2; }
             }
             Player player = new Player(Console.Out);
             player.Start(account);

@@ -19,7 +19,7 @@ public class AssetBundleLoadMgr : MonoSingleton<AssetBundleLoadMgr>
     private string outConfigSceneTxt;
 
     public float progress;
-    private string downLoadPathUrl = "http://192.168.1.102:28080/update/";
+    public string downLoadPathUrl = "http://192.168.1.102:28080/update/";
     public AssetBundleDownLoadType downLoadType;
 
     public bool isAssetbundle;

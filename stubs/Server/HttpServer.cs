@@ -1,4 +1,4 @@
-// Stand-in for the game server: the HTTP side (login server /va_cent/request, game server /va, file server /files/).
+// Stand-in for the game server: the HTTP side (login server /va_cent/request, game server /va, file server /files/, resource update /update/).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -62,6 +62,11 @@ namespace GameServer
 				else if (path.StartsWith("/files/"))
 				{
 					reply = File(path.Substring("/files/".Length));
+					if (reply == null) status = 404;
+				}
+				else if (path.StartsWith("/update/"))
+				{
+					reply = Updates.File(settings.Updates, path.Substring("/update/".Length));
 					if (reply == null) status = 404;
 				}
 				else

@@ -20,6 +20,9 @@ namespace GameServer
 		public int HttpPort = 8080;
 		public int SocketPort = 8081;
 		public string ConfigDir;
+		// The resource update's folder (--update DIR, else "update" beside the config folder): each file is a bundle (/update/).
+		public string UpdateDir;
+		public string Updates { get { return UpdateDir ?? Path.Combine(ConfigDir, "..", "update"); } }
 		public string ConfigVersion = "1";
 		public string MinClientVersion = "0";
 		// The level new players start at (type_level userExp of the levels below it), for jobs behind a type_module level.
@@ -67,7 +70,7 @@ namespace GameServer
 			host.Http = new HttpServer(handlers, host.Store, settings);
 			host.Socket.Start();
 			host.Http.Start();
-			Log.Write("HTTP on " + settings.Host + ":" + settings.HttpPort + " (/va_cent/request, /va, /files/), socket on " + settings.Host + ":" + settings.SocketPort);
+			Log.Write("HTTP on " + settings.Host + ":" + settings.HttpPort + " (/va_cent/request, /va, /files/, /update/), socket on " + settings.Host + ":" + settings.SocketPort);
 			return host;
 		}
 
@@ -80,7 +83,7 @@ namespace GameServer
 
 	public static class Program
 	{
-		// Server.exe [--http 8080] [--socket 8081] [--config DIR] [--cfg 1] [--min-client 0] [--servers N] [--init-level 1] [--broadcast TEXT]
+		// Server.exe [--http 8080] [--socket 8081] [--config DIR] [--cfg 1] [--min-client 0] [--servers N] [--init-level 1] [--broadcast TEXT] [--update DIR]
 		public static int Main(string[] args)
 		{
 			var s = new Settings();
@@ -99,6 +102,7 @@ namespace GameServer
 					case "--servers": servers = int.Parse(v); break;
 					case "--init-level": s.InitLevel = int.Parse(v); break;
 					case "--broadcast": s.Broadcasts.Add(v); break;
+					case "--update": s.UpdateDir = v; break;
 					default: Console.Error.WriteLine("unknown option " + args[i]); return 2;
 				}
 			}

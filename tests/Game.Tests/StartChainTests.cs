@@ -24,6 +24,8 @@ public sealed class ServerProcess : IDisposable
     // The game's objects (and the singletons on them) go with its server: earlier or later tests start from an empty scene.
     static void ClearScene()
     {
+        // A destroyed AssetBundleLoadMgr loads FanChenmi again (OnDestroy): with no scene loader it leaves no stray scene behind.
+        UnityEngine.Application.sceneLoader = null;
         foreach (UnityEngine.GameObject go in UnityEngine.Object.FindObjectsOfType<UnityEngine.GameObject>())
             if (go && go.transform.parent == null) UnityEngine.Object.DestroyImmediate(go);
     }
