@@ -24,6 +24,8 @@ namespace GameServer
 		public string MinClientVersion = "0";
 		// The level new players start at (type_level userExp of the levels below it), for jobs behind a type_module level.
 		public int InitLevel = 1;
+		// The tutorial step new players start at (a type_teach id; empty: before the intro); null keeps type_constant init_step.
+		public string InitStep;
 		public long StartTime = Store.Now();
 		public readonly List<ServerEntry> Servers = new List<ServerEntry>();
 		// Gift codes (PageExchangeCode, 2030): code -> reward "id&amount|..." (type_resources ids or items), each used once per player.
@@ -59,7 +61,7 @@ namespace GameServer
 		{
 			var host = new GameServerHost { Settings = settings };
 			if (settings.Servers.Count == 0) settings.Servers.Add(new ServerEntry { Id = "1", Name = "Local 1" });
-			host.Store = new Store(Tables.Load(settings.ConfigDir)) { InitLevel = settings.InitLevel };
+			host.Store = new Store(Tables.Load(settings.ConfigDir)) { InitLevel = settings.InitLevel, InitStep = settings.InitStep };
 			var handlers = new Handlers(host.Store, settings);
 			host.Socket = new SocketServer(host.Store, settings);
 			host.Http = new HttpServer(handlers, host.Store, settings);
@@ -78,7 +80,7 @@ namespace GameServer
 
 	public static class Program
 	{
-		// Server.exe [--http 8080] [--socket 8081] [--config DIR] [--cfg 1] [--min-client 0] [--servers N] [--init-level 1]
+		// Server.exe [--http 8080] [--socket 8081] [--config DIR] [--cfg 1] [--min-client 0] [--servers N] [--init-level 1] [--init-step STEP]
 		public static int Main(string[] args)
 		{
 			var s = new Settings();
@@ -96,6 +98,7 @@ namespace GameServer
 					case "--min-client": s.MinClientVersion = v; break;
 					case "--servers": servers = int.Parse(v); break;
 					case "--init-level": s.InitLevel = int.Parse(v); break;
+					case "--init-step": s.InitStep = v; break;
 					default: Console.Error.WriteLine("unknown option " + args[i]); return 2;
 				}
 			}

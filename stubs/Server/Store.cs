@@ -72,6 +72,7 @@ namespace GameServer
 		// Players' uids start at 10000000: the client names a lower uid (a robot) from type_rankRewards.
 		int nextUid = 10000001, nextPlatform = 1, nextRole = 1, nextEquip = 1;
 		public int InitLevel = 1;
+		public string InitStep;
 
 		public Store(Tables tables) { Tables = tables; }
 
@@ -190,7 +191,7 @@ namespace GameServer
 			p.Set("guildName", string.Empty);
 			p.Set("titleId", string.Empty);
 			// The tutorial step the player starts at (the intro, steps 0_1..0_3, is done when it reads "0_3").
-			p.Set("step", t.Constant("init_step", string.Empty));
+			p.Set("step", InitStep ?? t.Constant("init_step", string.Empty));
 			p.Set("idcard", string.Empty);
 			string heroList = t.Constant("init_heros", t["hero"].Ids.Count > 0 ? t["hero"].Ids[0] : string.Empty);
 			int slot = 1;
