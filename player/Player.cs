@@ -31,10 +31,13 @@ namespace GamePlayer
             { "FanChenmi", FanChenmi },
             { "Empty", () => { } },
             { "MainGUI", MainGUI },
+            { "Animation", Animation },
             { "scene_1_1", Terrain },
             { "scene_1_2", Terrain },
             { "Level1.1", () => Level("xiaoguaiId&1", "xiaoguaiId&2") },
             { "Level1.2", () => Level("xiaoguaiId&1", "xiaoguaiId&2", "bossId&1") },
+            { "scene_teach", Terrain },
+            { "teach0.0", () => Level("xiaoguaiId&1", "xiaoguaiId&2") },
         };
 
         /// <summary>Boots as Unity does: registers the loader, loads scene FanChenmi and runs a second of frames.</summary>
@@ -95,6 +98,36 @@ namespace GamePlayer
             sounds.SetActive(true);
             // The SDK's answers in the lobby (a purchase's pay result) reach the object of this name.
             Root("VellatroCallback").AddComponent<Vellatro.VellatroCallback>().gameObject.SetActive(true);
+        }
+
+        // Animation: the intro (TeachAnimationScene, its context bound under the UI camera): the skip button, the black world and
+        // back picture the story shows on, and the team-name page the intro opens after its first story.
+        static void Animation()
+        {
+            GameObject ui = UIRootWithCamera();
+            GameObject page = Child(ui.transform.Find("Camera").gameObject, "TeachAnimation");
+            TeachAnimationScene scene = page.AddComponent<TeachAnimationScene>();
+            scene.View = page.AddComponent<NguiRootContext>();
+            scene.audioSource = page.AddComponent<AudioSource>();
+            scene.blackWorldTween = Child(page, "BlackWorld").AddComponent<UIPlayTween>();
+            scene.backTexture = Child(page, "Back").AddComponent<UITexture>();
+            Bind<NguiVisibilityBinding>(Bind<NguiOnClickBinding>(Child(page, "Skip"), "OnClickSkip"), "IsShowSkipButton");
+            GameObject name = Child(page, "Name");
+            scene.changeNamePage = name.AddComponent<UIPlayTween>();
+            name.AddComponent<TweenPosition>();
+            GameObject input = Child(name, "Input");
+            input.AddComponent<UILabel>();
+            input.AddComponent<UIInput>();
+            Bind<NguiInputBinding>(input, "correctSummonerNameContext.SummonerName");
+            Bind<NguiOnClickBinding>(Child(name, "Random"), "correctSummonerNameContext.RandomGetSN");
+            Bind<NguiOnClickBinding>(Child(name, "Ok"), "correctSummonerNameContext.CorrectSummonerName");
+            ui.SetActive(true);
+        }
+
+        static GameObject Bind<T>(GameObject go, string path) where T : NguiBinding
+        {
+            go.AddComponent<T>().Path = path;
+            return go;
         }
 
         // A story stage's terrain (type_scene terrain): the ground its level stands on.

@@ -82,3 +82,72 @@ public class TeachJobTests : IClassFixture<TeachJobFixture>
         Assert.DoesNotContain("TeachHand(Clone)", f.Player.Show());
     }
 }
+
+// J4/J5: a new player before the intro (server option --init-step ""): the intro, its stories and the team name, then the teach battle.
+public sealed class TeachIntroFixture : IDisposable
+{
+    public readonly ServerProcess Server = new ServerProcess("--init-step \"\"");
+    public readonly StringWriter Log = new StringWriter();
+    public readonly Player Player;
+
+    public TeachIntroFixture()
+    {
+        Player = new Player(Log) { realTime = false };
+        Player.Start("intro" + Guid.NewGuid().ToString("N").Substring(0, 8));
+        foreach (string line in new[] { "click sysLoginOn", "wait 3", "click OnClickAgree", "click OnClickLogin" })
+            Assert.True(Player.Execute(line), line);
+        for (int i = 0; i < 60 && !Player.Show().StartsWith("scene Animation"); i++) Player.Execute("wait 1");
+    }
+
+    public void Dispose() { Server.Dispose(); }
+}
+
+[Collection("PlayerLoop")]
+public class TeachIntroTests : IClassFixture<TeachIntroFixture>
+{
+    readonly TeachIntroFixture f;
+
+    public TeachIntroTests(TeachIntroFixture f) { this.f = f; }
+
+    void Run(params string[] lines) { foreach (string l in lines) Assert.True(f.Player.Execute(l), l); }
+
+    static string Step { get { return MonoSingleton<TeachManager>.instance.currentStepID; } }
+
+    const string Story = "InitData/TeachLobby/UIStory";
+
+    [Fact]
+    public void IntroIsSkippedItsStoriesClickedThroughAndTheTeachBattleLoads()
+    {
+        string show = f.Player.Show();
+        Assert.StartsWith("scene Animation", show);
+        Assert.Contains("IsShowSkipButton = True", show);
+
+        // The skip button starts the first story (step 0_1) at once: its first line, then a click shows the second.
+        Run("click OnClickSkip", "wait 1");
+        show = f.Player.Show();
+        Assert.Contains("IsShowSkipButton = False", show);
+        Assert.Equal("0_1", Step);
+        Assert.Contains("label " + Story + "/Bottom/LeftTalk/Label: 魔物攻破了城门，勇者，请救救我们！", show);
+        Assert.Contains("label " + Story + "/Left/LeftRole/Name: 村长", show);
+        Run("click " + Story + "/clickEvent", "wait 1");
+        show = f.Player.Show();
+        Assert.Contains("label " + Story + "/Bottom/RightTalk/Label: 交给我吧。", show);
+        Assert.DoesNotContain("LeftTalk/Label", show);
+
+        // The story's end opens the team-name page (step 0_2); the server's rename (2027) closes it and the next story plays.
+        Run("click " + Story + "/clickEvent", "wait 1");
+        Assert.Equal("0_2", Step);
+        Run("type \"UI Root/Camera/TeachAnimation/Name/Input\" 勇者小队", "click correctSummonerNameContext.CorrectSummonerName", "wait 2");
+        Assert.Equal("勇者小队", DataSingleton<UserMgr>.instance.GetValue("nickname"));
+        Assert.Equal("0_3", Step);
+        Assert.Contains("label " + Story + "/Bottom/LeftTalk/Label: 好名字！去吧，魔物就在前方。", f.Player.Show());
+
+        // Its end loads the teach battle (mission 1 of type_sceneTeach: terrain scene_teach, level teach0.0).
+        Run("click " + Story + "/clickEvent");
+        for (int i = 0; i < 30 && !f.Player.Show().StartsWith("scene scene_teach"); i++) Run("wait 1");
+        Assert.Equal(string.Empty, Step);
+        Assert.Equal("0_3", MonoSingleton<TeachManager>.instance.lastStepId);
+        Assert.Equal(GameType.Teach, MonoSingleton<GameControl>.instance.gameType);
+        Assert.Contains("page UI Root (2D)/Camera/UI_fight (UIFightContext)", f.Player.Show());
+    }
+}
