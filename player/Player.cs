@@ -37,7 +37,7 @@ namespace GamePlayer
             { "Level1.1", () => Level("xiaoguaiId&1", "xiaoguaiId&2") },
             { "Level1.2", () => Level("xiaoguaiId&1", "xiaoguaiId&2", "bossId&1") },
             { "scene_teach", Terrain },
-            { "teach0.0", () => Level("xiaoguaiId&1", "xiaoguaiId&2") },
+            { "teach0.0", () => { Level("xiaoguaiId&1", "xiaoguaiId&2"); TeachEnd(2); } },
         };
 
         /// <summary>Boots as Unity does: registers the loader, loads scene FanChenmi and runs a second of frames.</summary>
@@ -199,6 +199,22 @@ namespace GamePlayer
             }
             roots.Add(players);
             foreach (GameObject go in roots) go.SetActive(true);
+        }
+
+        // The teach battle's end: when its monsters are dead, the level's event (PlayCgEvent) plays the boss cutscene, whose
+        // screen ("TeachEnd/Cg") is touched to go on to step 1_6, which TeachBackMainGUI saves before it loads the first stage.
+        static void TeachEnd(int monsters)
+        {
+            GameObject end = Root("TeachEnd");
+            PlayCgEvent cg = end.AddComponent<PlayCgEvent>();
+            GameObject screen = Child(end, "Cg");
+            screen.SetActive(false);
+            screen.AddComponent<BoxCollider>();
+            screen.AddComponent<UIButton>().onClick.Add(new EventDelegate(cg, "PlayCgOpenStep"));
+            cg.needActiveGo = screen;
+            end.AddComponent<EventTriggerControl>().triggers = new[] { new EventTrigger { eventBase = cg, isKillRoles = true, isKillRolesName = "monster", isKillRolesCount = monsters } };
+            end.AddComponent<TeachBackMainGUI>().stepID = cg.stepID;
+            end.SetActive(true);
         }
 
         // A component of a scene object, with what Unity's scene loading gives its null public fields: an empty string, array or

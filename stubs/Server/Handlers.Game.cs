@@ -87,8 +87,9 @@ namespace GameServer
 			return Ok(new Dictionary<string, object>(r.Player.Modules));
 		}
 
-		// 1010 {step, noEnforce?, skipState?} -> HttpCallBack.UpdateTeachStep: a forced step becomes the
-		// player's step; a noEnforce step joins the list of optional steps done.
+		// 1010 {step, noEnforce?, skipState?} -> HttpCallBack.UpdateTeachStep: a forced step (a type_teach row; the progress
+		// reports "animation", "killBoss", "teachOver" are not steps) becomes the player's step; a noEnforce step joins the list
+		// of optional steps done.
 		[Cmd("1010")]
 		object TeachStep(Request r)
 		{
@@ -99,7 +100,7 @@ namespace GameServer
 				if (!r.Player.Steps.Contains(step)) r.Player.Steps.Add(step);
 				reply["noEnforceGuilds"] = MiniJSON.Json.Serialize(r.Player.Steps);
 			}
-			else
+			else if (T["teach"].Rows.ContainsKey(step))
 			{
 				r.Player.Set("step", step);
 			}

@@ -13,14 +13,17 @@ public sealed class TeachJobFixture : IDisposable
 
     public TeachJobFixture() { Login(); }
 
-    // The start and the login lines, for this fixture's account; a second call is a new login (the game's objects go first).
-    public void Login()
+    public void Login() { Player = Login(Log, Account); }
+
+    // The start and the login lines for an account; a second call is a new login (the game's objects go first).
+    public static Player Login(StringWriter log, string account)
     {
         foreach (UnityEngine.GameObject go in UnityEngine.Object.FindObjectsOfType<UnityEngine.GameObject>())
             if (go && go.transform.parent == null) UnityEngine.Object.DestroyImmediate(go);
-        Player = new Player(Log) { realTime = false };
-        Player.Start(Account);
-        ServerProcess.Login(Player);
+        var player = new Player(log) { realTime = false };
+        player.Start(account);
+        ServerProcess.Login(player);
+        return player;
     }
 
     public void Dispose() { Server.Dispose(); }
@@ -88,12 +91,13 @@ public sealed class TeachIntroFixture : IDisposable
 {
     public readonly ServerProcess Server = new ServerProcess("--init-step \"\"");
     public readonly StringWriter Log = new StringWriter();
-    public readonly Player Player;
+    public readonly string Account = "intro" + Guid.NewGuid().ToString("N").Substring(0, 8);
+    public Player Player;
 
     public TeachIntroFixture()
     {
         Player = new Player(Log) { realTime = false };
-        Player.Start("intro" + Guid.NewGuid().ToString("N").Substring(0, 8));
+        Player.Start(Account);
         foreach (string line in new[] { "click sysLoginOn", "wait 3", "click OnClickAgree", "click OnClickLogin" })
             Assert.True(Player.Execute(line), line);
         for (int i = 0; i < 60 && !Player.Show().StartsWith("scene Animation"); i++) Player.Execute("wait 1");
@@ -116,7 +120,7 @@ public class TeachIntroTests : IClassFixture<TeachIntroFixture>
     const string Story = "InitData/TeachLobby/UIStory";
 
     [Fact]
-    public void IntroIsSkippedItsStoriesClickedThroughAndTheTeachBattleLoads()
+    public void IntroIsSkippedItsStoriesClickedThroughAndTheTeachBattleFoughtToItsEnd()
     {
         string show = f.Player.Show();
         Assert.StartsWith("scene Animation", show);
@@ -149,5 +153,22 @@ public class TeachIntroTests : IClassFixture<TeachIntroFixture>
         Assert.Equal("0_3", MonoSingleton<TeachManager>.instance.lastStepId);
         Assert.Equal(GameType.Teach, MonoSingleton<GameControl>.instance.gameType);
         Assert.Contains("page UI Root (2D)/Camera/UI_fight (UIFightContext)", f.Player.Show());
+
+        // The teach hero (type_teachScene 1) kills the two monsters; their deaths start the level's cutscene, whose screen is
+        // touched to go on: step 1_6, which the server records, and the first stage (1-0, mission 10100) loads.
+        for (int i = 0; i < 60 && !UnityEngine.GameObject.Find("TeachEnd/Cg"); i++) Run("wait 1");
+        Assert.True(MonoSingleton<LevelManager>.instance.IsAllMonsterDead());
+        Assert.True(MonoSingleton<LevelManager>.instance.isPlayMovie);
+        Run("click TeachEnd/Cg");
+        Assert.Equal("1_6", Step);
+        for (int i = 0; i < 20 && !f.Player.Show().StartsWith("scene scene_1_0"); i++) Run("wait 1");
+        Assert.Equal("1_6", MonoSingleton<TeachManager>.instance.lastStepId);
+        Assert.Equal(GameType.Level, MonoSingleton<GameControl>.instance.gameType);
+        Assert.Equal("10100", MonoSingleton<GameControl>.instance.missionId);
+
+        // The next login goes to the lobby, where the forced steps begin (type_teach 1_6: nextBigId 3_1).
+        f.Player = TeachJobFixture.Login(f.Log, f.Account);
+        Assert.Equal("3_1", Step);
+        Assert.Contains("InitData/TeachLobby/Hero(Clone)/TeachHand(Clone)", f.Player.Show());
     }
 }
