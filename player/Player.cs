@@ -201,18 +201,28 @@ namespace GamePlayer
             foreach (GameObject go in roots) go.SetActive(true);
         }
 
-        // The teach battle's end: when its monsters are dead, the level's event (PlayCgEvent) plays the boss cutscene, whose
+        // The teach battle's events: the first monster's death starts a story dialogue (StoryController over the level's UI_story,
+        // lines of type_UIStory story_teach); when all are dead, the level's event (PlayCgEvent) plays the boss cutscene, whose
         // screen ("TeachEnd/Cg") is touched to go on to step 1_6, which TeachBackMainGUI saves before it loads the first stage.
         static void TeachEnd(int monsters)
         {
+            GameObject dialogue = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/UI_story"));
+            dialogue.name = "UI_story";
+            dialogue.transform.parent = GameObject.Find("UI Root (2D)").transform;
             GameObject end = Root("TeachEnd");
+            StoryController story = Child(end, "Story").AddComponent<StoryController>();
+            story.UIStoryID = "story_teach";
             PlayCgEvent cg = end.AddComponent<PlayCgEvent>();
             GameObject screen = Child(end, "Cg");
             screen.SetActive(false);
             screen.AddComponent<BoxCollider>();
             screen.AddComponent<UIButton>().onClick.Add(new EventDelegate(cg, "PlayCgOpenStep"));
             cg.needActiveGo = screen;
-            end.AddComponent<EventTriggerControl>().triggers = new[] { new EventTrigger { eventBase = cg, isKillRoles = true, isKillRolesName = "monster", isKillRolesCount = monsters } };
+            end.AddComponent<EventTriggerControl>().triggers = new[]
+            {
+                new EventTrigger { eventBase = story, isKillRoles = true, isKillRolesName = "monster", isKillRolesCount = 1 },
+                new EventTrigger { eventBase = cg, isKillRoles = true, isKillRolesName = "monster", isKillRolesCount = monsters },
+            };
             end.AddComponent<TeachBackMainGUI>().stepID = cg.stepID;
             end.SetActive(true);
         }

@@ -154,8 +154,23 @@ public class TeachIntroTests : IClassFixture<TeachIntroFixture>
         Assert.Equal(GameType.Teach, MonoSingleton<GameControl>.instance.gameType);
         Assert.Contains("page UI Root (2D)/Camera/UI_fight (UIFightContext)", f.Player.Show());
 
-        // The teach hero (type_teachScene 1) kills the two monsters; their deaths start the level's cutscene, whose screen is
-        // touched to go on: step 1_6, which the server records, and the first stage (1-0, mission 10100) loads.
+        // The teach hero (type_teachScene 1) fights; the first monster's death starts the level's story dialogue, which stops the
+        // fight's time until it is clicked through.
+        const string Level = "UI Root (2D)/UI_story";
+        for (int i = 0; i < 100 && !f.Player.Show().Contains(Level + "/Bottom/RightTalk/Label"); i++) Run("wait 0.2");
+        Run("wait 1");
+        show = f.Player.Show();
+        Assert.Contains("label " + Level + "/Bottom/RightTalk/Label: 可恶，竟敢打倒我的手下！", show);
+        Assert.Contains("label " + Level + "/Right/RightRole/Name: 魔王", show);
+        Assert.Equal(0f, UnityEngine.Time.timeScale);
+        Run("click " + Level + "/clickEvent", "wait 1");
+        Assert.Contains("label " + Level + "/Bottom/LeftTalk/Label: 勇者，小心！它要来了！", f.Player.Show());
+        Run("click " + Level + "/clickEvent", "wait 1");
+        Assert.Equal(1f, UnityEngine.Time.timeScale);
+        Assert.DoesNotContain("/Bottom/LeftTalk/Label", f.Player.Show());
+
+        // The second monster's death (all are dead) starts the level's cutscene, whose screen is touched to go on: step 1_6,
+        // which the server records, and the first stage (1-0, mission 10100) loads.
         for (int i = 0; i < 60 && !UnityEngine.GameObject.Find("TeachEnd/Cg"); i++) Run("wait 1");
         Assert.True(MonoSingleton<LevelManager>.instance.IsAllMonsterDead());
         Assert.True(MonoSingleton<LevelManager>.instance.isPlayMovie);
