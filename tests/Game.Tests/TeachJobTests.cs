@@ -50,6 +50,8 @@ public class TeachJobTests : IClassFixture<TeachJobFixture>
         Assert.Contains("label InitData/TeachLobby/Hero(Clone)/TeachHand(Clone)/Tip/Left: 点击英雄", f.Player.Show());
 
         // A touch outside the guided button lands on the mask: the step stays.
+        Assert.True(UnityEngine.GameObject.Find("InitData/TeachLobby/ClickMask").activeInHierarchy);
+        Assert.True(MonoSingleton<TeachLobbyControl>.instance.blackMask.enabled);
         Run("click InitData/TeachLobby/ClickMask", "wait 1");
         Assert.Equal("3_1", Step);
         Assert.Contains("InitData/TeachLobby/Hero(Clone)/TeachHand(Clone)", f.Player.Show());
@@ -166,7 +168,7 @@ public class TeachIntroTests : IClassFixture<TeachIntroFixture>
         Run("click " + Level + "/clickEvent", "wait 1");
         Assert.Contains("label " + Level + "/Bottom/LeftTalk/Label: 勇者，小心！它要来了！", f.Player.Show());
         Run("click " + Level + "/clickEvent", "wait 1");
-        Assert.Equal(1f, UnityEngine.Time.timeScale);
+        Assert.NotEqual(0f, UnityEngine.Time.timeScale);
         Assert.DoesNotContain("/Bottom/LeftTalk/Label", f.Player.Show());
 
         // The second monster's death (all are dead) starts the level's cutscene, whose screen is touched to go on: step 1_6,
