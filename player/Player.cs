@@ -100,33 +100,20 @@ namespace GamePlayer
             Root("VellatroCallback").AddComponent<Vellatro.VellatroCallback>().gameObject.SetActive(true);
         }
 
-        // Animation: the intro (TeachAnimationScene, its context bound under the UI camera): the skip button, the black world and
-        // back picture the story shows on, and the team-name page the intro opens after its first story.
+        // Animation: the intro, its page (UI/TeachAnimation) under the UI camera.
         static void Animation()
         {
             GameObject ui = UIRootWithCamera();
-            GameObject page = Child(ui.transform.Find("Camera").gameObject, "TeachAnimation");
-            TeachAnimationScene scene = page.AddComponent<TeachAnimationScene>();
-            scene.View = page.AddComponent<NguiRootContext>();
-            scene.audioSource = page.AddComponent<AudioSource>();
-            scene.blackWorldTween = Child(page, "BlackWorld").AddComponent<UIPlayTween>();
-            scene.backTexture = Child(page, "Back").AddComponent<UITexture>();
-            Bind<NguiVisibilityBinding>(Bind<NguiOnClickBinding>(Child(page, "Skip"), "OnClickSkip"), "IsShowSkipButton");
-            GameObject name = Child(page, "Name");
-            scene.changeNamePage = name.AddComponent<UIPlayTween>();
-            name.AddComponent<TweenPosition>();
-            GameObject input = Child(name, "Input");
-            input.AddComponent<UILabel>();
-            input.AddComponent<UIInput>();
-            Bind<NguiInputBinding>(input, "correctSummonerNameContext.SummonerName");
-            Bind<NguiOnClickBinding>(Child(name, "Random"), "correctSummonerNameContext.RandomGetSN");
-            Bind<NguiOnClickBinding>(Child(name, "Ok"), "correctSummonerNameContext.CorrectSummonerName");
+            View("UI/TeachAnimation", ui.transform.Find("Camera"));
             ui.SetActive(true);
         }
 
-        static GameObject Bind<T>(GameObject go, string path) where T : NguiBinding
+        // A scene object that a view file describes, under parent.
+        static GameObject View(string path, Transform parent)
         {
-            go.AddComponent<T>().Path = path;
+            GameObject go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>(path));
+            go.name = path.Substring(path.LastIndexOf('/') + 1);
+            go.transform.parent = parent;
             return go;
         }
 
@@ -206,9 +193,7 @@ namespace GamePlayer
         // screen ("TeachEnd/Cg") is touched to go on to step 1_6, which TeachBackMainGUI saves before it loads the first stage.
         static void TeachEnd(int monsters)
         {
-            GameObject dialogue = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/UI_story"));
-            dialogue.name = "UI_story";
-            dialogue.transform.parent = GameObject.Find("UI Root (2D)").transform;
+            View("UI/UI_story", GameObject.Find("UI Root (2D)").transform);
             GameObject end = Root("TeachEnd");
             StoryController story = Child(end, "Story").AddComponent<StoryController>();
             story.UIStoryID = "story_teach";
