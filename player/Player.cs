@@ -33,6 +33,7 @@ namespace GamePlayer
             { "FanChenmi", FanChenmi },
             { "Empty", () => { } },
             { "MainGUI", MainGUI },
+            { "Animation", Animation },
             { "scene_1_1", Terrain },
             { "scene_1_2", Terrain },
             { "Level1.0", () => Level("xiaoguaiId&1") },
@@ -48,6 +49,8 @@ namespace GamePlayer
             { "Activity1.1", () => { Activity(3f); Level("xiaoguaiId&1", "xiaoguaiId&2", "xiaoguaiId&3"); } },
             { "boss01_01", Terrain },
             { "boss1.1", () => Level("monster_boss:bossId&1") },
+            { "scene_teach", Terrain },
+            { "teach0.0", () => { Level("xiaoguaiId&1", "xiaoguaiId&2"); TeachEnd(2); } },
         };
 
         /// <summary>Boots as Unity does: registers the loader, loads scene FanChenmi and runs a second of frames.</summary>
@@ -116,6 +119,23 @@ namespace GamePlayer
             sounds.SetActive(true);
             // The SDK's answers in the lobby (a purchase's pay result) reach the object of this name.
             Root("VellatroCallback").AddComponent<Vellatro.VellatroCallback>().gameObject.SetActive(true);
+        }
+
+        // Animation: the intro, its page (UI/TeachAnimation) under the UI camera.
+        static void Animation()
+        {
+            GameObject ui = UIRootWithCamera();
+            View("UI/TeachAnimation", ui.transform.Find("Camera"));
+            ui.SetActive(true);
+        }
+
+        // A scene object that a view file describes, under parent.
+        static GameObject View(string path, Transform parent)
+        {
+            GameObject go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>(path));
+            go.name = path.Substring(path.LastIndexOf('/') + 1);
+            go.transform.parent = parent;
+            return go;
         }
 
         // A story stage's terrain (type_scene terrain): the ground its level stands on.
@@ -240,6 +260,30 @@ namespace GamePlayer
                 damageStage = new DamageStage[0], killStage = new KillStage[0],
             };
             go.SetActive(true);
+        }
+
+        // The teach battle's events: the first monster's death starts a story dialogue (StoryController over the level's UI_story,
+        // lines of type_UIStory story_teach); when all are dead, the level's event (PlayCgEvent) plays the boss cutscene, whose
+        // screen ("TeachEnd/Cg") is touched to go on to step 1_6, which TeachBackMainGUI saves before it loads the first stage.
+        static void TeachEnd(int monsters)
+        {
+            View("UI/UI_story", GameObject.Find("UI Root (2D)").transform);
+            GameObject end = Root("TeachEnd");
+            StoryController story = Child(end, "Story").AddComponent<StoryController>();
+            story.UIStoryID = "story_teach";
+            PlayCgEvent cg = end.AddComponent<PlayCgEvent>();
+            GameObject screen = Child(end, "Cg");
+            screen.SetActive(false);
+            screen.AddComponent<BoxCollider>();
+            screen.AddComponent<UIButton>().onClick.Add(new EventDelegate(cg, "PlayCgOpenStep"));
+            cg.needActiveGo = screen;
+            end.AddComponent<EventTriggerControl>().triggers = new[]
+            {
+                new EventTrigger { eventBase = story, isKillRoles = true, isKillRolesName = "monster", isKillRolesCount = 1 },
+                new EventTrigger { eventBase = cg, isKillRoles = true, isKillRolesName = "monster", isKillRolesCount = monsters },
+            };
+            end.AddComponent<TeachBackMainGUI>().stepID = cg.stepID;
+            end.SetActive(true);
         }
 
         // A component of a scene object, with what Unity's scene loading gives its null public fields: an empty string, array or

@@ -29,6 +29,8 @@ namespace GameServer
 		public int InitLevel = 1;
 		// The stages new players have won (else type_constant init_ckpot), for jobs behind a type_module missionLimit.
 		public string InitCkpot;
+		// The tutorial step new players start at (a type_teach id; empty: before the intro); null keeps type_constant init_step.
+		public string InitStep;
 		public long StartTime = Store.Now();
 		public readonly List<ServerEntry> Servers = new List<ServerEntry>();
 		// Broadcasts (--broadcast TEXT, repeatable): sent with the loading packet (1020), shown once in the lobby's ticker.
@@ -66,7 +68,7 @@ namespace GameServer
 		{
 			var host = new GameServerHost { Settings = settings };
 			if (settings.Servers.Count == 0) settings.Servers.Add(new ServerEntry { Id = "1", Name = "Local 1" });
-			host.Store = new Store(Tables.Load(settings.ConfigDir)) { InitLevel = settings.InitLevel, InitCkpot = settings.InitCkpot };
+			host.Store = new Store(Tables.Load(settings.ConfigDir)) { InitLevel = settings.InitLevel, InitCkpot = settings.InitCkpot, InitStep = settings.InitStep };
 			var handlers = new Handlers(host.Store, settings);
 			host.Socket = new SocketServer(host.Store, settings);
 			host.Http = new HttpServer(handlers, host.Store, settings);
@@ -85,7 +87,7 @@ namespace GameServer
 
 	public static class Program
 	{
-		// Server.exe [--http 8080] [--socket 8081] [--config DIR] [--cfg 1] [--min-client 0] [--servers N] [--init-level 1] [--init-ckpot IDS] [--broadcast TEXT] [--update DIR]
+		// Server.exe [--http 8080] [--socket 8081] [--config DIR] [--cfg 1] [--min-client 0] [--servers N] [--init-level 1] [--init-ckpot IDS] [--init-step STEP] [--broadcast TEXT] [--update DIR]
 		public static int Main(string[] args)
 		{
 			var s = new Settings();
@@ -106,6 +108,7 @@ namespace GameServer
 					case "--broadcast": s.Broadcasts.Add(v); break;
 					case "--init-ckpot": s.InitCkpot = v; break;
 					case "--update": s.UpdateDir = v; break;
+					case "--init-step": s.InitStep = v; break;
 					default: Console.Error.WriteLine("unknown option " + args[i]); return 2;
 				}
 			}

@@ -75,6 +75,7 @@ namespace GameServer
 		int nextUid = 10000001, nextPlatform = 1, nextRole = 1, nextEquip = 1;
 		public int InitLevel = 1;
 		public string InitCkpot;
+		public string InitStep;
 
 		public Store(Tables tables) { Tables = tables; }
 
@@ -194,7 +195,7 @@ namespace GameServer
 			p.Set("guildName", string.Empty);
 			p.Set("titleId", string.Empty);
 			// The tutorial step the player starts at (the intro, steps 0_1..0_3, is done when it reads "0_3").
-			p.Set("step", t.Constant("init_step", string.Empty));
+			p.Set("step", InitStep ?? t.Constant("init_step", string.Empty));
 			p.Set("idcard", string.Empty);
 			string heroList = t.Constant("init_heros", t["hero"].Ids.Count > 0 ? t["hero"].Ids[0] : string.Empty);
 			int slot = 1;
