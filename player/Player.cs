@@ -35,6 +35,9 @@ namespace GamePlayer
             { "scene_1_2", Terrain },
             { "Level1.1", () => Level("xiaoguaiId&1", "xiaoguaiId&2") },
             { "Level1.2", () => Level("xiaoguaiId&1", "xiaoguaiId&2", "bossId&1") },
+            // The dice board's fight square: its terrain, and its level (the guard, a type_monster row named by id).
+            { "chess01_01", Terrain },
+            { "chess1.1", () => Level("200102") },
         };
 
         /// <summary>Boots as Unity does: registers the loader, loads scene FanChenmi and runs a second of frames.</summary>

@@ -207,6 +207,8 @@ namespace GameServer
 				int n;
 				if (kv.Length == 2 && int.TryParse(kv[1], out n)) p.Items[kv[0]] = n;
 			}
+			// The dice board's dice (type_constant relicDiceCount: the count a board starts with).
+			p.Items["123001"] = t.ConstantInt("relicDiceCount", 0);
 			foreach (string cid in t.Constant("init_equips", string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
 				if (t["equipment"].Rows.ContainsKey(cid)) AddEquip(p, cid);
 			// The stages a new player has won already (type_constant "init_ckpot": the lobby tutorial's fight, 1-0).
