@@ -38,6 +38,9 @@ namespace GamePlayer
             // The dice board's fight square: its terrain, and its level (the guard, a type_monster row named by id).
             { "chess01_01", Terrain },
             { "chess1.1", () => Level("200102") },
+            // The airship rob's fight: its terrain, and a level with no monsters where the robbed ship's heroes stand (BornPosition2).
+            { "level_rob", Terrain },
+            { "newPvp", RobLevel },
         };
 
         /// <summary>Boots as Unity does: registers the loader, loads scene FanChenmi and runs a second of frames.</summary>
@@ -169,6 +172,18 @@ namespace GamePlayer
             }
             roots.Add(players);
             foreach (GameObject go in roots) go.SetActive(true);
+        }
+
+        // The rob's level: a story level with no monsters, and the cells "1".."3" the robbed ship's heroes stand on, 15 units ahead
+        // and facing the player's.
+        static void RobLevel()
+        {
+            GameObject born = Root("BornPosition2");
+            born.transform.position = new Vector3(0f, 0f, 15f);
+            born.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
+            for (int i = 1; i <= 3; i++) Child(born, i.ToString()).transform.localPosition = new Vector3(3f * i - 6f, 0f, 0f);
+            born.SetActive(true);
+            Level();
         }
 
         // A component of a scene object, with what Unity's scene loading gives its null public fields: an empty string, array or

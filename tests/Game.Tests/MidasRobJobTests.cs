@@ -10,10 +10,33 @@ public sealed class MidasRobJobFixture : IDisposable
     public readonly ServerProcess Server = new ServerProcess("--init-level 20");
     public readonly StringWriter Log = new StringWriter();
     public readonly Player Player;
+    // A second player of the server, sending its requests as its client would: its ship is the one robbed.
+    public readonly Dictionary<string, object> Other;
 
-    public MidasRobJobFixture() { Player = ServerProcess.ToLobby(Log); }
+    public MidasRobJobFixture()
+    {
+        try
+        {
+            Other = ChatJobFixture.Register();
+            Player = ServerProcess.ToLobby(Log);
+        }
+        catch
+        {
+            Dispose();
+            throw;
+        }
+    }
 
     public void Dispose() { Server.Dispose(); }
+
+    // A request the other player sends to the game server: its "data", or the reply itself when it is a refusal.
+    public Dictionary<string, object> As(string cmd, params object[] kv)
+    {
+        var body = new Dictionary<string, object> { { "cmd", cmd }, { "uid", Other["uid"] }, { "token", Other["token"] } };
+        for (int i = 0; i + 1 < kv.Length; i += 2) body[(string)kv[i]] = kv[i + 1];
+        var reply = ChatJobFixture.Raw("http://127.0.0.1:8080/va", body);
+        return (Dictionary<string, object>)(reply.ContainsKey("data") ? reply["data"] : reply);
+    }
 }
 
 [Collection("PlayerLoop")]
@@ -36,6 +59,14 @@ public class MidasRobJobTests : IClassFixture<MidasRobJobFixture>
         }
         Assert.Contains(text, show);
         return show;
+    }
+
+    // Back to the lobby: the top page closes until only the lobby and its top bar are left (the other job may have left pages open).
+    void Lobby()
+    {
+        Run("click page30SignInCtx.OnClickBack", "wait 1");
+        for (int i = 0; i < 6 && !f.Player.Show().Contains("pages shown: PageLobby, PageSummonerInformation\n"); i++)
+            Run("click summonerInforContext.OnClickBack", "wait 1");
     }
 
     static int Held(string id)
@@ -65,7 +96,7 @@ public class MidasRobJobTests : IClassFixture<MidasRobJobFixture>
         Assert.Equal(dice - 1, DataSingleton<UserMgr>.instance.GetItemCtn("123001"));
         if (!gain) return;
         Assert.Equal(had[reward[0]] + int.Parse(reward[2]), Held(reward[0]));
-        Assert.Contains("pages shown: PageLobby, PageSummonerInformation, PageAllActivity, PageMidas, PageGetReward", f.Player.Show());
+        Assert.Contains("PageMidas, PageGetReward", f.Player.Show());
         Run("click getRewardCtx.OnClickOK", "wait 1");
     }
 
@@ -74,7 +105,8 @@ public class MidasRobJobTests : IClassFixture<MidasRobJobFixture>
     {
         int exceptions = UnityEngine.PlayerLoop.exceptionCount;
         // The piece is the hero of the player's icon: one is picked in the profile first.
-        Run("click page30SignInCtx.OnClickBack", "wait 1", "click summonerInforContext.ShowSummonerDetail", "wait 1",
+        Lobby();
+        Run("click summonerInforContext.ShowSummonerDetail", "wait 1",
             "click summonerDetailContext.ChangeSummonerHead", "wait 1", "click " + Pages + "PageCorrectSumIcon/Icons/Grid/000/OnClickIcon", "wait 1",
             "click " + Pages + "PageCorrectSumIcon/Skins/000/OnClickSkin", "wait 1", "click correctSumIconContext.OnClickSaveIcon", "wait 2",
             "click correctSumIconContext.OnClickClosePlane", "wait 1", "click summonerInforContext.OnClickBack", "wait 1");
@@ -122,6 +154,74 @@ public class MidasRobJobTests : IClassFixture<MidasRobJobFixture>
         Run("click CommonPageMgr Temp/PageMsgBox/center/btn_cancel", "wait 2");
         Assert.Equal(0, DataSingleton<UserMgr>.instance.GetItemCtn("123002"));
         Assert.Equal(diam, Held("2"));
+        Assert.Equal(exceptions, UnityEngine.PlayerLoop.exceptionCount);
+    }
+
+    static string Ctx(string name) { return Pages + "PageRob/" + name; }
+
+    [Fact]
+    public void AirshipIsSentOutCollectedAndAnothersRobbed()
+    {
+        int exceptions = UnityEngine.PlayerLoop.exceptionCount;
+        // The other player summons a third hero (6000, its stones of init_items) and sends a ship of scale 1 out with its three.
+        var heros = new List<string>();
+        foreach (Dictionary<string, object> role in (List<object>)f.Other["roles"]) heros.Add(role["id"].ToString());
+        foreach (Dictionary<string, object> role in (List<object>)f.As("6000", "cid", "101321")["roles"]) heros.Add(role["id"].ToString());
+        var ship = f.As("2102", "cid", 1, "heros", string.Join(",", heros), "position", 0);
+        string shipId = ship["id"].ToString();
+        int held = Convert.ToInt32(ship["currentRes"]);
+
+        // The player summons a third hero in the gallery too, and opens the rob page: the other's ship is at sea.
+        Lobby();
+        Run("click pageLobbyCtx.OnClickPicture", "wait 2", "click PagePicture/Heros/Have/000", "wait 3",
+            "click pageGetHeroCtx.OnClickMask", "wait 2", "click PagePicture/Back", "wait 1", "click pageLobbyCtx.OnClickRob", "wait 2");
+        string show = f.Player.Show();
+        Assert.Contains("pages shown: PageLobby, PageSummonerInformation, PageRob", show);
+        Assert.Contains("label PageRob/RemainOutShipTimes: 剩余派遣次数：" + DataSingleton<ConstantMgr>.instance.GetValue("airship_out_count"), show);
+        Assert.Equal(shipId, DataSingleton<UserRobMgr>.instance.otherShipsData[0].id.ToString());
+
+        // A ship out: the first slot, three heroes of the bottom bar, the scale-1 ship (type_airship 1) sails for its hours.
+        Run("click pageRobCtx.MyShips.0.OnClickOutShip", "wait 1");
+        for (int i = 0; i < 3; i++) Run("click pageBottomCtx.HeroCollection." + i + ".OnClick", "wait 1");
+        Run("click pageRobCtx.outShipInfo.OnClickOutShip", "wait 2");
+        var mine = DataSingleton<UserRobMgr>.instance.myShipsData[0];
+        Assert.Equal(1, mine.state);
+        Assert.Equal(1, mine.cid);
+        Assert.Equal(int.Parse(DataSingleton<AirShipMgr>.instance._GetValueByPropertyName("1", AirShipKey.hour.ToString())), mine.hours);
+        show = f.Player.Show();
+        Assert.Contains("label PageRob/MyShips/000/State: 1", show);
+
+        // Before its time is up the server keeps its load; the diamonds of the minutes left bring it home at once (2109).
+        Run("click pageRobCtx.MyShips.0.OnClickGetRes", "wait 2");
+        Assert.Equal(1, DataSingleton<UserRobMgr>.instance.myShipsData[0].state);
+        int gold = Held("1"), diam = Held("2");
+        Run("wait 1", "click pageRobCtx.MyShips.0.OnClickCostGet", "wait 1", "click CommonPageMgr Temp/PageMsgBox/center/oneBtn/btn_ok", "wait 2");
+        int load = int.Parse(DataSingleton<AirShipMgr>.instance._GetValueByPropertyName("1", AirShipKey.reward.ToString()).Split('&')[1]);
+        Assert.Equal(gold + load, Held("1"));
+        Assert.True(Held("2") < diam);
+        Assert.Null(DataSingleton<UserRobMgr>.instance.myShipsData[0]);
+        Run("click getRewardCtx.OnClickOK", "wait 1");
+
+        // The other's ship is robbed: its details (2108), a hero of the bar, the fight (2105, scene newPvp on level_rob) won by the
+        // game's AI; a share of its load (airship_loot_rate) moves from its record to the player's (2106).
+        int rate = (int)DataSingleton<ConstantMgr>.instance.GetValue("airship_loot_rate");
+        Run("click " + Ctx("Ships/RobShipItem"), "wait 2");
+        Assert.Contains("label PageRob/OtherInfo/RemainRobTimes: 本次可掠夺：" + held * rate / 100, f.Player.Show());
+        Run("click pageRobCtx.otherInfo.OnClickRob", "wait 1");
+        for (int i = 0; i < 3; i++) Run("click pageBottomCtx.HeroCollection." + i + ".OnClick", "wait 1");
+        Run("click pageRobCtx.fightInfo.OnClickFight");
+        show = WaitFor("page UI Root (2D)/Camera/UI_fight (UIFightContext)", 20);
+        for (int i = 0; i < 3 && show.Contains("IsAutoFight = False") && show.Contains("IsHalfAutoFight = False"); i++)
+        {
+            Run("click ClickAutoFightBtn");
+            show = f.Player.Show();
+        }
+        gold = Held("1");
+        WaitFor("PageRobSuccess", 120);
+        Assert.Equal(gold + held * rate / 100, Held("1"));
+        Assert.Equal(held - held * rate / 100, Convert.ToInt32(f.As("2108", "shipId", shipId)["currentRes"]));
+        Run("click PageRobSuccess/Back");
+        WaitFor("PageRob", 30);
         Assert.Equal(exceptions, UnityEngine.PlayerLoop.exceptionCount);
     }
 }
