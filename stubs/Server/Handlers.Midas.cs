@@ -30,24 +30,42 @@ namespace GameServer
 			return Ok(Relic(r.Player));
 		}
 
-		// 7003 -> HttpCallBack.ThrowDice: one die (123001) is spent for a throw of 1-6; the piece walks that many squares along
-		// nextId (stopping at the end square) and the square it stops on acts, unless it is used up: a gain square gives the first
-		// of its para1 rewards ("id&_&count", as the board shows it), the end square all of its para1 ("id&count;..."); both are
-		// then used up. A fight square waits for its fight (7004). Refused with no die left or while a fight waits.
+		// 7003 -> HttpCallBack.ThrowDice: one die (123001) is spent for a throw of 1-6 (1 while a turtle card is in use, 6 while a
+		// speed card is: prop and num, the throws left). Refused with no die left or while a fight waits.
 		[Cmd("7003")]
 		object ThrowDice(Request r)
 		{
 			Player p = r.Player;
 			var relic = Relic(p);
-			string stop = relic["stop"].ToString();
-			List<object> grids = Grids(relic);
 			int dice;
 			p.Items.TryGetValue("123001", out dice);
 			if (dice <= 0) return Info("relic_dice_not_enough");
-			if (T["relic"].Get(stop, "eventType") == "pvefight" && !grids.Contains(stop)) return Info("relic_fight_first");
+			if (FightWaits(relic)) return Info("relic_fight_first");
 			var changed = new Dictionary<string, object>();
 			GiveItem(p, "123001", -1, changed);
-			int point = diceRandom.Next(1, 7);
+			string card = relic["prop"].ToString();
+			int point = card == "123004" ? 1 : card == "123005" ? 6 : diceRandom.Next(1, 7);
+			if (card != "0" && Convert.ToInt32(relic["num"]) > 0)
+			{
+				relic["num"] = Convert.ToInt32(relic["num"]) - 1;
+				if (Convert.ToInt32(relic["num"]) == 0) relic["prop"] = "0";
+			}
+			return Ok(Walk(p, relic, point, changed));
+		}
+
+		bool FightWaits(Dictionary<string, object> relic)
+		{
+			string stop = relic["stop"].ToString();
+			return T["relic"].Get(stop, "eventType") == "pvefight" && !Grids(relic).Contains(stop);
+		}
+
+		// The piece walks point squares along nextId (stopping at the end square) and the square it stops on acts, unless it is used
+		// up: a gain square gives the first of its para1 rewards ("id&_&count", as the board shows it), the end square all of its para1
+		// ("id&count;..."); both are then used up. A fight square waits for its fight (7004). The reply of a throw.
+		Dictionary<string, object> Walk(Player p, Dictionary<string, object> relic, int point, Dictionary<string, object> changed)
+		{
+			string stop = relic["stop"].ToString();
+			List<object> grids = Grids(relic);
 			var events = new List<object>();
 			Dictionary<string, object> last = null;
 			for (int i = 0; i < point && T["relic"].Get(stop, "eventType") != "end"; i++)
@@ -72,7 +90,83 @@ namespace GameServer
 			}
 			relic["stop"] = stop;
 			relic["grids"] = MiniJSON.Json.Serialize(grids);
-			return Ok(Obj("events", events, "relic", relic, "point", point, "obtains", changed));
+			return Obj("events", events, "relic", relic, "point", point, "obtains", changed);
+		}
+
+		// 7005 {itemType, dicePoint} -> HttpCallBack.MidasUseItem: 1 spends a remote die (123002) for a throw of the chosen point
+		// (1-6); 2 a turtle card (123004) and 3 a speed card (123005) make the next three throws 1 or 6 (the page's text), one card at
+		// a time. Refused without the item, or while a fight waits.
+		[Cmd("7005")]
+		object MidasUseItem(Request r)
+		{
+			Player p = r.Player;
+			var relic = Relic(p);
+			string type = r.Str("itemType"), item = type == "1" ? "123002" : type == "2" ? "123004" : type == "3" ? "123005" : null;
+			int have, point = Int(r.Str("dicePoint"));
+			if (item == null || (type == "1" && (point < 1 || point > 6))) return Info("param_error");
+			p.Items.TryGetValue(item, out have);
+			if (have <= 0) return Info("item_not_enough");
+			if (FightWaits(relic)) return Info("relic_fight_first");
+			if (type != "1" && relic["prop"].ToString() != "0") return Info("relic_card_in_use");
+			var changed = new Dictionary<string, object>();
+			GiveItem(p, item, -1, changed);
+			Dictionary<string, object> reply;
+			if (type == "1") reply = Walk(p, relic, point, changed);
+			else
+			{
+				relic["prop"] = item;
+				relic["num"] = 3;
+				reply = Obj("relic", relic, "obtains", changed);
+			}
+			reply["itemId"] = item;
+			return Ok(reply);
+		}
+
+		// 7328 {item} -> HttpCallBack.BuyMidasItems: one remote die (123002), turtle card (123004) or potion (123003) for the diamonds
+		// the page shows (type_constant diam_cost_buyDice, diam_cost_buyCard, diam_cost_buyPotion).
+		[Cmd("7328")]
+		object BuyMidasItem(Request r)
+		{
+			Player p = r.Player;
+			string item = r.Str("item"), price = item == "123002" ? "diam_cost_buyDice" : item == "123004" ? "diam_cost_buyCard" : item == "123003" ? "diam_cost_buyPotion" : null;
+			if (price == null) return Info("param_error");
+			int cost = T.ConstantInt(price, 0);
+			if (p.Num("diam") < cost) return Info("diam_not_enough");
+			p.Set("diam", p.Num("diam") - cost);
+			var rewards = new Dictionary<string, object>();
+			GiveItem(p, item, 1, rewards);
+			return Ok(Obj("diam", p.Num("diam"), "rewards", rewards));
+		}
+
+		// 7006 -> HttpCallBack.MidasReset: the board starts again (the piece on the start square, no square used, relicDiceCount dice)
+		// for type_buyPower relicResetCost diamonds of the reset's ordinal, up to the VIP level's relicLimit resets.
+		[Cmd("7006")]
+		object MidasReset(Request r)
+		{
+			Player p = r.Player;
+			long count = p.Num("relicResetCount");
+			if (count >= VipLimit(p, "relicLimit")) return Info("relic_reset_count_limit");
+			int cost = int.Parse(T["buyPower"].Get((count + 1).ToString(), "relicResetCost", "0"));
+			if (p.Num("diam") < cost) return Info("diam_not_enough");
+			p.Set("diam", p.Num("diam") - cost);
+			p.Set("relicResetCount", count + 1);
+			relics.Remove(p.Uid);
+			p.Items["123001"] = T.ConstantInt("relicDiceCount", 0);
+			return Ok(Obj("relic", Relic(p), "relicDiceCount", p.Items["123001"], "relicResetCount", count + 1, "diam", p.Num("diam")));
+		}
+
+		// 7007 -> HttpCallBack.MidasUseMedic: a potion (123003) wins the waiting fight as 7004 does.
+		[Cmd("7007")]
+		object MidasUseMedic(Request r)
+		{
+			Player p = r.Player;
+			int have;
+			p.Items.TryGetValue("123003", out have);
+			if (have <= 0) return Info("item_not_enough");
+			if (!FightWaits(Relic(p))) return Info("relic_no_fight");
+			var changed = new Dictionary<string, object>();
+			GiveItem(p, "123003", -1, changed);
+			return Ok(WinFight(p, changed));
 		}
 
 		// 7004 {result} -> HttpCallBack.OnMidasFightOver: a won fight uses up the fight square the piece stands on and gives its
@@ -80,18 +174,22 @@ namespace GameServer
 		[Cmd("7004")]
 		object MidasFightOver(Request r)
 		{
-			Player p = r.Player;
-			var relic = Relic(p);
-			string stop = relic["stop"].ToString();
-			List<object> grids = Grids(relic);
-			if (T["relic"].Get(stop, "eventType") != "pvefight" || grids.Contains(stop)) return Info("relic_no_fight");
+			var relic = Relic(r.Player);
+			if (!FightWaits(relic)) return Info("relic_no_fight");
 			if (r.Str("result") != "1") return Ok(Obj("relic", relic));
-			var changed = new Dictionary<string, object>();
+			return Ok(WinFight(r.Player, new Dictionary<string, object>()));
+		}
+
+		Dictionary<string, object> WinFight(Player p, Dictionary<string, object> changed)
+		{
+			var relic = Relic(p);
+			List<object> grids = Grids(relic);
+			string stop = relic["stop"].ToString();
 			string[] reward = T["relic"].Get(stop, "para1").Split('&');
 			GiveItem(p, reward[0], int.Parse(reward[2]), changed);
 			grids.Add(stop);
 			relic["grids"] = MiniJSON.Json.Serialize(grids);
-			return Ok(Obj("relic", relic, "obtains", changed, "relicKey", reward[2]));
+			return Obj("relic", relic, "obtains", changed, "relicKey", reward[2]);
 		}
 
 		// 7008 {idx} -> HttpCallBack.OnOpenMidasBox: box idx (1-3, type_raffle 13, 12, 11 as PageMidasRoom names them) is opened for

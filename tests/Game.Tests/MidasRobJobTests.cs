@@ -151,9 +151,17 @@ public class MidasRobJobTests : IClassFixture<MidasRobJobFixture>
         show = f.Player.Show();
         Assert.Contains("label center/Msg: 是否购买遥控骰子？", show);
         Assert.Contains("label center/Cost/Price: " + DataSingleton<ConstantMgr>.instance.GetValue("diam_cost_buyDice"), show);
-        Run("click CommonPageMgr Temp/PageMsgBox/center/btn_cancel", "wait 2");
+        Run("click CommonPageMgr Temp/PageMsgBox/center/oneBtn/btn_ok", "wait 2");
+        Assert.Equal(1, DataSingleton<UserMgr>.instance.GetItemCtn("123002"));
+        Assert.Equal(diam - int.Parse(DataSingleton<ConstantMgr>.instance.GetValue("diam_cost_buyDice").ToString()), Held("2"));
+
+        // The bought remote die throws the point picked in its window (7005): the piece walks two squares (to the end at most).
+        string stop = DataSingleton<UserMidasMgr>.instance.GetValue(UserMidasKey.stop.ToString());
+        for (int i = 0; i < 2 && DataSingleton<MidasMgr>.instance._GetValueByPropertyName(stop, MidasKey.eventType.ToString()) != "end"; i++)
+            stop = DataSingleton<MidasMgr>.instance._GetValueByPropertyName(stop, MidasKey.nextId.ToString());
+        Run("click pageMidasContext.OnClickRemoteDice", "wait 1", "click pageMidasContext.remoteDiceWindowContext.ClickRemoteDice2", "wait 6");
+        Assert.Equal(stop, DataSingleton<UserMidasMgr>.instance.GetValue(UserMidasKey.stop.ToString()));
         Assert.Equal(0, DataSingleton<UserMgr>.instance.GetItemCtn("123002"));
-        Assert.Equal(diam, Held("2"));
         Assert.Equal(exceptions, UnityEngine.PlayerLoop.exceptionCount);
     }
 
@@ -180,24 +188,32 @@ public class MidasRobJobTests : IClassFixture<MidasRobJobFixture>
         Assert.Contains("label PageRob/RemainOutShipTimes: 剩余派遣次数：" + DataSingleton<ConstantMgr>.instance.GetValue("airship_out_count"), show);
         Assert.Equal(shipId, DataSingleton<UserRobMgr>.instance.otherShipsData[0].id.ToString());
 
-        // A ship out: the first slot, three heroes of the bottom bar, the scale-1 ship (type_airship 1) sails for its hours.
+        // A ship out: the first slot, three heroes of the bottom bar, a scale drawn for gold (2100, type_airship rate), and the ship
+        // of that scale sails for its hours.
         Run("click pageRobCtx.MyShips.0.OnClickOutShip", "wait 1");
         for (int i = 0; i < 3; i++) Run("click pageBottomCtx.HeroCollection." + i + ".OnClick", "wait 1");
+        int gold = Held("1");
+        Run("click pageRobCtx.outShipInfo.OnClickRandomScale", "wait 2");
+        Assert.Equal(gold - (int)DataSingleton<ConstantMgr>.instance.GetValue("refresh_airship_scale_cost"), Held("1"));
+        string cid = MonoSingleton<MainPageMgr>.instance.Context.pageRobCtx.outShipInfo.cid.ToString();
+        Assert.Equal(DataSingleton<AirShipMgr>.instance._GetValueByPropertyName(cid, AirShipKey.scale.ToString()),
+            MonoSingleton<MainPageMgr>.instance.Context.pageRobCtx.outShipInfo.Scale.ToString());
         Run("click pageRobCtx.outShipInfo.OnClickOutShip", "wait 2");
         var mine = DataSingleton<UserRobMgr>.instance.myShipsData[0];
         Assert.Equal(1, mine.state);
-        Assert.Equal(1, mine.cid);
-        Assert.Equal(int.Parse(DataSingleton<AirShipMgr>.instance._GetValueByPropertyName("1", AirShipKey.hour.ToString())), mine.hours);
+        Assert.Equal(cid, mine.cid.ToString());
+        Assert.Equal(int.Parse(DataSingleton<AirShipMgr>.instance._GetValueByPropertyName(cid, AirShipKey.hour.ToString())), mine.hours);
         show = f.Player.Show();
         Assert.Contains("label PageRob/MyShips/000/State: 1", show);
 
         // Before its time is up the server keeps its load; the diamonds of the minutes left bring it home at once (2109).
         Run("click pageRobCtx.MyShips.0.OnClickGetRes", "wait 2");
         Assert.Equal(1, DataSingleton<UserRobMgr>.instance.myShipsData[0].state);
-        int gold = Held("1"), diam = Held("2");
+        gold = Held("1");
+        int diam = Held("2");
         Run("wait 1", "click pageRobCtx.MyShips.0.OnClickCostGet", "wait 1", "click CommonPageMgr Temp/PageMsgBox/center/oneBtn/btn_ok", "wait 2");
-        int load = int.Parse(DataSingleton<AirShipMgr>.instance._GetValueByPropertyName("1", AirShipKey.reward.ToString()).Split('&')[1]);
-        Assert.Equal(gold + load, Held("1"));
+        string[] load = DataSingleton<AirShipMgr>.instance._GetValueByPropertyName(cid, AirShipKey.reward.ToString()).Split('&');
+        Assert.Equal(gold + int.Parse(load[1]), Held(load[0]));
         Assert.True(Held("2") < diam);
         Assert.Null(DataSingleton<UserRobMgr>.instance.myShipsData[0]);
         Run("click getRewardCtx.OnClickOK", "wait 1");
