@@ -130,10 +130,9 @@ namespace GameServer
 			Player p = r.Player;
 			string item = r.Str("item"), price = item == "123002" ? "diam_cost_buyDice" : item == "123004" ? "diam_cost_buyCard" : item == "123003" ? "diam_cost_buyPotion" : null;
 			if (price == null) return Info("param_error");
-			int cost = T.ConstantInt(price, 0);
-			if (p.Num("diam") < cost) return Info("diam_not_enough");
-			p.Set("diam", p.Num("diam") - cost);
 			var rewards = new Dictionary<string, object>();
+			if (!Pay(p, "2&" + T.ConstantInt(price, 0), rewards)) return Info("diam_not_enough");
+			rewards.Remove("diam");
 			GiveItem(p, item, 1, rewards);
 			return Ok(Obj("diam", p.Num("diam"), "rewards", rewards));
 		}
@@ -146,9 +145,7 @@ namespace GameServer
 			Player p = r.Player;
 			long count = p.Num("relicResetCount");
 			if (count >= VipLimit(p, "relicLimit")) return Info("relic_reset_count_limit");
-			int cost = int.Parse(T["buyPower"].Get((count + 1).ToString(), "relicResetCost", "0"));
-			if (p.Num("diam") < cost) return Info("diam_not_enough");
-			p.Set("diam", p.Num("diam") - cost);
+			if (!Pay(p, "2&" + T["buyPower"].Get((count + 1).ToString(), "relicResetCost", "0"), new Dictionary<string, object>())) return Info("diam_not_enough");
 			p.Set("relicResetCount", count + 1);
 			relics.Remove(p.Uid);
 			p.Items["123001"] = T.ConstantInt("relicDiceCount", 0);
@@ -200,11 +197,8 @@ namespace GameServer
 			Player p = r.Player;
 			string raffle = (14 - Int(r.Str("idx"))).ToString();
 			if (raffle != "11" && raffle != "12" && raffle != "13") return Info("param_error");
-			string[] price = T["raffle"].Get(raffle, "price").Split('&');
-			string field = T["resources"].Get(price[0], "userField");
-			if (p.Num(field) < long.Parse(price[1])) return Info(field + "_not_enough");
 			var changed = new Dictionary<string, object>();
-			GiveItem(p, price[0], -int.Parse(price[1]), changed);
+			if (!Pay(p, T["raffle"].Get(raffle, "price"), changed)) return Info(ShortCode(T["resources"], T["raffle"].Get(raffle, "price")));
 			string[] item = PickFromBag(T["raffle"].Get(raffle, "bags1")).Split('&');
 			GiveItem(p, item[0], int.Parse(item[1]), changed);
 			return Ok(Obj("relic", Relic(p), "obtains", changed, "show", item[0] + "&" + item[1]));

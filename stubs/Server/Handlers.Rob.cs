@@ -56,14 +56,6 @@ namespace GameServer
 			return null;
 		}
 
-		// A gold or diamond price ("gold"/"diam"), taken when held: the changed field, or null when short.
-		Dictionary<string, object> Pay(Player p, string field, long price)
-		{
-			if (p.Num(field) < price) return null;
-			p.Set(field, p.Num(field) - price);
-			return Obj(field, p.Num(field));
-		}
-
 		// 2103 -> HttpCallBack.GetShips: the player's slots ({} when empty), the others' ships at sea and today's counts.
 		[Cmd("2103")]
 		object GetShips(Request r)
@@ -83,8 +75,9 @@ namespace GameServer
 			bool top = r.Cmd == "2101";
 			var rows = T["airship"].Ids.FindAll(id => T["airship"].Get(id, "type") == r.Str("type"));
 			if (rows.Count == 0) return Info("param_error");
-			var cost = Pay(r.Player, top ? "diam" : "gold", T.ConstantInt(top ? "top_airship_scale_cost" : "refresh_airship_scale_cost", 0));
-			if (cost == null) return Info(top ? "diam_not_enough" : "gold_not_enough");
+			var cost = new Dictionary<string, object>();
+			if (!Pay(r.Player, (top ? "2&" : "1&") + T.ConstantInt(top ? "top_airship_scale_cost" : "refresh_airship_scale_cost", 0), cost))
+				return Info(top ? "diam_not_enough" : "gold_not_enough");
 			rows.Sort((a, b) => Int(T["airship"].Get(a, "scale")) - Int(T["airship"].Get(b, "scale")));
 			string cid = rows[rows.Count - 1];
 			if (!top)
@@ -137,8 +130,9 @@ namespace GameServer
 		{
 			RobState s = Rob(r.Player);
 			if (s.LeftRefresh <= 0) return Info("refresh_count_not_enough");
-			var cost = Pay(r.Player, "gold", T.ConstantInt("refresh_airship_list_cost", 0) * (T.ConstantInt("init_refresh_list_count", 0) - s.LeftRefresh + 1));
-			if (cost == null) return Info("gold_not_enough");
+			var cost = new Dictionary<string, object>();
+			if (!Pay(r.Player, "1&" + T.ConstantInt("refresh_airship_list_cost", 0) * (T.ConstantInt("init_refresh_list_count", 0) - s.LeftRefresh + 1), cost))
+				return Info("gold_not_enough");
 			s.LeftRefresh--;
 			return Ok(Obj("cost", cost, "otherShips", OtherShips(r.Player)));
 		}
@@ -172,9 +166,7 @@ namespace GameServer
 			if (left > 0)
 			{
 				if (r.Str("immediatily") != "1") return Info("airship_not_arrived");
-				var cost = Pay(p, "diam", T.ConstantInt("compelate_airship_diam", 0) * ((left + 59999) / 60000));
-				if (cost == null) return Info("diam_not_enough");
-				rewards["diam"] = cost["diam"];
+				if (!Pay(p, "2&" + T.ConstantInt("compelate_airship_diam", 0) * ((left + 59999) / 60000), rewards)) return Info("diam_not_enough");
 			}
 			GiveItem(p, T["airship"].Get(ship["cid"].ToString(), "reward").Split('&')[0], Convert.ToInt32(ship["currentRes"]), rewards);
 			Rob(p).Slots[Convert.ToInt32(ship["position"])] = null;
