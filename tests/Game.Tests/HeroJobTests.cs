@@ -82,8 +82,7 @@ public class HeroJobTests : IClassFixture<HeroJobFixture>
         Assert.Contains("label PageSummonerInformation/Top/Gold: " + (gold + 250), show);
         Assert.DoesNotContain("PageItemSell", Shown(show));
 
-        // None left: the row hides (IsShow), so it can no longer be sold again.
-        string row = "PageBag/Props/Grid/" + bag.ToString("000");
-        Assert.False(UICamera.IsTouchable(UnityEngine.GameObject.Find(row + "/Sell")));
+        // None left: no shown row holds it (the list is filled again without it), so it can no longer be sold again.
+        for (int i = 0; i < props.Count; i++) Assert.False(props.GetItem(i).IsShow && props.GetItem(i).cid == "121003");
     }
 }
