@@ -8,7 +8,6 @@ namespace GameServer
 	{
 		// Each player's board (UserMidasKey fields: stop is the square the piece stands on, grids the squares used up, as JSON text).
 		readonly Dictionary<string, Dictionary<string, object>> relics = new Dictionary<string, Dictionary<string, object>>();
-		readonly Random diceRandom = new Random();
 
 		// The board, made on first use with the piece on the start square.
 		Dictionary<string, object> Relic(Player p)
@@ -44,7 +43,7 @@ namespace GameServer
 			var changed = new Dictionary<string, object>();
 			GiveItem(p, "123001", -1, changed);
 			string card = relic["prop"].ToString();
-			int point = card == "123004" ? 1 : card == "123005" ? 6 : diceRandom.Next(1, 7);
+			int point = card == "123004" ? 1 : card == "123005" ? 6 : store.Roll(6) + 1;
 			if (card != "0" && Convert.ToInt32(relic["num"]) > 0)
 			{
 				relic["num"] = Convert.ToInt32(relic["num"]) - 1;

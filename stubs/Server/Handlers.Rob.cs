@@ -17,7 +17,6 @@ namespace GameServer
 		}
 
 		readonly Dictionary<string, RobState> robs = new Dictionary<string, RobState>();
-		readonly Random robRandom = new Random();
 		int nextShip = 1;
 
 		RobState Rob(Player p)
@@ -56,13 +55,18 @@ namespace GameServer
 			return null;
 		}
 
-		// 2103 -> HttpCallBack.GetShips: the player's slots ({} when empty), the others' ships at sea and today's counts.
+		// 2103 -> HttpCallBack.GetShips: the player's slots ({} when empty; state 2 once a ship's time is up), the others' ships at sea
+		// and today's counts.
 		[Cmd("2103")]
 		object GetShips(Request r)
 		{
 			RobState s = Rob(r.Player);
 			var mine = new List<object>();
-			foreach (var ship in s.Slots) mine.Add(ship ?? new Dictionary<string, object>());
+			foreach (var ship in s.Slots)
+			{
+				if (ship != null && ShipEnd(ship) <= Store.Now()) ship["state"] = 2;
+				mine.Add(ship ?? new Dictionary<string, object>());
+			}
 			return Ok(Obj("myShips", mine, "otherShips", OtherShips(r.Player), "leftRefresh", s.LeftRefresh, "leftAirShip", s.LeftOut, "leftLoot", s.LeftLoot));
 		}
 
@@ -84,7 +88,7 @@ namespace GameServer
 			{
 				int total = 0;
 				foreach (string id in rows) total += Int(T["airship"].Get(id, "rate"));
-				int roll = robRandom.Next(Math.Max(total, 1));
+				int roll = store.Roll(Math.Max(total, 1));
 				foreach (string id in rows) if ((roll -= Int(T["airship"].Get(id, "rate"))) < 0) { cid = id; break; }
 			}
 			Rob(r.Player).Scale = Int(T["airship"].Get(cid, "scale"));
@@ -118,7 +122,7 @@ namespace GameServer
 			s.Slots[pos] = Obj("id", nextShip++, "cid", Int(cid), "uid", p.Uid, "state", 1, "currentRes", res, "totalRes", res, "startTime", now,
 				"disappearTime", now + Int(T["airship"].Get(cid, "hour")) * 3600000L, "isLooting", 0, "heros", string.Join(",", cids), "roles", r.Str("heros"),
 				"needView", 0, "head", p.Str("head"), "lv", LevelOf(p.Num("exp"), "userExp"), "position", pos, "lootRecords", new List<object>(),
-				"sword", sword, "line", robRandom.Next(2));
+				"sword", sword, "line", store.Roll(2));
 			s.LeftOut--;
 			s.Scale = 1;
 			return Ok(s.Slots[pos]);
@@ -179,7 +183,7 @@ namespace GameServer
 		{
 			var ships = OtherShips(r.Player);
 			if (ships.Count == 0) return Ok(new Dictionary<string, object>());
-			return Ok(Obj("refreshShip", new List<object> { ships[robRandom.Next(ships.Count)] }));
+			return Ok(Obj("refreshShip", new List<object> { ships[store.Roll(ships.Count)] }));
 		}
 
 		// 2112 {shipIds} -> HttpCallBack.RefreshRobResources: what each of these ships still holds.

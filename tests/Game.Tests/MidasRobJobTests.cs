@@ -207,7 +207,8 @@ public class MidasRobJobTests : IClassFixture<MidasRobJobFixture>
         Assert.Contains("label PageRob/MyShips/000/State: 1", show);
 
         // Before its time is up the server keeps its load; the diamonds of the minutes left bring it home at once (2109).
-        Run("click pageRobCtx.MyShips.0.OnClickGetRes", "wait 2");
+        Run("click pageRobCtx.MyShips.0.OnClickGetRes", "wait 1");
+        Assert.Contains("label CommonPageMgr Temp/TextTip/Label: 飞船尚未到达", f.Player.Show());
         Assert.Equal(1, DataSingleton<UserRobMgr>.instance.myShipsData[0].state);
         gold = Held("1");
         int diam = Held("2");
@@ -239,5 +240,23 @@ public class MidasRobJobTests : IClassFixture<MidasRobJobFixture>
         Run("click PageRobSuccess/Back");
         WaitFor("PageRob", 30);
         Assert.Equal(exceptions, UnityEngine.PlayerLoop.exceptionCount);
+    }
+
+    // The server's rules behind the dice board, for the other player (the client's own wire format): a box needs its keys, a throw
+    // a die and no fight waiting (a won fight, 7004, lets the piece go on).
+    [Fact]
+    public void DiceBoardServerRefusesBoxesAndThrowsOutsideItsRules()
+    {
+        f.As("7002");
+        Assert.Equal("relicKey_not_enough", f.As("7008", "idx", 1)["infocode"]);
+        for (int i = 0; i < 40; i++)
+        {
+            var thrown = f.As("7003");
+            if (!thrown.ContainsKey("infocode")) continue;
+            if (thrown["infocode"].ToString() == "relic_dice_not_enough") break;
+            Assert.Equal("relic_fight_first", thrown["infocode"]);
+            Assert.True(f.As("7004", "result", "1").ContainsKey("relicKey"));
+        }
+        Assert.Equal("relic_dice_not_enough", f.As("7003")["infocode"]);
     }
 }
