@@ -35,6 +35,8 @@ namespace GamePlayer
             { "scene_1_2", Terrain },
             { "Level1.1", () => Level("xiaoguaiId&1", "xiaoguaiId&2") },
             { "Level1.2", () => Level("xiaoguaiId&1", "xiaoguaiId&2", "bossId&1") },
+            { "level_pvp1", Terrain },
+            { "Level_PVP", PvpLevel },
         };
 
         /// <summary>Boots as Unity does: registers the loader, loads scene FanChenmi and runs a second of frames.</summary>
@@ -166,6 +168,24 @@ namespace GamePlayer
             }
             roots.Add(players);
             foreach (GameObject go in roots) go.SetActive(true);
+        }
+
+        // The arena's and God PvP's level: a story level with no monsters, and the cells each side's heroes stand on (BornPosition1 the
+        // player's, BornPosition2 the opponent's, 10 units apart and facing each other: cells "1".."9" of the 3x3 team grid that
+        // pvpCorpsBox* name; SuperiseBorn1/2 cells "1", "2" for the reinforcements that PvpControl brings in).
+        static void PvpLevel()
+        {
+            foreach (string side in new[] { "BornPosition1", "SuperiseBorn1", "BornPosition2", "SuperiseBorn2" })
+            {
+                GameObject born = Root(side);
+                bool enemy = side.EndsWith("2");
+                born.transform.position = new Vector3(0f, 0f, enemy ? 10f : 0f);
+                born.transform.rotation = Quaternion.Euler(0f, enemy ? 180f : 0f, 0f);
+                for (int i = 1; i <= 9; i++) Child(born, i.ToString()).transform.localPosition = new Vector3(2f * ((i - 1) % 3) - 2f, 0f, -2f * ((i - 1) / 3));
+                born.SetActive(true);
+            }
+            Root("PvpControl").AddComponent<PvpControl>().gameObject.SetActive(true);
+            Level();
         }
 
         // A component of a scene object, with what Unity's scene loading gives its null public fields: an empty string, array or

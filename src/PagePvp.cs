@@ -553,7 +553,7 @@ public class PagePvp : TweenPage
 	}
 
     /// <summary>
-    /// Throttles UpdateBackTime to roughly once per second.
+    /// Throttles UpdateBackTime and SetCdTime to roughly once per second.
     /// </summary>
     private void Update()
     {
@@ -561,6 +561,7 @@ public class PagePvp : TweenPage
         {
             lastRefreshCdTime = Time.time;
             UpdateBackTime();
+            SetCdTime();
         }
     }
 

@@ -41,6 +41,7 @@ namespace GameServer
 			foreach (MethodInfo m in typeof(Handlers).GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 				foreach (CmdAttribute a in m.GetCustomAttributes(typeof(CmdAttribute), false))
 					table[a.Cmd] = m;
+			foreach (ServerEntry s in settings.Servers) Ladder(s.Id);
 		}
 
 		Tables T { get { return store.Tables; } }

@@ -25,6 +25,8 @@ namespace GameServer
 		// The level new players start at (type_level userExp of the levels below it), for jobs behind a type_module level.
 		public int InitLevel = 1;
 		public long StartTime = Store.Now();
+		// The robots each server's arena ladder starts with (Handlers.Pvp.cs), above the players who enter it.
+		public int ArenaRobots = 3;
 		public readonly List<ServerEntry> Servers = new List<ServerEntry>();
 		// Gift codes (PageExchangeCode, 2030): code -> reward "id&amount|..." (type_resources ids or items), each used once per player.
 		public readonly Dictionary<string, string> GiftCodes = new Dictionary<string, string> { { "WELCOME2026", "2&200|1&1000" }, { "STORE2026", "4&10500|14&1000|10&1000" }, { "TALENT2026", "121999&1" } };

@@ -212,7 +212,17 @@ namespace GameServer
 			// The stages a new player has won already (type_constant "init_ckpot": the lobby tutorial's fight, 1-0).
 			foreach (string ckid in t.Constant("init_ckpot", string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
 				Ckpot(p, ckid)["passed"] = 1;
+			SetPvpBoxes(p);
 			return p;
+		}
+
+		// The arena team's cells (PagePvpTeam's grids, the fight's BornPosition children): type_constant init_pvpCorpsBox for the three
+		// in the field, init_pvpSuperiseCorpsBox for the two reinforcements.
+		public void SetPvpBoxes(Player p)
+		{
+			string[] boxes = Tables.Constant("init_pvpCorpsBox", string.Empty).Split(','), extra = Tables.Constant("init_pvpSuperiseCorpsBox", string.Empty).Split(',');
+			for (int i = 0; i < 3 && i < boxes.Length; i++) p.Set("pvpCorpsBox" + (i + 1), boxes[i]);
+			for (int i = 0; i < 2 && i < extra.Length; i++) p.Set("pvpSuperiseCorpsBox" + (i + 1), extra[i]);
 		}
 
 		// The player's record of a stage (UserCkpotKey columns), made on first use.
