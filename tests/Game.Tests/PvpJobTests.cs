@@ -1,0 +1,97 @@
+using System;
+using System.IO;
+using GamePlayer;
+using Xunit;
+
+// J21 (arena) and J22 (God PvP) from the lobby, as the player drives the pages, against the robots the server seeds its ladder
+// with; level 22 opens both.
+public sealed class PvpJobFixture : IDisposable
+{
+    public readonly ServerProcess Server = new ServerProcess("--init-level 22");
+    public readonly StringWriter Log = new StringWriter();
+    public readonly Player Player;
+
+    public PvpJobFixture() { Player = ServerProcess.ToLobby(Log); }
+
+    public void Dispose() { Server.Dispose(); }
+}
+
+[Collection("PlayerLoop")]
+public class PvpJobTests : IClassFixture<PvpJobFixture>
+{
+    readonly PvpJobFixture f;
+
+    public PvpJobTests(PvpJobFixture f) { this.f = f; }
+
+    void Run(params string[] lines) { foreach (string l in lines) Assert.True(f.Player.Execute(l), l); }
+
+    // Waits a second at a time, up to the given seconds of the game's clock, until the player shows the text.
+    string WaitFor(string text, int seconds)
+    {
+        string show = f.Player.Show();
+        for (int i = 0; i < seconds && !show.Contains(text); i++)
+        {
+            Run("wait 1");
+            show = f.Player.Show();
+        }
+        Assert.Contains(text, show);
+        return show;
+    }
+
+    static PagePvpContext Arena { get { return MonoSingleton<MainPageMgr>.instance.Context.pagePvpCtx; } }
+
+    static PvpItem Place(int rank)
+    {
+        foreach (EZData.Collection<PvpItem> column in new[] { Arena.LeftCollection, Arena.RightCollection })
+            for (int i = 0; i < column.Count; i++)
+                if (column.GetItem(i).Rank == rank) return column.GetItem(i);
+        return null;
+    }
+
+    static int User(string key) { return int.Parse(DataSingleton<UserMgr>.instance.GetValue(key)); }
+
+    [Fact]
+    public void ArenaOpponentIsFoughtAndBeatenPlacesSwapAndTheCooldownRefusesTheNext()
+    {
+        // The hero walks to the arena; the arena's button asks for the ladder (2014): three robots above the player, who enters
+        // last with full tries.
+        Run("click page30SignInCtx.OnClickBack", "wait 1", "click pageLobbyCtx.OnClickPvp", "wait 5", "click allPvpCtx.OnClickPvp1", "wait 3");
+        string show = WaitFor("label PagePvp/MyRank: 4", 5);
+        Assert.Contains("label PagePvp/Count: 5/" + f.Server.Constant("pvp_maxCount"), show);
+        PvpItem robot = Place(3);
+        Assert.Equal("三甲剑客", robot.Name);
+        string robotUid = robot.uid;
+        int diam = User("diam");
+
+        // The robot at place 3 (one hero) is challenged: 2018 spends a try, the fight loads, the heroes of both sides fight on their
+        // own until one side falls, and 2015 swaps the places.
+        Run("click pagePvpCtx.LeftCollection.1.OnClickPlay", "wait 1");
+        Assert.Contains("pages shown: PageLobby, PageSummonerInformation, PageAllPvp, PagePvp, PagePvpFight", f.Player.Show());
+        Run("click pagePvpFightCtx.OnClickFight", "wait 2");
+        WaitFor("page UI Root (2D)/PvpCamera/UI_fight (UIFightContext)", 20);
+        show = WaitFor("pages shown: PagePvpWin", 120);
+        Assert.Contains("IsWin = True", show);
+        Assert.Contains("label OldRank: 4", show);
+        Assert.Contains("label NewRank: 3", show);
+        // A new best place pays its type_rankRewards firstReachRewards (20 diamonds at place 3).
+        Assert.Equal(diam + 20, User("diam"));
+
+        // Back to the arena: the player holds place 3, the robot place 4 (the client names a robot by its place); the log shows the
+        // fight.
+        Run("click OnClickMask", "wait 1", "click OnClickRankUpMask");
+        show = WaitFor("label PagePvp/MyRank: 3", 30);
+        Assert.Contains("label PagePvp/Count: 4/", show);
+        Assert.Equal(robotUid, Place(4).uid);
+        Assert.Equal("十方豪杰", Place(4).Name);
+        Run("click pagePvpCtx.OnClickLog", "wait 2");
+        Assert.Contains("label PagePvp/LogPanel/Scroll/Grid/000: 你挑战了三甲剑客，胜利，排名4→3", f.Player.Show());
+
+        // The fight started the cooldown (pvp_cd): the next challenge is refused by the page, which offers to reset it.
+        Run("click pagePvpCtx.RightCollection.0.OnClickPlay", "wait 1");
+        show = f.Player.Show();
+        Assert.Contains("label center/Msg: 是否重置冷却时间？(Vip4永久无CD)", show);
+        Assert.DoesNotContain("PagePvpFight", show.Substring(show.IndexOf("pages shown:")));
+        Run("click CommonPageMgr Temp/PageMsgBox/center/btn_cancel", "wait 1");
+        Assert.Equal(4, User("pvpcount"));
+    }
+}
