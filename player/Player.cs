@@ -37,6 +37,8 @@ namespace GamePlayer
             { "Level1.2", () => Level("xiaoguaiId&1", "xiaoguaiId&2", "bossId&1") },
             { "level_pvp1", Terrain },
             { "Level_PVP", PvpLevel },
+            { "chess01_01", Terrain },
+            { "newPvp", GodPvpLevel },
         };
 
         /// <summary>Boots as Unity does: registers the loader, loads scene FanChenmi and runs a second of frames.</summary>
@@ -186,6 +188,22 @@ namespace GamePlayer
             }
             Root("PvpControl").AddComponent<PvpControl>().gameObject.SetActive(true);
             Level();
+        }
+
+        // God PvP's level: the PvP level and the rounds' banners (PlayGodPvpUiAnimation: the fight starts once the start banner has
+        // played; a round's result, then the black screen, come before the next round's teams).
+        static void GodPvpLevel()
+        {
+            GameObject rounds = Root("PlayGodPvpUiAnimation");
+            PlayGodPvpUiAnimation anim = rounds.AddComponent<PlayGodPvpUiAnimation>();
+            anim.View = rounds.AddComponent<NguiRootContext>();
+            anim.startTween = Child(rounds, "Start").AddComponent<UIPlayTween>();
+            anim.resultTween = Child(rounds, "Result").AddComponent<UIPlayTween>();
+            anim.alphaTween = Child(rounds, "Black").AddComponent<UIPlayTween>();
+            anim.blackScreen = anim.alphaTween.gameObject.AddComponent<UISprite>();
+            anim.light = Child(rounds, "Light").AddComponent<ParticleSystem>();
+            PvpLevel();
+            rounds.SetActive(true);
         }
 
         // A component of a scene object, with what Unity's scene loading gives its null public fields: an empty string, array or

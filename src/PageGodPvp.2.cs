@@ -28,6 +28,11 @@ public class PageGodPvp : TweenPage
 	[HideInInspector]
 	public string enemyUid = string.Empty;
 
+	/// <summary>
+	/// The heroes to pick the teams from: a DragGodPvpItem for each of the player's heroes.
+	/// </summary>
+	public GameObject bottom;
+
 	private PageGodPvpContext context;
 	private readonly List<string>[] teams = { new List<string>(), new List<string>(), new List<string>() };
 	private int curTeam;
@@ -156,6 +161,12 @@ public class PageGodPvp : TweenPage
 		curTeam = team;
 		isSelecting = true;
 		context.State = StatePreTeam;
+		List<string> heros = new List<string>(DataSingleton<UserRolesMgr>.instance.IdDataDic.Keys);
+		DragGodPvpItem[] items = bottom.GetComponentsInChildren<DragGodPvpItem>(true);
+		for (int i = 0; i < items.Length; i++)
+		{
+			items[i].SetHeroIcon(i < heros.Count ? heros[i] : string.Empty);
+		}
 		RefreshPreTeam();
 	}
 
@@ -175,7 +186,8 @@ public class PageGodPvp : TweenPage
 	}
 
 	/// <summary>
-	/// A hero of the bottom list: joins the team being edited (leaving any other), or leaves it.
+	/// A hero of the bottom list: joins the team being edited, or leaves it. Each round's team is
+	/// fought anew, so a hero may stand in more than one of them.
 	/// </summary>
 	public void OnClickBottom(string hid)
 	{
@@ -190,10 +202,6 @@ public class PageGodPvp : TweenPage
 		}
 		else if (team.Count < MaxTeamHeros)
 		{
-			for (int i = 0; i < TeamCount; i++)
-			{
-				teams[i].Remove(hid);
-			}
 			team.Add(hid);
 		}
 		RefreshPreTeam();
@@ -353,7 +361,9 @@ public class PageGodPvp : TweenPage
 	}
 
 	/// <summary>
-	/// Fight data is in: the countdown page takes the three teams in order.
+	/// Fight data is in: the countdown page takes the three teams in order, and the fight's rounds
+	/// (GameControl's team lists, the rounds counted from none) the player's teams and the
+	/// opponent's team1..team3 of the match.
 	/// </summary>
 	void ShowGodPvpSelect()
 	{
@@ -362,6 +372,26 @@ public class PageGodPvp : TweenPage
 		{
 			heros.AddRange(team);
 		}
+		GameControl game = MonoSingleton<GameControl>.instance;
+		List<string>[] mine = { game.godPvpPlayerTeam1, game.godPvpPlayerTeam2, game.godPvpPlayerTeam3 };
+		List<string>[] theirs = { game.godPvpEnemyTeam1, game.godPvpEnemyTeam2, game.godPvpEnemyTeam3 };
+		Dictionary<string, object> match = DataSingleton<UserDailyTaskMgr>.instance.godPvpMatchData;
+		for (int i = 0; i < TeamCount; i++)
+		{
+			mine[i].Clear();
+			mine[i].AddRange(teams[i]);
+			theirs[i].Clear();
+			List<object> roles = match != null && match.ContainsKey("team" + (i + 1)) ? match["team" + (i + 1)] as List<object> : null;
+			if (roles != null)
+			{
+				foreach (object role in roles)
+				{
+					theirs[i].Add(GetString(role as Dictionary<string, object>, UserRolesKey.id.ToString()));
+				}
+			}
+		}
+		game.WinRound = 0;
+		game.DefeatRound = 0;
 		context.State = StateMain;
 		MonoSingleton<MainPageMgr>.instance.BringPageGodPvpFight(true, heros);
 	}

@@ -1,6 +1,6 @@
-// Stand-in for the game server: the arena (2014-2020, 2068, 2070), a ladder per server of the players who entered it, seeded at
-// start-up with Settings.ArenaRobots robots (uids below 10000000, named by type_rankRewards robotName as the client names them) whose teams are
-// type_constant init_heros.
+// Stand-in for the game server: the arena (2014-2020, 2068, 2070) and God PvP (2054-2060, 2154-2155), over a ladder per server of the
+// players who entered the arena, seeded at start-up with Settings.ArenaRobots robots (uids below 10000000, named by type_rankRewards
+// robotName as the client names them) whose teams are type_constant init_heros.
 using System;
 using System.Collections.Generic;
 
@@ -223,5 +223,167 @@ namespace GameServer
 			p.Set("pvpcd", 0);
 			return Ok(Obj("pvpcount", p.Num("pvpcount"), "diam", p.Num("diam")));
 		}
+
+		// ---- God PvP (2154-2157, 2054-2060): three teams per player, a match of three rounds, points (pot) whose type_division row
+		// is the division. Per uid: the three teams (hero ids; a robot fields one of its heroes a team, in turn), the opponent of the
+		// match, the log.
+		readonly Dictionary<string, List<string>[]> godTeams = new Dictionary<string, List<string>[]>();
+		readonly Dictionary<string, string> godMatches = new Dictionary<string, string>();
+		readonly Dictionary<string, List<object>> godLogs = new Dictionary<string, List<object>>();
+		readonly Dictionary<string, long> godPots = new Dictionary<string, long>();
+
+		List<string>[] GodTeams(Player p)
+		{
+			List<string>[] teams;
+			if (godTeams.TryGetValue(p.Uid, out teams)) return teams;
+			teams = new[] { new List<string>(), new List<string>(), new List<string>() };
+			if (p.Uid.Length < 8)
+			{
+				List<Dictionary<string, object>> heroes = Fielded(p);
+				for (int i = 0; i < 3; i++) teams[i].Add(heroes[i % heroes.Count]["id"].ToString());
+			}
+			return godTeams[p.Uid] = teams;
+		}
+
+		long GodPot(Player p) { long pot; godPots.TryGetValue(p.Uid, out pot); return pot; }
+
+		// The type_division row of a number of points (lowLimit..limit), else the first.
+		string Division(long pot)
+		{
+			foreach (string id in T["division"].Ids)
+				if (pot >= long.Parse(T["division"].Get(id, "lowLimit", "0")) && pot <= long.Parse(T["division"].Get(id, "limit", "0"))) return id;
+			return T["division"].Ids.Count > 0 ? T["division"].Ids[0] : "0";
+		}
+
+		// The God PvP players of a server (those with three teams saved, and the robots) by points, best first.
+		List<Player> GodRanking(Player p)
+		{
+			var list = Ladder(p.ServerId).FindAll(o => Array.TrueForAll(GodTeams(o), t => t.Count > 0));
+			list.Sort((a, b) => GodPot(b).CompareTo(GodPot(a)));
+			return list;
+		}
+
+		// 2154 -> HttpCallBack.GetGodPvpInfo: the division's name, the points and the next division's lowest points (a new player
+		// starts with godpvp_battle_count matches).
+		[Cmd("2154")]
+		object GodInfo(Request r)
+		{
+			Player p = r.Player;
+			ArenaRank(p);
+			if (!godPots.ContainsKey(p.Uid)) godPots[p.Uid] = 0;
+			string division = Division(GodPot(p));
+			int next = T["division"].Ids.IndexOf(division) + 1;
+			return Ok(Obj("division", T["division"].Get(division, "name"), "pot", GodPot(p), "battleCount", p.Num("battleCount"),
+				"nextPot", next < T["division"].Ids.Count ? T["division"].Get(T["division"].Ids[next], "lowLimit") : string.Empty));
+		}
+
+		// 2155 {team1..team3 (hero ids)} -> HttpCallBack.RefreshPreTeamData: saves the teams sent (the player's own heroes, each team
+		// one to three), and answers the saved ones (my_battle_team).
+		[Cmd("2155")]
+		object GodSaveTeams(Request r)
+		{
+			Player p = r.Player;
+			List<string>[] teams = GodTeams(p);
+			if (r.Body.ContainsKey("team1"))
+			{
+				var sent = new List<string>[3];
+				for (int i = 0; i < 3; i++)
+				{
+					sent[i] = new List<string>();
+					var ids = r.Body.ContainsKey("team" + (i + 1)) ? r.Body["team" + (i + 1)] as List<object> : null;
+					if (ids != null) foreach (object id in ids) if (p.Roles.Exists(x => x["id"].ToString() == id + string.Empty)) sent[i].Add(id + string.Empty);
+					if (sent[i].Count == 0 || sent[i].Count > 3) return Info("god_pvp_team_error");
+				}
+				for (int i = 0; i < 3; i++) teams[i] = sent[i];
+			}
+			return Ok(Obj("my_battle_team", Obj("team1", teams[0], "team2", teams[1], "team3", teams[2])));
+		}
+
+		List<object> GodTeamRoles(Player o, int team)
+		{
+			return GodTeams(o)[team].ConvertAll(id => (object)o.Roles.Find(x => x["id"].ToString() == id));
+		}
+
+		// 2054 -> HttpCallBack.GodPvpMatch: a match is spent on the opponent nearest in points (another player with teams saved, or a
+		// robot): its user and its three teams; refused with no match left or without teams.
+		[Cmd("2054")]
+		object GodMatch(Request r)
+		{
+			Player p = r.Player;
+			if (p.Num("battleCount") <= 0) return Info("god_pvp_count_not_enough");
+			if (!Array.TrueForAll(GodTeams(p), t => t.Count > 0)) return Info("god_pvp_team_error");
+			Player best = null;
+			foreach (Player o in GodRanking(p))
+				if (o != p && (best == null || Math.Abs(GodPot(o) - GodPot(p)) < Math.Abs(GodPot(best) - GodPot(p)))) best = o;
+			if (best == null) return Info("god_pvp_no_match");
+			godMatches[p.Uid] = best.Uid;
+			p.Set("battleCount", p.Num("battleCount") - 1);
+			return Ok(Obj("match_user_info", new List<object> { ArenaUser(best) }, "team1", GodTeamRoles(best, 0), "team2", GodTeamRoles(best, 1),
+				"team3", GodTeamRoles(best, 2), "battleCount", p.Num("battleCount")));
+		}
+
+		// 2055 {tuid} -> HttpCallBack.GodPvpFight: the matched opponent's user, heroes and fight value for the fight.
+		[Cmd("2055")]
+		object GodFight(Request r)
+		{
+			Player p = r.Player;
+			string tuid;
+			if (!godMatches.TryGetValue(p.Uid, out tuid) || tuid != r.Str("tuid")) return Info("god_pvp_no_match");
+			Player o = ArenaPlayer(p, tuid);
+			var roles = new List<object>();
+			for (int i = 0; i < 3; i++) foreach (object role in GodTeamRoles(o, i)) if (!roles.Contains(role)) roles.Add(role);
+			return Ok(Obj("users", new List<object> { ArenaUser(o) }, "roles", roles, "sword", o.PvpSword, "battleCount", p.Num("battleCount")));
+		}
+
+		// 2057 {tuid, result (rounds won, at least 1), type} -> HttpCallBack.GetGodPvpResult: two rounds or more win the match: the
+		// winner gains godpvp_win_pot points, the loser loses godpvp_lose_pot (down to none); the player gets the battle coins of
+		// the rounds won (the division's oneWinRewards..threeWinRewards); both logs get the match.
+		[Cmd("2057")]
+		object GodResult(Request r)
+		{
+			Player p = r.Player;
+			string tuid;
+			if (!godMatches.TryGetValue(p.Uid, out tuid) || tuid != r.Str("tuid")) return Info("god_pvp_no_match");
+			godMatches.Remove(p.Uid);
+			Player o = ArenaPlayer(p, tuid);
+			int rounds;
+			int.TryParse(r.Str("result"), out rounds);
+			rounds = Math.Max(1, Math.Min(3, rounds));
+			bool won = rounds >= 2;
+			int oldRank = GodRanking(p).IndexOf(p) + 1;
+			string oldDivision = Division(GodPot(p));
+			long win = T.ConstantInt("godpvp_win_pot", 0), lose = T.ConstantInt("godpvp_lose_pot", 0);
+			long mine = won ? win : -Math.Min(lose, GodPot(p)), theirs = won ? -Math.Min(lose, GodPot(o)) : win;
+			godPots[p.Uid] = GodPot(p) + mine;
+			godPots[o.Uid] = GodPot(o) + theirs;
+			string division = Division(GodPot(p));
+			int newRank = GodRanking(p).IndexOf(p) + 1;
+			var reward = new Dictionary<string, object>();
+			var changed = new Dictionary<string, object>();
+			string[] coin = T["division"].Get(oldDivision, new[] { "oneWinRewards", "twoWinRewards", "threeWinRewards" }[rounds - 1]).Split('&');
+			if (coin.Length == 2)
+			{
+				GiveItem(p, coin[0], int.Parse(coin[1]), changed);
+				reward[coin[0]] = int.Parse(coin[1]);
+			}
+			GodLog(p).Insert(0, Obj("content", string.Format("你挑战了{0}，{1}，积分{2:+0;-0;0}", o.Str("nickname"), won ? "胜利" : "失败", mine)));
+			GodLog(o).Insert(0, Obj("content", string.Format("{0}挑战了你，{1}，积分{2:+0;-0;0}", p.Str("nickname"), won ? "失败" : "胜利", theirs)));
+			return Ok(Obj("isLvUp", T["division"].Ids.IndexOf(division) > T["division"].Ids.IndexOf(oldDivision) ? "1" : "0", "result", won ? "1" : "0",
+				"me", Obj("nickname", p.Str("nickname"), "topDivision", division, "battleCoin", p.Num("battleCoin"), "pot", GodPot(p), "vpot", mine,
+					"newRank", newRank, "vRank", oldRank - newRank),
+				"opponent", Obj("nickname", o.Str("nickname"), "exp", o.Num("exp"), "pot", GodPot(o), "vpot", theirs),
+				"reward", reward, "rewards", changed));
+		}
+
+		List<object> GodLog(Player p)
+		{
+			List<object> log;
+			if (!godLogs.TryGetValue(p.Uid, out log)) godLogs[p.Uid] = log = new List<object>();
+			return log;
+		}
+
+		// 2060 -> HttpCallBack.GetGodPvpLog: the player's matches, latest first.
+		[Cmd("2060")]
+		object GodLogs(Request r) { return Ok(GodLog(r.Player)); }
 	}
 }

@@ -213,6 +213,7 @@ namespace GameServer
 			foreach (string ckid in t.Constant("init_ckpot", string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
 				Ckpot(p, ckid)["passed"] = 1;
 			SetPvpBoxes(p);
+			p.Set("battleCount", t.ConstantInt("godpvp_battle_count", 0));
 			return p;
 		}
 
