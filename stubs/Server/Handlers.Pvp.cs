@@ -255,11 +255,12 @@ namespace GameServer
 			return T["division"].Ids.Count > 0 ? T["division"].Ids[0] : "0";
 		}
 
-		// The God PvP players of a server (those with three teams saved, and the robots) by points, best first.
+		// The God PvP players of a server (those with three teams saved, and the robots) by points, best first (ties: by arena place).
 		List<Player> GodRanking(Player p)
 		{
-			var list = Ladder(p.ServerId).FindAll(o => Array.TrueForAll(GodTeams(o), t => t.Count > 0));
-			list.Sort((a, b) => GodPot(b).CompareTo(GodPot(a)));
+			List<Player> ladder = Ladder(p.ServerId);
+			var list = ladder.FindAll(o => Array.TrueForAll(GodTeams(o), t => t.Count > 0));
+			list.Sort((a, b) => GodPot(a) != GodPot(b) ? GodPot(b).CompareTo(GodPot(a)) : ladder.IndexOf(a).CompareTo(ladder.IndexOf(b)));
 			return list;
 		}
 

@@ -53,8 +53,8 @@ public class PvpJobTests : IClassFixture<PvpJobFixture>
     [Fact]
     public void ArenaOpponentIsFoughtAndBeatenPlacesSwapAndTheCooldownRefusesTheNext()
     {
-        // The hero walks to the arena; the arena's button asks for the ladder (2014): three robots above the player, who enters
-        // last with full tries.
+        // The hero walks to the arena's hub (after the other test, the hub stays under God PvP); the arena's button asks for the
+        // ladder (2014): three robots above the player, who enters last with full tries.
         Run("click page30SignInCtx.OnClickBack", "wait 1", "click pageLobbyCtx.OnClickPvp", "wait 5", "click allPvpCtx.OnClickPvp1", "wait 3");
         string show = WaitFor("label PagePvp/MyRank: 4", 5);
         Assert.Contains("label PagePvp/Count: 5/" + f.Server.Constant("pvp_maxCount"), show);
@@ -93,5 +93,41 @@ public class PvpJobTests : IClassFixture<PvpJobFixture>
         Assert.DoesNotContain("PagePvpFight", show.Substring(show.IndexOf("pages shown:")));
         Run("click CommonPageMgr Temp/PageMsgBox/center/btn_cancel", "wait 1");
         Assert.Equal(4, User("pvpcount"));
+    }
+
+    [Fact]
+    public void GodPvpMatchIsFoughtOverThreeRoundsAndItsPointsRaiseTheDivision()
+    {
+        // The hero walks to the arena's hub (after the other test, the hub stays under the arena); its second button asks for the
+        // player's division (2154): the first, no points.
+        Run("click page30SignInCtx.OnClickBack", "wait 1", "click pageLobbyCtx.OnClickPvp", "wait 5", "click allPvpCtx.OnClickPvp2", "wait 3");
+        string show = WaitFor("label PageGodPvp/Division: 青铜", 5);
+        Assert.Contains("label PageGodPvp/Pot: 0", show);
+        Assert.Contains("label PageGodPvp/RemainTimes: " + f.Server.Constant("godpvp_battle_count"), show);
+
+        // No teams yet: the match button opens the team editor; each of the three teams takes both heroes, and is saved (2155).
+        Run("click pageGodPvpCtx.fight.OnClickMatch", "wait 1");
+        foreach (string team in new[] { "1", "2", "3" })
+            Run("click pageGodPvpCtx.fight.select.OnClickPreTeam" + team, "click PageGodPvp/PreTeam/Bottom/000", "click PageGodPvp/PreTeam/Bottom/001");
+        Run("click pageGodPvpCtx.fight.select.OnClickPutHeros", "wait 2");
+
+        // The match (2054) spends a match and finds a robot; after the countdown its three teams are fought a round each (each
+        // robot team one hero against the player's two).
+        Run("click pageGodPvpCtx.fight.OnClickMatch", "wait 2");
+        Assert.Contains("PageGodPvp, PageGodPvpGo\n", f.Player.Show());
+        show = WaitFor("page UI Root (2D)/PvpCamera/PageGodPvpResult (PageGodPvpResultContext)", 240);
+        Assert.Equal(3, MonoSingleton<GameControl>.instance.WinRound + MonoSingleton<GameControl>.instance.DefeatRound);
+        Assert.True(MonoSingleton<GameControl>.instance.WinRound >= 2);
+        Assert.Contains("IsRiseUp = True", show);
+        Assert.Contains("label MyDivision: 白银", show);
+        Assert.Contains("label MyWinPointChange: [3cdc3c]" + f.Server.Constant("godpvp_win_pot") + "[-]", show);
+
+        // Back on the page: the points (godpvp_win_pot) reach the second division; the log shows the match.
+        Run("click OnClickBack");
+        show = WaitFor("label PageGodPvp/Division: 白银", 30);
+        Assert.Contains("label PageGodPvp/Pot: " + f.Server.Constant("godpvp_win_pot"), show);
+        Assert.Contains("label PageGodPvp/RemainTimes: " + (int.Parse(f.Server.Constant("godpvp_battle_count")) - 1), show);
+        Run("click pageGodPvpCtx.fight.OnClickNote", "wait 2");
+        Assert.Contains("label PageGodPvp/LogPanel/Grid/000: 你挑战了天下第一，胜利，积分+" + f.Server.Constant("godpvp_win_pot"), f.Player.Show());
     }
 }
