@@ -67,12 +67,16 @@ public class PageGodPvp : TweenPage
 		Messenger<Dictionary<string, object>>.RemoveListener("RefreshPreTeam", SetPreTeam);
 	}
 
+	/// <summary>
+	/// The saved teams are asked for (2155 with none sent) each time the page opens.
+	/// </summary>
 	protected override void OnPreBringIn()
 	{
 		base.OnPreBringIn();
 		context.State = StateMain;
 		isSelecting = false;
 		RefreshInfo();
+		MonoSingleton<HttpRequestControl>.instance.SendRequest("2155", null, true);
 	}
 
 	/// <summary>

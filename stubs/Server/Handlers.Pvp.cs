@@ -1,4 +1,4 @@
-// Stand-in for the game server: the arena (2014-2020, 2068, 2070) and God PvP (2054-2060, 2154-2155), over a ladder per server of the
+// Stand-in for the game server: the arena (2014-2020, 2068, 2070) and God PvP (2054-2060, 2154-2157), over a ladder per server of the
 // players who entered the arena, seeded at start-up with Settings.ArenaRobots robots (uids below 10000000, named by type_rankRewards
 // robotName as the client names them) whose teams are type_constant init_heros.
 using System;
@@ -317,10 +317,37 @@ namespace GameServer
 			foreach (Player o in GodRanking(p))
 				if (o != p && (best == null || Math.Abs(GodPot(o) - GodPot(p)) < Math.Abs(GodPot(best) - GodPot(p)))) best = o;
 			if (best == null) return Info("god_pvp_no_match");
-			godMatches[p.Uid] = best.Uid;
+			return GodMatchWith(p, best);
+		}
+
+		object GodMatchWith(Player p, Player o)
+		{
+			godMatches[p.Uid] = o.Uid;
 			p.Set("battleCount", p.Num("battleCount") - 1);
-			return Ok(Obj("match_user_info", new List<object> { ArenaUser(best) }, "team1", GodTeamRoles(best, 0), "team2", GodTeamRoles(best, 1),
-				"team3", GodTeamRoles(best, 2), "battleCount", p.Num("battleCount")));
+			return Ok(Obj("match_user_info", new List<object> { ArenaUser(o) }, "team1", GodTeamRoles(o, 0), "team2", GodTeamRoles(o, 1),
+				"team3", GodTeamRoles(o, 2), "battleCount", p.Num("battleCount")));
+		}
+
+		// 2156 -> HttpCallBack.GetGodPvpRiseMatchData: the other God PvP players to challenge, best first.
+		[Cmd("2156")]
+		object GodRiseList(Request r)
+		{
+			var list = new List<object>();
+			foreach (Player o in GodRanking(r.Player))
+				if (o != r.Player) list.Add(Obj("uid", o.Uid, "nickname", o.Str("nickname"), "sword", o.PvpSword, "pot", GodPot(o)));
+			return Ok(list);
+		}
+
+		// 2157 {tuid} -> HttpCallBack.GodPvpRiseMatch: a match is spent on the opponent chosen from that list, as 2054 answers.
+		[Cmd("2157")]
+		object GodRiseMatch(Request r)
+		{
+			Player p = r.Player;
+			if (p.Num("battleCount") <= 0) return Info("god_pvp_count_not_enough");
+			if (!Array.TrueForAll(GodTeams(p), t => t.Count > 0)) return Info("god_pvp_team_error");
+			Player o = GodRanking(p).Find(x => x != p && x.Uid == r.Str("tuid"));
+			if (o == null) return Info("god_pvp_no_match");
+			return GodMatchWith(p, o);
 		}
 
 		// 2055 {tuid} -> HttpCallBack.GodPvpFight: the matched opponent's user, heroes and fight value for the fight.

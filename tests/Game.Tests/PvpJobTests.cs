@@ -129,5 +129,14 @@ public class PvpJobTests : IClassFixture<PvpJobFixture>
         Assert.Contains("label PageGodPvp/RemainTimes: " + (int.Parse(f.Server.Constant("godpvp_battle_count")) - 1), show);
         Run("click pageGodPvpCtx.fight.OnClickNote", "wait 2");
         Assert.Contains("label PageGodPvp/LogPanel/Grid/000: 你挑战了天下第一，胜利，积分+" + f.Server.Constant("godpvp_win_pot"), f.Player.Show());
+
+        // A chosen opponent: the list of the others (2156), the first one's challenge (2157) is fought the same way.
+        Run("click pageGodPvpCtx.fight.RiseMatchOnClick", "wait 2");
+        Assert.Contains("label PageGodPvp/RiseList/000/Name: 天下第一", f.Player.Show());
+        Run("click pageGodPvpCtx.fight.GodPvpRiseList.0.OnClickRiseMatch", "wait 2");
+        WaitFor("page UI Root (2D)/PvpCamera/PageGodPvpResult (PageGodPvpResultContext)", 240);
+        Run("click OnClickBack");
+        show = WaitFor("label PageGodPvp/Pot: " + 2 * int.Parse(f.Server.Constant("godpvp_win_pot")), 30);
+        Assert.Contains("label PageGodPvp/RemainTimes: " + (int.Parse(f.Server.Constant("godpvp_battle_count")) - 2), show);
     }
 }
