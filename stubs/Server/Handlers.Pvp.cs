@@ -128,11 +128,8 @@ namespace GameServer
 		[Cmd("2015")]
 		object ArenaOver(Request r)
 		{
-			Player p = r.Player;
-			string tuid;
-			if (!arenaFights.TryGetValue(p.Uid, out tuid) || tuid != r.Str("tuid")) return Info("pvp_not_fight");
-			arenaFights.Remove(p.Uid);
-			Player o = ArenaPlayer(p, tuid);
+			Player p = r.Player, o = Opponent(arenaFights, r, true);
+			if (o == null) return Info("pvp_not_fight");
 			List<Player> ladder = Ladder(p.ServerId);
 			int oldRank = ArenaRank(p), theirs = ArenaRank(o);
 			bool won = r.Str("result") == "1";
@@ -157,10 +154,23 @@ namespace GameServer
 				"maxRank", oldMax));
 		}
 
-		List<object> ArenaLog(Player p)
+		// The opponent of the fight the player paid for (pending: uid -> opponent's uid), when the request names it; taken away when
+		// the fight ends.
+		Player Opponent(Dictionary<string, string> pending, Request r, bool ends)
+		{
+			string tuid;
+			if (!pending.TryGetValue(r.Player.Uid, out tuid) || tuid != r.Str("tuid")) return null;
+			if (ends) pending.Remove(r.Player.Uid);
+			return ArenaPlayer(r.Player, tuid);
+		}
+
+		List<object> ArenaLog(Player p) { return LogOf(arenaLogs, p); }
+
+		// A player's lines of a log (the arena's or God PvP's), made on first use.
+		static List<object> LogOf(Dictionary<string, List<object>> logs, Player p)
 		{
 			List<object> log;
-			if (!arenaLogs.TryGetValue(p.Uid, out log)) arenaLogs[p.Uid] = log = new List<object>();
+			if (!logs.TryGetValue(p.Uid, out log)) logs[p.Uid] = log = new List<object>();
 			return log;
 		}
 
@@ -354,13 +364,11 @@ namespace GameServer
 		[Cmd("2055")]
 		object GodFight(Request r)
 		{
-			Player p = r.Player;
-			string tuid;
-			if (!godMatches.TryGetValue(p.Uid, out tuid) || tuid != r.Str("tuid")) return Info("god_pvp_no_match");
-			Player o = ArenaPlayer(p, tuid);
+			Player o = Opponent(godMatches, r, false);
+			if (o == null) return Info("god_pvp_no_match");
 			var roles = new List<object>();
 			for (int i = 0; i < 3; i++) foreach (object role in GodTeamRoles(o, i)) if (!roles.Contains(role)) roles.Add(role);
-			return Ok(Obj("users", new List<object> { ArenaUser(o) }, "roles", roles, "sword", o.PvpSword, "battleCount", p.Num("battleCount")));
+			return Ok(Obj("users", new List<object> { ArenaUser(o) }, "roles", roles, "sword", o.PvpSword, "battleCount", r.Player.Num("battleCount")));
 		}
 
 		// 2057 {tuid, result (rounds won, at least 1), type} -> HttpCallBack.GetGodPvpResult: two rounds or more win the match: the
@@ -369,11 +377,8 @@ namespace GameServer
 		[Cmd("2057")]
 		object GodResult(Request r)
 		{
-			Player p = r.Player;
-			string tuid;
-			if (!godMatches.TryGetValue(p.Uid, out tuid) || tuid != r.Str("tuid")) return Info("god_pvp_no_match");
-			godMatches.Remove(p.Uid);
-			Player o = ArenaPlayer(p, tuid);
+			Player p = r.Player, o = Opponent(godMatches, r, true);
+			if (o == null) return Info("god_pvp_no_match");
 			int rounds;
 			int.TryParse(r.Str("result"), out rounds);
 			rounds = Math.Max(1, Math.Min(3, rounds));
@@ -403,12 +408,7 @@ namespace GameServer
 				"reward", reward, "rewards", changed));
 		}
 
-		List<object> GodLog(Player p)
-		{
-			List<object> log;
-			if (!godLogs.TryGetValue(p.Uid, out log)) godLogs[p.Uid] = log = new List<object>();
-			return log;
-		}
+		List<object> GodLog(Player p) { return LogOf(godLogs, p); }
 
 		// 2060 -> HttpCallBack.GetGodPvpLog: the player's matches, latest first.
 		[Cmd("2060")]
