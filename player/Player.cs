@@ -54,9 +54,11 @@ namespace GamePlayer
             // The dice board's fight square: its terrain, and its level (the guard, a type_monster row named by id).
             { "chess01_01", Terrain },
             { "chess1.1", () => Level("200102") },
-            // The airship rob's fight: its terrain, and a level with no monsters where the robbed ship's heroes stand (BornPosition2).
+            // The airship rob's fight and God PvP's rounds: a level with no monsters where the other side's heroes stand (BornPosition2).
             { "level_rob", Terrain },
-            { "newPvp", RobLevel },
+            { "newPvp", GodPvpLevel },
+            { "level_pvp1", Terrain },
+            { "Level_PVP", PvpLevel },
         };
 
         /// <summary>Boots as Unity does: registers the loader, loads scene FanChenmi and runs a second of frames.</summary>
@@ -292,16 +294,38 @@ namespace GamePlayer
             end.SetActive(true);
         }
 
-        // The rob's level: a story level with no monsters, and the cells "1".."3" the robbed ship's heroes stand on, 15 units ahead
-        // and facing the player's.
-        static void RobLevel()
+        // The arena's and God PvP's level: a story level with no monsters, and the cells each side's heroes stand on (BornPosition1 the
+        // player's, BornPosition2 the opponent's, 10 units apart and facing each other: cells "1".."9" of the 3x3 team grid that
+        // pvpCorpsBox* name; SuperiseBorn1/2 cells "1", "2" for the reinforcements that PvpControl brings in).
+        static void PvpLevel()
         {
-            GameObject born = Root("BornPosition2");
-            born.transform.position = new Vector3(0f, 0f, 15f);
-            born.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
-            for (int i = 1; i <= 3; i++) Child(born, i.ToString()).transform.localPosition = new Vector3(3f * i - 6f, 0f, 0f);
-            born.SetActive(true);
+            foreach (string side in new[] { "BornPosition1", "SuperiseBorn1", "BornPosition2", "SuperiseBorn2" })
+            {
+                GameObject born = Root(side);
+                bool enemy = side.EndsWith("2");
+                born.transform.position = new Vector3(0f, 0f, enemy ? 10f : 0f);
+                born.transform.rotation = Quaternion.Euler(0f, enemy ? 180f : 0f, 0f);
+                for (int i = 1; i <= 9; i++) Child(born, i.ToString()).transform.localPosition = new Vector3(2f * ((i - 1) % 3) - 2f, 0f, -2f * ((i - 1) / 3));
+                born.SetActive(true);
+            }
+            Root("PvpControl").AddComponent<PvpControl>().gameObject.SetActive(true);
             Level();
+        }
+
+        // God PvP's level: the PvP level and the rounds' banners (PlayGodPvpUiAnimation: the fight starts once the start banner has
+        // played; a round's result, then the black screen, come before the next round's teams).
+        static void GodPvpLevel()
+        {
+            GameObject rounds = Root("PlayGodPvpUiAnimation");
+            PlayGodPvpUiAnimation anim = rounds.AddComponent<PlayGodPvpUiAnimation>();
+            anim.View = rounds.AddComponent<NguiRootContext>();
+            anim.startTween = Child(rounds, "Start").AddComponent<UIPlayTween>();
+            anim.resultTween = Child(rounds, "Result").AddComponent<UIPlayTween>();
+            anim.alphaTween = Child(rounds, "Black").AddComponent<UIPlayTween>();
+            anim.blackScreen = anim.alphaTween.gameObject.AddComponent<UISprite>();
+            anim.light = Child(rounds, "Light").AddComponent<ParticleSystem>();
+            PvpLevel();
+            rounds.SetActive(true);
         }
 
         // A component of a scene object, with what Unity's scene loading gives its null public fields: an empty string, array or

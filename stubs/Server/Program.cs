@@ -32,6 +32,8 @@ namespace GameServer
 		// The tutorial step new players start at (a type_teach id; empty: before the intro); null keeps type_constant init_step.
 		public string InitStep;
 		public long StartTime = Store.Now();
+		// The robots each server's arena ladder starts with (Handlers.Pvp.cs), above the players who enter it.
+		public int ArenaRobots = 3;
 		public readonly List<ServerEntry> Servers = new List<ServerEntry>();
 		// Broadcasts (--broadcast TEXT, repeatable): sent with the loading packet (1020), shown once in the lobby's ticker.
 		public readonly List<string> Broadcasts = new List<string>();
