@@ -26,17 +26,7 @@ public class ActivityJobTests : IClassFixture<ActivityJobFixture>
 
     void Run(params string[] lines) { foreach (string l in lines) Assert.True(f.Player.Execute(l), l); }
 
-    string WaitFor(string text, int seconds)
-    {
-        string show = f.Player.Show();
-        for (int i = 0; i < seconds && !show.Contains(text); i++)
-        {
-            Run("wait 1");
-            show = f.Player.Show();
-        }
-        Assert.Contains(text, show);
-        return show;
-    }
+    string WaitFor(string text, int seconds) { return BattleJobTests.WaitFor(f.Player, text, seconds); }
 
     static int User(string key) { return int.Parse(DataSingleton<UserMgr>.instance.GetValue(key)); }
 

@@ -49,17 +49,7 @@ public class MidasRobJobTests : IClassFixture<MidasRobJobFixture>
 
     void Run(params string[] lines) { foreach (string l in lines) Assert.True(f.Player.Execute(l), l); }
 
-    string WaitFor(string text, int seconds)
-    {
-        string show = f.Player.Show();
-        for (int i = 0; i < seconds && !show.Contains(text); i++)
-        {
-            Run("wait 1");
-            show = f.Player.Show();
-        }
-        Assert.Contains(text, show);
-        return show;
-    }
+    string WaitFor(string text, int seconds) { return BattleJobTests.WaitFor(f.Player, text, seconds); }
 
     // Back to the lobby: the top page closes until only the lobby and its top bar are left (the other job may have left pages open).
     void Lobby()

@@ -25,18 +25,7 @@ public sealed class MissionJobFixture : IDisposable
 
     public void Run(params string[] lines) { foreach (string l in lines) Assert.True(Player.Execute(l), l); }
 
-    // Waits a second at a time, up to the given seconds of the game's clock, until the player shows the text.
-    public string WaitFor(string text, int seconds)
-    {
-        string show = Player.Show();
-        for (int i = 0; i < seconds && !show.Contains(text); i++)
-        {
-            Run("wait 1");
-            show = Player.Show();
-        }
-        Assert.Contains(text, show);
-        return show;
-    }
+    public string WaitFor(string text, int seconds) { return BattleJobTests.WaitFor(Player, text, seconds); }
 
     // Fights the stage of a map point with the game's auto fight, sped up, until the settlement's stars show.
     public string Fight(string point)

@@ -25,18 +25,7 @@ public class PvpJobTests : IClassFixture<PvpJobFixture>
 
     void Run(params string[] lines) { foreach (string l in lines) Assert.True(f.Player.Execute(l), l); }
 
-    // Waits a second at a time, up to the given seconds of the game's clock, until the player shows the text.
-    string WaitFor(string text, int seconds)
-    {
-        string show = f.Player.Show();
-        for (int i = 0; i < seconds && !show.Contains(text); i++)
-        {
-            Run("wait 1");
-            show = f.Player.Show();
-        }
-        Assert.Contains(text, show);
-        return show;
-    }
+    string WaitFor(string text, int seconds) { return BattleJobTests.WaitFor(f.Player, text, seconds); }
 
     static PagePvpContext Arena { get { return MonoSingleton<MainPageMgr>.instance.Context.pagePvpCtx; } }
 

@@ -91,12 +91,7 @@ public class ModulePopJobTests : IDisposable
     public void ModuleOpenedByAFirstWinAtItsLevelPopsUp()
     {
         Player player = ServerProcess.ToLobby(new StringWriter());
-        Func<string, int, string> waitFor = (text, seconds) =>
-        {
-            for (int i = 0; i < seconds && !player.Show().Contains(text); i++) player.Execute("wait 1");
-            Assert.Contains(text, player.Show());
-            return player.Show();
-        };
+        Func<string, int, string> waitFor = (text, seconds) => BattleJobTests.WaitFor(player, text, seconds);
         foreach (string line in new[] { "click page30SignInCtx.OnClickBack", "click pageLobbyCtx.OnClickMission", "wait 5",
             "click missionMap(Clone)/1_2", "wait 1", "click pageMissionInfoCtx.OnClickFight" })
             Assert.True(player.Execute(line), line);
