@@ -59,6 +59,7 @@ namespace GamePlayer
             { "newPvp", GodPvpLevel },
             { "level_pvp1", Terrain },
             { "Level_PVP", PvpLevel },
+            { "boss2.1", () => { BossLevel(); UnityEngine.Object.FindObjectOfType<StarCondision>().IsGameFailureMaxTime = 60; } },
         };
 
         /// <summary>Boots as Unity does: registers the loader, loads scene FanChenmi and runs a second of frames.</summary>
@@ -248,7 +249,8 @@ namespace GamePlayer
             stars.IsGameFailureMaxTime = 60;
         }
 
-        // The world boss's field: the boss (type_monster 300010, GameControl.WorldBoss_MonsterId), fought for 20 seconds.
+        // The world boss's field: the boss (type_monster 300010, GameControl.WorldBoss_MonsterId), fought for 20 seconds; the guild
+        // boss's too (AI.SetBoss takes its id from type_guildfb), for 60 seconds.
         static void BossLevel()
         {
             Level("monster_boss:300010");

@@ -40,9 +40,12 @@ public sealed class GuildJobFixture : IDisposable
         return reply["data"];
     }
 
-    public Dictionary<string, object> Send(string cmd, params object[] kv)
+    public Dictionary<string, object> Send(string cmd, params object[] kv) { return SendAs(B, cmd, kv); }
+
+    // Player u's request to the game server.
+    public static Dictionary<string, object> SendAs(Dictionary<string, object> u, string cmd, params object[] kv)
     {
-        var body = new Dictionary<string, object> { { "cmd", cmd }, { "uid", B["uid"] }, { "token", B["token"] } };
+        var body = new Dictionary<string, object> { { "cmd", cmd }, { "uid", u["uid"] }, { "token", u["token"] } };
         for (int i = 0; i + 1 < kv.Length; i += 2) body[(string)kv[i]] = kv[i + 1];
         return ChatJobFixture.Raw("http://127.0.0.1:8080/va", body);
     }
