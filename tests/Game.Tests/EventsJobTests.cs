@@ -81,6 +81,35 @@ public class EventsJobTests : IClassFixture<EventsJobFixture>
     }
 
     [Fact]
+    public void ChannelMascotGivesEachGradeOnce()
+    {
+        // The sign-in's channel (the settings' ios_ChannelId) is type_constant MeiZuChannelId, so the lobby shows the mascot;
+        // a touch (the lobby on top: this test runs first) walks the hero to it and opens type_meizu_reward's grades, both to take.
+        Run("click page30SignInCtx.OnClickBack", "click WorldNew/Panda/panda");
+        string show = BattleJobTests.WaitFor(f.Player, "pages shown: PageLobby, PageSummonerInformation, PageMeiZuReward", 20);
+        Assert.Contains("label PageMeiZuReward/Scroll/Grid/000/Title: 上线礼包", show);
+        Assert.Contains("label PageMeiZuReward/Scroll/Grid/000/State: 0", show);
+        Assert.Equal(2, Ctx.meiZuRewardContent.RewardList.Count);
+
+        // The first grade pays its rewards (2000 gold and two exp potions) and goes last, taken.
+        var before = Holdings();
+        Run("click PageMeiZuReward/Scroll/Grid/000/Get", "wait 2");
+        Assert.Equal("121001&2,1&2000", Shown());
+        Assert.Equal(before["gold"] + 2000, Holdings()["gold"]);
+        Assert.Equal(before["121001"] + 2, Holdings()["121001"]);
+        Run("click getRewardCtx.OnClickOK");
+        Assert.Equal(new[] { "2", "1" }, new[] { Ctx.meiZuRewardContent.RewardList.GetItem(0).RewardId, Ctx.meiZuRewardContent.RewardList.GetItem(1).RewardId });
+        Assert.Equal(1, Ctx.meiZuRewardContent.RewardList.GetItem(1).ReState);
+
+        // Taken again, the server refuses it and nothing is paid.
+        before = Holdings();
+        Run("click PageMeiZuReward/Scroll/Grid/001/Get", "wait 1");
+        Assert.Contains("TextTip/Label: reward_already_got", f.Player.Show());
+        Assert.Equal(before["gold"], Holdings()["gold"]);
+        Run("wait 2", "click CommonPageMgr Temp/Mask");
+    }
+
+    [Fact]
     public void DrawsPayTheirPrizesAndRefuseWhenShort()
     {
         // Golden eggs: the free opening shows four eggs; the first smash is free, the second costs poundsEgg_cost_diam.
