@@ -7,4 +7,12 @@ public class BattleMapItem : MonoBehaviour
 {
 	public GameObject effect;
 	public GameObject broken;
+
+	// A tap on the stronghold opens its detail (7314); the object is named by its type_castellancontest id.
+	void OnClick()
+	{
+		System.Collections.Generic.Dictionary<string, object> dic = new System.Collections.Generic.Dictionary<string, object>();
+		dic.Add("id", name);
+		MonoSingleton<HttpRequestControl>.instance.SendRequest("7314", dic, true);
+	}
 }

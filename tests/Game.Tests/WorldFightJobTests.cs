@@ -52,7 +52,6 @@ public class WorldFightJobTests : IClassFixture<WorldFightJobFixture>
     {
         int from = f.Log.ToString().Length;
         foreach (string l in lines) Assert.True(f.Player.Execute(l), l);
-        File.WriteAllText("/tmp/i28-player.log", f.Log.ToString());
         Assert.DoesNotContain("error:", f.Log.ToString().Substring(from));
     }
 
@@ -64,7 +63,8 @@ public class WorldFightJobTests : IClassFixture<WorldFightJobFixture>
         Run("click pageLobbyCtx.OnClickGuild", "wait 2",
             "click PageCreateGuild/MainPageTab(Clone)/vAnchor/ScrollView/Grid/MainPageTabButton(Clone)[1]", "wait 1",
             "type PageCreateGuild/Create/Name Wolves", "click PageCreateGuild/Create/Confirm", "wait 2");
-        Run("click pageLobbyCtx.OnClickWorldFight", "wait 2");
+        // The hero page, seen first, makes the bottom hero bar that the crystal's page picks its team from.
+        Run("click pageLobbyCtx.OnClickHero", "wait 2", "click pageLobbyCtx.OnClickWorldFight", "wait 2");
         string show = f.Player.Show();
         Assert.Contains("label PageWorldFight/Fight/GuildName: Wolves", show);
 
@@ -80,6 +80,17 @@ public class WorldFightJobTests : IClassFixture<WorldFightJobFixture>
         Assert.Contains("label PageWorldFight/League/Grid/000/State: 1", show);
 
         Run("click PageWorldFight/MainPageTab(Clone)/vAnchor/ScrollView/Grid/MainPageTabButton(Clone)", "wait 1", "click PageWorldFight/Fight/Go", "wait 3");
-        Assert.Contains("pages shown: PageLobby, PageSummonerInformation, Page30DaySignIn, PageGuild, PageWorldFight, PageWorldFightField", f.Player.Show());
+        Assert.Contains("PageWorldFight, PageWorldFightField", f.Player.Show());
+
+        // The challengers' main crystal (4) is not reached while they hold their tower (3): its positions show 5, which the page
+        // sends no fight for; their tower is reached: its positions show 3, attack.
+        Run("click BattleMap/Map/4", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label " + Point + "Title: 联军大营", show);
+        Assert.Contains("label " + Point + "Holds/Grid/000/State: 5", show);
+        Run("click " + Point + "Close", "wait 1", "click BattleMap/Map/3", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label " + Point + "Title: 联军哨塔", show);
+        Assert.Contains("label " + Point + "Holds/Grid/000/State: 3", show);
     }
 }
