@@ -36,6 +36,10 @@ namespace GamePlayer
             { "Level1.0", () => Level("xiaoguaiId&1") },
             { "Level1.1", () => Level("xiaoguaiId&1", "xiaoguaiId&2") },
             { "Level1.2", () => Level("xiaoguaiId&1", "xiaoguaiId&2", "bossId&1") },
+            // The world fight's crystal (PageWorldFightPoint.GotoPve): the crystal's fight on its terrain; AI names the crystal's
+            // monster by the root "build_main" (type_guild crystalMonsterID<type>), and the fight is won when it falls.
+            { "gvg01_01", Terrain },
+            { "Gvg1.1", () => LevelOf("build_main", "build_main") },
         };
 
         /// <summary>Boots as Unity does: registers the loader, loads scene FanChenmi and runs a second of frames.</summary>
@@ -110,7 +114,9 @@ namespace GamePlayer
         // under it), the camera that follows the leading hero, LevelManager with its star conditions, InitPlayer (the heroes, at the
         // formation points of Axis), and the monsters, one a "<type_scene column>&<n>" (MonsterCreator reads the n-th id of that
         // column), waiting 15 units ahead.
-        static void Level(params string[] monsters)
+        static void Level(params string[] monsters) { LevelOf("monster", monsters); }
+
+        static void LevelOf(string monsterName, params string[] monsters)
         {
             List<GameObject> roots = new List<GameObject>();
             GameObject ui = Root("UI Root (2D)");
@@ -133,13 +139,13 @@ namespace GamePlayer
             Add<LevelManager>(level);
             StarCondision stars = Add<StarCondision>(level);
             stars.IsGameVictory = true;
-            stars.IsGameVictoryMonsterName = "monster";
+            stars.IsGameVictoryMonsterName = monsterName;
             stars.IsGameVictoryMonsterNumber = monsters.Length;
             stars.conditionTypeModels = new[]
             {
                 new ConditionTypeModel { IsLiveHero = true, IsLiveHeroNumber = 1, IsLiveHeroTaskPosition = TaskPositionModel.FirstPositon },
                 new ConditionTypeModel { IsLimitedPass = true, IsLimitedPassMaxTime = 90f, IsLimitedPassTaskPosition = TaskPositionModel.SecondPosition },
-                new ConditionTypeModel { IsKillNumberMonster = true, IsKillNumberMonsterName = "monster", IsKillNumberMonsterNumber = monsters.Length, IsKillNumberMonsterTaskPosition = TaskPositionModel.ThirdPositon },
+                new ConditionTypeModel { IsKillNumberMonster = true, IsKillNumberMonsterName = monsterName, IsKillNumberMonsterNumber = monsters.Length, IsKillNumberMonsterTaskPosition = TaskPositionModel.ThirdPositon },
             };
             // The win's show: the heroes line up at Position, where the monsters stood, before the settlement.
             GameObject show = Root("GameSuccessShow");
@@ -153,7 +159,7 @@ namespace GamePlayer
             roots.AddRange(new[] { ui, axis, save, level, camera, show });
             for (int i = 0; i < monsters.Length; i++)
             {
-                GameObject monster = Root("monster");
+                GameObject monster = Root(monsterName);
                 monster.tag = "Monster";
                 monster.transform.position = new Vector3(3f * i - 3f * (monsters.Length - 1) / 2f, 0f, 15f);
                 monster.transform.rotation = Quaternion.Euler(0f, 180f, 0f);

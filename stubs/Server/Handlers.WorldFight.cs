@@ -340,5 +340,64 @@ namespace GameServer
 			}
 			return Ok(Obj("alliancePoint", campPoints[1], "chanllengePoint", campPoints[2], "personalRank", Obj("rank", rank, "my", my), "guildRank", Obj("rank", grank, "my", gmy)));
 		}
+
+		// The castellan's camp: its guild and the guilds that joined its league.
+		List<string> CastellanCamp()
+		{
+			var list = new List<string>();
+			foreach (var g in guilds) if (castellan != null && CampOf(g["id"].ToString()) == 1) list.Add(g["id"].ToString());
+			return list;
+		}
+
+		// The diamonds (resource 2) of type_castellanprize row 1, the castellan's prize that its leader shares among its camp.
+		int PrizePool()
+		{
+			foreach (string part in T["castellanprize"].Get("1", "prize").Split(','))
+				if (part.Split('&')[0] == "2") return Int(part.Split('&')[1]);
+			return 0;
+		}
+
+		// 7320 -> WorldFightRewardList: the castellan camp's guilds with the crystal hp their members took, and each one's share
+		// ("-1" before the leader shares); state 1 the castellan's leader may share.
+		[Cmd("7320")]
+		object PrizeList(Request r)
+		{
+			var m = MemberRow(r.Player.Uid);
+			var list = new List<object>();
+			foreach (string gid in CastellanCamp())
+			{
+				int hurt = 0;
+				foreach (var row in RowsOf(gid)) if (worldFightHurt.ContainsKey(row["uid"].ToString())) hurt += worldFightHurt[row["uid"].ToString()];
+				var g = Guild(gid);
+				list.Add(Obj("gid", gid, "name", g["name"], "icon", g["icon"], "hurt", hurt, "rewards", prizeShares != null && prizeShares.ContainsKey(gid) ? prizeShares[gid] : -1));
+			}
+			bool leader = m != null && m["gid"].ToString() == castellan && Int(m["job"]) == 3;
+			return Ok(Obj("state", leader && prizeShares == null ? 1 : 2, "total", PrizePool(), "rewards", list));
+		}
+
+		// 7321 {gid: "gid:amount,..."} -> WorldFightRewardAssign: the castellan's leader shares the whole pool among its camp once;
+		// each guild's leader takes its share.
+		[Cmd("7321")]
+		object PrizeAssign(Request r)
+		{
+			var m = MemberRow(r.Player.Uid);
+			if (m == null || m["gid"].ToString() != castellan || Int(m["job"]) != 3 || prizeShares != null) return Info("cannot_assign");
+			var shares = new Dictionary<string, int>();
+			var camp = CastellanCamp();
+			int sum = 0;
+			foreach (string part in r.Str("gid").Split(','))
+			{
+				string[] f = part.Split(':');
+				if (f.Length != 2 || !camp.Contains(f[0]) || Int(f[1]) < 0) return Info("assign_error");
+				shares[f[0]] = Int(f[1]);
+				sum += Int(f[1]);
+			}
+			if (sum != PrizePool()) return Info("assign_error");
+			prizeShares = shares;
+			foreach (var e in shares)
+				foreach (var row in RowsOf(e.Key))
+					if (Int(row["job"]) == 3) GiveItem(store.PlayersByUid[row["uid"].ToString()], "2", e.Value, new Dictionary<string, object>());
+			return Ok(Obj("result", 1));
+		}
 	}
 }

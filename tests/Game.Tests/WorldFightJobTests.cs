@@ -44,6 +44,7 @@ public sealed class WorldFightJobFixture : IDisposable
 public class WorldFightJobTests : IClassFixture<WorldFightJobFixture>
 {
     const string Point = "PageWorldFightPoint/";
+    static string Nick { get { return DataSingleton<UserMgr>.instance.GetValue("nickname"); } }
     readonly WorldFightJobFixture f;
 
     public WorldFightJobTests(WorldFightJobFixture f) { this.f = f; }
@@ -55,6 +56,12 @@ public class WorldFightJobTests : IClassFixture<WorldFightJobFixture>
         Assert.DoesNotContain("error:", f.Log.ToString().Substring(from));
     }
 
+    // Picks the first three heroes of the bottom bar for the fight info's team.
+    void PickTeam()
+    {
+        for (int i = 0; i < 3; i++) Run("click pageBottomCtx.HeroCollection." + i + ".OnClick");
+    }
+
     [Fact]
     public void LeagueIsJoinedACrystalAttackedAndHeld()
     {
@@ -63,6 +70,9 @@ public class WorldFightJobTests : IClassFixture<WorldFightJobFixture>
         Run("click pageLobbyCtx.OnClickGuild", "wait 2",
             "click PageCreateGuild/MainPageTab(Clone)/vAnchor/ScrollView/Grid/MainPageTabButton(Clone)[1]", "wait 1",
             "type PageCreateGuild/Create/Name Wolves", "click PageCreateGuild/Create/Confirm", "wait 2");
+        // A third hero, from the lucky box's free draw (the crystal's page sends teams of three).
+        Run("click pageLobbyCtx.OnClickLucky", "wait 2", "click UI Root/Camera/MainPageMgr/PageLucky/Boxes/Grid/000/OnClickOpenDetail",
+            "click UI Root/Camera/MainPageMgr/PageLucky/Detail/OnClickOpenOne", "wait 5", "click pageGetHeroCtx.OnClickMask", "wait 2");
         // The hero page, seen first, makes the bottom hero bar that the crystal's page picks its team from.
         Run("click pageLobbyCtx.OnClickHero", "wait 2", "click pageLobbyCtx.OnClickWorldFight", "wait 2");
         string show = f.Player.Show();
@@ -83,14 +93,82 @@ public class WorldFightJobTests : IClassFixture<WorldFightJobFixture>
         Assert.Contains("PageWorldFight, PageWorldFightField", f.Player.Show());
 
         // The challengers' main crystal (4) is not reached while they hold their tower (3): its positions show 5, which the page
-        // sends no fight for; their tower is reached: its positions show 3, attack.
+        // sends no fight for (no 7326, no scene loaded) once a team is picked; their tower is reached: its positions show 3, attack.
         Run("click BattleMap/Map/4", "wait 2");
         show = f.Player.Show();
         Assert.Contains("label " + Point + "Title: 联军大营", show);
+        Assert.Contains("label " + Point + "Holds/Grid/000/State: 5", show);
+        Run("click " + Point + "Holds/Grid/000/Attack", "wait 2");
+        PickTeam();
+        Run("click " + Point + "FightInfo/Fight", "wait 3");
+        show = f.Player.Show();
+        Assert.StartsWith("scene MainGUI", show);
         Assert.Contains("label " + Point + "Holds/Grid/000/State: 5", show);
         Run("click " + Point + "Close", "wait 1", "click BattleMap/Map/3", "wait 2");
         show = f.Player.Show();
         Assert.Contains("label " + Point + "Title: 联军哨塔", show);
         Assert.Contains("label " + Point + "Holds/Grid/000/State: 3", show);
+
+        // The attack: a team of three from the bottom bar (7316, 7326), the crystal's fight in Gvg1.1 on auto, and the hp it
+        // took (7310): the tower falls to the castellan's camp.
+        Run("click " + Point + "Holds/Grid/000/Attack", "wait 2");
+        Assert.Contains("label " + Point + "FightInfo/Title: 进攻英雄", f.Player.Show());
+        PickTeam();
+        Run("click " + Point + "FightInfo/Fight", "wait 2");
+        show = BattleJobTests.WaitFor(f.Player, "page UI Root (2D)/Camera/UI_fight (UIFightContext)", 30);
+        for (int i = 0; i < 3 && show.Contains("IsAutoFight = False") && show.Contains("IsHalfAutoFight = False"); i++)
+        {
+            Run("click ClickAutoFightBtn");
+            show = f.Player.Show();
+        }
+        show = BattleJobTests.WaitFor(f.Player, "HurtNumber = 600", 120);
+        Run("click PageLordPVESettlement(Clone)/Back");
+        show = BattleJobTests.WaitFor(f.Player, "PageWorldFight, PageWorldFightField", 40);
+        // The lobby is loaded anew: the hero page makes its bottom bar again.
+        Run("click pageLobbyCtx.OnClickHero", "wait 2", "click pageLobbyCtx.OnClickWorldFight", "wait 2",
+            "click PageWorldFight/Fight/Go", "wait 3");
+
+        // Held: the fallen tower is the castellan's; a free position (1) takes a team (7313) and shows it as the player's (2).
+        Run("click BattleMap/Map/3", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label " + Point + "HoldTitle: 领主方占领", show);
+        Assert.Contains("label " + Point + "Holds/Grid/000/State: 1", show);
+        Run("click " + Point + "Holds/Grid/000/Hold", "wait 2");
+        Assert.Contains("label " + Point + "FightInfo/Title: 占据英雄", f.Player.Show());
+        PickTeam();
+        Run("click " + Point + "FightInfo/Fight", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label " + Point + "Holds/Grid/000/State: 2", show);
+        Assert.Contains("HoldTitle: 领主方占领", show);
+
+        // The log and the rank show it.
+        Run("click " + Point + "Close", "wait 2", "click PageWorldFightField/Log", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label PageWorldFightLog/Scroll/Table/000/Text: " + Nick + " 驻守 联军哨塔", show);
+        var logs = MonoSingleton<MainPageMgr>.instance.Context.pageWorldFightLogCtx.Logs;
+        Assert.Equal(3, logs.Count);
+        Assert.Equal(Nick + " 攻占 联军哨塔", logs.GetItem(1).LContent);
+        Assert.Equal(Nick + " 攻击 联军哨塔 -600", logs.GetItem(2).LContent);
+        Run("click pageWorldFightCtx.OnClickLookRank", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label PageWorldFightRank/Single/Scroll/Grid/000/Name: " + Nick, show);
+        Assert.Contains("label PageWorldFightRank/Single/My/Hurt: 输出水晶：600", show);
+        Assert.Contains("label PageWorldFightRank/Society/Scroll/Grid/000/Name: Wolves", show);
+
+        // The prize (type_castellanprize 1's diamonds) shared equally between the castellan's guild and its league (7320, 7321):
+        // each guild's leader takes its share.
+        int pool = 500;
+        var teams = MonoSingleton<MainPageMgr>.instance.Context.pageWorldFightCtx.assign.AssignTeams;
+        Run("click pageWorldFightCtx.OnClickLookAssign", "wait 2");
+        Assert.Contains("label PageWorldFight/Assign/Total: " + pool, f.Player.Show());
+        Assert.Equal(2, teams.Count);
+        Assert.Equal("Ravens", teams.GetItem(0).Name);
+        Assert.Equal("Wolves", teams.GetItem(1).Name);
+        Assert.Equal((pool / 2).ToString(), teams.GetItem(1).ResNum);
+        Run("click PageWorldFight/Assign/Confirm", "wait 2", "click pageWorldFightCtx.OnClickLookAssign", "wait 2");
+        Assert.Equal(3, teams.GetItem(0).State);
+        Assert.Equal((pool / 2).ToString(), teams.GetItem(0).ResNum);
+        var shares = (List<object>)((Dictionary<string, object>)f.As("7320"))["rewards"];
+        Assert.Equal((pool / 2).ToString(), ((Dictionary<string, object>)shares[0])["rewards"].ToString());
     }
 }
