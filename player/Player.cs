@@ -60,6 +60,9 @@ namespace GamePlayer
             { "level_pvp1", Terrain },
             { "Level_PVP", PvpLevel },
             { "boss2.1", () => { BossLevel(); UnityEngine.Object.FindObjectOfType<StarCondision>().IsGameFailureMaxTime = 60; } },
+            // The world fight's crystal (PageWorldFightPoint.GotoPve): the crystal's fight on its terrain; AI names the crystal's
+            // monster by the root "build_main" (type_guild crystalMonsterID<type>), and the fight is won when it falls.
+            { "Gvg1.1", () => Level("build_main:build_main") },
         };
 
         /// <summary>Boots as Unity does: registers the loader, loads scene FanChenmi and runs a second of frames.</summary>
