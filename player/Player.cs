@@ -26,6 +26,9 @@ namespace GamePlayer
 
         public Player(TextWriter output) { this.output = output; }
 
+        /// <summary>"host" or "client": scene MainGUI holds the guild PvP's GameCenter (isDevelop on), as a Unity scene would.</summary>
+        public static string GuildPvp;
+
         /// <summary>The root objects of each scene the code loads (Unity scenes hold them; here they are built in code).</summary>
         // Scene names are matched as Unity matches them, without regard to case.
         public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>(StringComparer.OrdinalIgnoreCase)
@@ -129,6 +132,14 @@ namespace GamePlayer
             foreach (LobbyAudioType t in Enum.GetValues(typeof(LobbyAudioType)))
                 lobbyAudio.audioList.Add(new LobbyAudioData { AudioType = t, CurrentAudio = Resources.Load<AudioClip>("Sound/Lobby" + t) });
             sounds.SetActive(true);
+            if (GuildPvp != null && GameCenter.instance == null)
+            {
+                GameObject center = Root("GameCenter");
+                GameCenter gc = center.AddComponent<GameCenter>();
+                gc.isDevelop = true;
+                gc.isClientGame = GuildPvp != "host";
+                center.SetActive(true);
+            }
             // The SDK's answers in the lobby (a purchase's pay result) reach the object of this name.
             Root("VellatroCallback").AddComponent<Vellatro.VellatroCallback>().gameObject.SetActive(true);
         }
@@ -446,6 +457,8 @@ namespace GamePlayer
             }
             foreach (NguiDataContext dc in Contexts())
                 if (RunCommand(dc, path)) return;
+            // A debug button of OnGUI (GUILayout), by its label.
+            if (GameCenter.instance != null) { GUILayout.Press(path); return; }
             Error("no object or context command " + path);
         }
 
@@ -642,7 +655,8 @@ namespace GamePlayer
 
     public static class Program
     {
-        // Player.exe [--account NAME] [--update]: the account the sign-in SDK stand-in answers with (default "player1"); --update: see Player.BundleUpdate.
+        // Player.exe [--account NAME] [--update] [--guild-pvp host|client]: the account the sign-in SDK stand-in answers with (default "player1");
+        // --update: see Player.BundleUpdate; --guild-pvp: the real-time guild PvP's GameCenter (debug buttons on) in scene MainGUI, as its host or as a client.
         public static int Main(string[] args)
         {
             string account = "player1";
@@ -650,7 +664,8 @@ namespace GamePlayer
             {
                 if (args[i] == "--account" && i + 1 < args.Length) account = args[++i];
                 else if (args[i] == "--update") Player.BundleUpdate = true;
-                else { Console.Error.WriteLine("usage: Player.exe [--account NAME] [--update]"); return 2; }
+                else if (args[i] == "--guild-pvp" && i + 1 < args.Length) Player.GuildPvp = args[++i];
+                else { Console.Error.WriteLine("usage: Player.exe [--account NAME] [--update] [--guild-pvp host|client]"); return 2; }
             }
             Player player = new Player(Console.Out);
             player.Start(account);

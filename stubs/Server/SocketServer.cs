@@ -1,4 +1,5 @@
-// Stand-in for the game server: the TCP socket of SocketRequestControl ([int32 len][payload]['\n'], ByteUtil format): bind, heartbeat, chat relay.
+// Stand-in for the game server: the TCP socket of SocketRequestControl ([int32 len][payload]['\n'], ByteUtil format): bind, heartbeat, chat relay,
+// the real-time guild PvP's relay (the host's moves 0x67 and updates 0x69 to the clients that loaded the fight, LoadSocket).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,13 +11,15 @@ namespace GameServer
 {
 	public class SocketServer
 	{
-		public const short BindSocket = 1, HeartBeat = 2, Chat = 101;
+		public const short BindSocket = 1, HeartBeat = 2, LoadSocket = 3, Chat = 101, GuildPvpAction = 0x67, GuildPvpUpdate = 0x69;
 
 		class Client
 		{
 			public TcpClient Tcp;
 			public NetworkStream Stream;
 			public string Uid;
+			// LoadSocket: 0 the guild PvP's host, 1 its client, -1 not in it.
+			public int PvpRole = -1;
 			public DateTime LastSeen = DateTime.Now;
 			public readonly object SendLock = new object();
 		}
@@ -121,6 +124,21 @@ namespace GameServer
 						n++;
 					}
 					Log.Write("socket: chat from " + c.Uid + " on channel " + Get(body, "channel") + " relayed to " + n);
+					break;
+				}
+				case LoadSocket:
+					if (c.Uid == null) break;
+					c.PvpRole = Get(body, "isHost") == "0" ? 0 : 1;
+					Log.Write("socket: uid " + c.Uid + " loaded the guild PvP as " + (c.PvpRole == 0 ? "host" : "client"));
+					break;
+				case GuildPvpAction:
+				case GuildPvpUpdate:
+				{
+					if (c.PvpRole != 0) break;
+					var message = new Dictionary<object, object> { { "cmd", (int)cmd }, { "data", body } };
+					int n = 0;
+					foreach (Client other in Bound()) if (other.PvpRole == 1) { Send(other, message); n++; }
+					Log.Write("socket: guild PvP cmd " + cmd + " relayed to " + n);
 					break;
 				}
 				default:

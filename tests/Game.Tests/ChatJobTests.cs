@@ -63,7 +63,7 @@ public sealed class ChatJobFixture : IDisposable
         return Raw("http://127.0.0.1:8080/va", new Dictionary<string, object> { { "cmd", cmd }, { "uid", u["uid"] }, { "token", u["token"] } });
     }
 
-    static void SocketSend(TcpClient c, short cmd, Dictionary<object, object> body)
+    public static void SocketSend(TcpClient c, short cmd, Dictionary<object, object> body)
     {
         ByteBuffer payload = ByteBuffer.Allocate(100);
         payload.WriteShort(cmd);

@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     public class MonoBehaviour : Behaviour
     {
-        Action m_FixedUpdate, m_Update, m_LateUpdate;
+        Action m_FixedUpdate, m_Update, m_LateUpdate, m_OnGUI;
         bool m_Bound;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return PlayerLoop.StartCoroutine(this, routine, null); }
@@ -56,15 +56,16 @@ namespace UnityEngine
             m_FixedUpdate = Reflect.Action(this, "FixedUpdate");
             m_Update = Reflect.Action(this, "Update");
             m_LateUpdate = Reflect.Action(this, "LateUpdate");
+            m_OnGUI = Reflect.Action(this, "OnGUI");
         }
         internal override bool HasPhase(int phase)
         {
             if (!m_Bound) Bind();
-            return (phase == PlayerLoop.FixedPhase ? m_FixedUpdate : phase == PlayerLoop.UpdatePhase ? m_Update : phase == PlayerLoop.LatePhase ? m_LateUpdate : null) != null;
+            return (phase == PlayerLoop.FixedPhase ? m_FixedUpdate : phase == PlayerLoop.UpdatePhase ? m_Update : phase == PlayerLoop.LatePhase ? m_LateUpdate : phase == PlayerLoop.GuiPhase ? m_OnGUI : null) != null;
         }
         internal override void RunPhase(int phase)
         {
-            Action a = phase == PlayerLoop.FixedPhase ? m_FixedUpdate : phase == PlayerLoop.UpdatePhase ? m_Update : phase == PlayerLoop.LatePhase ? m_LateUpdate : null;
+            Action a = phase == PlayerLoop.FixedPhase ? m_FixedUpdate : phase == PlayerLoop.UpdatePhase ? m_Update : phase == PlayerLoop.LatePhase ? m_LateUpdate : phase == PlayerLoop.GuiPhase ? m_OnGUI : null;
             if (a == null) return;
             try { a(); }
             catch (Exception e) { PlayerLoop.Report(e); }

@@ -27,7 +27,7 @@ namespace UnityEngine
 {
     public static class PlayerLoop
     {
-        internal const int FixedPhase = 0, UpdatePhase = 1, EnginePhase = 2, LatePhase = 3;
+        internal const int FixedPhase = 0, UpdatePhase = 1, EnginePhase = 2, LatePhase = 3, GuiPhase = 4;
         internal const int WaitFrame = 0, WaitSeconds = 1, WaitEndOfFrame = 2, WaitFixed = 3, WaitUntil = 4, WaitChild = 5;
 
         internal static readonly List<GameObject> s_Roots = new List<GameObject>();
@@ -98,6 +98,8 @@ namespace UnityEngine
                 Physics.StepTriggers();
                 StartPending();
                 Phase(LatePhase);
+                Phase(GuiPhase);
+                GUILayout.EndFrame();
                 s_EndOfFramePass = true;
                 ResumeCoroutines(WaitEndOfFrame);
                 s_EndOfFramePass = false;

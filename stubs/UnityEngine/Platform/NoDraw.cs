@@ -1,4 +1,5 @@
-// Stand-in for Unity's immediate-mode GUI, GUILayout and Gizmos: nothing is drawn and no control is ever pressed.
+// Stand-in for Unity's immediate-mode GUI, GUILayout and Gizmos: nothing is drawn; a GUILayout button answers true in the frame
+// after the player clicks its label (OnGUI runs each frame after LateUpdate).
 namespace UnityEngine
 {
     public static class GUI
@@ -10,7 +11,14 @@ namespace UnityEngine
 
     public static class GUILayout
     {
-        public static bool Button(string text) { return false; }
+        static string s_Pressed, s_Next;
+
+        public static bool Button(string text) { return text == s_Pressed; }
+
+        /// <summary>The player touches the button of this label: the next frame's OnGUI sees it pressed.</summary>
+        public static void Press(string text) { s_Next = text; }
+
+        internal static void EndFrame() { s_Pressed = s_Next; s_Next = null; }
     }
 
     public static class Gizmos
