@@ -2150,7 +2150,7 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 		}
 		else
 		{
-			num = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(ai.data.heroID, UserRolesKey.starlv.ToString(), flag));
+			num = int.Parse(MonoSingleton<GameControl>.instance.gameType == GameType.Guild_Pvp ? DataSingleton<GuildPvpMgr>.instance.GetHeroDataByEnum(UserRolesKey.starlv, ai) : DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(ai.data.heroID, UserRolesKey.starlv.ToString(), flag));
 			if (MonoSingleton<GameControl>.instance.gameType == GameType.Guild_Pvp)
 			{
 				text = DataSingleton<GuildPvpMgr>.instance.GetHeroDataByEnum(UserRolesKey.cid, ai);
