@@ -57,10 +57,12 @@ public sealed class ChatJobFixture : IDisposable
         return MiniJSON.Json.Deserialize(FileCompression.GZIPDecompressBytesToString(Tools.DecryptBytesToBytes(reply, "CHANGEME"))) as Dictionary<string, object>;
     }
 
-    // A request as player u sends it to the game server.
-    public static Dictionary<string, object> As(Dictionary<string, object> u, string cmd)
+    // A request as player u sends it to the game server, with its fields (name, value, ...).
+    public static Dictionary<string, object> As(Dictionary<string, object> u, string cmd, params object[] kv)
     {
-        return Raw("http://127.0.0.1:8080/va", new Dictionary<string, object> { { "cmd", cmd }, { "uid", u["uid"] }, { "token", u["token"] } });
+        var body = new Dictionary<string, object> { { "cmd", cmd }, { "uid", u["uid"] }, { "token", u["token"] } };
+        for (int i = 0; i + 1 < kv.Length; i += 2) body[(string)kv[i]] = kv[i + 1];
+        return Raw("http://127.0.0.1:8080/va", body);
     }
 
     public static void SocketSend(TcpClient c, short cmd, Dictionary<object, object> body)

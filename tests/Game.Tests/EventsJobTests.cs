@@ -32,9 +32,7 @@ public sealed class EventsJobFixture : IDisposable
     // The other account's request: the reply's data, which must not be a refusal.
     public Dictionary<string, object> As(string cmd, params object[] kv)
     {
-        var body = new Dictionary<string, object> { { "cmd", cmd }, { "uid", Other["uid"] }, { "token", Other["token"] } };
-        for (int i = 0; i + 1 < kv.Length; i += 2) body[(string)kv[i]] = kv[i + 1];
-        var reply = ChatJobFixture.Raw("http://127.0.0.1:8080/va", body);
+        var reply = ChatJobFixture.As(Other, cmd, kv);
         Assert.False(reply.ContainsKey("infocode"), cmd + ": " + MiniJSON.Json.Serialize(reply));
         return (Dictionary<string, object>)reply["data"];
     }

@@ -92,7 +92,7 @@ public class GuildFightJobTests : IClassFixture<GuildJobFixture>
     {
         // C leads another guild; its member's protoss (init_loot_protoss) is there to loot.
         var c = ChatJobFixture.Register();
-        Assert.False(GuildJobFixture.SendAs(c, "7201", "name", "Foxes").ContainsKey("infocode"));
+        Assert.False(ChatJobFixture.As(c, "7201", "name", "Foxes").ContainsKey("infocode"));
         Run("click pageLobbyCtx.OnClickGuild", "wait 2", "click " + Tab, "wait 1", "click PageGuild/PageGuildNHall/Protoss", "wait 2");
         string show = f.Player.Show();
         Assert.Contains("label PageGuildProtoss/Grid/000/Name: " + c["nickname"], show);
@@ -116,16 +116,16 @@ public class GuildFightJobTests : IClassFixture<GuildJobFixture>
         Run("click UI Root (2D)/PvpCamera/PageProtossSuccess(Clone)/Back");
         show = BattleJobTests.WaitFor(f.Player, "label PageGuildProtoss/LootProtoss: " + (int.Parse(f.Server.Constant("init_loot_protoss")) + looted), 30);
         Assert.Contains("label PageGuildProtoss/Raids: " + (int.Parse(f.Server.Constant("init_loot_count")) - 1), show);
-        var log = D(((List<object>)D(GuildJobFixture.SendAs(c, "7229")["data"])["list"])[0]);
+        var log = D(((List<object>)D(ChatJobFixture.As(c, "7229")["data"])["list"])[0]);
         Assert.Equal(DataSingleton<UserMgr>.instance.GetValue("uid"), log["rtype"].ToString());
-        Assert.Equal(int.Parse(f.Server.Constant("init_loot_protoss")) - looted, Convert.ToInt32(D(GuildJobFixture.SendAs(c, "7229")["data"])["lootProtoss"]));
+        Assert.Equal(int.Parse(f.Server.Constant("init_loot_protoss")) - looted, Convert.ToInt32(D(ChatJobFixture.As(c, "7229")["data"])["lootProtoss"]));
 
         // C avenges it and takes back 5% of the player's protoss; the player's log shows the defence lost, with its revenge button.
-        var revenge = GuildJobFixture.SendAs(c, "7232", "tuid", log["rtype"], "logId", log["id"]);
+        var revenge = ChatJobFixture.As(c, "7232", "tuid", log["rtype"], "logId", log["id"]);
         Assert.False(revenge.ContainsKey("infocode"));
-        Assert.False(GuildJobFixture.SendAs(c, "7227", "tuid", log["rtype"], "type", "1", "logId", log["id"]).ContainsKey("infocode"));
-        GuildJobFixture.SendAs(c, "7228", "tuid", log["rtype"], "type", "1", "result", "1");
-        Assert.Equal("protoss_log_not_exist", GuildJobFixture.SendAs(c, "7232", "tuid", log["rtype"], "logId", log["id"])["infocode"]);
+        Assert.False(ChatJobFixture.As(c, "7227", "tuid", log["rtype"], "type", "1", "logId", log["id"]).ContainsKey("infocode"));
+        ChatJobFixture.As(c, "7228", "tuid", log["rtype"], "type", "1", "result", "1");
+        Assert.Equal("protoss_log_not_exist", ChatJobFixture.As(c, "7232", "tuid", log["rtype"], "logId", log["id"])["infocode"]);
         Run("click PageGuildProtoss/Log", "wait 2");
         show = f.Player.Show();
         Assert.Contains("label pageGuildProtossFightRecord/Grid/000/Title: [bf3030]防守失败[-]", show);

@@ -40,15 +40,7 @@ public sealed class GuildJobFixture : IDisposable
         return reply["data"];
     }
 
-    public Dictionary<string, object> Send(string cmd, params object[] kv) { return SendAs(B, cmd, kv); }
-
-    // Player u's request to the game server.
-    public static Dictionary<string, object> SendAs(Dictionary<string, object> u, string cmd, params object[] kv)
-    {
-        var body = new Dictionary<string, object> { { "cmd", cmd }, { "uid", u["uid"] }, { "token", u["token"] } };
-        for (int i = 0; i + 1 < kv.Length; i += 2) body[(string)kv[i]] = kv[i + 1];
-        return ChatJobFixture.Raw("http://127.0.0.1:8080/va", body);
-    }
+    public Dictionary<string, object> Send(string cmd, params object[] kv) { return ChatJobFixture.As(B, cmd, kv); }
 }
 
 // The jobs build on each other (one guild, one login): they run in the order written.

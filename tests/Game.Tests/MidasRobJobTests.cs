@@ -32,9 +32,7 @@ public sealed class MidasRobJobFixture : IDisposable
     // A request the other player sends to the game server: its "data", or the reply itself when it is a refusal.
     public Dictionary<string, object> As(string cmd, params object[] kv)
     {
-        var body = new Dictionary<string, object> { { "cmd", cmd }, { "uid", Other["uid"] }, { "token", Other["token"] } };
-        for (int i = 0; i + 1 < kv.Length; i += 2) body[(string)kv[i]] = kv[i + 1];
-        var reply = ChatJobFixture.Raw("http://127.0.0.1:8080/va", body);
+        var reply = ChatJobFixture.As(Other, cmd, kv);
         return (Dictionary<string, object>)(reply.ContainsKey("data") ? reply["data"] : reply);
     }
 }

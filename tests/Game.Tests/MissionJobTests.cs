@@ -177,12 +177,7 @@ public class MissionJobTests : IClassFixture<MissionJobFixture>
     public void ServerRefusesWhatTheStagesRulesDoNotAllow()
     {
         var u = ChatJobFixture.Register();
-        Func<string, object[], Dictionary<string, object>> send = (cmd, kv) =>
-        {
-            var body = new Dictionary<string, object> { { "cmd", cmd }, { "uid", u["uid"] }, { "token", u["token"] } };
-            for (int i = 0; i < kv.Length; i += 2) body[(string)kv[i]] = kv[i + 1];
-            return ChatJobFixture.Raw("http://127.0.0.1:8080/va", body);
-        };
+        Func<string, object[], Dictionary<string, object>> send = (cmd, kv) => ChatJobFixture.As(u, cmd, kv);
         Func<Dictionary<string, object>, string> info = reply => reply.ContainsKey("infocode") ? reply["infocode"].ToString() : "ok";
         Assert.Equal("star_not_enough", info(send("2034", new object[] { "id", "10101", "count", 1 })));
         Assert.Equal("star_not_enough", info(send("2046", new object[] { "chapter", "101", "idx", 1 })));

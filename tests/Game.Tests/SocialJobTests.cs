@@ -32,9 +32,7 @@ public sealed class SocialJobFixture : IDisposable
     // A request the other account sends to the game server: its "data", or the reply itself when it is a refusal.
     public object As(string cmd, params string[] kv)
     {
-        var body = new Dictionary<string, object> { { "cmd", cmd }, { "uid", Other["uid"] }, { "token", Other["token"] } };
-        for (int i = 0; i + 1 < kv.Length; i += 2) body[kv[i]] = kv[i + 1];
-        var reply = ChatJobFixture.Raw("http://127.0.0.1:8080/va", body);
+        var reply = ChatJobFixture.As(Other, cmd, kv);
         return reply.ContainsKey("data") ? reply["data"] : reply;
     }
 }

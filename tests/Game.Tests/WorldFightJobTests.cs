@@ -32,9 +32,7 @@ public sealed class WorldFightJobFixture : IDisposable
     // B's request to the game server: the reply's data, which must not be refused.
     public object As(string cmd, params object[] kv)
     {
-        var body = new Dictionary<string, object> { { "cmd", cmd }, { "uid", B["uid"] }, { "token", B["token"] } };
-        for (int i = 0; i + 1 < kv.Length; i += 2) body[(string)kv[i]] = kv[i + 1];
-        var reply = ChatJobFixture.Raw("http://127.0.0.1:8080/va", body);
+        var reply = ChatJobFixture.As(B, cmd, kv);
         Assert.False(reply.ContainsKey("infocode"), cmd + ": " + MiniJSON.Json.Serialize(reply));
         return reply["data"];
     }
