@@ -89,7 +89,7 @@ namespace GameServer
 
 	public static class Program
 	{
-		// Server.exe [--http 8080] [--socket 8081] [--config DIR] [--cfg 1] [--min-client 0] [--servers N] [--init-level 1] [--init-ckpot IDS] [--init-step STEP] [--broadcast TEXT] [--update DIR]
+		// Server.exe [--http 8080] [--socket 8081] [--config DIR] [--cfg 1] [--min-client 0] [--servers N] [--init-level 1] [--init-ckpot IDS] [--init-step STEP] [--broadcast TEXT] [--update DIR] [--clock-rate 1]
 		public static int Main(string[] args)
 		{
 			var s = new Settings();
@@ -111,6 +111,7 @@ namespace GameServer
 					case "--init-ckpot": s.InitCkpot = v; break;
 					case "--update": s.UpdateDir = v; break;
 					case "--init-step": s.InitStep = v; break;
+					case "--clock-rate": Store.ClockRate = double.Parse(v, System.Globalization.CultureInfo.InvariantCulture); break;
 					default: Console.Error.WriteLine("unknown option " + args[i]); return 2;
 				}
 			}

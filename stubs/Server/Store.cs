@@ -79,7 +79,11 @@ namespace GameServer
 
 		public Store(Tables tables) { Tables = tables; }
 
-		public static long Now() { return (long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalMilliseconds; }
+		// The stand-in's clock (timed rules, the replies' systime): real time, or from the start ClockRate times as fast (--clock-rate N).
+		public static double ClockRate = 1;
+		static readonly long clockStart = RealNow();
+		static long RealNow() { return (long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalMilliseconds; }
+		public static long Now() { return clockStart + (long)((RealNow() - clockStart) * ClockRate); }
 
 		public string RandomDigits(int n)
 		{

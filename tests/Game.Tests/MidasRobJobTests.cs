@@ -57,7 +57,7 @@ public class MidasRobJobTests : IClassFixture<MidasRobJobFixture>
             Run("click summonerInforContext.OnClickBack", "wait 1");
     }
 
-    static int Held(string id)
+    internal static int Held(string id)
     {
         string field = DataSingleton<ResourcesMgr>.instance._GetValueByPropertyName(id, ResourcesKey.userField.ToString());
         return string.IsNullOrEmpty(field) ? DataSingleton<UserMgr>.instance.GetItemCtn(id) : int.Parse(DataSingleton<UserMgr>.instance.GetValue(field));
@@ -153,6 +153,14 @@ public class MidasRobJobTests : IClassFixture<MidasRobJobFixture>
         Assert.Equal(exceptions, UnityEngine.PlayerLoop.exceptionCount);
     }
 
+    // From the lobby: a third hero summoned in the gallery (a ship sails with three), then the rob page (2103).
+    internal static void ToRob(Player player)
+    {
+        foreach (string l in new[] { "click pageLobbyCtx.OnClickPicture", "wait 2", "click PagePicture/Heros/Have/000", "wait 3",
+            "click pageGetHeroCtx.OnClickMask", "wait 2", "click PagePicture/Back", "wait 1", "click pageLobbyCtx.OnClickRob", "wait 2" })
+            Assert.True(player.Execute(l), l);
+    }
+
     static string Ctx(string name) { return Pages + "PageRob/" + name; }
 
     [Fact]
@@ -169,8 +177,7 @@ public class MidasRobJobTests : IClassFixture<MidasRobJobFixture>
 
         // The player summons a third hero in the gallery too, and opens the rob page: the other's ship is at sea.
         Lobby();
-        Run("click pageLobbyCtx.OnClickPicture", "wait 2", "click PagePicture/Heros/Have/000", "wait 3",
-            "click pageGetHeroCtx.OnClickMask", "wait 2", "click PagePicture/Back", "wait 1", "click pageLobbyCtx.OnClickRob", "wait 2");
+        ToRob(f.Player);
         string show = f.Player.Show();
         Assert.Contains("pages shown: PageLobby, PageSummonerInformation, PageRob", show);
         Assert.Contains("label PageRob/RemainOutShipTimes: 剩余派遣次数：" + DataSingleton<ConstantMgr>.instance.GetValue("airship_out_count"), show);
@@ -246,5 +253,56 @@ public class MidasRobJobTests : IClassFixture<MidasRobJobFixture>
             Assert.True(f.As("7004", "result", "1").ContainsKey("relicKey"));
         }
         Assert.Equal("relic_dice_not_enough", f.As("7003")["infocode"]);
+    }
+}
+
+// J20's ship whose time is up, on a server whose clock runs 1200 times as fast (--clock-rate): its hour passes in three seconds.
+public sealed class AirshipTimeJobFixture : IDisposable
+{
+    public const int ClockRate = 1200;
+    public readonly ServerProcess Server = new ServerProcess("--init-level 20 --clock-rate " + ClockRate);
+    public readonly StringWriter Log = new StringWriter();
+    public readonly Player Player;
+
+    public AirshipTimeJobFixture() { Player = ServerProcess.ToLobby(Log); }
+
+    public void Dispose() { Server.Dispose(); }
+}
+
+[Collection("PlayerLoop")]
+public class AirshipTimeJobTests : IClassFixture<AirshipTimeJobFixture>
+{
+    readonly AirshipTimeJobFixture f;
+
+    public AirshipTimeJobTests(AirshipTimeJobFixture f) { this.f = f; }
+
+    void Run(params string[] lines) { foreach (string l in lines) Assert.True(f.Player.Execute(l), l); }
+
+    [Fact]
+    public void AirshipSentOutIsCollectedWhenItsTimeIsUp()
+    {
+        int exceptions = UnityEngine.PlayerLoop.exceptionCount;
+        Run("click page30SignInCtx.OnClickBack", "wait 1");
+        MidasRobJobTests.ToRob(f.Player);
+        Run("click pageRobCtx.MyShips.0.OnClickOutShip", "wait 1");
+        for (int i = 0; i < 3; i++) Run("click pageBottomCtx.HeroCollection." + i + ".OnClick", "wait 1");
+        Run("click pageRobCtx.outShipInfo.OnClickOutShip", "wait 2");
+        var ship = DataSingleton<UserRobMgr>.instance.myShipsData[0];
+        Assert.Equal(1, ship.state);
+
+        // The ship's hours pass on the server's clock; the rob page opened again (2103, its systime) shows it home.
+        System.Threading.Thread.Sleep(ship.hours * 3600 * 1000 / AirshipTimeJobFixture.ClockRate + 500);
+        Run("click summonerInforContext.OnClickBack", "wait 1", "click pageLobbyCtx.OnClickRob", "wait 2");
+        Assert.Contains("label PageRob/MyShips/000/State: 2", f.Player.Show());
+
+        // Collected with no diamonds (2109, immediatily 0): its type_airship load lands.
+        string[] load = DataSingleton<AirShipMgr>.instance._GetValueByPropertyName(ship.cid.ToString(), AirShipKey.reward.ToString()).Split('&');
+        int held = MidasRobJobTests.Held(load[0]), diam = MidasRobJobTests.Held("2");
+        Run("click pageRobCtx.MyShips.0.OnClickGetRes", "wait 2");
+        Assert.Equal(held + int.Parse(load[1]), MidasRobJobTests.Held(load[0]));
+        Assert.Equal(diam, MidasRobJobTests.Held("2"));
+        Assert.Null(DataSingleton<UserRobMgr>.instance.myShipsData[0]);
+        Assert.Contains("PageGetReward", f.Player.Show());
+        Assert.Equal(exceptions, UnityEngine.PlayerLoop.exceptionCount);
     }
 }
