@@ -89,7 +89,16 @@ namespace GameServer
 
 	public static class Program
 	{
-		// Server.exe [--http 8080] [--socket 8081] [--config DIR] [--cfg 1] [--min-client 0] [--servers N] [--init-level 1] [--init-ckpot IDS] [--init-step STEP] [--broadcast TEXT] [--update DIR]
+		// --clock DAY-HH:MM: the milliseconds from now to the next such local time (never back: records' times stay in order).
+		static long ClockAhead(string v)
+		{
+			string[] parts = v.Split('-');
+			DateTime now = DateTime.Now, at = now.Date.Add(TimeSpan.Parse(parts[1]));
+			while (at < now || !at.DayOfWeek.ToString().StartsWith(parts[0], StringComparison.OrdinalIgnoreCase)) at = at.AddDays(1);
+			return (long)(at - now).TotalMilliseconds;
+		}
+
+		// Server.exe [--http 8080] [--socket 8081] [--config DIR] [--cfg 1] [--min-client 0] [--servers N] [--init-level 1] [--init-ckpot IDS] [--init-step STEP] [--broadcast TEXT] [--update DIR] [--clock Wed-17:40]
 		public static int Main(string[] args)
 		{
 			var s = new Settings();
@@ -111,6 +120,7 @@ namespace GameServer
 					case "--init-ckpot": s.InitCkpot = v; break;
 					case "--update": s.UpdateDir = v; break;
 					case "--init-step": s.InitStep = v; break;
+					case "--clock": Store.ClockAhead = ClockAhead(v); break;
 					default: Console.Error.WriteLine("unknown option " + args[i]); return 2;
 				}
 			}
@@ -123,6 +133,7 @@ namespace GameServer
 			}
 			for (int i = 1; i <= servers; i++) s.Servers.Add(new ServerEntry { Id = i.ToString(), Name = "Local " + i });
 			GameServerHost.Start(s);
+			if (Store.ClockAhead > 0) Log.Write("clock " + DateTime.Now.AddMilliseconds(Store.ClockAhead).ToString("ddd HH:mm:ss"));
 			Thread.Sleep(Timeout.Infinite);
 			return 0;
 		}

@@ -79,7 +79,9 @@ namespace GameServer
 
 		public Store(Tables tables) { Tables = tables; }
 
-		public static long Now() { return (long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalMilliseconds; }
+		// The server's clock: the machine's, moved forward by the server's --clock (Program.cs) for the jobs of a weekday's hours.
+		public static long ClockAhead;
+		public static long Now() { return (long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalMilliseconds + ClockAhead; }
 
 		public string RandomDigits(int n)
 		{
