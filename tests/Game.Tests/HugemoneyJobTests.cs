@@ -74,6 +74,52 @@ public class HugemoneyJobTests : IClassFixture<HugemoneyJobFixture>
         Run("click pageLobbyCtx.OnClickGuild", "wait 2", "click PageGuild/MainPageTab(Clone)/vAnchor/ScrollView/Grid/MainPageTabButton(Clone)", "wait 1",
             "click PageGuild/PageGuildNHall/Hugemoney", "wait 2");
         string show = f.Player.Show();
-        Console.WriteLine(show);
+        Assert.Contains("label PageHugemony/PageHugemoneyHall/TopRightName: Bears", show);
+        Assert.Contains("label PageHugemony/PageHugemoneyHall/SendHero/Label: 申请上阵", show);
+
+        // The player's team: three heroes of the bottom bar, sent once (7239).
+        Run("click PageHugemony/PageHugemoneyHall/SendHero", "wait 1", "click PageBottom/Scroll/Grid/000", "click PageBottom/Scroll/Grid/001",
+            "click PageBottom/Scroll/Grid/002", "click PageHugemoneySendHero/Send", "wait 1");
+        Run("click PageAlert/center/oneBtn/btn_ok", "wait 2");
+        Assert.Contains("label PageHugemony/PageHugemoneyHall/SendHero/Label: 查看上阵", f.Player.Show());
+
+        // The leader's order (7237): the guild's teams in their places.
+        Run("click " + Tab + "[2]", "wait 1");
+        Assert.Contains("label PageHugemony/PageHugemoneySelectTeam/Grid/000/Name: " + DataSingleton<UserMgr>.instance.GetValue("nickname"), f.Player.Show());
+        Run("click PageHugemony/PageHugemoneySelectTeam/Send", "wait 0.5");
+        Assert.Contains("label CommonPageMgr Temp/TextTip/Label: 恭喜你， 提交战队战战队成功！", f.Player.Show());
+
+        // The forecast (7238): a guild for each place (the seeds' order), sent for forecast_gold gold; the page then offers no other.
+        int gold = int.Parse(DataSingleton<UserMgr>.instance.GetValue("gold"));
+        Run("click " + Tab + "[1]", "wait 1");
+        for (int i = 0; i < 4; i++)
+            Run("click PageHugemony/PageHugemoneyForecast/Grid/00" + i + "/Select", "wait 1", "click PageHugemoneySelect/Grid/00" + i + "/Pick", "wait 1");
+        Run("click PageHugemony/PageHugemoneyForecast/Send", "wait 1", "click PageAlert/center/oneBtn/btn_ok", "wait 2");
+        Assert.Equal(gold - int.Parse(f.Server.Constant("forecast_gold")), int.Parse(DataSingleton<UserMgr>.instance.GetValue("gold")));
+        Assert.Contains("IsNoSend = False", f.Player.Show());
+        int from = f.Log.ToString().Length;
+        f.Player.Execute("click PageHugemony/PageHugemoneyForecast/Send");
+        Assert.Contains("error: PageHugemony/PageHugemoneyForecast/Send is not touchable", f.Log.ToString().Substring(from));
+    }
+
+    [Fact]
+    public void ATeamAndAForecastAreTakenOnceAndOnlyFromTheBattlesGuilds()
+    {
+        // A fifth guild is none of the four: its team is refused; a team of the four's is taken once; a forecast takes each of the
+        // four guilds to a place of its own, once.
+        var outsider = OtherGuild("Moles");
+        Assert.Equal("guild_not_in_battle", ChatJobFixture.As(outsider, "7239", "rids", new List<object>(), "sword", 1)["infocode"]);
+        var rank = (List<object>)D(ChatJobFixture.As(outsider, "7236")["data"])["battleRank"];
+        var twice = new Dictionary<string, object>();
+        var places = new Dictionary<string, object>();
+        foreach (Dictionary<string, object> g in rank)
+        {
+            twice[g["gid"].ToString()] = "1";
+            places[g["gid"].ToString()] = g["rank"].ToString();
+        }
+        Assert.Equal("param_error", ChatJobFixture.As(outsider, "7238", "gids", twice)["infocode"]);
+        Assert.Equal(Convert.ToInt32(outsider["gold"]) - int.Parse(f.Server.Constant("forecast_gold")),
+            Convert.ToInt32(D(ChatJobFixture.As(outsider, "7238", "gids", places)["data"])["gold"]));
+        Assert.Equal("hugemoney_forecast_sent", ChatJobFixture.As(outsider, "7238", "gids", places)["infocode"]);
     }
 }
