@@ -4,7 +4,7 @@
 // (seeds 2 and 4, ftype 4), 19:03 group A (1 and 3, ftype 3), 19:07 the losers (ftype 2), 19:11 the winners (ftype 1) fight: the
 // teams of the two guilds in their order, one against one, the higher fight value winning; at 19:15 the places are taken, each
 // member of a guild has type_guildRankingReward's row of its place and each forecaster type_guildForecastReward's row of its
-// right guesses by mail. The last battle stands till the next one.
+// right guesses by mail. The last battle stands till the next one (none when the server started after its 19:00).
 using System;
 using System.Collections.Generic;
 
@@ -50,10 +50,11 @@ namespace GameServer
 					ranked.Add(Obj("id", g["id"], "gid", g["id"], "gname", g["name"], "gicon", g["icon"], "gprotoss", protoss, "gcontribution", g["contribution"], "rank", 0, "recTime", 0));
 				}
 				ranked.Sort((a, b) => a["gprotoss"].Equals(b["gprotoss"]) ? Int(a["gid"]) - Int(b["gid"]) : Convert.ToInt64(b["gprotoss"]).CompareTo(Convert.ToInt64(a["gprotoss"])));
-				hugemoneyRank = ranked.GetRange(0, Math.Min(4, ranked.Count));
+				// A battle first seen after its teams were due (the server started later) had no guilds.
+				hugemoneyRank = ranked.GetRange(0, now < start.AddMinutes(90) ? Math.Min(4, ranked.Count) : 0);
 				for (int i = 0; i < hugemoneyRank.Count; i++) hugemoneyRank[i]["rank"] = i + 1;
 			}
-			for (int f = 4; f >= 1; f--)
+			for (int f = 4; f >= 1 && hugemoneyRank.Count > 0; f--)
 				if (now >= start.AddMinutes(HugemoneyMinutes[f]) && !hugemoneyFights.ContainsKey(f.ToString())) HugemoneyFight(f);
 			if (now >= start.AddMinutes(105) && !hugemoneySettled) HugemoneySettle();
 		}

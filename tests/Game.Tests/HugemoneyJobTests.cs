@@ -4,10 +4,12 @@ using System.IO;
 using GamePlayer;
 using Xunit;
 
-// The server's clock stands at the next Wednesday 17:40, in the battle's preparing hours (the client reads the phase from it).
+// The server's clock starts at the next Wednesday 18:59:20, in the battle's last preparing seconds (the client reads the phase from
+// it): the teams are sent and the forecast made before 19:00, group B's result shows from 19:03.
 public sealed class HugemoneyJobFixture : IDisposable
 {
-    public readonly ServerProcess Server = new ServerProcess("--init-level 15 --clock Wed-17:40");
+    public readonly ServerProcess Server = new ServerProcess("--init-level 15 --clock Wed-18:59:20");
+    public readonly List<Dictionary<string, object>> Others = new List<Dictionary<string, object>>();
     public readonly StringWriter Log = new StringWriter();
     public readonly Player Player;
 
@@ -62,11 +64,14 @@ public class HugemoneyJobTests : IClassFixture<HugemoneyJobFixture>
     [Fact]
     public void HeroesAreSentOrderedAndTheBattleForecast()
     {
-        // The player leads Bears; three other players lead Foxes, Wolves and Hawks: with the same protoss they are seeded in that order.
+        // The player leads Bears; three other players lead Foxes, Wolves and Hawks: with the same protoss they are seeded in the order
+        // made (Foxes 1, Bears 2, Wolves 3, Hawks 4), so group B is Bears against Hawks, whose team is the weaker.
+        f.Others.Add(OtherGuild("Foxes"));
         Run("click pageLobbyCtx.OnClickGuild", "wait 2", "click PageCreateGuild/MainPageTab(Clone)/vAnchor/ScrollView/Grid/MainPageTabButton(Clone)[1]",
             "wait 1", "type PageCreateGuild/Create/Name Bears", "click PageCreateGuild/Create/Confirm", "wait 2");
-        var others = new List<Dictionary<string, object>> { OtherGuild("Foxes"), OtherGuild("Wolves"), OtherGuild("Hawks") };
-        SendTeam(others[1], 1);
+        f.Others.Add(OtherGuild("Wolves"));
+        f.Others.Add(OtherGuild("Hawks"));
+        SendTeam(f.Others[2], 1);
 
         // A third hero, summoned in the gallery, for a team of three.
         Run("click pageLobbyCtx.OnClickPicture", "wait 2", "click PagePicture/Heros/Have/000", "wait 3", "click pageGetHeroCtx.OnClickMask", "wait 2",
@@ -74,7 +79,7 @@ public class HugemoneyJobTests : IClassFixture<HugemoneyJobFixture>
         Run("click pageLobbyCtx.OnClickGuild", "wait 2", "click PageGuild/MainPageTab(Clone)/vAnchor/ScrollView/Grid/MainPageTabButton(Clone)", "wait 1",
             "click PageGuild/PageGuildNHall/Hugemoney", "wait 2");
         string show = f.Player.Show();
-        Assert.Contains("label PageHugemony/PageHugemoneyHall/TopRightName: Bears", show);
+        Assert.Contains("label PageHugemony/PageHugemoneyHall/TopLeftName: Bears", show);
         Assert.Contains("label PageHugemony/PageHugemoneyHall/SendHero/Label: 申请上阵", show);
 
         // The player's team: three heroes of the bottom bar, sent once (7239).
@@ -85,7 +90,8 @@ public class HugemoneyJobTests : IClassFixture<HugemoneyJobFixture>
 
         // The leader's order (7237): the guild's teams in their places.
         Run("click " + Tab + "[2]", "wait 1");
-        Assert.Contains("label PageHugemony/PageHugemoneySelectTeam/Grid/000/Name: " + DataSingleton<UserMgr>.instance.GetValue("nickname"), f.Player.Show());
+        string me = DataSingleton<UserMgr>.instance.GetValue("nickname");
+        Assert.Contains("label PageHugemony/PageHugemoneySelectTeam/Grid/000/Name: " + me, f.Player.Show());
         Run("click PageHugemony/PageHugemoneySelectTeam/Send", "wait 0.5");
         Assert.Contains("label CommonPageMgr Temp/TextTip/Label: 恭喜你， 提交战队战战队成功！", f.Player.Show());
 
@@ -121,5 +127,33 @@ public class HugemoneyJobTests : IClassFixture<HugemoneyJobFixture>
         Assert.Equal(Convert.ToInt32(outsider["gold"]) - int.Parse(f.Server.Constant("forecast_gold")),
             Convert.ToInt32(D(ChatJobFixture.As(outsider, "7238", "gids", places)["data"])["gold"]));
         Assert.Equal("hugemoney_forecast_sent", ChatJobFixture.As(outsider, "7238", "gids", places)["infocode"]);
+    }
+
+    [Fact]
+    public void GroupBIsFoughtFromTheTeamsAndItsWinShown()
+    {
+        // Real time to 19:03 on the server's clock: group B was fought at 19:00 and shows from 19:03.
+        long now = Convert.ToInt64(ChatJobFixture.As(f.Others[0], "7236")["systime"]);
+        DateTime at = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddMilliseconds(now).ToLocalTime();
+        System.Threading.Thread.Sleep(at.Date.AddHours(19).AddMinutes(3).AddSeconds(2) - at);
+
+        // The teams are no longer taken: the hall offers none (its own check), and the server refuses one.
+        Run("click PageGuild/PageGuildNHall/Hugemoney", "wait 2", "click " + Tab, "wait 1");
+        int from = f.Log.ToString().Length;
+        f.Player.Execute("click PageHugemony/PageHugemoneyHall/SendHero");
+        Assert.Contains("error: PageHugemony/PageHugemoneyHall/SendHero is not touchable", f.Log.ToString().Substring(from));
+        Assert.Equal("hugemoney_not_prepare_time", ChatJobFixture.As(f.Others[0], "7239", "rids", new List<object>(), "sword", 1)["infocode"]);
+
+        // Group B (the fourth row): Bears' team of 363 beat Hawks' of 1, so Bears won; its team fights (7240).
+        Run("click PageHugemony/PageHugemoneyHall/FightState", "wait 2");
+        var row = MonoSingleton<MainPageMgr>.instance.Context.hugemoneyFightStateContext.FightList.GetItem(3);
+        Assert.Equal("Bears|icon_win|Hawks|icon_lose", string.Join("|", row.LGuildName, row.LShow, row.RGuildName, row.RShow));
+        Run("click PageHugemoneyFightState/Grid/003/Info", "wait 2");
+        string show = f.Player.Show();
+        Assert.Contains("label PageHugemoneyTeamResult/Title: B组战斗结果", show);
+        Assert.Contains("label PageHugemoneyTeamResult/Lwin: 1胜", show);
+        Assert.Contains("label PageHugemoneyTeamResult/RGuildName: Hawks", show);
+        Assert.Contains("label PageHugemoneyTeamResult/Grid/000/LUserName: " + DataSingleton<UserMgr>.instance.GetValue("nickname"), show);
+        Assert.Contains("label PageHugemoneyTeamResult/Grid/000/RIcon: icon_lose", show);
     }
 }
