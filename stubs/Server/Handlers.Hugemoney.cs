@@ -38,17 +38,7 @@ namespace GameServer
 				hugemoneySettled = false;
 				var ranked = new List<Dictionary<string, object>>();
 				foreach (var g in guilds)
-				{
-					long protoss = 0;
-					foreach (var m in RowsOf(g["id"].ToString()))
-					{
-						Player o;
-						if (Int(m["job"]) == 0 || !store.PlayersByUid.TryGetValue(m["uid"].ToString(), out o)) continue;
-						ProtossRecord(o);
-						protoss += o.Num("baseProtoss") + o.Num("lootProtoss");
-					}
-					ranked.Add(Obj("id", g["id"], "gid", g["id"], "gname", g["name"], "gicon", g["icon"], "gprotoss", protoss, "gcontribution", g["contribution"], "rank", 0, "recTime", 0));
-				}
+					ranked.Add(Obj("id", g["id"], "gid", g["id"], "gname", g["name"], "gicon", g["icon"], "gprotoss", GuildProtoss(g), "gcontribution", g["contribution"], "rank", 0, "recTime", 0));
 				ranked.Sort((a, b) => a["gprotoss"].Equals(b["gprotoss"]) ? Int(a["gid"]) - Int(b["gid"]) : Convert.ToInt64(b["gprotoss"]).CompareTo(Convert.ToInt64(a["gprotoss"])));
 				// A battle first seen after its teams were due (the server started later) had no guilds.
 				hugemoneyRank = ranked.GetRange(0, now < start.AddMinutes(90) ? Math.Min(4, ranked.Count) : 0);
@@ -57,6 +47,20 @@ namespace GameServer
 			for (int f = 4; f >= 1 && hugemoneyRank.Count > 0; f--)
 				if (now >= start.AddMinutes(HugemoneyMinutes[f]) && !hugemoneyFights.ContainsKey(f.ToString())) HugemoneyFight(f);
 			if (now >= start.AddMinutes(105) && !hugemoneySettled) HugemoneySettle();
+		}
+
+		// A guild's protoss: its members' (the score the four are chosen by).
+		long GuildProtoss(Dictionary<string, object> g)
+		{
+			long protoss = 0;
+			foreach (var m in RowsOf(g["id"].ToString()))
+			{
+				Player o;
+				if (Int(m["job"]) == 0 || !store.PlayersByUid.TryGetValue(m["uid"].ToString(), out o)) continue;
+				ProtossRecord(o);
+				protoss += o.Num("baseProtoss") + o.Num("lootProtoss");
+			}
+			return protoss;
 		}
 
 		bool HugemoneyPreparing() { Hugemoney(); return LocalNow() > hugemoneyStart && LocalNow() < hugemoneyStart.AddMinutes(90); }
@@ -143,7 +147,7 @@ namespace GameServer
 			return me != null && hugemoneyRank.Exists(g => g["gid"].ToString() == me["gid"].ToString()) ? me["gid"].ToString() : null;
 		}
 
-		// 7236 {type} -> GetGuildHugemoneyData: the battle's guilds, p's forecast, p's guild's teams, the matches fought; type as asked
+		// 7236 {type} -> GetGuildHugemoneyData: the battle's guilds, all guilds by protoss (the score tab), p's forecast, p's guild's teams, the matches fought; type as asked
 		// (0 opens the page, 1-3 refresh it).
 		[Cmd("7236")]
 		object HugemoneyData(Request r)
@@ -153,7 +157,10 @@ namespace GameServer
 			string gid = BattleGuild(p);
 			List<object> forecast;
 			if (!hugemoneyForecasts.TryGetValue(p.Uid, out forecast)) forecast = new List<object>();
-			var data = Obj("battleRank", Copies(hugemoneyRank), "forecast", forecast, "events", Copies(hugemoneyEvents),
+			var protossRank = new List<object>();
+			foreach (var g in guilds)
+				protossRank.Add(Obj("id", g["id"], "rank", 0, "name", g["name"], "icon", g["icon"], "manifesto", g["manifesto"], "contribution", g["contribution"], "protoss", GuildProtoss(g)));
+			var data = Obj("battleRank", Copies(hugemoneyRank), "protossRank", protossRank, "forecast", forecast, "events", Copies(hugemoneyEvents),
 				"battleOrder", Copies(gid == null ? new List<Dictionary<string, object>>() : hugemoneyTeams.FindAll(t => t["gid"].ToString() == gid)));
 			if (r.Str("type").Length > 0) data["type"] = r.Str("type");
 			return Ok(data);
@@ -170,15 +177,20 @@ namespace GameServer
 			if (gid == null) return Info("guild_not_in_battle");
 			if (hugemoneyTeams.Exists(t => t["uid"].ToString() == p.Uid)) return Info("hugemoney_team_sent");
 			var ids = r.Body.ContainsKey("rids") ? r.Body["rids"] as List<object> : null;
-			var crops = new List<object>();
+			var roles = new List<Dictionary<string, object>>();
 			foreach (object id in ids ?? new List<object>())
 			{
 				var role = p.Roles.Find(x => x["id"].ToString() == Convert.ToString(id));
-				if (role == null || crops.Exists(c => ((Dictionary<string, object>)c)["id"].ToString() == role["id"].ToString())) return Info("param_error");
+				if (role == null || roles.Contains(role)) return Info("param_error");
+				roles.Add(role);
+			}
+			if (roles.Count != 3) return Info("param_error");
+			var crops = new List<object>();
+			foreach (var role in roles)
+			{
 				role["hugemoneyPos"] = crops.Count + 1;
 				crops.Add(new Dictionary<string, object>(role));
 			}
-			if (crops.Count != 3) return Info("param_error");
 			int sent = hugemoneyTeams.FindAll(t => t["gid"].ToString() == gid).Count;
 			var team = Obj("id", (nextHugemoneyTeam++).ToString(), "gid", gid, "idx", sent < 10 ? sent + 1 : 0, "uid", p.Uid, "sword", Int(r.Str("sword")),
 				"exp", p.Num("exp"), "head", p.Str("head"), "nickname", p.Str("nickname"), "recharge", p.Num("recharge"), "crops", MiniJSON.Json.Serialize(crops), "recTime", Store.Now());
@@ -216,10 +228,11 @@ namespace GameServer
 			if (hugemoneyForecasts.ContainsKey(p.Uid)) return Info("hugemoney_forecast_sent");
 			var gids = r.Body.ContainsKey("gids") ? r.Body["gids"] as Dictionary<string, object> : null;
 			var places = new HashSet<string>();
+			if (gids == null || gids.Count != hugemoneyRank.Count || gids.Count == 0) return Info("param_error");
 			foreach (var g in hugemoneyRank)
 			{
 				object place;
-				if (gids == null || !gids.TryGetValue(g["gid"].ToString(), out place) || Int(place) < 1 || Int(place) > hugemoneyRank.Count || !places.Add(place.ToString())) return Info("param_error");
+				if (!gids.TryGetValue(g["gid"].ToString(), out place) || Int(place) < 1 || Int(place) > hugemoneyRank.Count || !places.Add(place.ToString())) return Info("param_error");
 			}
 			int cost = T.ConstantInt("forecast_gold", 0);
 			if (p.Num("gold") < cost) return Info("gold_not_enough");
