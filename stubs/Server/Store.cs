@@ -79,11 +79,13 @@ namespace GameServer
 
 		public Store(Tables tables) { Tables = tables; }
 
-		// The stand-in's clock (timed rules, the replies' systime): real time, or from the start ClockRate times as fast (--clock-rate N).
+		// The stand-in's clock (timed rules, the replies' systime): real time, moved forward by --clock (Program.cs) for the jobs of
+		// a weekday's hours, and from the start ClockRate times as fast (--clock-rate N).
+		public static long ClockAhead;
 		public static double ClockRate = 1;
 		static readonly long clockStart = RealNow();
 		static long RealNow() { return (long)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalMilliseconds; }
-		public static long Now() { return clockStart + (long)((RealNow() - clockStart) * ClockRate); }
+		public static long Now() { return clockStart + ClockAhead + (long)((RealNow() - clockStart) * ClockRate); }
 
 		public string RandomDigits(int n)
 		{
