@@ -6,15 +6,9 @@ using Xunit;
 
 // J17 (activity dungeons) and J18 (monster hunt) from the lobby, as the player drives the pages. The activities open at level 16
 // (type_module PageStarTrek, which the lobby's entry checks), so new players start there.
-public sealed class ActivityJobFixture : IDisposable
+public sealed class ActivityJobFixture : LobbyFixture
 {
-    public readonly ServerProcess Server = new ServerProcess("--init-level 16");
-    public readonly StringWriter Log = new StringWriter();
-    public readonly Player Player;
-
-    public ActivityJobFixture() { Player = ServerProcess.ToLobby(Log); }
-
-    public void Dispose() { Server.Dispose(); }
+    public ActivityJobFixture() : base("--init-level 16") { }
 }
 
 [Collection("PlayerLoop")]

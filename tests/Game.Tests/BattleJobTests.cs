@@ -6,16 +6,9 @@ using GamePlayer;
 using Xunit;
 
 // J16, the battle, with the story stages' fight of J15: from the lobby's stage map, as the player drives the pages.
-public sealed class BattleJobFixture : IDisposable
+public sealed class BattleJobFixture : LobbyFixture
 {
-    public readonly ServerProcess Server = new ServerProcess();
-    public readonly StringWriter Log = new StringWriter();
-    public readonly Player Player;
-
-    // The fight's frames run back to back: the game's clock still counts them, the test waits less.
-    public BattleJobFixture() { Player = ServerProcess.ToLobby(Log); }
-
-    public void Dispose() { Server.Dispose(); }
+    public BattleJobFixture() { }
 }
 
 [Collection("PlayerLoop")]

@@ -5,15 +5,9 @@ using GamePlayer;
 using Xunit;
 
 // J9 (draw, hero reveal) and J39 (normal store) from the lobby, as the player drives the pages; one lobby for both.
-public sealed class DrawJobFixture : IDisposable
+public sealed class DrawJobFixture : LobbyFixture
 {
-    public readonly ServerProcess Server = new ServerProcess();
-    public readonly StringWriter Log = new StringWriter();
-    public readonly Player Player;
-
-    public DrawJobFixture() { Player = ServerProcess.ToLobby(Log); }
-
-    public void Dispose() { Server.Dispose(); }
+    public DrawJobFixture() { }
 }
 
 [Collection("PlayerLoop")]

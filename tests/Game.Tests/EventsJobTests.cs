@@ -6,28 +6,9 @@ using Xunit;
 
 // J43 (lobby mini-events) from the lobby, as the player drives the event pages; one lobby for the class. A second
 // account (Other) sends its requests over HTTP as its client would.
-public sealed class EventsJobFixture : IDisposable
+public sealed class EventsJobFixture : LobbyFixture
 {
-    public readonly ServerProcess Server = new ServerProcess();
-    public readonly StringWriter Log = new StringWriter();
-    public readonly Player Player;
-    public readonly Dictionary<string, object> Other;
-
-    public EventsJobFixture()
-    {
-        try
-        {
-            Other = ChatJobFixture.Register();
-            Player = ServerProcess.ToLobby(Log);
-        }
-        catch
-        {
-            Dispose();
-            throw;
-        }
-    }
-
-    public void Dispose() { Server.Dispose(); }
+    public EventsJobFixture() : base("", true) { }
 
     // The other account's request: the reply's data, which must not be a refusal.
     public Dictionary<string, object> As(string cmd, params object[] kv)

@@ -7,32 +7,13 @@ using Xunit;
 using Xunit.Abstractions;
 using Xunit.Sdk;
 
-// J26 guild core, J31 red bags and wish, J32 auction: the lobby player drives the guild pages; a second account (B) sends its
+// J26 guild core, J31 red bags and wish, J32 auction: the lobby player drives the guild pages; a second account (Other, B below) sends its
 // requests over HTTP as its client would. The guild pages open at level 15 (type_module), so new players start there.
-public sealed class GuildJobFixture : IDisposable
+public sealed class GuildJobFixture : LobbyFixture
 {
-    public readonly ServerProcess Server = new ServerProcess("--init-level 15");
-    public readonly StringWriter Log = new StringWriter();
-    public readonly Player Player;
-    public readonly Dictionary<string, object> B;
+    public GuildJobFixture() : base("--init-level 15", true) { }
 
-    public GuildJobFixture()
-    {
-        try
-        {
-            B = ChatJobFixture.Register();
-            Player = ServerProcess.ToLobby(Log);
-        }
-        catch
-        {
-            Dispose();
-            throw;
-        }
-    }
-
-    public void Dispose() { Server.Dispose(); }
-
-    // B's request to the game server: the reply's data (As, which must not be refused) or the reply (Send).
+    // The other account's request to the game server: the reply's data (As, which must not be refused) or the reply (Send).
     public object As(string cmd, params object[] kv)
     {
         var reply = Send(cmd, kv);
@@ -40,7 +21,7 @@ public sealed class GuildJobFixture : IDisposable
         return reply["data"];
     }
 
-    public Dictionary<string, object> Send(string cmd, params object[] kv) { return ChatJobFixture.As(B, cmd, kv); }
+    public Dictionary<string, object> Send(string cmd, params object[] kv) { return ChatJobFixture.As(Other, cmd, kv); }
 }
 
 // The jobs build on each other (one guild, one login): they run in the order written.
@@ -97,7 +78,7 @@ public class GuildJobTests : IClassFixture<GuildJobFixture>
         var found = D(((List<object>)f.As("7204", "param", "Wol"))[0]);
         Assert.True(D(f.As("7203", "gid", found["id"])).ContainsKey("memberInfo"));
         Run("click pageLobbyCtx.OnClickGuild", "wait 2", "click " + Tab + "[4]", "wait 1");
-        Assert.Contains("label PageGuild/PageNManageAplication/Scroll/Grid/000/Name: " + f.B["nickname"], f.Player.Show());
+        Assert.Contains("label PageGuild/PageNManageAplication/Scroll/Grid/000/Name: " + f.Other["nickname"], f.Player.Show());
         Run("click PageGuild/PageNManageAplication/Scroll/Grid/000/Allow", "wait 2");
         Assert.Equal("Wolves", D(D(f.As("7202"))["guildInfo"])["name"]);
 
@@ -113,7 +94,7 @@ public class GuildJobTests : IClassFixture<GuildJobFixture>
         Assert.Equal(gold + 100, User("gold"));
         Assert.Contains("label PageSummonerInformation/Top/Gold: " + (gold + 100), f.Player.Show());
         // Each member takes a chest once.
-        Assert.Equal(Convert.ToInt32(f.B["gold"]) + 200 - 100, Convert.ToInt32(D(D(f.As("7200", "stage", 1))["reward"])["gold"]));
+        Assert.Equal(Convert.ToInt32(f.Other["gold"]) + 200 - 100, Convert.ToInt32(D(D(f.As("7200", "stage", 1))["reward"])["gold"]));
         Assert.Equal("reward_received", f.Send("7200", "stage", 1)["infocode"]);
     }
 
@@ -127,7 +108,7 @@ public class GuildJobTests : IClassFixture<GuildJobFixture>
         Run("click " + Bags + "Send", "wait 2");
         Assert.Contains("label " + Bags + "Name: 红包已发出", f.Player.Show());
         var bag = D(((List<object>)D(f.As("7242"))["guildRedBags"])[0]);
-        int diam = Convert.ToInt32(D(f.As("7243", "id", bag["id"]))["diam"]), got = diam - Convert.ToInt32(f.B["diam"]);
+        int diam = Convert.ToInt32(D(f.As("7243", "id", bag["id"]))["diam"]), got = diam - Convert.ToInt32(f.Other["diam"]);
         Assert.InRange(got, 1, 58);
         Assert.Equal("red_bag_received", f.Send("7243", "id", bag["id"])["infocode"]);
         Run("click " + Tab + "[2]", "wait 2");
@@ -143,7 +124,7 @@ public class GuildJobTests : IClassFixture<GuildJobFixture>
         Run("click PageGuild/PageGuildWish/PutOut", "wait 1", "click PageSelectHeroStone/Scroll/Grid/000/Wish", "wait 1", "click PageAlert/center/oneBtn/btn_ok", "wait 2");
         Assert.Contains("list PageGuild/PageGuildWish/Scroll/Grid (WishLists): 2 items", f.Player.Show());
         Run("click PageGuild/PageGuildWish/Record", "wait 2");
-        Assert.Contains("label PageWishRecord/Scroll/Grid/000/Text: 您向[ffc720]" + f.B["nickname"] + "[-]捐赠1颗[cf36da]hero01魂石[-]", f.Player.Show());
+        Assert.Contains("label PageWishRecord/Scroll/Grid/000/Text: 您向[ffc720]" + f.Other["nickname"] + "[-]捐赠1颗[cf36da]hero01魂石[-]", f.Player.Show());
     }
 
     [Fact]
@@ -179,7 +160,7 @@ public class GuildJobTests : IClassFixture<GuildJobFixture>
         Assert.Equal("Hunt together", D(D(f.As("7202"))["guildInfo"])["manifesto"]);
 
         // B (the second row, after the leader) is made vice, member again, then sent away; he must wait guild_into_interval to join again.
-        Func<object> bJob = () => D(((List<object>)D(f.As("7202"))["memberList"]).Find(m => D(m)["uid"].ToString() == f.B["uid"].ToString()))["job"];
+        Func<object> bJob = () => D(((List<object>)D(f.As("7202"))["memberList"]).Find(m => D(m)["uid"].ToString() == f.Other["uid"].ToString()))["job"];
         Run("click " + Tab + "[1]", "wait 1", "click " + Member + "Promote", "wait 1", Ok, "wait 2", Ok, "wait 1");
         Assert.Equal(2, Convert.ToInt32(bJob()));
         Run("click " + Member + "Relieve", "wait 1", Ok, "wait 2", Ok, "wait 1");
@@ -191,7 +172,7 @@ public class GuildJobTests : IClassFixture<GuildJobFixture>
         Run("click " + Tab, "wait 1", "click PageGuild/PageGuildNHall/Log", "wait 2");
         string show = f.Player.Show();
         Assert.Contains("label PageGuildLog/Scroll/Grid/000/Title: 离开战队", show);
-        Assert.Contains("label PageGuildLog/Scroll/Grid/000/Text: " + f.B["nickname"], show);
+        Assert.Contains("label PageGuildLog/Scroll/Grid/000/Text: " + f.Other["nickname"], show);
 
         // The leader dissolves it: the guild is gone and the lobby's guild button opens the create page again.
         Run("click PageGuild/PageGuildNHall/Leave", "wait 1", Ok, "wait 3");

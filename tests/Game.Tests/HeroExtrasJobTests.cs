@@ -6,15 +6,9 @@ using Xunit;
 
 // J12 talents, J10 skins, J11 fetters and the gallery, the rest of J9 (hero stones, the 30-day hero), as the player drives
 // the pages. The talent page opens at level 10 (type_module), so new players start at level 15.
-public sealed class HeroExtrasJobFixture : IDisposable
+public sealed class HeroExtrasJobFixture : LobbyFixture
 {
-    public readonly ServerProcess Server = new ServerProcess("--init-level 15");
-    public readonly StringWriter Log = new StringWriter();
-    public readonly Player Player;
-
-    public HeroExtrasJobFixture() { Player = ServerProcess.ToLobby(Log); }
-
-    public void Dispose() { Server.Dispose(); }
+    public HeroExtrasJobFixture() : base("--init-level 15") { }
 }
 
 [Collection("PlayerLoop")]

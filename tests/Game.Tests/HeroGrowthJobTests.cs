@@ -4,15 +4,9 @@ using GamePlayer;
 using Xunit;
 
 // J6 (a hero's quality, star and skills, one-key equip) and J7 (wash and reset) from the lobby, as the player drives the pages.
-public sealed class HeroGrowthJobFixture : IDisposable
+public sealed class HeroGrowthJobFixture : LobbyFixture
 {
-    public readonly ServerProcess Server = new ServerProcess();
-    public readonly StringWriter Log = new StringWriter();
-    public readonly Player Player;
-
-    public HeroGrowthJobFixture() { Player = ServerProcess.ToLobby(Log); }
-
-    public void Dispose() { Server.Dispose(); }
+    public HeroGrowthJobFixture() { }
 }
 
 [Collection("PlayerLoop")]

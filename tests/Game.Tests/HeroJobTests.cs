@@ -4,15 +4,9 @@ using GamePlayer;
 using Xunit;
 
 // J6 (hero level-up with an exp potion) and J13 (selling a bag item) from the lobby, as the player drives the pages.
-public sealed class HeroJobFixture : IDisposable
+public sealed class HeroJobFixture : LobbyFixture
 {
-    public readonly ServerProcess Server = new ServerProcess();
-    public readonly StringWriter Log = new StringWriter();
-    public readonly Player Player;
-
-    public HeroJobFixture() { Player = ServerProcess.ToLobby(Log); }
-
-    public void Dispose() { Server.Dispose(); }
+    public HeroJobFixture() { }
 }
 
 [Collection("PlayerLoop")]

@@ -6,24 +6,11 @@ using Xunit;
 
 // The server's clock starts at the next Wednesday 18:55, in the battle's last preparing minutes (the client reads the phase from
 // it), and runs ten times as fast: the teams are sent and the forecast made before 19:00, group B's result shows from 19:03.
-public sealed class HugemoneyJobFixture : IDisposable
+public sealed class HugemoneyJobFixture : LobbyFixture
 {
-    public readonly ServerProcess Server = new ServerProcess("--init-level 15 --clock Wed-18:55 --clock-rate 10");
     public readonly List<Dictionary<string, object>> Others = new List<Dictionary<string, object>>();
-    public readonly StringWriter Log = new StringWriter();
-    public readonly Player Player;
 
-    public HugemoneyJobFixture()
-    {
-        try { Player = ServerProcess.ToLobby(Log); }
-        catch
-        {
-            Dispose();
-            throw;
-        }
-    }
-
-    public void Dispose() { Server.Dispose(); }
+    public HugemoneyJobFixture() : base("--init-level 15 --clock Wed-18:55 --clock-rate 10") { }
 }
 
 // J29 guild battle: the player's guild and three guilds of other players (sent over HTTP as their clients would) meet.

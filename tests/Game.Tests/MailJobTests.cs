@@ -4,15 +4,9 @@ using GamePlayer;
 using Xunit;
 
 // J38 (mail) and J37 (daily tasks) from the lobby, as the player drives the pages; one lobby for both.
-public sealed class MailJobFixture : IDisposable
+public sealed class MailJobFixture : LobbyFixture
 {
-    public readonly ServerProcess Server = new ServerProcess();
-    public readonly StringWriter Log = new StringWriter();
-    public readonly Player Player;
-
-    public MailJobFixture() { Player = ServerProcess.ToLobby(Log); }
-
-    public void Dispose() { Server.Dispose(); }
+    public MailJobFixture() { }
 }
 
 [Collection("PlayerLoop")]

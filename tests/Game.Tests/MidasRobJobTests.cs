@@ -5,29 +5,10 @@ using GamePlayer;
 using Xunit;
 
 // J19 (the dice board) and J20 (the airship rob) from the lobby, as the player drives the pages; both open at levels 18 and 20.
-public sealed class MidasRobJobFixture : IDisposable
+public sealed class MidasRobJobFixture : LobbyFixture
 {
-    public readonly ServerProcess Server = new ServerProcess("--init-level 20");
-    public readonly StringWriter Log = new StringWriter();
-    public readonly Player Player;
     // A second player of the server, sending its requests as its client would: its ship is the one robbed.
-    public readonly Dictionary<string, object> Other;
-
-    public MidasRobJobFixture()
-    {
-        try
-        {
-            Other = ChatJobFixture.Register();
-            Player = ServerProcess.ToLobby(Log);
-        }
-        catch
-        {
-            Dispose();
-            throw;
-        }
-    }
-
-    public void Dispose() { Server.Dispose(); }
+    public MidasRobJobFixture() : base("--init-level 20", true) { }
 
     // A request the other player sends to the game server: its "data", or the reply itself when it is a refusal.
     public Dictionary<string, object> As(string cmd, params object[] kv)
@@ -257,16 +238,10 @@ public class MidasRobJobTests : IClassFixture<MidasRobJobFixture>
 }
 
 // J20's ship whose time is up, on a server whose clock runs 1200 times as fast (--clock-rate): its hour passes in three seconds.
-public sealed class AirshipTimeJobFixture : IDisposable
+public sealed class AirshipTimeJobFixture : LobbyFixture
 {
     public const int ClockRate = 1200;
-    public readonly ServerProcess Server = new ServerProcess("--init-level 20 --clock-rate " + ClockRate);
-    public readonly StringWriter Log = new StringWriter();
-    public readonly Player Player;
-
-    public AirshipTimeJobFixture() { Player = ServerProcess.ToLobby(Log); }
-
-    public void Dispose() { Server.Dispose(); }
+    public AirshipTimeJobFixture() : base("--init-level 20 --clock-rate " + ClockRate) { }
 }
 
 [Collection("PlayerLoop")]

@@ -7,15 +7,10 @@ using Xunit;
 
 // J15, the stage map: its stars, chapter chests, first-pass rewards, sweeps, elite resets and the level check, as the player drives
 // the pages. The player starts at level 12 (elite stages open), and stage 1-1 is won with three stars through the fight first.
-public sealed class MissionJobFixture : IDisposable
+public sealed class MissionJobFixture : LobbyFixture
 {
-    public readonly ServerProcess Server = new ServerProcess("--init-level 12");
-    public readonly StringWriter Log = new StringWriter();
-    public readonly GamePlayer.Player Player;
-
-    public MissionJobFixture()
+    public MissionJobFixture() : base("--init-level 12")
     {
-        Player = ServerProcess.ToLobby(Log);
         Run("click page30SignInCtx.OnClickBack", "wait 1", "click pageLobbyCtx.OnClickMission", "wait 3");
         Fight("1_1");
         Run("click ComeInSettlementExp", "wait 3", "click BackMainGUI");
@@ -41,7 +36,6 @@ public sealed class MissionJobFixture : IDisposable
         return WaitFor("SettlementBigStar1 = star", 90);
     }
 
-    public void Dispose() { Server.Dispose(); }
 }
 
 [Collection("PlayerLoop")]

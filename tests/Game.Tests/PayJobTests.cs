@@ -5,15 +5,9 @@ using GamePlayer;
 using Xunit;
 
 // J41 (diamond shop and VIP) from the lobby, as the player drives the pages; one lobby for all.
-public sealed class PayJobFixture : IDisposable
+public sealed class PayJobFixture : LobbyFixture
 {
-    public readonly ServerProcess Server = new ServerProcess();
-    public readonly StringWriter Log = new StringWriter();
-    public readonly Player Player;
-
-    public PayJobFixture() { Player = ServerProcess.ToLobby(Log); }
-
-    public void Dispose() { Server.Dispose(); }
+    public PayJobFixture() { }
 }
 
 [Collection("PlayerLoop")]
@@ -120,15 +114,9 @@ public class PayJobTests : IClassFixture<PayJobFixture>
 
 // J41's VIP package bought at the level a paid pack gives, with a login of its own: the paid pack changes the VIP level and
 // the first-buy state that PayJobTests reads at VIP 0.
-public sealed class PaidVipJobFixture : IDisposable
+public sealed class PaidVipJobFixture : LobbyFixture
 {
-    public readonly ServerProcess Server = new ServerProcess();
-    public readonly StringWriter Log = new StringWriter();
-    public readonly Player Player;
-
-    public PaidVipJobFixture() { Player = ServerProcess.ToLobby(Log); }
-
-    public void Dispose() { Server.Dispose(); }
+    public PaidVipJobFixture() { }
 }
 
 [Collection("PlayerLoop")]
@@ -182,15 +170,9 @@ public class PaidVipJobTests : IClassFixture<PaidVipJobFixture>
 
 // J42 (pay-activity pages) from the lobby: the container with a tab per activity; the sign-in and level gifts pay once;
 // the VIP packages wait for the VIP level, the fight-value rewards for the fight value.
-public sealed class PayActivityJobFixture : IDisposable
+public sealed class PayActivityJobFixture : LobbyFixture
 {
-    public readonly ServerProcess Server = new ServerProcess();
-    public readonly StringWriter Log = new StringWriter();
-    public readonly Player Player;
-
-    public PayActivityJobFixture() { Player = ServerProcess.ToLobby(Log); }
-
-    public void Dispose() { Server.Dispose(); }
+    public PayActivityJobFixture() { }
 }
 
 [Collection("PlayerLoop")]

@@ -5,15 +5,9 @@ using Xunit;
 
 // J21 (arena) and J22 (God PvP) from the lobby, as the player drives the pages, against the robots the server seeds its ladder
 // with; level 22 opens both.
-public sealed class PvpJobFixture : IDisposable
+public sealed class PvpJobFixture : LobbyFixture
 {
-    public readonly ServerProcess Server = new ServerProcess("--init-level 22");
-    public readonly StringWriter Log = new StringWriter();
-    public readonly Player Player;
-
-    public PvpJobFixture() { Player = ServerProcess.ToLobby(Log); }
-
-    public void Dispose() { Server.Dispose(); }
+    public PvpJobFixture() : base("--init-level 22") { }
 }
 
 [Collection("PlayerLoop")]

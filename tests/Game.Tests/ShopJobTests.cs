@@ -6,15 +6,9 @@ using Xunit;
 
 // J39 (the hunter, PvP and normal stores' refresh) and J40 (stamina, gold, profile, settings, audio) from the lobby,
 // as the player drives the pages; one lobby for all.
-public sealed class ShopJobFixture : IDisposable
+public sealed class ShopJobFixture : LobbyFixture
 {
-    public readonly ServerProcess Server = new ServerProcess();
-    public readonly StringWriter Log = new StringWriter();
-    public Player Player;
-
-    public ShopJobFixture() { Player = ServerProcess.ToLobby(Log); }
-
-    public void Dispose() { Server.Dispose(); }
+    public ShopJobFixture() { }
 }
 
 [Collection("PlayerLoop")]

@@ -6,28 +6,9 @@ using Xunit;
 
 // J34 friends and invite codes, J36 rankings, J37 bounty tasks, achievements and titles: a lobby player drives the pages; a
 // second account (Other) lives on the server and sends its requests as its client would.
-public sealed class SocialJobFixture : IDisposable
+public sealed class SocialJobFixture : LobbyFixture
 {
-    public readonly ServerProcess Server = new ServerProcess();
-    public readonly StringWriter Log = new StringWriter();
-    public readonly Player Player;
-    public readonly Dictionary<string, object> Other;
-
-    public SocialJobFixture()
-    {
-        try
-        {
-            Other = ChatJobFixture.Register();
-            Player = ServerProcess.ToLobby(Log);
-        }
-        catch
-        {
-            Dispose();
-            throw;
-        }
-    }
-
-    public void Dispose() { Server.Dispose(); }
+    public SocialJobFixture() : base("", true) { }
 
     // A request the other account sends to the game server: its "data", or the reply itself when it is a refusal.
     public object As(string cmd, params string[] kv)

@@ -14,6 +14,33 @@ using Xunit;
 // PlayerLoop collection touch it too (LibraryTests sends requests): test classes run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
+// A test class's server and its one login: the player in the lobby, with its log; with other, a second account of that server
+// first (Other), which sends its requests over HTTP as its client would (ChatJobFixture.As).
+public abstract class LobbyFixture : IDisposable
+{
+    public readonly ServerProcess Server;
+    public readonly StringWriter Log = new StringWriter();
+    public Player Player;
+    public readonly System.Collections.Generic.Dictionary<string, object> Other;
+
+    protected LobbyFixture(string options = "", bool other = false)
+    {
+        Server = new ServerProcess(options);
+        try
+        {
+            if (other) Other = ChatJobFixture.Register();
+            Player = ServerProcess.ToLobby(Log);
+        }
+        catch
+        {
+            Dispose();
+            throw;
+        }
+    }
+
+    public void Dispose() { Server.Dispose(); }
+}
+
 // The server stand-in on port 8080 (the client's login URL fixes it), with the repository root as the current directory.
 public sealed class ServerProcess : IDisposable
 {

@@ -6,15 +6,9 @@ using Xunit;
 
 // J24 (climb tower), J23 (light battle) and J25 (world boss) from the lobby, as the player drives the pages; the player has won
 // the story up to 2-1, which opens the tower and the light battle (type_module 41 and 43).
-public sealed class TowerJobFixture : IDisposable
+public sealed class TowerJobFixture : LobbyFixture
 {
-    public readonly ServerProcess Server = new ServerProcess("--init-ckpot 10100,10101,10102,10201");
-    public readonly StringWriter Log = new StringWriter();
-    public readonly Player Player;
-
-    public TowerJobFixture() { Player = ServerProcess.ToLobby(Log); }
-
-    public void Dispose() { Server.Dispose(); }
+    public TowerJobFixture() : base("--init-ckpot 10100,10101,10102,10201") { }
 }
 
 [Collection("PlayerLoop")]

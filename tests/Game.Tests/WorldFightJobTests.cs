@@ -5,34 +5,15 @@ using GamePlayer;
 using Xunit;
 
 // J30 world fight: the lobby player's guild (made through the guild pages, which open at level 15) holds the castle; a second
-// account (B) has a guild that the player invites into its league and that takes the invitation over HTTP, as its client would.
-public sealed class WorldFightJobFixture : IDisposable
+// account (Other, B below) has a guild that the player invites into its league and that takes the invitation over HTTP, as its client would.
+public sealed class WorldFightJobFixture : LobbyFixture
 {
-    public readonly ServerProcess Server = new ServerProcess("--init-level 15");
-    public readonly StringWriter Log = new StringWriter();
-    public readonly Player Player;
-    public readonly Dictionary<string, object> B;
+    public WorldFightJobFixture() : base("--init-level 15", true) { }
 
-    public WorldFightJobFixture()
-    {
-        try
-        {
-            B = ChatJobFixture.Register();
-            Player = ServerProcess.ToLobby(Log);
-        }
-        catch
-        {
-            Dispose();
-            throw;
-        }
-    }
-
-    public void Dispose() { Server.Dispose(); }
-
-    // B's request to the game server: the reply's data, which must not be refused.
+    // The other account's request to the game server: the reply's data, which must not be refused.
     public object As(string cmd, params object[] kv)
     {
-        var reply = ChatJobFixture.As(B, cmd, kv);
+        var reply = ChatJobFixture.As(Other, cmd, kv);
         Assert.False(reply.ContainsKey("infocode"), cmd + ": " + MiniJSON.Json.Serialize(reply));
         return reply["data"];
     }
