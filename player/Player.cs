@@ -439,6 +439,7 @@ namespace GamePlayer
 
         void Click(string path)
         {
+            if (path.Length > 1 && path[0] == '"' && path[path.Length - 1] == '"') path = path.Substring(1, path.Length - 2);
             if (path.Length == 0) { Error("click needs an object path or a command path"); return; }
             GameObject go = Find(path);
             if (go != null)
