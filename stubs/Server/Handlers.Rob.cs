@@ -119,6 +119,9 @@ namespace GameServer
 			}
 			long now = Store.Now();
 			int res = Int(T["airship"].Get(cid, "reward").Split('&')[1]);
+			// The client's double hours (PageRob.IsDouble: 9, 14 and 19 o'clock of the server's time) carry twice the load.
+			int hour = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddMilliseconds(now).ToLocalTime().Hour;
+			if (hour == 9 || hour == 14 || hour == 19) res *= 2;
 			s.Slots[pos] = Obj("id", nextShip++, "cid", Int(cid), "uid", p.Uid, "state", 1, "currentRes", res, "totalRes", res, "startTime", now,
 				"disappearTime", now + Int(T["airship"].Get(cid, "hour")) * 3600000L, "isLooting", 0, "heros", string.Join(",", cids), "roles", r.Str("heros"),
 				"needView", 0, "head", p.Str("head"), "lv", LevelOf(p.Num("exp"), "userExp"), "position", pos, "lootRecords", new List<object>(),

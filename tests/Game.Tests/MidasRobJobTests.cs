@@ -8,7 +8,7 @@ using Xunit;
 public sealed class MidasRobJobFixture : LobbyFixture
 {
     // A second player of the server, sending its requests as its client would: its ship is the one robbed.
-    public MidasRobJobFixture() : base("--init-level 20", true) { }
+    public MidasRobJobFixture() : base("--init-level 20 --clock Mon-09:05", true) { }
 
     // A request the other player sends to the game server: its "data", or the reply itself when it is a refusal.
     public Dictionary<string, object> As(string cmd, params object[] kv)
@@ -174,6 +174,9 @@ public class MidasRobJobTests : IClassFixture<MidasRobJobFixture>
         string cid = MonoSingleton<MainPageMgr>.instance.Context.pageRobCtx.outShipInfo.cid.ToString();
         Assert.Equal(DataSingleton<AirShipMgr>.instance._GetValueByPropertyName(cid, AirShipKey.scale.ToString()),
             MonoSingleton<MainPageMgr>.instance.Context.pageRobCtx.outShipInfo.Scale.ToString());
+        // The server's clock stands in the 9 o'clock double hour (--clock): the panel shows twice the table's load.
+        string[] load = DataSingleton<AirShipMgr>.instance._GetValueByPropertyName(cid, AirShipKey.reward.ToString()).Split('&');
+        Assert.Contains("可运载" + 2 * int.Parse(load[1]) + "单位资源", MonoSingleton<MainPageMgr>.instance.Context.pageRobCtx.outShipInfo.ScaleTex);
         Run("click pageRobCtx.outShipInfo.OnClickOutShip", "wait 2");
         var mine = DataSingleton<UserRobMgr>.instance.myShipsData[0];
         Assert.Equal(1, mine.state);
@@ -189,8 +192,7 @@ public class MidasRobJobTests : IClassFixture<MidasRobJobFixture>
         gold = Held("1");
         int diam = Held("2");
         Run("wait 1", "click pageRobCtx.MyShips.0.OnClickCostGet", "wait 1", "click CommonPageMgr Temp/PageMsgBox/center/oneBtn/btn_ok", "wait 2");
-        string[] load = DataSingleton<AirShipMgr>.instance._GetValueByPropertyName(cid, AirShipKey.reward.ToString()).Split('&');
-        Assert.Equal(gold + int.Parse(load[1]), Held(load[0]));
+        Assert.Equal(gold + 2 * int.Parse(load[1]), Held(load[0]));
         Assert.True(Held("2") < diam);
         Assert.Null(DataSingleton<UserRobMgr>.instance.myShipsData[0]);
         Run("click getRewardCtx.OnClickOK", "wait 1");
