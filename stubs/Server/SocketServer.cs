@@ -114,6 +114,15 @@ namespace GameServer
 					if (c.Uid == null) break;
 					body["cmd"] = (int)Chat;
 					body["talker"] = c.Uid;
+					// The talker's name, icon and exp as the receivers show them (PageChat), from the record.
+					Player talker;
+					lock (store.Lock)
+						if (store.PlayersByUid.TryGetValue(c.Uid, out talker))
+						{
+							body["talkerName"] = talker.Str("nickname");
+							body["talkerHead"] = talker.Str("head");
+							body["exp"] = talker.Str("exp");
+						}
 					string target = Get(body, "target");
 					bool isPrivate = Get(body, "channel") == "4";
 					int n = 0;

@@ -182,7 +182,10 @@ public class ChatJobTests : IClassFixture<ChatJobFixture>
         Dictionary<object, object> got = ChatJobFixture.SocketRead(f.BSocket);
         Assert.Equal("hello there", got["msg"]);
         Assert.Equal("4", got["channel"]);
+        string name = DataSingleton<UserMgr>.instance.GetValue("nickname");
+        Assert.Equal(name, got["talkerName"]);
         string show = f.Player.Show();
+        Assert.Contains("label PageLobby/Chat/Window/Scroll/Table/000/Name: " + name, show);
         Assert.Contains("list PageLobby/Chat/Window/Scroll/Table (pageLobbyCtx.chatCtx.ChatItems): 1 items", show);
         Assert.Contains("hello there", show);
     }
