@@ -78,15 +78,10 @@ namespace GameServer
 		[Cmd("4001")]
 		object DailyTaskList(Request r) { return Ok(DailyTasks(r.Player)); }
 
-		// 4013 -> OpenTitlePage: the daily task page opens; data = the title tab (TitleTab), "tasks" = the day's tasks, which
-		// the client applies after the page is open.
+		// 4013 -> OpenTitlePage: the daily task page opens; data = the title tab (TitleTab). No "tasks": a reply carrying it
+		// replaces the day's tasks and resets the bounty chest (HttpRequestControl), which a page opened again does not.
 		[Cmd("4013")]
-		object TaskPage(Request r)
-		{
-			var reply = Ok(TitleTab(r.Player));
-			reply["tasks"] = DailyTasks(r.Player);
-			return reply;
-		}
+		object TaskPage(Request r) { return Ok(TitleTab(r.Player)); }
 
 		// 4000 {task} -> GetDailyTaskReward: a finished task's rewards ("id&num;id&num") go to the record; data = the new
 		// totals, "task" = the task now claimed.
