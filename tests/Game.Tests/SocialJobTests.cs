@@ -175,8 +175,7 @@ public class SocialJobTests : IClassFixture<SocialJobFixture>
 
         // The title (type_title 1), reached by the bounty, is obtained: the lobby's button asks for the title tab again.
         Do("click pageLobbyCtx.OnClickDailyTask", "wait 2");
-        TaskTab(3);
-        Assert.Contains("label PageDailyTask/Bounty/RemainTimes: 2/3", f.Player.Show());
+        Assert.Equal("2/3", MonoSingleton<MainPageMgr>.instance.Context.pageDailyTaskCtx.BountyCtx.RemainTimes);
         TaskTab(4);
         show = f.Player.Show();
         Assert.Contains("label PageDailyTask/Title/ScrollView/Grid/000/Name: 见习猎手", show);
