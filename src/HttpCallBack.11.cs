@@ -336,6 +336,9 @@ public partial class HttpCallBack
 			if(json.ContainsKey("rewardsRecords")){
 				model.rewardsRecords = json["rewardsRecords"] as Dictionary<string, object>;
 			}
+			if(json.ContainsKey("usedCount")){
+				model.usedCount = json["usedCount"].ToString();
+			}
 			model.cmd = "3";
 			Messenger<PageInviteModel>.Broadcast("RefreshFriendInvite",model);
 		}

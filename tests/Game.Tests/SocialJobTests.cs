@@ -218,6 +218,7 @@ public class SocialJobTests : IClassFixture<SocialJobFixture>
         Assert.Equal(gold + 1000, int.Parse(User("gold")));
         Assert.Equal(diam + 50, int.Parse(User("diam")));
         Assert.Equal(RebateItemState.Received, invite.PageFriendTogetherCtx.InviteRebateItems.GetItem(1).State);
+        Assert.Contains("label PageFriendInvite/Code/UserCount: 已有[cf3535]1[-]位好友使用~", f.Player.Show());
 
         string otherCode = ((Dictionary<string, object>)f.As("12201", "functionId", "3"))["invitedCode"].ToString();
         Assert.True(UICamera.Click(page.tabButtons[0].tabButton.gameObject));
