@@ -177,14 +177,24 @@ namespace GameServer
 
 		// ---- gold-diamond dice (PageBaccarat, PageBaccaratRank): the board is the type_raffleitem bag of the
 		// activity's type_raffle row (bags1); a raffleitem id's 4th-5th digits are its square ----
-		class DiceDraw { public string Uid, UserName, Item; public int Number; }
+		class DiceDraw { public string Uid, UserName, Item; public int Number, Issue; }
 		readonly List<DiceDraw> diceDraws = new List<DiceDraw>();
 
+		// The board's round (issue): one a day of the activity, from its start.
+		int DiceIssue() { return (int)((Store.Now() - eventsStart) / DayMs) + 1; }
+
+		// The round, the player's gold diamonds (item 28), the round's pool (the diamonds paid for its throws), whether it is
+		// the activity's last day, and the last winners.
 		Dictionary<string, object> DiceData(Player p)
 		{
 			var records = new List<object>();
 			for (int i = diceDraws.Count - 1; i >= 0 && records.Count < 15; i--) records.Add(Obj("userName", diceDraws[i].UserName, "item", diceDraws[i].Item));
-			return Obj("issue", "1", "myGoldDiam", "0", "goldDiamPool", "0", "isEndDay", "0", "records", records);
+			int issue = DiceIssue(), pool = 0;
+			foreach (DiceDraw d in diceDraws) if (d.Issue == issue) pool += T.ConstantInt("goldDiam_extract_cost_diam", 0);
+			long end = eventsStart;
+			foreach (Dictionary<string, object> a in Activities()) if ((string)a["activityType"] == "type_goldDiam") end = (long)a["endtime"];
+			return Obj("issue", issue.ToString(), "myGoldDiam", ItemCount(p, "28").ToString(), "goldDiamPool", pool.ToString(),
+				"isEndDay", (end - eventsStart) / DayMs == issue ? "1" : "0", "records", records);
 		}
 
 		// 8923 {isGet 0} -> HttpCallBack.GetBaccaratData: the board's round, the last winners. {isGet 1, extractNum}
@@ -214,7 +224,7 @@ namespace GameServer
 			{
 				string hit = Weighted(board, id => Rate(items, id, "rate"));
 				GivePrize(p, items.Get(hit, "item"), changed);
-				var draw = new DiceDraw { Uid = p.Uid, UserName = p.Str("nickname"), Item = items.Get(hit, "item"), Number = ++mine };
+				var draw = new DiceDraw { Uid = p.Uid, UserName = p.Str("nickname"), Item = items.Get(hit, "item"), Number = ++mine, Issue = DiceIssue() };
 				diceDraws.Add(draw);
 				extract.Add(Obj("userName", draw.UserName, "item", draw.Item));
 				raffle.Add(Obj("raffleIndex", hit));
@@ -242,7 +252,7 @@ namespace GameServer
 			{
 				DiceDraw d = diceDraws[i];
 				if (own && d.Uid == r.Player.Uid) all.Add(Obj("extractNum", d.Number, "item", d.Item));
-				else if (!own && d.Item.StartsWith("28&")) all.Add(Obj("issue", "1", "userName", d.UserName, "item", d.Item));
+				else if (!own && d.Item.StartsWith("28&")) all.Add(Obj("issue", d.Issue.ToString(), "userName", d.UserName, "item", d.Item));
 			}
 			var page = all.GetRange(Math.Min(all.Count, index * length), Math.Max(0, Math.Min(length, all.Count - index * length)));
 			return Ok(Obj("hasNextPage", all.Count > (index + 1) * length ? "1" : "0", own ? "myRecords" : "bigRewardRecords", page));
@@ -605,17 +615,29 @@ namespace GameServer
 		}
 
 		// ---- wishing pool (PageXuYuanChi): the grades of type_wishwell, one wish each ----
+		readonly List<object> poolWishes = new List<object>();
+
 		// 8922 {isGet 0} -> HttpCallBack.GetXuYuanChiData: the player's next grade, the end of activity 36 and the wishes
-		// made. A wish of a grade the table doesn't hold is refused; the table holds none, so the page shows it closed.
+		// made by all players (newest first). {isGet 1}: a wish of the next grade, from its needvip, for its needdiam diamonds,
+		// gives back more diamonds (getDiam: from needdiam + 1 to twice needdiam, the rule's "more"); "diam" the new total.
 		[Cmd("8922")]
 		object WishingPool(Request r)
 		{
 			Player p = r.Player;
 			int grade = (int)p.Num("wishGrade") + 1;
-			if (r.Str("isGet") == "1" && !T["wishwell"].Rows.ContainsKey(grade.ToString())) return Info("wish_not_open");
+			string g = grade.ToString();
 			long end = eventsStart;
 			foreach (Dictionary<string, object> a in Activities()) if ((string)a["id"] == "36") end = (long)a["endtime"];
-			return Ok(Obj("grade", grade, "endTime", end, "wishRecords", new List<object>()));
+			if (r.Str("isGet") != "1") return Ok(Obj("grade", grade, "endTime", end, "wishRecords", new List<object>(poolWishes)));
+			if (!T["wishwell"].Rows.ContainsKey(g)) return Info("wish_not_open");
+			if (VipLevel(p) < int.Parse(T["wishwell"].Get(g, "needvip", "0"))) return Info("vip_not_enough");
+			int cost = int.Parse(T["wishwell"].Get(g, "needdiam", "0"));
+			if (!Pay(p, "2&" + cost, new Dictionary<string, object>())) return Info("diam_not_enough");
+			int won = cost + 1 + store.Roll(cost);
+			p.Set("diam", p.Num("diam") + won);
+			p.Set("wishGrade", grade);
+			poolWishes.Insert(0, Obj("userName", p.Str("nickname"), "costDiam", cost, "wishDiam", won));
+			return Ok(Obj("grade", grade + 1, "getDiam", won, "diam", p.Num("diam"), "wishRecords", new List<object>(poolWishes)));
 		}
 	}
 }

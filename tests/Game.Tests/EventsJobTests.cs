@@ -142,6 +142,11 @@ public class EventsJobTests : IClassFixture<EventsJobFixture>
         Assert.Contains("label center/Msg: 当前钻石不足，是否充值？", f.Player.Show());
         Assert.Equal(diam - 2 * int.Parse(f.Server.Constant("goldDiam_extract_cost_diam")), Diam);
         Run("click PageAlert/center/btn_cancel", "click baccaratContent.ClosePlane");
+        // Opened again: the day's round (the activity's first) and its pool, the diamonds paid for its two throws.
+        Run("click pageLobbyCtx.OnClickBaccarat", "wait 2");
+        Assert.Contains("label PageBaccarat/PeriodNumber: 1", f.Player.Show());
+        Assert.Contains("label PageBaccarat/GoldDiamous: " + 2 * int.Parse(f.Server.Constant("goldDiam_extract_cost_diam")), f.Player.Show());
+        Run("click baccaratContent.ClosePlane");
 
         // Slot machine: the day's pulls (lhj_pull_count) each pay the diamonds shown; with none left the page refuses.
         Run("click pageLobbyCtx.OnClickLHJ", "wait 2");
@@ -290,11 +295,20 @@ public class EventsJobTests : IClassFixture<EventsJobFixture>
         Assert.Contains("\"infocode\":\"integral_not_enough\"", Reply("8908", new Dictionary<string, object> { { "item", Ctx.pageIntegralStoreCtx.Items.GetItem(0).id } }));
         Assert.Equal(before["121001"], Holdings()["121001"]);
 
-        // The wishing pool: type_wishwell holds no grade, so the page opens with its time and no wish to make.
+        // The wishing pool: the first grade of type_wishwell (VIP 0) is wished for its diamonds; its chests, each opened,
+        // hold more diamonds than it cost, taken with the take button; the wish is listed on the page opened again.
         Run("click pageLobbyCtx.OnClickXuYuanChi", "wait 2");
         Assert.Contains("label PageXuYuanChi/LastTime: 活动倒计时：", f.Player.Show());
-        Assert.False(Ctx.pageXuYuanChiCtx.CanXuYuan);
-        Run("click pageXuYuanChiCtx.OnClickBack");
+        Assert.True(Ctx.pageXuYuanChiCtx.CanXuYuan);
+        Assert.Equal(0, Ctx.pageXuYuanChiCtx.Logs.Count);
+        int had = Diam, wishCost = int.Parse(Ctx.pageXuYuanChiCtx.CostDiam);
+        Run("click PageXuYuanChi/Wish", "wait 4");
+        for (int i = 0; i < Ctx.pageXuYuanChiCtx.Items.Count; i++)
+            if (Ctx.pageXuYuanChiCtx.Items.GetItem(i).IsShow) Run("click pageXuYuanChiCtx.Items." + i + ".OnClickItem");
+        Run("click PageXuYuanChi/Get", "wait 1");
+        Assert.InRange(Diam, had + 1, had + wishCost);
+        Assert.Contains("label PageXuYuanChi/Logs/Grid/000/Amount: 花费" + wishCost + "钻石许愿获得" + (Diam - had + wishCost) + "钻石", f.Player.Show());
+        Run("click getRewardCtx.OnClickOK", "wait 1", "click pageXuYuanChiCtx.OnClickBack");
 
         // Seven good manners (type_SevenPrize, day 1 of the player's seven): the day's gift is taken once; the pack
         // (tab 4) is bought for its price in diamonds; the VIP shop (tab 5) asks for VIP 1 first.
