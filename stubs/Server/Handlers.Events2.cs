@@ -203,7 +203,7 @@ namespace GameServer
 		}
 
 		// ---- seven good manners (PageSevenGoodManners): the type_SevenPrize rows of the player's first seven days; tab 1 a
-		// gift to take, 4 a pack bought for number diamonds, 5 the VIP shop (tabs 2 and 3, tasks, hold no rows here) ----
+		// gift to take, 2 and 3 tasks taken once done number times, 4 a pack bought for number diamonds, 5 the VIP shop ----
 		// 8913 {isGet 0, day} -> HttpCallBack.GetDailyBenefitsData: the day reached (currDay, from the player's start), the days
 		// with a gift to take (remind) and the rows of the day asked (day -1: the day reached) with their state (0 to take or
 		// buy, 1 taken, 2 not yet). {isGet 1, id, day} takes or buys a row of a day reached, once: id and rewards.
@@ -214,13 +214,17 @@ namespace GameServer
 			Table t = T["SevenPrize"];
 			int reached = (int)Math.Min(7, (Store.Now() - p.RegTime) / DayMs + 1);
 			var taken = new List<string>(p.Str("sevenTaken").Split(','));
-			Func<string, int> state = id => taken.Contains(id) ? 1 : Rate(t, id, "dayTime") <= reached ? 0 : 2;
+			// A task row (tabs 2 and 3): its type is a type_dailyTask functionId, currNum the times done since the start; under
+			// its number it is under way (3).
+			Func<string, int> currNum = id => { int n; return Ever(p).TryGetValue(t.Get(id, "type"), out n) ? n : 0; };
+			Func<string, bool> task = id => t.Get(id, "tab") == "2" || t.Get(id, "tab") == "3";
+			Func<string, int> state = id => taken.Contains(id) ? 1 : Rate(t, id, "dayTime") > reached ? 2 : task(id) && currNum(id) < Rate(t, id, "number") ? 3 : 0;
 			string day = Int(r.Str("day")) > 0 ? r.Str("day") : reached.ToString();
 			var data = Obj("currDay", reached);
 			if (r.Str("isGet") == "1")
 			{
 				string id = r.Str("id");
-				if (!t.Rows.ContainsKey(id) || state(id) != 0) return Info(taken.Contains(id) ? "reward_already_got" : "time_not_reached");
+				if (!t.Rows.ContainsKey(id) || state(id) != 0) return Info(taken.Contains(id) ? "reward_already_got" : state(id) == 3 ? "task_not_finish" : "time_not_reached");
 				var changed = new Dictionary<string, object>();
 				if (t.Get(id, "tab") == "4" || t.Get(id, "tab") == "5")
 				{
@@ -238,7 +242,7 @@ namespace GameServer
 			var remind = new List<object>();
 			foreach (string id in t.Ids)
 			{
-				if (t.Get(id, "dayTime") == day) list.Add(Obj("id", id, "state", state(id), "currNum", 0));
+				if (t.Get(id, "dayTime") == day) list.Add(Obj("id", id, "state", state(id), "currNum", task(id) ? currNum(id) : 0));
 				if (t.Get(id, "tab") == "1" && state(id) == 0 && !remind.Contains(t.Get(id, "dayTime"))) remind.Add(t.Get(id, "dayTime"));
 			}
 			data["list"] = list;

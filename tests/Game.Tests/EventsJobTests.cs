@@ -331,7 +331,19 @@ public class EventsJobTests : IClassFixture<EventsJobFixture>
         Assert.Equal(before["diam"] - 20, Diam);
         Run("click sevenGoodMannersContext.FucntionTagList.4.OnclickFunction", "wait 1", "click sevenGoodMannersContext.VipMallList.0.OnClickGet", "wait 1");
         Assert.Contains("label center/Msg: VIP1即可购买，是否前往充值？", f.Player.Show());
-        Run("click PageAlert/center/btn_cancel", "click sevenGoodMannersContext.ClosePlane");
+        Run("click PageAlert/center/btn_cancel");
+        // The task (tab 2: read a mail, functionId mail) is under way until a mail is read, then taken once.
+        Run("click sevenGoodMannersContext.FucntionTagList.1.OnclickFunction", "wait 1");
+        Assert.Equal("0/1", seven.EMYJ.GetItem(0).ProgressDis);
+        before = Holdings();
+        Run("click sevenGoodMannersContext.EMYJ.0.OnClickTeamGetReward", "wait 1");
+        Assert.Equal(before["gold"], Holdings()["gold"]);
+        Run("click sevenGoodMannersContext.ClosePlane", "click pageLobbyCtx.OnClikEmail", "wait 2", "click emailContext.EmailList.0.ReadEmail", "wait 2",
+            "click pageLobbyCtx.OnClickSevenMall", "wait 2", "click sevenGoodMannersContext.FucntionTagList.1.OnclickFunction", "wait 1");
+        Assert.Equal("1/1", seven.EMYJ.GetItem(0).ProgressDis);
+        Run("click sevenGoodMannersContext.EMYJ.0.OnClickTeamGetReward", "wait 2", "click getRewardCtx.OnClickOK");
+        Assert.Equal(before["gold"] + 1000, Holdings()["gold"]);
+        Run("click sevenGoodMannersContext.ClosePlane");
 
         // Server welfare: points are the diamonds spent while it runs; a buy is pointBenifit_buy_cost_diam more (one of
         // pointBenifit_buy_num). With the server's and the player's points at tier 1's (type_pointGift_gradeReward), its
