@@ -142,6 +142,11 @@ public class EventsJobTests : IClassFixture<EventsJobFixture>
         Assert.Contains("label center/Msg: 当前钻石不足，是否充值？", f.Player.Show());
         Assert.Equal(diam - 2 * int.Parse(f.Server.Constant("goldDiam_extract_cost_diam")), Diam);
         Run("click PageAlert/center/btn_cancel", "click baccaratContent.ClosePlane");
+        // Opened again: the day's round (the activity's first) and its pool, the diamonds paid for its two throws.
+        Run("click pageLobbyCtx.OnClickBaccarat", "wait 2");
+        Assert.Contains("label PageBaccarat/PeriodNumber: 1", f.Player.Show());
+        Assert.Contains("label PageBaccarat/GoldDiamous: " + 2 * int.Parse(f.Server.Constant("goldDiam_extract_cost_diam")), f.Player.Show());
+        Run("click baccaratContent.ClosePlane");
 
         // Slot machine: the day's pulls (lhj_pull_count) each pay the diamonds shown; with none left the page refuses.
         Run("click pageLobbyCtx.OnClickLHJ", "wait 2");
@@ -290,11 +295,20 @@ public class EventsJobTests : IClassFixture<EventsJobFixture>
         Assert.Contains("\"infocode\":\"integral_not_enough\"", Reply("8908", new Dictionary<string, object> { { "item", Ctx.pageIntegralStoreCtx.Items.GetItem(0).id } }));
         Assert.Equal(before["121001"], Holdings()["121001"]);
 
-        // The wishing pool: type_wishwell holds no grade, so the page opens with its time and no wish to make.
+        // The wishing pool: the first grade of type_wishwell (VIP 0) is wished for its diamonds; its chests, each opened,
+        // hold more diamonds than it cost, taken with the take button; the wish is listed on the page opened again.
         Run("click pageLobbyCtx.OnClickXuYuanChi", "wait 2");
         Assert.Contains("label PageXuYuanChi/LastTime: 活动倒计时：", f.Player.Show());
-        Assert.False(Ctx.pageXuYuanChiCtx.CanXuYuan);
-        Run("click pageXuYuanChiCtx.OnClickBack");
+        Assert.True(Ctx.pageXuYuanChiCtx.CanXuYuan);
+        Assert.Equal(0, Ctx.pageXuYuanChiCtx.Logs.Count);
+        int had = Diam, wishCost = int.Parse(Ctx.pageXuYuanChiCtx.CostDiam);
+        Run("click PageXuYuanChi/Wish", "wait 4");
+        for (int i = 0; i < Ctx.pageXuYuanChiCtx.Items.Count; i++)
+            if (Ctx.pageXuYuanChiCtx.Items.GetItem(i).IsShow) Run("click pageXuYuanChiCtx.Items." + i + ".OnClickItem");
+        Run("click PageXuYuanChi/Get", "wait 1");
+        Assert.InRange(Diam, had + 1, had + wishCost);
+        Assert.Contains("label PageXuYuanChi/Logs/Grid/000/Amount: 花费" + wishCost + "钻石许愿获得" + (Diam - had + wishCost) + "钻石", f.Player.Show());
+        Run("click getRewardCtx.OnClickOK", "wait 1", "click pageXuYuanChiCtx.OnClickBack");
 
         // Seven good manners (type_SevenPrize, day 1 of the player's seven): the day's gift is taken once; the pack
         // (tab 4) is bought for its price in diamonds; the VIP shop (tab 5) asks for VIP 1 first.
@@ -317,7 +331,19 @@ public class EventsJobTests : IClassFixture<EventsJobFixture>
         Assert.Equal(before["diam"] - 20, Diam);
         Run("click sevenGoodMannersContext.FucntionTagList.4.OnclickFunction", "wait 1", "click sevenGoodMannersContext.VipMallList.0.OnClickGet", "wait 1");
         Assert.Contains("label center/Msg: VIP1即可购买，是否前往充值？", f.Player.Show());
-        Run("click PageAlert/center/btn_cancel", "click sevenGoodMannersContext.ClosePlane");
+        Run("click PageAlert/center/btn_cancel");
+        // The task (tab 2: read a mail, functionId mail) is under way until a mail is read, then taken once.
+        Run("click sevenGoodMannersContext.FucntionTagList.1.OnclickFunction", "wait 1");
+        Assert.Equal("0/1", seven.EMYJ.GetItem(0).ProgressDis);
+        before = Holdings();
+        Run("click sevenGoodMannersContext.EMYJ.0.OnClickTeamGetReward", "wait 1");
+        Assert.Equal(before["gold"], Holdings()["gold"]);
+        Run("click sevenGoodMannersContext.ClosePlane", "click pageLobbyCtx.OnClikEmail", "wait 2", "click emailContext.EmailList.0.ReadEmail", "wait 2",
+            "click pageLobbyCtx.OnClickSevenMall", "wait 2", "click sevenGoodMannersContext.FucntionTagList.1.OnclickFunction", "wait 1");
+        Assert.Equal("1/1", seven.EMYJ.GetItem(0).ProgressDis);
+        Run("click sevenGoodMannersContext.EMYJ.0.OnClickTeamGetReward", "wait 2", "click getRewardCtx.OnClickOK");
+        Assert.Equal(before["gold"] + 1000, Holdings()["gold"]);
+        Run("click sevenGoodMannersContext.ClosePlane");
 
         // Server welfare: points are the diamonds spent while it runs; a buy is pointBenifit_buy_cost_diam more (one of
         // pointBenifit_buy_num). With the server's and the player's points at tier 1's (type_pointGift_gradeReward), its

@@ -175,6 +175,7 @@ public class SocialJobTests : IClassFixture<SocialJobFixture>
 
         // The title (type_title 1), reached by the bounty, is obtained: the lobby's button asks for the title tab again.
         Do("click pageLobbyCtx.OnClickDailyTask", "wait 2");
+        Assert.Equal("2/3", MonoSingleton<MainPageMgr>.instance.Context.pageDailyTaskCtx.BountyCtx.RemainTimes);
         TaskTab(4);
         show = f.Player.Show();
         Assert.Contains("label PageDailyTask/Title/ScrollView/Grid/000/Name: 见习猎手", show);
@@ -217,6 +218,7 @@ public class SocialJobTests : IClassFixture<SocialJobFixture>
         Assert.Equal(gold + 1000, int.Parse(User("gold")));
         Assert.Equal(diam + 50, int.Parse(User("diam")));
         Assert.Equal(RebateItemState.Received, invite.PageFriendTogetherCtx.InviteRebateItems.GetItem(1).State);
+        Assert.Contains("label PageFriendInvite/Code/UserCount: 已有[cf3535]1[-]位好友使用~", f.Player.Show());
 
         string otherCode = ((Dictionary<string, object>)f.As("12201", "functionId", "3"))["invitedCode"].ToString();
         Assert.True(UICamera.Click(page.tabButtons[0].tabButton.gameObject));
