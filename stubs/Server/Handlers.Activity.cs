@@ -19,7 +19,7 @@ namespace GameServer
 			Player p = r.Player;
 			var used = MiniJSON.Json.Deserialize(p.Str("activity")) as Dictionary<string, object> ?? new Dictionary<string, object>();
 			int count = used.ContainsKey(aid) ? Int(used[aid]) : 0, times = Int(T["activityfb"].Get(aid, "times"));
-			if (count >= times) return Info("activity_count_not_enough");
+			if (count >= times) return Info("挑战次数不足");
 			long cost = long.Parse(T["scene"].Get(scene, "cost", "0"));
 			if (p.Num("power") < cost) return Info("power_not_enough");
 			p.Set("power", p.Num("power") - cost);

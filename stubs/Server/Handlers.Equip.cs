@@ -128,7 +128,7 @@ namespace GameServer
 			if (stuff == null || stuff.Count == 0) return Info("param_error");
 			string cid = main["cid"].ToString();
 			int max = EquipMaxExp(cid), exp = Int(main["exp"]);
-			if (exp >= max) return Info("equip_exp_full");
+			if (exp >= max) return Info("当前强化的装备经验已满");
 			long gold = (long)stuff.Count * Int(T["equipConsume"].Get(T["equipment"].Get(cid, "color"), "strengthen", "0"));
 			if (p.Num("gold") < gold) return Info("gold_not_enough");
 			foreach (var e in stuff)
@@ -189,7 +189,7 @@ namespace GameServer
 			if (main == null) return Info("param_error");
 			int star = Int(main["star"]);
 			string next = (star + 1).ToString();
-			if (Int(T["equipment"].Get(main["cid"].ToString(), "color")) < 4 || !T["equipStar"].Rows.ContainsKey(next)) return Info("equip_star_max");
+			if (Int(T["equipment"].Get(main["cid"].ToString(), "color")) < 4 || !T["equipStar"].Rows.ContainsKey(next)) return Info("该装备已升到最大星级");
 			bool buy = r.Str("autoBuyMatiral").ToLowerInvariant() == "true";
 			long diam = 0;
 			var need = new Dictionary<string, int>();

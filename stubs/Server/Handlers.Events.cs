@@ -124,7 +124,7 @@ namespace GameServer
 			if (item.Length == 0 || slot == null) return Info("turntable_item_not_exist");
 			var changed = new Dictionary<string, object>();
 			if (s.TurnFree > 0) s.TurnFree--;
-			else if (s.TurnLeft <= 0) return Info("turntable_count_not_enough");
+			else if (s.TurnLeft <= 0) return Info("今日剩余次数不足!");
 			else if (!Pay(p, "2&" + T.Constant("luckyturning_expend_diam", "0"), new Dictionary<string, object>())) return Info("diam_not_enough");
 			else s.TurnLeft--;
 			GivePrize(p, slot, changed);
@@ -282,7 +282,7 @@ namespace GameServer
 				data["rechargeMoney"] = p.Num("recharge");
 				return Ok(data);
 			}
-			if (s.Pulls <= 0) return Info("pull_count_not_enough");
+			if (s.Pulls <= 0) return Info("您的拉杆次数已用完，请充值");
 			Table items = T["raffleitem"];
 			var rows = new List<string>();
 			foreach (string id in items.Ids) if (items.Get(id, "bags") == "40") rows.Add(id);
@@ -442,7 +442,7 @@ namespace GameServer
 			int total = 0;
 			foreach (var kv in buy) total += kv.Value * int.Parse(t.Get(kv.Key, "cost", "2&0").Split('&')[1]);
 			var changed = new Dictionary<string, object>();
-			if (total == 0) return Info("resfind_not_enough");
+			if (total == 0) return Info("没有可找回的资源了！");
 			if (!Pay(p, "2&" + total, changed)) return Info("diam_not_enough");
 			foreach (var kv in buy)
 			{

@@ -224,7 +224,7 @@ namespace GameServer
 				var changed = new Dictionary<string, object>();
 				if (t.Get(id, "tab") == "4" || t.Get(id, "tab") == "5")
 				{
-					if (t.Get(id, "tab") == "5" && VipLevel(p) < 1) return Info("vip_not_enough");
+					if (t.Get(id, "tab") == "5" && VipLevel(p) < 1) return Info("请先提升VIP等级");
 					if (!Pay(p, "2&" + t.Get(id, "number", "0"), changed)) return Info("diam_not_enough");
 				}
 				p.Set("sevenTaken", p.Str("sevenTaken") + "," + id);

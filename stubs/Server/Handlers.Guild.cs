@@ -539,7 +539,7 @@ namespace GameServer
 			string ss = w["ssId"].ToString();
 			if (((List<string>)w["donors"]).Contains(p.Uid)) return Info("guild_wish_donated");
 			if (Int(w["progress"]) >= T.ConstantInt("soul_pray_max_progress", 10)) return Info("guild_wish_full");
-			if (ItemCount(p, ss) < 1) return Info("item_not_enough");
+			if (ItemCount(p, ss) < 1) return Info("props_not_enough");
 			Player to = store.PlayersByUid[w["uid"].ToString()];
 			p.Items[ss] = ItemCount(p, ss) - 1;
 			to.Items[ss] = ItemCount(to, ss) + 1;

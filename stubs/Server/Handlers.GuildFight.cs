@@ -86,7 +86,7 @@ namespace GameServer
 			var g = Guild(me["gid"].ToString());
 			int cost = Int(T["guildfb"].Get(fb, "resetCost", "0"));
 			if (row["status"].ToString() == "1") return Info("guild_fb_opened");
-			if (GuildLevel(g) < Int(T["guildfb"].Get(fb, "guildlv", "0"))) return Info("guild_level_not_enough");
+			if (GuildLevel(g) < Int(T["guildfb"].Get(fb, "guildlv", "0"))) return Info("战队等级太低，无法召唤Boss");
 			if (Int(g["material"]) < cost) return Info("guild_material_not_enough");
 			g["material"] = Int(g["material"]) - cost;
 			row["status"] = 1;
@@ -288,7 +288,7 @@ namespace GameServer
 			var me = MemberRow(p.Uid);
 			if (me == null) return Info("not_in_guild");
 			ProtossRecord(p);
-			if (BrushCd(p) > 0) return Info("protoss_brush_cd");
+			if (BrushCd(p) > 0) return Info("刷新对手的冷却时间未到！");
 			p.Set("protossBrushStamp", Store.Now());
 			var enemies = ProtossEnemies(p, me["gid"].ToString());
 			enemies.Reverse();
@@ -307,7 +307,7 @@ namespace GameServer
 			bool revenge = r.Str("type") == "1";
 			string count = revenge ? "lootRevengeCount" : "protossLootCount";
 			if (revenge && LootLog(p, r.Str("logId"), o.Uid) == null) return Info("protoss_log_not_exist");
-			if (p.Num(count) <= 0) return Info(revenge ? "revenge_count_not_enough" : "loot_count_not_enough");
+			if (p.Num(count) <= 0) return Info(revenge ? "复仇剩余次数不足！" : "loot_count_not_enough");
 			p.Set(count, p.Num(count) - 1);
 			if (!revenge) p.Set("protossLootStamp", Store.Now());
 			protossFights[p.Uid] = new[] { o.Uid, revenge ? "1" : "0", r.Str("logId") };

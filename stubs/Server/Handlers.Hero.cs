@@ -55,11 +55,11 @@ namespace GameServer
 			int num = Int(r.Str("num"));
 			int medExp = Int(T["expadd"].Get(med, "exp", "0"));
 			if (role == null || num <= 0 || medExp == 0) return Info("param_error");
-			if (ItemCount(p, med) < num) return Info("item_not_enough");
+			if (ItemCount(p, med) < num) return Info("药水不足！");
 			int heroMax = Int(T["level"].Get(LevelOf(p.Num("exp"), "userExp").ToString(), "heroMaxLevel", "1"));
 			int cap = TotalExp(heroMax + 1, "heroExp") - 1;
 			int exp = Int(role["exp"]);
-			if (exp >= cap) return Info("hero_level_max");
+			if (exp >= cap) return Info("英雄已达到最高级！");
 			p.Items[med] = ItemCount(p, med) - num;
 			role["exp"] = Math.Min(cap, exp + num * medExp);
 			role["lv"] = LevelOf(Int(role["exp"]), "heroExp");
@@ -76,10 +76,10 @@ namespace GameServer
 			string stone = "122" + T["hero"].Get(role["cid"].ToString(), "heroId");
 			int star = Int(role["starlv"]);
 			if (r.Str("stoneid") != stone) return Info("param_error");
-			if (star >= T.ConstantInt("maxHeroStar", 5)) return Info("hero_star_max");
+			if (star >= T.ConstantInt("maxHeroStar", 5)) return Info("已达到最大星级");
 			string next = (star + 1).ToString();
 			int needStone = Int(T["starlevel"].Get(next, "stone", "0")), needGold = Int(T["starlevel"].Get(next, "money", "0"));
-			if (ItemCount(p, stone) < needStone) return Info("stone_not_enough");
+			if (ItemCount(p, stone) < needStone) return Info("英雄魂石不足");
 			if (p.Num("gold") < needGold) return Info("gold_not_enough");
 			p.Items[stone] = ItemCount(p, stone) - needStone;
 			p.Set("gold", p.Num("gold") - needGold);
@@ -135,7 +135,7 @@ namespace GameServer
 				{
 					int lv = Int(levels[slot]);
 					int price = Int(T["level"].Get(lv.ToString(), T["skill"].Get(skill, "costGoldRule"), "0"));
-					if (lv >= Int(T["skill"].Get(skill, "limitLv", "0")) || lv >= (int)Math.Ceiling(heroLevel / (double)perLv)) return Info("skill_level_max");
+					if (lv >= Int(T["skill"].Get(skill, "limitLv", "0")) || lv >= (int)Math.Ceiling(heroLevel / (double)perLv)) return Info("技能已经达到最大等级");
 					if (pots < 1) return Info("skill_point_not_enough");
 					if (gold < price) return Info("gold_not_enough");
 					gold -= price;
@@ -162,7 +162,7 @@ namespace GameServer
 			{
 				string[] price = T["item"].Get(id, "price").Split('&');
 				if (price.Length != 2 || Int(price[1]) <= 0) return Info("item_cannot_sell");
-				if (ItemCount(p, id) < num) return Info("item_not_enough");
+				if (ItemCount(p, id) < num) return Info("props_not_enough");
 				p.Items[id] = ItemCount(p, id) - num;
 				string field = T["resources"].Get(price[0], "userField", "gold");
 				p.Set(field, p.Num(field) + (long)Int(price[1]) * num);

@@ -30,7 +30,7 @@ namespace GameServer
 			int lv = TalentLevel(p, id);
 			if (lv >= 5) return Info("talent_level_max");
 			foreach (string pre in T["talent"].Get(id, "preId", "0").Split('&'))
-				if (pre != "0" && TalentLevel(p, pre) < 5) return Info("talent_pre_not_enough");
+				if (pre != "0" && TalentLevel(p, pre) < 5) return Info("不满足学习条件");
 			string currency = TalentCurrency(id);
 			int cost = Int(costs[lv]);
 			if (p.Num(currency) < cost) return Info(currency + "_not_enough");
@@ -47,8 +47,8 @@ namespace GameServer
 		object ResetTalents(Request r)
 		{
 			Player p = r.Player;
-			if (ItemCount(p, "121999") < 1) return Info("item_not_enough");
-			if (p.Talents.Count == 0) return Info("talent_not_learned");
+			if (ItemCount(p, "121999") < 1) return Info("天赋药水不足");
+			if (p.Talents.Count == 0) return Info("没有学习天赋，无法重置");
 			foreach (var t in p.Talents.Values)
 			{
 				string id = t["cid"].ToString(), currency = TalentCurrency(id);
@@ -136,7 +136,7 @@ namespace GameServer
 			if (p.Roles.Exists(role => T["hero"].Get(role["cid"].ToString(), "heroId") == heroId)) return Info("hero_exist");
 			string stone = "122" + heroId;
 			int need = SummonStones(cid);
-			if (ItemCount(p, stone) < need) return Info("stone_not_enough");
+			if (ItemCount(p, stone) < need) return Info("英雄魂石不足");
 			p.Items[stone] = ItemCount(p, stone) - need;
 			var added = store.AddRole(p, cid, 0);
 			return Ok(Obj("roles", new List<object> { new Dictionary<string, object>(added) }, "res", Obj(stone, p.Items[stone])));
@@ -156,7 +156,7 @@ namespace GameServer
 			int day = Int(r.Str("day"));
 			string rewards = T["thirtydailySign"].Get(day.ToString(), "hero30Reward");
 			if (day <= p.Num("fetchDays") || rewards.Length == 0) return Info("param_error");
-			if (SameDay(last, Store.Now())) return Info("today_got");
+			if (SameDay(last, Store.Now())) return Info("今天已经领取了，明天再来吧！");
 			var got = new Dictionary<string, object>();
 			var res = new Dictionary<string, object>();
 			var roles = new List<object>();

@@ -34,7 +34,7 @@ namespace GameServer
 			if (LevelOf(Int(role["exp"]), "heroExp") < Int(T["hero"].Get(cid, "pointPro" + node).Split(';')[0])) return Info("hero_level_not_enough");
 			add = Math.Min(add, need - pro);
 			if (add <= 0) return Info("hero_node_full");
-			if (p.Num("spar") < add) return Info("spar_not_enough");
+			if (p.Num("spar") < add) return Info("魔晶不足！");
 			p.Set("spar", p.Num("spar") - add);
 			pro += add;
 			if (pro >= need && node < NodeCount(cid)) { node++; pro = 0; }
@@ -61,7 +61,7 @@ namespace GameServer
 			if (Int(role["node"]) != last || Int(role["proexp"]) < NodeEnergy(cid, last)) return Info("hero_node_not_full");
 			var items = new List<string[]>();
 			foreach (string pair in T["hero"].Get(cid, "nextItem").Split(';')) if (pair.Contains("&")) items.Add(pair.Split('&'));
-			foreach (var it in items) if (ItemCount(p, it[0]) < Int(it[1])) return Info("item_not_enough");
+			foreach (var it in items) if (ItemCount(p, it[0]) < Int(it[1])) return Info("props_not_enough");
 			if (p.Num("gold") < gold) return Info("gold_not_enough");
 			foreach (var it in items) p.Items[it[0]] = ItemCount(p, it[0]) - Int(it[1]);
 			p.Set("gold", p.Num("gold") - gold);
@@ -161,9 +161,9 @@ namespace GameServer
 			int cost = Int(T["heroWash"].Get(type, "cost", "0"));
 			string[] mat = T["heroWash"].Get(type, "matirals").Split('&');
 			string stone = "122" + T["hero"].Get(role["cid"].ToString(), "heroId");
-			if (mat.Length == 2 && ItemCount(p, mat[0]) < Int(mat[1])) return Info("item_not_enough");
+			if (mat.Length == 2 && ItemCount(p, mat[0]) < Int(mat[1])) return Info("props_not_enough");
 			if (type == "1" && p.Num("gold") < cost) return Info("gold_not_enough");
-			if (type == "2" && ItemCount(p, stone) < cost) return Info("stone_not_enough");
+			if (type == "2" && ItemCount(p, stone) < cost) return Info("英雄魂石不足");
 			if (type == "3" && p.Num("diam") < cost) return Info("diam_not_enough");
 			if (mat.Length == 2) p.Items[mat[0]] = ItemCount(p, mat[0]) - Int(mat[1]);
 			if (type == "1") p.Set("gold", p.Num("gold") - cost);

@@ -104,7 +104,7 @@ namespace GameServer
 			int have, point = Int(r.Str("dicePoint"));
 			if (item == null || (type == "1" && (point < 1 || point > 6))) return Info("param_error");
 			p.Items.TryGetValue(item, out have);
-			if (have <= 0) return Info("item_not_enough");
+			if (have <= 0) return Info("props_not_enough");
 			if (FightWaits(relic)) return Info("relic_fight_first");
 			if (type != "1" && relic["prop"].ToString() != "0") return Info("relic_card_in_use");
 			var changed = new Dictionary<string, object>();
@@ -143,7 +143,7 @@ namespace GameServer
 		{
 			Player p = r.Player;
 			long count = p.Num("relicResetCount");
-			if (count >= VipLimit(p, "relicLimit")) return Info("relic_reset_count_limit");
+			if (count >= VipLimit(p, "relicLimit")) return Info("今日重置次数已用完，提升VIP等级可增加重置次数");
 			if (!Pay(p, "2&" + T["buyPower"].Get((count + 1).ToString(), "relicResetCost", "0"), new Dictionary<string, object>())) return Info("diam_not_enough");
 			p.Set("relicResetCount", count + 1);
 			relics.Remove(p.Uid);
@@ -158,7 +158,7 @@ namespace GameServer
 			Player p = r.Player;
 			int have;
 			p.Items.TryGetValue("123003", out have);
-			if (have <= 0) return Info("item_not_enough");
+			if (have <= 0) return Info("props_not_enough");
 			if (!FightWaits(Relic(p))) return Info("relic_no_fight");
 			var changed = new Dictionary<string, object>();
 			GiveItem(p, "123003", -1, changed);

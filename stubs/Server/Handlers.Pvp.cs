@@ -321,7 +321,7 @@ namespace GameServer
 		object GodMatch(Request r)
 		{
 			Player p = r.Player;
-			if (p.Num("battleCount") <= 0) return Info("god_pvp_count_not_enough");
+			if (p.Num("battleCount") <= 0) return Info("挑战次数不足");
 			if (!Array.TrueForAll(GodTeams(p), t => t.Count > 0)) return Info("god_pvp_team_error");
 			Player best = null;
 			foreach (Player o in GodRanking(p))
@@ -353,7 +353,7 @@ namespace GameServer
 		object GodRiseMatch(Request r)
 		{
 			Player p = r.Player;
-			if (p.Num("battleCount") <= 0) return Info("god_pvp_count_not_enough");
+			if (p.Num("battleCount") <= 0) return Info("挑战次数不足");
 			if (!Array.TrueForAll(GodTeams(p), t => t.Count > 0)) return Info("god_pvp_team_error");
 			Player o = GodRanking(p).Find(x => x != p && x.Uid == r.Str("tuid"));
 			if (o == null) return Info("god_pvp_no_match");

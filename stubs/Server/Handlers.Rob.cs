@@ -105,7 +105,7 @@ namespace GameServer
 			string cid = r.Str("cid");
 			int pos = Int(r.Str("position"));
 			string[] heros = r.Str("heros").Split(',');
-			if (s.LeftOut <= 0) return Info("airship_count_not_enough");
+			if (s.LeftOut <= 0) return Info("已经没有派遣次数了！");
 			if (!T["airship"].Rows.ContainsKey(cid) || Int(T["airship"].Get(cid, "scale")) != s.Scale || pos < 0 || pos >= s.Slots.Length || s.Slots[pos] != null || heros.Length != 3)
 				return Info("param_error");
 			var cids = new List<string>();

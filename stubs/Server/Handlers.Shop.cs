@@ -43,7 +43,7 @@ namespace GameServer
 			Player p = r.Player;
 			if (!int.TryParse(r.Str("count"), out n) || n < 1) n = 1;
 			int bought = (int)p.Num(counter), cost = BuyRows(bought, n, costColumn);
-			if (bought + n > VipLimit(p, limit) || cost < 0) return Info("buy_count_not_enough");
+			if (bought + n > VipLimit(p, limit) || cost < 0) return Info("你的购买的次数用完，请提升VIP等级。");
 			var changed = new Dictionary<string, object>();
 			if (!Pay(p, "2&" + cost, changed)) return Info("diam_not_enough");
 			p.Set(counter, bought + n);
@@ -120,7 +120,7 @@ namespace GameServer
 		{
 			Player p = r.Player;
 			string name = r.Str("name").Trim();
-			if (name.Length == 0) return Info("name_empty");
+			if (name.Length == 0) return Info("您没有输入战队名称，请输入!");
 			if (NameTaken(p, name)) return Info("name_exist");
 			var changed = new Dictionary<string, object>();
 			if (p.Num("modifyNameCount") >= 1 && !Pay(p, "2&" + T.ConstantInt("modify_user_name_cost", 100), changed)) return Info("diam_not_enough");
@@ -139,7 +139,7 @@ namespace GameServer
 			string[] head = r.Str("head").Split('&');
 			bool owned = false;
 			foreach (var role in p.Roles) if (role["cid"].ToString() == head[0]) owned = true;
-			if (!owned || head.Length < 2 || T["heroSkin"].Get(head[1], "heroId") != T["hero"].Get(head[0], "heroId")) return Info("head_not_own");
+			if (!owned || head.Length < 2 || T["heroSkin"].Get(head[1], "heroId") != T["hero"].Get(head[0], "heroId")) return Info("暂时没有获得此皮肤！");
 			p.Set("head", r.Str("head"));
 			Log.Write("2029: uid " + p.Uid + " took icon " + r.Str("head"));
 			return Ok(Obj("head", r.Str("head")));

@@ -64,8 +64,8 @@ namespace GameServer
 		[Cmd("11003")]
 		object WorldBossStart(Request r)
 		{
-			if (WorldBossOver()) return Info("worldboss_over");
-			if (WorldBossCd(r.Player) > 0) return Info("worldboss_cd");
+			if (WorldBossOver()) return Info("补给之战事件已经结束");
+			if (WorldBossCd(r.Player) > 0) return Info("worldboss_chanllenge_cd");
 			r.Player.Set("wbTime", Store.Now());
 			return Ok(Obj("hp", WorldBossHp()));
 		}

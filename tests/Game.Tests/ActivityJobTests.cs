@@ -163,7 +163,7 @@ public class ActivityJobTests : IClassFixture<ActivityJobFixture>
 
         // One try a day: the second entry is refused.
         Assert.Equal(0L, Convert.ToInt64(data(send("2032", enter))["count"]));
-        Assert.Equal("activity_count_not_enough", send("2032", enter)["infocode"]);
+        Assert.Equal("挑战次数不足", send("2032", enter)["infocode"]);
 
         // The end pays rewards1's item, at most its 2 + 3, and none of another item the client names.
         long potions = Convert.ToInt64(((Dictionary<string, object>)MiniJSON.Json.Deserialize(u["res"].ToString()))["121001"]);

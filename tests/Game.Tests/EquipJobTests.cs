@@ -126,7 +126,7 @@ public class EquipJobTests : IClassFixture<EquipJobFixture>
         fight = DataSingleton<RoleMgr>.instance.GetFightVal(hid);
         Run("click pageBagCtx.EquipItems." + Index(MonoSingleton<MainPageMgr>.instance.Context.pageBagCtx.EquipItems, b => b.eid == orange) + ".OnClickItem", "wait 1",
             "click pageBagCtx.SelectEquipInfo.EquipUp", "wait 1");
-        Assert.Contains("label CommonPageMgr Temp/TextTip/Label: " + DataSingleton<LocalizationMgr>.instance.GetValue("hero_star_not_enough"), f.Player.Show());
+        Assert.Contains("label CommonPageMgr Temp/TextTip/Label: 英雄星级不足", f.Player.Show());
         Assert.Equal("0", Equips.IdDataDic[orange]["rid"]);
         Assert.Equal(fight, DataSingleton<RoleMgr>.instance.GetFightVal(hid));
 
@@ -195,7 +195,7 @@ public class EquipJobTests : IClassFixture<EquipJobFixture>
         Assert.Contains("label PageBlacksmith/UpStar/Items/000/Amount: [ff0000]0[-]/3", f.Player.Show());
         Run("click pageBlacksmithCtx.upStarCtx.OnClickUpStar", "wait 1");
         // The refusal (infocode props_not_enough) shows as the game's tip; the star and the stones stay.
-        Assert.Contains("label CommonPageMgr Temp/TextTip/Label: " + DataSingleton<LocalizationMgr>.instance.GetValue("props_not_enough"), f.Player.Show());
+        Assert.Contains("label CommonPageMgr Temp/TextTip/Label: 道具不足", f.Player.Show());
         Assert.Equal("2", Equips.IdDataDic[eid]["star"]);
         Assert.Equal(gold - 480, Gold);
         Run("click summonerInforContext.OnClickBack", "wait 1");

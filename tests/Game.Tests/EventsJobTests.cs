@@ -83,7 +83,7 @@ public class EventsJobTests : IClassFixture<EventsJobFixture>
         // Taken again, the server refuses it and nothing is paid.
         before = Holdings();
         Run("click PageMeiZuReward/Scroll/Grid/001/Get", "wait 1");
-        Assert.Contains("TextTip/Label: reward_already_got", f.Player.Show());
+        Assert.Contains("TextTip/Label: 奖励已领取", f.Player.Show());
         Assert.Equal(before["gold"], Holdings()["gold"]);
         Run("wait 2", "click CommonPageMgr Temp/Mask");
     }
@@ -275,7 +275,9 @@ public class EventsJobTests : IClassFixture<EventsJobFixture>
         Assert.Equal(before["121001"] + 4, Holdings()["121001"]);
         Assert.Equal(before["diam"] - 20, Diam);
         Assert.Equal("0", Ctx.pageResFindCtx.GetAllCostAmount);
-        Assert.Contains("\"infocode\":\"resfind_not_enough\"", Reply("8921", new Dictionary<string, object> { { "id", "1" }, { "batch", 0 } }));
+        MonoSingleton<HttpRequestControl>.instance.SendRequest("8921", new Dictionary<string, object> { { "id", "1" }, { "batch", 0 } }, true);
+        Run("wait 1");
+        Assert.Contains("TextTip/Label: 没有可找回的资源了！", f.Player.Show());
         Run("click pageResFindCtx.OnClickBack");
 
         // The points store shows its type_store rows (dataTable 20) at their points (a point for each type_integraldraw 1

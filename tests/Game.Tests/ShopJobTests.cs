@@ -56,8 +56,8 @@ public class ShopJobTests : IClassFixture<ShopJobFixture>
         Assert.Contains("label PageBuyPower/Diamonds: " + BuyCost(2, BuyPowerKey.powerCost), show);
         // Past the VIP level's limit (type_vip powerLimit 2 at VIP 0) the server refuses, and nothing is paid.
         MonoSingleton<HttpRequestControl>.instance.SendRequest("7010", new Dictionary<string, object> { { "count", "2" } }, true);
-        string over = Replies("wait 2");
-        Assert.Contains("\"infocode\":\"buy_count_not_enough\"", over);
+        Run("wait 1");
+        Assert.Contains("TextTip/Label: 你的购买的次数用完，请提升VIP等级。", f.Player.Show());
         Assert.Equal(diam, User("diam"));
         Assert.Equal(1, User("buyPowerCount"));
 

@@ -80,7 +80,7 @@ public class SocialJobTests : IClassFixture<SocialJobFixture>
 
         // A second gift the same day is refused, and nothing more reaches the other.
         Do("click PageFriends/Friends/Scroll/Grid/000/SendPower", "wait 1");
-        Assert.Contains("TextTip/Label: " + DataSingleton<LocalizationMgr>.instance.GetValue("power_given_today"), f.Player.Show());
+        Assert.Contains("TextTip/Label: 今天已赠送过体力", f.Player.Show());
         Assert.Equal("no_power_to_get", ((Dictionary<string, object>)f.As("7106", "type", "3", "targetUid", User("uid")))["infocode"]);
 
         // The other's information and one of its heroes.
