@@ -630,7 +630,7 @@ namespace GameServer
 			foreach (Dictionary<string, object> a in Activities()) if ((string)a["id"] == "36") end = (long)a["endtime"];
 			if (r.Str("isGet") != "1") return Ok(Obj("grade", grade, "endTime", end, "wishRecords", new List<object>(poolWishes)));
 			if (!T["wishwell"].Rows.ContainsKey(g)) return Info("wish_not_open");
-			if (VipLevel(p) < int.Parse(T["wishwell"].Get(g, "needvip", "0"))) return Info("vip_not_enough");
+			if (VipLevel(p) < int.Parse(T["wishwell"].Get(g, "needvip", "0"))) return Info("请先提升VIP等级");
 			int cost = int.Parse(T["wishwell"].Get(g, "needdiam", "0"));
 			if (!Pay(p, "2&" + cost, new Dictionary<string, object>())) return Info("diam_not_enough");
 			int won = cost + 1 + store.Roll(cost);
