@@ -9,8 +9,10 @@ namespace GameServer
 		// The team kinds a role holds a position in (src's PosType, one role field each).
 		static readonly string[] PosKeys = { "pos", "defpos", "relicPos", "huntPos", "guildPos", "bountyPos", "godPvpPos", "activityPos", "hugemoneyPos", "robPos", "robPos1", "worldFightPointPos", "worldFightGoHomePos", "attackPos" };
 
-		// 2005 {roles [{id, <posType>: n}]} -> HttpCallBack.SendUserRolesData: UserRolesMgr.SaveTeam's positions of one team kind.
-		[Cmd("2005")]
+		// 2005 {roles [{id, <posType>: n}]} -> HttpCallBack.SendUserRolesData: UserRolesMgr.SaveTeam's positions of one team kind;
+		// 2004 {roles, equis} -> HttpCallBack.SendUserRolesEquiptData: UserRolesMgr.SaveDataWithEquip's full rows, of which the
+		// positions are kept the same way (what a piece is worn by changes only through 2025).
+		[Cmd("2005"), Cmd("2004")]
 		object SaveTeam(Request r)
 		{
 			var list = r.Body.ContainsKey("roles") ? r.Body["roles"] as List<object> : null;

@@ -110,6 +110,21 @@ namespace GameServer
 			return Ok(Obj("skillpots", r.Player.Num("skillpots"), "skillpotcd", r.Player.Num("skillpotcd")));
 		}
 
+		// 2052 -> HttpCallBack.BuySkillPoints: 10 skill points (PageHero.OnClickBuySkill's offer) for type_buyPower skillPointCost of the
+		// next purchase, up to the VIP level's buySkillLimit.
+		[Cmd("2052")]
+		object BuySkillPoints(Request r)
+		{
+			int n;
+			Dictionary<string, object> changed = BuyTimes(r, "buySkillPointCount", "buySkillLimit", "skillPointCost", out n);
+			if (changed.ContainsKey("infocode")) return changed;
+			Player p = r.Player;
+			RegainSkillPoints(p);
+			p.Set("skillpots", p.Num("skillpots") + 10 * n);
+			changed["skillpots"] = p.Num("skillpots");
+			return Ok(changed);
+		}
+
 		// 2023 {rid, skillInfo {slot: times}, skillIndex} -> HttpCallBack.SkillLevelUpSuccess: each level costs one skill
 		// point and the gold of the skill's costGoldRule column (type_level row of the current level), up to limitLv and
 		// to the hero level / heroPerLv (UserRolesMgr.IsSkillLevelInHeroLevel).

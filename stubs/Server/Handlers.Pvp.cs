@@ -1,4 +1,4 @@
-// Stand-in for the game server: the arena (2014-2020, 2068, 2070) and God PvP (2054-2060, 2154-2157), over a ladder per server of the
+// Stand-in for the game server: the arena (2014-2020, 2044, 2067-2070) and God PvP (2054-2060, 2154-2157), over a ladder per server of the
 // players who entered the arena, seeded at start-up with Settings.ArenaRobots robots (uids below 10000000, named by type_rankRewards
 // robotName as the client names them) whose teams are type_constant init_heros.
 using System;
@@ -14,6 +14,8 @@ namespace GameServer
 		readonly Dictionary<string, string> arenaFights = new Dictionary<string, string>();
 		readonly Dictionary<string, long> arenaRecover = new Dictionary<string, long>();
 		readonly Dictionary<string, List<object>> arenaLogs = new Dictionary<string, List<object>>();
+		// The players who took the chest of their first place in the top 50 (2067).
+		readonly HashSet<string> arenaChests = new HashSet<string>();
 
 		// The ladder of a server, seeded with its robots: robot k (rank k) fields the first heroes of init_heros, one fewer each rank
 		// down to one, placed on the cells of init_pvpCorpsBox.
@@ -93,7 +95,7 @@ namespace GameServer
 			}
 			long recover;
 			arenaRecover.TryGetValue(p.Uid, out recover);
-			var reply = Ok(Obj("users", users, "roles", roles, "maxrank", p.Num("maxrank")));
+			var reply = Ok(Obj("users", users, "roles", roles, "maxrank", p.Num("maxrank"), "firstPassFifth", ArenaChestState(p)));
 			reply["pvpCount"] = p.Num("pvpcount");
 			reply["recoverTime"] = recover;
 			reply["ranks"] = ranks;
@@ -234,6 +236,80 @@ namespace GameServer
 			return Ok(Obj("pvpcount", p.Num("pvpcount"), "diam", p.Num("diam")));
 		}
 
+		// The top-50 chest (RankRewardMgr.Pvp50State): "2" taken, "1" to take once the best place reached 50, "0" not yet.
+		string ArenaChestState(Player p) { return arenaChests.Contains(p.Uid) ? "2" : p.Num("maxrank") <= 50 ? "1" : "0"; }
+
+		// 2067 -> HttpCallBack.GetPvp50Reward: the chest gives the gold, diamonds and arena coins of place 50's type_rankRewards row;
+		// refused before the top 50 and once taken.
+		[Cmd("2067")]
+		object ArenaChest(Request r)
+		{
+			Player p = r.Player;
+			ArenaRank(p);
+			if (ArenaChestState(p) == "2") return Info("pvp_chest_taken");
+			if (ArenaChestState(p) == "0") return Info("pvp_chest_not_reached");
+			arenaChests.Add(p.Uid);
+			var changed = new Dictionary<string, object>();
+			foreach (string field in new[] { "gold", "diam", "coin" })
+			{
+				p.Set(field, p.Num(field) + Int(RankRewardRow(50, field)));
+				changed[field] = p.Num(field);
+			}
+			return Ok(Obj("rewards", changed));
+		}
+
+		// 2016 -> HttpCallBack.PvpLeaderboard: the ladder in place order (LeaderboardKey rows; a robot is named by its place).
+		[Cmd("2016")]
+		object ArenaBoard(Request r)
+		{
+			var list = new List<object>();
+			foreach (Player o in Ladder(r.Player.ServerId))
+				list.Add(Obj("rank", list.Count + 1, "uid", o.Uid, "name", o.Str("nickname"), "head", o.Str("head"), "lv", Level(o), "sword", o.PvpSword));
+			return Ok(list);
+		}
+
+		// 2069 {tuid} -> HttpCallBack.PvpFightFive: the fast fight against a place below the player's: up to five of the tries left
+		// are fought at once, each won when the player's arena fight value reaches the other's; no place changes, the log gets them.
+		[Cmd("2069")]
+		object ArenaFightFive(Request r)
+		{
+			Player p = r.Player, o = ArenaPlayer(p, r.Str("tuid"));
+			int mine = ArenaRank(p);
+			if (o == null || ArenaRank(o) <= mine) return Info("user_not_exist");
+			if (p.Num("pvpcount") <= 0) return Info("pvp_count_not_enough");
+			if (p.Num("pvpcount") >= T.ConstantInt("pvp_maxCount", 0)) arenaRecover[p.Uid] = Store.Now();
+			long n = Math.Min(5, p.Num("pvpcount"));
+			p.Set("pvpcount", p.Num("pvpcount") - n);
+			bool won = p.PvpSword >= o.PvpSword;
+			for (int i = 0; i < n; i++)
+			{
+				ArenaLog(p).Insert(0, string.Format("你挑战了{0}，{1}，排名{2}→{2}", o.Str("nickname"), won ? "胜利" : "失败", mine));
+				ArenaLog(o).Insert(0, string.Format("{0}挑战了你，{1}，排名{2}→{2}", p.Str("nickname"), won ? "失败" : "胜利", ArenaRank(o)));
+			}
+			return Ok(Obj("pvpcount", p.Num("pvpcount")));
+		}
+
+		// 2044 {pvpCorpsBox [3 cells of 1-9], pvpSuperiseCorpsBox [2 cells of 1-2], type} -> HttpCallBack.ChangePvpTeam (reads
+		// nothing): the defence team's cells (PagePvpTeam.SaveTeam), each cell once; empty lists change nothing.
+		[Cmd("2044")]
+		object ArenaTeamCells(Request r)
+		{
+			var boxes = new[] { r.Body.ContainsKey("pvpCorpsBox") ? r.Body["pvpCorpsBox"] as List<object> : null,
+				r.Body.ContainsKey("pvpSuperiseCorpsBox") ? r.Body["pvpSuperiseCorpsBox"] as List<object> : null };
+			string[] keys = { "pvpCorpsBox", "pvpSuperiseCorpsBox" };
+			int[] counts = { 3, 2 }, cells = { 9, 2 };
+			for (int k = 0; k < 2; k++)
+			{
+				if (boxes[k] == null || boxes[k].Count == 0) continue;
+				var seen = new HashSet<int>();
+				if (boxes[k].Count != counts[k]) return Info("pvp_team_error");
+				foreach (object cell in boxes[k]) if (Int(cell) < 1 || Int(cell) > cells[k] || !seen.Add(Int(cell))) return Info("pvp_team_error");
+			}
+			for (int k = 0; k < 2; k++)
+				if (boxes[k] != null) for (int i = 0; i < boxes[k].Count; i++) r.Player.Set(keys[k] + (i + 1), Int(boxes[k][i]));
+			return Ok(new Dictionary<string, object>());
+		}
+
 		// ---- God PvP (2154-2157, 2054-2060): three teams per player, a match of three rounds, points (pot) whose type_division row
 		// is the division. Per uid: the three teams (hero ids; a robot fields one of its heroes a team, in turn), the opponent of the
 		// match, the log.
@@ -241,6 +317,15 @@ namespace GameServer
 		readonly Dictionary<string, string> godMatches = new Dictionary<string, string>();
 		readonly Dictionary<string, List<object>> godLogs = new Dictionary<string, List<object>>();
 		readonly Dictionary<string, long> godPots = new Dictionary<string, long>();
+		// Per uid: the matches won and lost.
+		readonly Dictionary<string, int[]> godRecords = new Dictionary<string, int[]>();
+
+		int[] GodRecord(Player p)
+		{
+			int[] record;
+			if (!godRecords.TryGetValue(p.Uid, out record)) godRecords[p.Uid] = record = new int[2];
+			return record;
+		}
 
 		List<string>[] GodTeams(Player p)
 		{
@@ -389,6 +474,8 @@ namespace GameServer
 			long mine = won ? win : -Math.Min(lose, GodPot(p)), theirs = won ? -Math.Min(lose, GodPot(o)) : win;
 			godPots[p.Uid] = GodPot(p) + mine;
 			godPots[o.Uid] = GodPot(o) + theirs;
+			GodRecord(p)[won ? 0 : 1]++;
+			GodRecord(o)[won ? 1 : 0]++;
 			string division = Division(GodPot(p));
 			int newRank = GodRanking(p).IndexOf(p) + 1;
 			var reward = new Dictionary<string, object>();
@@ -413,5 +500,35 @@ namespace GameServer
 		// 2060 -> HttpCallBack.GetGodPvpLog: the player's matches, latest first.
 		[Cmd("2060")]
 		object GodLogs(Request r) { return Ok(GodLog(r.Player)); }
+
+		// 2058 -> HttpCallBack.GetGodPvpRank: the God PvP players by points (LeaderboardKey rows: division, points, matches won and
+		// lost, arena fight value), and the player's own row when it stands among them.
+		[Cmd("2058")]
+		object GodRank(Request r)
+		{
+			var rank = new List<object>();
+			Dictionary<string, object> my = new Dictionary<string, object>();
+			foreach (Player o in GodRanking(r.Player))
+			{
+				var row = Obj("rank", rank.Count + 1, "uid", o.Uid, "nickname", o.Str("nickname"), "head", o.Str("head"), "pot", GodPot(o),
+					"victoryCount", GodRecord(o)[0], "defeatedCount", GodRecord(o)[1], "curSword", o.PvpSword, "division", Division(GodPot(o)));
+				rank.Add(row);
+				if (o == r.Player) my = row;
+			}
+			return Ok(Obj("rank", rank, "my", my));
+		}
+
+		// 2056 -> HttpCallBack.BuyGodPvpMatchTimes: one match more for type_buyPower buyBattleCount of the next purchase, up to the
+		// VIP level's buyBattleCount.
+		[Cmd("2056")]
+		object GodBuyMatch(Request r)
+		{
+			int n;
+			Dictionary<string, object> changed = BuyTimes(r, "buyBattleCount", "buyBattleCount", "buyBattleCount", out n);
+			if (changed.ContainsKey("infocode")) return changed;
+			r.Player.Set("battleCount", r.Player.Num("battleCount") + n);
+			changed["battleCount"] = r.Player.Num("battleCount");
+			return Ok(changed);
+		}
 	}
 }
