@@ -253,19 +253,28 @@ public class HeroGrowthJobTests : IClassFixture<HeroGrowthJobFixture>
     }
 
     [Fact]
-    public void SkillPointsAreNotSoldPastTheVipLimit()
+    public void SkillPointsAreBoughtForDiamondsThenNotSoldPastTheVipLimit()
     {
-        // type_vip row 0: buySkillLimit 0, so a VIP 0 player meets the game's message and buys nothing.
+        // type_vip row 0: buySkillLimit 1; the pack of 10 points costs type_buyPower row 1's skillPointCost (20 diamonds).
         Run("click pageLobbyCtx.OnClickHero", "wait 2", "click pageHeroCtx.OnClickTabSkillAttr", "wait 1");
-        string points = DataSingleton<UserMgr>.instance.GetValue("skillpots");
+        int points = int.Parse(DataSingleton<UserMgr>.instance.GetValue("skillpots"));
         int diam = DataSingleton<UserMgr>.instance.GetDiam();
+        Run("click PageHero/Skills/BuySkill", "wait 1");
+        Assert.Contains("label center/Msg: 是否购买10点技能点？\\n还可购买1/1次", f.Player.Show());
+        Run("click CommonPageMgr Temp/PageMsgBox/center/oneBtn/btn_ok", "wait 2");
+        Assert.Equal(diam - 20, DataSingleton<UserMgr>.instance.GetDiam());
+        Assert.True(int.Parse(DataSingleton<UserMgr>.instance.GetValue("skillpots")) >= points + 10);
+        Assert.Equal("1", DataSingleton<UserMgr>.instance.GetValue("buySkillPointCount"));
+
+        // The day's one purchase is made: the game's message, and nothing more is bought.
+        points = int.Parse(DataSingleton<UserMgr>.instance.GetValue("skillpots"));
         Run("click PageHero/Skills/BuySkill", "wait 1");
         string show = f.Player.Show();
         Assert.Contains("pages shown: PageMsgBox", show);
-        Assert.Contains("label center/Msg: 技能点数的购买今日已达到上限0次,请提升VIP等级增加购买次数", show);
+        Assert.Contains("label center/Msg: 技能点数的购买今日已达到上限1次,请提升VIP等级增加购买次数", show);
         Run("click CommonPageMgr Temp/PageMsgBox/center/oneBtn/btn_ok", "wait 2");
         Assert.DoesNotContain("pages shown: PageMsgBox", f.Player.Show());
-        Assert.Equal(points, DataSingleton<UserMgr>.instance.GetValue("skillpots"));
-        Assert.Equal(diam, DataSingleton<UserMgr>.instance.GetDiam());
+        Assert.Equal(points.ToString(), DataSingleton<UserMgr>.instance.GetValue("skillpots"));
+        Assert.Equal(diam - 20, DataSingleton<UserMgr>.instance.GetDiam());
     }
 }

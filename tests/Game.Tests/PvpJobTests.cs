@@ -31,6 +31,26 @@ public class PvpJobTests : IClassFixture<PvpJobFixture>
         return null;
     }
 
+    // The command path of a place's entry (the places alternate between the two columns).
+    static string PlacePath(int rank)
+    {
+        foreach (string name in new[] { "LeftCollection", "RightCollection" })
+        {
+            var column = name == "LeftCollection" ? Arena.LeftCollection : Arena.RightCollection;
+            for (int i = 0; i < column.Count; i++)
+                if (column.GetItem(i).Rank == rank) return "pagePvpCtx." + name + "." + i;
+        }
+        return null;
+    }
+
+    // The player's heroes in the arena's defence team (defpos set), as the client holds them.
+    static int Defenders()
+    {
+        int n = 0;
+        foreach (var role in DataSingleton<UserRolesMgr>.instance.IdDataDic.Values) if (role["defpos"] != "0") n++;
+        return n;
+    }
+
     static int User(string key) { return int.Parse(DataSingleton<UserMgr>.instance.GetValue(key)); }
 
     [Fact]
@@ -76,6 +96,52 @@ public class PvpJobTests : IClassFixture<PvpJobFixture>
         Assert.DoesNotContain("PagePvpFight", show.Substring(show.IndexOf("pages shown:")));
         Run("click CommonPageMgr Temp/PageMsgBox/center/btn_cancel", "wait 1");
         Assert.Equal(4, User("pvpcount"));
+
+        // The fast fight against the place below (2069) fights the four tries left at once, in the cooldown too: each is won
+        // (the robot's fight value is below the player's), no place changes, the log gets them.
+        Assert.True(Place(4).ShowFive);
+        Run("click " + PlacePath(4) + ".OnClickFightFive", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label PagePvp/Count: 0/", show);
+        Assert.Contains("label PagePvp/MyRank: 3", show);
+        Run("click pagePvpCtx.OnClickLog", "wait 2");
+        show = f.Player.Show();
+        Assert.Equal(5, Arena.LogList.Count);
+        Assert.Equal("你挑战了三甲剑客，胜利，排名3→3", Arena.LogList.GetItem(3).LContent);
+        Assert.Equal("你挑战了三甲剑客，胜利，排名4→3", Arena.LogList.GetItem(4).LContent);
+
+        // In the top 50, the chest (2067) gives place 50's type_rankRewards row (its gold, diamonds and coins), once: its button hides.
+        Assert.Contains("label PagePvp/ChestTip: 可领取", show);
+        int gold = User("gold");
+        Run("click PagePvp/ChestGet", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("PageGetReward", show.Substring(show.IndexOf("pages shown:")));
+        Assert.Equal(gold + 1000, User("gold"));
+        Assert.Equal(diam + 20 + 10, User("diam"));
+        Assert.False(Arena.GetReweardState);
+        Run("click getRewardCtx.OnClickOK", "wait 1");
+
+        // The board (2016): the ladder in place order, the player third.
+        Run("click PagePvp/Board", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label PageRanking/Name: 荣耀排行", show);
+        Assert.Contains("label PageRanking/MyRanking: 3", show);
+        var board = MonoSingleton<MainPageMgr>.instance.Context.rankingContext.PowerList;
+        Assert.Equal(4, board.Count);
+        Assert.Equal(DataSingleton<UserMgr>.instance.GetValue("nickname"), board.GetItem(2).Name);
+        Assert.Equal("十方豪杰", board.GetItem(3).Name);
+        Run("click CommonPageMgr Temp/Mask", "wait 1");
+
+        // The defence team: a hero taken down, the mask saves it (2005, and the cells 2044); the server's roles say so.
+        Assert.Equal(2, Defenders());
+        Run("click PagePvp/DefTeam", "wait 1", "click pageBottomCtx.HeroCollection.1.OnClick", "wait 1");
+        Assert.Equal(1, Defenders());
+        Run("click CommonPageMgr Temp/Mask", "wait 2");
+        show = f.Player.Show();
+        Assert.DoesNotContain("PagePvpTeam", show.Substring(show.IndexOf("pages shown:")));
+        MonoSingleton<HttpRequestControl>.instance.SendRequest("2001", null, true);
+        Run("wait 2");
+        Assert.Equal(1, Defenders());
     }
 
     [Fact]
@@ -86,7 +152,20 @@ public class PvpJobTests : IClassFixture<PvpJobFixture>
         Run("click page30SignInCtx.OnClickBack", "wait 1", "click pageLobbyCtx.OnClickPvp", "wait 5", "click allPvpCtx.OnClickPvp2", "wait 3");
         string show = WaitFor("label PageGodPvp/Division: 青铜", 5);
         Assert.Contains("label PageGodPvp/Pot: 0", show);
-        Assert.Contains("label PageGodPvp/RemainTimes: " + f.Server.Constant("godpvp_battle_count"), show);
+        int matches = int.Parse(f.Server.Constant("godpvp_battle_count"));
+        Assert.Contains("label PageGodPvp/RemainTimes: " + matches, show);
+
+        // A match bought (2056) for type_buyPower row 1's buyBattleCount (5 diamonds); VIP 0's buyBattleCount is one, so the
+        // second is refused with a tip.
+        int diam = User("diam");
+        Run("click PageGodPvp/BuyTimes", "wait 2");
+        Assert.Contains("label PageGodPvp/RemainTimes: " + ++matches, f.Player.Show());
+        Assert.Equal(diam - 5, User("diam"));
+        Run("click PageGodPvp/BuyTimes", "wait 0.5");
+        show = f.Player.Show();
+        Assert.Contains("label CommonPageMgr Temp/TextTip/Label: ", show);
+        Assert.Contains("label PageGodPvp/RemainTimes: " + matches, show);
+        Assert.Equal(diam - 5, User("diam"));
 
         // No teams yet: the match button opens the team editor; each of the three teams takes both heroes, and is saved (2155).
         Run("click pageGodPvpCtx.fight.OnClickMatch", "wait 1");
@@ -109,7 +188,7 @@ public class PvpJobTests : IClassFixture<PvpJobFixture>
         Run("click OnClickBack");
         show = WaitFor("label PageGodPvp/Division: 白银", 30);
         Assert.Contains("label PageGodPvp/Pot: " + f.Server.Constant("godpvp_win_pot"), show);
-        Assert.Contains("label PageGodPvp/RemainTimes: " + (int.Parse(f.Server.Constant("godpvp_battle_count")) - 1), show);
+        Assert.Contains("label PageGodPvp/RemainTimes: " + (matches - 1), show);
         Run("click pageGodPvpCtx.fight.OnClickNote", "wait 2");
         Assert.Contains("label PageGodPvp/LogPanel/Grid/000: 你挑战了天下第一，胜利，积分+" + f.Server.Constant("godpvp_win_pot"), f.Player.Show());
 
@@ -120,6 +199,20 @@ public class PvpJobTests : IClassFixture<PvpJobFixture>
         WaitFor("page UI Root (2D)/PvpCamera/PageGodPvpResult (PageGodPvpResultContext)", 240);
         Run("click OnClickBack");
         show = WaitFor("label PageGodPvp/Pot: " + 2 * int.Parse(f.Server.Constant("godpvp_win_pot")), 30);
-        Assert.Contains("label PageGodPvp/RemainTimes: " + (int.Parse(f.Server.Constant("godpvp_battle_count")) - 2), show);
+        Assert.Contains("label PageGodPvp/RemainTimes: " + (matches - 2), show);
+
+        // The board (2058): the player first by points, with the two matches won and the division, then the robot beaten twice;
+        // the player's own row.
+        Run("click PageGodPvp/Ranking", "wait 2");
+        show = f.Player.Show();
+        string me = DataSingleton<UserMgr>.instance.GetValue("nickname");
+        Assert.Contains("label PageRanking/TX/Grid/000/Name: " + me, show);
+        Assert.Contains("label PageRanking/TX/Grid/000/Win: 2", show);
+        Assert.Contains("label PageRanking/TX/Grid/000/Level: 白银", show);
+        Assert.Contains("label PageRanking/TX/Mine/WinPoint: " + 2 * int.Parse(f.Server.Constant("godpvp_win_pot")), show);
+        GodPvpRankItem robot = MonoSingleton<MainPageMgr>.instance.Context.rankingContext.TXrank.RankCollection.GetItem(1);
+        Assert.Equal("天下第一", robot.Name);
+        Assert.Equal("2", robot.Lost);
+        Run("click CommonPageMgr Temp/Mask", "wait 1");
     }
 }

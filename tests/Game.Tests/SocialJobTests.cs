@@ -129,6 +129,18 @@ public class SocialJobTests : IClassFixture<SocialJobFixture>
         Assert.Contains("label PageRanking/Name: 等级排行", f.Player.Show());
         Assert.Equal(new[] { other, me }, new[] { ranking.PowerList.GetItem(0).Name, ranking.PowerList.GetItem(1).Name });
         Assert.Equal("1", ranking.PowerList.GetItem(1).Level);
+
+        // The arena's tab (2016): the ladder, whose robots hold its first places. God PvP's tab is closed below level 22
+        // (type_module 21): a tip, and no board.
+        Assert.True(UICamera.Click(page.tabButtons[3].tabButton.gameObject));
+        Do("wait 2");
+        Assert.Contains("label PageRanking/Name: 荣耀排行", f.Player.Show());
+        Assert.Equal("天下第一", ranking.PowerList.GetItem(0).Name);
+        Assert.True(UICamera.Click(page.tabButtons[4].tabButton.gameObject));
+        Do("wait 0.5");
+        string shown = f.Player.Show();
+        Assert.Contains("label CommonPageMgr Temp/TextTip/Label: 需要召唤师等级达到22", shown);
+        Assert.Contains("label PageRanking/Name: 荣耀排行", shown);
     }
 
     // A touch on one of the daily task page's tabs (1 tasks, 2 achievements, 3 bounty, 4 titles).
