@@ -275,7 +275,8 @@ namespace GameServer
 		{
 			Player p = r.Player, o = ArenaPlayer(p, r.Str("tuid"));
 			int mine = ArenaRank(p);
-			if (o == null || ArenaRank(o) <= mine) return Info("user_not_exist");
+			if (o == null) return Info("user_not_exist");
+			if (ArenaRank(o) <= mine) return Info("pvp_fight_five_below");
 			if (p.Num("pvpcount") <= 0) return Info("pvp_count_not_enough");
 			if (p.Num("pvpcount") >= T.ConstantInt("pvp_maxCount", 0)) arenaRecover[p.Uid] = Store.Now();
 			long n = Math.Min(5, p.Num("pvpcount"));

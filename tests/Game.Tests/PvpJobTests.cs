@@ -97,9 +97,14 @@ public class PvpJobTests : IClassFixture<PvpJobFixture>
         Run("click CommonPageMgr Temp/PageMsgBox/center/btn_cancel", "wait 1");
         Assert.Equal(4, User("pvpcount"));
 
-        // The fast fight against the place below (2069) fights the four tries left at once, in the cooldown too: each is won
-        // (the robot's fight value is below the player's), no place changes, the log gets them.
+        // The fast fight (2069) is only against a place below: the server refuses one above. Against the place below it fights the
+        // four tries left at once, in the cooldown too: each is won (the robot's fight value is below the player's), no place
+        // changes, the log gets them.
         Assert.True(Place(4).ShowFive);
+        Assert.False(Place(1).ShowFive);
+        Run("click " + PlacePath(1) + ".OnClickFightFive", "wait 0.5");
+        Assert.Contains("label CommonPageMgr Temp/TextTip/Label: 只能速战排名在你之后的对手", f.Player.Show());
+        Assert.Equal(4, User("pvpcount"));
         Run("click " + PlacePath(4) + ".OnClickFightFive", "wait 2");
         show = f.Player.Show();
         Assert.Contains("label PagePvp/Count: 0/", show);
