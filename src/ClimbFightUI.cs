@@ -207,12 +207,8 @@ public class ClimbFightUI : MonoSingleton<ClimbFightUI>
 
 
       // Everything below runs only while the fight is live and not paused; stamina recovery above
-      // runs even before the fight starts.
+      // runs even before the fight starts, and the loot batch also once it is over.
       if (!LevelManager.instance.FightStart)
-      {
-        return;
-      }
-      if (LevelManager.instance.IsGameOvers)
       {
         return;
       }
@@ -254,6 +250,10 @@ public class ClimbFightUI : MonoSingleton<ClimbFightUI>
           LevelManager.instance.TempClimbRewardData.Clear();
 
         }
+      }
+      if (LevelManager.instance.IsGameOvers)
+      {
+        return;
       }
       #endregion
 

@@ -80,7 +80,7 @@ public class TowerJobTests : IClassFixture<TowerJobFixture>
     {
         int exceptions = UnityEngine.PlayerLoop.exceptionCount;
         Run("click page30SignInCtx.OnClickBack", "wait 1");
-        int power = User("power");
+        int power = User("power"), gold = User("gold");
         OpenTower();
         string show = f.Player.Show();
         Assert.Contains("label PageClimbTower/Name: 第1层", show);
@@ -106,6 +106,9 @@ public class TowerJobTests : IClassFixture<TowerJobFixture>
         show = FightFloor("2");
         Assert.Contains("BtnType = 2", show);
         Assert.Equal(power - 20, User("power"));
+        // Its two monsters drop 200 gold each: the end page's gold is the gold the server gave, the last kill's too.
+        WaitFor("label Rewards/000/Number: 400", 5);
+        Assert.Equal(gold + 500, User("gold"));
 
         // Back in the lobby the tower stands at floor 2, floor 1 passed by the player; a reset starts over from floor 1.
         Run("click BackMainGUI");
