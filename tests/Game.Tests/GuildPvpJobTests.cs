@@ -36,8 +36,8 @@ public class GuildPvpJobTests : IClassFixture<GuildPvpJobFixture>
     [Fact]
     public void HostsMoveIsSeenByTheClient()
     {
-        // The debug buttons of GameCenter.OnGUI: the scene, the two players' heroes (12101), their fighters, the socket.
-        Run("click enterScene", "wait 3", "click reqData", "wait 2", "click addPlayer", "wait 1", "click loginGuildPvp", "wait 1");
+        // The debug buttons of GameCenter.OnGUI: the scene, the two players' heroes (12101), the socket, their fighters.
+        Run("click enterScene", "wait 3", "click reqData", "wait 2", "click loginGuildPvp", "wait 1", "click addPlayer", "wait 1");
         Assert.Contains("scene level_pvp1", f.Player.Show());
         AI hero = MonoSingleton<LevelManager>.instance.GetAiByName("Player1");
         Assert.NotNull(hero);
@@ -53,7 +53,18 @@ public class GuildPvpJobTests : IClassFixture<GuildPvpJobFixture>
             // ServerGameMng.Server_S2C_Move: Player1 moves with its skill 2.
             ChatJobFixture.SocketSend(host, 0x67, new Dictionary<object, object> { { "user", "Player1" }, { "skill", 2 }, { "act", 1 }, { "uid", 0 } });
             for (int i = 0; i < 20 && hero.serverSkillIndex == -1; i++) Run("wait 1");
+            Assert.Equal(2, hero.serverSkillIndex);
+            // ServerGameMng.Server_S2C_UpdateInfo: the host's state (0x69) sets the client's fighters' hp, places and targets.
+            AI enemy = MonoSingleton<LevelManager>.instance.GetAiByName("Enemy1");
+            UnityEngine.Vector3 at = enemy.GetPosition();
+            ChatJobFixture.SocketSend(host, 0x69, new Dictionary<object, object> { { "Player1", new Dictionary<string, object> { { "hp", 600 }, { "x", at.x }, { "y", at.y }, { "z", at.z - 1.5f }, { "target", "Enemy1" } } } });
+            for (int i = 0; i < 20 && hero.status.hp != 600; i++) Run("wait 1");
+            Assert.Equal(600, hero.status.hp);
+            // ServerGameMng.Server_S2C_UseSkill: Player1 hits Enemy1 with its skill 0, with the attack of its type_hero row (in
+            // 12101's records): Enemy1's hp (hpBase 1000) falls.
+            ChatJobFixture.SocketSend(host, 0x67, new Dictionary<object, object> { { "user", "Player1" }, { "skill", 0 }, { "act", 2 }, { "uid", 0 } });
+            for (int i = 0; i < 20 && enemy.status.hp == 1000; i++) Run("wait 1");
+            Assert.InRange(enemy.status.hp, 0, 999);
         }
-        Assert.Equal(2, hero.serverSkillIndex);
     }
 }
