@@ -80,7 +80,8 @@ namespace GameServer
 		}
 
 		// 2174 {items {id: count}, level, validateToken} -> HttpCallBack.GetClimbRewards: of the drops the client names, those the
-		// floor's drop columns ("kind&chance&count", comma-separated) hold, up to their count, for the fight's token.
+		// floor's drop columns ("kind&chance&count", comma-separated) hold, up to their count for each monster of the column's
+		// kind (xiaoguaiId, jingyingId, bossId: "id&id"), for the fight's token.
 		[Cmd("2174")]
 		object GetClimbRewards(Request r)
 		{
@@ -94,7 +95,8 @@ namespace GameServer
 				{
 					string[] d = drop.Split('&');
 					if (d.Length < 3 || items == null || !items.ContainsKey(d[0])) continue;
-					GiveItem(p, d[0], Math.Min(Int(items[d[0]]), Int(d[2])), changed);
+					int monsters = T["climbTower"].Get(level, column.Replace("_drop", "Id")).Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries).Length;
+					GiveItem(p, d[0], Math.Min(Int(items[d[0]]), Int(d[2]) * Math.Max(1, monsters)), changed);
 					items.Remove(d[0]);
 				}
 			return Ok(Obj("rewards", changed, "validateToken", p.Str("towerToken")));
