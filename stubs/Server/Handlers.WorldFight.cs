@@ -1,6 +1,7 @@
 // Stand-in for the game server: the world fight, the castellan's crystal war (2035, 7300-7327): the castellan guild's league, the
-// crystals of type_castellancontest held, attacked and defended by the two camps, the war's rank and log, and the castellan's
-// sharing of the prize (type_castellanprize).
+// crystals of type_castellancontest held, attacked and defended by the two camps (a crystal of no camp, location 0, contested by
+// both till the day's end), the heroes hurt in the fights and their recovery house (type_medicalhouse), the war's rank and log,
+// and the castellan's sharing of the prize (type_castellanprize).
 using System;
 using System.Collections.Generic;
 
@@ -20,6 +21,10 @@ namespace GameServer
 		Dictionary<string, int> prizeShares;
 		// The defenders' positions on each crystal: a team of three heroes each.
 		const int Positions = 3;
+		// uid -> hid -> the hp (percent) its last fight left it (a hero not named is whole); uid -> the recovery house's positions
+		// (the hero's hid, its cureTime).
+		readonly Dictionary<string, Dictionary<string, float>> heroHp = new Dictionary<string, Dictionary<string, float>>();
+		readonly Dictionary<string, Dictionary<string, object>[]> cures = new Dictionary<string, Dictionary<string, object>[]>();
 
 		Dictionary<string, Dictionary<string, object>> Crystals()
 		{
@@ -29,9 +34,23 @@ namespace GameServer
 			{
 				int hp = Int(row["crystalhealth"]);
 				crystals[row["id"]] = Obj("id", row["id"], "owner", Int(row["location"]), "hp", hp, "totalHp", hp, "slots", new object[Positions]);
+				if (Int(row["location"]) == 0) crystals[row["id"]]["breakTime"] = Store.Now() - Store.Now() % 86400000 + 86400000;
+			}
+			// A contest over: the camp with more positions takes the crystal, the other's teams go home.
+			foreach (var c in crystals.Values)
+			{
+				if (!c.ContainsKey("breakTime") || Store.Now() < (long)c["breakTime"]) continue;
+				c.Remove("breakTime");
+				int[] n = new int[3];
+				for (int i = 0; i < Positions; i++) if (Slot(c, i) != null) n[Int(Slot(c, i)["camp"])]++;
+				c["owner"] = n[1] > n[2] ? 1 : n[2] > n[1] ? 2 : 0;
+				for (int i = 0; i < Positions; i++) if (Slot(c, i) != null && Int(Slot(c, i)["camp"]) != Int(c["owner"])) ((object[])c["slots"])[i] = null;
 			}
 			return crystals;
 		}
+
+		// A crystal of no camp, contested by both (its positions taken and fought over) till its breakTime.
+		static bool Contested(Dictionary<string, object> c) { return c.ContainsKey("breakTime"); }
 
 		string GidOf(Player p) { var m = MemberRow(p.Uid); return m == null ? null : m["gid"].ToString(); }
 
@@ -57,7 +76,7 @@ namespace GameServer
 
 		bool Defended(Dictionary<string, object> c) { for (int i = 0; i < Positions; i++) if (Slot(c, i) != null) return true; return false; }
 
-		// BattleMapScene / PageWorldFightPoint: state 2 held with defenders, 0 held by none; owner 1 castellan, 2 challengers.
+		// BattleMapScene / PageWorldFightPoint: state 2 held with defenders, 0 held by none, 1 contested; owner 1 castellan, 2 challengers.
 		Dictionary<string, object> CrystalView(Dictionary<string, object> c, Player p)
 		{
 			int camp = CampOf(GidOf(p));
@@ -66,12 +85,15 @@ namespace GameServer
 			for (int i = 0; i < Positions; i++)
 				if (Slot(c, i) != null) { heros.Add(Slot(c, i)["cids"].ToString()); mine |= Slot(c, i)["uid"].ToString() == p.Uid; }
 			string id = c["id"].ToString();
-			return Obj("id", id, "owner", c["owner"], "state", Defended(c) ? 2 : 0, "hp", c["hp"], "totalHp", c["totalHp"], "heros", string.Join(",", heros),
+			var view = Obj("id", id, "owner", c["owner"], "state", Contested(c) ? 1 : Defended(c) ? 2 : 0, "hp", c["hp"], "totalHp", c["totalHp"], "heros", string.Join(",", heros),
 				"isMe", mine ? 1 : 0, "canPass", CanPass(c, camp) ? 1 : 0, "canCure", Int(c["hp"]) < Int(c["totalHp"]) && Int(c["owner"]) == camp ? 1 : 0,
 				"buff", T["castellancontest"].Get(id, "buff", "0"));
+			if (Contested(c)) view["breakTime"] = c["breakTime"];
+			return view;
 		}
 
-		// LookDetailCrystal: the crystal with its positions as p may use them (1 take, 2 own heroes, 3 attack, 4 an ally's, 5 not reached).
+		// LookDetailCrystal: the crystal with its positions as p may use them (1 take, 2 own heroes, 3 attack, 4 an ally's, 5 not reached);
+		// on a contested crystal a free position is taken and another camp's team attacked.
 		Dictionary<string, object> CrystalDetail(Dictionary<string, object> c, Player p)
 		{
 			int camp = CampOf(GidOf(p));
@@ -81,7 +103,7 @@ namespace GameServer
 			for (int i = 0; i < Positions; i++)
 			{
 				var s = Slot(c, i);
-				int state = Int(c["owner"]) == camp ? (s == null ? 1 : s["uid"].ToString() == p.Uid ? 2 : 4) : pass ? 3 : 5;
+				int state = Int(c["owner"]) == camp || Contested(c) ? (s == null ? 1 : s["uid"].ToString() == p.Uid ? 2 : Int(s["camp"]) == camp ? 4 : 3) : pass ? 3 : 5;
 				var d = Obj("state", state);
 				if (s != null) { d["nickname"] = s["nickname"]; d["sword"] = s["sword"]; d["heros"] = s["cids"]; d["camp"] = s["camp"]; }
 				positions.Add(d);
@@ -209,13 +231,43 @@ namespace GameServer
 			return set;
 		}
 
-		// 7316 -> WorldFightPointHeros: each hero of p, state 1 defending a crystal, 5 free, with its hp (percent).
+		float HpOf(Player p, string hid)
+		{
+			Dictionary<string, float> hps;
+			float hp;
+			return heroHp.TryGetValue(p.Uid, out hps) && hps.TryGetValue(hid, out hp) ? hp : 100;
+		}
+
+		// The recovery house of p, a position a type_medicalhouse row; a hero whose recoverytime has run since its cureTime is whole again.
+		Dictionary<string, object>[] Cures(Player p)
+		{
+			Dictionary<string, object>[] slots;
+			if (!cures.TryGetValue(p.Uid, out slots)) cures[p.Uid] = slots = new Dictionary<string, object>[T["medicalhouse"].Ids.Count];
+			for (int i = 0; i < slots.Length; i++)
+				if (slots[i] != null && Store.Now() >= (long)slots[i]["cureTime"] + Int(T["medicalhouse"].Get((i + 1).ToString(), "recoverytime")) * 1000L) Cured(p, i);
+			return slots;
+		}
+
+		void Cured(Player p, int i)
+		{
+			heroHp[p.Uid].Remove(cures[p.Uid][i]["id"].ToString());
+			cures[p.Uid][i] = null;
+		}
+
+		int CureSlot(Player p, string hid) { return Array.FindIndex(Cures(p), s => s != null && s["id"].ToString() == hid); }
+
+		// A hero's state for the crystal's team: 1 defending a crystal, 2 recovering, 4 left with no hp by a fight, 5 free.
+		int HeroState(Player p, string hid)
+		{
+			return Defending(p).Contains(hid) ? 1 : CureSlot(p, hid) >= 0 ? 2 : HpOf(p, hid) <= 0 ? 4 : 5;
+		}
+
+		// 7316 -> WorldFightPointHeros: each hero of p, its state and its hp (percent).
 		[Cmd("7316")]
 		object PointHeros(Request r)
 		{
-			var busy = Defending(r.Player);
 			var list = new List<object>();
-			foreach (var role in r.Player.Roles) list.Add(Obj("id", role["id"], "state", busy.Contains(role["id"].ToString()) ? 1 : 5, "hp", 100));
+			foreach (var role in r.Player.Roles) list.Add(Obj("id", role["id"], "state", HeroState(r.Player, role["id"].ToString()), "hp", HpOf(r.Player, role["id"].ToString())));
 			return Ok(Obj("heros", list));
 		}
 
@@ -237,6 +289,19 @@ namespace GameServer
 			return Obj("uid", p.Uid, "nickname", p.Str("nickname"), "hids", string.Join(",", hids), "cids", string.Join(",", cids), "sword", sword, "camp", camp);
 		}
 
+		// Why a hero of the team may not go (the tips of PageWorldFightPoint.OnClickBottom), or null.
+		string Busy(Player p, Dictionary<string, object> team)
+		{
+			foreach (string h in team["hids"].ToString().Split(','))
+				switch (HeroState(p, h))
+				{
+					case 1: return "the_hero_in_defend";
+					case 2: return "the_hero_in_recover";
+					case 4: return "the_hero_has_hurt";
+				}
+			return null;
+		}
+
 		// 7313 {id, position, heros, state} -> UpCrystal: p's team holds a free position of its camp's crystal.
 		[Cmd("7313")]
 		object HoldCrystal(Request r)
@@ -245,8 +310,7 @@ namespace GameServer
 			int camp = CampOf(GidOf(r.Player)), pos = Int(r.Str("position")) - 1;
 			if (c == null || Int(c["owner"]) != camp || pos < 0 || pos >= Positions || Slot(c, pos) != null) return Info("stronghold_cannot_hold");
 			var team = Team(r.Player, r.Str("heros"), camp);
-			if (team == null) return Info("hero_not_exist");
-			foreach (string h in team["hids"].ToString().Split(',')) if (Defending(r.Player).Contains(h)) return Info("the_hero_in_defend");
+			if (team == null || Busy(r.Player, team) != null) return Info(team == null ? "hero_not_exist" : Busy(r.Player, team));
 			((object[])c["slots"])[pos] = team;
 			worldFightLog.Insert(0, r.Player.Str("nickname") + " 驻守 " + T["castellancontest"].Get(c["id"].ToString(), "name"));
 			return Ok(CrystalDetail(c, r.Player));
@@ -263,27 +327,100 @@ namespace GameServer
 			return Ok(CrystalDetail(c, r.Player));
 		}
 
-		// 7326 {id, position, hasHero} -> WorldFightPutHeros: p goes to fight a crystal of the other camp that it reaches; the guilds'
-		// levels set the crystal's guards.
+		// 7309 {id, position, heros[, state]} -> FightForCrystal: on a contested crystal p's team takes a free position, or the position
+		// of the other camp's team that its fight (7326, LevelManager) beat.
+		[Cmd("7309")]
+		object FightForCrystal(Request r)
+		{
+			var c = Crystal(r);
+			int camp = CampOf(GidOf(r.Player)), pos = Int(r.Str("position")) - 1;
+			if (c == null || !Contested(c) || pos < 0 || pos >= Positions || Slot(c, pos) != null && Int(Slot(c, pos)["camp"]) == camp) return Info("stronghold_cannot_hold");
+			var team = Team(r.Player, r.Str("heros"), camp);
+			if (team == null || Busy(r.Player, team) != null) return Info(team == null ? "hero_not_exist" : Busy(r.Player, team));
+			string name = T["castellancontest"].Get(c["id"].ToString(), "name");
+			if (Slot(c, pos) != null) worldFightLog.Insert(0, r.Player.Str("nickname") + " 击败 " + Slot(c, pos)["nickname"] + " " + name);
+			((object[])c["slots"])[pos] = team;
+			worldFightLog.Insert(0, r.Player.Str("nickname") + " 争夺 " + name);
+			return Ok(CrystalDetail(c, r.Player));
+		}
+
+		// 7311 {id, position, heros, state} -> ReplaceCrystal: p's team takes the place of an ally's on a crystal of its camp or a
+		// contested one; the ally's team goes home.
+		[Cmd("7311")]
+		object ReplaceCrystal(Request r)
+		{
+			var c = Crystal(r);
+			int camp = CampOf(GidOf(r.Player)), pos = Int(r.Str("position")) - 1;
+			var s = c == null || pos < 0 || pos >= Positions ? null : Slot(c, pos);
+			if (s == null || s["uid"].ToString() == r.Player.Uid || Int(s["camp"]) != camp || Int(c["owner"]) != camp && !Contested(c)) return Info("stronghold_cannot_replace");
+			var team = Team(r.Player, r.Str("heros"), camp);
+			if (team == null || Busy(r.Player, team) != null) return Info(team == null ? "hero_not_exist" : Busy(r.Player, team));
+			((object[])c["slots"])[pos] = team;
+			worldFightLog.Insert(0, r.Player.Str("nickname") + " 替换 " + s["nickname"] + " 驻守 " + T["castellancontest"].Get(c["id"].ToString(), "name"));
+			return Ok(CrystalDetail(c, r.Player));
+		}
+
+		// 7322 {id} -> RecoveryCrystalBlood: a crystal of p's camp short of its durability gets back the percent of its
+		// recoverycrystalcash ("diamonds|percent") for the diamonds.
+		[Cmd("7322")]
+		object CureCrystal(Request r)
+		{
+			var c = Crystal(r);
+			if (c == null || Int(c["owner"]) != CampOf(GidOf(r.Player)) || Int(c["hp"]) >= Int(c["totalHp"])) return Info("crystal_cannot_cure");
+			string[] cash = T["castellancontest"].Get(c["id"].ToString(), "recoverycrystalcash").Split('|');
+			var changed = new Dictionary<string, object>();
+			if (!Pay(r.Player, "2&" + cash[0], changed)) return Info("diam_not_enough");
+			int added = Math.Min(Int(c["totalHp"]) - Int(c["hp"]), Int(c["totalHp"]) * Int(cash[1]) / 100);
+			c["hp"] = Int(c["hp"]) + added;
+			worldFightLog.Insert(0, r.Player.Str("nickname") + " 修复 " + T["castellancontest"].Get(c["id"].ToString(), "name") + " +" + added);
+			changed["hp"] = c["hp"];
+			changed["maxHp"] = c["totalHp"];
+			return Ok(changed);
+		}
+
+		// 7326 {id, position, hasHero} -> WorldFightPutHeros: p goes to fight a crystal of the other camp that it reaches, or the other
+		// camp's team on a position of a contested one; the guilds' levels set the crystal's guards.
 		[Cmd("7326")]
 		object AttackStart(Request r)
 		{
 			var c = Crystal(r);
-			int camp = CampOf(GidOf(r.Player));
-			if (c == null || Int(c["owner"]) == camp || !CanPass(c, camp)) return Info("stronghold_cannot_attack");
+			int camp = CampOf(GidOf(r.Player)), pos = Int(r.Str("position")) - 1;
+			var s = c == null || pos < 0 || pos >= Positions ? null : Slot(c, pos);
+			if (c == null || Int(c["owner"]) == camp || !CanPass(c, camp) || Contested(c) && (s == null || Int(s["camp"]) == camp)) return Info("stronghold_cannot_attack");
 			string enemy = null;
 			foreach (var g in guilds) if (CampOf(g["id"].ToString()) == Int(c["owner"])) { enemy = g["id"].ToString(); break; }
 			string mine = GidOf(r.Player);
-			return Ok(Obj("guildLv", enemy == null ? 1 : GuildLevel(Guild(enemy)), "myGuildLv", mine == null ? 1 : GuildLevel(Guild(mine)), "tuid", ""));
+			var data = Obj("guildLv", enemy == null ? 1 : GuildLevel(Guild(enemy)), "myGuildLv", mine == null ? 1 : GuildLevel(Guild(mine)), "tuid", "");
+			if (Contested(c))
+			{
+				// The fight is against the team on the position: its player and heroes, as the arena's match gives them.
+				Player o = store.PlayersByUid[s["uid"].ToString()];
+				enemy = GidOf(o);
+				data["guildLv"] = enemy == null ? 1 : GuildLevel(Guild(enemy));
+				data["tuid"] = o.Uid;
+				data["users"] = new List<object> { ArenaUser(o) };
+				data["roles"] = new List<string>(s["hids"].ToString().Split(',')).ConvertAll(h => (object)o.Roles.Find(x => x["id"].ToString() == h));
+			}
+			return Ok(data);
 		}
 
-		// 7310 {id, heros, hp, state, owner} -> AttakCrystal: the hp p's fight took off the crystal; at none left it falls to p's camp.
+		// 7310 {id, heros, hp, state, owner} -> AttakCrystal: the hp p's fight took off the crystal (at none left it falls to p's camp),
+		// and its heroes' hp.
 		[Cmd("7310")]
 		object AttackEnd(Request r)
 		{
 			var c = Crystal(r);
 			int camp = CampOf(GidOf(r.Player));
 			if (c == null || Int(c["owner"]) == camp || !CanPass(c, camp)) return Info("stronghold_cannot_attack");
+			// The heroes' hp the fight left them ("hid:fight:hp percent").
+			if (!heroHp.ContainsKey(r.Player.Uid)) heroHp[r.Player.Uid] = new Dictionary<string, float>();
+			foreach (string h in r.Str("heros").Split(','))
+			{
+				string[] f = h.Split(':');
+				float hp;
+				if (f.Length < 3 || !float.TryParse(f[2], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out hp)) continue;
+				if (hp >= 100) heroHp[r.Player.Uid].Remove(f[0]); else heroHp[r.Player.Uid][f[0]] = Math.Max(0, hp);
+			}
 			int hurt = Math.Min(Math.Max(0, Int(r.Str("hp"))), Int(c["hp"]));
 			string name = T["castellancontest"].Get(c["id"].ToString(), "name");
 			c["hp"] = Int(c["hp"]) - hurt;
@@ -298,6 +435,57 @@ namespace GameServer
 				worldFightLog.Insert(0, r.Player.Str("nickname") + " 攻占 " + name);
 			}
 			return Ok(CrystalDetail(c, r.Player));
+		}
+
+		int SkyCrystals(Player p) { int n; return p.Items.TryGetValue("23", out n) ? n : 0; }
+
+		// 7317 -> WorldFightGoHomeHeros: p's sky crystals (resource 23), the heroes a fight hurt that neither recover nor defend, and the
+		// recovery house's positions (a recovering hero's id and cureTime, {} when free).
+		[Cmd("7317")]
+		object GoHomeHeros(Request r)
+		{
+			Player p = r.Player;
+			var heros = new List<object>();
+			foreach (var s in Cures(p)) heros.Add(s ?? Obj());
+			var need = new List<object>();
+			Dictionary<string, float> hps;
+			if (heroHp.TryGetValue(p.Uid, out hps))
+				foreach (var e in new Dictionary<string, float>(hps)) if (CureSlot(p, e.Key) < 0 && !Defending(p).Contains(e.Key)) need.Add(Obj("id", e.Key, "hp", e.Value));
+			return Ok(Obj("crystal", SkyCrystals(p), "needHeros", need, "heros", heros));
+		}
+
+		// 7318 {rid, position} -> WorldFightBeginRecovery: a hurt hero of p goes to a free position of the house that p's VIP level opens
+		// (type_medicalhouse condition); it is whole once the row's recoverytime has run.
+		[Cmd("7318")]
+		object BeginRecovery(Request r)
+		{
+			Player p = r.Player;
+			string hid = r.Str("rid");
+			int pos = Int(r.Str("position")) - 1;
+			var slots = Cures(p);
+			if (pos < 0 || pos >= slots.Length || slots[pos] != null || VipLevel(p) < Int(T["medicalhouse"].Get((pos + 1).ToString(), "condition"))) return Info("recovery_position_closed");
+			if (HpOf(p, hid) >= 100 || CureSlot(p, hid) >= 0 || Defending(p).Contains(hid)) return Info("hero_not_hurt");
+			slots[pos] = Obj("id", hid, "cureTime", Store.Now());
+			return Ok(Obj("id", hid, "position", pos + 1, "cureTime", slots[pos]["cureTime"]));
+		}
+
+		// 7319 {rid} -> WorldFightAtonceRecovery: a recovering hero is whole at once for its position's usecrystalcleantime sky crystals,
+		// or, short of them, its usediamondcleantime diamonds.
+		[Cmd("7319")]
+		object AtonceRecovery(Request r)
+		{
+			Player p = r.Player;
+			int i = CureSlot(p, r.Str("rid"));
+			if (i < 0) return Info("hero_not_recovering");
+			string row = (i + 1).ToString();
+			var changed = new Dictionary<string, object>();
+			int cost = Int(T["medicalhouse"].Get(row, "usecrystalcleantime"));
+			if (SkyCrystals(p) >= cost) p.Items["23"] = SkyCrystals(p) - cost;
+			else if (!Pay(p, "2&" + T["medicalhouse"].Get(row, "usediamondcleantime"), changed)) return Info("diam_not_enough");
+			Cured(p, i);
+			changed["position"] = i + 1;
+			changed["crystal"] = SkyCrystals(p);
+			return Ok(changed);
 		}
 
 		// 7323 -> WorldFightLog; 7324 -> WorldFightHistory (the castellans of wars ended: none yet); 7325 -> WorldFightEnd (under way).

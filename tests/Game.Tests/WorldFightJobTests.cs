@@ -62,14 +62,27 @@ public class WorldFightJobTests : IClassFixture<WorldFightJobFixture>
             "click PageWorldFight/League/LookId", "type PageWorldFight/Invite/Id " + bGuild, "click PageWorldFight/Invite/Confirm", "wait 2");
         var war = (Dictionary<string, object>)f.As("7305");
         Assert.Equal("1", war["state"]);
+        // Still a challenger, B's fight takes 500 off the castellan's tower (2); then it takes the invitation and, in the castellan's
+        // camp, holds that tower's first position with its hero.
+        f.As("7310", "id", "2", "hp", 500, "heros", "");
         f.As("7303", "guildId", war["guildId"], "result", 1);
+        string bHero = ((Dictionary<string, object>)((List<object>)((Dictionary<string, object>)f.As("7316"))["heros"])[0])["id"].ToString();
+        f.As("7313", "id", "2", "position", 1, "heros", bHero + ":100");
         Run("click PageWorldFight/MainPageTab(Clone)/vAnchor/ScrollView/Grid/MainPageTabButton(Clone)[1]", "wait 1", "click PageWorldFight/MainPageTab(Clone)/vAnchor/ScrollView/Grid/MainPageTabButton(Clone)[3]", "wait 2");
         show = f.Player.Show();
         Assert.Contains("label PageWorldFight/League/Grid/000/Name: Ravens", show);
         Assert.Contains("label PageWorldFight/League/Grid/000/State: 1", show);
 
         Run("click PageWorldFight/MainPageTab(Clone)/vAnchor/ScrollView/Grid/MainPageTabButton(Clone)", "wait 1", "click PageWorldFight/Fight/Go", "wait 3");
-        Assert.Contains("PageWorldFight, PageWorldFightField", f.Player.Show());
+        show = f.Player.Show();
+        Assert.Contains("PageWorldFight, PageWorldFightField", show);
+        // The map shows each crystal's state (2 the castellan's, 3 the challengers', 1 contested) and the castellan's links.
+        Assert.Contains("list States (Items): 5 items", show);
+        var battleMap = MonoSingleton<MainPageMgr>.instance.battleMap;
+        var map = (BattleMapSceneContext)battleMap.GetComponent<NguiRootContext>().Context;
+        for (int i = 0; i < 5; i++) Assert.Equal(new[] { 2, 2, 3, 3, 1 }[i], map.Items.GetItem(i).State);
+        Assert.True(battleMap.transform.Find("Lines/red1_2").gameObject.activeSelf);
+        Assert.False(battleMap.transform.Find("Lines/red2_3").gameObject.activeSelf);
 
         // The challengers' main crystal (4) is not reached while they hold their tower (3): its positions show 5, which the page
         // sends no fight for (no 7326, no scene loaded) once a team is picked; their tower is reached: its positions show 3, attack.
@@ -107,6 +120,49 @@ public class WorldFightJobTests : IClassFixture<WorldFightJobFixture>
         Run("click pageLobbyCtx.OnClickHero", "wait 2", "click pageLobbyCtx.OnClickWorldFight", "wait 2",
             "click PageWorldFight/Fight/Go", "wait 3");
 
+        // The recovery house (7317): a hero the fight hurt, from the bottom bar, starts its recovery in the first position (7318),
+        // then is whole at once (7319): the player has no sky crystals, so it pays the row's 20 diamonds; the third position waits
+        // for VIP 1 (state 2).
+        long diam = long.Parse(DataSingleton<UserMgr>.instance.GetValue("diam"));
+        Run("click PageWorldFightField/OpenGoHome", "wait 2");
+        var home = MonoSingleton<MainPageMgr>.instance.Context.pageWorldFightFieldCtx.goHome;
+        Assert.Equal("0", home.ResNum);
+        Assert.Equal(2, home.Items.GetItem(2).State);
+        Run("click pageBottomCtx.HeroCollection.0.OnClick", "click PageWorldFightField/GoHome/Grid/000/Begin", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label PageWorldFightField/GoHome/Grid/000/State: 1", show);
+        Assert.Contains("label PageWorldFightField/GoHome/Grid/000/Time: 00:09:5", show);
+        Run("click PageWorldFightField/GoHome/Grid/000/Recover", "wait 1", "click CommonPageMgr Temp/PageMsgBox/center/oneBtn/btn_ok", "wait 2");
+        Assert.Equal(0, home.Items.GetItem(0).State);
+        Assert.Equal(diam - 20, long.Parse(DataSingleton<UserMgr>.instance.GetValue("diam")));
+        Run("click PageWorldFightField/GoHome/Close", "wait 1");
+
+        // The contested crystal (5): a free position taken (7309) shows the castellan's team against none; the team is called back.
+        Run("click BattleMap/Map/5", "wait 2", "click " + Point + "Holds/Grid/000/Hold", "wait 2");
+        PickTeam();
+        Run("click " + Point + "FightInfo/Fight", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label " + Point + "Holds/Grid/000/State: 2", show);
+        Assert.Contains("label " + Point + "HoldTitle: 领主1 VS 联盟0", show);
+        Run("click " + Point + "Holds/Grid/000/Down", "wait 2", "click " + Point + "Close", "wait 1");
+
+        // The castellan's tower (2), 500 short: 30 diamonds give back 20% of its durability (7322); B's team on it (an ally's, 4)
+        // gives way to the player's (7311).
+        diam = long.Parse(DataSingleton<UserMgr>.instance.GetValue("diam"));
+        Run("click BattleMap/Map/2", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label " + Point + "Blood: 7500/8000", show);
+        Assert.Contains("label " + Point + "Holds/Grid/000/State: 4", show);
+        Run("click " + Point + "AddBlood", "wait 1", "click CommonPageMgr Temp/PageMsgBox/center/oneBtn/btn_ok", "wait 2");
+        Assert.Contains("label " + Point + "Blood: 8000/8000", f.Player.Show());
+        Assert.Equal(diam - 30, long.Parse(DataSingleton<UserMgr>.instance.GetValue("diam")));
+        Run("click " + Point + "Holds/Grid/000/Replace", "wait 2");
+        Assert.Contains("label " + Point + "FightInfo/Title: 替换英雄", f.Player.Show());
+        PickTeam();
+        Run("click " + Point + "FightInfo/Fight", "wait 2");
+        Assert.Contains("label " + Point + "Holds/Grid/000/State: 2", f.Player.Show());
+        Run("click " + Point + "Holds/Grid/000/Down", "wait 2", "click " + Point + "Close", "wait 1");
+
         // Held: the fallen tower is the castellan's; a free position (1) takes a team (7313) and shows it as the player's (2).
         Run("click BattleMap/Map/3", "wait 2");
         show = f.Player.Show();
@@ -125,9 +181,12 @@ public class WorldFightJobTests : IClassFixture<WorldFightJobFixture>
         show = f.Player.Show();
         Assert.Contains("label PageWorldFightLog/Scroll/Table/000/Text: " + Nick + " 驻守 联军哨塔", show);
         var logs = MonoSingleton<MainPageMgr>.instance.Context.pageWorldFightLogCtx.Logs;
-        Assert.Equal(3, logs.Count);
-        Assert.Equal(Nick + " 攻占 联军哨塔", logs.GetItem(1).LContent);
-        Assert.Equal(Nick + " 攻击 联军哨塔 -600", logs.GetItem(2).LContent);
+        Assert.Equal(8, logs.Count);
+        Assert.StartsWith(Nick + " 替换 ", logs.GetItem(1).LContent);
+        Assert.Equal(Nick + " 修复 领主哨塔 +500", logs.GetItem(2).LContent);
+        Assert.Equal(Nick + " 争夺 中立水晶", logs.GetItem(3).LContent);
+        Assert.Equal(Nick + " 攻占 联军哨塔", logs.GetItem(4).LContent);
+        Assert.Equal(Nick + " 攻击 联军哨塔 -600", logs.GetItem(5).LContent);
         Run("click pageWorldFightCtx.OnClickLookRank", "wait 2");
         show = f.Player.Show();
         Assert.Contains("label PageWorldFightRank/Single/Scroll/Grid/000/Name: " + Nick, show);

@@ -24,10 +24,15 @@ namespace UnityEngine
             get { return Shared.Length > 0 ? m_Shared[0] : null; }
             set { if (m_Shared.Length == 0) m_Shared = new Material[1]; m_Shared[0] = value; }
         }
-        // Reading material(s) gives this renderer its own copies, as in Unity.
+        // Reading material(s) gives this renderer its own copies, as in Unity; a renderer with none gets its own blank one.
         public Material material
         {
-            get { Material[] m = materials; return m.Length > 0 ? m[0] : null; }
+            get
+            {
+                Material[] m = materials;
+                if (m.Length == 0 || m[0] == null) sharedMaterial = new Material { name = "Default-Material", m_Owner = this };
+                return m_Shared[0];
+            }
             set { sharedMaterial = value; }
         }
         public Material[] materials
