@@ -66,6 +66,8 @@ namespace GamePlayer
             // The world fight's crystal (PageWorldFightPoint.GotoPve): the crystal's fight on its terrain; AI names the crystal's
             // monster by the root "build_main" (type_guild crystalMonsterID<type>), and the fight is won when it falls.
             { "Gvg1.1", () => Level("build_main:build_main") },
+            // The fight for a contested crystal's position (PageWorldFightPoint.GotoPvp): the other camp's team (7326 roles) on the PvP level.
+            { "Gvg1.2", PvpLevel },
         };
 
         /// <summary>Boots as Unity does: registers the loader, loads scene FanChenmi and runs a second of frames.</summary>

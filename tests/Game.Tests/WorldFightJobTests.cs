@@ -62,12 +62,13 @@ public class WorldFightJobTests : IClassFixture<WorldFightJobFixture>
             "click PageWorldFight/League/LookId", "type PageWorldFight/Invite/Id " + bGuild, "click PageWorldFight/Invite/Confirm", "wait 2");
         var war = (Dictionary<string, object>)f.As("7305");
         Assert.Equal("1", war["state"]);
-        // Still a challenger, B's fight takes 500 off the castellan's tower (2); then it takes the invitation and, in the castellan's
-        // camp, holds that tower's first position with its hero.
+        // Still a challenger, B's fight takes 500 off the castellan's tower (2), and its second hero takes the contested crystal's (5)
+        // second position; then it takes the invitation and, in the castellan's camp, holds that tower's first position with its first.
+        var bHeros = (List<object>)((Dictionary<string, object>)f.As("7316"))["heros"];
         f.As("7310", "id", "2", "hp", 500, "heros", "");
+        f.As("7309", "id", "5", "position", 2, "heros", ((Dictionary<string, object>)bHeros[1])["id"] + ":100");
         f.As("7303", "guildId", war["guildId"], "result", 1);
-        string bHero = ((Dictionary<string, object>)((List<object>)((Dictionary<string, object>)f.As("7316"))["heros"])[0])["id"].ToString();
-        f.As("7313", "id", "2", "position", 1, "heros", bHero + ":100");
+        f.As("7313", "id", "2", "position", 1, "heros", ((Dictionary<string, object>)bHeros[0])["id"] + ":100");
         Run("click PageWorldFight/MainPageTab(Clone)/vAnchor/ScrollView/Grid/MainPageTabButton(Clone)[1]", "wait 1", "click PageWorldFight/MainPageTab(Clone)/vAnchor/ScrollView/Grid/MainPageTabButton(Clone)[3]", "wait 2");
         show = f.Player.Show();
         Assert.Contains("label PageWorldFight/League/Grid/000/Name: Ravens", show);
@@ -137,14 +138,26 @@ public class WorldFightJobTests : IClassFixture<WorldFightJobFixture>
         Assert.Equal(diam - 20, long.Parse(DataSingleton<UserMgr>.instance.GetValue("diam")));
         Run("click PageWorldFightField/GoHome/Close", "wait 1");
 
-        // The contested crystal (5): a free position taken (7309) shows the castellan's team against none; the team is called back.
+        // The contested crystal (5): a free position taken (7309) shows the castellan's team against B's; the team is called back and
+        // fights B's (7326, scene Gvg1.2 on auto): won, its position is the player's (7309 from the fight).
         Run("click BattleMap/Map/5", "wait 2", "click " + Point + "Holds/Grid/000/Hold", "wait 2");
         PickTeam();
         Run("click " + Point + "FightInfo/Fight", "wait 2");
         show = f.Player.Show();
         Assert.Contains("label " + Point + "Holds/Grid/000/State: 2", show);
-        Assert.Contains("label " + Point + "HoldTitle: 领主1 VS 联盟0", show);
-        Run("click " + Point + "Holds/Grid/000/Down", "wait 2", "click " + Point + "Close", "wait 1");
+        Assert.Contains("label " + Point + "HoldTitle: 领主1 VS 联盟1", show);
+        Assert.Equal(3, MonoSingleton<MainPageMgr>.instance.Context.pageWorldFightPointCtx.Items.GetItem(1).State);
+        Run("click " + Point + "Holds/Grid/000/Down", "wait 2", "click " + Point + "Holds/Grid/001/Attack", "wait 2");
+        PickTeam();
+        Run("click " + Point + "FightInfo/Fight", "wait 2");
+        BattleJobTests.WaitFor(f.Player, "page UI Root (2D)/PvpCamera/UI_fight (UIFightContext)", 30);
+        BattleJobTests.WaitFor(f.Player, "PageLordPVPSuccess(Clone) (LordPVPSuccessContext)", 120);
+        Run("click PageLordPVPSuccess(Clone)/Back");
+        BattleJobTests.WaitFor(f.Player, "PageWorldFight, PageWorldFightField", 40);
+        Run("click pageLobbyCtx.OnClickHero", "wait 2", "click pageLobbyCtx.OnClickWorldFight", "wait 2", "click PageWorldFight/Fight/Go", "wait 3",
+            "click BattleMap/Map/5", "wait 2");
+        Assert.Equal(2, MonoSingleton<MainPageMgr>.instance.Context.pageWorldFightPointCtx.Items.GetItem(1).State);
+        Run("click " + Point + "Holds/Grid/001/Down", "wait 2", "click " + Point + "Close", "wait 1");
 
         // The castellan's tower (2), 500 short: 30 diamonds give back 20% of its durability (7322); B's team on it (an ally's, 4)
         // gives way to the player's (7311).
@@ -181,12 +194,14 @@ public class WorldFightJobTests : IClassFixture<WorldFightJobFixture>
         show = f.Player.Show();
         Assert.Contains("label PageWorldFightLog/Scroll/Table/000/Text: " + Nick + " 驻守 联军哨塔", show);
         var logs = MonoSingleton<MainPageMgr>.instance.Context.pageWorldFightLogCtx.Logs;
-        Assert.Equal(8, logs.Count);
+        Assert.Equal(11, logs.Count);
         Assert.StartsWith(Nick + " 替换 ", logs.GetItem(1).LContent);
         Assert.Equal(Nick + " 修复 领主哨塔 +500", logs.GetItem(2).LContent);
         Assert.Equal(Nick + " 争夺 中立水晶", logs.GetItem(3).LContent);
-        Assert.Equal(Nick + " 攻占 联军哨塔", logs.GetItem(4).LContent);
-        Assert.Equal(Nick + " 攻击 联军哨塔 -600", logs.GetItem(5).LContent);
+        Assert.StartsWith(Nick + " 击败 ", logs.GetItem(4).LContent);
+        Assert.Equal(Nick + " 争夺 中立水晶", logs.GetItem(5).LContent);
+        Assert.Equal(Nick + " 攻占 联军哨塔", logs.GetItem(6).LContent);
+        Assert.Equal(Nick + " 攻击 联军哨塔 -600", logs.GetItem(7).LContent);
         Run("click pageWorldFightCtx.OnClickLookRank", "wait 2");
         show = f.Player.Show();
         Assert.Contains("label PageWorldFightRank/Single/Scroll/Grid/000/Name: " + Nick, show);
