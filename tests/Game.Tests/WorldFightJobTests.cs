@@ -160,8 +160,12 @@ public class WorldFightJobTests : IClassFixture<WorldFightJobFixture>
         Run("click " + Point + "Holds/Grid/001/Down", "wait 2", "click " + Point + "Close", "wait 1");
 
         // The castellan's tower (2), 500 short: 30 diamonds give back 20% of its durability (7322); B's team on it (an ally's, 4)
-        // gives way to the player's (7311).
+        // gives way to the player's (7311). The same asked for the tower taken (3), whole, is refused (its tip) and costs nothing.
         diam = long.Parse(DataSingleton<UserMgr>.instance.GetValue("diam"));
+        Run("click BattleMap/Map/3", "wait 2", "click " + Point + "AddBlood", "wait 1", "click CommonPageMgr Temp/PageMsgBox/center/oneBtn/btn_ok", "wait 0.5");
+        Assert.Contains("label CommonPageMgr Temp/TextTip/Label: 水晶耐久已满或不属于本方", f.Player.Show());
+        Assert.Equal(diam, long.Parse(DataSingleton<UserMgr>.instance.GetValue("diam")));
+        Run("wait 2", "click " + Point + "Close", "wait 1");
         Run("click BattleMap/Map/2", "wait 2");
         show = f.Player.Show();
         Assert.Contains("label " + Point + "Blood: 7500/8000", show);
