@@ -1,5 +1,6 @@
 // Stand-in for the game server: guild fights; the guild boss (7220-7224, 7250), shared by the members of a guild; the protoss raids
-// (7225, 7227-7229, 7232, 7234): members loot the protoss of other guilds' members in fights and are avenged.
+// (7225-7232, 7234, 7235): members loot the protoss of other guilds' members in fights and are avenged, buy raids and revenges,
+// take the type_guildProtossReach rewards their protoss reaches and are ranked by it.
 using System;
 using System.Collections.Generic;
 
@@ -351,6 +352,79 @@ namespace GameServer
 			if (LootLog(p, r.Str("logId"), r.Str("tuid")) == null || !store.PlayersByUid.TryGetValue(r.Str("tuid"), out o)) return Info("protoss_log_not_exist");
 			var match = ProtossMatch(p, new[] { o });
 			return Ok(Obj("users", match["users"], "roles", match["roles"], "equis", match["equis"], "talents", new List<object>()));
+		}
+
+		// The guilds' members by their protoss (PersonProtossRankKey fields), most first.
+		List<Dictionary<string, object>> ProtossRanked()
+		{
+			var rows = new List<Dictionary<string, object>>();
+			foreach (var m in guildMembers)
+			{
+				Player o;
+				if (Int(m["job"]) == 0 || !store.PlayersByUid.TryGetValue(m["uid"].ToString(), out o)) continue;
+				ProtossRecord(o);
+				rows.Add(Obj("uid", o.Uid, "rank", 0, "baseProtoss", o.Num("baseProtoss"), "lootProtoss", o.Num("lootProtoss"), "sword", o.Sword,
+					"exp", o.Num("exp"), "nickname", o.Str("nickname"), "head", o.Str("head"), "recharge", o.Num("recharge")));
+			}
+			rows.Sort((a, b) => (Int(b["baseProtoss"]) + Int(b["lootProtoss"])).CompareTo(Int(a["baseProtoss"]) + Int(a["lootProtoss"])));
+			for (int i = 0; i < rows.Count; i++) rows[i]["rank"] = i + 1;
+			return rows;
+		}
+
+		// 7226 -> GetProtossRanking: the members of all guilds by protoss, the guilds by their members' (GuildProtossRankKey fields).
+		[Cmd("7226")]
+		object ProtossRanking(Request r)
+		{
+			var grank = new List<object>();
+			foreach (var g in guilds)
+				grank.Add(Obj("id", g["id"], "rank", 0, "name", g["name"], "icon", g["icon"], "manifesto", g["manifesto"], "contribution", g["contribution"], "protoss", GuildProtoss(g)));
+			return Ok(Obj("prank", new List<object>(ProtossRanked()), "grank", grank));
+		}
+
+		// 7230 -> BuyprotossLootCount: one raid more, within the VIP level's buyLootCount, for type_buyPower's protossLootCount diamonds.
+		[Cmd("7230")]
+		object ProtossBuyLoot(Request r)
+		{
+			int n;
+			ProtossRecord(r.Player);
+			Dictionary<string, object> changed = BuyTimes(r, "buyProtossLootCount", "buyLootCount", "protossLootCount", out n);
+			if (changed.ContainsKey("infocode")) return changed;
+			r.Player.Set("protossLootCount", r.Player.Num("protossLootCount") + n);
+			changed["protossLootCount"] = r.Player.Num("protossLootCount");
+			return Ok(changed);
+		}
+
+		// 7231 -> buyLootRevengeCount: one revenge more, within the VIP level's buyRevengeCount, for type_buyPower's lootRevengeCount diamonds.
+		[Cmd("7231")]
+		object ProtossBuyRevenge(Request r)
+		{
+			int n;
+			ProtossRecord(r.Player);
+			Dictionary<string, object> changed = BuyTimes(r, "buyLootRevengeCount", "buyRevengeCount", "lootRevengeCount", out n);
+			if (changed.ContainsKey("infocode")) return changed;
+			r.Player.Set("lootRevengeCount", r.Player.Num("lootRevengeCount") + n);
+			changed["lootRevengeCount"] = r.Player.Num("lootRevengeCount");
+			return Ok(changed);
+		}
+
+		// 7235 {protoss} -> ProtossGetReward: the reward of the next type_guildProtossReach row above the last taken (xlRewdPot), once p's
+		// protoss reaches its id; p's place in the ranking.
+		[Cmd("7235")]
+		object ProtossReward(Request r)
+		{
+			Player p = r.Player;
+			ProtossRecord(p);
+			string next = null;
+			foreach (string id in T["guildProtossReach"].Ids)
+				if (Int(id) > p.Num("xlRewdPot") && (next == null || Int(id) < Int(next))) next = id;
+			if (next == null || next != r.Str("protoss")) return Info("protoss_reward_taken");
+			if (p.Num("baseProtoss") + p.Num("lootProtoss") < Int(next)) return Info("protoss_not_reach");
+			var changed = new Dictionary<string, object>();
+			foreach (string item in T["guildProtossReach"].Get(next, "type_guildProtossReach").Split(','))
+				GiveItem(p, item.Split('&')[0], Int(item.Split('&')[1]), changed);
+			p.Set("xlRewdPot", Int(next));
+			int rank = ProtossRanked().FindIndex(d => d["uid"].ToString() == p.Uid) + 1;
+			return Ok(Obj("xlRewdPot", p.Num("xlRewdPot"), "baseProtoss", p.Num("baseProtoss"), "lootProtoss", p.Num("lootProtoss"), "rank", rank, "rewards", changed));
 		}
 	}
 }

@@ -130,5 +130,45 @@ public class GuildFightJobTests : IClassFixture<GuildJobFixture>
         show = f.Player.Show();
         Assert.Contains("label pageGuildProtossFightRecord/Grid/000/Title: [bf3030]防守失败[-]", show);
         Assert.Contains("label pageGuildProtossFightRecord/Grid/000/Text: " + c["nickname"] + " " + (int.Parse(f.Server.Constant("init_loot_protoss")) + looted) * 5 / 100, show);
+
+        // A revenge and a raid are bought for type_buyPower's first row (5 diamonds each), once each at VIP 0 (type_vip
+        // buyRevengeCount, buyLootCount); a second buy meets the game's message.
+        int diam = DataSingleton<UserMgr>.instance.GetDiam(), revenges = int.Parse(DataSingleton<UserMgr>.instance.GetValue("lootRevengeCount"));
+        Run("click pageGuildProtossFightRecord/BuyRevenges", "wait 1", "click CommonPageMgr Temp/PageMsgBox/center/oneBtn/btn_ok", "wait 2");
+        Assert.Contains("label pageGuildProtossFightRecord/Revenges: " + (revenges + 1), f.Player.Show());
+        Assert.Equal(diam - 5, DataSingleton<UserMgr>.instance.GetDiam());
+        Run("click pageGuildProtossFightRecord/BuyRevenges", "wait 1");
+        Assert.Contains("label center/Msg: 复仇次数的购买今日已达到上限1次,请提升VIP等级增加购买次数", f.Player.Show());
+        Run("click CommonPageMgr Temp/PageMsgBox/center/oneBtn/btn_ok", "wait 1");
+        Run("click PageGuildProtoss/BuyRaids", "wait 1", "click CommonPageMgr Temp/PageMsgBox/center/oneBtn/btn_ok", "wait 2");
+        Assert.Contains("label PageGuildProtoss/Raids: " + int.Parse(f.Server.Constant("init_loot_count")), f.Player.Show());
+        Assert.Equal(diam - 10, DataSingleton<UserMgr>.instance.GetDiam());
+
+        // The ranking: the guilds' members by their protoss, the player first, whose row is its own.
+        int protoss = int.Parse(DataSingleton<UserMgr>.instance.GetValue("baseProtoss")) + int.Parse(DataSingleton<UserMgr>.instance.GetValue("lootProtoss"));
+        Run("click PageGuildProtoss/Ranking", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label PageGuildRanking/Persons/000/Name: " + DataSingleton<UserMgr>.instance.GetValue("nickname"), show);
+        Assert.Contains("label PageGuildRanking/Persons/000/Protoss: " + protoss, show);
+        Assert.Contains("list PageGuildRanking/Persons (guildRankingContext.PersonRankingList): 3 items", show);
+        Assert.Equal(c["nickname"], MonoSingleton<MainPageMgr>.instance.Context.guildRankingContext.PersonRankingList.GetItem(1).SummonerName);
+        Assert.Contains("label PageGuildRanking/My/Protoss: " + protoss, show);
+
+        // The protoss reaches type_guildProtossReach 500 and 1000: their rewards are taken in turn (gold, then gold and diamonds),
+        // then the button goes, 2000 not reached.
+        Assert.True(protoss >= 1000 && protoss < 2000);
+        int gold = int.Parse(DataSingleton<UserMgr>.instance.GetValue("gold"));
+        Run("click PageGuild/PageGuildNHall/Protoss", "wait 2");
+        Assert.Contains("label PageGuildProtoss/RewardProgress: " + protoss + "/500", f.Player.Show());
+        Run("click PageGuildProtoss/Reward", "wait 2");
+        Assert.Equal(gold + 500, int.Parse(DataSingleton<UserMgr>.instance.GetValue("gold")));
+        Assert.Contains("PageGetReward", f.Player.Show());
+        Run("click PageGuildProtoss/Reward", "wait 2");
+        Assert.Equal(gold + 1500, int.Parse(DataSingleton<UserMgr>.instance.GetValue("gold")));
+        Assert.Equal(diam, DataSingleton<UserMgr>.instance.GetDiam());
+        Assert.Contains("ShowRewardBtn = False", f.Player.Show());
+        var me = new Dictionary<string, object> { { "uid", DataSingleton<UserMgr>.instance.GetValue("uid") }, { "token", DataSingleton<UserMgr>.instance.token } };
+        Assert.Equal("protoss_not_reach", ChatJobFixture.As(me, "7235", "protoss", "2000")["infocode"]);
+        Assert.Equal("protoss_reward_taken", ChatJobFixture.As(me, "7235", "protoss", "1000")["infocode"]);
     }
 }
