@@ -1,5 +1,5 @@
-// Stand-in for the game server: the climb tower (2170-2176), from type_climbTower; the record keeps the floor to fight, the
-// buffs chosen and the floors passed.
+// Stand-in for the game server: the climb tower (2170-2178), from type_climbTower; the record keeps the floor to fight, the
+// buffs chosen and the floors passed. A team is a player in the tower, at the floor it has reached; others join its fight.
 using System;
 using System.Collections.Generic;
 
@@ -39,17 +39,42 @@ namespace GameServer
 			return Ok(TowerPage(r.Player));
 		}
 
-		// 2171 {level} -> HttpCallBack.EnterClimbTower: a floor up to the one reached, for climb_tower_enter_cost_power stamina.
+		// The teams (PageSerachTeam): the other players of p's server who have opened the tower, each at the floor it reached.
+		List<object> TowerTeams(Player p)
+		{
+			var teams = new List<object>();
+			foreach (Player o in store.PlayersOn(p.ServerId))
+				if (o != p && o.Num("towerLevel") > 0)
+					teams.Add(Obj("teamId", o.Uid, "level", o.Num("towerLevel"), "memberInfos", new List<object> {
+						Obj("uid", o.Uid, "head", o.Str("head"), "userLv", LevelOf(o.Num("exp"), "userExp"), "nickname", o.Str("nickname")) }));
+			return teams;
+		}
+
+		// 2177 -> HttpCallBack.OpenSerachTeam: the floor p reached and the teams.
+		[Cmd("2177")]
+		object OpenSerachTeam(Request r)
+		{
+			return Ok(Obj("curLevel", Math.Max(1, r.Player.Num("towerLevel")), "teamInfos", TowerTeams(r.Player)));
+		}
+
+		// 2178 -> HttpCallBack.OpenInviteTeam: the invitations page; no request invites, so p's floor alone.
+		[Cmd("2178")]
+		object OpenInviteTeam(Request r) { return Ok(Obj("curLevel", Math.Max(1, r.Player.Num("towerLevel")))); }
+
+		// 2171 {level, teamId} -> HttpCallBack.EnterClimbTower: a floor up to the one reached, or a team's floor (the team's player
+		// still at it), for climb_tower_enter_cost_power stamina.
 		[Cmd("2171")]
 		object EnterClimbTower(Request r)
 		{
-			Player p = r.Player;
+			Player p = r.Player, team;
 			string level = r.Str("level");
-			if (!T["climbTower"].Rows.ContainsKey(level) || Int(level) > Math.Max(1, p.Num("towerLevel"))) return Info("climb_level_locked");
+			bool teamFloor = store.PlayersByUid.TryGetValue(r.Str("teamId"), out team) && team != p && team.ServerId == p.ServerId && team.Num("towerLevel").ToString() == level;
+			if (!T["climbTower"].Rows.ContainsKey(level) || Int(level) > Math.Max(1, p.Num("towerLevel")) && !teamFloor) return Info("climb_level_locked");
 			int cost = T.ConstantInt("climb_tower_enter_cost_power", 0);
 			if (p.Num("power") < cost) return Info("power_not_enough");
 			p.Set("power", p.Num("power") - cost);
 			p.Set("towerToken", store.RandomLetters(8));
+			p.Set("towerTeamLevel", teamFloor ? level : string.Empty);
 			var info = TowerInfo(p);
 			info["level"] = level;
 			return Ok(Obj("power", p.Num("power"), "validateToken", p.Str("towerToken"), "towerInfo", info));
@@ -100,13 +125,14 @@ namespace GameServer
 			return Ok(Obj("rewards", changed, "validateToken", p.Str("towerToken")));
 		}
 
-		// 2175 {level, passTime} -> HttpCallBack.ClimbTowerOverData: a floor fought is passed; the floor reached opens the next.
+		// 2175 {level, passTime} -> HttpCallBack.ClimbTowerOverData: a floor fought is passed; the floor reached opens the next (a
+		// team's floor above it opens none).
 		[Cmd("2175")]
 		object ClimbTowerOver(Request r)
 		{
 			Player p = r.Player;
 			long level = Int(r.Str("level"));
-			if (level > Math.Max(1, p.Num("towerLevel")) || p.Str("towerToken").Length == 0) return Info("climb_level_locked");
+			if (level > Math.Max(1, p.Num("towerLevel")) && p.Str("towerTeamLevel") != r.Str("level") || p.Str("towerToken").Length == 0) return Info("climb_level_locked");
 			p.Set("towerToken", string.Empty);
 			if (level == Math.Max(1, p.Num("towerLevel")) && T["climbTower"].Rows.ContainsKey((level + 1).ToString())) p.Set("towerLevel", level + 1);
 			return Ok(Obj("towerInfo", TowerInfo(p)));

@@ -121,17 +121,34 @@ public class TowerJobTests : IClassFixture<TowerJobFixture>
         Assert.Contains("ShowReset = False", show);
         Assert.Empty(DataSingleton<climbTowerMgr>.instance.ClimbAddBuffData);
 
-        // Climbed again (floor 2 twice), 2 stamina is left: the tower page's own check refuses the next fight, no fight starts.
-        Run("click pageClimbTowerCtx.OnClickFight");
-        FightFloor("1");
-        Run("click DoNextScene");
+        // No one has invited the player; another player who passed floor 1 is a team at floor 2, above the player's floor: the
+        // search lists it and the player joins its fight (the player's own floor stays 1).
+        Run("click pageClimbTowerCtx.OnclickInviteTeam", "wait 2");
+        Assert.Contains("list PageInvitedTeam/Grid (pageInvitedTeamContext.InviteList): 0 items", WaitForPage("PageInvitedTeam,", 5));
+        var other = ChatJobFixture.Register();
+        Sender(other)("2171", new Dictionary<string, object> { { "level", 1 } });
+        Sender(other)("2175", new Dictionary<string, object> { { "level", "1" }, { "passTime", 3 } });
+        Run("click pageClimbTowerCtx.OnclickSerachTeam", "wait 2");
+        show = WaitForPage("PageSerachTeam,", 5);
+        var teams = MonoSingleton<MainPageMgr>.instance.Context.pageSerachTeamContext.Teamlist;
+        int row = 0;
+        while (row < teams.Count && teams.GetItem(row).PlayerName_1 != other["nickname"].ToString()) row++;
+        Assert.Equal("第2层", teams.GetItem(row).Lable);
+        Assert.True(teams.GetItem(row).canEnter);
+        Run("click PageSerachTeam/Teams/" + row.ToString("000") + "/Enter");
         WaitFor("page UI Root (2D)/Camera/PageAddBuff (AddBuffContext)", 20);
         Run("click Buff01.OnClickSelectBuff");
         FightFloor("2");
         Run("click BackMainGUI");
         WaitForPage("PageLobby,", 30);
         OpenTower();
+        Assert.Contains("label PageClimbTower/Name: 第1层", f.Player.Show());
+
+        // Climbed again (floor 2 with the buff chosen in the team's fight), 2 stamina is left: the tower page's own check refuses
+        // the next fight, no fight starts.
         Run("click pageClimbTowerCtx.OnClickFight");
+        FightFloor("1");
+        Run("click DoNextScene");
         FightFloor("2");
         Run("click BackMainGUI");
         WaitForPage("PageLobby,", 30);
