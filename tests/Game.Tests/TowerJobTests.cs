@@ -228,7 +228,8 @@ public class TowerJobTests : IClassFixture<TowerJobFixture>
         Assert.Contains("GetPoint = " + damage, show);
 
         // Another player's fight starts from the hit points left.
-        var start = Sender(ChatJobFixture.Register())("11003", new Dictionary<string, object>());
+        var rival = Sender(ChatJobFixture.Register());
+        var start = rival("11003", new Dictionary<string, object>());
         Assert.Equal(100000L - damage, Convert.ToInt64(Data(start, "hp")));
 
         Run("click BackLobby");
@@ -242,6 +243,38 @@ public class TowerJobTests : IClassFixture<TowerJobFixture>
         show = f.Player.Show();
         Assert.Contains("CommonPageMgr Temp/TextTip/Label: 挑战冷却中，请稍后再来", show);
         Assert.Contains("scene MainGUI", show);
+
+        // The other player's 1000 points are there to rob: the list shows the 8% a won fight takes; the player robs them with
+        // the defence team (scene level_pvp1), the end page shows the points moved; then the robber waits (worldboss_rob_cd_time).
+        rival("11004", new Dictionary<string, object> { { "damage", 1000 } });
+        Run("click PageWorldBoss/RobIntegral", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("list PageWorldBoss/Rob/Grid (pageWorldBossCtx.robIntegralCtx.WorldBossRobList): 1 items", show);
+        Assert.Contains("label PageWorldBoss/Rob/Grid/000/Point: 80", show);
+        Run("click PageWorldBoss/Rob/Grid/000/Rob");
+        show = WaitFor("page UI Root (2D)/PvpCamera/UI_fight (UIFightContext)", 20);
+        Assert.Contains("scene level_pvp1", show);
+        for (int i = 0; i < 3 && !show.Contains("IsHalfAutoFight = True"); i++)
+        {
+            Run("click ClickAutoFightBtn");
+            show = f.Player.Show();
+        }
+        show = WaitFor("page UI Root (2D)/PvpCamera/PageBossRobSettlement(Clone) (PageBossRobSettlementContext)", 120);
+        long left = Convert.ToInt64(((Dictionary<string, object>)Data(rival("11001", new Dictionary<string, object>()), "myData"))["point"]);
+        Assert.Contains("GetPoint = " + (1000 - left), WaitFor("label Point: ", 5));
+        Run("click UI Root (2D)/PvpCamera/PageBossRobSettlement(Clone)/Back");
+        WaitForPage("PageLobby,", 30);
+        Run("click pageLobbyCtx.OnClickWorldBoss", "wait 2", "click PageWorldBoss/RobIntegral", "wait 1");
+        Assert.Contains("CommonPageMgr Temp/TextTip/Label: 抢夺冷却中，请稍后再来", f.Player.Show());
+
+        // The three stages (worldboss_stage_time1-3) over, the boss dies before the event ends: the page shows the players of most
+        // points and the player's place.
+        int mine = damage + 1000 - (int)left;
+        Run("wait 1400");
+        show = WaitFor("label PageWorldBoss/Settlement/MyRank: ", 30);
+        Assert.Contains("list PageWorldBoss/Settlement/Grid (pageWorldBossCtx.bossOverNotice.NoticeUserRankCollection): 2 items", show);
+        Assert.Contains("label PageWorldBoss/Settlement/Grid/000/Point: " + Math.Max(mine, left), show);
+        Assert.Contains("label PageWorldBoss/Settlement/MyRank: 我的个人积分:" + mine + "(第" + (mine >= left ? 1 : 2) + "名)", show);
         Assert.Equal(exceptions, UnityEngine.PlayerLoop.exceptionCount);
     }
 
