@@ -124,17 +124,34 @@ public class TowerJobTests : IClassFixture<TowerJobFixture>
         Assert.Contains("ShowReset = False", show);
         Assert.Empty(DataSingleton<climbTowerMgr>.instance.ClimbAddBuffData);
 
-        // Climbed again (floor 2 twice), 2 stamina is left: the tower page's own check refuses the next fight, no fight starts.
-        Run("click pageClimbTowerCtx.OnClickFight");
-        FightFloor("1");
-        Run("click DoNextScene");
+        // No one has invited the player; another player who passed floor 1 is a team at floor 2, above the player's floor: the
+        // search lists it and the player joins its fight (the player's own floor stays 1).
+        Run("click pageClimbTowerCtx.OnclickInviteTeam", "wait 2");
+        Assert.Contains("list PageInvitedTeam/Grid (pageInvitedTeamContext.InviteList): 0 items", WaitForPage("PageInvitedTeam,", 5));
+        var other = ChatJobFixture.Register();
+        Sender(other)("2171", new Dictionary<string, object> { { "level", 1 } });
+        Sender(other)("2175", new Dictionary<string, object> { { "level", "1" }, { "passTime", 3 } });
+        Run("click pageClimbTowerCtx.OnclickSerachTeam", "wait 2");
+        show = WaitForPage("PageSerachTeam,", 5);
+        var teams = MonoSingleton<MainPageMgr>.instance.Context.pageSerachTeamContext.Teamlist;
+        int row = 0;
+        while (row < teams.Count && teams.GetItem(row).PlayerName_1 != other["nickname"].ToString()) row++;
+        Assert.Equal("第2层", teams.GetItem(row).Lable);
+        Assert.True(teams.GetItem(row).canEnter);
+        Run("click PageSerachTeam/Teams/" + row.ToString("000") + "/Enter");
         WaitFor("page UI Root (2D)/Camera/PageAddBuff (AddBuffContext)", 20);
         Run("click Buff01.OnClickSelectBuff");
         FightFloor("2");
         Run("click BackMainGUI");
         WaitForPage("PageLobby,", 30);
         OpenTower();
+        Assert.Contains("label PageClimbTower/Name: 第1层", f.Player.Show());
+
+        // Climbed again (floor 2 with the buff chosen in the team's fight), 2 stamina is left: the tower page's own check refuses
+        // the next fight, no fight starts.
         Run("click pageClimbTowerCtx.OnClickFight");
+        FightFloor("1");
+        Run("click DoNextScene");
         FightFloor("2");
         Run("click BackMainGUI");
         WaitForPage("PageLobby,", 30);
@@ -214,7 +231,8 @@ public class TowerJobTests : IClassFixture<TowerJobFixture>
         Assert.Contains("GetPoint = " + damage, show);
 
         // Another player's fight starts from the hit points left.
-        var start = Sender(ChatJobFixture.Register())("11003", new Dictionary<string, object>());
+        var rival = Sender(ChatJobFixture.Register());
+        var start = rival("11003", new Dictionary<string, object>());
         Assert.Equal(100000L - damage, Convert.ToInt64(Data(start, "hp")));
 
         Run("click BackLobby");
@@ -228,6 +246,38 @@ public class TowerJobTests : IClassFixture<TowerJobFixture>
         show = f.Player.Show();
         Assert.Contains("CommonPageMgr Temp/TextTip/Label: 挑战冷却中，请稍后再来", show);
         Assert.Contains("scene MainGUI", show);
+
+        // The other player's 1000 points are there to rob: the list shows the 8% a won fight takes; the player robs them with
+        // the defence team (scene level_pvp1), the end page shows the points moved; then the robber waits (worldboss_rob_cd_time).
+        rival("11004", new Dictionary<string, object> { { "damage", 1000 } });
+        Run("click PageWorldBoss/RobIntegral", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("list PageWorldBoss/Rob/Grid (pageWorldBossCtx.robIntegralCtx.WorldBossRobList): 1 items", show);
+        Assert.Contains("label PageWorldBoss/Rob/Grid/000/Point: 80", show);
+        Run("click PageWorldBoss/Rob/Grid/000/Rob");
+        show = WaitFor("page UI Root (2D)/PvpCamera/UI_fight (UIFightContext)", 20);
+        Assert.Contains("scene level_pvp1", show);
+        for (int i = 0; i < 3 && !show.Contains("IsHalfAutoFight = True"); i++)
+        {
+            Run("click ClickAutoFightBtn");
+            show = f.Player.Show();
+        }
+        show = WaitFor("page UI Root (2D)/PvpCamera/PageBossRobSettlement(Clone) (PageBossRobSettlementContext)", 120);
+        long left = Convert.ToInt64(((Dictionary<string, object>)Data(rival("11001", new Dictionary<string, object>()), "myData"))["point"]);
+        Assert.Contains("GetPoint = " + (1000 - left), WaitFor("label Point: ", 5));
+        Run("click UI Root (2D)/PvpCamera/PageBossRobSettlement(Clone)/Back");
+        WaitForPage("PageLobby,", 30);
+        Run("click pageLobbyCtx.OnClickWorldBoss", "wait 2", "click PageWorldBoss/RobIntegral", "wait 1");
+        Assert.Contains("CommonPageMgr Temp/TextTip/Label: 抢夺冷却中，请稍后再来", f.Player.Show());
+
+        // The three stages (worldboss_stage_time1-3) over, the boss dies before the event ends: the page shows the players of most
+        // points and the player's place.
+        int mine = damage + 1000 - (int)left;
+        Run("wait 1400");
+        show = WaitFor("label PageWorldBoss/Settlement/MyRank: ", 30);
+        Assert.Contains("list PageWorldBoss/Settlement/Grid (pageWorldBossCtx.bossOverNotice.NoticeUserRankCollection): 2 items", show);
+        Assert.Contains("label PageWorldBoss/Settlement/Grid/000/Point: " + Math.Max(mine, left), show);
+        Assert.Contains("label PageWorldBoss/Settlement/MyRank: 我的个人积分:" + mine + "(第" + (mine >= left ? 1 : 2) + "名)", show);
         Assert.Equal(exceptions, UnityEngine.PlayerLoop.exceptionCount);
     }
 
