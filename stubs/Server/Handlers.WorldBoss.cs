@@ -117,7 +117,7 @@ namespace GameServer
 		object WorldBossRobList(Request r)
 		{
 			Player p = r.Player;
-			if (WorldBossOver()) return Info("worldboss_over");
+			if (WorldBossOver()) return Info("补给之战事件已经结束");
 			var users = new List<object>();
 			var safe = new Dictionary<string, object>();
 			var roles = new List<object>();
@@ -138,7 +138,7 @@ namespace GameServer
 		object WorldBossRobStart(Request r)
 		{
 			Player p = r.Player, o;
-			if (WorldBossOver()) return Info("worldboss_over");
+			if (WorldBossOver()) return Info("补给之战事件已经结束");
 			if (!store.PlayersByUid.TryGetValue(r.Str("tuid"), out o) || o == p || o.Num("wbPoint") <= 0) return Info("user_not_exist");
 			if (Wait(p, "wbRobTime", "worldboss_rob_cd_time") > 0) return Info("worldboss_rob_cd");
 			if (Wait(o, "wbRobbedTime", "worldboss_rob_protect_time") > 0) return Info("worldboss_norob");
