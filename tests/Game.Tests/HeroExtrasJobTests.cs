@@ -125,6 +125,16 @@ public class HeroExtrasJobTests : IClassFixture<HeroExtrasJobFixture>
         var held = Enumerable.Range(0, have.Count).Select(i => have.GetItem(i)).ToList();
         Assert.Contains(held, h => h.Hcid == "101321" && h.State == 2);
         Assert.DoesNotContain(held, h => h.State == 1);
+
+        // A held hero opens its details on the soul stones' page (PageGetInfo), under the tabs of the hero's details.
+        Run("click PagePicture/Heros/Have/000", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("PageGetInfo", Shown(show));
+        Assert.Contains("label PageGetInfo/Stone/Name: [289eff]hero01魂石[-]", show);
+        Assert.Contains("label PageGetInfo/Stone/Hero: hero01", show);
+        Assert.Contains("label PageGetInfo/MainPageTab(Clone)/vAnchor/ScrollView/Grid/MainPageTabButton(Clone)/vObj/SelectIcon/Label: 简介", show);
+        Run("click PageGetInfo/Back", "wait 1");
+        Assert.DoesNotContain("PageGetInfo", Shown(f.Player.Show()));
         Run("click PagePicture/Back", "wait 1");
     }
     [Fact]
