@@ -28,6 +28,13 @@ public class PageBag : TweenPage
         Context.IsShowInfo = false;
         RefreshScrollViews();
 
+        tabButtons[0].tabButton.OnClick();
+    }
+
+    // Two bags share pageBagCtx (the lobby's page and the hero page's panel): the one shown is pageBage and hears the sales.
+    void OnEnable()
+    {
+        MonoSingleton<MainPageMgr>.instance.Context.pageBage = this;
         Messenger.AddListener("OnSellItem", OnSellItem);
         Messenger.AddListener("OnEquipSuccess", OnEquipSuccess);
         Messenger.AddListener("RefeshEquip", RefreshEquip);
@@ -35,7 +42,6 @@ public class PageBag : TweenPage
         Messenger.AddListener("OnQuickSellEquip", OnQuickSellEquip);
         Messenger.AddListener("RefreshBag", RefreshBag);
         Messenger<string>.AddListener("RefreshOneEquip", RefreshOneEquip);
-        tabButtons[0].tabButton.OnClick();
     }
 
     public void OnQuickSellEquip()
@@ -80,7 +86,7 @@ public class PageBag : TweenPage
         SetEquipWindowSize();
     }
 
-    void OnDestroy()
+    void OnDisable()
     {
         Messenger.RemoveListener("OnSellItem", OnSellItem);
         Messenger.RemoveListener("OnEquipSuccess", OnEquipSuccess);

@@ -52,7 +52,13 @@ public class HeroJobTests : IClassFixture<HeroJobFixture>
     [Fact]
     public void BagItemIsSoldForGold()
     {
-        Run("click pageLobbyCtx.OnClickBag", "wait 2", "click pageBagCtx.OnClickProp", "wait 1");
+        // The hero page (with its own bag panel) made before the lobby's bag: the bag shown is the one that fills.
+        Run("click pageLobbyCtx.OnClickHero", "wait 2", "click summonerInforContext.OnClickBack", "wait 1");
+        Run("click pageLobbyCtx.OnClickBag", "wait 2", "click pageBagCtx.OnClickSoulstone", "wait 1");
+        var stones = MonoSingleton<MainPageMgr>.instance.Context.pageBagCtx.SoulstoneItems;
+        Assert.True(stones.Count > 0, "soul stones (init_items) in the lobby bag");
+        Assert.Contains("list PageBag/Stones/Grid (pageBagCtx.SoulstoneItems): " + stones.Count + " items", f.Player.Show());
+        Run("click pageBagCtx.OnClickProp", "wait 1");
         var props = MonoSingleton<MainPageMgr>.instance.Context.pageBagCtx.PropItems;
         int bag = -1;
         for (int i = 0; i < props.Count; i++) if (props.GetItem(i).cid == "121003") bag = i;
@@ -78,5 +84,12 @@ public class HeroJobTests : IClassFixture<HeroJobFixture>
 
         // None left: no shown row holds it (the list is filled again without it), so it can no longer be sold again.
         for (int i = 0; i < props.Count; i++) Assert.False(props.GetItem(i).IsShow && props.GetItem(i).cid == "121003");
+
+        // Back to the hero page: its bag panel lists the pieces the hero can wear.
+        Run("click summonerInforContext.OnClickBack", "wait 1", "click pageLobbyCtx.OnClickHero", "wait 2", "click pageHeroCtx.OnClickBag", "wait 1");
+        var equips = MonoSingleton<MainPageMgr>.instance.Context.pageBagCtx.EquipItems;
+        Assert.True(equips.Count > 0, "init_equips in the hero's bag");
+        Assert.Contains("list PageHero/Bag/Equips/Grid (pageBagCtx.EquipItems): " + equips.Count + " items", f.Player.Show());
+        Run("click summonerInforContext.OnClickBack", "wait 1");
     }
 }
