@@ -127,10 +127,15 @@ public class DrawJobTests : IClassFixture<DrawJobFixture>
         Assert.Equal(1, first.PriceType);
         int gold = Gold, have = DataSingleton<UserMgr>.instance.GetItemCtn(first.CID);
 
-        Run("click " + Pages + "PageStore/ScrollView/Grid/000/ClickBuy", "wait 1", "click pageStoreItemInfoCtx.Buy", "wait 2");
+        const string Button = Pages + "PageStore/ScrollView/Grid/000/IsShow/NotVipLimit/btnBg";
+        Run("click " + Button, "wait 1", "click pageStoreItemInfoCtx.Buy", "wait 2");
         Assert.Equal(gold - first.price, Gold);
         Assert.True(DataSingleton<UserMgr>.instance.GetItemCtn(first.CID) > have);
-        Assert.Contains("label PageSummonerInformation/Top/Gold: " + (gold - first.price), f.Player.Show());
+        show = f.Player.Show();
+        Assert.Contains("label PageSummonerInformation/Top/Gold: " + (gold - first.price), show);
+        // The open store's row is bought (StoreItemState 1): its buy button hides.
+        Assert.Contains("label PageStore/ScrollView/Grid/000/State: 1", show);
+        Assert.False(UICamera.IsTouchable(UnityEngine.GameObject.Find(Button)));
 
         // The server holds the sale: the shelf it sends again marks the row bought.
         Run("click pageLobbyCtx.OnClickStore", "wait 2");

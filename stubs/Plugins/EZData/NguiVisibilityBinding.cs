@@ -8,6 +8,26 @@ public class NguiVisibilityBinding : NguiPropertyBinding<bool>
     /// <summary>Shows the objects while the bound value is false (e.g. an input bar hidden while a channel is closed).</summary>
     public bool Invert;
 
+    /// <summary>When set, shows the objects while the bound value (a state number) is this one, e.g. a store row's buy button at 2 (not bought).</summary>
+    public string Is;
+
+    private EZData.Property<string> _text;
+
+    protected override void Bind()
+    {
+        base.Bind();
+        var context = string.IsNullOrEmpty(Is) ? null : GetContext(Path);
+        _text = context == null ? null : context.FindProperty<string>(Path, this);
+        if (_text != null) _text.OnChange += OnChange;
+    }
+
+    protected override void Unbind()
+    {
+        base.Unbind();
+        if (_text != null) _text.OnChange -= OnChange;
+        _text = null;
+    }
+
     /// <summary>True when this binding and every visibility binding above it (or beside it) show their objects.</summary>
     public bool ComponentVisible
     {
@@ -23,7 +43,7 @@ public class NguiVisibilityBinding : NguiPropertyBinding<bool>
     protected override void OnChange()
     {
         base.OnChange();
-        _value = Value != Invert;
+        _value = (_text != null ? _text.GetValue() == Is : Value) != Invert;
         Apply(transform, ComponentVisible);
     }
 
