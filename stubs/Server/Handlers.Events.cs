@@ -502,7 +502,7 @@ namespace GameServer
 
 		// 8907 -> HttpCallBack.GetIntegralStoreData: the points held, the time of activity 20 and the type_store rows of
 		// that store (dataTable 20): "item", "num", bought ("buy"). 8908 {item} -> BuyIntegralStoreData: a row not
-		// bought yet, for its sale price in points, refused when short.
+		// bought yet, for its sale price in points, refused when short; the reply's "points" are those left.
 		[Cmd("8907")]
 		object IntegralStore(Request r)
 		{
@@ -531,7 +531,7 @@ namespace GameServer
 			if (p.Num("integralPoints") < price) return Info("integral_not_enough");
 			p.Set("integralPoints", p.Num("integralPoints") - price);
 			p.Set("integralBought", p.Str("integralBought") + "," + id);
-			return Ok(GivePrize(p, t.Get(id, "item"), new Dictionary<string, object>()));
+			return Ok(GivePrize(p, t.Get(id, "item"), new Dictionary<string, object> { { "points", p.Num("integralPoints") } }));
 		}
 
 		// ---- staff level-up (PageStaffLevelUp): type_lv_up rows, reached at the player's level lv, taken once ----

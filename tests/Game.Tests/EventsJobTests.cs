@@ -282,13 +282,26 @@ public class EventsJobTests : IClassFixture<EventsJobFixture>
         // number of diamonds spent: fewer than 10 so far); with too few points a row is refused.
         Run("click pageLobbyCtx.OnClickIntegralStore", "wait 2");
         show = f.Player.Show();
-        Assert.InRange(int.Parse(Ctx.pageIntegralStoreCtx.IntegralNum), 0, 9);
+        int storePoints = int.Parse(Ctx.pageIntegralStoreCtx.IntegralNum);
+        Assert.InRange(storePoints, 0, 9);
         Assert.Contains("label PageIntegralStore/ScrollView/Grid/000/Price: 10积分", show);
         Assert.Equal(2, Ctx.pageIntegralStoreCtx.Items.Count);
         Run("click pageIntegralStoreCtx.Items.0.ClickBuy", "wait 1");
         before = Holdings();
         Assert.Contains("\"infocode\":\"integral_not_enough\"", Reply("8908", new Dictionary<string, object> { { "item", Ctx.pageIntegralStoreCtx.Items.GetItem(0).id } }));
         Assert.Equal(before["121001"], Holdings()["121001"]);
+
+        // Two stamina buys (type_buyPower powerCost, 50 diamonds each) are ten points more: the row is bought for its 10 points
+        // (the page shows the points left), and refused once sold.
+        Run("click pageIntegralStoreCtx.OnClickBack", "wait 1");
+        for (int i = 0; i < 2; i++) Run("click summonerInforContext.OnClickAddPower", "wait 1", "click pageBuyPowerCtx.PurchaseGoldCoin", "wait 2");
+        Run("click summonerInforContext.OnClickBack", "wait 1", "click pageLobbyCtx.OnClickIntegralStore", "wait 2");
+        Assert.Equal((storePoints + 10).ToString(), Ctx.pageIntegralStoreCtx.IntegralNum);
+        Run("click pageIntegralStoreCtx.Items.0.ClickBuy", "wait 1", "click pageStoreItemInfoCtx.Buy", "wait 2");
+        Assert.Equal("121001&5", Gain(before, "points store"));
+        Assert.Contains("label PageIntegralStore/IntegralNum: " + storePoints, f.Player.Show());
+        Assert.Contains("\"infocode\":\"store_item_sold\"", Reply("8908", new Dictionary<string, object> { { "item", Ctx.pageIntegralStoreCtx.Items.GetItem(0).id } }));
+        Run("click pageIntegralStoreCtx.OnClickBack", "wait 1");
 
         // The wishing pool: type_wishwell holds no grade, so the page opens with its time and no wish to make.
         Run("click pageLobbyCtx.OnClickXuYuanChi", "wait 2");
