@@ -42,7 +42,7 @@ namespace GameServer
 				ckpot["star"] = Math.Max(Convert.ToInt32(ckpot["star"]), Math.Min(3, Math.Max(0, star)));
 				data["ckpot"] = ckpot;
 				p.Set("gold", p.Num("gold") + long.Parse(T["scene"].Get(id, "dropGold", "0")));
-				p.Set("exp", p.Num("exp") + long.Parse(T["scene"].Get(id, "userExp", "0")));
+				AddExp(p, long.Parse(T["scene"].Get(id, "userExp", "0")), null);
 				var upRoles = new Dictionary<string, object>();
 				foreach (Dictionary<string, object> role in p.Roles)
 				{

@@ -61,6 +61,16 @@ namespace GameServer
 			return 1;
 		}
 
+		// Exp for the player: each level it passes adds that type_level row's talentPoint to the talent points (talpot), the sum
+		// PageSummonerLevelUp shows (ExpMgr.GetTalpotByLevelUp).
+		void AddExp(Player p, long n, Dictionary<string, object> changed)
+		{
+			int from = Level(p);
+			p.Set("exp", p.Num("exp") + n);
+			for (int lv = from + 1; lv <= Level(p); lv++) p.Set("talpot", p.Num("talpot") + Int(T["level"].Get(lv.ToString(), "talentPoint", "0")));
+			if (changed != null) changed["talpot"] = p.Num("talpot");
+		}
+
 		// Pays "resourceId&amount" (type_resources: 1 gold, 2 diamonds, ...) from the user field; false when short.
 		bool Pay(Player p, string price, Dictionary<string, object> changed)
 		{
@@ -87,7 +97,8 @@ namespace GameServer
 			string field = T["resources"].Get(cid, "userField");
 			if (field.Length > 0)
 			{
-				p.Set(field, p.Num(field) + n);
+				if (field == "exp") AddExp(p, n, changed);
+				else p.Set(field, p.Num(field) + n);
 				changed[field] = p.Num(field);
 				return;
 			}

@@ -65,6 +65,21 @@ public class HeroExtrasJobTests : IClassFixture<HeroExtrasJobFixture>
         Assert.Contains("label center/Msg: 天赋药水不足", f.Player.Show());
         Run("click " + MsgBox + "oneBtn/btn_ok", "click PageTalent/Back", "wait 1");
         Assert.Equal("3", User(UserKey.talpot));
+
+        // Levels by play (the exp of the gift code STORE2026): each level passed adds its type_level talentPoint, so talent 1
+        // goes past the start's points, to level 4 (1+1+2+2).
+        Run("click summonerInforContext.ShowSummonerDetail", "wait 1", "click summonerDetailContext.GetFoodsByExchangeCode", "wait 1",
+            "type \"UI Root/Camera/MainPageMgr/PageExchangeCode/Input\" STORE2026", "click exchangeCodeContext.SendExchangeCode", "wait 2",
+            "click getRewardCtx.OnClickOK", "wait 1", "click summonerInforContext.OnClickBack", "wait 1");
+        int gained = DataSingleton<ExpMgr>.instance.GetTalpotByLevelUp(15, DataSingleton<UserMgr>.instance.GetLevel());
+        Assert.Equal(5, gained);
+        Assert.Equal((3 + gained).ToString(), User(UserKey.talpot));
+        Run("click pageLobbyCtx.OnClickTalent", "wait 2", "click PageTalent/Tree/TreeRoot/1", "wait 1");
+        for (int i = 0; i < 4; i++) Run("click PageTalent/Detail/Learn", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label PageTalent/Points: " + (3 + gained - 6), show);
+        Assert.Contains("label PageTalent/Detail/Lv: 4/5", show);
+        Run("click PageTalent/Back", "wait 1");
     }
     static string Shown(string show) { return show.Substring(show.IndexOf("pages shown:")).Split('\n')[0]; }
 
