@@ -291,12 +291,15 @@ public class EventsJobTests : IClassFixture<EventsJobFixture>
         Assert.Contains("\"infocode\":\"integral_not_enough\"", Reply("8908", new Dictionary<string, object> { { "item", Ctx.pageIntegralStoreCtx.Items.GetItem(0).id } }));
         Assert.Equal(before["121001"], Holdings()["121001"]);
 
-        // Two stamina buys (type_buyPower powerCost, 50 diamonds each) are ten points more: the row is bought for its 10 points
-        // (the page shows the points left), and refused once sold.
-        Run("click pageIntegralStoreCtx.OnClickBack", "wait 1");
+        // The gift code WELCOME2026 (200 diamonds) pays two stamina buys (type_buyPower powerCost, 50 diamonds each), ten points
+        // more: the row is bought for its 10 points (the page shows the points left), and refused once sold.
+        Run("click pageIntegralStoreCtx.OnClickBack", "wait 1", "click summonerInforContext.ShowSummonerDetail", "wait 1",
+            "click summonerDetailContext.GetFoodsByExchangeCode", "wait 1", "type \"UI Root/Camera/MainPageMgr/PageExchangeCode/Input\" WELCOME2026",
+            "click exchangeCodeContext.SendExchangeCode", "wait 2", "click getRewardCtx.OnClickOK", "click summonerInforContext.OnClickBack", "wait 1");
         for (int i = 0; i < 2; i++) Run("click summonerInforContext.OnClickAddPower", "wait 1", "click pageBuyPowerCtx.PurchaseGoldCoin", "wait 2");
         Run("click summonerInforContext.OnClickBack", "wait 1", "click pageLobbyCtx.OnClickIntegralStore", "wait 2");
         Assert.Equal((storePoints + 10).ToString(), Ctx.pageIntegralStoreCtx.IntegralNum);
+        before = Holdings();
         Run("click pageIntegralStoreCtx.Items.0.ClickBuy", "wait 1", "click pageStoreItemInfoCtx.Buy", "wait 2");
         Assert.Equal("121001&5", Gain(before, "points store"));
         Assert.Contains("label PageIntegralStore/IntegralNum: " + storePoints, f.Player.Show());
@@ -409,9 +412,9 @@ public class EventsJobTests : IClassFixture<EventsJobFixture>
         Run("click pageLobbyCtx.OnClickRedShare", "wait 1");
         Assert.Contains("TextTip/Label: 您加入战队，才可以进入红包分享！", f.Player.Show());
 
-        // The gift codes give 200 diamonds (a guild costs create_guild_cost), the exp of level 15 (where the guild pages open;
-        // this test runs last) and 50000 gold (the least gold bag); the player makes a guild.
-        foreach (string code in new[] { "WELCOME2026", "STORE2026", "REDBAG2026" })
+        // The gift codes give the exp of level 15 (where the guild pages open; this test runs last) and 50000 gold (the least
+        // gold bag); the diamonds of a guild (create_guild_cost) are left from WELCOME2026 (the points store); the player makes one.
+        foreach (string code in new[] { "STORE2026", "REDBAG2026" })
             Run("click summonerInforContext.ShowSummonerDetail", "wait 1", "click summonerDetailContext.GetFoodsByExchangeCode", "wait 1",
                 "type \"UI Root/Camera/MainPageMgr/PageExchangeCode/Input\" " + code, "click exchangeCodeContext.SendExchangeCode", "wait 2", "click getRewardCtx.OnClickOK");
         Run("click pageLobbyCtx.OnClickGuild", "wait 2", "click PageCreateGuild/MainPageTab(Clone)/vAnchor/ScrollView/Grid/MainPageTabButton(Clone)[1]", "wait 1",
