@@ -5,10 +5,10 @@ using GamePlayer;
 using Xunit;
 
 // J12 talents, J10 skins, J11 fetters and the gallery, the rest of J9 (hero stones, the 30-day hero), as the player drives
-// the pages. The talent page opens at level 10 (type_module), so new players start at level 15.
+// the pages. The talent page opens at level 10 (type_module), so new players start at level 12.
 public sealed class HeroExtrasJobFixture : LobbyFixture
 {
-    public HeroExtrasJobFixture() : base("--init-level 15") { }
+    public HeroExtrasJobFixture() : base("--init-level 12") { }
 }
 
 [Collection("PlayerLoop")]
@@ -66,19 +66,22 @@ public class HeroExtrasJobTests : IClassFixture<HeroExtrasJobFixture>
         Run("click " + MsgBox + "oneBtn/btn_ok", "click PageTalent/Back", "wait 1");
         Assert.Equal("3", User(UserKey.talpot));
 
-        // Levels by play (the exp of the gift code STORE2026): each level passed adds its type_level talentPoint, so talent 1
-        // goes past the start's points, to level 4 (1+1+2+2).
+        // Levels by play (the exp of the gift code STORE2026, 12 to 19): each level passed adds its type_level talentPoint, so
+        // talent 1 reaches level 5 (1+1+2+2+3), which opens talent 2 (its preId), learned for the point left.
         Run("click summonerInforContext.ShowSummonerDetail", "wait 1", "click summonerDetailContext.GetFoodsByExchangeCode", "wait 1",
             "type \"UI Root/Camera/MainPageMgr/PageExchangeCode/Input\" STORE2026", "click exchangeCodeContext.SendExchangeCode", "wait 2",
             "click getRewardCtx.OnClickOK", "wait 1", "click summonerInforContext.OnClickBack", "wait 1");
-        int gained = DataSingleton<ExpMgr>.instance.GetTalpotByLevelUp(15, DataSingleton<UserMgr>.instance.GetLevel());
-        Assert.Equal(5, gained);
+        int gained = DataSingleton<ExpMgr>.instance.GetTalpotByLevelUp(12, DataSingleton<UserMgr>.instance.GetLevel());
+        Assert.Equal(7, gained);
         Assert.Equal((3 + gained).ToString(), User(UserKey.talpot));
         Run("click pageLobbyCtx.OnClickTalent", "wait 2", "click PageTalent/Tree/TreeRoot/1", "wait 1");
-        for (int i = 0; i < 4; i++) Run("click PageTalent/Detail/Learn", "wait 2");
+        for (int i = 0; i < 5; i++) Run("click PageTalent/Detail/Learn", "wait 2");
+        Assert.Contains("label PageTalent/Detail/Lv: 5/5", f.Player.Show());
+        Run("click PageTalent/Tree/TreeRoot/2", "wait 1", "click PageTalent/Detail/Learn", "wait 2");
         show = f.Player.Show();
-        Assert.Contains("label PageTalent/Points: " + (3 + gained - 6), show);
-        Assert.Contains("label PageTalent/Detail/Lv: 4/5", show);
+        Assert.Contains("label PageTalent/Points: 0", show);
+        Assert.Contains("label PageTalent/Detail/Lv: 1/5", show);
+        Assert.Equal(1, DataSingleton<UserTalentMgr>.instance.GetTalentLevel("2"));
         Run("click PageTalent/Back", "wait 1");
     }
     static string Shown(string show) { return show.Substring(show.IndexOf("pages shown:")).Split('\n')[0]; }
