@@ -289,7 +289,8 @@ public class EventsJobTests : IClassFixture<EventsJobFixture>
         // number of diamonds spent: fewer than 10 so far); with too few points a row is refused.
         Run("click pageLobbyCtx.OnClickIntegralStore", "wait 2");
         show = f.Player.Show();
-        Assert.InRange(int.Parse(Ctx.pageIntegralStoreCtx.IntegralNum), 0, 9);
+        int storePoints = int.Parse(Ctx.pageIntegralStoreCtx.IntegralNum);
+        Assert.InRange(storePoints, 0, 9);
         Assert.Contains("label PageIntegralStore/ScrollView/Grid/000/Price: 10积分", show);
         Assert.Equal(2, Ctx.pageIntegralStoreCtx.Items.Count);
         Run("click pageIntegralStoreCtx.Items.0.ClickBuy", "wait 1");
@@ -297,8 +298,23 @@ public class EventsJobTests : IClassFixture<EventsJobFixture>
         Assert.Contains("\"infocode\":\"integral_not_enough\"", Reply("8908", new Dictionary<string, object> { { "item", Ctx.pageIntegralStoreCtx.Items.GetItem(0).id } }));
         Assert.Equal(before["121001"], Holdings()["121001"]);
 
+        // The gift code WELCOME2026 (200 diamonds) pays two stamina buys (type_buyPower powerCost, 50 diamonds each), ten points
+        // more: the row is bought for its 10 points (the page shows the points left), and refused once sold.
+        Run("click pageIntegralStoreCtx.OnClickBack", "wait 1", "click summonerInforContext.ShowSummonerDetail", "wait 1",
+            "click summonerDetailContext.GetFoodsByExchangeCode", "wait 1", "type \"UI Root/Camera/MainPageMgr/PageExchangeCode/Input\" WELCOME2026",
+            "click exchangeCodeContext.SendExchangeCode", "wait 2", "click getRewardCtx.OnClickOK", "click summonerInforContext.OnClickBack", "wait 1");
+        for (int i = 0; i < 2; i++) Run("click summonerInforContext.OnClickAddPower", "wait 1", "click pageBuyPowerCtx.PurchaseGoldCoin", "wait 2");
+        Run("click summonerInforContext.OnClickBack", "wait 1", "click pageLobbyCtx.OnClickIntegralStore", "wait 2");
+        Assert.Equal((storePoints + 10).ToString(), Ctx.pageIntegralStoreCtx.IntegralNum);
+        before = Holdings();
+        Run("click pageIntegralStoreCtx.Items.0.ClickBuy", "wait 1", "click pageStoreItemInfoCtx.Buy", "wait 2");
+        Assert.Equal("121001&5", Gain(before, "points store"));
+        Assert.Contains("label PageIntegralStore/IntegralNum: " + storePoints, f.Player.Show());
+        Assert.Contains("\"infocode\":\"store_item_sold\"", Reply("8908", new Dictionary<string, object> { { "item", Ctx.pageIntegralStoreCtx.Items.GetItem(0).id } }));
+        Run("click pageIntegralStoreCtx.OnClickBack", "wait 1");
+
         // The wishing pool: the first grade of type_wishwell (VIP 0) is wished for its diamonds; its chests, each opened,
-        // hold more diamonds than it cost, taken with the take button; the wish is listed on the page opened again.
+        // hold more diamonds than it cost, taken with the take button; the page then lists the wish.
         Run("click pageLobbyCtx.OnClickXuYuanChi", "wait 2");
         Assert.Contains("label PageXuYuanChi/LastTime: 活动倒计时：", f.Player.Show());
         Assert.True(Ctx.pageXuYuanChiCtx.CanXuYuan);
@@ -424,9 +440,9 @@ public class EventsJobTests : IClassFixture<EventsJobFixture>
         Run("click pageLobbyCtx.OnClickRedShare", "wait 1");
         Assert.Contains("TextTip/Label: 您加入战队，才可以进入红包分享！", f.Player.Show());
 
-        // The gift codes give 200 diamonds (a guild costs create_guild_cost), the exp of level 15 (where the guild pages open;
-        // this test runs last) and 50000 gold (the least gold bag); the player makes a guild.
-        foreach (string code in new[] { "WELCOME2026", "STORE2026", "REDBAG2026" })
+        // The gift codes give the exp of level 15 (where the guild pages open; this test runs last) and 50000 gold (the least
+        // gold bag); the diamonds of a guild (create_guild_cost) are left from WELCOME2026 (the points store); the player makes one.
+        foreach (string code in new[] { "STORE2026", "REDBAG2026" })
             Run("click summonerInforContext.ShowSummonerDetail", "wait 1", "click summonerDetailContext.GetFoodsByExchangeCode", "wait 1",
                 "type \"UI Root/Camera/MainPageMgr/PageExchangeCode/Input\" " + code, "click exchangeCodeContext.SendExchangeCode", "wait 2", "click getRewardCtx.OnClickOK");
         Run("click pageLobbyCtx.OnClickGuild", "wait 2", "click PageCreateGuild/MainPageTab(Clone)/vAnchor/ScrollView/Grid/MainPageTabButton(Clone)[1]", "wait 1",
