@@ -153,6 +153,9 @@ public class HeroExtrasJobTests : IClassFixture<HeroExtrasJobFixture>
         Assert.Contains("label PageGetInfo/MainPageTab(Clone)/vAnchor/ScrollView/Grid/MainPageTabButton(Clone)/vObj/SelectIcon/Label: 简介", show);
         Run("click PageGetInfo/Back", "wait 1");
         Assert.DoesNotContain("PageGetInfo", Shown(f.Player.Show()));
+        // The equipment tab: type_equipment's visible pieces by rarity, each part with the pieces held of its count.
+        Run("click \"PagePicture/MainPageTab(Clone)/vAnchor/ScrollView/Grid/MainPageTabButton(Clone)[1]\"", "wait 1");
+        Assert.Contains("label PagePicture/Equips/Part1/Grid/000/Name: [ff8c1a]橙刃[-]", f.Player.Show());
         Run("click PagePicture/Back", "wait 1");
     }
     [Fact]
