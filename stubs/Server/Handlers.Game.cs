@@ -43,6 +43,7 @@ namespace GameServer
 			Player p = store.GetOrCreatePlayer(platformId, serverId);
 			p.Token = Guid.NewGuid().ToString("N");
 			p.Set("logintime", Store.Now());
+			LoggedIn(p);
 			Log.Write("1001: uid " + p.Uid + (p.Created ? " created" : " logged in") + " for " + platformId + " on server " + serverId);
 
 			Dictionary<string, object> data = p.UserData();

@@ -99,6 +99,7 @@ namespace GameServer
 					var rewards = new Dictionary<string, object>();
 					GiveItem(p, "2", Int(T["iap"].Get(o.ProductId, "diamond", "0")) + (bought == null ? Int(T["iap"].Get(o.ProductId, "firstGet", "0")) : 0), rewards);
 					p.Set("recharge", p.Num("recharge") + Int(T["iap"].Get(o.ProductId, "vipExp", "0")));
+					Recharged(p, Int(T["iap"].Get(o.ProductId, "vipExp", "0")));
 					if (bought == null) PurchasesOf(p).Add(bought = Obj("cid", o.ProductId, "effictive", "1", "buyCount", 0, "expiryDate", 0));
 					bought["buyCount"] = Int(bought["buyCount"]) + 1;
 					bought["lastBuyDate"] = Store.Now();

@@ -1,0 +1,147 @@
+// Stand-in for the game server: the pay activities of PagePayActivity whose tiers are type_activity_reward rows (reward_type: the
+// activity's activityId, number: the days logged, diamonds spent or recharge reached): cumulative login 8897, single-day and
+// cumulative spending 8895/8896, cumulative and daily recharge 8891/8890. The recharge is the record's, which only a paid order
+// raises (8899), so while nothing is paid a recharge tier is refused as not reached.
+using System;
+using System.Collections.Generic;
+
+namespace GameServer
+{
+	public partial class Handlers
+	{
+		// The tiers each player took ("type|row", "|day" added for a daily activity) and the local days it logged in (1001).
+		readonly Dictionary<Player, HashSet<string>> tiersTaken = new Dictionary<Player, HashSet<string>>();
+		readonly Dictionary<Player, HashSet<DateTime>> loginDays = new Dictionary<Player, HashSet<DateTime>>();
+		// What each player recharged on each local day (8899, a paid order's vipExp).
+		readonly Dictionary<Player, Dictionary<DateTime, long>> dayRecharge = new Dictionary<Player, Dictionary<DateTime, long>>();
+
+		public void LoggedIn(Player p)
+		{
+			if (!loginDays.ContainsKey(p)) loginDays[p] = new HashSet<DateTime>();
+			loginDays[p].Add(LocalDay(Store.Now()));
+		}
+
+		void Recharged(Player p, long amount)
+		{
+			if (!dayRecharge.ContainsKey(p)) dayRecharge[p] = new Dictionary<DateTime, long>();
+			long have;
+			dayRecharge[p].TryGetValue(LocalDay(Store.Now()), out have);
+			dayRecharge[p][LocalDay(Store.Now())] = have + amount;
+		}
+
+		long RechargedToday(Player p)
+		{
+			long have = 0;
+			if (dayRecharge.ContainsKey(p)) dayRecharge[p].TryGetValue(LocalDay(Store.Now()), out have);
+			return have;
+		}
+
+		// The type_amazingActivity row of an activity type (null when none).
+		string ActivityRow(string type)
+		{
+			foreach (string id in T["amazingActivity"].Ids) if (T["amazingActivity"].Get(id, "activityType") == type) return id;
+			return null;
+		}
+
+		// The activity's window as 8000 lists it for the player (from its start, the row's time in days).
+		Dictionary<string, object> ActivityTimes(Player p, string row)
+		{
+			double days;
+			double.TryParse(T["amazingActivity"].Get(row, "time", "0"), out days);
+			return Obj("startTime", LocalTime(p.RegTime), "endTime", LocalTime(p.RegTime + (long)(days * DayMs)));
+		}
+
+		// An activity's tiers as its page reads them ({key: row id or number, state}: 0 reached, 1 taken, 2 not yet), with the
+		// activity's times; {isGet 1, key} takes a reached tier once, its rewards (column, "a|b|..": the set of the activity's
+		// day) in rewards. reached is the player's days, diamonds or recharge; day marks a tier taken once a day.
+		object Tiers(Request r, string type, long reached, string key, string notReached, string column = "rewards", string day = "")
+		{
+			Player p = r.Player;
+			string row = ActivityRow(type);
+			if (row == null) return Info("activity_over");
+			Table t = T["activity_reward"];
+			if (!tiersTaken.ContainsKey(p)) tiersTaken[p] = new HashSet<string>();
+			HashSet<string> taken = tiersTaken[p];
+			string activityId = T["amazingActivity"].Get(row, "activityId");
+			Func<string, string> keyOf = id => key == "id" ? id : t.Get(id, "number");
+			Func<string, int> state = id => taken.Contains(type + "|" + id + day) ? 1 : Rate(t, id, "number") <= reached ? 0 : 2;
+			var data = ActivityTimes(p, row);
+			if (r.Str("isGet") == "1")
+			{
+				string want = null;
+				foreach (string id in t.Ids) if (t.Get(id, "reward_type") == activityId && keyOf(id) == r.Str(key)) want = id;
+				if (want == null) return Info("param_error");
+				if (state(want) != 0) return Info(state(want) == 1 ? "reward_already_got" : notReached);
+				string[] sets = t.Get(want, column).Split('|');
+				int curDay = (int)((Store.Now() - p.RegTime) / DayMs) + 1;
+				if (sets.Length < curDay) curDay = curDay % sets.Length == 0 ? 1 : curDay % sets.Length;
+				var changed = new Dictionary<string, object>();
+				foreach (string prize in sets[curDay - 1].Split(';')) GivePrize(p, prize, changed);
+				taken.Add(type + "|" + want + day);
+				data[key] = r.Str(key);
+				data["rewards"] = changed;
+				Log.Write(r.Cmd + ": uid " + p.Uid + " took " + type + " tier " + want);
+			}
+			var list = new List<object>();
+			foreach (string id in t.Ids)
+				if (t.Get(id, "reward_type") == activityId) list.Add(Obj(key, keyOf(id), "state", state(id)));
+			data["list"] = list;
+			return Ok(data);
+		}
+
+		// 8897 {isGet, day} -> HttpCallBack.GetActivityLJDLData (PageCumulativeLanding): the tiers by the days the player logged in.
+		[Cmd("8897")]
+		object CumulativeLogin(Request r)
+		{
+			HashSet<DateTime> days;
+			loginDays.TryGetValue(r.Player, out days);
+			return Tiers(r, "type_ljdl", days == null ? 0 : days.Count, "day", "reward_not_reach");
+		}
+
+		// 8895 {isGet, id} -> HttpCallBack.GetActivityDRXFData (PageSingleDayConsumption): the tiers by the diamonds spent today
+		// (consume), each taken once a day.
+		[Cmd("8895")]
+		object DaySpending(Request r)
+		{
+			long day = (Store.Now() - eventsStart) / DayMs, spent = 0;
+			long[] days;
+			if (diamSpent.TryGetValue(r.Player, out days) && day < days.Length) spent = days[day];
+			var reply = (Dictionary<string, object>)Tiers(r, "type_activity_mrxf", spent, "id", "diam_not_enough", "rewards", "|" + day);
+			if (reply.ContainsKey("data")) ((Dictionary<string, object>)reply["data"])["consume"] = spent;
+			return reply;
+		}
+
+		// 8896 {isGet, id} -> HttpCallBack.GetActivityLJXFData (PageCumulativeConsumption): the tiers by the diamonds spent while
+		// the activities run (consume).
+		[Cmd("8896")]
+		object Spending(Request r)
+		{
+			var reply = (Dictionary<string, object>)Tiers(r, "type_activity_ljxf", Points(r.Player), "id", "diam_not_enough");
+			if (reply.ContainsKey("data")) ((Dictionary<string, object>)reply["data"])["consume"] = Points(r.Player);
+			return reply;
+		}
+
+		// 8891 {isGet, activityId, id} -> HttpCallBack.GetActivityLJCZData (PageCumulativeCharge): the tiers by the player's
+		// recharge.
+		[Cmd("8891")]
+		object CumulativeRecharge(Request r)
+		{
+			var reply = (Dictionary<string, object>)Tiers(r, "type_activity_ljcz", r.Player.Num("recharge"), "id", "recharge_not_enough");
+			if (reply.ContainsKey("data")) ((Dictionary<string, object>)reply["data"])["recharge"] = r.Player.Num("recharge");
+			return reply;
+		}
+
+		// 8890 {isGet, activityId, id} -> HttpCallBack.GetActivityMRCZData (PageDailyRecharge): the tiers by today's recharge, each
+		// taken once a day, their rewards2 the set of the activity's day (curOpenDay).
+		[Cmd("8890")]
+		object DailyRecharge(Request r)
+		{
+			long day = (Store.Now() - r.Player.RegTime) / DayMs;
+			var reply = (Dictionary<string, object>)Tiers(r, "type_activity_mrcz", RechargedToday(r.Player), "id", "recharge_not_enough", "rewards2", "|" + day);
+			if (!reply.ContainsKey("data")) return reply;
+			((Dictionary<string, object>)reply["data"])["recharge"] = RechargedToday(r.Player);
+			((Dictionary<string, object>)reply["data"])["curOpenDay"] = day + 1;
+			return reply;
+		}
+	}
+}
