@@ -1,0 +1,95 @@
+using System;
+using System.IO;
+using GamePlayer;
+using Xunit;
+
+// J42's tabs of tiers (type_activity_reward) from the lobby: the days logged and the diamonds spent reach theirs, taken once;
+// a recharge tier waits for a paid order. One lobby for all.
+public sealed class PayActivityTierJobFixture : LobbyFixture
+{
+    public PayActivityTierJobFixture() { }
+}
+
+[Collection("PlayerLoop")]
+public class PayActivityTierJobTests : IClassFixture<PayActivityTierJobFixture>
+{
+    const string Activity = "UI Root/Camera/MainPageMgr/PagePayActivity/";
+    const string Tab = Activity + "MainPageTab(Clone)/vAnchor/ScrollView/Grid/MainPageTabButton(Clone)";
+    readonly PayActivityTierJobFixture f;
+
+    public PayActivityTierJobTests(PayActivityTierJobFixture f) { this.f = f; }
+
+    void Run(params string[] lines) { foreach (string l in lines) Assert.True(f.Player.Execute(l), l); }
+
+    static int User(string key) { return int.Parse(DataSingleton<UserMgr>.instance.GetValue(key)); }
+
+    // The lines the client logs while the commands run (its requests and the server's replies).
+    string Logged(params string[] lines)
+    {
+        TextWriter stdout = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        try { Run(lines); }
+        finally { Console.SetOut(stdout); }
+        return log.ToString();
+    }
+
+    [Fact]
+    public void TiersReachedByPlayAreTakenOnceAndRechargeWaitsForAPaidOrder()
+    {
+        int exceptions = UnityEngine.PlayerLoop.exceptionCount;
+        Run("click pageLobbyCtx.OnClickPayActivity", "wait 3");
+        string show = f.Player.Show();
+        Assert.Contains("MainPageTabButton(Clone)[4]/vObj/NoSelectIcon/Label: 累计登录", show);
+        Assert.Contains("MainPageTabButton(Clone)[8]/vObj/NoSelectIcon/Label: 每日充值", show);
+
+        // Cumulative login: the first day is logged, so its tier (1&1000;2&10) is taken; the day after is not reached.
+        Run("click " + Tab + "[4]", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label PagePayActivity/PageCumulativeLanding/Scroll/Grid/000/Number: 第1天", show);
+        Assert.Contains("label PagePayActivity/PageCumulativeLanding/Scroll/Grid/000/CanGet: True", show);
+        int gold = User("gold"), diam = User("diam");
+        Run("click " + Activity + "PageCumulativeLanding/Scroll/Grid/000/Get", "wait 2");
+        Assert.Equal(gold + 1000, User("gold"));
+        Assert.Equal(diam + 10, User("diam"));
+        // The taken tier goes last; the next is day 2's.
+        show = f.Player.Show();
+        Assert.Contains("label PagePayActivity/PageCumulativeLanding/Scroll/Grid/000/Number: 第2天", show);
+        Assert.Contains("\"infocode\":\"reward_not_reach\"", Logged("click " + Activity + "PageCumulativeLanding/Scroll/Grid/000/Get", "wait 2"));
+        Assert.Contains("\"infocode\":\"reward_already_got\"", Logged("click " + Activity + "PageCumulativeLanding/Scroll/Grid/002/Get", "wait 2"));
+        Assert.Equal(gold + 1000, User("gold"));
+
+        // Diamonds spent: two gold buys (type_buyPower goldHandCost 10, then 20) reach the single-day tier of 10 and the
+        // cumulative tier of 20.
+        Run("click summonerInforContext.OnClickAddGold", "wait 2", "click purchaseGoldCoinContext.PurchaseGoldCoin", "wait 2",
+            "click purchaseGoldCoinContext.PurchaseGoldCoin", "wait 2");
+        Assert.Equal(diam + 10 - 30, User("diam"));
+        Run("click " + Tab + "[5]", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label PagePayActivity/PageSingleDayConsumption/Spent: 30", show);
+        Assert.Contains("label PagePayActivity/PageSingleDayConsumption/Scroll/Grid/000/CanGet: True", show);
+        gold = User("gold");
+        Run("click " + Activity + "PageSingleDayConsumption/Scroll/Grid/000/Get", "wait 2");
+        Assert.Equal(gold + 500, User("gold"));
+        Assert.Contains("\"infocode\":\"reward_already_got\"", Logged("click " + Activity + "PageSingleDayConsumption/Scroll/Grid/001/Get", "wait 2"));
+        Run("click " + Tab + "[6]", "wait 2");
+        Assert.Contains("label PagePayActivity/PageCumulativeConsumption/Scroll/Grid/000/CanGet: True", f.Player.Show());
+        diam = User("diam");
+        Run("click " + Activity + "PageCumulativeConsumption/Scroll/Grid/000/Get", "wait 2");
+        Assert.Equal(gold + 1500, User("gold"));
+        Assert.Equal(diam + 5, User("diam"));
+        Assert.Contains("\"infocode\":\"reward_already_got\"", Logged("click " + Activity + "PageCumulativeConsumption/Scroll/Grid/001/Get", "wait 2"));
+
+        // Recharge: nothing is paid, so the tier of 6 is refused, as is the daily one.
+        Run("click " + Tab + "[7]", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label PagePayActivity/PageCumulativeCharge/Recharge: 0元", show);
+        Assert.Contains("label PagePayActivity/PageCumulativeCharge/Scroll/Grid/000/Number: 6元", show);
+        Assert.Contains("\"infocode\":\"recharge_not_enough\"", Logged("click " + Activity + "PageCumulativeCharge/Scroll/Grid/000/Get", "wait 2"));
+        Run("click " + Tab + "[8]", "wait 2");
+        Assert.Contains("label PagePayActivity/PageDailyRecharge/Scroll/Grid/000/CanGet: False", f.Player.Show());
+        Assert.Contains("\"infocode\":\"recharge_not_enough\"", Logged("click " + Activity + "PageDailyRecharge/Scroll/Grid/000/Get", "wait 2"));
+        Assert.Equal(diam + 5, User("diam"));
+        Assert.Equal(exceptions, UnityEngine.PlayerLoop.exceptionCount);
+    }
+}
