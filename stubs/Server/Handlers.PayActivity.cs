@@ -1,6 +1,6 @@
 // Stand-in for the game server: the pay activities of PagePayActivity whose tiers are type_activity_reward rows (reward_type: the
 // activity's activityId, number: the days logged, diamonds spent or recharge reached): cumulative login 8897, single-day and
-// cumulative spending 8895/8896, cumulative and daily recharge 8891/8890. The recharge is the record's, which only a paid order
+// cumulative spending 8895/8896, cumulative and daily recharge 8891/8890, continuous recharge 8892 with its chest 8893. The recharge is the record's, which only a paid order
 // raises (8899), so while nothing is paid a recharge tier is refused as not reached.
 using System;
 using System.Collections.Generic;
@@ -142,6 +142,47 @@ namespace GameServer
 			((Dictionary<string, object>)reply["data"])["recharge"] = RechargedToday(r.Player);
 			((Dictionary<string, object>)reply["data"])["curOpenDay"] = day + 1;
 			return reply;
+		}
+
+		// The local days on which the player recharged.
+		int RechargeDays(Player p) { return dayRecharge.ContainsKey(p) ? dayRecharge[p].Count : 0; }
+
+		// 8892 {isGet, activityId, id} -> HttpCallBack.GetActivityLXCZData (PageContinuousRecharge): the tiers by the days on which
+		// the player recharged (number: the day count), today's recharge and the chest's state (chestState and bigRewardState: 0
+		// not taken, 1 taken).
+		[Cmd("8892")]
+		object ContinuousRecharge(Request r)
+		{
+			var reply = (Dictionary<string, object>)Tiers(r, "type_activity_lxcz", RechargeDays(r.Player), "id", "recharge_not_enough");
+			if (!reply.ContainsKey("data")) return reply;
+			string chest = tiersTaken[r.Player].Contains("type_activity_lxcz|chest") ? "1" : "0";
+			var data = (Dictionary<string, object>)reply["data"];
+			data["days"] = RechargeDays(r.Player);
+			data["dailyRecharge"] = RechargedToday(r.Player);
+			data["chestState"] = chest;
+			reply["bigRewardState"] = chest;
+			return reply;
+		}
+
+		// 8893 {activityId} -> HttpCallBack.GetLXCZChestRewardData: the chest (the first tier's rewards1), once, when the days
+		// recharged reach the number of tiers.
+		[Cmd("8893")]
+		object ContinuousRechargeChest(Request r)
+		{
+			Player p = r.Player;
+			string row = ActivityRow("type_activity_lxcz");
+			if (row == null) return Info("activity_over");
+			Table t = T["activity_reward"];
+			var tiers = new List<string>();
+			foreach (string id in t.Ids) if (t.Get(id, "reward_type") == T["amazingActivity"].Get(row, "activityId")) tiers.Add(id);
+			if (!tiersTaken.ContainsKey(p)) tiersTaken[p] = new HashSet<string>();
+			if (tiersTaken[p].Contains("type_activity_lxcz|chest")) return Info("reward_already_got");
+			if (tiers.Count == 0 || RechargeDays(p) < tiers.Count) return Info("recharge_not_enough");
+			tiersTaken[p].Add("type_activity_lxcz|chest");
+			var changed = new Dictionary<string, object>();
+			GivePrize(p, t.Get(tiers[0], "rewards1"), changed);
+			Log.Write("8893: uid " + p.Uid + " took the continuous recharge's chest");
+			return Ok(Obj("rewards", changed));
 		}
 	}
 }

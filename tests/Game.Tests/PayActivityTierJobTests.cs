@@ -89,6 +89,9 @@ public class PayActivityTierJobTests : IClassFixture<PayActivityTierJobFixture>
         Run("click " + Tab + "[8]", "wait 2");
         Assert.Contains("label PagePayActivity/PageDailyRecharge/Scroll/Grid/000/CanGet: False", f.Player.Show());
         Assert.Contains("\"infocode\":\"recharge_not_enough\"", Logged("click " + Activity + "PageDailyRecharge/Scroll/Grid/000/Get", "wait 2"));
+        Run("click " + Tab + "[9]", "wait 2");
+        Assert.Contains("label PagePayActivity/PageContinuousRecharge/Days: 0/3天", f.Player.Show());
+        Assert.Contains("\"infocode\":\"recharge_not_enough\"", Logged("click " + Activity + "PageContinuousRecharge/Scroll/Grid/000/Get", "wait 2"));
         Assert.Equal(diam + 5, User("diam"));
         Assert.Equal(exceptions, UnityEngine.PlayerLoop.exceptionCount);
     }
