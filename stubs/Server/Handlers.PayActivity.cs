@@ -1,6 +1,7 @@
 // Stand-in for the game server: the pay activities of PagePayActivity whose tiers are type_activity_reward rows (reward_type: the
 // activity's activityId, number: the days logged, diamonds spent or recharge reached): cumulative login 8897, single-day and
-// cumulative spending 8895/8896, cumulative and daily recharge 8891/8890, continuous recharge 8892 with its chest 8893. The recharge is the record's, which only a paid order
+// cumulative spending 8895/8896, cumulative and daily recharge 8891/8890, continuous recharge 8892 with its chest 8893;
+// the recharge draw 8894 (a draw for each order paid today, its items type_raffleitem's bag of the activity's type_raffle row). The recharge is the record's, which only a paid order
 // raises (8899), so while nothing is paid a recharge tier is refused as not reached.
 using System;
 using System.Collections.Generic;
@@ -12,8 +13,9 @@ namespace GameServer
 		// The tiers each player took ("type|row", "|day" added for a daily activity) and the local days it logged in (1001).
 		readonly Dictionary<Player, HashSet<string>> tiersTaken = new Dictionary<Player, HashSet<string>>();
 		readonly Dictionary<Player, HashSet<DateTime>> loginDays = new Dictionary<Player, HashSet<DateTime>>();
-		// What each player recharged on each local day (8899, a paid order's vipExp).
+		// What each player recharged on each local day (8899, a paid order's vipExp) and the orders paid.
 		readonly Dictionary<Player, Dictionary<DateTime, long>> dayRecharge = new Dictionary<Player, Dictionary<DateTime, long>>();
+		readonly Dictionary<Player, Dictionary<DateTime, long>> dayOrders = new Dictionary<Player, Dictionary<DateTime, long>>();
 
 		public void LoggedIn(Player p)
 		{
@@ -23,18 +25,24 @@ namespace GameServer
 
 		void Recharged(Player p, long amount)
 		{
-			if (!dayRecharge.ContainsKey(p)) dayRecharge[p] = new Dictionary<DateTime, long>();
-			long have;
-			dayRecharge[p].TryGetValue(LocalDay(Store.Now()), out have);
-			dayRecharge[p][LocalDay(Store.Now())] = have + amount;
+			AddToday(dayRecharge, p, amount);
+			AddToday(dayOrders, p, 1);
 		}
 
-		long RechargedToday(Player p)
+		static void AddToday(Dictionary<Player, Dictionary<DateTime, long>> days, Player p, long n)
+		{
+			if (!days.ContainsKey(p)) days[p] = new Dictionary<DateTime, long>();
+			days[p][LocalDay(Store.Now())] = Today(days, p) + n;
+		}
+
+		static long Today(Dictionary<Player, Dictionary<DateTime, long>> days, Player p)
 		{
 			long have = 0;
-			if (dayRecharge.ContainsKey(p)) dayRecharge[p].TryGetValue(LocalDay(Store.Now()), out have);
+			if (days.ContainsKey(p)) days[p].TryGetValue(LocalDay(Store.Now()), out have);
 			return have;
 		}
+
+		long RechargedToday(Player p) { return Today(dayRecharge, p); }
 
 		// The type_amazingActivity row of an activity type (null when none).
 		string ActivityRow(string type)
@@ -183,6 +191,44 @@ namespace GameServer
 			GivePrize(p, t.Get(tiers[0], "rewards1"), changed);
 			Log.Write("8893: uid " + p.Uid + " took the continuous recharge's chest");
 			return Ok(Obj("rewards", changed));
+		}
+
+		// The recharge draws: the server's record (nickname, rewards "cid:num", time) and each player's draws of the day.
+		readonly List<object> luckDrawRecords = new List<object>();
+		readonly Dictionary<Player, KeyValuePair<DateTime, List<object>>> luckDraws = new Dictionary<Player, KeyValuePair<DateTime, List<object>>>();
+
+		// 8894 {isGet 0} -> HttpCallBack.GetActivityLuckDrawData (PageLuckDraw): the items drawn today (ids; count of them), the
+		// draws earned (totalCount: the orders paid today), today's recharge, the times and the server's records. {isGet 1, id}
+		// draws the item the page stopped on, which must be of the bag (bags1 of the activity's type_raffle row), while a draw
+		// is left and daily_luck_draw_number is not reached: its rewards.
+		[Cmd("8894")]
+		object LuckDraw(Request r)
+		{
+			Player p = r.Player;
+			string row = ActivityRow("type_raffle");
+			if (row == null) return Info("activity_over");
+			if (!luckDraws.ContainsKey(p) || luckDraws[p].Key != LocalDay(Store.Now()))
+				luckDraws[p] = new KeyValuePair<DateTime, List<object>>(LocalDay(Store.Now()), new List<object>());
+			List<object> drawn = luckDraws[p].Value;
+			var data = ActivityTimes(p, row);
+			if (r.Str("isGet") == "1")
+			{
+				string bag = T["raffle"].Get(T["amazingActivity"].Get(row, "activityId"), "bags1"), id = r.Str("id");
+				if (T["raffleitem"].Get(id, "bags") != bag || Rate(T["raffleitem"], id, "rate") <= 0) return Info("param_error");
+				if (drawn.Count >= Today(dayOrders, p) || drawn.Count >= T.ConstantInt("daily_luck_draw_number", 0)) return Info("recharge_not_enough");
+				string[] item = T["raffleitem"].Get(id, "item").Split('&');
+				data["rewards"] = GivePrize(p, item[0] + "&" + item[1], new Dictionary<string, object>());
+				drawn.Add(id);
+				luckDrawRecords.Insert(0, Obj("nickname", p.Str("nickname"), "rewards", item[0] + ":" + item[1], "time", LocalTime(Store.Now())));
+				data["id"] = id;
+				Log.Write("8894: uid " + p.Uid + " drew " + id);
+			}
+			else data["ids"] = new List<object>(drawn);
+			data["count"] = drawn.Count;
+			data["totalCount"] = Today(dayOrders, p);
+			data["recharge"] = RechargedToday(p);
+			data["records"] = new List<object>(luckDrawRecords);
+			return Ok(data);
 		}
 	}
 }

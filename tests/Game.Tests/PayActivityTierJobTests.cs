@@ -92,6 +92,12 @@ public class PayActivityTierJobTests : IClassFixture<PayActivityTierJobFixture>
         Run("click " + Tab + "[9]", "wait 2");
         Assert.Contains("label PagePayActivity/PageContinuousRecharge/Days: 0/3天", f.Player.Show());
         Assert.Contains("\"infocode\":\"recharge_not_enough\"", Logged("click " + Activity + "PageContinuousRecharge/Scroll/Grid/000/Get", "wait 2"));
+        // The recharge draw: its bag's ten items, no draw earned while no order is paid; the page sends none.
+        Run("click " + Tab + "[10]", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("list PagePayActivity/PageLuckDraw/Items (RewardList): 10 items", show);
+        Assert.Contains("label PagePayActivity/PageLuckDraw/Left: 0", show);
+        Assert.DoesNotContain("Client Data=8894", Logged("click " + Activity + "PageLuckDraw/Draw", "wait 2"));
         Assert.Equal(diam + 5, User("diam"));
         Assert.Equal(exceptions, UnityEngine.PlayerLoop.exceptionCount);
     }
