@@ -1,7 +1,8 @@
 // Stand-in for the game server: the pay activities of PagePayActivity whose tiers are type_activity_reward rows (reward_type: the
 // activity's activityId, number: the days logged, diamonds spent or recharge reached): cumulative login 8897, single-day and
 // cumulative spending 8895/8896, cumulative and daily recharge 8891/8890, continuous recharge 8892 with its chest 8893;
-// the recharge draw 8894 (a draw for each order paid today, its items type_raffleitem's bag of the activity's type_raffle row). The recharge is the record's, which only a paid order
+// the recharge draw 8894 (a draw for each order paid today, its items type_raffleitem's bag of the activity's type_raffle row);
+// the cornucopia 8901 (its chests bought for diamonds once the recharge reaches comucopiaRMB). The recharge is the record's, which only a paid order
 // raises (8899), so while nothing is paid a recharge tier is refused as not reached.
 using System;
 using System.Collections.Generic;
@@ -228,6 +229,55 @@ namespace GameServer
 			data["totalCount"] = Today(dayOrders, p);
 			data["recharge"] = RechargedToday(p);
 			data["records"] = new List<object>(luckDrawRecords);
+			return Ok(data);
+		}
+
+		// The cornucopia's chests each player bought and the day each last gave its daily rewards.
+		readonly Dictionary<Player, Dictionary<string, DateTime>> chests = new Dictionary<Player, Dictionary<string, DateTime>>();
+
+		// 8901 {isGet 0} -> HttpCallBack.GetActivityJBPData (PageComucopia): each type_cornucopia chest's state (3 until the recharge
+		// reaches comucopiaRMB, 2 to buy, 0 bought with its daily rewards to take, 1 taken today), the times and the recharge.
+		// {isGet 1, id} buys a chest for its cost: its rewards, the diamonds left (diam); {isGet 2, id} takes a bought chest's
+		// dailyRewards once a day.
+		[Cmd("8901")]
+		object Cornucopia(Request r)
+		{
+			Player p = r.Player;
+			string row = ActivityRow("type_cornucopia");
+			if (row == null) return Info("activity_over");
+			Table t = T["cornucopia"];
+			if (!chests.ContainsKey(p)) chests[p] = new Dictionary<string, DateTime>();
+			Dictionary<string, DateTime> bought = chests[p];
+			Func<string, int> state = id => !bought.ContainsKey(id) ? (p.Num("recharge") >= T.ConstantInt("comucopiaRMB", 0) ? 2 : 3)
+				: bought[id] == LocalDay(Store.Now()) ? 1 : 0;
+			var data = ActivityTimes(p, row);
+			string want = r.Str("id");
+			if (r.Str("isGet") == "1" || r.Str("isGet") == "2")
+			{
+				if (!t.Rows.ContainsKey(want)) return Info("param_error");
+				var changed = new Dictionary<string, object>();
+				if (r.Str("isGet") == "1")
+				{
+					if (state(want) != 2) return Info(state(want) == 3 ? "recharge_not_enough" : "reward_already_got");
+					if (!Pay(p, t.Get(want, "cost"), changed)) return Info("diam_not_enough");
+					bought[want] = DateTime.MinValue;
+					foreach (string prize in t.Get(want, "rewards").Split(',')) GivePrize(p, prize, changed);
+					data["diam"] = p.Num("diam");
+				}
+				else
+				{
+					if (state(want) != 0) return Info(state(want) == 1 ? "reward_already_got" : "param_error");
+					bought[want] = LocalDay(Store.Now());
+					foreach (string prize in t.Get(want, "dailyRewards").Split(',')) GivePrize(p, prize, changed);
+				}
+				data["id"] = want;
+				data["rewards"] = changed;
+				Log.Write("8901: uid " + p.Uid + (r.Str("isGet") == "1" ? " bought chest " : " took chest ") + want);
+			}
+			var list = new List<object>();
+			foreach (string id in t.Ids) list.Add(Obj("id", id, "state", state(id)));
+			data["list"] = list;
+			data["recharge"] = p.Num("recharge");
 			return Ok(data);
 		}
 	}

@@ -98,6 +98,11 @@ public class PayActivityTierJobTests : IClassFixture<PayActivityTierJobFixture>
         Assert.Contains("list PagePayActivity/PageLuckDraw/Items (RewardList): 10 items", show);
         Assert.Contains("label PagePayActivity/PageLuckDraw/Left: 0", show);
         Assert.DoesNotContain("Client Data=8894", Logged("click " + Activity + "PageLuckDraw/Draw", "wait 2"));
+        // The cornucopia: its chests are for sale once the recharge reaches comucopiaRMB; until then the page says so.
+        Run("click " + Tab + "[11]", "wait 2");
+        Assert.Contains("label PagePayActivity/PageComucopia/Scroll/Grid/000/Price: 需要100钻石", f.Player.Show());
+        Assert.DoesNotContain("Client Data=8901", Logged("click " + Activity + "PageComucopia/Scroll/Grid/000/Get", "wait 0.5"));
+        Assert.Contains("label CommonPageMgr Temp/TextTip/Label: 累计充值达198即可获得购买权限!", f.Player.Show());
         Assert.Equal(diam + 5, User("diam"));
         Assert.Equal(exceptions, UnityEngine.PlayerLoop.exceptionCount);
     }
