@@ -2,7 +2,8 @@
 // activity's activityId, number: the days logged, diamonds spent or recharge reached): cumulative login 8897, single-day and
 // cumulative spending 8895/8896, cumulative and daily recharge 8891/8890, continuous recharge 8892 with its chest 8893;
 // the recharge draw 8894 (a draw for each order paid today, its items type_raffleitem's bag of the activity's type_raffle row);
-// the cornucopia 8901 (its chests bought for diamonds once the recharge reaches comucopiaRMB). The recharge is the record's, which only a paid order
+// the cornucopia 8901 (its chests bought for diamonds once the recharge reaches comucopiaRMB); the first recharge's gifts 8007
+// and 8889 (type_firstPunch). The recharge is the record's, which only a paid order
 // raises (8899), so while nothing is paid a recharge tier is refused as not reached.
 using System;
 using System.Collections.Generic;
@@ -279,6 +280,59 @@ namespace GameServer
 			data["list"] = list;
 			data["recharge"] = p.Num("recharge");
 			return Ok(data);
+		}
+
+		// A type_firstPunch gift's state: 1 taken, 0 reached (the record's recharge, in tenths as PageNewFirstPay reads it), 2 not.
+		int FirstPayState(Player p, string id)
+		{
+			if (!tiersTaken.ContainsKey(p)) tiersTaken[p] = new HashSet<string>();
+			if (tiersTaken[p].Contains("type_firstPunch|" + id)) return 1;
+			return p.Num("recharge") > 0 && p.Num("recharge") / 10 >= Rate(T["firstPunch"], id, "recharge") ? 0 : 2;
+		}
+
+		// Takes a reached gift once; null, or the refusal.
+		Dictionary<string, object> TakeFirstPay(Player p, string id, Dictionary<string, object> changed)
+		{
+			if (!T["firstPunch"].Rows.ContainsKey(id)) return Info("param_error");
+			if (FirstPayState(p, id) != 0) return Info(FirstPayState(p, id) == 1 ? "reward_already_got" : "recharge_not_enough");
+			tiersTaken[p].Add("type_firstPunch|" + id);
+			foreach (string prize in T["firstPunch"].Get(id, "rewards").Split(';')) GivePrize(p, prize, changed);
+			Log.Write("uid " + p.Uid + " took the first recharge's gift " + id);
+			return null;
+		}
+
+		// 8007 {isGet} -> HttpCallBack.GetFirstPayData (PageFirstPay): the first gift's result (0 nothing paid, 1 to take, 2 taken);
+		// isGet 1 takes it: rewards.
+		[Cmd("8007")]
+		object FirstPay(Request r)
+		{
+			var data = new Dictionary<string, object>();
+			if (r.Str("isGet") == "1")
+			{
+				var changed = new Dictionary<string, object>();
+				Dictionary<string, object> refused = TakeFirstPay(r.Player, "1", changed);
+				if (refused != null) return refused;
+				data["rewards"] = changed;
+			}
+			int state = FirstPayState(r.Player, "1");
+			data["result"] = state == 0 ? 1 : state == 1 ? 2 : 0;
+			return Ok(data);
+		}
+
+		// 8889 {isGet 0} -> HttpCallBack.GetNewFirstPayData (PageNewFirstPay): each gift's state (list); {isGet 1, id} takes one:
+		// id and rewards.
+		[Cmd("8889")]
+		object NewFirstPay(Request r)
+		{
+			if (r.Str("isGet") == "1")
+			{
+				var changed = new Dictionary<string, object>();
+				Dictionary<string, object> refused = TakeFirstPay(r.Player, r.Str("id"), changed);
+				return refused ?? Ok(Obj("id", r.Str("id"), "rewards", changed));
+			}
+			var list = new List<object>();
+			foreach (string id in T["firstPunch"].Ids) list.Add(Obj("id", id, "state", FirstPayState(r.Player, id)));
+			return Ok(Obj("list", list));
 		}
 	}
 }

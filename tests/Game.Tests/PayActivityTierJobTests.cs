@@ -103,6 +103,16 @@ public class PayActivityTierJobTests : IClassFixture<PayActivityTierJobFixture>
         Assert.Contains("label PagePayActivity/PageComucopia/Scroll/Grid/000/Price: 需要100钻石", f.Player.Show());
         Assert.DoesNotContain("Client Data=8901", Logged("click " + Activity + "PageComucopia/Scroll/Grid/000/Get", "wait 0.5"));
         Assert.Contains("label CommonPageMgr Temp/TextTip/Label: 累计充值达198即可获得购买权限!", f.Player.Show());
+        // The first recharge's gift (type_firstPunch 1), here and from the lobby's button with the other two: none while unpaid.
+        Run("click " + Tab + "[12]", "wait 2");
+        Assert.Contains("label PagePayActivity/PageFirstPay/State: 0", f.Player.Show());
+        Assert.Contains("\"infocode\":\"recharge_not_enough\"", Logged("click " + Activity + "PageFirstPay/Get", "wait 2"));
+        Run("click " + Activity + "Back", "wait 1", "click pageLobbyCtx.OnClickFirstPay", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label PageNewFirstPay/Gift1/State: 2", show);
+        Assert.Contains("list PageNewFirstPay/Gift3/Rewards (pageNewFirstPayCtx.Rewards3): 3 items", show);
+        Assert.Contains("\"infocode\":\"recharge_not_enough\"", Logged("click UI Root/Camera/MainPageMgr/PageNewFirstPay/Gift1/Get", "wait 2"));
+        Run("click UI Root/Camera/MainPageMgr/PageNewFirstPay/Back", "wait 1");
         Assert.Equal(diam + 5, User("diam"));
         Assert.Equal(exceptions, UnityEngine.PlayerLoop.exceptionCount);
     }
