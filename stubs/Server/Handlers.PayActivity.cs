@@ -3,7 +3,7 @@
 // cumulative spending 8895/8896, cumulative and daily recharge 8891/8890, continuous recharge 8892 with its chest 8893;
 // the recharge draw 8894 (a draw for each order paid today, its items type_raffleitem's bag of the activity's type_raffle row);
 // the cornucopia 8901 (its chests bought for diamonds once the recharge reaches comucopiaRMB); the first recharge's gifts 8007
-// and 8889 (type_firstPunch). The recharge is the record's, which only a paid order
+// and 8889 (type_firstPunch); the recharge's diamonds given back 8912. The recharge is the record's, which only a paid order
 // raises (8899), so while nothing is paid a recharge tier is refused as not reached.
 using System;
 using System.Collections.Generic;
@@ -333,6 +333,33 @@ namespace GameServer
 			var list = new List<object>();
 			foreach (string id in T["firstPunch"].Ids) list.Add(Obj("id", id, "state", FirstPayState(r.Player, id)));
 			return Ok(Obj("list", list));
+		}
+
+		// The diamonds each player got back.
+		readonly Dictionary<Player, long> rechargeFetched = new Dictionary<Player, long>();
+
+		// 8912 {isGet 0} -> HttpCallBack.GetRechargeBenefitsData (PageRechargeBenefits): the diamonds recharged (the record's
+		// recharge) and those given back (fetched), with the times; {isGet 1} gives back the rest: rewards.
+		[Cmd("8912")]
+		object RechargeBenefits(Request r)
+		{
+			Player p = r.Player;
+			string row = ActivityRow("recharge_benefits");
+			if (row == null) return Info("activity_over");
+			var data = ActivityTimes(p, row);
+			long fetched;
+			rechargeFetched.TryGetValue(p, out fetched);
+			if (r.Str("isGet") == "1")
+			{
+				long rest = p.Num("recharge") - fetched;
+				if (rest <= 0) return Info("recharge_not_enough");
+				rechargeFetched[p] = fetched = p.Num("recharge");
+				data["rewards"] = GivePrize(p, "2&" + rest, new Dictionary<string, object>());
+				Log.Write("8912: uid " + p.Uid + " got back " + rest + " diamonds");
+			}
+			data["recharge"] = p.Num("recharge");
+			data["fetched"] = fetched;
+			return Ok(data);
 		}
 	}
 }

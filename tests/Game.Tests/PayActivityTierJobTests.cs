@@ -103,6 +103,11 @@ public class PayActivityTierJobTests : IClassFixture<PayActivityTierJobFixture>
         Assert.Contains("label PagePayActivity/PageComucopia/Scroll/Grid/000/Price: 需要100钻石", f.Player.Show());
         Assert.DoesNotContain("Client Data=8901", Logged("click " + Activity + "PageComucopia/Scroll/Grid/000/Get", "wait 0.5"));
         Assert.Contains("label CommonPageMgr Temp/TextTip/Label: 累计充值达198即可获得购买权限!", f.Player.Show());
+        // The recharge given back: nothing recharged, nothing to take back; the page sends nothing.
+        Run("click " + Tab + "[13]", "wait 2");
+        Assert.Contains("label PagePayActivity/PageRechargeBenefits/Left: 0", f.Player.Show());
+        Assert.DoesNotContain("Client Data=8912", Logged("click " + Activity + "PageRechargeBenefits/GetBack", "wait 1"));
+
         // The first recharge's gift (type_firstPunch 1), here and from the lobby's button with the other two: none while unpaid.
         Run("click " + Tab + "[12]", "wait 2");
         Assert.Contains("label PagePayActivity/PageFirstPay/State: 0", f.Player.Show());
