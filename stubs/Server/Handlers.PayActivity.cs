@@ -3,7 +3,7 @@
 // cumulative spending 8895/8896, cumulative and daily recharge 8891/8890, continuous recharge 8892 with its chest 8893;
 // the recharge draw 8894 (a draw for each order paid today, its items type_raffleitem's bag of the activity's type_raffle row);
 // the cornucopia 8901 (its chests bought for diamonds once the recharge reaches comucopiaRMB); the first recharge's gifts 8007
-// and 8889 (type_firstPunch); the recharge's diamonds given back 8912. The recharge is the record's, which only a paid order
+// and 8889 (type_firstPunch); the recharge's diamonds given back 8912; the happy purchase's packs 8935 (bought as the shop's). The recharge is the record's, which only a paid order
 // raises (8899), so while nothing is paid a recharge tier is refused as not reached.
 using System;
 using System.Collections.Generic;
@@ -360,6 +360,18 @@ namespace GameServer
 			data["recharge"] = p.Num("recharge");
 			data["fetched"] = fetched;
 			return Ok(data);
+		}
+
+		// 8935 -> HttpCallBack.GetHappyPurchaseData (PageHappyPurchase): each type_iap pack of type 5 with whether it may be bought
+		// (oneBuyState 1: no paid purchase of it yet). The packs are bought through the diamond shop's orders (8898/8899).
+		[Cmd("8935")]
+		object HappyPurchase(Request r)
+		{
+			var list = new List<object>();
+			foreach (string id in T["iap"].Ids)
+				if (T["iap"].Get(id, "type") == "5")
+					list.Add(Obj("id", id, "oneBuyState", PurchasesOf(r.Player).Exists(b => b["cid"].ToString() == id) ? "0" : "1"));
+			return Ok(Obj("buyInfos", list));
 		}
 	}
 }

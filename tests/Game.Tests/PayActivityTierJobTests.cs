@@ -108,6 +108,11 @@ public class PayActivityTierJobTests : IClassFixture<PayActivityTierJobFixture>
         Assert.Contains("label PagePayActivity/PageRechargeBenefits/Left: 0", f.Player.Show());
         Assert.DoesNotContain("Client Data=8912", Logged("click " + Activity + "PageRechargeBenefits/GetBack", "wait 1"));
 
+        // The happy purchase: its packs (type_iap 16, 17) are the shop's orders, which end unpaid.
+        Run("click " + Tab + "[14]", "wait 2");
+        Assert.Contains("label PagePayActivity/PageHappyPurchase/HS/CanBuy: True", f.Player.Show());
+        Assert.Contains("Server Data:8899\t\t{\"infocode\":\"购买失败\"", Logged("click " + Activity + "PageHappyPurchase/HS/Buy", "wait 3"));
+
         // The first recharge's gift (type_firstPunch 1), here and from the lobby's button with the other two: none while unpaid.
         Run("click " + Tab + "[12]", "wait 2");
         Assert.Contains("label PagePayActivity/PageFirstPay/State: 0", f.Player.Show());
