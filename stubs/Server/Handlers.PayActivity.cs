@@ -3,7 +3,8 @@
 // cumulative spending 8895/8896, cumulative and daily recharge 8891/8890, continuous recharge 8892 with its chest 8893;
 // the recharge draw 8894 (a draw for each order paid today, its items type_raffleitem's bag of the activity's type_raffle row);
 // the cornucopia 8901 (its chests bought for diamonds once the recharge reaches comucopiaRMB); the first recharge's gifts 8007
-// and 8889 (type_firstPunch); the recharge's diamonds given back 8912; the happy purchase's packs 8935 (bought as the shop's). The recharge is the record's, which only a paid order
+// and 8889 (type_firstPunch); the recharge's diamonds given back 8912; the happy purchase's packs 8935 (bought as the shop's);
+// the team buy 8902 (type_teamBuy tiers bought for diamonds, their prizes by the server's number of buyers). The recharge is the record's, which only a paid order
 // raises (8899), so while nothing is paid a recharge tier is refused as not reached.
 using System;
 using System.Collections.Generic;
@@ -372,6 +373,59 @@ namespace GameServer
 				if (T["iap"].Get(id, "type") == "5")
 					list.Add(Obj("id", id, "oneBuyState", PurchasesOf(r.Player).Exists(b => b["cid"].ToString() == id) ? "0" : "1"));
 			return Ok(Obj("buyInfos", list));
+		}
+
+		// The team buy's buyers of each tier (the server's) and the prizes each player took ("tier|index").
+		readonly Dictionary<string, List<Player>> teamBuyers = new Dictionary<string, List<Player>>();
+		readonly Dictionary<Player, HashSet<string>> teamPrizes = new Dictionary<Player, HashSet<string>>();
+
+		// 8902 {isGet 0} -> HttpCallBack.GetTeamBuyData (PageTeamBuy): each type_teamBuy tier's state (1 bought), buyers (buyNum) and
+		// its numprize prizes' states (fetchState: 0 to take, 1 taken, 2 not yet), with the times. {isGet 1, id} buys a tier for
+		// its buydiam diamonds: its rewards, diam; {isGet 2, id, index} takes a prize of a tier bought whose buyers reach its number.
+		[Cmd("8902")]
+		object TeamBuy(Request r)
+		{
+			Player p = r.Player;
+			string row = ActivityRow("type_grouponrewards");
+			if (row == null) return Info("activity_over");
+			Table t = T["teamBuy"];
+			foreach (string id in t.Ids) if (!teamBuyers.ContainsKey(id)) teamBuyers[id] = new List<Player>();
+			if (!teamPrizes.ContainsKey(p)) teamPrizes[p] = new HashSet<string>();
+			Func<string, int, string> prize = (id, i) => teamPrizes[p].Contains(id + "|" + i) ? "1"
+				: teamBuyers[id].Contains(p) && teamBuyers[id].Count >= Int(t.Get(id, "numprize").Split(',')[i].Split('&')[0]) ? "0" : "2";
+			var data = ActivityTimes(p, row);
+			string want = r.Str("id");
+			if (r.Str("isGet") == "1")
+			{
+				if (!t.Rows.ContainsKey(want)) return Info("param_error");
+				if (teamBuyers[want].Contains(p)) return Info("reward_already_got");
+				var changed = new Dictionary<string, object>();
+				if (!Pay(p, "2&" + t.Get(want, "buydiam"), changed)) return Info("diam_not_enough");
+				teamBuyers[want].Add(p);
+				foreach (string item in t.Get(want, "rewards").Split(',')) GivePrize(p, item, changed);
+				data["rewards"] = changed;
+				data["diam"] = p.Num("diam");
+				Log.Write("8902: uid " + p.Uid + " bought team buy " + want);
+			}
+			else if (r.Str("isGet") == "2")
+			{
+				int index = Int(r.Str("index"));
+				if (!t.Rows.ContainsKey(want) || index < 0 || index >= t.Get(want, "numprize").Split(',').Length) return Info("param_error");
+				if (prize(want, index) != "0") return Info(prize(want, index) == "1" ? "reward_already_got" : "reward_not_reach");
+				teamPrizes[p].Add(want + "|" + index);
+				string[] item = t.Get(want, "numprize").Split(',')[index].Split('&');
+				data["rewards"] = GivePrize(p, item[1] + "&" + item[2], new Dictionary<string, object>());
+				Log.Write("8902: uid " + p.Uid + " took team buy " + want + "'s prize " + index);
+			}
+			var list = new List<object>();
+			foreach (string id in t.Ids)
+			{
+				var states = new List<string>();
+				for (int i = 0; i < t.Get(id, "numprize").Split(',').Length; i++) states.Add(prize(id, i));
+				list.Add(Obj("state", teamBuyers[id].Contains(p) ? 1 : 0, "buyNum", teamBuyers[id].Count, "fetchState", string.Join(",", states)));
+			}
+			data["list"] = list;
+			return Ok(data);
 		}
 	}
 }

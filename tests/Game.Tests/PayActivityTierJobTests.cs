@@ -80,6 +80,25 @@ public class PayActivityTierJobTests : IClassFixture<PayActivityTierJobFixture>
         Assert.Equal(diam + 5, User("diam"));
         Assert.Contains("\"infocode\":\"reward_already_got\"", Logged("click " + Activity + "PageCumulativeConsumption/Scroll/Grid/001/Get", "wait 2"));
 
+        // The team buy: the first tier is bought for its 20 diamonds (type_teamBuy 1: 1&5000,121001&2); one buyer reaches its
+        // first prize (1&1&1000), taken once; the tier is not bought twice.
+        Run("click " + Tab + "[15]", "wait 2");
+        Assert.Contains("label PagePayActivity/PageTeamBuy/Price: 20", f.Player.Show());
+        gold = User("gold");
+        diam = User("diam");
+        Run("click " + Activity + "PageTeamBuy/Buy", "wait 2");
+        Assert.Equal(diam - 20, User("diam"));
+        Assert.Equal(gold + 5000, User("gold"));
+        Assert.Contains("label PagePayActivity/PageTeamBuy/Prizes/000/State: 0", f.Player.Show());
+        Run("click " + Activity + "PageTeamBuy/Prizes/000/Get", "wait 2");
+        Assert.Equal(gold + 6000, User("gold"));
+        Assert.Contains("label PagePayActivity/PageTeamBuy/Prizes/000/State: 1", f.Player.Show());
+        Assert.DoesNotContain("Client Data=8902", Logged("click " + Activity + "PageTeamBuy/Prizes/000/Get", "wait 2"));
+        Assert.Contains("\"infocode\":\"reward_already_got\"", Logged("click " + Activity + "PageTeamBuy/Buy", "wait 2"));
+        Run("click CommonPageMgr Temp/PageMsgBox/center/btn_cancel", "wait 1");
+        Assert.Equal(diam - 20, User("diam"));
+        diam = User("diam");
+
         // Recharge: nothing is paid, so the tier of 6 is refused, as is the daily one.
         Run("click " + Tab + "[7]", "wait 2");
         show = f.Player.Show();
@@ -123,7 +142,7 @@ public class PayActivityTierJobTests : IClassFixture<PayActivityTierJobFixture>
         Assert.Contains("list PageNewFirstPay/Gift3/Rewards (pageNewFirstPayCtx.Rewards3): 3 items", show);
         Assert.Contains("\"infocode\":\"recharge_not_enough\"", Logged("click UI Root/Camera/MainPageMgr/PageNewFirstPay/Gift1/Get", "wait 2"));
         Run("click UI Root/Camera/MainPageMgr/PageNewFirstPay/Back", "wait 1");
-        Assert.Equal(diam + 5, User("diam"));
+        Assert.Equal(diam, User("diam"));
         Assert.Equal(exceptions, UnityEngine.PlayerLoop.exceptionCount);
     }
 }
