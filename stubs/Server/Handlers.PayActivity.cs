@@ -4,7 +4,8 @@
 // the recharge draw 8894 (a draw for each order paid today, its items type_raffleitem's bag of the activity's type_raffle row);
 // the cornucopia 8901 (its chests bought for diamonds once the recharge reaches comucopiaRMB); the first recharge's gifts 8007
 // and 8889 (type_firstPunch); the recharge's diamonds given back 8912; the happy purchase's packs 8935 (bought as the shop's);
-// the team buy 8902 (type_teamBuy tiers bought for diamonds, their prizes by the server's number of buyers). The recharge is the record's, which only a paid order
+// the team buy 8902 (type_teamBuy tiers bought for diamonds, their prizes by the server's number of buyers); the dimension
+// chests 8917-8919 (opened with the keys of the cornucopia's chests bought, then one chest a day). The recharge is the record's, which only a paid order
 // raises (8899), so while nothing is paid a recharge tier is refused as not reached.
 using System;
 using System.Collections.Generic;
@@ -426,6 +427,68 @@ namespace GameServer
 			}
 			data["list"] = list;
 			return Ok(data);
+		}
+
+		// The day each player opened the dimension chests (its keys spent) and the chests it took.
+		readonly Dictionary<Player, DateTime> dimensionOpened = new Dictionary<Player, DateTime>();
+
+		// The dimension's state as its page reads it: the keys (comucopiaKey: a cornucopia chest bought is a key), isLock (0 until
+		// opened, 1 opened) and infos: the activity's type_activity_reward rows, the n-th given on the n-th day from the opening
+		// (state 1 to take, 2 taken, 0 not yet).
+		object Dimension(Player p, Dictionary<string, object> changed)
+		{
+			string row = ActivityRow("type_dimensionGift");
+			if (row == null) return Info("activity_over");
+			if (!tiersTaken.ContainsKey(p)) tiersTaken[p] = new HashSet<string>();
+			int keys = (chests.ContainsKey(p) ? chests[p].Count : 0) - (dimensionOpened.ContainsKey(p) ? T.ConstantInt("boxDimension_keyNumber", 0) : 0);
+			var data = ActivityTimes(p, row);
+			var infos = new List<object>();
+			int n = 0;
+			foreach (string id in T["activity_reward"].Ids)
+				if (T["activity_reward"].Get(id, "reward_type") == T["amazingActivity"].Get(row, "activityId"))
+				{
+					bool due = dimensionOpened.ContainsKey(p) && (LocalDay(Store.Now()) - dimensionOpened[p]).TotalDays >= n++;
+					infos.Add(Obj("rewardId", id, "state", tiersTaken[p].Contains("type_dimensionGift|" + id) ? 2 : due ? 1 : 0));
+				}
+			data["comucopiaKey"] = keys;
+			data["isLock"] = dimensionOpened.ContainsKey(p) ? "1" : "0";
+			data["infos"] = infos;
+			if (changed != null) data["rewards"] = changed;
+			return Ok(data);
+		}
+
+		// 8917 -> HttpCallBack.OpenBoxDimensionData (PageBoxDimension): the dimension's state.
+		[Cmd("8917")]
+		object DimensionChests(Request r) { return Dimension(r.Player, null); }
+
+		// 8918 -> HttpCallBack.OpenBoxDimensionLock: opens the chests for boxDimension_keyNumber keys, once.
+		[Cmd("8918")]
+		object OpenDimension(Request r)
+		{
+			Player p = r.Player;
+			int keys = chests.ContainsKey(p) ? chests[p].Count : 0;
+			if (dimensionOpened.ContainsKey(p)) return Info("reward_already_got");
+			if (keys < T.ConstantInt("boxDimension_keyNumber", 0)) return Info("props_not_enough");
+			dimensionOpened[p] = LocalDay(Store.Now());
+			Log.Write("8918: uid " + p.Uid + " opened the dimension chests");
+			return Dimension(p, null);
+		}
+
+		// 8919 {rewardId} -> HttpCallBack.GetBoxDimensionReward: a chest of the day reached, once: its rewards ("cid&n,...").
+		[Cmd("8919")]
+		object DimensionChest(Request r)
+		{
+			Player p = r.Player;
+			var state = (Dictionary<string, object>)((Dictionary<string, object>)Dimension(p, null))["data"];
+			object chest = ((List<object>)state["infos"]).Find(c => (string)((Dictionary<string, object>)c)["rewardId"] == r.Str("rewardId"));
+			if (chest == null) return Info("param_error");
+			int at = (int)((Dictionary<string, object>)chest)["state"];
+			if (at != 1) return Info(at == 2 ? "reward_already_got" : "reward_not_reach");
+			tiersTaken[p].Add("type_dimensionGift|" + r.Str("rewardId"));
+			var changed = new Dictionary<string, object>();
+			foreach (string prize in T["activity_reward"].Get(r.Str("rewardId"), "rewards").Split(',')) GivePrize(p, prize, changed);
+			Log.Write("8919: uid " + p.Uid + " took dimension chest " + r.Str("rewardId"));
+			return Dimension(p, changed);
 		}
 	}
 }

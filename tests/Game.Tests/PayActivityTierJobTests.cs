@@ -122,6 +122,14 @@ public class PayActivityTierJobTests : IClassFixture<PayActivityTierJobFixture>
         Assert.Contains("label PagePayActivity/PageComucopia/Scroll/Grid/000/Price: 需要100钻石", f.Player.Show());
         Assert.DoesNotContain("Client Data=8901", Logged("click " + Activity + "PageComucopia/Scroll/Grid/000/Get", "wait 0.5"));
         Assert.Contains("label CommonPageMgr Temp/TextTip/Label: 累计充值达198即可获得购买权限!", f.Player.Show());
+        // The dimension chests wait for the keys (the cornucopia's chests): the page says so and sends nothing.
+        Run("click " + Tab + "[16]", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("list PagePayActivity/PageBoxDimension/Chests (ChestList): 3 items", show);
+        Assert.Contains("label PagePayActivity/PageBoxDimension/Keys: 0/3", show);
+        Assert.DoesNotContain("Client Data=8918", Logged("click " + Activity + "PageBoxDimension/Open", "wait 0.5"));
+        Assert.Contains("label CommonPageMgr Temp/TextTip/Label: 您的次元钥匙不足！", f.Player.Show());
+
         // The recharge given back: nothing recharged, nothing to take back; the page sends nothing.
         Run("click " + Tab + "[13]", "wait 2");
         Assert.Contains("label PagePayActivity/PageRechargeBenefits/Left: 0", f.Player.Show());
