@@ -5,7 +5,7 @@
 // the cornucopia 8901 (its chests bought for diamonds once the recharge reaches comucopiaRMB); the first recharge's gifts 8007
 // and 8889 (type_firstPunch); the recharge's diamonds given back 8912; the happy purchase's packs 8935 (bought as the shop's);
 // the team buy 8902 (type_teamBuy tiers bought for diamonds, their prizes by the server's number of buyers); the dimension
-// chests 8917-8919 (opened with the keys of the cornucopia's chests bought, then one chest a day). The recharge is the record's, which only a paid order
+// chests 8917-8919 (opened with the keys of the cornucopia's chests bought, then one chest a day); the free stamina 2051. The recharge is the record's, which only a paid order
 // raises (8899), so while nothing is paid a recharge tier is refused as not reached.
 using System;
 using System.Collections.Generic;
@@ -489,6 +489,38 @@ namespace GameServer
 			foreach (string prize in T["activity_reward"].Get(r.Str("rewardId"), "rewards").Split(',')) GivePrize(p, prize, changed);
 			Log.Write("8919: uid " + p.Uid + " took dimension chest " + r.Str("rewardId"));
 			return Dimension(p, changed);
+		}
+
+		// The free stamina's hours (local, from-to), as PageGetPower shows them, and its amount, as its tip says.
+		static readonly int[][] powerHours = { new[] { 12, 14 }, new[] { 17, 19 }, new[] { 21, 22 } };
+		const int FreePower = 60;
+		readonly Dictionary<Player, long> powerTaken = new Dictionary<Player, long>();
+
+		// 2051 {isGet 0} -> HttpCallBack.GetPowerData (PageGetPower): the last take (fetchPowerTime) and whether its stamina pack
+		// (type_iap 15) may still be bought (OneBuyPowerState 1). {isGet 1} gives FreePower stamina once in each of the hours.
+		[Cmd("2051")]
+		object FreeStamina(Request r)
+		{
+			Player p = r.Player;
+			var data = Obj("OneBuyPowerState", PurchasesOf(p).Exists(b => b["cid"].ToString() == "15") ? "0" : "1");
+			if (r.Str("isGet") == "1")
+			{
+				DateTime now = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddMilliseconds(Store.Now()).ToLocalTime();
+				long taken;
+				powerTaken.TryGetValue(p, out taken);
+				DateTime last = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddMilliseconds(taken).ToLocalTime();
+				int[] hours = Array.Find(powerHours, h => now.Hour >= h[0] && now.Hour < h[1]);
+				if (hours == null) return Info("get_power_not_time");
+				if (last.Date == now.Date && last.Hour >= hours[0]) return Info("reward_already_got");
+				p.Set("power", p.Num("power") + FreePower);
+				powerTaken[p] = Store.Now();
+				data["power"] = p.Num("power");
+				Log.Write("2051: uid " + p.Uid + " took " + FreePower + " stamina");
+			}
+			long at;
+			powerTaken.TryGetValue(p, out at);
+			data["fetchPowerTime"] = at;
+			return Ok(data);
 		}
 	}
 }

@@ -130,6 +130,16 @@ public class PayActivityTierJobTests : IClassFixture<PayActivityTierJobFixture>
         Assert.DoesNotContain("Client Data=8918", Logged("click " + Activity + "PageBoxDimension/Open", "wait 0.5"));
         Assert.Contains("label CommonPageMgr Temp/TextTip/Label: 您的次元钥匙不足！", f.Player.Show());
 
+        // The free stamina: 60 in each of the hours 12-14, 17-19 and 21-22 (local), once; outside them the server refuses.
+        Run("click " + Tab + "[17]", "wait 2");
+        int hour = DateTime.Now.Hour, power = User("power");
+        bool open = (hour >= 12 && hour < 14) || (hour >= 17 && hour < 19) || (hour >= 21 && hour < 22);
+        Assert.Contains("label PagePayActivity/PageGetPower/State: " + (open ? 1 : 2), f.Player.Show());
+        string taken = Logged("click " + Activity + "PageGetPower/Get", "wait 2");
+        Assert.Equal(power + (open ? 60 : 0), User("power"));
+        if (open) taken = Logged("click " + Activity + "PageGetPower/Get", "wait 2");
+        Assert.Contains(open ? "\"infocode\":\"reward_already_got\"" : "\"infocode\":\"get_power_not_time\"", taken);
+
         // The recharge given back: nothing recharged, nothing to take back; the page sends nothing.
         Run("click " + Tab + "[13]", "wait 2");
         Assert.Contains("label PagePayActivity/PageRechargeBenefits/Left: 0", f.Player.Show());
