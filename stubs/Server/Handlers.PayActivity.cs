@@ -5,7 +5,8 @@
 // the cornucopia 8901 (its chests bought for diamonds once the recharge reaches comucopiaRMB); the first recharge's gifts 8007
 // and 8889 (type_firstPunch); the recharge's diamonds given back 8912; the happy purchase's packs 8935 (bought as the shop's);
 // the team buy 8902 (type_teamBuy tiers bought for diamonds, their prizes by the server's number of buyers); the dimension
-// chests 8917-8919 (opened with the keys of the cornucopia's chests bought, then one chest a day); the free stamina 2051. The recharge is the record's, which only a paid order
+// chests 8917-8919 (opened with the keys of the cornucopia's chests bought, then one chest a day); the free stamina 2051;
+// the growth fund's level rewards 8004 (type_growupFund, at the player's level and the row's VIP level). The recharge is the record's, which only a paid order
 // raises (8899), so while nothing is paid a recharge tier is refused as not reached.
 using System;
 using System.Collections.Generic;
@@ -521,6 +522,33 @@ namespace GameServer
 			powerTaken.TryGetValue(p, out at);
 			data["fetchPowerTime"] = at;
 			return Ok(data);
+		}
+
+		// 8004 {isGet 0, activityId} -> HttpCallBack.GetGowupFundData (PageGowupFund): the levels taken of that fund (a list of lv);
+		// {isGet 1, lv, activityId} takes a type_growupFund row of the fund, once, when the player's level and VIP level reach it:
+		// lv and rewards.
+		[Cmd("8004")]
+		object GrowthFund(Request r)
+		{
+			Player p = r.Player;
+			Table t = T["growupFund"];
+			string fund = r.Str("activityId"), lv = r.Str("lv");
+			if (!tiersTaken.ContainsKey(p)) tiersTaken[p] = new HashSet<string>();
+			if (r.Str("isGet") != "1")
+			{
+				var list = new List<object>();
+				foreach (string id in t.Ids) if (t.Get(id, "activityId") == fund && tiersTaken[p].Contains("type_gowupFund|" + id)) list.Add(Obj("lv", id));
+				return Ok(list);
+			}
+			if (!t.Rows.ContainsKey(lv) || t.Get(lv, "activityId") != fund) return Info("param_error");
+			if (tiersTaken[p].Contains("type_gowupFund|" + lv)) return Info("已领取");
+			if (Int(lv) > Level(p)) return Info("等级不足");
+			if (Rate(t, lv, "viplv") > Vip(p)) return Info("请先提升VIP等级");
+			tiersTaken[p].Add("type_gowupFund|" + lv);
+			var changed = new Dictionary<string, object>();
+			foreach (string prize in t.Get(lv, "reward").Split(';')) GivePrize(p, prize, changed);
+			Log.Write("8004: uid " + p.Uid + " took the growth fund's level " + lv);
+			return Ok(Obj("lv", lv, "rewards", changed));
 		}
 	}
 }

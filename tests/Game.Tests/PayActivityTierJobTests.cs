@@ -140,6 +140,11 @@ public class PayActivityTierJobTests : IClassFixture<PayActivityTierJobFixture>
         if (open) taken = Logged("click " + Activity + "PageGetPower/Get", "wait 2");
         Assert.Contains(open ? "\"infocode\":\"reward_already_got\"" : "\"infocode\":\"get_power_not_time\"", taken);
 
+        // The growth fund: its level rewards wait for VIP 1, which only a paid order gives.
+        Run("click " + Tab + "[18]", "wait 2");
+        Assert.Contains("label PagePayActivity/PageGowupFund/Scroll/Grid/000/Level: 001级", f.Player.Show());
+        Assert.Contains("\"infocode\":\"请先提升VIP等级\"", Logged("click " + Activity + "PageGowupFund/Scroll/Grid/000/Get", "wait 2"));
+
         // The recharge given back: nothing recharged, nothing to take back; the page sends nothing.
         Run("click " + Tab + "[13]", "wait 2");
         Assert.Contains("label PagePayActivity/PageRechargeBenefits/Left: 0", f.Player.Show());
