@@ -6,8 +6,8 @@
 // and 8889 (type_firstPunch); the recharge's diamonds given back 8912; the happy purchase's packs 8935 (bought as the shop's);
 // the team buy 8902 (type_teamBuy tiers bought for diamonds, their prizes by the server's number of buyers); the dimension
 // chests 8917-8919 (opened with the keys of the cornucopia's chests bought, then one chest a day); the free stamina 2051;
-// the growth fund's level rewards 8004 (type_growupFund, at the player's level and the row's VIP level). The recharge is the record's, which only a paid order
-// raises (8899), so while nothing is paid a recharge tier is refused as not reached.
+// the growth fund's level rewards 8004 (type_growupFund, at the player's level and the row's VIP level). The recharge is the
+// record's, which only a paid order raises (8899), so while nothing is paid a recharge tier is refused as not reached.
 using System;
 using System.Collections.Generic;
 

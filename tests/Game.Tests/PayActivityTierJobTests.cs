@@ -3,8 +3,8 @@ using System.IO;
 using GamePlayer;
 using Xunit;
 
-// J42's tabs of tiers (type_activity_reward) from the lobby: the days logged and the diamonds spent reach theirs, taken once;
-// a recharge tier waits for a paid order. One lobby for all.
+// J42's further tabs from the lobby: what the days logged, the diamonds spent and a team buy paid in diamonds reach is taken
+// once; what a recharge gives waits for a paid order, which no run makes. One lobby for all.
 public sealed class PayActivityTierJobFixture : LobbyFixture
 {
     public PayActivityTierJobFixture() { }
