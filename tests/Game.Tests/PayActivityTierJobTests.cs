@@ -7,7 +7,8 @@ using Xunit;
 // once; what a recharge gives waits for a paid order, which no run makes. One lobby for all.
 public sealed class PayActivityTierJobFixture : LobbyFixture
 {
-    public PayActivityTierJobFixture() { }
+    // The server's clock in a free-stamina hour (12-14).
+    public PayActivityTierJobFixture() : base("--clock Tue-12:30") { }
 }
 
 [Collection("PlayerLoop")]
@@ -130,15 +131,13 @@ public class PayActivityTierJobTests : IClassFixture<PayActivityTierJobFixture>
         Assert.DoesNotContain("Client Data=8918", Logged("click " + Activity + "PageBoxDimension/Open", "wait 0.5"));
         Assert.Contains("label CommonPageMgr Temp/TextTip/Label: 您的次元钥匙不足！", f.Player.Show());
 
-        // The free stamina: 60 in each of the hours 12-14, 17-19 and 21-22 (local), once; outside them the server refuses.
+        // The free stamina: 60 in each of the hours 12-14, 17-19 and 21-22 (the server's), once.
         Run("click " + Tab + "[17]", "wait 2");
-        int hour = DateTime.Now.Hour, power = User("power");
-        bool open = (hour >= 12 && hour < 14) || (hour >= 17 && hour < 19) || (hour >= 21 && hour < 22);
-        Assert.Contains("label PagePayActivity/PageGetPower/State: " + (open ? 1 : 2), f.Player.Show());
-        string taken = Logged("click " + Activity + "PageGetPower/Get", "wait 2");
-        Assert.Equal(power + (open ? 60 : 0), User("power"));
-        if (open) taken = Logged("click " + Activity + "PageGetPower/Get", "wait 2");
-        Assert.Contains(open ? "\"infocode\":\"reward_already_got\"" : "\"infocode\":\"get_power_not_time\"", taken);
+        int power = User("power");
+        Assert.Contains("label PagePayActivity/PageGetPower/State: 1", f.Player.Show());
+        Run("click " + Activity + "PageGetPower/Get", "wait 2");
+        Assert.Equal(power + 60, User("power"));
+        Assert.Contains("\"infocode\":\"reward_already_got\"", Logged("click " + Activity + "PageGetPower/Get", "wait 2"));
 
         // The growth fund: its level rewards wait for VIP 1, which only a paid order gives.
         Run("click " + Tab + "[18]", "wait 2");
