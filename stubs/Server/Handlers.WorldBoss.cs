@@ -33,11 +33,7 @@ namespace GameServer
 				"guildname", p.Str("guildName"), "exp", p.Num("exp"), "point", p.Num("wbPoint"), "num", 1, "sword", p.Sword, "version", 0);
 		}
 
-		long WorldBossCd(Player p)
-		{
-			long left = p.Num("wbTime") + T.ConstantInt("worldboss_cd_time", 0) * 1000L - Store.Now();
-			return Math.Max(0, (left + 999) / 1000);
-		}
+		long WorldBossCd(Player p) { return Wait(p, "wbTime", "worldboss_cd_time"); }
 
 		// 11001 -> HttpCallBack.GetSelfWorldBossRank: the players' ranking by points, the player's place (from 0), the boss's
 		// start, the seconds before the player's next fight.

@@ -24,16 +24,7 @@ public class PayActivityTierJobTests : IClassFixture<PayActivityTierJobFixture>
 
     static int User(string key) { return int.Parse(DataSingleton<UserMgr>.instance.GetValue(key)); }
 
-    // The lines the client logs while the commands run (its requests and the server's replies).
-    string Logged(params string[] lines)
-    {
-        TextWriter stdout = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try { Run(lines); }
-        finally { Console.SetOut(stdout); }
-        return log.ToString();
-    }
+    string Logged(params string[] lines) { return PayJobTests.Logged(f.Player, lines); }
 
     [Fact]
     public void TiersReachedByPlayAreTakenOnceAndRechargeWaitsForAPaidOrder()

@@ -22,13 +22,15 @@ public class PayJobTests : IClassFixture<PayJobFixture>
 
     static int Diam { get { return int.Parse(DataSingleton<UserMgr>.instance.GetValue("diam")); } }
 
+    string Logged(params string[] lines) { return Logged(f.Player, lines); }
+
     // The lines the client logs while the commands run (its requests and the server's replies).
-    string Logged(params string[] lines)
+    internal static string Logged(Player player, params string[] lines)
     {
         TextWriter stdout = Console.Out;
         var log = new StringWriter();
         Console.SetOut(log);
-        try { Run(lines); }
+        try { foreach (string l in lines) Assert.True(player.Execute(l), l); }
         finally { Console.SetOut(stdout); }
         return log.ToString();
     }
