@@ -37,11 +37,14 @@ namespace GamePlayer
             { "Empty", () => { } },
             { "MainGUI", MainGUI },
             { "Animation", Animation },
+            { "scene_1_0", Terrain },
             { "scene_1_1", Terrain },
             { "scene_1_2", Terrain },
-            { "Level1.0", () => Level("xiaoguaiId&1") },
-            { "Level1.1", () => Level("xiaoguaiId&1", "xiaoguaiId&2") },
-            { "Level1.2", () => Level("xiaoguaiId&1", "xiaoguaiId&2", "bossId&1") },
+            { "scene_2_1", Terrain },
+            { "Level1.0", () => StoryLevel("xiaoguaiId&1") },
+            { "Level1.1", () => StoryLevel("xiaoguaiId&1", "xiaoguaiId&2") },
+            { "Level1.2", () => StoryLevel("xiaoguaiId&1", "xiaoguaiId&2", "bossId&1") },
+            { "Level2.1", () => StoryLevel("bossId&1") },
             { "Climb1", () => ClimbLevel("xiaoguaiId&1") },
             { "Climb2", () => ClimbLevel("xiaoguaiId&1", "xiaoguaiId&2") },
             { "gvg01_01", Terrain },
@@ -232,6 +235,13 @@ namespace GamePlayer
             }
             roots.Add(players);
             foreach (GameObject go in roots) go.SetActive(true);
+        }
+
+        // A story stage's level: lost when its monsters still stand after 120 seconds (StarCondision.IsGameFailureMaxTime).
+        static void StoryLevel(params string[] monsters)
+        {
+            Level(monsters);
+            UnityEngine.Object.FindObjectOfType<StarCondision>().IsGameFailureMaxTime = 120;
         }
 
         // A climb-tower floor (type_climbTower Configuration): a level whose monsters are the floor's columns, with the tower's
