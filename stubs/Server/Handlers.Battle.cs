@@ -6,13 +6,16 @@ namespace GameServer
 {
 	public partial class Handlers
 	{
-		// 2011 {cpid} -> HttpCallBack.ReducePowerSuccess: the stage's stamina (type_scene cost) is taken, refused when short.
+		// 2011 {cpid} -> HttpCallBack.ReducePowerSuccess: the stage's stamina (type_scene cost) is taken, refused when short, or when the
+		// stage's fights of the day (type_scene times, when above 0) are used.
 		[Cmd("2011")]
 		object ReducePower(Request r)
 		{
 			string cpid = r.Str("cpid");
 			if (!T["scene"].Rows.ContainsKey(cpid)) return Info("scene_not_exist");
 			long cost = long.Parse(T["scene"].Get(cpid, "cost", "0"));
+			int times = int.Parse(T["scene"].Get(cpid, "times", "0"));
+			if (times > 0 && Convert.ToInt32(store.Ckpot(r.Player, cpid)["count"]) >= times) return Info("times_not_enough");
 			if (r.Player.Num("power") < cost) return Info("power_not_enough");
 			r.Player.Set("power", r.Player.Num("power") - cost);
 			var reply = Ok(Obj("power", r.Player.Num("power"), "powtims", r.Player.Num("powtims")));

@@ -39,8 +39,8 @@ public class BattleJobTests : IClassFixture<BattleJobFixture>
     static int User(string key) { return int.Parse(DataSingleton<UserMgr>.instance.GetValue(key)); }
 
     // Picks the stage on the map, presses fight, turns auto fight on and speeds it up, and waits for the stars the settlement
-    // shows once the server's 2009 reply is back.
-    string Fight(string point, string name, string cost)
+    // shows once the server's 2009 reply is back; inFight runs first, once the fight has begun.
+    string Fight(string point, string name, string cost, Action inFight = null)
     {
         Run("wait 2", "click " + Map + point, "wait 1");
         string show = f.Player.Show();
@@ -48,6 +48,11 @@ public class BattleJobTests : IClassFixture<BattleJobFixture>
         Assert.Contains("label PageMissionInfo/Power: " + cost, show);
         Run("click pageMissionInfoCtx.OnClickFight");
         show = WaitFor("page UI Root (2D)/Camera/UI_fight (UIFightContext)", 20);
+        if (inFight != null)
+        {
+            inFight();
+            show = f.Player.Show();
+        }
         // The fight page keeps the last fight's choices: the auto button steps manual, auto, half auto (half auto is left out
         // in a first fight of 1-0 to 1-2); the speed button turns the faster speed on or off.
         for (int i = 0; i < 3 && show.Contains("IsAutoFight = False") && show.Contains("IsHalfAutoFight = False"); i++)
@@ -88,8 +93,34 @@ public class BattleJobTests : IClassFixture<BattleJobFixture>
         Assert.Contains("label PageSummonerInformation/Top/Gold: " + (gold + 100), show);
         Assert.Contains("label PageSummonerInformation/Top/Power: " + (power - 6) + "/", show);
 
-        // 1-2 is open, and fought the same way (24 stamina; two monsters and a boss).
-        show = Fight("1_2", "1-2", "24");
+        // 1-2 is open, and fought the same way (24 stamina; two monsters and a boss). The first hero's skill 1 is ready from the
+        // start: its button casts it, and its damage (type_skill 100101: 1.5 times the attack, plus 20) shows, above the normal
+        // hits (under 100); the awakening's gauge (skill points out of BeforeMaxSkillConsume) fills until its ring shows. No buff
+        // property falls back for want of its type_property row.
+        TextWriter stdout = Console.Out;
+        var lines = new StringWriter();
+        Console.SetOut(lines);
+        try
+        {
+            show = Fight("1_2", "1-2", "24", () =>
+            {
+                var skill = UnityEngine.GameObject.Find("UI Root (2D)/Camera/UI_fight/Skills1/Skill").GetComponent<SkillBtn>().Context;
+                Assert.Equal(string.Empty, skill.CoolLeftTime);
+                WaitFor("label HUDRoot/DamageText", 20);
+                Run("click UI Root (2D)/Camera/UI_fight/Skills1/Skill", "wait 0.5");
+                int best = 0;
+                foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(f.Player.Show(), "HUDText \\d+: (\\d+)"))
+                    best = Math.Max(best, int.Parse(m.Groups[1].Value));
+                Assert.InRange(best, 130, 200);
+                Assert.NotEqual(string.Empty, skill.CoolLeftTime);
+                var hero = UnityEngine.GameObject.Find("UI Root (2D)/Camera/UI_fight").GetComponent<UI_Fight>().Context.avatarInfo1;
+                Assert.InRange(hero.MagicPowerProgress, 0f, 1f);
+                WaitFor("MagicPowerProgress = 0.99", 20);
+                Assert.True(UnityEngine.GameObject.Find("UI Root (2D)/Camera/UI_fight/Skills1/Wake/Ring").activeSelf);
+            });
+        }
+        finally { Console.SetOut(stdout); }
+        Assert.DoesNotContain("错误的增益或者减益属性", lines.ToString());
         Assert.Contains("SettlementBigStar1 = star01", show);
         Run("click ComeInSettlementExp", "wait 3", "click BackMainGUI");
         show = WaitFor("pages shown: PageLobby, PageSummonerInformation, PageMission", 30);

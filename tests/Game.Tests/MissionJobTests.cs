@@ -6,10 +6,11 @@ using UnityEngine;
 using Xunit;
 
 // J15, the stage map: its stars, chapter chests, first-pass rewards, sweeps, elite resets and the level check, as the player drives
-// the pages. The player starts at level 12 (elite stages open), and stage 1-1 is won with three stars through the fight first.
+// the pages. The player starts at level 12 (elite stages open) with 1-2 passed (2-1 open), and stage 1-1 is won with three stars
+// through the fight first.
 public sealed class MissionJobFixture : LobbyFixture
 {
-    public MissionJobFixture() : base("--init-level 12")
+    public MissionJobFixture() : base("--init-level 12 --init-ckpot 10100,10101,10102")
     {
         Run("click page30SignInCtx.OnClickBack", "wait 1", "click pageLobbyCtx.OnClickMission", "wait 3");
         Fight("1_1");
@@ -153,6 +154,11 @@ public class MissionJobTests : IClassFixture<MissionJobFixture>
         string show = f.Player.Show();
         Assert.Contains("label PageMissionInfo/Name: 精英1-0", show);
         Assert.Contains("label PageMissionInfo/FightTime: 0/1", show);
+        // Its fight button is refused by the server (2011: the stage's times are used): no fight, no stamina taken.
+        int power = User("power");
+        f.Run("click pageMissionInfoCtx.OnClickFight", "wait 2");
+        Assert.Contains("scene MainGUI", f.Player.Show());
+        Assert.Equal(power, User("power"));
         int diam = User("diam");
         f.Run("click PageMissionInfo/Reset", "wait 1");
         Assert.Contains("label center/Msg: 您确定花费20钻石重置该副本？\\n 今日剩余重置次数:1/1", f.Player.Show());
@@ -164,9 +170,37 @@ public class MissionJobTests : IClassFixture<MissionJobFixture>
         f.Run("click CommonPageMgr Temp/Mask", "wait 1", "click pageMissionCtx.OnClickNormal", "wait 2");
     }
 
+    [Fact]
+    public void StageTooStrongIsLostAtItsTimeLimitAndTheFailPageReturns()
+    {
+        // 2-1's boss (type_monster 200103) outlasts a new team; heroes in a stage's first fight keep a fifth of their hit points, so
+        // the level's 120 seconds run out: the fight is lost (2009 type 2: nothing given), PageGameFail shows.
+        int exceptions = PlayerLoop.exceptionCount, gold = User("gold"), power = User("power");
+        f.Run("click " + Map + "2_1", "wait 1", "click pageMissionInfoCtx.OnClickFight");
+        f.WaitFor("page UI Root (2D)/Camera/UI_fight (UIFightContext)", 20);
+        string show = f.WaitFor("page UI Root (2D)/Camera/PageGameFail(Clone) (PageGameFailContext)", 150);
+        Assert.Contains("ShowRePlay = True", show);
+        Assert.Equal(power - 6, User("power"));
+        Assert.Equal(gold, User("gold"));
+        Assert.False(DataSingleton<UserMgr>.instance.GetMissionInfo("10201").hasWin);
+
+        // Fight again: the stage's stamina again, and the same stage loads.
+        f.Run("click UI Root (2D)/Camera/PageGameFail(Clone)/Restart", "wait 2");
+        f.WaitFor("page UI Root (2D)/Camera/UI_fight (UIFightContext)", 20);
+        Assert.Equal(power - 12, User("power"));
+        Assert.DoesNotContain("PageGameFail", f.Player.Show());
+        show = f.WaitFor("page UI Root (2D)/Camera/PageGameFail(Clone) (PageGameFailContext)", 150);
+
+        // Its mask goes back to the stage map.
+        f.Run("click UI Root (2D)/Camera/PageGameFail(Clone)/Mask");
+        f.WaitFor("pages shown: PageLobby, PageSummonerInformation, PageMission", 30);
+        f.Run("wait 2");
+        Assert.Equal(exceptions, PlayerLoop.exceptionCount);
+    }
+
     // The server's rules behind the map, for a second player (the client's own wire format): no sweep nor chest without the stars;
-    // a sweep within the stage's fights of the day, paid in diamonds without tickets; a first-pass reward once; a reset only of an
-    // elite stage, as often as the VIP row allows.
+    // a sweep within the stage's fights of the day, paid in diamonds without tickets; a first-pass reward once; no fight past an elite
+    // stage's times; a reset only of an elite stage, as often as the VIP row allows.
     [Fact]
     public void ServerRefusesWhatTheStagesRulesDoNotAllow()
     {
@@ -185,6 +219,8 @@ public class MissionJobTests : IClassFixture<MissionJobFixture>
         Assert.Equal("ok", info(send("8010", new object[] { "id", "10101" })));
         Assert.Equal("reward_already_get", info(send("8010", new object[] { "id", "10101" })));
 
+        send("2009", new object[] { "id", "20100", "type", 1, "result", new Dictionary<string, object> { { "star", 3 } } });
+        Assert.Equal("times_not_enough", info(send("2011", new object[] { "cpid", "20100" })));
         Assert.Equal("scene_not_exist", info(send("2048", new object[] { "ckid", "10101" })));
         Assert.Equal("ok", info(send("2048", new object[] { "ckid", "20100" })));
         Assert.Equal("reset_count_limit", info(send("2048", new object[] { "ckid", "20100" })));

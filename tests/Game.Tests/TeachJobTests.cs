@@ -172,7 +172,9 @@ public class TeachIntroTests : IClassFixture<TeachIntroFixture>
         Assert.DoesNotContain("/Bottom/LeftTalk/Label", f.Player.Show());
 
         // The second monster's death (all are dead) starts the level's cutscene, whose screen is touched to go on: step 1_6,
-        // which the server records, and the first stage (1-0, mission 10100) loads.
+        // which the server records, and the first stage (1-0, mission 10100) loads, with its terrain and its monster (type_scene
+        // xiaoguaiId), and is fought to its stars.
+        int exceptions = UnityEngine.PlayerLoop.exceptionCount;
         for (int i = 0; i < 60 && !UnityEngine.GameObject.Find("TeachEnd/Cg"); i++) Run("wait 1");
         Assert.True(MonoSingleton<LevelManager>.instance.IsAllMonsterDead());
         Assert.True(MonoSingleton<LevelManager>.instance.isPlayMovie);
@@ -182,6 +184,9 @@ public class TeachIntroTests : IClassFixture<TeachIntroFixture>
         Assert.Equal("1_6", MonoSingleton<TeachManager>.instance.lastStepId);
         Assert.Equal(GameType.Level, MonoSingleton<GameControl>.instance.gameType);
         Assert.Equal("10100", MonoSingleton<GameControl>.instance.missionId);
+        Assert.NotNull(UnityEngine.GameObject.Find("Terrain"));
+        BattleJobTests.WaitFor(f.Player, "SettlementBigStar1 = star01", 60);
+        Assert.Equal(exceptions, UnityEngine.PlayerLoop.exceptionCount);
 
         // The next login goes to the lobby, where the forced steps begin (type_teach 1_6: nextBigId 3_1).
         f.Player = TeachJobFixture.Login(f.Log, f.Account);
