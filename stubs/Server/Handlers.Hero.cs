@@ -88,26 +88,23 @@ namespace GameServer
 			return UserAndRole(p, role);
 		}
 
-		// Skill points come back one per skill_point_cd seconds up to 10 (Constant.maxSkillPoint); skillpotcd is the stamp.
-		void RegainSkillPoints(Player p)
-		{
-			const int max = 10;
-			long cd = T.ConstantInt("skill_point_cd", 600) * 1000L, now = Store.Now(), stamp = p.Num("skillpotcd");
-			long pots = p.Num("skillpots");
-			if (pots >= max) { p.Set("skillpotcd", now); return; }
-			long n = (now - stamp) / cd;
-			if (n <= 0) return;
-			pots = Math.Min(max, pots + n);
-			p.Set("skillpots", pots);
-			p.Set("skillpotcd", pots >= max ? now : stamp + n * cd);
-		}
+		// Skill points come back as PageHero.RefreshSkillPoint counts them: below Constant.maxSkillPoint, one point once
+		// skill_point_cd seconds (Constant.SkillPointCdTime, sent at login) have passed since the stamp skillpotcd, which is
+		// then now; the page sends 2024 for each such point, and only then is one added.
+		const int MaxSkillPoints = 10;
 
 		// 2024 -> HttpCallBack.UpdateSkillPoint
 		[Cmd("2024")]
 		object SkillPoints(Request r)
 		{
-			RegainSkillPoints(r.Player);
-			return Ok(Obj("skillpots", r.Player.Num("skillpots"), "skillpotcd", r.Player.Num("skillpotcd")));
+			Player p = r.Player;
+			long now = Store.Now();
+			if (p.Num("skillpots") < MaxSkillPoints && now - p.Num("skillpotcd") >= T.ConstantInt("skill_point_cd", 300) * 1000L)
+			{
+				p.Set("skillpots", p.Num("skillpots") + 1);
+				p.Set("skillpotcd", now);
+			}
+			return Ok(Obj("skillpots", p.Num("skillpots"), "skillpotcd", p.Num("skillpotcd")));
 		}
 
 		// 2052 -> HttpCallBack.BuySkillPoints: 10 skill points (PageHero.OnClickBuySkill's offer) for type_buyPower skillPointCost of the
@@ -119,9 +116,11 @@ namespace GameServer
 			Dictionary<string, object> changed = BuyTimes(r, "buySkillPointCount", "buySkillLimit", "skillPointCost", out n);
 			if (changed.ContainsKey("infocode")) return changed;
 			Player p = r.Player;
-			RegainSkillPoints(p);
 			p.Set("skillpots", p.Num("skillpots") + 10 * n);
+			// PageHero.OnBuySkillPoints restarts the regeneration from now.
+			p.Set("skillpotcd", Store.Now());
 			changed["skillpots"] = p.Num("skillpots");
+			changed["skillpotcd"] = p.Num("skillpotcd");
 			return Ok(changed);
 		}
 
@@ -135,7 +134,6 @@ namespace GameServer
 			var role = RoleOf(p, r.Str("rid"));
 			var info = r.Body.ContainsKey("skillInfo") ? r.Body["skillInfo"] as Dictionary<string, object> : null;
 			if (role == null || info == null) return Info("param_error");
-			RegainSkillPoints(p);
 			var levels = MiniJSON.Json.Deserialize(role["skills"].ToString()) as List<object>;
 			string cid = role["cid"].ToString();
 			int heroLevel = LevelOf(Int(role["exp"]), "heroExp");
@@ -158,7 +156,8 @@ namespace GameServer
 					levels[slot] = lv + 1;
 				}
 			}
-			if (pots < 10 && p.Num("skillpots") >= 10) p.Set("skillpotcd", Store.Now());
+			// As PageHero.CopyUpSkillLevelEffect: dropping below the cap starts the regeneration from now.
+			if (pots < MaxSkillPoints && p.Num("skillpots") >= MaxSkillPoints) p.Set("skillpotcd", Store.Now());
 			p.Set("gold", gold);
 			p.Set("skillpots", pots);
 			role["skills"] = MiniJSON.Json.Serialize(levels);
