@@ -121,14 +121,20 @@ public class HeroGrowthJobTests : IClassFixture<HeroGrowthJobFixture>
     [Fact]
     public void SkillGoesUpForAPointAndGold()
     {
+        // The page counts its own points (PageHero.RefreshSkillPoint: one once skill_point_cd has passed since the stamp, 0 for
+        // a new player); the potion's reply then brings the server's record, which counts them alike.
+        Run("click pageLobbyCtx.OnClickHero", "wait 2");
+        string counted = DataSingleton<UserMgr>.instance.GetValue("skillpots");
         // A skill's level stays below the hero's level (heroPerLv 1): an exp potion brings the hero to level 2 first.
-        Run("click pageLobbyCtx.OnClickHero", "wait 2", "click pageHeroCtx.pageUpLevelCtx.ExpItemCollection.0.OnPress", "wait 0.5",
+        Run("click pageHeroCtx.pageUpLevelCtx.ExpItemCollection.0.OnPress", "wait 0.5",
             "click pageHeroCtx.pageUpLevelCtx.ExpItemCollection.0.OnPressUp", "wait 2", "click pageHeroCtx.OnClickTabSkillAttr", "wait 1");
         string show = f.Player.Show();
         Assert.Contains("label PageHero/Skills/Scroll/Grid/000/Name: hero01 skill 1", show);
         Assert.Contains("label PageHero/Skills/Scroll/Grid/000/Level: Lv1", show);
         int gold = Gold(), points = int.Parse(DataSingleton<UserMgr>.instance.GetValue("skillpots")), power = Power(show);
         Assert.True(points > 0, "skill points " + points);
+        Assert.Equal(counted, points.ToString());
+        Assert.Contains("label PageHero/Skills/SkillPoint: 剩余技能点数：" + points + "/10 (", show);
 
         // Clicks are sent together a second later (2023); type_level row 1 skillwhitegold: 100 gold.
         Run("click pageHeroCtx.SkillInfo.SkillCollection.0.OnClickLevelUp", "wait 3");
