@@ -49,9 +49,9 @@ public class WorldFightJobTests : IClassFixture<WorldFightJobFixture>
         Run("click pageLobbyCtx.OnClickGuild", "wait 2",
             "click PageCreateGuild/MainPageTab(Clone)/vAnchor/ScrollView/Grid/MainPageTabButton(Clone)[1]", "wait 1",
             "type PageCreateGuild/Create/Name Wolves", "click PageCreateGuild/Create/Confirm", "wait 2");
-        // A third hero, from the lucky box's free draw (the crystal's page sends teams of three).
-        Run("click pageLobbyCtx.OnClickLucky", "wait 2", "click UI Root/Camera/MainPageMgr/PageLucky/Boxes/Grid/000/OnClickOpenDetail",
-            "click UI Root/Camera/MainPageMgr/PageLucky/Detail/OnClickOpenOne", "wait 5", "click pageGetHeroCtx.OnClickMask", "wait 2");
+        // A third hero, hero131 from the 30-day gift (the crystal's page sends teams of three; hero131's fight reads its type_heroAtkstep row).
+        Run("click pageLobbyCtx.OnClick30GetHero", "wait 2", "click Page30GetHero/Get", "wait 3", "click pageGetHeroCtx.OnClickMask", "wait 2",
+            "click getRewardCtx.OnClickOK", "wait 1", "click rewardGetHeroContext.ClosePlane", "wait 1");
         // The hero page, seen first, makes the bottom hero bar that the crystal's page picks its team from.
         Run("click pageLobbyCtx.OnClickHero", "wait 2", "click pageLobbyCtx.OnClickWorldFight", "wait 2");
         string show = f.Player.Show();
@@ -107,8 +107,10 @@ public class WorldFightJobTests : IClassFixture<WorldFightJobFixture>
         Run("click " + Point + "Holds/Grid/000/Attack", "wait 2");
         Assert.Contains("label " + Point + "FightInfo/Title: 进攻英雄", f.Player.Show());
         PickTeam();
+        int exceptions = UnityEngine.PlayerLoop.exceptionCount;
         Run("click " + Point + "FightInfo/Fight", "wait 2");
         show = BattleJobTests.WaitFor(f.Player, "page UI Root (2D)/Camera/UI_fight (UIFightContext)", 30);
+        Assert.Equal(exceptions, UnityEngine.PlayerLoop.exceptionCount);
         for (int i = 0; i < 3 && show.Contains("IsAutoFight = False") && show.Contains("IsHalfAutoFight = False"); i++)
         {
             Run("click ClickAutoFightBtn");
