@@ -378,6 +378,8 @@ namespace GameServer
 			var grank = new List<object>();
 			foreach (var g in guilds)
 				grank.Add(Obj("id", g["id"], "rank", 0, "name", g["name"], "icon", g["icon"], "manifesto", g["manifesto"], "contribution", g["contribution"], "protoss", GuildProtoss(g)));
+			grank.Sort((a, b) => Int(((Dictionary<string, object>)b)["protoss"]).CompareTo(Int(((Dictionary<string, object>)a)["protoss"])));
+			for (int i = 0; i < grank.Count; i++) ((Dictionary<string, object>)grank[i])["rank"] = i + 1;
 			return Ok(Obj("prank", new List<object>(ProtossRanked()), "grank", grank));
 		}
 
