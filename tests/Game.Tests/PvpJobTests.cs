@@ -135,6 +135,12 @@ public class PvpJobTests : IClassFixture<PvpJobFixture>
         Assert.Equal(4, board.Count);
         Assert.Equal(DataSingleton<UserMgr>.instance.GetValue("nickname"), board.GetItem(2).Name);
         Assert.Equal("十方豪杰", board.GetItem(3).Name);
+        // Level 22 (type_level's rows up to 25) opens the board's God PvP tab (type_module 21): its places by points.
+        Assert.Equal(22, DataSingleton<UserMgr>.instance.GetLevel());
+        Run("click PageRanking/MainPageTab(Clone)/vAnchor/ScrollView/Grid/MainPageTabButton(Clone)[4]", "wait 2");
+        show = f.Player.Show();
+        Assert.True(MonoSingleton<MainPageMgr>.instance.Context.rankingContext.IsShowTXRank);
+        Assert.Contains("label PageRanking/TX/Grid/000/Name: 天下第一", show);
         Run("click CommonPageMgr Temp/Mask", "wait 1");
 
         // The defence team: a hero taken down, the mask saves it (2005, and the cells 2044); the server's roles say so.
