@@ -77,6 +77,18 @@ public class ShopJobTests : IClassFixture<ShopJobFixture>
         show = f.Player.Show();
         Assert.Contains("label PageSummonerInformation/Top/Gold: " + gold, show);
         Assert.Contains("label PagePurchaseGoldCoin/Count: (今日已购买次数: 2/5)", show);
+        // Up to VIP 0's clickGoldLimit (5), each at its type_buyPower row; the 6th is refused by the page.
+        for (int row = 3; row <= 5; row++)
+        {
+            Run("click purchaseGoldCoinContext.PurchaseGoldCoin", "wait 2");
+            diam -= BuyCost(row, BuyPowerKey.goldHandCost);
+        }
+        Assert.Equal(diam, User("diam"));
+        Assert.Equal(5, User("buyGoldCount"));
+        Run("click purchaseGoldCoinContext.PurchaseGoldCoin", "wait 1");
+        Assert.Contains("label center/Msg: 你的购买的次数用完，请提升VIP等级。", f.Player.Show());
+        Assert.Equal(5, User("buyGoldCount"));
+        Run("click CommonPageMgr Temp/PageAlert/center/btn_cancel", "wait 1");
         Run("click purchaseGoldCoinContext.CancelPurchase", "click pageBuyPowerCtx.CancelPurchase", "wait 1");
     }
 
