@@ -42,11 +42,15 @@ public class QQSignInJobTests : IDisposable
     [Fact]
     public void QQSignInReachesTheLobbyUnderItsOwnAccount()
     {
-        var player = new Player(new StringWriter()) { realTime = false };
+        var log = new StringWriter();
+        var player = new Player(log) { realTime = false };
         string account = "qq" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        // A first start: with no agreement stored, OnClickAgree shows the notice, which loads once a sign-in has chosen a server.
+        UnityEngine.PlayerPrefs.DeleteKey("UserAgreement");
         player.Start(account);
-        foreach (string line in new[] { "click OnClickAgree", "click OnQQClickListener", "wait 2" })
+        foreach (string line in new[] { "click OnQQClickListener", "wait 2", "click OnClickAgree" })
             Assert.True(player.Execute(line), line);
+        Assert.DoesNotContain("error:", log.ToString());
         // The QQ sign-in's answer is what 1001 sends (once in the lobby, the game signs in to its own SDK as well).
         var login = (System.Collections.Generic.Dictionary<string, object>)MiniJSON.Json.Deserialize(MonoSingleton<FirstInitData>.instance.sdkLoginData);
         Assert.Equal("QQ", login["pf"]);
