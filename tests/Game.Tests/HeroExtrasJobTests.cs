@@ -109,6 +109,10 @@ public class HeroExtrasJobTests : IClassFixture<HeroExtrasJobFixture>
         Assert.Contains("PageGetHero", Shown(show));
         Assert.Contains("label PageGetHero/Name: 星辰战甲", show);
         Run("click pageGetHeroCtx.OnClickMask", "wait 2");
+        // The reward list under the reveal names the skin till its OK.
+        Assert.Contains("label PageGetReward/ScrollView/Grid/000/Name: 星辰战甲", f.Player.Show());
+        Run("click getRewardCtx.OnClickOK", "wait 1");
+        Assert.DoesNotContain("PageGetReward", Shown(f.Player.Show()));
         Assert.Equal(5, DataSingleton<UserMgr>.instance.GetItemCtn("127012"));
         Assert.Equal(2, skins.GetItem(1).State);
 
