@@ -54,6 +54,7 @@ public class HeroGrowthJobTests : IClassFixture<HeroGrowthJobFixture>
         show = f.Player.Show();
         Assert.Contains("PageStarUpSuccess", Shown(show));
         // type_heroStar hero01: attRise 10 at one star, 20 at two (beside what washes keep).
+        Assert.Contains("label PageStarUpSuccess/Center/Attrs/000/Name: 攻击成长", show);
         var rise = System.Text.RegularExpressions.Regex.Match(show, "Center/Attrs/000/Old: (\\d+)\n  label PageStarUpSuccess/Center/Attrs/000/New: (\\d+)");
         Assert.Equal(int.Parse(rise.Groups[1].Value) + 10, int.Parse(rise.Groups[2].Value));
         Assert.Equal(20, Items("122001"));
@@ -105,7 +106,7 @@ public class HeroGrowthJobTests : IClassFixture<HeroGrowthJobFixture>
         show = f.Player.Show();
         Assert.Contains("PageQualityUpSuccess", Shown(show));
         // type_heroAbility 001 (the cid's characters 2-4) Product1: hpBase +200 at quality 2.
-        Assert.Contains("label PageQualityUpSuccess/Attrs/000/Name: hpBase", show);
+        Assert.Contains("label PageQualityUpSuccess/Attrs/000/Name: 生命", show);
         var hp = System.Text.RegularExpressions.Regex.Match(show, "Attrs/000/Old: (\\d+)\n  label PageQualityUpSuccess/Attrs/000/New: (\\d+)");
         Assert.Equal(int.Parse(hp.Groups[1].Value) + 200, int.Parse(hp.Groups[2].Value));
         Assert.Equal(gold - 300, Gold());
@@ -176,6 +177,7 @@ public class HeroGrowthJobTests : IClassFixture<HeroGrowthJobFixture>
     public void WashShowsNewValuesThatAreKeptOnlyWhenSaved()
     {
         Run("click pageLobbyCtx.OnClickHero", "wait 2", "click pageHeroCtx.OnClickTabDetailAttr", "wait 1");
+        Assert.Matches("label PageHero/Wash/Grid/000/Name: \\[\\w+\\]攻击成长：[DCBAS]", f.Player.Show());
         int kept = WashShown(f.Player.Show()), diam = DataSingleton<UserMgr>.instance.GetDiam(), tickets = Items("125122");
         Assert.Equal(kept, Wash("washAtt"));
 
@@ -215,7 +217,7 @@ public class HeroGrowthJobTests : IClassFixture<HeroGrowthJobFixture>
         var tiers = MiniJSON.Json.Deserialize(Role("washTempLimits")) as System.Collections.Generic.Dictionary<string, object>;
         int tier = int.Parse(tiers["attRise"].ToString());
         Assert.Contains("label PageWash/After/000/Name: ", show);
-        Assert.Contains("attRise：" + "DCBAS"[tier - 1] + "[-]", show);
+        Assert.Contains("攻击成长：" + "DCBAS"[tier - 1] + "[-]", show);
         Assert.Matches("label PageWash/After/000/Value: -?\\d+/(\\[\\w+\\])?" + 10 * tier, show);
 
         Run("click pageWashCtx.OnClickSave", "wait 2");

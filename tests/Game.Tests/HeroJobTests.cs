@@ -40,6 +40,10 @@ public class HeroJobTests : IClassFixture<HeroJobFixture>
         Assert.Contains("label PageHero/Info/Level: 2", show);
         Assert.Contains("label PageHero/Info/Exp: 50/99", show);
         Assert.Contains("label PageHero/PageUpLevel/Grid/000/Count: " + (potions - 1), show);
+        // The pop-ups of the values gained and the career name their type_localization rows, not their keys.
+        Assert.Contains("[3cdc3c]生命+100[-]", show);
+        Assert.Contains("[3cdc3c]攻击+10[-]", show);
+        Assert.Equal("职业：坦克", MonoSingleton<MainPageMgr>.instance.Context.pageHeroCtx.CareerTxt);
         Assert.Equal(potions - 1, Items("121001"));
 
         // The server holds it: the roles it sends again carry the new exp.
