@@ -118,7 +118,9 @@ public class EquipJobTests : IClassFixture<EquipJobFixture>
         Assert.Equal(hid, Equips.IdDataDic[eid]["rid"]);
         Assert.True(DataSingleton<RoleMgr>.instance.GetFightVal(hid) > fight);
         Assert.Contains("label PageHero/Info/FightVal: " + DataSingleton<RoleMgr>.instance.GetFightVal(hid), show);
-        Assert.Contains("[3cdc3c]hpBase+200[-]", show);
+        Assert.Contains("[3cdc3c]生命+200[-]", show);
+        // Its upAtt1 hit 40 is a rating as the hero's hit 100 (type_property buffType 1), not 4000%.
+        Assert.Contains("[3cdc3c]命中+40[-]", show);
         Assert.Equal(eid, MonoSingleton<MainPageMgr>.instance.Context.pageHeroCtx.EquipBoxCollection.GetItem(1).eid);
 
         // 橙刃 (color 5) needs a 2-star hero (type_equipConsume wearNeedStar): the server refuses, nothing changes.
