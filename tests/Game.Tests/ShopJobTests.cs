@@ -150,6 +150,14 @@ public class ShopJobTests : IClassFixture<ShopJobFixture>
 
     static PageStoreContext StoreCtx { get { return MonoSingleton<MainPageMgr>.instance.Context.pageStoreCtx; } }
 
+    // The store's title is an image: PageStore sets its sprite's name, no label shows the name as text.
+    void TitleIs(string sprite)
+    {
+        UISprite title = UnityEngine.GameObject.Find(Pages + "PageStore/Title").GetComponent<UISprite>();
+        Assert.True(title != null && title.spriteName == sprite, "PageStore/Title's sprite " + sprite);
+        Assert.DoesNotContain("label PageStore/Title", f.Player.Show());
+    }
+
     // Buys the shelf's first item through PageStoreItemInfo: its price in the store's coin (user field) is paid.
     void BuyFirst(string coin)
     {
@@ -170,6 +178,7 @@ public class ShopJobTests : IClassFixture<ShopJobFixture>
 
         // The normal store's refresh costs type_buyPower storeCost of its ordinal in diamonds.
         Run("click pageLobbyCtx.OnClickStore", "wait 2");
+        TitleIs("label_shop01");
         int diam = User("diam"), left = StoreCtx.RemainRefreshTime;
         Assert.Equal(BuyCost(1, BuyPowerKey.storeCost), StoreCtx.AddRefreshTimePriceAmount);
         Run("click " + Pages + "PageStore/Refresh", "wait 2");
@@ -179,7 +188,7 @@ public class ShopJobTests : IClassFixture<ShopJobFixture>
 
         // The hunter store (tab 3) pays in hunt coins: two refreshes at huntStoreCost rows 1 and 2, then an item.
         Run("click " + Tabs + "[3]", "wait 2");
-        Assert.Contains("label PageStore/Title: label_shop03", f.Player.Show());
+        TitleIs("label_shop03");
         int hunt = User("huntCoin");
         Run("click " + Pages + "PageStore/Refresh", "wait 2", "click " + Pages + "PageStore/Refresh", "wait 2");
         hunt -= BuyCost(1, BuyPowerKey.huntStoreCost) + BuyCost(2, BuyPowerKey.huntStoreCost);
@@ -190,7 +199,7 @@ public class ShopJobTests : IClassFixture<ShopJobFixture>
 
         // The PvP store (tab 1) pays in its coin.
         Run("click " + Tabs + "[1]", "wait 2");
-        Assert.Contains("label PageStore/Title: label_shop02", f.Player.Show());
+        TitleIs("label_shop02");
         Assert.Equal(10, StoreCtx.StoreItemCollection.GetItem(0).PriceType);
         BuyFirst("coin");
     }
