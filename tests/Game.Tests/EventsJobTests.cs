@@ -234,6 +234,9 @@ public class EventsJobTests : IClassFixture<EventsJobFixture>
         // Module-open reward: PageLucky's (open from level 1) is taken once; PagePvp's waits for level 10.
         Run("click pageLobbyCtx.OnClickModuleOpen", "wait 2");
         Assert.Equal("1", Ctx.pageModuleOpenRewardCtx.id);
+        show = f.Player.Show();
+        Assert.Contains("label PageModuleOpenReward/ScrollView/Grid/000/Name: 抽奖", show);
+        Assert.Contains("label PageModuleOpenReward/Descript: 等级1开启抽奖：", show);
         before = Holdings();
         Run("click pageModuleOpenRewardCtx.OnClickGet", "wait 2", "click getRewardCtx.OnClickOK");
         Assert.Equal("2&50", Gain(before, "module reward"));
