@@ -106,7 +106,7 @@ namespace GameServer
 		{
 			Player p = r.Player;
 			ShareBag b = shareBags.Find(x => x.Id == r.Str("redBagId"));
-			if (b == null || !CanTake(b, p)) return Info(b != null && b.Takers.Contains(p) ? "red_bag_received" : "red_bag_empty");
+			if (b == null || !CanTake(b, p)) return Info(b != null && b.Sender == p ? "red_bag_own" : b != null && b.Takers.Contains(p) ? "red_bag_received" : "red_bag_empty");
 			int left = b.Amount - Sum(b.Parts), parts = b.Num - b.Takers.Count;
 			int amount = b.Random ? RedBagPart(left, parts) : b.Amount / b.Num;
 			b.Takers.Add(p);

@@ -115,7 +115,7 @@ namespace GameServer
 		// 4000 for an achievement: its rewards ("id&num;id&num") to the record; "task" = it claimed, and the ones it opens.
 		object ClaimAchievement(Player p, string id)
 		{
-			if (!Achievements(p, null).Exists(o => ((Dictionary<string, object>)o)["task"].ToString() == id)) return Info("task_not_exist");
+			if (!Achievements(p, null).Exists(o => ((Dictionary<string, object>)o)["task"].ToString() == id)) return Info(Achieved(p).Contains(id) ? "reward_already_got" : "task_not_exist");
 			if (AchievementEntry(p, id)["state"].ToString() != "3") return Info("task_not_finish");
 			var data = new Dictionary<string, object>();
 			foreach (string pair in T["task"].Get(id, "rewards", "0").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))

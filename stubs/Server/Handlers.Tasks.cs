@@ -92,7 +92,7 @@ namespace GameServer
 			string id = r.Str("task");
 			if (T["task"].Rows.ContainsKey(id)) return ClaimAchievement(p, id);
 			if (!T["dailyTask"].Rows.ContainsKey(id)) return Info("task_not_exist");
-			if (TaskEntry(p, id)["state"].ToString() != "3") return Info("task_not_finish");
+			if (TaskEntry(p, id)["state"].ToString() != "3") return Info(Today(p).Claimed.Contains(id) ? "reward_already_got" : "task_not_finish");
 			var data = new Dictionary<string, object>();
 			foreach (string pair in T["dailyTask"].Get(id, "rewards", "0").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
 			{

@@ -492,6 +492,9 @@ public class EventsJobTests : IClassFixture<EventsJobFixture>
         Run("click getRewardCtx.OnClickOK");
         Assert.Contains("label PageRedBagManage/Bags/000/Taken: 1/5", f.Player.Show());
         Assert.Contains("\"infocode\":\"red_bag_received\"", Reply("8929", new Dictionary<string, object> { { "redBagId", ctx.QHBTotalList[0].RecordId } }));
+        // A tap on the player's own bag is refused as its own.
+        Run("click redBagManageContext.QHBTotalList.1.GeReward", "wait 1");
+        Assert.Contains("label CommonPageMgr Temp/TextTip/Label: 不能抢自己的红包", f.Player.Show());
 
         // The ranks (tab 4): no diamond bags; in gold both sent 50000.
         Run("click redBagManageContext.MTags.3.OnClickRedFunction", "wait 2");

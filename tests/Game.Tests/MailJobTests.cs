@@ -73,11 +73,13 @@ public class MailJobTests : IClassFixture<MailJobFixture>
         Assert.Contains("label PageGetReward/ScrollView/Grid/000/Amount: 200", show);
         Assert.Equal("1", DataSingleton<UserDailyTaskMgr>.instance.IdDataDic["1"]["state"]);
 
-        // The server holds the claim: the task list it sends again has task 1 claimed, and a second claim pays nothing.
+        // The server holds the claim: the task list it sends again has task 1 claimed, and a second claim pays nothing: the reward
+        // was taken.
         MonoSingleton<HttpRequestControl>.instance.SendRequest("4013", null, true);
         Run("wait 2");
         Assert.Equal("1", DataSingleton<UserDailyTaskMgr>.instance.IdDataDic["1"]["state"]);
-        Run("click pageDailyTaskCtx.TaskCollection.1.OnClickGetReward", "wait 2");
+        Run("click pageDailyTaskCtx.TaskCollection.1.OnClickGetReward", "wait 1");
         Assert.Equal(gold + 200, User("gold"));
+        Assert.Contains("label CommonPageMgr Temp/TextTip/Label: 奖励已领取", f.Player.Show());
     }
 }

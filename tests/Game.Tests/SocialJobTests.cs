@@ -184,6 +184,11 @@ public class SocialJobTests : IClassFixture<SocialJobFixture>
         show = f.Player.Show();
         Assert.Contains("label PageDailyTask/Achieve/ScrollView/Grid/000/Name: 赏金猎人", show);
         Assert.Contains("label PageDailyTask/Achieve/ScrollView/Grid/000/Progress: 1/5", show);
+        // A second tap on it (its request sent again before the list changed) is refused: the reward was taken.
+        MonoSingleton<HttpRequestControl>.instance.SendRequest("4000", new Dictionary<string, object> { { "task", "101" } }, true);
+        Do("wait 1");
+        Assert.Contains("label CommonPageMgr Temp/TextTip/Label: 奖励已领取", f.Player.Show());
+        Assert.Equal(diam + 30, int.Parse(User("diam")));
 
         // The title (type_title 1), reached by the bounty, is obtained: the lobby's button asks for the title tab again.
         Do("click pageLobbyCtx.OnClickDailyTask", "wait 2");
