@@ -8,11 +8,17 @@ namespace GameServer
 	public partial class Handlers
 	{
 		// towerInfo as PageClimbTower and the callbacks read it: the floor to fight, resets offered once a floor is passed, the
-		// buffs chosen ({floor: type_halo id}) as JSON text.
+		// buffs chosen ({floor: type_halo id}) as JSON text; in a team's fight, with the buff chosen in it.
 		Dictionary<string, object> TowerInfo(Player p)
 		{
 			long level = Math.Max(1, p.Num("towerLevel"));
 			string buffs = p.Str("towerBuffs");
+			if (p.Str("towerTeamLevel").Length > 0 && p.Str("towerTeamBuff").Length > 0)
+			{
+				var all = MiniJSON.Json.Deserialize(buffs.Length > 0 ? buffs : "{}") as Dictionary<string, object>;
+				all[p.Str("towerTeamLevel")] = p.Str("towerTeamBuff");
+				buffs = MiniJSON.Json.Serialize(all);
+			}
 			return Obj("level", level, "resetCount", level > 1 ? 1 : 0, "buffs", buffs.Length > 0 ? buffs : "{}");
 		}
 
@@ -75,18 +81,25 @@ namespace GameServer
 			p.Set("power", p.Num("power") - cost);
 			p.Set("towerToken", store.RandomLetters(8));
 			p.Set("towerTeamLevel", teamFloor ? level : string.Empty);
+			p.Set("towerTeamBuff", string.Empty);
 			var info = TowerInfo(p);
 			info["level"] = level;
 			return Ok(Obj("power", p.Num("power"), "validateToken", p.Str("towerToken"), "towerInfo", info));
 		}
 
-		// 2172 {level, buffId} -> HttpCallBack.ClimbSaveBuffData: one of the floor's type_climbTower buffs, kept for the climb.
+		// 2172 {level, buffId} -> HttpCallBack.ClimbSaveBuffData: one of the floor's type_climbTower buffs, kept for the climb (in a
+		// team's fight, for that fight alone: the player's own floor keeps its own choice).
 		[Cmd("2172")]
 		object ClimbSaveBuff(Request r)
 		{
 			Player p = r.Player;
 			string level = r.Str("level"), buff = r.Str("buffId");
 			if (Array.IndexOf(T["climbTower"].Get(level, "buffs").Split('&'), buff) < 0) return Info("climb_buff_not_exist");
+			if (p.Str("towerTeamLevel") == level)
+			{
+				p.Set("towerTeamBuff", buff);
+				return Ok(Obj("towerInfo", TowerInfo(p)));
+			}
 			var buffs = MiniJSON.Json.Deserialize(TowerInfo(p)["buffs"].ToString()) as Dictionary<string, object>;
 			buffs[level] = buff;
 			p.Set("towerBuffs", MiniJSON.Json.Serialize(buffs));
@@ -128,7 +141,7 @@ namespace GameServer
 		}
 
 		// 2175 {level, passTime} -> HttpCallBack.ClimbTowerOverData: a floor fought is passed; the floor reached opens the next (a
-		// team's floor above it opens none).
+		// team's floor above it opens none); a team fight's buff ends with it.
 		[Cmd("2175")]
 		object ClimbTowerOver(Request r)
 		{
@@ -136,6 +149,7 @@ namespace GameServer
 			long level = Int(r.Str("level"));
 			if (level > Math.Max(1, p.Num("towerLevel")) && p.Str("towerTeamLevel") != r.Str("level") || p.Str("towerToken").Length == 0) return Info("climb_level_locked");
 			p.Set("towerToken", string.Empty);
+			p.Set("towerTeamBuff", string.Empty);
 			if (level == Math.Max(1, p.Num("towerLevel")) && T["climbTower"].Rows.ContainsKey((level + 1).ToString())) p.Set("towerLevel", level + 1);
 			return Ok(Obj("towerInfo", TowerInfo(p)));
 		}

@@ -147,11 +147,13 @@ public class TowerJobTests : IClassFixture<TowerJobFixture>
         OpenTower();
         Assert.Contains("label PageClimbTower/Name: 第1层", f.Player.Show());
 
-        // Climbed again (floor 2 with the buff chosen in the team's fight), 2 stamina is left: the tower page's own check refuses
-        // the next fight, no fight starts.
+        // Climbed again: the buff chosen in the team's fight was that fight's, floor 2 waits for the player's own. Then 2 stamina
+        // is left: the tower page's own check refuses the next fight, no fight starts.
         Run("click pageClimbTowerCtx.OnClickFight");
         FightFloor("1");
         Run("click DoNextScene");
+        WaitFor("page UI Root (2D)/Camera/PageAddBuff (AddBuffContext)", 20);
+        Run("click Buff02.OnClickSelectBuff");
         FightFloor("2");
         Run("click BackMainGUI");
         WaitForPage("PageLobby,", 30);
