@@ -589,18 +589,25 @@ namespace GamePlayer
                 foreach (TweenPage tp in dc.GetComponentsInChildren<TweenPage>())
                     if (tp.IsShow) shownPages.Add(tp.name);
                 if (shownPages.Count > 0) sb.AppendLine("  pages shown: " + string.Join(", ", shownPages.ToArray()));
-                // A list shows its size and first item; the other items' labels are not listed.
+                // A list shows its size and first item; the other items' labels are not listed. A row its visibility binding hides
+                // (a leftover row of a shorter list, IsShow false) is not an item.
+                HashSet<NguiItemDataContext> firsts = new HashSet<NguiItemDataContext>();
                 foreach (NguiListBinding list in dc.GetComponentsInChildren<NguiListBinding>())
                 {
                     int n = 0;
-                    foreach (Transform t in list.transform) if (t.gameObject.activeSelf && t.GetComponent<NguiItemDataContext>() != null) n++;
+                    foreach (Transform t in list.transform)
+                    {
+                        NguiItemDataContext row = t.GetComponent<NguiItemDataContext>();
+                        if (!t.gameObject.activeSelf || row == null || Array.Exists(t.GetComponents<NguiVisibilityBinding>(), v => !v.ComponentVisible)) continue;
+                        if (n++ == 0) firsts.Add(row);
+                    }
                     sb.AppendLine("  list " + PathOf(list.gameObject).Substring(PathOf(dc.gameObject).Length + 1) + " (" + list.Path + "): " + n + " items");
                 }
                 foreach (UILabel label in dc.GetComponentsInChildren<UILabel>())
                 {
                     if (!shown.Add(label) || !label.enabled || string.IsNullOrEmpty(label.text)) continue;
                     NguiItemDataContext item = ListItem(label);
-                    if (item != null && item.Index > 0) continue;
+                    if (item != null && !firsts.Contains(item)) continue;
                     sb.AppendLine("  label " + PathOf(label.gameObject).Substring(PathOf(dc.gameObject).Length + 1) + ": " + OneLine(label.text));
                 }
             }
