@@ -171,6 +171,17 @@ public class ChatJobTests : IClassFixture<ChatJobFixture>
         Assert.Contains("label PageLobby/Chat/Window/DontTalk: 15级后才能在世界频道发言", f.Player.Show());
         Assert.False(UICamera.IsTouchable(UnityEngine.GameObject.Find("PageLobby/Chat/Window/Input")));
         Assert.False(UICamera.IsTouchable(UnityEngine.GameObject.Find("PageLobby/Chat/Window/Send")));
+
+        // B's world line (echoed back to B) is listed; on the private tab its row is left hidden (IsShow false), not listed.
+        ChatJobFixture.SocketSend(f.BSocket, 101, new Dictionary<object, object> { { "talker", f.B["uid"] }, { "channel", "1" }, { "sayTime", "0" },
+            { "recharge", "0" }, { "exp", "0" }, { "msg", "hi world" }, { "textType", "1" }, { "voiceTime", 0 } });
+        Assert.Equal("hi world", ChatJobFixture.SocketRead(f.BSocket)["msg"]);
+        const string Row = "label PageLobby/Chat/Window/Scroll/Table/000/Text/000: hi world";
+        Do("wait 1");
+        Assert.Contains(Row, f.Player.Show());
+        Assert.True(UICamera.Click(chat.tabButtons[3].tabButton.gameObject));
+        Do("wait 1");
+        Assert.DoesNotContain(Row, f.Player.Show());
     }
 
     [Fact]

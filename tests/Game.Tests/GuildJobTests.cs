@@ -130,19 +130,22 @@ public class GuildJobTests : IClassFixture<GuildJobFixture>
     [Fact]
     public void AuctionGoodsAreBidOnAndBoughtAndShowInTheRecord()
     {
-        // The world house (auction.txt, status 2), dearest first: a bid at the sale price, then the other bought at its fixed price.
+        // The world house (auction.txt, status 2), dearest first: a bid at the other goods' sale price, then the first bought at its fixed
+        // price; the bid-on row is then the list's only item, with its labels.
         const string Goods = "PageAuction/Scroll/Grid/";
         Run("click pageLobbyCtx.OnClickAuction", "wait 2");
         Assert.Contains("label " + Goods + "000/BidPrice: 20", f.Player.Show());
         int diam = User("diam");
-        Run("click " + Goods + "000/Bid", "wait 2");
-        Assert.Equal(diam - 20, User("diam"));
-        Assert.Contains("label " + Goods + "000/BidPrice: 23", f.Player.Show());
-        Run("click " + Goods + "001/Buy", "wait 1", "click PageAlert/center/oneBtn/btn_ok", "wait 2");
+        Run("click " + Goods + "001/Bid", "wait 2");
+        Assert.Equal(diam - 10, User("diam"));
+        Run("click " + Goods + "000/Buy", "wait 1", "click PageAlert/center/oneBtn/btn_ok", "wait 2");
         Assert.Equal(diam - 50, User("diam"));
-        Run("click PageAuction/RecordButton", "wait 2");
         string show = f.Player.Show();
-        Assert.Contains("label PageAuction/Record/Scroll/Grid/000/Name: 金币袋", show);
+        Assert.Contains("list PageAuction/Scroll/Grid (pageAuctionCtx.AuctionProductList): 1 items", show);
+        Assert.Contains("label " + Goods + "001/BidPrice: 11", show);
+        Run("click PageAuction/RecordButton", "wait 2");
+        show = f.Player.Show();
+        Assert.Contains("label PageAuction/Record/Scroll/Grid/000/Name: 经验药水", show);
         Assert.Contains("label PageAuction/Record/Scroll/Grid/000/Type: 一口价成交", show);
         Assert.Contains("label PageAuction/Record/Scroll/Grid/000/Buyer: " + DataSingleton<UserMgr>.instance.GetValue("nickname"), show);
 
