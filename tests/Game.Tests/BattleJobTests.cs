@@ -94,9 +94,10 @@ public class BattleJobTests : IClassFixture<BattleJobFixture>
         Assert.Contains("label PageSummonerInformation/Top/Power: " + (power - 6) + "/", show);
 
         // 1-2 is open, and fought the same way (24 stamina; two monsters and a boss). The first hero's skill 1 is ready from the
-        // start: its button casts it, and its damage (type_skill 100101: 1.5 times the attack, plus 20) shows, above the normal
-        // hits (under 100); the awakening's gauge (skill points out of BeforeMaxSkillConsume) fills until its ring shows. No buff
-        // property falls back for want of its type_property row.
+        // start: once the first monster has fallen and its scripts are off (its HP bar and numbers hidden, not all of HUDRoot), its
+        // button casts it, and its damage (type_skill 100101: 1.5 times the attack, plus 20) shows, above the normal hits (under 100);
+        // the awakening's gauge (skill points out of BeforeMaxSkillConsume) fills until its ring shows. No buff property falls
+        // back for want of its type_property row.
         TextWriter stdout = Console.Out;
         var lines = new StringWriter();
         Console.SetOut(lines);
@@ -106,11 +107,17 @@ public class BattleJobTests : IClassFixture<BattleJobFixture>
             {
                 var skill = UnityEngine.GameObject.Find("UI Root (2D)/Camera/UI_fight/Skills1/Skill").GetComponent<SkillBtn>().Context;
                 Assert.Equal(string.Empty, skill.CoolLeftTime);
+                int units = UnityEngine.Object.FindObjectsOfType<AI>().Length;
+                for (int i = 0; i < 100 && UnityEngine.Object.FindObjectsOfType<AI>().Length == units; i++) Run("wait 0.2");
                 WaitFor("label HUDRoot/DamageText", 20);
-                Run("click UI Root (2D)/Camera/UI_fight/Skills1/Skill", "wait 0.5");
+                Run("click UI Root (2D)/Camera/UI_fight/Skills1/Skill");
                 int best = 0;
-                foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(f.Player.Show(), "HUDText \\d+: (\\d+)"))
-                    best = Math.Max(best, int.Parse(m.Groups[1].Value));
+                for (int i = 0; i < 15 && best < 130; i++)
+                {
+                    Run("wait 0.2");
+                    foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(f.Player.Show(), "HUDText \\d+(?:\\[\\d+\\])?: (\\d+)"))
+                        best = Math.Max(best, int.Parse(m.Groups[1].Value));
+                }
                 Assert.InRange(best, 130, 200);
                 Assert.NotEqual(string.Empty, skill.CoolLeftTime);
                 var hero = UnityEngine.GameObject.Find("UI Root (2D)/Camera/UI_fight").GetComponent<UI_Fight>().Context.avatarInfo1;
