@@ -52,8 +52,8 @@ public class WorldFightJobTests : IClassFixture<WorldFightJobFixture>
         // A third hero, hero131 from the 30-day gift (the crystal's page sends teams of three; hero131's fight reads its type_heroAtkstep row).
         Run("click pageLobbyCtx.OnClick30GetHero", "wait 2", "click Page30GetHero/Get", "wait 3", "click pageGetHeroCtx.OnClickMask", "wait 2",
             "click getRewardCtx.OnClickOK", "wait 1", "click rewardGetHeroContext.ClosePlane", "wait 1");
-        // The hero page, seen first, makes the bottom hero bar that the crystal's page picks its team from.
-        Run("click pageLobbyCtx.OnClickHero", "wait 2", "click pageLobbyCtx.OnClickWorldFight", "wait 2");
+        // The lobby loads the bottom hero bar that the crystal's page picks its team from.
+        Run("click pageLobbyCtx.OnClickWorldFight", "wait 2");
         string show = f.Player.Show();
         Assert.Contains("label PageWorldFight/Fight/GuildName: Wolves", show);
 
@@ -119,9 +119,6 @@ public class WorldFightJobTests : IClassFixture<WorldFightJobFixture>
         show = BattleJobTests.WaitFor(f.Player, "HurtNumber = 600", 120);
         Run("click PageLordPVESettlement(Clone)/Back");
         show = BattleJobTests.WaitFor(f.Player, "PageWorldFight, PageWorldFightField", 40);
-        // The lobby is loaded anew: the hero page makes its bottom bar again.
-        Run("click pageLobbyCtx.OnClickHero", "wait 2", "click pageLobbyCtx.OnClickWorldFight", "wait 2",
-            "click PageWorldFight/Fight/Go", "wait 3");
 
         // The recovery house (7317): a hero the fight hurt, from the bottom bar, starts its recovery in the first position (7318),
         // then is whole at once (7319): the player has no sky crystals, so it pays the row's 20 diamonds; the third position waits
@@ -156,19 +153,22 @@ public class WorldFightJobTests : IClassFixture<WorldFightJobFixture>
         BattleJobTests.WaitFor(f.Player, "PageLordPVPSuccess(Clone) (LordPVPSuccessContext)", 120);
         Run("click PageLordPVPSuccess(Clone)/Back");
         BattleJobTests.WaitFor(f.Player, "PageWorldFight, PageWorldFightField", 40);
-        Run("click pageLobbyCtx.OnClickHero", "wait 2", "click pageLobbyCtx.OnClickWorldFight", "wait 2", "click PageWorldFight/Fight/Go", "wait 3",
-            "click BattleMap/Map/5", "wait 2");
+        // The lobby is loaded anew, with its bottom bar: the crystal opens on the field with its positions.
+        exceptions = UnityEngine.PlayerLoop.exceptionCount;
+        Run("click BattleMap/Map/5", "wait 2");
+        Assert.Equal(exceptions, UnityEngine.PlayerLoop.exceptionCount);
         Assert.Equal(2, MonoSingleton<MainPageMgr>.instance.Context.pageWorldFightPointCtx.Items.GetItem(1).State);
         Run("click " + Point + "Holds/Grid/001/Down", "wait 2", "click " + Point + "Close", "wait 1");
 
         // The castellan's tower (2), 500 short: 30 diamonds give back 20% of its durability (7322); B's team on it (an ally's, 4)
-        // gives way to the player's (7311). The same asked for the tower taken (3), whole, is refused (its tip) and costs nothing.
+        // gives way to the player's (7311). The tower taken (3), whole, shows no repair button.
         diam = long.Parse(DataSingleton<UserMgr>.instance.GetValue("diam"));
-        Run("click BattleMap/Map/3", "wait 2", "click " + Point + "AddBlood", "wait 1", "click CommonPageMgr Temp/PageMsgBox/center/oneBtn/btn_ok", "wait 0.5");
-        Assert.Contains("label CommonPageMgr Temp/TextTip/Label: 水晶耐久已满或不属于本方", f.Player.Show());
-        Assert.Equal(diam, long.Parse(DataSingleton<UserMgr>.instance.GetValue("diam")));
-        Run("wait 2", "click " + Point + "Close", "wait 1");
+        var addBlood = MonoSingleton<MainPageMgr>.instance.Context.pageWorldFightPoint.transform.Find("AddBlood").GetComponent<UnityEngine.Collider>();
+        Run("click BattleMap/Map/3", "wait 2");
+        Assert.False(addBlood.enabled);
+        Run("click " + Point + "Close", "wait 1");
         Run("click BattleMap/Map/2", "wait 2");
+        Assert.True(addBlood.enabled);
         show = f.Player.Show();
         Assert.Contains("label " + Point + "Blood: 7500/8000", show);
         Assert.Contains("label " + Point + "Holds/Grid/000/State: 4", show);
