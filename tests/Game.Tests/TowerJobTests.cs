@@ -282,7 +282,9 @@ public class TowerJobTests : IClassFixture<TowerJobFixture>
         Assert.Contains("label PageWorldBoss/Settlement/MyRank: 我的个人积分:" + mine + "(第" + (mine >= left ? 1 : 2) + "名)", show);
         // The event over (auctionWorldBoss_duration), the page lists its rewards: type_package 133998's bags.
         Run("wait 400");
-        Assert.Equal(2, MonoSingleton<MainPageMgr>.instance.Context.pageWorldBossCtx.mainPanelCtx.WorldBossRewardList.Count);
+        show = f.Player.Show();
+        Assert.Contains("list PageWorldBoss/Over/Rewards (pageWorldBossCtx.mainPanelCtx.WorldBossRewardList): 2 items", show);
+        Assert.Contains("label PageWorldBoss/Over/Rewards/000/Name: " + Tools.GetNameByDataId("1"), show);
         Assert.Equal(exceptions, UnityEngine.PlayerLoop.exceptionCount);
     }
 
