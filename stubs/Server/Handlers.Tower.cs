@@ -95,14 +95,13 @@ namespace GameServer
 			Player p = r.Player;
 			string level = r.Str("level"), buff = r.Str("buffId");
 			if (Array.IndexOf(T["climbTower"].Get(level, "buffs").Split('&'), buff) < 0) return Info("climb_buff_not_exist");
-			if (p.Str("towerTeamLevel") == level)
+			if (p.Str("towerTeamLevel") == level) p.Set("towerTeamBuff", buff);
+			else
 			{
-				p.Set("towerTeamBuff", buff);
-				return Ok(Obj("towerInfo", TowerInfo(p)));
+				var buffs = MiniJSON.Json.Deserialize(p.Str("towerBuffs").Length > 0 ? p.Str("towerBuffs") : "{}") as Dictionary<string, object>;
+				buffs[level] = buff;
+				p.Set("towerBuffs", MiniJSON.Json.Serialize(buffs));
 			}
-			var buffs = MiniJSON.Json.Deserialize(TowerInfo(p)["buffs"].ToString()) as Dictionary<string, object>;
-			buffs[level] = buff;
-			p.Set("towerBuffs", MiniJSON.Json.Serialize(buffs));
 			return Ok(Obj("towerInfo", TowerInfo(p)));
 		}
 
