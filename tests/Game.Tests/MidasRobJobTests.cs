@@ -272,11 +272,12 @@ public class AirshipTimeJobTests : IClassFixture<AirshipTimeJobFixture>
         Run("click summonerInforContext.OnClickBack", "wait 1", "click pageLobbyCtx.OnClickRob", "wait 2");
         Assert.Contains("label PageRob/MyShips/000/State: 2", f.Player.Show());
 
-        // Collected with no diamonds (2109, immediatily 0): its type_airship load lands.
+        // Collected with no diamonds (2109, immediatily 0): the load it was given lands (twice type_airship's if sent out in a double hour).
         string[] load = DataSingleton<AirShipMgr>.instance._GetValueByPropertyName(ship.cid.ToString(), AirShipKey.reward.ToString()).Split('&');
-        int held = MidasRobJobTests.Held(load[0]), diam = MidasRobJobTests.Held("2");
+        int held = MidasRobJobTests.Held(load[0]), diam = MidasRobJobTests.Held("2"), given = DataSingleton<UserRobMgr>.instance.myShipsData[0].currentRes;
+        Assert.Contains(given, new[] { int.Parse(load[1]), 2 * int.Parse(load[1]) });
         Run("click pageRobCtx.MyShips.0.OnClickGetRes", "wait 2");
-        Assert.Equal(held + int.Parse(load[1]), MidasRobJobTests.Held(load[0]));
+        Assert.Equal(held + given, MidasRobJobTests.Held(load[0]));
         Assert.Equal(diam, MidasRobJobTests.Held("2"));
         Assert.Null(DataSingleton<UserRobMgr>.instance.myShipsData[0]);
         Assert.Contains("PageGetReward", f.Player.Show());
