@@ -199,5 +199,22 @@ public class ChatJobTests : IClassFixture<ChatJobFixture>
         Assert.Contains("label PageLobby/Chat/Window/Scroll/Table/000/Name: " + name, show);
         Assert.Contains("list PageLobby/Chat/Window/Scroll/Table (pageLobbyCtx.chatCtx.ChatItems): 1 items", show);
         Assert.Contains("hello there", show);
+
+        // B answers; the private tab touched anew lists B among the talkers, B's row opens that talk and the player answers.
+        string uid = DataSingleton<UserMgr>.instance.GetValue("uid");
+        ChatJobFixture.SocketSend(f.BSocket, 101, new Dictionary<object, object> { { "talker", f.B["uid"] }, { "channel", "4" }, { "target", uid },
+            { "sayTime", "0" }, { "recharge", "0" }, { "exp", "0" }, { "msg", "hi back" }, { "textType", "1" }, { "voiceTime", 0 } });
+        Assert.Equal("hi back", ChatJobFixture.SocketRead(f.BSocket)["msg"]);
+        PageChat chat = UnityEngine.GameObject.Find("PageLobby/Chat").GetComponent<PageChat>();
+        Do("wait 1");
+        Assert.True(UICamera.Click(chat.tabButtons[3].tabButton.gameObject));
+        Do("wait 1");
+        Assert.Contains("label PageLobby/Chat/Window/Before/Grid/000/Name: " + f.B["nickname"], f.Player.Show());
+        Do("click PageLobby/Chat/Window/Before/Grid/000", "wait 1");
+        Assert.Contains("label PageLobby/Chat/Window/Scroll/Table/001/Text/000: hi back", f.Player.Show());
+        Do("type PageLobby/Chat/Window/Input and you", "click PageLobby/Chat/Window/Send", "wait 2");
+        got = ChatJobFixture.SocketRead(f.BSocket);
+        Assert.Equal("and you", got["msg"]);
+        Assert.Equal(f.B["uid"].ToString(), got["target"].ToString());
     }
 }
