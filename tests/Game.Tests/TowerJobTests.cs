@@ -351,3 +351,85 @@ public class TowerJobTests : IClassFixture<TowerJobFixture>
         Assert.Equal(200L, Convert.ToInt64(open["rewardScore"]));
     }
 }
+
+// J24's stamina buy in a floor's fight. The shipped tables take climb_tower_update_cost_power (1) stamina each
+// climb_tower_update_range_time (a minute) of a fight, which floors won in seconds never reach: this server reads a copy
+// (--config) that takes 100 each second, so a new player's first fight (42 left) is short after its first second.
+public sealed class TowerBuyPowerJobFixture : LobbyFixture, IDisposable
+{
+    static string tables;
+
+    public TowerBuyPowerJobFixture() : base("--init-ckpot 10100,10101,10102,10201 --config \"" + Tables() + "\"") { }
+
+    static string Tables()
+    {
+        string root = AppDomain.CurrentDomain.BaseDirectory;
+        while (!File.Exists(Path.Combine(root, "Game.sln"))) root = Path.GetDirectoryName(root.TrimEnd('/', '\\'));
+        tables = Path.Combine(Path.GetTempPath(), "tower_cfg_" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(tables);
+        foreach (string file in Directory.GetFiles(Path.Combine(root, "stubs/Server/config")))
+            File.Copy(file, Path.Combine(tables, Path.GetFileName(file)));
+        string constants = Path.Combine(tables, "type_constant.txt");
+        File.WriteAllText(constants, File.ReadAllText(constants).Replace("climb_tower_update_cost_power\t1\n", "climb_tower_update_cost_power\t100\n")
+            .Replace("climb_tower_update_range_time\t60000\n", "climb_tower_update_range_time\t1000\n"));
+        return tables;
+    }
+
+    void IDisposable.Dispose()
+    {
+        Dispose();
+        Directory.Delete(tables, true);
+    }
+}
+
+[Collection("PlayerLoop")]
+public class TowerBuyPowerJobTests : IClassFixture<TowerBuyPowerJobFixture>
+{
+    readonly TowerBuyPowerJobFixture f;
+
+    public TowerBuyPowerJobTests(TowerBuyPowerJobFixture f) { this.f = f; }
+
+    void Run(params string[] lines) { foreach (string l in lines) Assert.True(f.Player.Execute(l), l); }
+
+    string WaitFor(string text, int seconds) { return BattleJobTests.WaitFor(f.Player, text, seconds); }
+
+    static int User(string key) { return int.Parse(DataSingleton<UserMgr>.instance.GetValue(key)); }
+
+    // Short of stamina, the fight stops at the buy page (type_buyPower's price, purchase_power stamina, VIP powerLimit buys a
+    // day) with its time stopped; one buy (7010) and the fight goes on, taking its stamina; short again, the page's cancel ends
+    // it lost.
+    // The fight is played at the real pace: its stamina clock is the server's time, which each reply sets.
+    [Fact]
+    public void ATowerFightShortOfStaminaStopsForABuyThenGoesOnOrEndsLost()
+    {
+        int exceptions = UnityEngine.PlayerLoop.exceptionCount;
+        Run("click page30SignInCtx.OnClickBack", "wait 1", "click pageLobbyCtx.OnClickMission", "wait 3",
+            "click pageMissionCtx.OnClickClimbTower", "wait 2");
+        f.Player.realTime = true;
+        Run("click pageClimbTowerCtx.OnClickFight");
+        int diam = User("diam");
+        string show = WaitFor("page UI Root (2D)/Camera/PageClimbBuyPower (ClimbBuyPowerContext)", 20);
+        string stopped = show.Substring(show.IndexOf("GameTimes = "), 17);
+        Run("wait 2", "click PageClimbBuyPower/Max");
+        show = f.Player.Show();
+        Assert.Contains("label Count: (今日已购买次数: 0/2)", show);
+        Assert.Contains("label Number: 2", show);
+        Assert.Contains("label Diamonds: 100", show);
+        Assert.Contains("label Power: 240", show);
+        Assert.Contains(stopped, show);
+        Assert.Equal(42, User("power"));
+
+        Run("click PageClimbBuyPower/Reduce", "click PageClimbBuyPower/Buy");
+        show = WaitFor("label Count: (今日已购买次数: 1/2)", 5);
+        Assert.Contains("label CommonPageMgr Temp/TextTip/Label: 购买成功，获得体力：120", show);
+        Assert.Equal(diam - 50, User("diam"));
+        Assert.Equal(42 + 120 - 100, User("power"));
+
+        Run("click PageClimbBuyPower/Cancel");
+        show = WaitFor("label CurrentLayer: 第1层", 10);
+        Assert.Contains("IsWin = False", show);
+        Assert.Contains("BtnType = 3", show);
+        f.Player.realTime = false;
+        Assert.Equal(exceptions, UnityEngine.PlayerLoop.exceptionCount);
+    }
+}
