@@ -28,6 +28,13 @@ public class climbTowerMgr : DataSingleton<climbTowerMgr>
         if (ClimbAddBuffData == null)
             return;
         AddBuffData.Clear();
+        // As Tools.ClimbSimpleAddHeroBuffs: each halo's attr1 stat gets its attr4 amount, summed by stat.
+        foreach (var item in ClimbAddBuffData)
+        {
+            string RateAttr = DataSingleton<HaloMgr>.instance._GetValueByPropertyName(item.Value.ToString(), HaloKey.attr1);
+            float val = float.Parse(DataSingleton<HaloMgr>.instance._GetValueByPropertyName(item.Value.ToString(), HaloKey.attr4));
+            AddBuffData[RateAttr] = (AddBuffData.ContainsKey(RateAttr) ? AddBuffData[RateAttr] : 0) + val;
+        }
     }
     
     /// <summary>

@@ -110,12 +110,14 @@ public class TowerJobTests : IClassFixture<TowerJobFixture>
         WaitFor("label Rewards/000/Number: 400", 5);
         Assert.Equal(gold + 500, User("gold"));
 
-        // Back in the lobby the tower stands at floor 2, floor 1 passed by the player; a reset starts over from floor 1.
+        // Back in the lobby the tower stands at floor 2, floor 1 passed by the player, with the buff held; a reset starts over
+        // from floor 1.
         Run("click BackMainGUI");
         WaitForPage("PageLobby,", 30);
         OpenTower();
         show = f.Player.Show();
         Assert.Contains("label PageClimbTower/Name: 第2层", show);
+        Assert.Contains("label PageClimbTower/Buffs/000/Text: 攻击 +10%", show);
         Assert.Contains("IsPass/SummonerName: " + DataSingleton<UserMgr>.instance.GetValue("nickname"), show);
         Assert.Contains("ShowReset = True", show);
         Run("click pageClimbTowerCtx.OnClickReset", "wait 1", "click CommonPageMgr Temp/PageAlert/center/oneBtn/btn_ok", "wait 2");
