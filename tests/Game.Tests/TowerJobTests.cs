@@ -80,6 +80,17 @@ public class TowerJobTests : IClassFixture<TowerJobFixture>
     {
         int exceptions = UnityEngine.PlayerLoop.exceptionCount;
         Run("click page30SignInCtx.OnClickBack", "wait 1");
+        // Another player's world line, said while the player is in the lobby.
+        var talker = ChatJobFixture.Register();
+        using (var socket = new System.Net.Sockets.TcpClient("127.0.0.1", MonoSingleton<ServiceManager>.instance.GetSocketPort()))
+        {
+            ChatJobFixture.SocketSend(socket, 1, new Dictionary<object, object> { { "uid", talker["uid"] }, { "bindID", "t" } });
+            ChatJobFixture.SocketRead(socket);
+            ChatJobFixture.SocketSend(socket, 101, new Dictionary<object, object> { { "channel", "1" }, { "sayTime", "0" }, { "recharge", "0" },
+                { "msg", "up we go" }, { "textType", "1" }, { "voiceTime", 0 } });
+            ChatJobFixture.SocketRead(socket);
+        }
+        Run("wait 1");
         int power = User("power"), gold = User("gold");
         OpenTower();
         string show = f.Player.Show();
@@ -94,6 +105,12 @@ public class TowerJobTests : IClassFixture<TowerJobFixture>
         Assert.Contains("BtnType = 1", show);
         WaitFor("label Rewards/000/Number: 100", 5);
         Assert.Equal(power - 10, User("power"));
+        // The end page's chat (its own view and context) lists the lobby's lines; its window opens on the world channel.
+        Run("click PageChatViewInClimb/Left/Open", "wait 1");
+        show = f.Player.Show();
+        Assert.Contains("label Window/Scroll/Table/000/Name: " + talker["nickname"], show);
+        Assert.Contains("label Window/Scroll/Table/000/Text/000: up we go", show);
+        Run("click PageChatViewInClimb/Window/Back");
 
         // Floor 2 has buffs: its fight waits for one of its three (type_halo), kept by the server for the climb.
         Run("click DoNextScene");
