@@ -95,7 +95,6 @@ public class PageChat : TweenPage
         Messenger.AddListener("RefreshBeforeTalkData", RefreshBeforeTalkData);
         context.Title = "聊天";
 
-        StartCoroutine(DelayShowChatInfo());
         Debug.Log(MonoSingleton<UserChatMgr>.instance.chatView);
     }
 
@@ -158,6 +157,7 @@ public class PageChat : TweenPage
 
     private void Start()
     {
+        StartCoroutine(DelayShowChatInfo());
         context.FaceList.Clear();
         for (int i = 0; i < MonoSingleton<UserChatMgr>.instance.faceTexs.Length; i++)
         {

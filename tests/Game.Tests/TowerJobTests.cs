@@ -80,15 +80,18 @@ public class TowerJobTests : IClassFixture<TowerJobFixture>
     {
         int exceptions = UnityEngine.PlayerLoop.exceptionCount;
         Run("click page30SignInCtx.OnClickBack", "wait 1");
-        // Another player's world line, said while the player is in the lobby.
+        // Another player's world lines, said while the player is in the lobby.
         var talker = ChatJobFixture.Register();
         using (var socket = new System.Net.Sockets.TcpClient("127.0.0.1", MonoSingleton<ServiceManager>.instance.GetSocketPort()))
         {
             ChatJobFixture.SocketSend(socket, 1, new Dictionary<object, object> { { "uid", talker["uid"] }, { "bindID", "t" } });
             ChatJobFixture.SocketRead(socket);
-            ChatJobFixture.SocketSend(socket, 101, new Dictionary<object, object> { { "channel", "1" }, { "sayTime", "0" }, { "recharge", "0" },
-                { "msg", "up we go" }, { "textType", "1" }, { "voiceTime", 0 } });
-            ChatJobFixture.SocketRead(socket);
+            foreach (string line in new[] { "up we go", "to the top" })
+            {
+                ChatJobFixture.SocketSend(socket, 101, new Dictionary<object, object> { { "channel", "1" }, { "sayTime", "0" }, { "recharge", "0" },
+                    { "msg", line }, { "textType", "1" }, { "voiceTime", 0 } });
+                ChatJobFixture.SocketRead(socket);
+            }
         }
         Run("wait 1");
         int power = User("power"), gold = User("gold");
@@ -131,6 +134,8 @@ public class TowerJobTests : IClassFixture<TowerJobFixture>
         // from floor 1.
         Run("click BackMainGUI");
         WaitForPage("PageLobby,", 30);
+        // The lobby's chat, made again, lists all the lines held, not the first alone.
+        WaitFor("(pageLobbyCtx.chatCtx.AllChatItemMin): " + MonoSingleton<UserChatMgr>.instance.allChatDatas.Count + " items", 2);
         OpenTower();
         show = f.Player.Show();
         Assert.Contains("label PageClimbTower/Name: 第2层", show);
