@@ -2699,7 +2699,7 @@ public class AI : MonoBehaviour {
         float tempBaseHarm = 0f;
 
         float targetHurtDef = 0f;
-        float attBreak = hitData.HitAI.data.breakArm;
+        float attBreak = hitData.HitAI != null ? hitData.HitAI.data.breakArm : 0f;
         float targetHarmReduce = Tools.GetBaseHarmReduce(data.harmReduce, data.harmReduceProp);
 
         float Weight = hitData.magicWeight;
