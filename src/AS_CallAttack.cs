@@ -20,7 +20,8 @@ public class AS_CallAttack : AS_CallBase
             GameControl.instance.gameType != GameType.GuildProtoss &&
             GameControl.instance.gameType != GameType.Friend_Pvp &&
             GameControl.instance.gameType != GameType.Lord_Pvp &&
-            GameControl.instance.gameType != GameType.Lord_Pvp && //封印战场,副本玩法
+            GameControl.instance.gameType != GameType.New_Pvp && //封印战场,副本玩法
+            GameControl.instance.gameType != GameType.RobShip &&
             GameControl.instance.gameType != GameType.WorldBossUserRob    //世界bossPvP玩法
             )
         {
