@@ -4,9 +4,11 @@ public class AS_GotoHeal : AIState
 {
 	public GameObject destination;
 	public Vector3 destinationPoint;
+	private float healRemainder;
 
 	protected override void Enter()
 	{
+		healRemainder = 0f;
 	}
 
     /// <summary>
@@ -42,7 +44,12 @@ public class AS_GotoHeal : AIState
 		}
 		//每秒回16.5%血
 		if (temp < 4 && MonoSingleton<GameControl>.instance.gameType != GameType.Teach_Guild && MonoSingleton<GameControl>.instance.gameType != GameType.LightFight)
-		    _ai.status.hp += (int)(_ai.MaxHp * 0.165f * Time.deltaTime);
+		{
+		    healRemainder += _ai.MaxHp * 0.165f * Time.deltaTime;
+		    int heal = (int)healRemainder;
+		    healRemainder -= heal;
+		    _ai.status.hp += heal;
+		}
         // The state finishes only after hp overshoots MaxHp, then is clamped back.
         if (_ai.status.hp > _ai.MaxHp)
         {
