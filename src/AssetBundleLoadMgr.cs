@@ -104,6 +104,8 @@ public class AssetBundleLoadMgr : MonoSingleton<AssetBundleLoadMgr>
         if (www.error != null)
         {
             Debuger.LogError("读取VersionNum错误");
+            www.Dispose();
+            yield break;
         }
         XmlDocument doc = new XmlDocument();
         doc.LoadXml(www.text);
@@ -212,11 +214,11 @@ public class AssetBundleLoadMgr : MonoSingleton<AssetBundleLoadMgr>
                 }
 
                 byte[] outBytes = FileCompression.GZIPDecompressBytesToBytes(www.bytes);
-                while (outBytes.Length == 0)
+                if (outBytes.Length == 0)
                 {
-                    Debuger.Log(allUncompressAssetBundleName[i] + "解压出错");
-                    outBytes = FileCompression.GZIPDecompressBytesToBytes(www.bytes);
-                    yield return null;
+                    Debuger.LogError(allUncompressAssetBundleName[i] + "解压出错");
+                    www.Dispose();
+                    yield break;
                 }
                 www.Dispose();
                 www = null;
