@@ -236,6 +236,8 @@ public class BaseEquipContext: BaseItemContext
 		LimitStarSS = bec.LimitStarSS;
 		IsCanSuit = bec.IsCanSuit;
 		EquipTag = bec.EquipTag;
+		Level = bec.Level;
+		IsGet = bec.IsGet;
         Tools.CopyContextList<EquipAttriCtx>(bec.AttrValues, AttrValues);
         Tools.CopyContextList<EquipAttriCtx>(bec.RateAttriCollection, RateAttriCollection);
         base.Copy(source);
