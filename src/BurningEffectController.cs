@@ -14,6 +14,7 @@ public class BurningEffectController : EffectTargetBase
     private int addBloodTime;//加血次数
     private int currenAddBloodTime;//当前加血次数
     private float TempTime;
+    private bool burningValueSplit;
 
     void Awake()
     {
@@ -110,13 +111,13 @@ public class BurningEffectController : EffectTargetBase
             return;
         }
 
-        // BurningValue is divided on every tick, not once, so each later tick shrinks further when
-        // hitNumber is greater than 1.
+        // BurningValue is divided once, on the first tick, when hitNumber is greater than 1.
         if (hitData != null)
         {
-            if (hitData.hitNumber > 1)
+            if (hitData.hitNumber > 1 && !burningValueSplit)
             {
                 BurningValue = this.BurningValue / (float)hitData.hitNumber;
+                burningValueSplit = true;
             }
         }
 
