@@ -24,8 +24,8 @@ public class ButtonLabel : MonoBehaviour {
 			}
 		}
 
-        // GetComponentsInChildren also returns this object's UISprite. That means buttonSprite is
-        // multiplied into itself every frame.
+        // GetComponentsInChildren also returns this object's UISprite. Update skips it so that
+        // buttonSprite is not multiplied into itself.
         buttonSprites = GetComponentsInChildren<UISprite>();
         if (buttonSprites != null && buttonSprites.Length > 0)
         {
@@ -52,6 +52,7 @@ public class ButtonLabel : MonoBehaviour {
         {
             for (int i = 0; i < buttonSprites.Length; i++)
             {
+                if (buttonSprites[i] == buttonSprite) continue;
                 buttonSprites[i].color = buttonSprite.color*buttonSpriteColors[i];
             }
         }
