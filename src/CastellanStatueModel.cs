@@ -86,8 +86,8 @@ public class CastellanStatueModel : MonoBehaviour
 				SkinnedMeshRenderer[] skinnedMeshInfos = model.GetComponentsInChildren<SkinnedMeshRenderer>();
 				if (skinnedMeshInfos.Length > 0) 
 				{
-					// A single copy of the first renderer's material is shared by every renderer,
-					// so the shading below is applied to all of them at once.
+					// Each renderer gets its own copy of its material, so its texture is kept
+					// while the shading below is applied.
 					Material mat = new Material(skinnedMeshInfos[0].sharedMaterial);
 
 					Shader myShader = Shader.Find("Shader Forge/MybasicShader02");
@@ -100,10 +100,14 @@ public class CastellanStatueModel : MonoBehaviour
 					for (int j = 0; j < skinnedMeshInfos.Length; j++)
 					{
 						//直接为SkinnedMeshInfos材质球赋值
+						if (j > 0)
+						{
+							mat = new Material(skinnedMeshInfos[j].sharedMaterial);
+						}
 						skinnedMeshInfos[j].sharedMaterial = mat;
 						skinnedMeshInfos[j].sharedMaterial.shader = myShader;
-						// Each pass reads mainTexture from the shared material, which by now is
-						// the first renderer's texture.
+						// Each pass reads mainTexture from the renderer's own material copy, so
+						// it keeps that renderer's texture.
 						skinnedMeshInfos[j].sharedMaterial.SetTexture("_node_4648", skinnedMeshInfos[j].sharedMaterial.mainTexture);
 						skinnedMeshInfos[j].sharedMaterial.SetTexture("_node_4750", Node_4750);
 						skinnedMeshInfos[j].sharedMaterial.SetTexture("_node_4916", Node_4916);
