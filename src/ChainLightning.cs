@@ -81,15 +81,14 @@ public class ChainLightning : MonoBehaviour
             chainData.leftCount--;
             chainData.hitTargets.Add(currentHitAI.GetRootGameObject());
 
-            if (currentHitAI != null && CAI != null)
+            if (currentHitAI != null && CAI != null && BehitedSound != null)
             {
                 GameObject soundGo = new GameObject();
                 soundGo.name = "SoundGo";
                 soundGo.transform.position = CAI.GetRootGameObject().transform.position;
                 AudioSource soundSource = soundGo.AddComponent<AudioSource>();
                 soundSource.rolloffMode = AudioRolloffMode.Linear;
-                // Returning here with no sound clip also skips the damage call below, leaving the
-                // bare sound object behind.
+                // The sound object is only created when a hit sound clip is assigned.
                 if (soundSource == null || BehitedSound == null)
                 {
                     return;
