@@ -191,7 +191,7 @@ public class ChangeBackModel : MonoBehaviour
 				DestroyComeOnEffect();
 			}
 		}
-		if (TempTime >= ChangeBackModelTime)
+		if (TempTime >= ChangeBackModelTime && !isCarryOff)
 		{
 			// Reverting waits while the unit is petrified or locked, and while a special skill
 			// runs; the check repeats each frame.
@@ -430,6 +430,10 @@ public class ChangeBackModel : MonoBehaviour
 				&& GameControl.instance.gameType != GameType.New_Pvp && GameControl.instance.gameType != GameType.Friend_Pvp
 				&& GameControl.instance.gameType != GameType.Lord_Pvp)
 			{
+				if (cpo == null)
+				{
+					cpo = ChangePosition.instance;
+				}
 				cpo.ControllerChangeTarget = true;
 				cpo.OldTarget = cpo.CurrentTarget;
 				cpo.CurrentTarget = tAI.GetRootGameObject();
