@@ -95,8 +95,8 @@ public class ChangePosition : MonoSingleton<ChangePosition>
         MonoSingleton<AssetBundleLoadMgr>.instance.Unload("Prefabs/AwakeEffectCamera");
         CameraGo.name = "AwakeEffectCamera";
         CameraGo.transform.parent = MonoSingleton<CameraManager>.instance.CurrentCamera.gameObject.transform;
-        CameraGo.transform.localPosition = MonoSingleton<CameraManager>.instance.CurrentCamera.gameObject.transform.localPosition;
-        CameraGo.transform.localRotation = MonoSingleton<CameraManager>.instance.CurrentCamera.gameObject.transform.localRotation;
+        CameraGo.transform.localPosition = Vector3.zero;
+        CameraGo.transform.localRotation = Quaternion.identity;
         MaskCamera = CameraGo.GetComponent<Camera>();
         CamerFarOrNear = true;
         ChangeCamerafieldOfView = true;
