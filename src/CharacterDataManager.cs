@@ -416,17 +416,24 @@ public class CharacterDataManager
 	}
 	
 	/// <summary>
-	/// Rejection sampling: the loop only ends once count distinct ids are found, so a count above
-	/// the number of eligible ids never returns.
+	/// Rejection sampling: the loop ends once count distinct ids are found, or once every
+	/// eligible id has been picked.
 	/// </summary>
 	public static List<int> GetRandomCharacterIds(int count)
 	{
 		List<int> list = new List<int>();
-		while (list.Count < count)
+		int eligible = 0;
+		foreach (string key in instance.characterTable_.Keys)
 		{
-			// The integer Random.Range excludes its upper bound, so the last key in Hashtable
-			// order is never chosen.
-			int index = Random.Range(0, instance.characterTable_.Count - 1);
+			int id = int.Parse(key);
+			if (!IsBox(id) && id < 8000)
+				eligible++;
+		}
+		while (list.Count < count && list.Count < eligible)
+		{
+			// The integer Random.Range excludes its upper bound, so any key in Hashtable
+			// order can be chosen.
+			int index = Random.Range(0, instance.characterTable_.Count);
 			foreach (string key in instance.characterTable_.Keys)
 			{
 				if (index-- == 0)
