@@ -62,8 +62,13 @@ public class ChildPageMgr : MonoSingleton<ChildPageMgr>
 
     public void BringPage(bool isIn, string pageName = "", TweenPage tween = null, string ActivityTypes = "")
     {
-        ChildTweenPage page = CreatePage(pageName, tween, ActivityTypes);
         ChildTweenPage curPage = CurPage();
+        // With no page name, acts on the current page, if any.
+        ChildTweenPage page = string.IsNullOrEmpty(pageName) ? curPage : CreatePage(pageName, tween, ActivityTypes);
+        if (page == null)
+        {
+            return;
+        }
         // Already the current page in the requested state; nothing to play.
         if (curPage == page && isIn == page.isShow)
         {
