@@ -211,6 +211,7 @@ public class CommonUtil
             return Vector2.zero;
         }
 
+		label.UpdateNGUIText();
 		Vector2 sz = NGUIText.CalculatePrintedSize(str);
 		sz.x *= label.gameObject.transform.localScale.x;
 		sz.y *= label.gameObject.transform.localScale.y;

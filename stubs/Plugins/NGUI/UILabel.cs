@@ -34,10 +34,16 @@ public class UILabel : UIWidget
     // The label resizes freely: its size is the printed size of its text.
     void Resize()
     {
-        NGUIText.fontSize = mFontSize;
+        UpdateNGUIText();
         Vector2 size = NGUIText.CalculatePrintedSize(mText);
         mWidth = Mathf.Max(2, Mathf.CeilToInt(size.x));
         mHeight = Mathf.Max(2, Mathf.CeilToInt(size.y));
+    }
+
+    // Loads this label's settings into NGUIText, as measuring reads them from there.
+    public void UpdateNGUIText()
+    {
+        NGUIText.fontSize = mFontSize;
     }
 }
 
