@@ -88,7 +88,7 @@ public class ControllerCamera_Pvp : MonoBehaviour {
         if (SceneShape == PvpShapeModel.Square)
         {
             Vector3 TempShape = CurrentPosition - TargetV;
-            // Square area: x is limited to half of Rang on each side (Rang 10 gives -5 to 5). The
+            // Square area: x and z are limited to half of Rang on each side (Rang 10 gives -5 to 5). The
             // y check tests height, and panning never changes height.
             if (TempShape.x >= Rang / 2f || (TempShape.x <= -Rang / 2f))
             {
@@ -96,6 +96,11 @@ public class ControllerCamera_Pvp : MonoBehaviour {
             }
 
             if (TempShape.y >= Rang || (TempShape.y <= -Rang ))
+            {
+                IsReachReachBoundary = true;
+            }
+
+            if (TempShape.z >= Rang / 2f || (TempShape.z <= -Rang / 2f))
             {
                 IsReachReachBoundary = true;
             }
