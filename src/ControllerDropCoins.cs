@@ -87,8 +87,8 @@ public class ControllerDropCoins : MonoBehaviour
         {
             // Worked numbers: at TempTime 0.25 the height offset is 16*0.25 - 32*0.0625 = 2, the
             // peak; at 0.5 it is 8 - 8 = 0, so the coin lands back at the start height. X and Z
-            // run from TargetPostion (at 0) to twice TargetPostion minus CurrentV (at 0.5).
-            gameObject.transform.position = new Vector3(TargetPostion.x + (TargetPostion.x - CurrentV.x) * TempTime / 0.5f, CurrentV.y + 16f * TempTime - 32 * TempTime * TempTime, TargetPostion.z + (TargetPostion.z - CurrentV.z) * TempTime / 0.5f);
+            // run from CurrentV (at 0) to TargetPostion (at 0.5).
+            gameObject.transform.position = new Vector3(CurrentV.x + (TargetPostion.x - CurrentV.x) * TempTime / 0.5f, CurrentV.y + 16f * TempTime - 32 * TempTime * TempTime, CurrentV.z + (TargetPostion.z - CurrentV.z) * TempTime / 0.5f);
 
 
         }
