@@ -149,6 +149,8 @@ public class ControllerTalkPoPo : MonoBehaviour {
 							skillTalkData.CurrentTalkNumber++;
 						} else {
 							skillTalkData.controllerTalkPoPo = false;
+							skillTalkData.CurrentTalkNumber = 0;
+							skillTalkData.TempWaitorTime = 0.0f;
 						}
 						skillTalkData.IsTempTime = false;
 						skillTalkData.TempTime = 0.0f;
