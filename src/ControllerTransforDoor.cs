@@ -221,7 +221,7 @@ public class ControllerTransforDoor : MonoSingleton<ControllerTransforDoor>
         // defines the room sequence.
         for (int i = 0; i < Isla.Length; i++)
         {
-            if (Isla[i].ScenceName == CurrentName)
+            if (Isla[i].ScenceName == CurrentName && i + 1 < Isla.Length)
             {
                 cas = Isla[i + 1].ScenceName;
 
@@ -355,7 +355,7 @@ public class ControllerTransforDoor : MonoSingleton<ControllerTransforDoor>
     /// signs by hand; for example 120 degrees becomes 60 with x negative and z positive, which is
     /// the same point as cos/sin of 120.
     /// </summary>
-    private Vector3 GetPosition(Vector3 currentPosition)
+    private Vector3 GetPosition(Vector3 currentPosition, int tries = 10)
     {
         Vector3 pos = Vector3.zero;
         int num = UnityEngine.Random.Range(0, 360);
@@ -381,11 +381,11 @@ public class ControllerTransforDoor : MonoSingleton<ControllerTransforDoor>
         }
         NavMeshHit hit;
         // The point is kept only if the NavMesh has a surface within 2 units of it using area mask
-        // 1. Otherwise a new random angle is tried by recursion, and that retry has no limit.
+        // 1. Otherwise a new random angle is tried by recursion, at most 10 times.
         bool isOk = NavMesh.SamplePosition(pos, out hit, 2f, 1);
-        if (!isOk)
+        if (!isOk && tries > 0)
         {
-            pos = GetPosition(currentPosition);
+            pos = GetPosition(currentPosition, tries - 1);
         }
 
         // The sampled hit position is not used; the raw circle point is returned.
