@@ -111,7 +111,7 @@ public class CreateSceneObject : EventBase
     /// </summary>
     /// <param name="currentPosition"></param>
     /// <returns></returns>
-    private Vector3 GetPosition(Vector3 currentPosition)
+    private Vector3 GetPosition(Vector3 currentPosition, int tries = 10)
     {
         //随机范围AreaRadiusL以内的坐标
         Vector3 PositionV3 = Vector3.zero;
@@ -151,11 +151,11 @@ public class CreateSceneObject : EventBase
         }
 
         NavMeshHit NavMeshHit1;
-        // A point with no NavMesh within 1 unit in area mask 1 leads to a retry. If the area has
-        // no NavMesh at all this recursion never ends.
-        if (!NavMesh.SamplePosition(PositionV3, out NavMeshHit1, 1.0f, 1))
+        // A point with no NavMesh within 1 unit in area mask 1 leads to a retry, at most 10 times;
+        // if the area has no NavMesh at all the last point is kept.
+        if (!NavMesh.SamplePosition(PositionV3, out NavMeshHit1, 1.0f, 1) && tries > 0)
         {
-            PositionV3 = GetPosition(currentPosition);
+            PositionV3 = GetPosition(currentPosition, tries - 1);
         }
         return PositionV3;
     }
