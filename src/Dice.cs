@@ -40,11 +40,11 @@ public class Dice : MonoBehaviour
         }
         else if (target == 3)
         {
-            result = new Vector3(0, 90, 0);
+            result = new Vector3(0, 0, 90);
         }
         else if (target == 4)
         {
-            result = new Vector3(0, 270, 0);
+            result = new Vector3(0, 0, 270);
         }
         else if (target == 5)
         {
