@@ -48,14 +48,14 @@ public class DisarmController : MonoBehaviour
                 // EffectDisarm component.
                 go = new GameObject();
             }
-            // The target's redControllTime shortens the disarm. This changes the field itself, not
-            // a local copy.
-            disarmTime -= targetAI.data.redControllTime;
+            // The target's redControllTime shortens the disarm. This changes a local copy, not
+            // the field itself.
+            float targetDisarmTime = disarmTime - targetAI.data.redControllTime;
             go.name = "disarmEffect";
             EffectDisarm ed = go.AddComponent<EffectDisarm>();
             ed.targetAI = targetAI;
             ed.fromAI = this.CurrrentAI;
-            ed.needTime = disarmTime;
+            ed.needTime = targetDisarmTime;
             ed.effectBaseY = effectBaseY;
         }
     }
