@@ -137,6 +137,7 @@ public class DownloadFileManager : MonoSingleton<DownloadFileManager>
             try
             {
                 int readCtn = stream.Read(buffer, 0, buffer.Length);
+                if (readCtn == 0) throw new IOException("Connection closed before download completed");
 
                 readSumCtn += readCtn;
                 fs.Write(buffer, 0, readCtn);
