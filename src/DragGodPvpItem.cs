@@ -16,6 +16,7 @@ public class DragGodPvpItem : UIDragDropItem
     public string hid;
 
     private Vector3 startPosition = Vector3.zero;
+    private bool depthRaised = false;
     public void SetHeroIcon(string hid)
     {
         // An empty hid hides the icon but leaves the bg and border sprites as they were.
@@ -57,6 +58,7 @@ public class DragGodPvpItem : UIDragDropItem
 		targetPosTra = null;
 		// Lifts every child widget by 5 so the dragged item draws over the other slots.
 		SetDepthOffset(5);
+		depthRaised = true;
     }
 
     protected override void OnDragDropMove(Vector2 delta)
@@ -75,7 +77,11 @@ public class DragGodPvpItem : UIDragDropItem
     protected override void OnDragDropRelease(GameObject surface)
     {
         // Pairs with SetDepthOffset(5) in OnDragDropStart.
-        SetDepthOffset(-5);
+        if (depthRaised)
+        {
+            SetDepthOffset(-5);
+            depthRaised = false;
+        }
         if (string.IsNullOrEmpty(hid))
         {
             return;
