@@ -183,6 +183,7 @@ public class DragTalentTree : MonoBehaviour
         }
         vector += deltaMove;
         vector /= (float)(num + 1);
+        this.targetPos = this.myTransform.localPosition + ((this.myTransform.parent != null) ? this.myTransform.parent.InverseTransformVector(vector) : vector);
     }
     private void OnPinch(PinchGesture gesture)
     {
@@ -230,6 +231,7 @@ public class DragTalentTree : MonoBehaviour
         {
             return;
         }
+        this.isPinch = false;
         this.startGap = 0f;
         this.startSize = this.normalSize;
     }

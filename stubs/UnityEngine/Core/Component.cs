@@ -111,6 +111,12 @@ namespace UnityEngine
             Vector3 v = Quaternion.Inverse(m_LocalRotation) * ((m_Parent == null ? p : m_Parent.InverseTransformPoint(p)) - m_LocalPosition);
             return new Vector3(Div(v.x, m_LocalScale.x), Div(v.y, m_LocalScale.y), Div(v.z, m_LocalScale.z));
         }
+        public Vector3 InverseTransformVector(Vector3 v)
+        {
+            Vector3 l = Quaternion.Inverse(rotation) * v;
+            Vector3 s = lossyScale;
+            return new Vector3(Div(l.x, s.x), Div(l.y, s.y), Div(l.z, s.z));
+        }
         static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 
         public void LookAt(Transform target) { if (target != null) LookAt(target.position, Vector3.up); }
