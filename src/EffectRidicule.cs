@@ -61,9 +61,9 @@ public class EffectRidicule : EffectTargetBase {
         }
     }
     protected override void EndEffect() {
-        if (targetAI) {
-            targetAI.IsRidicule = false;
-            // fromAI is not null-checked here, unlike in UpdateEffect.
+        if (fromAI) {
+            fromAI.IsRidicule = false;
+            // Only fromAI carries the taunt flags, so only it is checked here.
             fromAI.IsRidiculeMultiple = 1.0f;
         }
     }
