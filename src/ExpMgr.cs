@@ -255,7 +255,7 @@ public class ExpMgr : DataSingleton<ExpMgr>
         {
             currLevel = GetUserLevel(exp);
         }
-        int oldTotalExp = GetTotalExpByType(currLevel - 1, expKey);
+        int oldTotalExp = GetTotalExpByType(currLevel, expKey);
         delatExp = exp - oldTotalExp;
         return delatExp;
     }
