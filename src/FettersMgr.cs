@@ -65,7 +65,7 @@ public class FettersMgr : DataSingleton<FettersMgr>
             string type = _GetValueByPropertyName(HeroID, "propertyType" + i);
             string number = DataSingleton<UserRolesMgr>.instance.GetFetterStar("", i, HeroID);
             int FetterNumber = string.IsNullOrEmpty(number) ? 0 : int.Parse(number);
-            float addValue = float.Parse(_GetValueByPropertyName(HeroID, "propertyValue" + i));
+            float addValue = float.Parse(_GetValueByPropertyName(HeroID, "propertyValue" + i).Split('&')[0]);
             if (key == type)
             {
                 if (FetterNumber == 0)
