@@ -175,9 +175,9 @@ public class FightBossContext : Context
 
     public void OnRightBtn()
     {
-        // Moves on while 3 × page is below the boss count, e.g. with 7 bosses pages 0, 1 and 2 can
-        // step forward, reaching page 3.
-        if (3 * MonoSingleton<MainPageMgr>.instance.Context.pageFightBoss.PageNumber < DataSingleton<TypeGuildfbMgr>.instance.IdDataDic.Count)
+        // Moves on while 3 × (page + 1) is below the boss count, e.g. with 7 bosses pages 0 and 1 can
+        // step forward, reaching page 2.
+        if (3 * (MonoSingleton<MainPageMgr>.instance.Context.pageFightBoss.PageNumber + 1) < DataSingleton<TypeGuildfbMgr>.instance.IdDataDic.Count)
         {
             MonoSingleton<MainPageMgr>.instance.Context.pageFightBoss.PageNumber++;
             MonoSingleton<MainPageMgr>.instance.Context.pageFightBoss.BrushGuildBossData();
