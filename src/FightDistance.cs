@@ -313,7 +313,7 @@ public class FightDistance : MonoBehaviour {
                         // A slide-tracked boss at exactly 0 hp is refilled to MaxHp when the bar
                         // is rebuilt. Non-slide bosses are refilled on every rebuild regardless of
                         // hp.
-                        if (SLG.Gos.GetComponentInChildren<AI>().status.hp == 0)
+                        if (SLG.Gos != null && SLG.Gos.GetComponentInChildren<AI>() != null && SLG.Gos.GetComponentInChildren<AI>().status.hp == 0)
                         {
                             if (SLG.sightType == SignType.SignBoss)
                             {
@@ -489,7 +489,7 @@ public class FightDistance : MonoBehaviour {
             {
                 CDistance = Vector3.Distance(CurrentGO.transform.position, this.EndPoint.transform.position);
 
-                CurrentDistance.text = int.Parse(CDistance.ToString().Split('.')[0]) + "M";
+                CurrentDistance.text = ((int)CDistance) + "M";
 
                 Vector3 temp = CurrentDistance.gameObject.transform.localPosition;
 
@@ -533,7 +533,7 @@ public class FightDistance : MonoBehaviour {
                     }
                 }
             }
-            else if (LinkData[i].Gos != CurrentGO&&CurrentGO!=null)
+            else if (LinkData[i].Gos != CurrentGO&&CurrentGO!=null&&LinkData[i].Gos!=null)
             {
                 Vector3 temp = LinkData[i].Gos.gameObject.transform.position;
 
@@ -585,7 +585,7 @@ public class FightDistance : MonoBehaviour {
 
             // An entry whose object has no AI is hidden as well. A destroyed object is caught here
             // too, because Unity's null check on a destroyed object is true.
-            if (LinkData[i].Gos.GetComponentInChildren<AI>() == null)
+            if (LinkData[i].Gos == null || LinkData[i].Gos.GetComponentInChildren<AI>() == null)
             {
                 if (LinkData[i].Uis != null)
                 {
