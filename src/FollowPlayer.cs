@@ -167,12 +167,12 @@ public class FollowPlayer : State
         }
 
         NavMeshHit hit;
-        // SamplePosition with a 0.1 radius on area mask 1 rejects points off the walkable mesh,
-        // and the method then calls itself again; if no point in the ring around the lead lies on
-        // the mesh, the recursion never ends and the stack overflows.
+        // SamplePosition with a 0.1 radius on area mask 1 rejects points off the walkable mesh;
+        // such a point is pulled back along the line from the lead to the last walkable spot.
         if (!NavMesh.SamplePosition(Target, out hit, 0.1f, 1))
         {
-            Target = RandomPosition();
+            NavMesh.Raycast(MoldPosition, Target, out hit, 1);
+            Target = hit.position;
         }
         return Target;
     }
@@ -275,7 +275,7 @@ public class FollowPlayer : State
 
     void Update()
     {
-        if (IsPositionOne() && Input.GetKeyDown("k"))
+        if (Debug.isDebugBuild && IsPositionOne() && Input.GetKeyDown("k"))
         {
             _ai.status.hp = 0;
         }

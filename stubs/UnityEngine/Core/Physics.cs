@@ -176,6 +176,11 @@ namespace UnityEngine
             path.status = NavMeshPathStatus.PathComplete;
             return true;
         }
+        public static bool Raycast(Vector3 sourcePosition, Vector3 targetPosition, out NavMeshHit hit, int areaMask)
+        {
+            hit = new NavMeshHit { position = targetPosition, normal = Vector3.zero, distance = Vector3.Distance(sourcePosition, targetPosition), hit = false };
+            return false;
+        }
         public static bool FindClosestEdge(Vector3 sourcePosition, out NavMeshHit hit, int areaMask)
         {
             hit = new NavMeshHit { position = sourcePosition, normal = Vector3.zero, distance = float.PositiveInfinity, hit = false };

@@ -14,6 +14,9 @@ namespace UnityEngine
                 try { Console.Out.WriteLine(line); } catch (System.IO.IOException) { }
         }
 
+        // The player runs as a development build.
+        public static bool isDebugBuild { get { return true; } }
+
         public static void Log(object message) { Write(string.Empty, message); }
         public static void LogWarning(object message) { Write("Warning: ", message); }
         public static void LogError(object message) { Write("Error: ", message); }
