@@ -225,10 +225,10 @@ public class GZip
     public static void DeGzip(string GzipFile, string FilePath)
     {
         FileStream inFile = File.OpenRead(GzipFile);
-        // Strips the file name to get the folder, so "a/b/c.txt" becomes "a/b/". Missing folders
+        // Strips the file name to get the folder, so "a/b/c.txt" becomes "a/b". Missing folders
         // are created before the output file is opened.
-        string path = FilePath.Replace(Path.GetFileName(FilePath), string.Empty);
-        if (!Directory.Exists(path))
+        string path = Path.GetDirectoryName(FilePath);
+        if (!string.IsNullOrEmpty(path) && !Directory.Exists(path))
         {
             Directory.CreateDirectory(path);
         }
