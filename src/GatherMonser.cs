@@ -108,8 +108,8 @@ public class GatherMonser : MonoBehaviour
                 return;
             }
 
-            // The target's redControllTime shortens the gather. This changes the field itself.
-            GatherMonsterTime -= targetAI.data.redControllTime;
+            // The target's redControllTime shortens the gather for this target only.
+            float gatherTime = GatherMonsterTime - targetAI.data.redControllTime;
             GameObject go = new GameObject("GatherMonster");
             go.AddComponent<GatherAndMove>();
             GatherAndMove gam = go.GetComponent<GatherAndMove>();
@@ -117,7 +117,7 @@ public class GatherMonser : MonoBehaviour
             gam.GatherMonserSpeed = GatherMonserSpeed;
             // Fields are set right after AddComponent, before Start runs on the next frame, so
             // Start reads the final values.
-            gam.GatherMonsterTime = GatherMonsterTime;
+            gam.GatherMonsterTime = gatherTime;
             gam.targetAI = targetAI;
             if (targetGo != null)
             {
