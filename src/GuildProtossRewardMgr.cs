@@ -78,7 +78,8 @@ public class GuildProtossRewardMgr : DataSingleton<GuildProtossRewardMgr>
 
             if (prType == ProtossRewardType.number)
             {
-                TempStr = TempStr.Split('&')[1];
+                string[] parts = TempStr.Split('&');
+                TempStr = parts.Length > 1 ? parts[1] : string.Empty;
             }
         }
         else
