@@ -380,12 +380,13 @@ public partial class HttpCallBack
             string skillPoint = dic["skillpots"]+"";
             string skillPointCD = dic["skillpotcd"] + "";
 
-            // Only the cooldown is written. The skill point count is read from the reply but not
-            // stored by this handler.
+            // The skill point count and its cooldown are written together in one batch.
             List<string> keys = new List<string>();
             keys.Add(UserKey.skillpotcd + "");
+            keys.Add(UserKey.skillpots + "");
             List<string> values = new List<string>();
             values.Add(skillPointCD);
+            values.Add(skillPoint);
             DataSingleton<UserMgr>.instance.SetValues(keys, values);
 
             
