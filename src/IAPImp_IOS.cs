@@ -351,6 +351,7 @@ public class IAPImp_iOS : IAPBase
 
         // Operators 1 and 2 send the receipt once. Others poll every three seconds, up to 20
         // times, which is about one minute.
+        yield return new WaitForSeconds(3.0f);
         while (requestCount < 20)
         {
             if (MonoSingleton<AssetBundleLoadMgr>.instance.serverSetting.Operator == "1" || MonoSingleton<AssetBundleLoadMgr>.instance.serverSetting.Operator == "2")
@@ -460,7 +461,9 @@ public class IAPImp_iOS : IAPBase
                 if (status == "0")
                 {
                     Debuger.Log("----------------------------------DelayCheckResult  status = 0  --------------------------------");
+                    int sentCount = requestCount;
                     DelayCheckResult(orderId);
+                    requestCount = sentCount;
                 }
                 if (status == "-1")     //失败的时候
                 {
