@@ -2947,17 +2947,16 @@ public class InitPlayer : MonoSingleton<InitPlayer>
                     if (RecordMonsters[i])
                     {
                         RecordMonsters[i].CoinsDieNumber = 1;
-                        // The id is taken from the flat per-copy list by dictionary position,
-                        // while CoinsValue uses the grouped key and count. Both follow the same
-                        // insertion order.
-                        RecordMonsters[i].EquiptId = curentEquipIDs[index].ToString();
+                        // The id and CoinsValue both come from the grouped key, and CoinsValue
+                        // also shows the grouped count.
+                        RecordMonsters[i].EquiptId = keyValuePair.Key;
                         // The first two digits of the id choose which table supplies the display
                         // name. Any other prefix leaves CoinsValue unchanged.
-                        if (curentEquipIDs[index].ToString().Substring(0, 2) == "11")
+                        if (keyValuePair.Key.Substring(0, 2) == "11")
                         {
                             RecordMonsters[i].CoinsValue = equipMgr._GetValueByPropertyName(keyValuePair.Key.ToString(), EquipKey.name.ToString()) + "x" + keyValuePair.Value;
                         }
-                        else if (curentEquipIDs[index].ToString().Substring(0, 2) == "12")
+                        else if (keyValuePair.Key.Substring(0, 2) == "12")
                         {
                             RecordMonsters[i].CoinsValue = itemMgr._GetValueByPropertyName(keyValuePair.Key.ToString(), ItemKey.name.ToString()) + "x" + keyValuePair.Value;
                         }
@@ -2977,14 +2976,14 @@ public class InitPlayer : MonoSingleton<InitPlayer>
                     index++;
                 }
                 // If there are at least as many items as monsters, no gold is assigned at all.
-                if (aiNumber - EquipNumber <= 0)
+                if (aiNumber - index <= 0)
                 {
                     return;
                 }
                 // Gold is shared only among monsters left without an item. With dropGold 900, 10
                 // recorded monsters and 1 item, JinBi is 900 / 9 = 100 and RmdJb is 100 / 3 = 33.
-                int JinBi = dropGold / (aiNumber - EquipNumber);
-                int RmdJb = JinBi / 3;
+                int JinBi = dropGold / (aiNumber - index);
+                int RmdJb = Mathf.Max(1, JinBi / 3);
                 int rd = dropGold;
                 for (int i = 0; i < RecordMonsters.Count; i++)
                 {
