@@ -4180,7 +4180,10 @@ public class LevelManager : MonoSingleton<LevelManager>
         foreach (AI ai in TempAIs)
         {
 
-            AIs.Add(ai);
+            if (ai.GetRootGameObject().name == name)
+            {
+                AIs.Add(ai);
+            }
         }
 
 
@@ -4582,8 +4585,8 @@ public class LevelManager : MonoSingleton<LevelManager>
 
         {
 
-            // Only the last entry decides the flag, since each pass overwrites it; a count of zero
-            // in that entry means the role-kill rule is met and the game fails.
+            // The first entry with a count of zero ends the scan; it means the role-kill rule is
+            // met and the game fails.
             for (int i = 0; i < killPlayerModels.Length; i++)
 
             {
@@ -4593,6 +4596,7 @@ public class LevelManager : MonoSingleton<LevelManager>
                 {
 
                     ShowRolePlayerFail = false;
+                    break;
 
                 }
 
