@@ -132,20 +132,22 @@ public class LobbyAudioManager : MonoBehaviour
 
     IEnumerator waitPlay(float wTime)
     {
+        AudioSource src = AuSource;
         yield return new WaitForSeconds(wTime);
         // The source may be destroyed during the wait, so it is checked again before use.
-        if (AuSource != null)
+        if (src != null)
         {
-            AuSource.Play();
+            src.Play();
         }
     }
 
     IEnumerator waitPause(float wTime)
     {
+        AudioSource src = AuSource;
         yield return new WaitForSeconds(wTime);
-        if (AuSource != null)
+        if (src != null)
         {
-            AuSource.Pause();
+            src.Pause();
         }
     }
 
