@@ -119,7 +119,7 @@ public class LoopSelect : MonoBehaviour {
             for (int i = 0; i < infos.Length; i++) {
                 // With fewer than minShowNum entries, only the items around the middle stay
                 // visible and dragging is turned off.
-                if (i >= infos.Length / 2 - minShowNum / 2 && i < infos.Length / 2 + totalShowNum + minShowNum / 2) {
+                if (i >= infos.Length / 2 - minShowNum / 2 && i < infos.Length / 2 + minShowNum - minShowNum / 2) {
                     infos[i].gameObject.SetActive(true);
                 }
                 else {
