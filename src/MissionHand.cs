@@ -14,9 +14,9 @@ public class MissionHand : UnityEngine.MonoBehaviour
     }
     public void OnLateUpdate()
     {
-        // Only activeSelf is checked, so a target hidden by an inactive parent still shows the
+        // activeInHierarchy is checked, so a target hidden by an inactive parent also hides the
         // hand.
-        if (this.target == null || !this.target.activeSelf)
+        if (this.target == null || !this.target.activeInHierarchy)
         {
             this.sprite.enabled = false;
             return;
