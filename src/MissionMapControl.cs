@@ -165,11 +165,11 @@ public class MissionMapControl : MonoBehaviour
 
     private int test = 0;
     /// <summary>
-    /// Every phase, including Ended, is gated by IsInArea at the current pointer position.
+    /// Every phase except Ended is gated by IsInArea at the current pointer position.
     /// </summary>
     void OnDrag(DragGesture gesture)
     {
-        if (!IsInArea())
+        if (gesture.Phase != ContinuousGesturePhase.Ended && !IsInArea())
         {
             return;
         }
