@@ -133,8 +133,8 @@ public class MonsterCreator
 
         MonoBehaviour[] componts = tempModel.GetComponentsInChildren<MonoBehaviour>();
 
-        // Keeps effect, animation and sound behaviours so the model still plays visuals; every
-        // other script is destroyed.
+        // Keeps effect, animation, sound and NguiParticle behaviours so the model still plays
+        // visuals; every other script is destroyed.
         foreach (MonoBehaviour item in componts)
         {
             if (item is EffectController)
@@ -147,7 +147,7 @@ public class MonsterCreator
                 continue;
             }
 
-            if (item is AnimationController || item is SoundController)
+            if (item is AnimationController || item is SoundController || item is NguiParticle)
             {
                 continue;
             }
