@@ -61,10 +61,7 @@ public class MovieCameraControl : EventBase
                     // or "0" data blocks it.
                     if (!string.IsNullOrEmpty(_cameraData) && _cameraData != "0")
                     {
-                        if (_cameraData.Contains(MovieCameraName))//表示是自身的镜头动画
-                        {
-                            return true;
-                        }
+                        return _cameraData.Contains(MovieCameraName);//表示是自身的镜头动画
                     }
                     else
                     {
@@ -115,6 +112,7 @@ public class MovieCameraControl : EventBase
                         MonoSingleton<TimeManager>.instance.SetTimeScale(this, cameraData.currentTimeScale);
                         yield return null;
                     }
+                    MonoSingleton<TimeManager>.instance.SetTimeScale(this, cameraData.currentTimeScale);
                 }
                 MonoSingleton<CameraManager>.instance.EnableMovieCamera(false);
                 MonoSingleton<LevelManager>.instance.isPlayMovie = false;
