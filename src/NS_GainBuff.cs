@@ -76,7 +76,7 @@ public class Ns_GainBuff : MonoBehaviour
             // member names or Enum.Parse throws.
             if(!LevelManager.instance.IsResistAction(targetAI, (ActionBuffType)((int)System.Enum.Parse(typeof(ActionBuffType), gainBuffDataGroup.gainBuffType.ToString()))))
             {
-                // If the target does not resist, a value below 1 is dropped and a value of 1 or
+                // If the target resists, a value below 1 is dropped and a value of 1 or
                 // more still applies.
                 if (gainBuffDataGroup.value < 1)
                 {
