@@ -27,6 +27,8 @@ public class NewProjectile : MonoBehaviour {
 
 	private float tempTime;
 
+	private float arcTime;
+
 
 	public void Init( HitData hitData , GameObject hitter , GameObject target , NProjectileData nProjectileData , Vector3 maxPoint ){
 		// Cloned so that changing audioClip on hit does not change the caller's HitData.
@@ -38,8 +40,7 @@ public class NewProjectile : MonoBehaviour {
 
 		initialPosition = transform.position;
 
-		// The first hit fires once remainTime goes to zero or below; the arc branch of
-		// GetYPosition later adds time back.
+		// The first hit fires once remainTime goes to zero or below.
 		remainTime = 0.1f;
 
 		AddDamageAndBuffObject();
@@ -270,6 +271,7 @@ public class NewProjectile : MonoBehaviour {
 	private float GetYPosition() {
 		if( null == _target ){
 			Destroy( gameObject );
+			return transform.position.y;
 		}
 
 		Vector3 groundedInitialPos = initialPosition;
@@ -290,8 +292,8 @@ public class NewProjectile : MonoBehaviour {
 			float TargetYPos = _target.transform.position.y + targetHeight_ * 0.5f;
 			// Chosen so the arc y = v*t - g*t*t reaches the target height at t = period.
 			gravity = (_nProjectileData.yVelocity * period - (TargetYPos - InitYPos)) / (period * period);
-			remainTime += Time.deltaTime;
-			resultHeight = initialPosition.y + (_nProjectileData.yVelocity * remainTime - gravity * remainTime * remainTime);
+			arcTime += Time.deltaTime;
+			resultHeight = initialPosition.y + (_nProjectileData.yVelocity * arcTime - gravity * arcTime * arcTime);
 		}
 
 		return resultHeight;
