@@ -38,9 +38,9 @@ public class NewProjectileManager : MonoBehaviour {
 
 		if( null == _nProjectileData.projectileAngle ){
 
-			// dir points from the target toward the hitter, so MaxDistance along it is measured
-			// from the hitter on the side away from the target.
-			Vector3 dir = hitter.transform.position - target.transform.position;
+			// dir points from the hitter toward the target, so MaxDistance along it is measured
+			// from the hitter on the target's side.
+			Vector3 dir = target.transform.position - hitter.transform.position;
 
 			if( _nProjectileData.nProjectileType == NewProjectileType.SendIn ){
 				// SendIn projectiles spawn at MaxDistance and fly back toward the hitter.
