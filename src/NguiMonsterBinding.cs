@@ -65,7 +65,7 @@ public class NguiMonsterBinding : NguiBinding
 
                 // DragModels is added only at creation. Pooled models keep the one they already
                 // have.
-                if (model.GetComponent<DragModels>() == null)
+                if (model != null && model.GetComponent<DragModels>() == null)
                 {
                     model.AddComponent<DragModels>();
                 }
