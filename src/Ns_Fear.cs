@@ -108,7 +108,7 @@ public class Ns_Fear : MonoBehaviour {
             }
             go.name = "FearEffect" + ControllerFearAI.csn.ToString();
 			// 链接技能-恐惧持续时间 = 恐惧持续时间 - 红字控制时间
-			this.FearTime -= targetAI.data.redControllTime;
+			float fearTime = this.FearTime - targetAI.data.redControllTime;
 			// 恐惧的位置
             FearPosition fearPosition = new FearPosition();
             // A new unseeded Random per target may repeat its value when created in quick
@@ -126,7 +126,7 @@ public class Ns_Fear : MonoBehaviour {
             b.targetPositions[0] = fearPosition.FirstPos;
             b.targetPositions[1] = fearPosition.SecondPos;
             b.targetPositions[2] = fearPosition.ThirdPos;
-            b.needTime = FearTime;
+            b.needTime = fearTime;
         }
     }
 }
