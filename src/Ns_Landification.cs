@@ -96,10 +96,10 @@ public class Ns_Landification : MonoBehaviour {
             gob.transform.position = targetAI.transform.position;
             gob.transform.rotation = targetAI.transform.rotation;
 			// 链接技能-石化时间 = 石化时间 - 红字控制时间
-			this.HoldOnTime -= targetAI.data.redControllTime;
+			float holdTime = this.HoldOnTime - targetAI.data.redControllTime;
             EffectLandification e = gob.AddComponent<EffectLandification>();
             e.targetAI = targetAI;
-            e.needTime = HoldOnTime;
+            e.needTime = holdTime;
             e.effectBaseY = LandificationEffectBaseY;
             // Petrification from this skill can always be purified.
             e.IsCanBePurify = true;
