@@ -128,16 +128,15 @@ public class Ns_Paralysis : MonoBehaviour {
             effect.transform.rotation = targetAI.GetRootGameObject().transform.rotation;
             effect.name = "ParalysisEffect" + CurrentAI.csn;
 
-            // This writes the reduction back into the field itself. With several targets, or with
-            // repeated casts, the reductions add up. For example, 3s with 0.5s of reduction per
-            // target gives 2.5s for the first target and 2.0s for the second.
-            ParalysisTime = ParalysisTime - targetAI.data.redControllTime;
-            EffectWaitTime = EffectWaitTime - targetAI.data.redControllTime;
+            // Each target's reduction is applied to local copies, so the fields keep their set
+            // values. For example, 3s with 0.5s of reduction per target gives 2.5s for every target.
+            float paralysisTime = ParalysisTime - targetAI.data.redControllTime;
+            float effectWaitTime = EffectWaitTime - targetAI.data.redControllTime;
             EffectParalysis affectController = effect.AddComponent<EffectParalysis>();
-            affectController.needTime = ParalysisTime;
+            affectController.needTime = paralysisTime;
             affectController.fromAI = CurrentAI.GetComponentInChildren<AI>();
             affectController.targetAI = targetAI;
-            affectController.EffectWaitTime = EffectWaitTime;
+            affectController.EffectWaitTime = effectWaitTime;
             affectController.effectBaseY = effectBaseY; 
         }
     }
