@@ -120,15 +120,14 @@ public class Ns_Ridicule : MonoBehaviour {
                 affect = new GameObject();
             }
 
-            // The duration field shrinks by each target's redControllTime, so later targets in the
-            // same loop get shorter taunts.
-            RidiculeTime = RidiculeTime - targetAI.data.redControllTime;
+            // Each target's taunt is shortened by that target's own redControllTime.
+            float ridiculeTime = RidiculeTime - targetAI.data.redControllTime;
             affect.name = "RidiculeEffect" + SelfAI.csn;
 
             EffectRidicule affectController = affect.AddComponent<EffectRidicule>();
             affectController.targetAI = targetAI;
             affectController.fromAI = SelfAI;
-            affectController.needTime = RidiculeTime;
+            affectController.needTime = ridiculeTime;
             affectController.effectBaseY = effectBaseY;
             // The multiplier is passed through unchanged to EffectRidicule, which interprets it.
             affectController.IsRidiculeMultiple = IsRidiculeMultiple;
