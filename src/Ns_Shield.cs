@@ -110,9 +110,9 @@ public class Ns_Shield:MonoBehaviour
             string[] buffStrs = isShieldData.AttrValue.Split('|');
             if (buffStrs.Length == 2)
             {
-                // float.Parse uses the current culture, so the number format must match it or the
+                // float.Parse uses the invariant culture, so the number format must match it or the
                 // parse throws.
-                float percent = float.Parse(buffStrs[1]);
+                float percent = float.Parse(buffStrs[1], System.Globalization.CultureInfo.InvariantCulture);
                 value = CurrentAI.data.GetAttrValue(buffStrs[0]);
                 addBlock = (int)(value * percent);
             }
