@@ -98,15 +98,14 @@ public class Ns_Silence : MonoBehaviour
                 effect = new GameObject();
             }
 
-            // The field is reduced cumulatively, the same as the other control effects, so each
-            // later target in one cast is silenced for less time.
-            SilenceTime = SilenceTime - targetAI.data.redControllTime;
+            // Each target's control reduction applies only to its own silence time.
+            float silenceTime = SilenceTime - targetAI.data.redControllTime;
             effect.name = "SilenceEffect" + CurrrentAI.csn;
 
             EffectSilence affectController = effect.AddComponent<EffectSilence>();
             affectController.targetAI = targetAI;
             affectController.fromAI = CurrrentAI;
-            affectController.needTime = SilenceTime;
+            affectController.needTime = silenceTime;
             affectController.effectBaseY = effectBaseY;
         }
     }
