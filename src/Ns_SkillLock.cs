@@ -21,6 +21,7 @@ public class Ns_SkillLock : MonoBehaviour {
 	protected AnimationController curAnimCtrl;
 	protected NavMeshAgent curAgent;
 	protected int curAvoidancePriority;
+	private GameObject lockAffect;
 	//调用特效启动
 	public void BeginEffect(){
 		beginTime = Time.time;
@@ -41,18 +42,18 @@ public class Ns_SkillLock : MonoBehaviour {
         {
             //减益命中免疫  add by 14-08-11
             if (!(LevelManager.instance.IsResistAction(targetAI, ActionBuffType.skillLock)))
-                return;
+                { enabled = false; Destroy(this); return; }
 
             if (targetAI.HasImmunityBuffType(ImmunityBuffType.skillLock))
-                return;
+                { enabled = false; Destroy(this); return; }
             if (LevelManager.instance.IsAwakingAI == targetAI &&
                 LevelManager.instance.IsPlayAwakeEffect())
             {
-                return;
+                enabled = false; Destroy(this); return;
             }
 			
 			 if (targetAI.NoBuffForever)
-	            return;
+	            { enabled = false; Destroy(this); return; }
 			
             GameObject target = null;
             if (targetAI._targetObject != null) {
@@ -71,6 +72,7 @@ public class Ns_SkillLock : MonoBehaviour {
  
 			affect.transform.position = targetAI.transform.position;
 			affect.transform.rotation = targetAI.transform.rotation;
+			lockAffect = affect;
 			
             // The tether length is shortened by the target's control reduction. For example, 4s
             // with 1s of reduction gives 3s.
@@ -121,9 +123,13 @@ public class Ns_SkillLock : MonoBehaviour {
 		currentAi.IsNullTarget = !state;
 		currentAi.isLock = state;
 		
-		// On release, the instantiated visuals are destroyed. This script itself is never
-		// destroyed, so Lock(false) keeps running every frame after the tether ends.
+		// On release, the instantiated visuals are destroyed. Update destroys this script
+		// when the tether ends.
 		if(!state){
+			if(lockAffect != null){
+				Destroy(lockAffect);
+			}
+			
 			if(lockEffect != null){
 				Destroy(lockEffect);
 			}
@@ -137,6 +143,7 @@ public class Ns_SkillLock : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(IsNeedDestroy()){
+			Destroy(this);
 			Lock(false);
 		}else{
 			Lock(true);
