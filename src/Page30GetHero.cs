@@ -12,6 +12,8 @@ public class RewardGetHeroContext : Context
     readonly Property<bool> _privateCanGetRewardProperty = new Property<bool>();
     readonly Property<string> _privateGetTimeInforProperty = new Property<string>();
 
+    public Page30GetHero page30GetHero;
+
     public EZData.Collection<Reward30Infor> RewardList { get { return _privateRewardList; } }
 
     public EZData.Collection<BaseSkillContext> SkillInforList { get { return _privateSkillInforList; } }
@@ -31,7 +33,7 @@ public class RewardGetHeroContext : Context
             Dictionary<string, object> body = new Dictionary<string, object>();
             // Dates holds the days already taken, so the request asks for the next day. Dates "3"
             // requests day "4".
-            string dates = (int.Parse(MonoSingleton<MainPageMgr>.instance.Context.page30GetHero.Dates) + 1).ToString();
+            string dates = (int.Parse(page30GetHero.Dates) + 1).ToString();
             body.Add("day", dates);
             body.Add("isGet", "1");
             MonoSingleton<HttpRequestControl>.instance.SendRequest("8011", body, true);
@@ -147,6 +149,7 @@ public class Page30GetHero : TweenPage
             rewardGetHeroContext = new RewardGetHeroContext();
             view.SetContext(rewardGetHeroContext);
         }
+        rewardGetHeroContext.page30GetHero = this;
         Messenger.AddListener("Rebrush30GetHero", Rebrush30GetHero);
     }
 
@@ -167,7 +170,14 @@ public class Page30GetHero : TweenPage
         if (int.Parse(Dates) == 30)
         {
             MonoSingleton<CommonPageMgr>.instance.BringTextTip("开服奖励结束，谢谢参与！");
-            MonoSingleton<MainPageMgr>.instance.BringPage30GetHero(false, string.Empty);
+            if (MonoSingleton<MainPageMgr>.IsExist())
+            {
+                MonoSingleton<MainPageMgr>.instance.BringPage30GetHero(false, string.Empty);
+            }
+            else
+            {
+                MonoSingleton<CommonPageMgr>.instance.BringPage30GetHero(false, null);
+            }
             return;
         }
         Init();
