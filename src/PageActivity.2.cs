@@ -51,8 +51,15 @@ public class PageActivity : TweenPage
         Debuger.Log("firstOpenIndex=" + firstOpenIndex);
 
         // If no activity was requested and none is in its open time, firstOpenIndex stays -1 and
-        // this indexing fails.
-        tabButtons[firstOpenIndex].tabButton.OnClick();
+        // the first tab, if any, is opened instead.
+        if (firstOpenIndex < 0 && tabButtons.Count > 0)
+        {
+            firstOpenIndex = 0;
+        }
+        if (firstOpenIndex >= 0)
+        {
+            tabButtons[firstOpenIndex].tabButton.OnClick();
+        }
     }
 
     protected override void OnPreBringOut()
