@@ -261,8 +261,8 @@ public class PageAlert : TweenPage
         EventOnClickOK = null;
         EventOnClickCancel = null;
         Context.Title = DataSingleton<LocalizationMgr>.instance.GetValue(title);
-        // The message is cut to 60 characters before it is localized, so a longer key is looked up
-        // in its cut form.
+        // The message is localized first and the localized text is then cut to 60 characters.
+        msg = DataSingleton<LocalizationMgr>.instance.GetValue(msg) ?? string.Empty;
         if(msg.Length>60)
         {
             msg = msg.Substring(0, 60);
@@ -270,7 +270,7 @@ public class PageAlert : TweenPage
         // Cost display is reset here; the two-argument Init turns it back on and must run after
         // this one.
         Context.HaveCost = false;
-        Context.Msg = DataSingleton<LocalizationMgr>.instance.GetValue(msg);
+        Context.Msg = msg;
         Context.Msg1 = msg1;
         Context.HasCancel = hasCancelBtn;
         Context.BtnOK = DataSingleton<LocalizationMgr>.instance.GetValue(txt_ok);
