@@ -98,8 +98,10 @@ public class PageAuction : TweenPage
 
     void InitData()
     {
-        // InitData appends tabs each time the page opens: ids 1 and 2 for the auction tabs and ids
+        // InitData rebuilds the tabs each time the page opens: ids 1 and 2 for the auction tabs and ids
         // 1 to 3 for the record tabs.
+        Context.AuctionTabData.Clear();
+        Context.recordInfo.RecordTabData.Clear();
         for (int i = 1; i < 3; i++)
 		{
 			var tabData = new AuctionTabItemData();
@@ -674,7 +676,7 @@ public class PageAuction : TweenPage
 					int auctionStatus = int.Parse(dic[AuctionItemKey.status.ToString()].ToString());
                     if (CurTab != auctionStatus)
                     {
-                        GoodIsSale(1);
+                        GoodIsSale(1, aic);
                         string tempTip = DataSingleton<LocalizationMgr>.instance.GetValue("这个宝物离开本拍卖行啦！下次请赶早哦！");
                         MonoSingleton<CommonPageMgr>.instance.BringTextTip(tempTip);
                         return;
@@ -736,18 +738,20 @@ public class PageAuction : TweenPage
 
 
     /// <summary>
-    /// GoodIsSale removes the grid row whose Index equals curItemId. When isOther is 2, it also
+    /// GoodIsSale removes the grid row whose Index equals the passed item's Index, or curItemId
+    /// when no item is passed. When isOther is 2, it also
     /// tells the user that their item was bought.
     /// </summary>
     public void GoodIsSale(int isOther = 1, AuctionItemContext aic = null)
     {
+        int targetIndex = aic != null ? aic.Index : curItemId;
         List<Transform> childList = grid.GetChildList();
         for (int i = 0; i < childList.Count; i++)
         {
             NguiItemDataContext c = childList[i].GetComponent<NguiItemDataContext>();
             if (c != null)
             {
-                if (c.Index == curItemId)
+                if (c.Index == targetIndex)
                 {
                     if (isOther == 2)
                     {
