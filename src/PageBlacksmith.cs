@@ -1385,7 +1385,6 @@ public class PageBlacksmith : TweenPage
 	/// </summary>
 	private IEnumerator ShowEquips(object[] pars)
 	{
-		this.Context.IsShowHave = false;
 		List<string> eidList = pars[0] as List<string>;
 		string selectEid = pars[1] as string;
 		List<string> materialEids = pars[2] as List<string>;
@@ -1413,7 +1412,6 @@ public class PageBlacksmith : TweenPage
 			if (!(eid == selectEid))
 			{
 				// Equipment worn by a hero (rid not "0") is listed only when IsShowHave is on.
-				// IsShowHave is forced off at the start of this coroutine.
 				if (!(heroId != "0") || this.Context.IsShowHave)
 				{
 					BlacksmithItem smithItem;
