@@ -1032,10 +1032,9 @@ public class PageBottom : TweenPage
                 if (!string.IsNullOrEmpty(posPvp) && posPvp != "0" && !hbc.ShowCheck)
                 {
                     hbc.ShowPvpCheck = true;
-                    // Parses the team slot of the chosen key, not the pvp slot. An empty slot here
-                    // makes int.Parse throw. Slots 1 through 3 get one icon and slot 4 and above
+                    // Parses the pvp slot. Slots 1 through 3 get one icon and slot 4 and above
                     // another.
-                    if (int.Parse(posPs) < 4)
+                    if (int.Parse(posPvp) < 4)
                         hbc.CheckIcon = "icon_into02";
                     else
                         hbc.CheckIcon = "icon_into07";
@@ -1069,7 +1068,7 @@ public class PageBottom : TweenPage
                 if (!string.IsNullOrEmpty(posPvp) && posPvp != "0" && !hbc.ShowCheck)
                 {
                     hbc.ShowPvpCheck = true;
-                    if (int.Parse(posPs) < 4)
+                    if (int.Parse(posPvp) < 4)
                         hbc.CheckIcon = "icon_into02";
                     else
                         hbc.CheckIcon = "icon_into07";
