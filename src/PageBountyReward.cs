@@ -115,6 +115,10 @@ public class PageBountyReward : TweenPage
     {
         if (context.LevelUpHeros.Count == 0 || disTime >= lastTime)
         {
+            if (disTime < lastTime)
+            {
+                disTime += Time.deltaTime;
+            }
             return;
         }
         for (int i = 0; i < context.LevelUpHeros.Count; i++)
