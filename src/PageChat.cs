@@ -1348,7 +1348,6 @@ public class PageChat : TweenPage
                 if (str.Contains("_"))
                 {
                     str = DataSingleton<LocalizationMgr>.instance.GetValue(str);
-                    continue;
                 }
                 newCI.SayText = str;
                 newCI.WightHeight = newCI.State + string.Empty;
@@ -1412,7 +1411,6 @@ public class PageChat : TweenPage
                 if (text.Contains("_"))
                 {
                     text = DataSingleton<LocalizationMgr>.instance.GetValue(text);
-                    continue;
                 }
                 string textType = string.Empty;
                 //判断信息类型,增加第一行显示状态
