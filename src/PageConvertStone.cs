@@ -370,7 +370,8 @@ public class PageConvertStone : TweenPage
         }
         tempList.Sort(Compare);
         Tools.CopyContextList<ConvertStoneItem>(tempList, context.Items);
-        OnClickSelect(context.Items.GetItem(0));
+        if (tempList.Count > 0)
+            OnClickSelect(context.Items.GetItem(0));
         scroll.ResetPosition();
     }
     /// <summary>
