@@ -80,7 +80,7 @@ public class SummonerIconList : Context
         if (IsClick)
         {
             MonoSingleton<MainPageMgr>.instance.Context.correctSummonerIconContext.CurrentIcon = SummonIcon;
-            MonoSingleton<MainPageMgr>.instance.Context.pageCorrectSummonerIcon.SetSummonerIcon();
+            MonoSingleton<MainPageMgr>.instance.Context.correctSummonerIconContext.SetSummonerIcon();
         }
     }
 }
