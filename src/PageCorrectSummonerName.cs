@@ -107,9 +107,10 @@ public class PageCorrectSummonerName : TweenPage
     protected override void OnBringIn()
     {
         base.OnBringIn();
-        // int.Parse throws if modifyNameCount is empty or missing; a count of at least one means
+        // An empty or missing modifyNameCount counts as zero; a count of at least one means
         // earlier renames, so the price is shown, while zero shows "free".
-        if (int.Parse(userMgr.GetValue(UserKey.modifyNameCount.ToString())) >= 1)
+        string nameCount = userMgr.GetValue(UserKey.modifyNameCount.ToString());
+        if (!String.IsNullOrEmpty(nameCount) && int.Parse(nameCount) >= 1)
         {
             correctSummonerNameContext.CostDiamous = Constant.modify_user_name_cost;
         }
