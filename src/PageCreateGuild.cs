@@ -111,9 +111,10 @@ public class PageCreateGuild : TweenPage
     {
         base.OnPreBringIn();
 
+        bool isCreateGuildPlane = MainPageMgr.instance.Context.guildBasicInforContext.IsCreateGuildPlane;
         guildBasicInforContext.IsCreateGuildPlane = false;
         //创建模块
-        if (MainPageMgr.instance.Context.guildBasicInforContext.IsCreateGuildPlane)
+        if (isCreateGuildPlane)
         {
             tabButtons[1].tabButton.OnClick();
             guildBasicInforContext.GuildName = LocalizationMgr.instance.GetValue("请输入战队名称");
