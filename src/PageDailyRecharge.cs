@@ -221,10 +221,10 @@ public class PageDailyRecharge : ChildTweenPage
                 int day = DataSingleton<ActivityRewardMgr>.instance.MRCZActivityCurDay;
                 string[] _rewards = rewards.Split('|');
                 // When the day runs past the sets, it wraps around. With 3 sets, day 5 gives set
-                // 2, and day 6 (remainder 0) gives set 1.
+                // 2, and day 6 (remainder 0) gives set 3.
                 if (_rewards.Length < day)
                 {
-                    day = day % _rewards.Length == 0 ? 1 : day % _rewards.Length;
+                    day = day % _rewards.Length == 0 ? _rewards.Length : day % _rewards.Length;
                 }
                 // This assumes day is at least 1; day 0 or a negative day would index out of
                 // range.
@@ -285,7 +285,7 @@ public class PageDailyRecharge : ChildTweenPage
         Debuger.Log("id:" + DataSingleton<DailyRechargeMgr>.instance.CurActivityId + "\t" + isCanget);
         // The red point is set after every row is checked, so one claimable tier is enough to
         // light it.
-        DataSingleton<UserPayActivityMgr>.instance.SetRedPoint("type_activity_reward", isCanget, DataSingleton<DailyRechargeMgr>.instance.CurActivityId);
+        DataSingleton<UserPayActivityMgr>.instance.SetRedPoint("type_activity_mrcz", isCanget, DataSingleton<DailyRechargeMgr>.instance.CurActivityId);
         StartCoroutine(Tools.DelayCopyContextList(rewardlist, dailyRechargeContext.RewardList, 0));
         if (usv)
         {
