@@ -167,7 +167,7 @@ public class PageDailyTask : TweenPage
 
     /// <summary>
     /// Runs after the bounty view reply. isTask is only set to 3 here, not in OnClickBounty, so the
-    /// tab switches only once the data exists. The title tween is played forward here too.
+    /// tab switches only once the data exists. The title tween is played backward here too.
     /// </summary>
     private void ApplyBountyData()
     {
@@ -175,7 +175,7 @@ public class PageDailyTask : TweenPage
         taskTween.Play(false);
         bountyTween.Play(true);
         achieveTween.Play(false);
-        TitleTween.Play(true);
+        TitleTween.Play(false);
         ShowBountyTopTaskData();
         ShowBountyTaskData();
         //接受悬赏任务刷新
