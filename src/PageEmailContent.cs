@@ -111,7 +111,7 @@ public class SimEmailContext : Context{
 	/// with no attachments the button just closes it. Type "1" marks a single-mail claim.
 	/// </summary>
 	public void OnClickToRecevice(){
-		List<object> lists = Json.Deserialize (dics ["annex"].ToString ()) as List<object>;
+		List<object> lists = dics.ContainsKey ("annex") ? Json.Deserialize (dics ["annex"].ToString ()) as List<object> : new List<object> ();
 		if (lists.Count > 0) {
 			Dictionary<string,object> dicss = new Dictionary<string, object> ();
 			List<string> ids = new List<string> ();
