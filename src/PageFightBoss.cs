@@ -199,7 +199,7 @@ public class PageFightBoss : TweenPage {
 		{
 			TempBsi.MaterialColor=Color.white;
 		}
-		TempBsi.IsOpen = true;
+		TempBsi.IsOpen = GuildLv >= GuildLevel;
 
 	}
 		/// <summary>
@@ -256,7 +256,7 @@ public class PageFightBoss : TweenPage {
 	
 	}
 	/// <summary>
-	/// True when the player's job is 2 or 3, the boss status is "0", the team level meets guildlv,
+	/// True when the player's job is 1 or 2, the boss status is "0", the team level meets guildlv,
 	/// and material covers resetCost.
 	/// </summary>
 	public bool PresidentRefreshPoint(int IndexSceneID){
@@ -264,7 +264,7 @@ public class PageFightBoss : TweenPage {
 		int Post = int.Parse(DataSingleton<GuildMemberMgr>.instance.GetUInfor(GuildMemberKey.job));
 		string SceneStatus = DataSingleton<Guild_fbMgr>.instance.GetGuildSceneInfor(IndexSceneID.ToString(), GuildID , Guild_fbKey.status);
 		Debuger.Log ("PresidentRefreshPoint : " + IndexSceneID+" SceneStatus : "+SceneStatus);
-		if ((Post == 3 || Post == 2 ) && SceneStatus == "0") {
+		if ((Post == 1 || Post == 2 ) && SceneStatus == "0") {
 				int Guildlv = 0;
 				if (!string.IsNullOrEmpty (DataSingleton<TypeGuildfbMgr>.instance._GetValueByPropertyName (IndexSceneID.ToString (), TypeGuildfbKey.guildlv.ToString ()))) {
 						Guildlv = int.Parse (DataSingleton<TypeGuildfbMgr>.instance._GetValueByPropertyName (IndexSceneID.ToString (), TypeGuildfbKey.guildlv.ToString ()));
