@@ -680,8 +680,8 @@ public class PageGetPower : ChildTweenPage
 		DateTime curDataTime = timeStart.AddMilliseconds(MonoSingleton<ServerTimeMgr>.instance.ServerTime);
 		DateTime lastDataTime = timeStart.AddMilliseconds(DataSingleton<GetPowerMgr>.instance.lastGetTime);
 
-		TimeSpan curTime = curDataTime - timeStart;
-		TimeSpan lastTime = timeStart.AddMilliseconds(DataSingleton<GetPowerMgr>.instance.lastGetTime) - timeStart;
+		TimeSpan curTime = curDataTime - timeStart.Date;
+		TimeSpan lastTime = timeStart.AddMilliseconds(DataSingleton<GetPowerMgr>.instance.lastGetTime) - timeStart.Date;
 
 		// State 2 is the default, meaning no window is open. The checks below raise it to 1 only
 		// when a claim is available.
