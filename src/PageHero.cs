@@ -2365,10 +2365,8 @@ public class PageHero : TweenPage
         // The request carries the gained amount, which is current progress minus the value
         // captured at press start. It does not carry the absolute progress.
         text = (int.Parse(text) - this.OldHeroMagic).ToString();
-        // The early return compares against the baseline a second time, so the condition is the
-        // gain equal to OldHeroMagic, not the gain being zero. For example, a baseline of 100 and
-        // current progress of 200 give a gain of 100. 100 - 100 == 0, so nothing is sent.
-        if (int.Parse(text) - this.OldHeroMagic == 0)
+        // Nothing is sent when no progress was gained during this hold.
+        if (int.Parse(text) == 0)
         {
             return;
         }
