@@ -121,6 +121,10 @@ public class PageHugemoneyForecast : ChildTweenPage
             {
                 hugemoneyForecastContext.IsNoSend = true;
             }
+            else
+            {
+                hugemoneyForecastContext.IsNoSend = false;
+            }
 
         }
         else
