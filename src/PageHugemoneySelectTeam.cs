@@ -372,11 +372,7 @@ public class PageHugemoneySelectTeam : ChildTweenPage
         Messenger.AddListener("BrushHugemoneySelectTeamData", BrushSelectTeamData);
     }
 
-    /// <summary>
-    /// Unity calls only a method spelled OnDestroy, so under this name the listeners are never
-    /// removed by the engine.
-    /// </summary>
-    void Ondestroy()
+    void OnDestroy()
     {
         Messenger.RemoveListener("SendhugemoneyTeamInfor", SendhugemoneyTeamInfor);
         Messenger.RemoveListener("BrushSelectTeamData", BrushSelectTeamData);
