@@ -53,7 +53,7 @@ public class PageHugemoneySendHero : TweenPage
 
         Dictionary<string, object> dic = new Dictionary<string, object>();
         dic.Add("type", "3");
-        MonoSingleton<HttpRequestControl>.instance.SendRequest("7236", null);
+        MonoSingleton<HttpRequestControl>.instance.SendRequest("7236", dic);
     }
 
     /// <summary>
