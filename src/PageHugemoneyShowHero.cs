@@ -53,7 +53,7 @@ public class PageHugemoneyShowHero : TweenPage
         string crops = DataSingleton<Guild_req_battleMgr>.instance.GetUserData(Guild_req_battleKey.crops);
         // crops is expected to be a JSON array of hero objects with cid, exp, node, proexp and
         // starlv. If it is not an array, the cast gives null.
-        List<object> heroData = Json.Deserialize(crops) as List<object>;
+        List<object> heroData = Json.Deserialize(crops) as List<object> ?? new List<object>();
         for (int i = 0; i < heroData.Count; i++)
         {
             Dictionary<string, object> heroDic = heroData[i] as Dictionary<string, object>;
