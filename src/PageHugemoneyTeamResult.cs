@@ -872,6 +872,10 @@ public class PageHugemoneyTeamResult : TweenPage {
                 icon = heroDic["cid"].ToString();
             }
         }
+        if (string.IsNullOrEmpty(icon))
+        {
+            return "AAAACCCC";
+        }
         if (Types == "1")
         {
             icon = DataSingleton<HeroSkinMgr>.instance.GetHeroIconByHeroId(icon);
