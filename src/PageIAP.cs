@@ -249,8 +249,8 @@ public class PageIAP : TweenPage
 		Context.RMBLable = Context.RMB + DataSingleton<LocalizationMgr>.instance.GetValue("money_type");
 		Context.Discount = CurrentPData.Discount;
 		// RewardData is ';'-separated "cid&amount" pairs, and empty segments such as a trailing
-		// ';' are skipped. Entries left over from a longer earlier offer are never removed or
-		// hidden.
+		// ';' are skipped. Entries from an earlier offer are cleared first.
+		Context.RewardList.Clear();
 		for (int i = 0; i < rewardData.Split(';').Length; i++)
 		{
 			string text2 = rewardData.Split(';')[i];
@@ -259,8 +259,8 @@ public class PageIAP : TweenPage
 				continue;
 			}
 			BaseItemContext baseItemContext = null;
-			// Existing reward contexts are reused by index, and new ones are added only when the
-			// list is shorter.
+			// Reward contexts already in the list are reused by index, and new ones are added only
+			// when the list is shorter.
 			if (Context.RewardList.Count > i)
 			{
 				baseItemContext = Context.RewardList.GetItem(i);
