@@ -167,8 +167,7 @@ public class PageInvitedTeam : TweenPage
     public void OnclickAllIgnore()
     {
         Debug.Log("aLLignore");
-        InviteTeamItem invite = new InviteTeamItem();
-        pageInvitedTeamContext.InviteList.Add(invite);
+        pageInvitedTeamContext.InviteList.Clear();
     }
     /// <summary>
     /// Checks are made in order: power first, then bag capacity, and only then is request "2171"
