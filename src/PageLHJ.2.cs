@@ -74,6 +74,8 @@ public class PageLHJ : TweenPage
 
     bool isCharge = false;
 
+    bool isPulling = false;
+
     protected override void Awake()
     {
         base.Awake();
@@ -321,6 +323,7 @@ public class PageLHJ : TweenPage
     {
         base.OnPreBringOut();
         isGet = false;
+        isPulling = false;
     }
 
     public override void OnClickBack()
@@ -338,7 +341,7 @@ public class PageLHJ : TweenPage
     /// </summary>
     public void OnClickLaRequest()
     {
-        if (isScroll)
+        if (isScroll || isPulling)
         {
             return;
         }
@@ -355,6 +358,7 @@ public class PageLHJ : TweenPage
         // isGet 1 asks the server to spend a pull and return results; the animation starts only on
         // the reply.
         dic.Add("isGet", 1);
+        isPulling = true;
         MonoSingleton<HttpRequestControl>.instance.SendRequest("8932", dic);
     }
 
@@ -431,6 +435,7 @@ public class PageLHJ : TweenPage
         // A one-second pause lets the final symbols show before the reward popup.
         yield return new WaitForSeconds(1);
         isScroll = false;
+        isPulling = false;
 
        
         // User properties come from the pull reply stored in rewardData, applied only after the
