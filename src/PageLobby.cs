@@ -460,11 +460,9 @@ public class PageLobby : TweenPage
 					{
 						continue;
 					}
-					DataSingleton<UserPayActivityMgr>.instance.CheckTime(data);
-					// isClose true means an activity seen closed on this tick shows the ended tip
-					// and hides its pages. This repeats every second while it stays closed and has
-					// a button.
-					UpdateButton(data, true);
+					// isClose is true only when CheckTime saw the open state change on this tick, so a
+					// closing activity shows the ended tip and hides its pages once.
+					UpdateButton(data, DataSingleton<UserPayActivityMgr>.instance.CheckTime(data));
 					flag = true;
 				}
 			}
