@@ -229,7 +229,7 @@ public class SysLoginContext : Context
         {//忘记密码进入
             MonoSingleton<PageLogin>.instance.CorrectPassword(PassWord, Telephone, code);
         }
-        else if (mainState == "4")
+        else if (mainState == "4" || mainState == "5")
         {//登录界面绑定手机
             if (string.IsNullOrEmpty(Telephone))
             {//没有绑定电话
