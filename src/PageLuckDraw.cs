@@ -49,7 +49,7 @@ public class PageLuckDraw : ChildTweenPage
         switch (DataSingleton<RaffleItemMgr>.instance.CDataNumber)
         {
             case 0: if (int.Parse(bag3) == 0) { InitLuckDraw(); } else { string r0 = DataSingleton<RaffleItemMgr>.instance.FirstOrTenthGetReward(bag1, bag3, true); InitLuckDrawData(r0); } break;
-            case 9: if (int.Parse(bag3) == 0) { InitLuckDraw(); } else { string r1 = DataSingleton<RaffleItemMgr>.instance.FirstOrTenthGetReward(bag1, bag2, false); InitLuckDrawData(r1); } break;
+            case 9: if (int.Parse(bag2) == 0) { InitLuckDraw(); } else { string r1 = DataSingleton<RaffleItemMgr>.instance.FirstOrTenthGetReward(bag1, bag2, false); InitLuckDrawData(r1); } break;
             default: InitLuckDraw(); break;
         }
 
@@ -63,7 +63,7 @@ public class PageLuckDraw : ChildTweenPage
             if (Ldml[i].RewardID == RewardIDs)
             {
                 CurrentReIndex = Ldml[i].Index;
-                ReachJeepStep = i + 1;
+                ReachJeepStep = Ldml[i].Index + 1;
                 break;
             }
         }
@@ -87,7 +87,7 @@ public class PageLuckDraw : ChildTweenPage
             {
                 CurrentRewardID = Ldml[i].RewardID;
                 CurrentReIndex = Ldml[i].Index;
-                ReachJeepStep = i + 1;
+                ReachJeepStep = Ldml[i].Index + 1;
                 break;
             }
         }
