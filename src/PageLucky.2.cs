@@ -507,8 +507,7 @@ public class PageLucky : TweenPage
         //读取数据表
         int level = DataSingleton<UserMgr>.instance.GetLevel();//玩家等级
 
-        // Level bands: 1–20 use gift1, 21–40 use gift2, 41–60 use gift3. Above 60, give stays
-        // empty and gives[1] throws.
+        // Level bands: 1–20 use gift1, 21–40 use gift2, and every level above 40 uses gift3.
         string give = string.Empty;
         if (level <= 20)
         {
@@ -518,7 +517,7 @@ public class PageLucky : TweenPage
         {
             give = DataSingleton<RaffleMgr>.instance._GetValueByPropertyName(id, RaffleKey.gift2 + string.Empty);
         }
-        else if (level > 40 && level <= 60)
+        else
         {
             give = DataSingleton<RaffleMgr>.instance._GetValueByPropertyName(id, RaffleKey.gift3 + string.Empty);
         }
