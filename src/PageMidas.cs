@@ -1400,6 +1400,10 @@ public class PageMidas : TweenPage
 		string opon = DataSingleton<UserMidasMgr>.instance.GetValue(UserMidasKey.oppon.ToString());
 		Debuger.Log("oppon:" + opon);
 		Dictionary<string, object> dic = Json.Deserialize(opon) as Dictionary<string, object>;
+		if (dic == null)
+		{
+			return;
+		}
 		List<object> users = dic["users"] as List<object>;
 		DataSingleton<PvpUserMgr>.instance.ApplyDataBase(users);
 		List<object> roles = dic["roles"] as List<object>;
