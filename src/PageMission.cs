@@ -38,7 +38,7 @@ public class PageMission : TweenPage
         yield return null;
         if (uv != null)
         {
-            Tools.UIScrollViewMoveRelative(uv, Context.CurPage, 1f, false);
+            Tools.UIScrollViewMoveRelative(uv, Context.CurPage + 1, 1f, false);
         }
     }
 
@@ -390,9 +390,9 @@ public class PageMission : TweenPage
             }
             chaps.Add(chap);
         }
-        // CurPage is set to chapterLength, which is one past the 0-based index of the chapter with
+        // CurPage is set to chapterLength - 1, which is the 0-based index of the chapter with
         // the first unwon mission.
-        Context.CurPage = chapterLength;
+        Context.CurPage = chapterLength - 1;
         Tools.CopyContextList(chaps, Context.Chapters);
         this.missionType = missionType;
         // Maps the mission type onto a mode state in the range 1..3 by folding values above 3
