@@ -400,10 +400,10 @@ public class PageNodeBreakSuccess : TweenPage
         context.RightHeroName = Tools.GetColorHeroName(int.Parse(starLv), name1);
         context.LeftHeroName = Tools.GetColorHeroName(int.Parse(starLv), name2);
 
-        // The bonuses come from the node just completed (node-1). Field [2] is a ','-separated
+        // The bonuses come from the node just completed (node on a full last node, else node-1). Field [2] is a ','-separated
         // list of attr&value pairs. For example, "atk&50,hp&200" gives two lines. Field [2] must
         // exist, or the indexing throws.
-        string str = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(intkid, "pointPro" + (node - 1));
+        string str = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(intkid, "pointPro" + ((node == totalPoint && proexp >= pointTotal) ? node : node - 1));
         string bonus = str.Split(';')[2];
         context.ProNameList.Clear();
         for (int i = 0; i < bonus.Split(',').Length; i ++)
