@@ -278,8 +278,8 @@ public class PageOnlineGift : TweenPage
         int stateIndex = 0;
         string id = dic["id"].ToString();
 
-        // stateIndex counts every row that was not just claimed, so it reaches 0 only when the
-        // claimed row is the only row. In that case, activity "34" is closed.
+        // stateIndex counts every row that is still unclaimed, so it reaches 0 only when all
+        // rows are claimed. In that case, activity "34" is closed.
         for (int i = 0; i < context.Items.Count; i ++)
         {
             OnlineGiftItem ogi = context.Items.GetItem(i);
@@ -287,7 +287,7 @@ public class PageOnlineGift : TweenPage
             {
                 ogi.State = 1;
             }
-            else
+            else if (ogi.State != 1)
             {
                 stateIndex ++;
             }
