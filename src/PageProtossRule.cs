@@ -84,9 +84,9 @@ public class PageProtossRule : TweenPage
 			}
 			
 			
-			// Split always returns at least one element, so the first slot is always parsed; an
-			// empty reward string gives an empty icon id and throws on the missing amount.
-			if(Rewards.Split(',').Length>=1)
+			// Split always returns at least one element, so an empty reward string is checked
+			// first and leaves the first slot empty.
+			if(!string.IsNullOrEmpty(Rewards) && Rewards.Split(',').Length>=1)
 			{
 				string temp1 = Rewards.Split(',')[0];
 				reInfor.ReIcon1 = Tools.GetIconByDataId(temp1.Split('&')[0]);
