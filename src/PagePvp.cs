@@ -470,6 +470,11 @@ public class PagePvp : TweenPage
                 roleDic=DataSingleton<UserRolesMgr>.instance.IdDataDic;
             }
 
+            pvpItem.HeroItemCollection.Clear();
+            if (pvpItem.IsMe)
+            {
+                Context.MyItem.HeroItemCollection.Clear();
+            }
 	        foreach (Dictionary<string, string> roleData in roleDic.Values)
 	        {
                 if (roleData[UserRolesKey.uid + ""] == uID)
@@ -477,7 +482,11 @@ public class PagePvp : TweenPage
                     HeroBottomCtx hbc = new HeroBottomCtx();                    
 
                     NSetHeroItem(hbc, roleData);
-                    Context.MyItem.HeroItemCollection.Add(hbc);
+                    pvpItem.HeroItemCollection.Add(hbc);
+                    if (pvpItem.IsMe)
+                    {
+                        Context.MyItem.HeroItemCollection.Add(hbc);
+                    }
                 }
             }
         }
