@@ -311,9 +311,9 @@ public class PageRanking : TweenPage
                     hbc.IsShow = false;
                 }
             }
-            // Needs roleDatas to hold at most three roles; GetItem past the third slot has no
+            // Only the first three roles are shown; GetItem past the third slot has no
             // created slot behind it.
-            for (int j = 0; j < roleDatas.Count; j++)
+            for (int j = 0; j < roleDatas.Count && j < 3; j++)
             {
                 HeroBottomCtx hbc = item.HeroItemCollection.GetItem(j);
                 SetHeroItem(hbc, roleDatas[j] as Dictionary<string, object>);
