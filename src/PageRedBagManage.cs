@@ -179,16 +179,16 @@ public class PageRedBagManage : TweenPage {
             // own row.
             string aaa = DataSingleton<RedBagRwewardMgr>.instance.GetRBReward(TempType, i + 1);
             rbri.RewardList.Clear();
-            // Top-list reward entries are split on ',', not on ';' as in the player's own row.
+            // Top-list reward entries are split on ';', the same as in the player's own row.
             // Both use '&' between cid and amount.
-            for (int j = 0; j < aaa.Split(',').Length; j++)
+            for (int j = 0; j < aaa.Split(';').Length; j++)
             {
                 BaseItemContext bic = new BaseItemContext();
-                string cid = aaa.Split(',')[j].Split('&')[0];
+                string cid = aaa.Split(';')[j].Split('&')[0];
                 bic.StepBorder = "head_box0" + cid.Substring(cid.Length - 1, 1) + "1a";
                 bic.StepBg = "head_box0" + cid.Substring(cid.Length - 1, 1) + "b";
                 bic.CID = cid;
-                bic.Amount = aaa.Split(',')[j].Split('&')[1];
+                bic.Amount = aaa.Split(';')[j].Split('&')[1];
                 bic.press = new BaseItemContext.OnPress(OnPressItem);
                 bic.pressUp = new System.Action(OnPressUpItem);
                 rbri.RewardList.Add(bic);
