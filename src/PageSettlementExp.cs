@@ -213,9 +213,9 @@ public class PageSettlementExp : MonoSingleton<PageSettlementExp>
                 }
                 if (SCd.ThirdStar == true)
                 {
-                    Context.Star1.TaskInfor = SCd.missionText2;
+                    Context.Star1.TaskInfor = SCd.missionText3;
                     Context.Star2.TaskInfor = SCd.missionText1;
-                    Context.Star3.TaskInfor = SCd.missionText3;
+                    Context.Star3.TaskInfor = SCd.missionText2;
                 }
             }
             if (taskInfor.Count == 2)
