@@ -924,13 +924,14 @@ public class PageSevenGoodManners : TweenPage
             if (this.sevenGoodMannersContext.TeamList.Count > list.Count)
             {
                 int count = this.sevenGoodMannersContext.TeamList.Count;
-                for (int k = 0; k < count; k++)
+                for (int k = count - 1; k >= 0; k--)
                 {
-                    if (k >= list.Count - 1)
+                    if (k >= list.Count)
                     {
                         this.sevenGoodMannersContext.TeamList.Remove(this.sevenGoodMannersContext.TeamList.GetItem(k));
                     }
                 }
+                this.OldTeamCount = list.Count;
             }
             for (int l = 0; l < list.Count; l++)
             {
