@@ -270,9 +270,11 @@ public class PageShowEquipList : TweenPage {
 					if(!string.IsNullOrEmpty(hcid)){
 						ec.BtnName = DataSingleton<LocalizationMgr>.instance.GetValue("抢来穿");
 						ec.IsBeEquipt = true;
+						ec.CanEquip = false;
 					}else{
 						ec.BtnName = DataSingleton<LocalizationMgr>.instance.GetValue("装备");
 						ec.CanEquip = true;
+						ec.IsBeEquipt = false;
 					}
 					ec.NoReachStar = false;
 				}else{
@@ -287,9 +289,11 @@ public class PageShowEquipList : TweenPage {
 			if(!string.IsNullOrEmpty(hcid)){
 				ec.BtnName = DataSingleton<LocalizationMgr>.instance.GetValue("抢来穿");
 				ec.IsBeEquipt = true;
+				ec.CanEquip = false;
 			}else{
 				ec.BtnName = DataSingleton<LocalizationMgr>.instance.GetValue("装备");
 				ec.CanEquip = true;
+				ec.IsBeEquipt = false;
 			}
 			ec.NoReachStar = false;
 		}
