@@ -122,9 +122,9 @@ public class SmashGoldEggContext : EZData.Context
 
     public void GotoSmashGoldEgg()
     {
-        // A free-count string that is empty or non-numeric throws here; SetEggTimes guards the
-        // empty case.
-        if (int.Parse(DataSingleton<StoreMgr>.instance.SmashGoldEggNumber) > 0)
+        // A free-count string that is non-numeric throws here; an empty one counts as no free
+        // attempt, as in SetEggTimes.
+        if (!string.IsNullOrEmpty(DataSingleton<StoreMgr>.instance.SmashGoldEggNumber) && int.Parse(DataSingleton<StoreMgr>.instance.SmashGoldEggNumber) > 0)
         {
             Dictionary<string, object> config = new Dictionary<string, object>();
             config.Add("isGet", "3");
