@@ -14,8 +14,8 @@ public class PageStarDetail : TweenPage
     public string activityId = string.Empty;
 
     /// <summary>
-    /// Stamina cost of the last unlocked difficulty seen during refresh, shown by BindItems when
-    /// the page opens.
+    /// Stamina cost of the last unlocked difficulty seen during refresh (or of the first
+    /// difficulty when none is unlocked), shown by BindItems when the page opens.
     /// </summary>
     private string CCostPower = string.Empty;
 
@@ -204,10 +204,10 @@ public class PageStarDetail : TweenPage
 
         Tools.CopyNdataContext(starDetailContext.missionInfoCtx, palic);
 
+        RefreshRewardItems(palic);
+
         // CostPower is copied after the context copy, since it reads the freshly copied value.
         starDetailContext.CostPower = starDetailContext.missionInfoCtx.CostPower;
-
-        RefreshRewardItems(palic);
     }
 
     //选定某个难度，刷新掉落信息
@@ -263,10 +263,17 @@ public class PageStarDetail : TweenPage
         palic.rewardType = DataSingleton<ActivityFbMgr>.instance._GetValueByPropertyName(activityId, ActivityFbKey.rewardtype.ToString());
         palic.difficultLevel = difficultLevel;
 
-        // Locked entries show the unlock level and never change the selection.
+        // Locked entries show the unlock level and never change the selection; the first
+        // difficulty still becomes the current stage so none from an earlier activity remains.
         if (!levelLock)
         {
             palic.NeedLevelDescrip = DataSingleton<LocalizationMgr>.instance.GetValue("{0}级开启", needLevel);
+            if (difficultLevel == 1)
+            {
+                missionId = levelId;
+                CCostPower = cost;
+                Tools.CopyNdataContext(starDetailContext.missionInfoCtx, palic);
+            }
         }
         else
         {
