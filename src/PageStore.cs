@@ -513,10 +513,13 @@ public class PageStore : TweenPage
 					storeItemCtx.PriceTex = storeItemCtx.price + string.Empty;
 					// Affordability compares the balance in the user field mapped to the price
 					// type with the price.
-					int num2 = int.Parse(DataSingleton<UserMgr>.instance.GetValue(DataSingleton<ResourcesMgr>.instance._GetValueByPropertyName(array[0], ResourcesKey.userField + string.Empty)));
-					if (num2 < storeItemCtx.price)
+					if (storeItemCtx.PriceType != 4 && storeItemCtx.PriceType != 5)
 					{
-						storeItemCtx.IsEnough = false;
+						int num2 = int.Parse(DataSingleton<UserMgr>.instance.GetValue(DataSingleton<ResourcesMgr>.instance._GetValueByPropertyName(array[0], ResourcesKey.userField + string.Empty)));
+						if (num2 < storeItemCtx.price)
+						{
+							storeItemCtx.IsEnough = false;
+						}
 					}
 					storeItemCtx.PriceTypeIcon = DataSingleton<ResourcesMgr>.instance._GetValueByPropertyName(array[0], ResourcesKey.icon.ToString());
 					if (this.curType == StoreType.GodPvp)
