@@ -427,12 +427,11 @@ public class PageTalent : TweenPage
         riseVal = (float)System.Math.Round(riseVal, 2);
         talentLeafCtx.Descript = GetTalentSkillDescript(talentId, riseVal);
         talentLeafCtx.UpLevelDescript = DataSingleton<TalentMgr>.instance._GetValueByPropertyName(talentId, TalentKey.upLevelDescrip.ToString() + string.Empty);
-        // At level 0 the preview shows addValPerLevel, not the base value, so it matches the
-        // level-1 value only when base equals perLevel.
+        // At level 0 riseVal already holds the level-1 value, so the preview shows it.
         if (level == 0)
         {
             talentLeafCtx.CurrentRise = CombineDescript(DataSingleton<LocalizationMgr>.instance.GetValue("当前天赋提升："), GetTalentValStr(0, isPercent));
-            talentLeafCtx.NextRise = CombineDescript(DataSingleton<LocalizationMgr>.instance.GetValue("1级时天赋提升："), GetTalentValStr(addValPerLevel, isPercent));
+            talentLeafCtx.NextRise = CombineDescript(DataSingleton<LocalizationMgr>.instance.GetValue("1级时天赋提升："), GetTalentValStr(riseVal, isPercent));
         }
         else if (level < 5)
         {
