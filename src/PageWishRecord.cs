@@ -51,9 +51,9 @@ public class PageWishRecord : TweenPage {
 
         }
         StartCoroutine(Tools.DelayCopyContextList(li, Context.WishRecordList));
-        // The coroutine has not copied the rows yet, so this count reflects the previous list
-        // rather than the new one.
-        if (Context.WishRecordList.Count >= 1)
+        // The coroutine has not copied the rows yet, so the count is taken from the new list
+        // rather than the bound one.
+        if (li.Count >= 1)
         {
             Context.NoData = false;
         }
