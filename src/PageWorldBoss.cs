@@ -564,6 +564,7 @@ public class PageWorldBoss : TweenPage
         {
             Context.mainPanelCtx.ChallengeIsShow = true;
             Context.mainPanelCtx.RobIsShow = true;
+            IsShowBossSettlement = false;
         }
 
         if (IsConfirmActivityOver())
@@ -627,6 +628,7 @@ public class PageWorldBoss : TweenPage
             #endregion
 
             Context.mainPanelCtx.ActivityIsOver = false;
+            IsShowActivityOver = false;
         }
         #endregion
     }
