@@ -612,6 +612,14 @@ public class PageWorldFight : TweenPage
     /// </summary>
     private void InitHistory()
     {
+        if (historys.Count == 0)
+        {
+            context.history.HaveNext = false;
+            context.history.HavePre = false;
+            context.history.Data1.IsEmpty = true;
+            context.history.Data2.IsEmpty = true;
+            return;
+        }
         curHistory = historys.Count - 1;
         moveTP.transform.localPosition = new Vector3(-moveWidth * curHistory, 0, 0);
 
