@@ -163,7 +163,7 @@ public class PageWorldFightEnd : TweenPage
 		
 	protected override void OnPreBringOut()
 	{
-		base.OnBringOut();
+		base.OnPreBringOut();
 
 		PlayEffect(false);
 		Debuger.Log ("context.isFirstInLobby : " + context.isFirstInLobby);
