@@ -23,8 +23,14 @@ public class PassAndReward : MonoBehaviour {
 		Button_again = GameObject.Find("UI Root (2D)/Camera/UI_reward/Button_again");
 		Button_back = GameObject.Find("UI Root (2D)/Camera/UI_reward/Button_back");
 		// The two buttons stay hidden until a card has been flipped for one second.
-		Button_again.SetActive(false);
-		Button_back.SetActive(false);
+		if(Button_again != null)
+		{
+			Button_again.SetActive(false);
+		}
+		if(Button_back != null)
+		{
+			Button_back.SetActive(false);
+		}
 	}
 	
 	// Update is called once per frame
@@ -32,6 +38,22 @@ public class PassAndReward : MonoBehaviour {
 	void Update () {
 		if(GameObject.Find("UI Root (2D)/Camera/UI_reward") != null)
 		{
+			if(Button_again == null)
+			{
+				Button_again = GameObject.Find("UI Root (2D)/Camera/UI_reward/Button_again");
+				if(Button_again != null)
+				{
+					Button_again.SetActive(false);
+				}
+			}
+			if(Button_back == null)
+			{
+				Button_back = GameObject.Find("UI Root (2D)/Camera/UI_reward/Button_back");
+				if(Button_back != null)
+				{
+					Button_back.SetActive(false);
+				}
+			}
 			if(IsDoRegard)
 			{
 				temps02 += Time.deltaTime;
@@ -215,6 +237,8 @@ public class PassAndReward : MonoBehaviour {
 			GameObject newTemp = GameObject.Instantiate(temp, Vector3.zero,temp.transform.rotation) as GameObject;
 			MonoSingleton<AssetBundleLoadMgr>.instance.Unload("UI/UI_reward");
 			newTemp.transform.parent = GameObject.Find("UI Root (2D)/Camera").transform;
+			newTemp.transform.localScale = new Vector3(1.0f,1.0f,1.0f);
+			newTemp.transform.localPosition = new Vector3(0,0,0);
 			newTemp.name = "UI_reward";
 		}
 	}
