@@ -100,7 +100,10 @@ public class PatrolController : MonoBehaviour
                 {
                     // If IsLoop is false, TargetCode stays at Targets.Length, so the AI keeps
                     // walking back to Targets[0].
-                    TargetCode++;
+                    if (TargetCode < Targets.Length)
+                    {
+                        TargetCode++;
+                    }
                     if (!IsLoop)
                     {
                         if (TargetCode == Targets.Length)
