@@ -89,11 +89,11 @@ public class PlayCgEvent : EventBase {
         string stepType = DataSingleton<TeachMgr>.instance._GetValueByPropertyName(stepID, TeachKey.type);
         string nextStepId = DataSingleton<TeachMgr>.instance.GetNextStepId(stepID);
         Debuger.Log(" nextStepId : " + nextStepId);
-        // Leaves movie mode. The step opened is always "1_6", whatever stepID is set to.
+        // Leaves movie mode. The step opened is the one set in stepID.
         MonoSingleton<UI_Fight>.instance.SwitchAutoFightState("0");
 
         MonoSingleton<LevelManager>.instance.isPlayMovie = false;
-        MonoSingleton<TeachManager>.instance.OpenStep("1_6");
+        MonoSingleton<TeachManager>.instance.OpenStep(stepID);
     }
     
 }
