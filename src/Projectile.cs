@@ -158,7 +158,7 @@ public class Projectile : MonoBehaviour
         // Lifetime for "live until hit" projectiles. Take the larger of skill range and start
         // distance, divided by speed, with 50% slack. Example: range 8, distance 10, speed 5 gives
         // 10 / 5 * 1.5 = 3 seconds.
-        if (data_.time == 0 && data.speed >= 0)
+        if (data_.time == 0 && data.speed >= 0 && hitter_ != null)
         {
             AI hitterAI = hitter_.GetComponentInChildren<AI>();
             float range = hitterAI._skillManager.GetSkillRange(hitData.skillIndex);
