@@ -33,13 +33,13 @@ public class ProjectileManager : MonoBehaviour
         }
 
         ProjectileData data = FindData(aniName);
-        // Update spawns volleys only while this is non-null. The latest Create sets it, including
-        // a failed lookup.
-        pd = data;
+        // Update spawns volleys only while this is non-null. The latest Create with a matching
+        // data entry sets it.
         if (data == null)
         {
             return;
         }
+        pd = data;
 
         if (null == data.prefab)
         {
@@ -167,12 +167,12 @@ public class ProjectileManager : MonoBehaviour
         {
             for (int i = 0; i < fixedPontSkillEffects.Length; i++)
             {
-                AI HitterAI = fixedPontSkillEffects[i].MyTr.GetComponentInChildren<AI>();
+                AI HitterAI = fixedPontSkillEffects[i].MyTr != null ? fixedPontSkillEffects[i].MyTr.GetComponentInChildren<AI>() : null;
                 // A volley pauses while its caster has no AI, no status or no hp. Its count is
                 // kept.
-                if (HitterAI != null && HitterAI.status != null && HitterAI.status.hp > 0)
+                if (fixedPontSkillEffects[i].MyTr == null || (HitterAI != null && HitterAI.status != null && HitterAI.status.hp > 0))
                 {
-                    if (fixedPontSkillEffects[i].EffectNumber >= 1)
+                    if (fixedPontSkillEffects[i].MyTr != null && fixedPontSkillEffects[i].EffectNumber >= 1)
                     {
                         FixedPointSkillEffect fpe = fixedPontSkillEffects[i];
                         if (TempTime >= fpe.FixedPointRate)
