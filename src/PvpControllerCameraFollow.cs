@@ -35,6 +35,7 @@ public class PvpControllerCameraFollow : MonoBehaviour {
         lm = LevelManager.instance;
         OGO =GameObject.Find("MainCamera").GetComponent<OrbitGameObject>();
         CameraLength = OGO.CameraLength;
+        CurrentLength = CameraLength;
         TempFollowReachTargetTime = FollowReachTargetTime;
         // A near-zero first interval makes Update take the centre and zoom on the first frame. The
         // real interval is restored after that.
