@@ -55,6 +55,12 @@ namespace RALLARIX
 				double origin = Convert.ToDouble(value);
 				kBuff = BitConverter.GetBytes(origin);
 			}
+			else if( typeof(T).Equals(typeof(System.UInt64)) )
+			{
+				// unsigned long, kept bit for bit
+				long origin = unchecked((long)Convert.ToUInt64(value));
+				kBuff = BitConverter.GetBytes(origin);
+			}
 			else
 			{
 				// integer, long
@@ -79,22 +85,32 @@ namespace RALLARIX
 			// convert result
 			switch( m_nTypeSize )
 			{
-			// One-byte types other than bool are read through a 16-bit conversion, which takes the
+			// One-byte types other than bool and sbyte are read through a 16-bit conversion, which takes the
 			// next byte as well.
 			case 1:
 				if( typeof(T).Equals(typeof(System.Boolean)) )
 					return ConvertBool(kBuff);
+				else if( typeof(T).Equals(typeof(System.SByte)) )
+					return (T)System.Convert.ChangeType( unchecked((sbyte)kBuff[0]), typeof(T) );
 				else
 					return ConvertInt16(kBuff);
-			case 2:	return ConvertInt16(kBuff);
+			case 2:
+				if( typeof(T).Equals(typeof(System.UInt16)) || typeof(T).Equals(typeof(System.Char)) )
+					return (T)System.Convert.ChangeType( BitConverter.ToUInt16( kBuff, 0 ), typeof(T) );
+				else
+					return ConvertInt16(kBuff);
 			case 4:
 				if( typeof(T).Equals(typeof(System.Single)) )
 					return ConvertFloat(kBuff);
+				else if( typeof(T).Equals(typeof(System.UInt32)) )
+					return (T)System.Convert.ChangeType( BitConverter.ToUInt32( kBuff, 0 ), typeof(T) );
 				else
 					return ConvertInt32(kBuff);
 			case 8:
 				if( typeof(T).Equals(typeof(System.Double)) )
 					return ConvertDouble(kBuff);
+				else if( typeof(T).Equals(typeof(System.UInt64)) )
+					return (T)System.Convert.ChangeType( BitConverter.ToUInt64( kBuff, 0 ), typeof(T) );
 				else
 					return ConvertInt64(kBuff);
 			// Any other type size falls back to reading a 64-bit integer.
