@@ -208,6 +208,7 @@ public class RaffleItemMgr : DataSingleton<RaffleItemMgr>
             {
                 bag1 = Bags;
             }
+            rewardDatasList = GetRewardDataByBag(bag1);
 
             // Only the first ten rows of the bag, in table order, can enter the guaranteed pool;
             // fewer rows lower the limit.
