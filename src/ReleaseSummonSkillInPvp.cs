@@ -29,17 +29,20 @@ public class ReleaseSummonSkillInPvp : MonoBehaviour {
     }
     /// <summary>
     /// Drops a killed role's skill from the pending list so Update never picks it. The Total
-    /// counters are not decremented here, so only the Count guards in Update stop release attempts
-    /// for that side.
+    /// counters are decremented here too, so the turn can pass to the other side.
     /// </summary>
     private void PVPKillSummonSkillRoles(int PlayerIndex, bool IsPlayer) {
         if (IsPlayer) {
             if (PlayerSkillIndexes.Contains(PlayerIndex)) {
                 PlayerSkillIndexes.Remove(PlayerIndex);
+                PlayerTotalNumber--;
+                SkillTotalNumber--;
             }            
         } else {
             if (MonsterSkillIndexes.Contains(PlayerIndex)) {
                 MonsterSkillIndexes.Remove(PlayerIndex);
+                MonsterTotalNumber--;
+                SkillTotalNumber--;
             }
         }
     }
@@ -153,6 +156,8 @@ public class ReleaseSummonSkillInPvp : MonoBehaviour {
         TempTime = 0;
         IsPlayer = Random.Range(0, 2);
         PlayerTotalNumber = GetSkillNumber(true);
+        PlayerSkillIndexes.Clear();
+        MonsterSkillIndexes.Clear();
         InitSkillList();
         MonsterTotalNumber = GetSkillNumber(false);
         SkillTotalNumber = PlayerTotalNumber + MonsterTotalNumber;
@@ -204,8 +209,7 @@ public class ReleaseSummonSkillInPvp : MonoBehaviour {
             return;
         }
 
-        // Stops once every counted skill has been released. SkillTotalNumber only falls on a
-        // successful release.
+        // Stops once every counted skill has been released or its role killed.
         if (SkillTotalNumber > 0) {
             TempTime += Time.deltaTime;
             // TempTime is reset only on a release. After 2 seconds without one, a pick is retried
