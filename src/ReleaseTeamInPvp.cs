@@ -82,6 +82,9 @@ public class ReleaseTeamInPvp : MonoBehaviour {
     void RefreshTeamSkillIcon()
     {
         TempTime = 0;
+        PlayerTeamData.Clear();
+        MonsterTeamData.Clear();
+        SkillTotalNumber = 0;
         Debuger.Log("RefreshTeamSkillIcon");
         IsPlayer = Random.Range(0, 2);
         if (LeftGo)
@@ -138,8 +141,8 @@ public class ReleaseTeamInPvp : MonoBehaviour {
                 {
                     SkillIconBg3.SetActive(false);
                 }
-                // Accumulates with +=, and the slot lists are never cleared, so a repeated refresh
-                // adds slots and counts again.
+                // Accumulates with +=; the slot lists and the total are cleared at the start of
+                // each refresh.
                 SkillTotalNumber += PlayerTeamData.Count;
             }
             else
@@ -235,9 +238,8 @@ public class ReleaseTeamInPvp : MonoBehaviour {
                 {
                     int RandomIndex = Random.Range(0, PlayerTeamData.Count);
                     int TSkillIndex = PlayerTeamData[RandomIndex].TSkillIndex;//技能index
-                    // Index 1 is held until OnlyRoleHpLow is true for this side, and the turn is
-                    // not passed meanwhile. So a side holding only index 1 can stall the other
-                    // side indefinitely.
+                    // Index 1 is held until OnlyRoleHpLow is true for this side. When it is the
+                    // side's only slot, the turn is passed meanwhile.
                     if (TSkillIndex == 1)
                     {
                         if (LevelManager.instance.OnlyRoleHpLow(true))
@@ -252,6 +254,10 @@ public class ReleaseTeamInPvp : MonoBehaviour {
                             // Broadcasts after local removal, so listeners see the released index
                             // and side.
                             Messenger<int, bool>.Broadcast("WRTeamSkillAndChangeIcon", TSkillIndex, true);
+                        }
+                        else if (PlayerTeamData.Count == 1)
+                        {
+                            IsPlayer = 1;
                         }
                     }
                     else
@@ -288,6 +294,10 @@ public class ReleaseTeamInPvp : MonoBehaviour {
                             IsPlayer = 0;
                             MonsterTeamData.Remove(MonsterTeamData[RandomIndex]);
                             Messenger<int, bool>.Broadcast("WRTeamSkillAndChangeIcon", TSkillIndex, false);
+                        }
+                        else if (MonsterTeamData.Count == 1)
+                        {
+                            IsPlayer = 0;
                         }
                     }
                     else
