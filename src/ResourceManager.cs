@@ -83,7 +83,12 @@ public class ResourceManager : MonoSingleton<ResourceManager>
         if (prefab == null)
         {
             ResourceRequest request = UnityEngine.Resources.LoadAsync(path, type);
-            // Only a request whose asset is already non-null is treated as found in Resources;
+            while (!request.isDone)
+            {
+                aysn.progress = request.progress;
+                yield return null;
+            }
+            // Only a finished request whose asset is non-null is treated as found in Resources;
             // otherwise the asset bundle path is used.
             if (request.asset != null)
             {
@@ -99,8 +104,7 @@ public class ResourceManager : MonoSingleton<ResourceManager>
             else
             {
                 AssetBundleRequest aysnRequest = AssetBundleLoadMgr.instance.LoadPrefabAysnc(path, type, isAddtional);
-                // When no bundle request is made, isDone stays false on the handle, so a caller
-                // polling it waits forever.
+                // When no bundle request is made, the handle is marked done with a null asset.
                 if (aysnRequest != null)
                 {
                     while (!aysnRequest.isDone)
@@ -111,6 +115,10 @@ public class ResourceManager : MonoSingleton<ResourceManager>
                     aysn.isDone = true;
                     aysn.asset = aysnRequest.asset;
                     prefab = aysn.asset;
+                }
+                else
+                {
+                    aysn.isDone = true;
                 }
             }
         }
@@ -191,7 +199,7 @@ public class ResourceManager : MonoSingleton<ResourceManager>
             yield return new WaitForFixedUpdate();
         }
 
-        if (www != null && www.isDone)
+        if (www != null && www.isDone && string.IsNullOrEmpty(www.error))
         {
             scriptsConfig = www.text;
 
@@ -199,7 +207,7 @@ public class ResourceManager : MonoSingleton<ResourceManager>
         }
         else
         {
-            Debug.LogError("资源加载失败:" + path);
+            Debug.LogError("资源加载失败:" + path + " " + www.error);
         }
 
         // The callback always runs, with an empty string when nothing was read.
