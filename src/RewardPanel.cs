@@ -120,7 +120,7 @@ public class RewardPanel : MonoSingleton<RewardPanel> {
                         UpdateExpAndLevel((int)initPlayer.Player2OldExp, GetHeroTotalExp(2), ExpKey.heroExp, HeroLevel2, playBar2);
                     }
                     else//位置是3
-                    { UpdateExpAndLevel((int)initPlayer.Player3OldExp, GetHeroTotalExp(3), ExpKey.heroExp, HeroLevel3, playBar3); }
+                    { UpdateExpAndLevel((int)initPlayer.Player3OldExp, GetHeroTotalExp(3), ExpKey.heroExp, HeroLevel2, playBar2); }
                 }
 
                 //武将3还存在
@@ -215,7 +215,7 @@ public class RewardPanel : MonoSingleton<RewardPanel> {
             {
                 UISprite headIg = Player2Icon.transform.FindChild("Sprite_head").GetComponent<UISprite>();
                 headIg.spriteName = GetHeroIcon(3);
-                HeroLevel3.text =   "LV" + expMgr.GetHeroLevel((int)initPlayer.Player3OldExp);
+                HeroLevel2.text =   "LV" + expMgr.GetHeroLevel((int)initPlayer.Player3OldExp);
                 UILabel expLabel = Player2Icon.transform.FindChild("label_exp").GetComponent<UILabel>();
                 expLabel.text = "EXP+" + GetHeroEXP(1);
             }
