@@ -1910,7 +1910,10 @@ public class RoleMgr : DataSingleton<RoleMgr>
         List<string> result = new List<string>();
         foreach (var item in idDataDic.Values)
         {
-            result.Add(item[RoleKey.id + ""]);
+            if (item[RoleKey.quality + ""] == "1")
+            {
+                result.Add(item[RoleKey.id + ""]);
+            }
         }
         return result;
     }
