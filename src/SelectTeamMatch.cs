@@ -64,6 +64,9 @@ public class SelectTeamMatch : MonoSingleton<SelectTeamMatch> {
         // Start index of the first fully empty team. For example, it is 3 when team one is already
         // set, so a three-hero selection lands in slots 3, 4 and 5.
         int temp = IsCanSelectTeam();
+        if (temp < 0) {
+            return;
+        }
 
         int tempVaule = 0;
         for (int i = 0; i < selectItem.Length; i++) {
@@ -84,6 +87,9 @@ public class SelectTeamMatch : MonoSingleton<SelectTeamMatch> {
             return;
         }
         int temp = IsCanSelectTeam();
+        if (temp < 0) {
+            return;
+        }
         int tempVaule = 0;
         for (int i = 0; i < selectItem.Length; i++) {
             tempVaule = temp + i;
@@ -103,6 +109,9 @@ public class SelectTeamMatch : MonoSingleton<SelectTeamMatch> {
             return;
         }
         int temp = IsCanSelectTeam();
+        if (temp < 0) {
+            return;
+        }
         int tempVaule = 0;
         for (int i = 0; i < selectItem.Length; i++) {
             tempVaule = temp + i;
