@@ -4,6 +4,8 @@ public class ServerTimeMgr : MonoSingleton<ServerTimeMgr>
 {
 	private long _serverTime;
 
+	private double _remainderMs;
+
 	public long ServerTime
 	{
 		get
@@ -18,7 +20,10 @@ public class ServerTimeMgr : MonoSingleton<ServerTimeMgr>
 
 	private void Update()
 	{
-		_serverTime += (long)(Time.unscaledDeltaTime * 1000f);
+		double ms = Time.unscaledDeltaTime * 1000.0 + _remainderMs;
+		long whole = (long)ms;
+		_remainderMs = ms - whole;
+		_serverTime += whole;
 	}
 
 	public void SetServerTime(string timeStr)
