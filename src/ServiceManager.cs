@@ -106,7 +106,8 @@ public class ServiceManager : MonoSingleton<ServiceManager>
     {
         for (int i = 0; i < roleServices.Count; i++)
         {
-            ServiceData tempData = serviceDic.ContainsKey(roleServices[i]) ? serviceDic[roleServices[i]] : serviceList[0];
+            ServiceData tempData;
+            if (!serviceDic.TryGetValue(roleServices[i], out tempData)) continue;
             if (tempData.serviceState != ServiceState.maintain && tempData.serviceState != ServiceState.close)
             {
                 Debug.Log("选择角色服务器");
@@ -115,7 +116,8 @@ public class ServiceManager : MonoSingleton<ServiceManager>
         }
         for (int i = 0; i < hotServices.Count; i++)
         {
-            ServiceData tempData = serviceDic.ContainsKey(hotServices[i]) ? serviceDic[hotServices[i]] : serviceList[0];
+            ServiceData tempData;
+            if (!serviceDic.TryGetValue(hotServices[i], out tempData)) continue;
             if (tempData.serviceState != ServiceState.maintain && tempData.serviceState != ServiceState.close)
             {
                 Debug.Log("选择hot服务器:" + tempData.fileUrl);
