@@ -19,7 +19,7 @@ public class ShowAnimation : MonoBehaviour
 
     }
 
-    void Onclick()
+    void OnClick()
     {
         Animation ani = gameObject.GetComponentInChildren<Animation>();
         AnimationState ass = ani["s_attack1"];
