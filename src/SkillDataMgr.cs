@@ -92,7 +92,7 @@ public class SkillDataMgr : DataSingleton<SkillDataMgr>
                 if (val is float || val is int)
                 {
                     // Level 1 adds nothing because the rise is multiplied by skillLv - 1.
-                    val = (float)val + float.Parse(riseVal) * (skillLv - 1);
+                    val = Convert.ToSingle(val) + float.Parse(riseVal) * (skillLv - 1);
                     // Round-trips through a string so an int field gets an int again rather than a
                     // boxed float.
                     val = Tools.CastValue(fieldType, val.ToString());
@@ -102,7 +102,7 @@ public class SkillDataMgr : DataSingleton<SkillDataMgr>
             {
                 if (val is float || val is int)
                 {
-                    val = (float)field.GetValue(skillData) + (float)val;
+                    val = Convert.ToSingle(field.GetValue(skillData)) + Convert.ToSingle(val);
                     val = Tools.CastValue(fieldType, val.ToString());
                 }
             }
