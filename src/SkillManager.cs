@@ -1901,7 +1901,7 @@ public class SkillManager : MonoBehaviour
          int count = Mathf.CeilToInt(temp / data.doubleInterval);
         float curAttrValue = _ai.aIPropertyModel.GetAttrValue(data.attrType);
         float attrValue = data.isPercentValue
-            ? (curAttrValue + curAttrValue * data.attrValue) * count : curAttrValue + data.attrValue * count;
+            ? curAttrValue + curAttrValue * data.attrValue * count : curAttrValue + data.attrValue * count;
         float addAttrValue = attrValue - curAttrValue;
         _ai.data.SetAttrValue(data.attrType, attrData + addAttrValue);
         lastAddAttrValue[data.attrType] = addAttrValue;
