@@ -97,7 +97,8 @@ public class SocketPeer  {
    private void ConnectCallback(IAsyncResult asyncConnect)
    {
 
-       if (socket.Connected)
+       Socket connectSocket = asyncConnect.AsyncState as Socket;
+       if (connectSocket != null && connectSocket.Connected)
        {
            ConnectSuccess();
        }
@@ -245,17 +246,16 @@ public class SocketPeer  {
     }
 
     /// <summary>
-    /// Scans from both ends toward the middle, but only the front byte is tested, so only the first
-    /// half of the readable range is searched.
+    /// Scans the readable range from startIndex for a newline and leaves the reader just past it.
     /// </summary>
     private bool drop(ByteBuffer buffer, int startIndex)
     { 
-        for (int from = startIndex, to = buffer.ReadableBytes()-1; from <= to; from++, to--)
+        for (int from = startIndex, to = buffer.ReaderIndex + buffer.ReadableBytes()-1; from <= to; from++)
         {
             byte b = buffer.GetByte(from);
             if (b == newLineByte)
             {
-                buffer.ReaderIndex = from;
+                buffer.ReaderIndex = from + 1;
                 return true;
             }
         }
