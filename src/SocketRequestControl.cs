@@ -104,9 +104,22 @@ public class SocketRequestControl : MonoSingleton<SocketRequestControl> {
 
         connectState = SocketState.connecting;
         bindingState = SocketBindingState.none;
-        // Resolves host names as well as literal addresses; only the first result is tried, and an
-        // empty result throws.
-        IPAddress[] IPs = Dns.GetHostAddresses(ip);
+        // Resolves host names as well as literal addresses; only the first result is tried, and a
+        // failed or empty lookup ends the attempt offline.
+        IPAddress[] IPs = null;
+        try
+        {
+            IPs = Dns.GetHostAddresses(ip);
+        }
+        catch (Exception ex)
+        {
+            Debuger.Log("connect error:" + ex.Message);
+        }
+        if (IPs == null || IPs.Length == 0)
+        {
+            connectState = SocketState.offline;
+            yield break;
+        }
         IPAddress ipAddress = IPs[0];
         socket = new Socket(ipAddress.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
         socket.ReceiveTimeout = 8000;
@@ -426,17 +439,17 @@ public class SocketRequestControl : MonoSingleton<SocketRequestControl> {
        }
    }
    /// <summary>
-   /// Searches only the first half of the readable range for a newline, moving the reader there
+   /// Searches the readable range from startIndex for a newline, moving the reader just past it
    /// when found.
    /// </summary>
    private bool Drop(ByteBuffer buffer, int startIndex)
    {
-       for (int from = startIndex, to = buffer.ReadableBytes() - 1; from <= to; from++, to--)
+       for (int from = startIndex, to = buffer.ReaderIndex + buffer.ReadableBytes() - 1; from <= to; from++)
        {
            byte b = buffer.GetByte(from);
            if (b == newLineByte)
            {
-               buffer.ReaderIndex = from;
+               buffer.ReaderIndex = from + 1;
                return true;
            }
        }
