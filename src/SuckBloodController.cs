@@ -14,7 +14,7 @@ public class SuckBloodController : MonoBehaviour {
 
 	// Use this for initialization
 	void Awake () {
-		// The listener is added in Awake but is never removed in this component, so it outlives
+		// The listener is added in Awake and removed in OnDestroy, so it does not outlive
 		// the Destroy below.
 		Messenger<int, AI>.AddListener("SkillSuckBlood", SkillSuckBlood);
 		
@@ -51,5 +51,9 @@ public class SuckBloodController : MonoBehaviour {
 		{
 			Destroy(this);
 		}
+	}
+
+	void OnDestroy () {
+		Messenger<int, AI>.RemoveListener("SkillSuckBlood", SkillSuckBlood);
 	}
 }
