@@ -81,7 +81,6 @@ public class SwitchLensInArea : MonoBehaviour {
             if (LevelManager.instance.CurrentCameraParamName != Identify)
             {
                 CPosition = true;
-                RestTest = true;
                 if (RestTest)
                 {
                     // Spans are measured from the current camera state, so the blend starts
@@ -102,8 +101,13 @@ public class SwitchLensInArea : MonoBehaviour {
             else
             {
                 CPosition = false;
+                RestTest = true;
             }
 
+        }
+        else
+        {
+            RestTest = true;
         }
         if (CPosition)
         {
