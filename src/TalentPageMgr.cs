@@ -1050,8 +1050,7 @@ public class TalentBranchTeamSkillContext : TalentBranchContext
 		{
 			BranchSkillItemContext branchSkillItemContext = (BranchSkillItemContext)this.ItemCollection.GetItem(i);
 			// Fills equipped slots in item order, up to the number of slots (three). Slots past
-			// the last checked item are left as they were, so a slot cleared by CheckSkill keeps
-			// index 0 and IsShow false.
+			// the last checked item are cleared to index 0 and IsShow false below.
 			if (branchSkillItemContext.IsChecked && num < this.EquipedSkillCollection.Count)
 			{
 				TalentBranchTeamSkillContext.SelectedSkillItemCtx selectedSkillItemCtx = this.EquipedSkillCollection.GetItem(num);
@@ -1060,6 +1059,12 @@ public class TalentBranchTeamSkillContext : TalentBranchContext
 				selectedSkillItemCtx.Icon = branchSkillItemContext.Icon;
 				num++;
 			}
+		}
+		for (int j = num; j < this.EquipedSkillCollection.Count; j++)
+		{
+			TalentBranchTeamSkillContext.SelectedSkillItemCtx emptySlot = this.EquipedSkillCollection.GetItem(j);
+			emptySlot.index = 0;
+			emptySlot.IsShow = false;
 		}
 	}
 
