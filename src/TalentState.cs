@@ -52,9 +52,8 @@ public class TalentState
                     heroAINum++;
                     int career = aiArray[i].data.heroCareer;
                     int camp = aiArray[i].data.heroCamp;
-                    // no2 doubles as the "first hero seen" marker for careers too, so after a camp
-                    // mismatch resets it to 0, the next hero is treated as first again.
-                    if (no2 == 0)
+                    // The first counted hero sets the reference career.
+                    if (heroAINum == 1)
                     {
                         no1 = career;
                     }
@@ -342,8 +341,11 @@ public class TalentState
                     // type; later talents of the same type add value but keep the first
                     // requirement.
                     dic.Add(talentType, value);
-                    TalentNeedCareer.Add(talentType, careerNeed);
-                    TalentNeedCamp.Add(talentType, campNeed);
+                    if (!TalentNeedCareer.ContainsKey(talentType))
+                    {
+                        TalentNeedCareer.Add(talentType, careerNeed);
+                        TalentNeedCamp.Add(talentType, campNeed);
+                    }
                 }
             }
             else
