@@ -109,19 +109,24 @@ public class TeachHeroGo : EventBase
         {
             GameObject effect = Instantiate(effectPrefab, transform.position, transform.rotation) as GameObject;
         }        
-        AnimationController animControl = hero.GetComponentInChildren<AnimationController>();
-        animControl.Play("exit", false, true);
+        // With no teaching hero left there is no exit to play; the step still ends below.
+        if (hero != null)
+        {
+            AnimationController animControl = hero.GetComponentInChildren<AnimationController>();
+            animControl.Play("exit", false, true);
     
-        // Waits the length of the exit clip; this needs a clip named exit, or the call throws.
-        float animationTime = animControl._animation.GetClip("exit").length;
+            // Waits the length of the exit clip; this needs a clip named exit, or the call throws.
+            float animationTime = animControl._animation.GetClip("exit").length;
          
-        yield return new WaitForSeconds(animationTime);
+            yield return new WaitForSeconds(animationTime);
+        }
 
         // Success timings are set to zero and the screen marked open before the hero is hidden.
         MonoSingleton<GameSuccessShow>.instance.SlowTime = 0f;
         MonoSingleton<GameSuccessShow>.instance.NormalTime = 0f;
         MonoSingleton<GameSuccessShow>.instance.IsOpended = true;
-        hero.SetActive(false);
+        if (hero != null)
+            hero.SetActive(false);
         // Roles and avatars refresh one frame after hiding, and then the step closes.
         yield return null;
         MonoSingleton<LevelManager>.instance.RefreshRoles();
