@@ -171,15 +171,15 @@ public class TeachManager : MonoSingleton<TeachManager> {
         if (string.IsNullOrEmpty(stepId) || string.IsNullOrEmpty(lastStepId)) {
             return false;
         }
-        bool isLastStepfound = false;
+        bool isStepFound = false;
         // Relies on the key order of IdDataDic matching table order. Returns true for lastStepId
-        // itself and any step after it, and false if lastStepId is not in the table.
+        // itself and any step before it, and false if lastStepId is not in the table.
         foreach (string id in DataSingleton<TeachMgr>.instance.IdDataDic.Keys) {
-            if (id == lastStepId) {
-                isLastStepfound = true;
+            if (id == stepId) {
+                isStepFound = true;
             }
-            if (id == stepId && isLastStepfound) {
-                return true;
+            if (id == lastStepId) {
+                return isStepFound;
             }
         }
         return false;
