@@ -9,10 +9,11 @@ public class TeachSelfActivation : MonoBehaviour
 	void Start () 
     {
         mr = GetComponent<MissionReward3D>();
+        StartCoroutine(ISCanTrigger());
 	}
 
     /// <summary>
-    /// Polls every 0.5 s. Nothing shown starts this coroutine; the loop never ends by itself and
+    /// Polls every 0.5 s. Start starts this coroutine; the loop never ends by itself and
     /// leaves all the work to TeachStepTrigger.
     /// </summary>
     IEnumerator ISCanTrigger()
