@@ -22,6 +22,12 @@ public class TestClientSocket : MonoBehaviour
 
     }
 
+    void OnDestroy()
+    {
+        if (serverSocket != null)
+            serverSocket.Close();
+    }
+
     /// <summary>
     /// Test server: listens on a fixed address and port and spawns one thread per client.
     /// </summary>
@@ -41,16 +47,25 @@ public class TestClientSocket : MonoBehaviour
         Debuger.Log("启动监听成功！");
 
         Thread th = new Thread(ListenClientConnect);
+        th.IsBackground = true;
         th.Start();
 
     }
 
     private void ListenClientConnect()
     {
-        // The accept loop never ends, and the thread is not stopped when this object is destroyed.
+        // The accept loop ends when the listening socket is closed as this object is destroyed.
         while (true)
         {
-            Socket client = serverSocket.Accept();
+            Socket client;
+            try
+            {
+                client = serverSocket.Accept();
+            }
+            catch (Exception)
+            {
+                return;
+            }
             // Each new client is greeted before its receive thread starts.
             client.Send(Encoding.ASCII.GetBytes("Server say Hello"));
             //创建线程
@@ -69,8 +84,13 @@ public class TestClientSocket : MonoBehaviour
             try
             {
                 byte[] r_data = new byte[1024];
-                // A receive of zero bytes is logged as an empty message and the loop continues.
+                // A receive of zero bytes means the client closed the connection.
                 int length = Proxsocket.Receive(r_data);
+                if (length == 0)
+                {
+                    Proxsocket.Close();
+                    return;
+                }
                 string msg = Encoding.ASCII.GetString(r_data, 0, length);
                 Debuger.Log("Client:" + msg);
 
