@@ -98,6 +98,11 @@ public class TestSocket : MonoBehaviour
                 byte[] b = new byte[1024 * 5];
                 // Up to 5 KB per read; a UTF-8 character split across reads decodes wrongly.
                 int typ = s.Receive(b);
+                if (typ == 0)
+                {
+                    s.Close();
+                    return;
+                }
                 Debuger.Log(Encoding.UTF8.GetString(b, 0, typ));
             }
             catch (System.Exception ex)
@@ -108,5 +113,6 @@ public class TestSocket : MonoBehaviour
                 return;
             }
         }
+        s.Close();
     }
 }
