@@ -64,7 +64,7 @@ public partial class Tools {
     {
         List<string> StringList = new List<string>();
 
-        string[] Array = System.Text.RegularExpressions.Regex.Split(TalkContent, "[-]");
+        string[] Array = System.Text.RegularExpressions.Regex.Split(TalkContent, @"(?<=\[)-(?=\])");
 
         if(Array!=null&&Array.Length>=2)
         {
@@ -479,7 +479,7 @@ public partial class Tools {
     {
         string[] strArray;
         //拆分 自定义分隔符
-        strArray = System.Text.RegularExpressions.Regex.Split(myStr, displaceA);
+        strArray = System.Text.RegularExpressions.Regex.Split(myStr, System.Text.RegularExpressions.Regex.Escape(displaceA));
         for (int i = 0; i < strArray.Length - 1; i++)
         {
             //在拆分后的每个字符后加要替换的值
