@@ -151,9 +151,9 @@ public partial class Tools
 								myData.name2 = string.Format("击杀了{0}{1}{2}", "[ff0000]", DataSingleton<UserMgr>.instance.GuildNames.Split(';')[userIndex - 1], "[-]");
 							}
 						}
-						else if (DataSingleton<UserRolesMgr>.instance.IdDataDic.ContainsKey(hitAI.data.heroID))
+						else if (DataSingleton<UserRolesMgr>.instance.IdDataDic.ContainsKey(dieAi.data.heroID))
 						{
-							myData.heroIcon2 = DataSingleton<HeroSkinMgr>.instance.GetHeroSkinData(hitAI.data.heroID, true);
+							myData.heroIcon2 = DataSingleton<HeroSkinMgr>.instance.GetHeroSkinData(dieAi.data.heroID, true);
 
 							myData.name2 = DataSingleton<LocalizationMgr>.instance.GetValue("击杀了{0}{1}[-]", "[ff0000]", DataSingleton<UserMgr>.instance.GetValue(UserKey.nickname));
 						}
