@@ -123,9 +123,9 @@ public partial class Tools {
 				}
 			}else {
 				if(Temp1>Temp2) {
-					return 1;
-				}else if(Temp1<Temp2) {
 					return -1;
+				}else if(Temp1<Temp2) {
+					return 1;
 				}
 			}
 			return 0;
@@ -227,7 +227,7 @@ public partial class Tools {
 	}
 
 	public string GetTimesBySecond(float MaxTime,bool IsShowHour = false) {
-		string S = MaxTime.ToString();
+		string S = MaxTime.ToString(System.Globalization.CultureInfo.InvariantCulture);
 		S = S.Split('.')[0];
 		string times = string.Empty;
 		string hour = int.Parse(S) / 3600 < 10 ? "0" + (int.Parse(S) / 3600) : (int.Parse(S) / 3600) + "";
