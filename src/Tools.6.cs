@@ -214,12 +214,11 @@ public partial class Tools
             dropedPosition = new Vector3(TargetPositon.x + radius * (float)Math.Cos(randomPoint * Math.PI / 180), TargetPositon.y, TargetPositon.z - radius * (float)Math.Sin(randomPoint * Math.PI / 180));
         }
         NavMeshHit hit;
-        // The sample searches within 1 unit, on area mask 1 only. On a miss it retries around the
-        // missed point, so each retry drifts further out. There is no depth limit, so the
-        // recursion only stops once a walkable point is found.
+        // The sample searches within 1 unit, on area mask 1 only. On a miss the drop falls back
+        // to the target's own position.
         if (!NavMesh.SamplePosition(dropedPosition, out hit, 1f, 1))
         {
-            dropedPosition = GetDropedPositon(dropedPosition, Targets);
+            dropedPosition = TargetPositon;
         }
         return dropedPosition;
     }
