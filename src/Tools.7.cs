@@ -501,7 +501,7 @@ public partial class Tools
                             }
                             if (DataTypes == "1")
                             {
-                                ResultStr = DealTSFMTime(DinnerReEnd);
+                                ResultStr = GetProtossTime();
                             }
                         }
                     }
@@ -967,7 +967,7 @@ public partial class Tools
     {
         // In UTF-16LE, each char is two bytes, low byte first. A char whose high byte is 0 (ASCII
         // and Latin-1) counts as one unit, any other char as two. With a limit of 3, "ab中" keeps
-        // "ab" plus the low byte of 中, and then the high byte is dropped.
+        // "ab"; 中 would need units 3 and 4, so it is dropped whole.
         byte[] source = Encoding.Unicode.GetBytes(text);
         List<byte> dest = new List<byte>();
         int charCount = 0;
@@ -980,6 +980,10 @@ public partial class Tools
                     charCount++;
                     dest.Add(source[a]);
                 }
+                else
+                {
+                    break;
+                }
             }
             else
             {
@@ -989,14 +993,14 @@ public partial class Tools
                 }
                 else
                 {
-                    // Once the count reaches the limit, low bytes stop being added while zero high
-                    // bytes still are. This can leave a half char at the end of the output.
+                    // Once the count reaches the limit, the low byte of a wide char is taken back
+                    // out, so no half char is left at the end of the output.
                     if (charCount < charLimit)
                     {
                         charCount++;
                         dest.Add(source[a]);
                     }
-                    else if (charCount > charLimit)
+                    else
                     {
                         charCount--;
                         dest.RemoveAt(dest.Count - 1);
