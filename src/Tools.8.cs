@@ -36,9 +36,8 @@ public partial class Tools
         else
         {
             // On a later calendar day within one day's span, the hour is crossed once today
-            // reaches it; a last refresh late yesterday before the hour still waits until now
-            // reaches it.
-            if (nowTime.Hour >= timePoint)
+            // reaches it; a last refresh yesterday before the hour has already crossed it.
+            if (nowTime.Hour >= timePoint || lastRefreshTime.Hour < timePoint)
             {
                 return true;
             }
@@ -632,12 +631,11 @@ public partial class Tools
     /// <returns>子字符串</returns>
     public static string GetMinStr(string left, string right, string data)
     {
-        // Returns the text between the first left and the first right. If left is missing the
-        // search starts at left.Length - 1. Returns null when right comes before the end of left,
-        // or is missing.
+        // Returns the text between the first left and the first right after it. If left is missing
+        // the search starts at left.Length - 1. Returns null when right is missing after left.
         int indexLeft = data.IndexOf(left);
         indexLeft += left.Length;
-        int indexRight = data.IndexOf(right);
+        int indexRight = indexLeft <= data.Length ? data.IndexOf(right, indexLeft) : -1;
         if (indexRight < indexLeft)
         {
             UnityEngine.Debug.LogError("切割字符左边大于右边:left:" + indexLeft + "\tright:" + indexRight);
