@@ -1327,11 +1327,9 @@ public class UIFightContext : Context
         if (MonoSingleton<LevelManager>.instance.IsPlayAwakeEffect())
             return;
 
-        // Slot 0 is checked by calling ReleasedSummonerSkill with the raw 0. Only when that call
-        // returns false does it look up the first icon in TSGoList. A true result falls to the
-        // outer else and shows the same "learn team skill" tip, not a cooldown message. Unlike
-        // slots 2 and 3, this path does not check TSGoList.Count before indexing [0].
-        if (MonoSingleton<ReleaseSummonSkill>.instance.ReleasedSummonerSkill(0, true) == false)
+        // Like slots 2 and 3, the first slot requires TSGoList to hold at least one icon. With
+        // none, the player has not learned a team skill, so the tip is shown instead.
+        if (MonoSingleton<UI_Fight>.instance.TSGoList.Count >= 1)
         {
             var mTeamGo = MonoSingleton<UI_Fight>.instance.TSGoList[0];
             var index = string.Empty;
