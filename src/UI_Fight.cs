@@ -1276,14 +1276,14 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 			if (SummonSkillTempTime > 3f)
 			{
 				int summonCSkillNumber = Tools.GetSummonCSkillNumber(false);
-				if (summonCSkillNumber > 0)
+				if (summonCSkillNumber > 0 && MonsterSkillIndexes.Count > 0)
 				{
-					// The random pick is a position in MonsterSkillIndexes, and that same number
-					// is passed to Remove as a value, not as an index.
+					// The random pick is a position in MonsterSkillIndexes; the slot stored there is
+					// summoned, and that position is removed from the list once the summon is released.
 					int index2 = UnityEngine.Random.Range(0, MonsterSkillIndexes.Count);
-					if (Tools.GetSummSkillData(index2, false) != null)
+					if (Tools.GetSummSkillData(MonsterSkillIndexes[index2], false) != null)
 					{
-						SummonSkillData summSkillData = Tools.GetSummSkillData(index2, false);
+						SummonSkillData summSkillData = Tools.GetSummSkillData(MonsterSkillIndexes[index2], false);
 						// Summons of career 4 wait until all enemy heroes are below 75% health.
 						// Other careers are summoned as soon as the 3 s timer allows.
 						if (summSkillData.heroCareer == 4)
@@ -1291,14 +1291,14 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 							if (Tools.IsAllHeroBloodLowValue(0.75f, false))
 							{
 								NReleaseSummonSkill(summSkillData.PlayerIndex, false);
-								MonsterSkillIndexes.Remove(index2);
+								MonsterSkillIndexes.RemoveAt(index2);
 								SummonSkillTempTime = 0f;
 							}
 						}
 						else
 						{
 							NReleaseSummonSkill(summSkillData.PlayerIndex, false);
-							MonsterSkillIndexes.Remove(index2);
+							MonsterSkillIndexes.RemoveAt(index2);
 							SummonSkillTempTime = 0f;
 						}
 					}
@@ -2822,7 +2822,7 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 					summonSkillData = MonoSingleton<InitPlayer>.instance.PlayerSummonSkillData[i];
 				}
 			}
-			for (int j = 0; j < MonoSingleton<LevelManager>.instance.Players.Length; j++)
+			for (int j = 0; summonSkillData != null && j < MonoSingleton<LevelManager>.instance.Players.Length; j++)
 			{
 				if (MonoSingleton<LevelManager>.instance.Players[j].name == summonSkillData.PlayerName)
 				{
@@ -2840,7 +2840,7 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 					summonSkillData = MonoSingleton<InitPlayer>.instance.MonsterSummonSkillData[k];
 				}
 			}
-			for (int l = 0; l < MonoSingleton<LevelManager>.instance.MonsterAIs.Length; l++)
+			for (int l = 0; summonSkillData != null && l < MonoSingleton<LevelManager>.instance.MonsterAIs.Length; l++)
 			{
 				if (MonoSingleton<LevelManager>.instance.MonsterAIs[l].GetRootGameObject().name == summonSkillData.PlayerName)
 				{
