@@ -62,6 +62,10 @@ public class UI_StoryNew : TweenPage {
                 isHero = true;
             }
         }
+        GameObject oldObj = isLeft ? modelLeft : modelRight;
+        if (oldObj != null) {
+            Destroy(oldObj);
+        }
         GameObject obj = null;
         if (isHero) {
             obj = HeroCreator.CreateShowHeroByModelName(modelName, 0, Panel);
@@ -72,10 +76,15 @@ public class UI_StoryNew : TweenPage {
         obj.transform.localPosition = Vector3.zero;
         obj.transform.localScale = Vector3.one;
         obj.transform.localRotation = Quaternion.identity;
+        if (isLeft) {
+            modelLeft = obj;
+        } else {
+            modelRight = obj;
+        }
     }
 
     /// <summary>
-    /// Reads modelLeft/modelRight, which GenerateHeroModel does not assign.
+    /// Reads modelLeft/modelRight, which GenerateHeroModel assigns.
     /// </summary>
     public void PlayAnimation(bool isLeft, string animationName) {
         GameObject obj = isLeft ? modelLeft : modelRight;
