@@ -411,8 +411,8 @@ public class UserEquipMgr : DataSingleton<UserEquipMgr>
         euipCtx.EquipType = Tools.GetEquipmentTypeName(userEquipConfig[EquipKey.component + ""]);
         euipCtx.Career = Tools.GetCareerName(userEquipConfig[EquipKey.profNeed + ""]);
 
-        // This looks up ecid in the user equipment table although ecid is a config id.
-        string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(ecid, (object)UserEquipKey.cid);
+        // ecid is already a config id, so it is used directly.
+        string cid = ecid;
 
         int equipColor = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, (object)EquipKey.color));
         string limit = DataSingleton<EquipConsumeMgr>.instance._GetValueByPropertyName(equipColor.ToString(), (object)EquipConsumeKey.wearNeedStar);
