@@ -281,9 +281,9 @@ public partial class HttpCallBack
 			// count.
 			if(singleDataDic.ContainsKey("fetchDays")){
 				DataSingleton<UserMgr>.instance.SetValue(UserKey.fetchDays.ToString() , singleDataDic["fetchDays"].ToString() , true);   
-				// This assumes MainPageMgr and its page context already exist; nothing here checks
-				// them.
-				MonoSingleton<MainPageMgr>.instance.Context.page30GetHero.Dates=singleDataDic["fetchDays"].ToString ();
+				// Outside the main scene the panel is CommonPageMgr's.
+				Page30GetHero page30 = MonoSingleton<MainPageMgr>.IsExist() ? MonoSingleton<MainPageMgr>.instance.Context.page30GetHero : (Page30GetHero)MonoSingleton<CommonPageMgr>.instance.page30GetHero;
+				page30.Dates=singleDataDic["fetchDays"].ToString ();
 			}
 			//如果领取有了转换成功时间
 	        if(singleDataDic.ContainsKey("lastFetchTime")){
