@@ -217,4 +217,19 @@ public class ChatJobTests : IClassFixture<ChatJobFixture>
         Assert.Equal("and you", got["msg"]);
         Assert.Equal(f.B["uid"].ToString(), got["target"].ToString());
     }
+
+    [Fact]
+    public void ABattlefieldLineWithAnUnderscoreIsListedInTheLobbyOverview()
+    {
+        // A line with "_" is first looked up in type_localization (no entry: the line itself), then listed like any other. (Channel 5, not
+        // the world's: WorldChannelIsClosedUnderLevel15 expects its line first there.)
+        Do("wait 1");
+        ChatJobFixture.SocketSend(f.BSocket, 101, new Dictionary<object, object> { { "talker", f.B["uid"] }, { "channel", "5" }, { "sayTime", "0" },
+            { "recharge", "0" }, { "exp", "0" }, { "msg", "hi_there" }, { "textType", "1" }, { "voiceTime", 0 } });
+        Assert.Equal("hi_there", ChatJobFixture.SocketRead(f.BSocket)["msg"]);
+        const string Line = @"label PageLobby/Chat/Left/Scroll/Table/\d+/Text/000: .*\]:\[-\]hi_there\n";
+        string show = "";
+        for (int i = 0; i < 10 && !System.Text.RegularExpressions.Regex.IsMatch(show = f.Player.Show(), Line); i++) Do("wait 1");
+        Assert.Matches(Line, show);
+    }
 }
