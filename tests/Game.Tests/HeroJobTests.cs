@@ -96,4 +96,24 @@ public class HeroJobTests : IClassFixture<HeroJobFixture>
         Assert.Contains("list PageHero/Bag/Equips/Grid (pageBagCtx.EquipItems): " + equips.Count + " items", f.Player.Show());
         Run("click summonerInforContext.OnClickBack", "wait 1");
     }
+
+    [Fact]
+    public void CrystalsOfEachHoldReachTheServer()
+    {
+        // Five frames of a hold inject 100 crystals (HeroGrowthJobTests.HoldInject); each release sends that hold's gain (2008).
+        Run("click pageLobbyCtx.OnClickHero", "wait 2", "click pageHeroCtx.OnClickTabAddAttr", "wait 1");
+        string hid = MonoSingleton<MainPageMgr>.instance.Context.pageHeroCtx.CurHeroId;
+        for (int hold = 0; hold < 2; hold++)
+        {
+            for (int i = 0; i < 5; i++) Run("click pageHeroCtx.OnPressInject");
+            Run("click pageHeroCtx.OnPressInjectUp", "wait 2");
+        }
+        // The second hold gains as much as the first had stored; the roles the server sends again carry both.
+        string local = DataSingleton<UserRolesMgr>.instance.IdDataDic[hid]["proexp"];
+        Assert.Equal("200", local);
+        MonoSingleton<HttpRequestControl>.instance.SendRequest("2001", null, true);
+        Run("wait 2");
+        Assert.Equal(local, DataSingleton<UserRolesMgr>.instance.IdDataDic[hid]["proexp"]);
+        Run("click pageHeroCtx.OnClickTabBaseAttr", "wait 1", "click summonerInforContext.OnClickBack", "wait 1");
+    }
 }
