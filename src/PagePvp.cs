@@ -811,7 +811,7 @@ public class PagePvp : TweenPage
             	}
             }
 
-            for (int j = 0; j < heroList.Count; ++j)
+            for (int j = 0; j < heroList.Count && j < 3; ++j)
             {
 		        HeroBottomCtx hbc = tempChampionItem.HeroItemCollection.GetItem(j) as HeroBottomCtx;
                 SetHeroItem(hbc, heroList[j] as Dictionary<string, object>);
