@@ -172,9 +172,9 @@ public class GetGoldEggRewardContext : EZData.Context
 
     public void GotoSmashGoldEgg()
     {
-        // SmashGoldEggNumber must parse as an integer. At zero or below, a purchase request is
-        // sent instead of a smash request.
-        if (int.Parse(DataSingleton<StoreMgr>.instance.SmashGoldEggNumber) > 0)
+        // An empty SmashGoldEggNumber counts as no free attempt, as on the egg page. At zero or
+        // below, a purchase request is sent instead of a smash request.
+        if (!string.IsNullOrEmpty(DataSingleton<StoreMgr>.instance.SmashGoldEggNumber) && int.Parse(DataSingleton<StoreMgr>.instance.SmashGoldEggNumber) > 0)
         {
             Dictionary<string, object> data = new Dictionary<string, object>();
             data.Add("isGet", "3");
