@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using GamePlayer;
 using Xunit;
 
@@ -153,6 +154,20 @@ public class PvpJobTests : IClassFixture<PvpJobFixture>
         MonoSingleton<HttpRequestControl>.instance.SendRequest("2001", null, true);
         Run("wait 2");
         Assert.Equal(1, Defenders());
+    }
+
+    [Fact]
+    public void ArenaPlaceHeadShowsThatPlacesOwnHeroes()
+    {
+        // The ladder asked for twice: a robot's head shows the robot's fielded heroes, the player's card the player's, once.
+        Run("click page30SignInCtx.OnClickBack", "wait 1", "click pageLobbyCtx.OnClickPvp", "wait 5", "click allPvpCtx.OnClickPvp1", "wait 3",
+            "click allPvpCtx.OnClickPvp1", "wait 3");
+        string me = DataSingleton<UserMgr>.instance.GetValue("uid"), robot = Place(1).uid;
+        Assert.Equal(DataSingleton<UserRolesMgr>.instance.IdDataDic.Values.Count(role => role["uid"] == me), Arena.MyItem.HeroItemCollection.Count);
+        Run("click " + PlacePath(1) + ".OnPressHead");
+        Assert.NotEqual(0, Arena.HeroItemCollection.Count);
+        Assert.Equal(DataSingleton<PvpUserRolesMgr>.instance.IdDataDic.Values.Count(role => role["uid"] == robot), Arena.HeroItemCollection.Count);
+        Run("click " + PlacePath(1) + ".OnPressHead");
     }
 
     [Fact]
