@@ -20,6 +20,7 @@ public sealed class WorldFightJobFixture : LobbyFixture
 }
 
 [Collection("PlayerLoop")]
+[TestCaseOrderer("DeclarationOrder", "Game.Tests")]
 public class WorldFightJobTests : IClassFixture<WorldFightJobFixture>
 {
     const string Point = "PageWorldFightPoint/";
@@ -229,5 +230,16 @@ public class WorldFightJobTests : IClassFixture<WorldFightJobFixture>
         Assert.Equal((pool / 2).ToString(), teams.GetItem(0).ResNum);
         var shares = (List<object>)((Dictionary<string, object>)f.As("7320"))["rewards"];
         Assert.Equal((pool / 2).ToString(), ((Dictionary<string, object>)shares[0])["rewards"].ToString());
+    }
+
+    [Fact]
+    public void HistoryOfNoWarEndedOpensEmpty()
+    {
+        // The history tab (7324: no war ended yet) shows no castellan.
+        int exceptions = UnityEngine.PlayerLoop.exceptionCount;
+        Run("click PageWorldFight/MainPageTab(Clone)/vAnchor/ScrollView/Grid/MainPageTabButton(Clone)[2]", "wait 2");
+        Assert.Equal(exceptions, UnityEngine.PlayerLoop.exceptionCount);
+        var history = MonoSingleton<MainPageMgr>.instance.Context.pageWorldFightCtx.history;
+        Assert.True(history.Data1.IsEmpty);
     }
 }
