@@ -460,7 +460,7 @@ public class StarCondision : MonoSingleton<StarCondision>
                         {
                             // The saved time is a float. Only the whole-second part before '.' is
                             // passed on, because GetTimeString parses it as an integer.
-                            contents.lbl1_3 = GetTimeString(SLD.KillMonsterTime.ToString().Split('.')[0]);
+                            contents.lbl1_3 = GetTimeString(SLD.KillMonsterTime.ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.')[0]);
                         }
                         // int.Parse needs the configured max time to be a whole number, even
                         // though the check above parses it as a float.
@@ -694,7 +694,7 @@ public class StarCondision : MonoSingleton<StarCondision>
                         }
                         else
                         {
-                            contents.lbl2_3 = GetTimeString(SLD.KillMonsterTime.ToString().Split('.')[0]);
+                            contents.lbl2_3 = GetTimeString(SLD.KillMonsterTime.ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.')[0]);
                         }
                         SKillMonsterTime = int.Parse(GetPassMonsterName("2", "2", StarPropertyName.MaxTime));//业务引用
                     }
@@ -908,7 +908,7 @@ public class StarCondision : MonoSingleton<StarCondision>
                         }
                         else
                         {
-                            contents.lbl3_3 = GetTimeString(SLD.KillMonsterTime.ToString().Split('.')[0]);
+                            contents.lbl3_3 = GetTimeString(SLD.KillMonsterTime.ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.')[0]);
                         }
                         TKillMonsterTime = int.Parse(GetPassMonsterName("3", "2", StarPropertyName.MaxTime));//业务引用
                     }
@@ -1112,7 +1112,7 @@ public class StarCondision : MonoSingleton<StarCondision>
             // before this line.
             conditionTypeModels = SLD.conditionTypeModel;
 
-            PassTime = GetTimeString(SLD.CurrentPassTime.ToString().Split('.')[0]);
+            PassTime = GetTimeString(SLD.CurrentPassTime.ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.')[0]);
             KillMonsterTime = SLD.KillMonsterTime;
             FirstStar = SLD.FirstStar;
             SecondStar = SLD.SecondStar;
