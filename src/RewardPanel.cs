@@ -151,7 +151,7 @@ public class RewardPanel : MonoSingleton<RewardPanel> {
         { level = expMgr.GetUserLevel((int)TempExp); }
         if (expKey == ExpKey.heroExp)
         { level = expMgr.GetHeroLevel((int)TempExp); }
-        int TotalexpByLevel = expMgr.GetTotalExpByType(level - 1, expKey);
+        int TotalexpByLevel = expMgr.GetTotalExpByType(level, expKey);
         int curExp = (int)TempExp - TotalexpByLevel;
         int exp = expMgr.GetExpByLevel(level, expKey);
         float value = curExp / (float)exp;
