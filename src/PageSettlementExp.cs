@@ -754,7 +754,7 @@ public class PageSettlementExp : MonoSingleton<PageSettlementExp>
         }
         if (!string.IsNullOrEmpty(GetUserRoleInformationByPositonCode(3, UserRolesKey.id + string.Empty)))
         {
-            UpdateExpAndLevel((int)(initPlayer.Player3OldExp), (int)(initPlayer.Player2OldExp), ExpKey.heroExp, Context.Hero3);
+            UpdateExpAndLevel((int)(initPlayer.Player3OldExp), (int)(initPlayer.Player3OldExp), ExpKey.heroExp, Context.Hero3);
         }
         if (!string.IsNullOrEmpty(GetUserRoleInformationByPositonCode(4, UserRolesKey.id + string.Empty)))
         {
