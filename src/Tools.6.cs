@@ -687,8 +687,8 @@ public partial class Tools
     }
 
     /// <summary>
-    /// True only when the kill list is non-empty and its last entry is non-null with PlayerNumber
-    /// 0. Each pass overwrites the flag, so only the final element decides.
+    /// True when the kill list is non-empty and an entry is non-null with PlayerNumber 0. The first
+    /// such entry ends the scan.
     /// </summary>
     public static bool IsGameFail()
     {
@@ -702,6 +702,7 @@ public partial class Tools
                 if (LevelManager.instance.killPlayerModels[i] != null && LevelManager.instance.killPlayerModels[i].PlayerNumber == 0)
                 {
                     isNOTPlayer = false;
+                    break;
                 }
                 else
                 {
