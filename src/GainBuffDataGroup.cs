@@ -25,4 +25,9 @@ public class GainBuffDataGroup  {
 	//用于编辑器只
 	[UnityEngine.HideInInspector]
 	public int setPro;
+
+	public GainBuffDataGroup Copy()
+	{
+		return (GainBuffDataGroup)MemberwiseClone();
+	}
 }

@@ -97,16 +97,17 @@ public class Ns_GainBuff : MonoBehaviour
             }
 
             ss.name = "EffectGainBuff" + CurrentAI.csn;
+            GainBuffDataGroup targetGroup = gainBuffDataGroup;
             if (!DataSingleton<PropertyMgr>.instance.IsGainByGround(gainBuffDataGroup))
             {
-                // This changes the shared gainBuffDataGroup, so every later target and cast sees
-                // the shorter time.
-                gainBuffDataGroup.time -= targetAI.data.redControllTime;
-                gainBuffDataGroup.effectTime -= targetAI.data.redControllTime;
+                // A copy for this target is shortened, so later targets and casts keep the skill's
+                // time.
+                targetGroup = gainBuffDataGroup.Copy();
+                targetGroup.time -= targetAI.data.redControllTime;
+                targetGroup.effectTime -= targetAI.data.redControllTime;
             }
             EffectGainBuff ssEff = ss.AddComponent<EffectGainBuff>();
-            // Passed by reference, not copied.
-            ssEff.gainBuffDataGroup = gainBuffDataGroup;  // 把buffManager传递给目标，让目标来使用它
+            ssEff.gainBuffDataGroup = targetGroup;  // 把buffManager传递给目标，让目标来使用它
             ssEff.targetAI = targetAI;
             ssEff.fromAI = CurrentAI;
         }
