@@ -434,8 +434,10 @@ public class IAPImp_Vellatro : IAPBase
                 status = data["status"].ToString();
                 if (status == "0")
                 {
-                    // Status "0" restarts the polling cycle for this order.
+                    // Status "0" restarts the polling cycle for this order, within the same 20 polls.
+                    int sentCount = requestCount;
                     DelayCheckResult(orderId);
+                    requestCount = sentCount;
                 }
             }
             else
