@@ -128,6 +128,7 @@ public class ChatListItem : MonoBehaviour
 		}
 		
 		label.text = msg;
+		label.UpdateNGUIText();
 		Vector2 size = NGUIText.CalculatePrintedSize(msg);
 		xOffset_ += size.x * labelObject.transform.localScale.x;
 	}
