@@ -106,7 +106,7 @@ public class ChuangSongNew : EventBase
     /// currentPosition on the XZ plane. For example, radius 2 at angle 90 gives x plus 0 and z plus
     /// 2.
     /// </summary>
-    Vector3 GetPosition(Vector3 currentPosition)
+    Vector3 GetPosition(Vector3 currentPosition, int tries = 10)
     {
         Vector3 point = Vector3.zero;
         // Range(0, 360) with int arguments returns 0 to 359, so exactly one quadrant branch
@@ -135,10 +135,10 @@ public class ChuangSongNew : EventBase
         }
         NavMeshHit hit;
         // The point must have NavMesh within 2 units on area mask 1. Otherwise it tries again by
-        // recursion, which never ends if no point on the circle is on the mesh.
-        if (!NavMesh.SamplePosition(point, out hit, 2f, 1))
+        // recursion, at most 10 times; with no point of the circle on the mesh the last one is kept.
+        if (!NavMesh.SamplePosition(point, out hit, 2f, 1) && tries > 0)
         {
-            point = GetPosition(currentPosition);
+            point = GetPosition(currentPosition, tries - 1);
         }
         return point;
     }
