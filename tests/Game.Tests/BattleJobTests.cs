@@ -203,3 +203,37 @@ public class BattleJobTests : IClassFixture<BattleJobFixture>
         return MiniJSON.Json.Deserialize(FileCompression.GZIPDecompressBytesToString(Tools.DecryptBytesToBytes(reply, "CHANGEME"))) as Dictionary<string, object>;
     }
 }
+
+// J16's drops: a coin a hit monster drops arcs from where it fell and lands on its scatter point (LevelManager's TargetPostion).
+[Collection("PlayerLoop")]
+public class BattleDropJobTests : IClassFixture<BattleJobFixture>
+{
+    readonly BattleJobFixture f;
+
+    public BattleDropJobTests(BattleJobFixture f) { this.f = f; }
+
+    [Fact]
+    public void DroppedCoinLandsOnItsScatterPoint()
+    {
+        foreach (string l in new[] { "click page30SignInCtx.OnClickBack", "wait 1", "click pageLobbyCtx.OnClickMission", "wait 3",
+            "click missionMap(Clone)/1_1", "wait 1", "click pageMissionInfoCtx.OnClickFight" })
+            Assert.True(f.Player.Execute(l), l);
+        string show = BattleJobTests.WaitFor(f.Player, "page UI Root (2D)/Camera/UI_fight (UIFightContext)", 20);
+        // The auto button steps manual, auto, half auto; a fight of an earlier test may have left it on.
+        for (int i = 0; i < 3 && show.Contains("IsAutoFight = False") && show.Contains("IsHalfAutoFight = False"); i++)
+        {
+            Assert.True(f.Player.Execute("click ClickAutoFightBtn"));
+            show = f.Player.Show();
+        }
+        ControllerDropCoins landed = null;
+        for (int i = 0; i < 600 && landed == null; i++)
+        {
+            Assert.True(f.Player.Execute("wait 0.1"));
+            landed = Array.Find(UnityEngine.Object.FindObjectsOfType<ControllerDropCoins>(), c => c.TempTime > 0.5f && c.TempTime <= 0.8f);
+        }
+        Assert.NotNull(landed);
+        UnityEngine.Vector3 miss = landed.transform.position - landed.TargetPostion;
+        Assert.InRange(new UnityEngine.Vector2(miss.x, miss.z).magnitude, 0f, 0.5f);
+        BattleJobTests.WaitFor(f.Player, "SettlementBigStar1 = star", 90);
+    }
+}
