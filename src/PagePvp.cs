@@ -470,6 +470,11 @@ public class PagePvp : TweenPage
                 roleDic=DataSingleton<UserRolesMgr>.instance.IdDataDic;
             }
 
+            pvpItem.HeroItemCollection.Clear();
+            if (pvpItem.IsMe)
+            {
+                Context.MyItem.HeroItemCollection.Clear();
+            }
 	        foreach (Dictionary<string, string> roleData in roleDic.Values)
 	        {
                 if (roleData[UserRolesKey.uid + ""] == uID)
@@ -477,7 +482,11 @@ public class PagePvp : TweenPage
                     HeroBottomCtx hbc = new HeroBottomCtx();                    
 
                     NSetHeroItem(hbc, roleData);
-                    Context.MyItem.HeroItemCollection.Add(hbc);
+                    pvpItem.HeroItemCollection.Add(hbc);
+                    if (pvpItem.IsMe)
+                    {
+                        Context.MyItem.HeroItemCollection.Add(hbc);
+                    }
                 }
             }
         }
@@ -802,7 +811,7 @@ public class PagePvp : TweenPage
             	}
             }
 
-            for (int j = 0; j < heroList.Count; ++j)
+            for (int j = 0; j < heroList.Count && j < 3; ++j)
             {
 		        HeroBottomCtx hbc = tempChampionItem.HeroItemCollection.GetItem(j) as HeroBottomCtx;
                 SetHeroItem(hbc, heroList[j] as Dictionary<string, object>);

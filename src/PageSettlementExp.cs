@@ -213,9 +213,9 @@ public class PageSettlementExp : MonoSingleton<PageSettlementExp>
                 }
                 if (SCd.ThirdStar == true)
                 {
-                    Context.Star1.TaskInfor = SCd.missionText2;
+                    Context.Star1.TaskInfor = SCd.missionText3;
                     Context.Star2.TaskInfor = SCd.missionText1;
-                    Context.Star3.TaskInfor = SCd.missionText3;
+                    Context.Star3.TaskInfor = SCd.missionText2;
                 }
             }
             if (taskInfor.Count == 2)
@@ -754,7 +754,7 @@ public class PageSettlementExp : MonoSingleton<PageSettlementExp>
         }
         if (!string.IsNullOrEmpty(GetUserRoleInformationByPositonCode(3, UserRolesKey.id + string.Empty)))
         {
-            UpdateExpAndLevel((int)(initPlayer.Player3OldExp), (int)(initPlayer.Player2OldExp), ExpKey.heroExp, Context.Hero3);
+            UpdateExpAndLevel((int)(initPlayer.Player3OldExp), (int)(initPlayer.Player3OldExp), ExpKey.heroExp, Context.Hero3);
         }
         if (!string.IsNullOrEmpty(GetUserRoleInformationByPositonCode(4, UserRolesKey.id + string.Empty)))
         {
