@@ -1,7 +1,7 @@
 using System;
 
 [Serializable]
-public class GainBuffDataGroup  {
+public class GainBuffDataGroup : ICloneable {
 	
 	public string name;
     public NGainBuffType gainBuffType; //1 物攻基础 2 物防基础 3法攻 4法防 5闪避 6暴击伤害 7破防 8吸血 9治疗加成 10伤害减免 11 攻速 12速度 13生命 18穿透 21, 命中
@@ -26,8 +26,8 @@ public class GainBuffDataGroup  {
 	[UnityEngine.HideInInspector]
 	public int setPro;
 
-	public GainBuffDataGroup Copy()
+	public object Clone()
 	{
-		return (GainBuffDataGroup)MemberwiseClone();
+		return MemberwiseClone();
 	}
 }

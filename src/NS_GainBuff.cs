@@ -102,7 +102,7 @@ public class Ns_GainBuff : MonoBehaviour
             {
                 // A copy for this target is shortened, so later targets and casts keep the skill's
                 // time.
-                targetGroup = gainBuffDataGroup.Copy();
+                targetGroup = (GainBuffDataGroup)gainBuffDataGroup.Clone();
                 targetGroup.time -= targetAI.data.redControllTime;
                 targetGroup.effectTime -= targetAI.data.redControllTime;
             }
