@@ -169,7 +169,7 @@ public class UserInfoMain : MonoBehaviour
 	// USER information parsing
 	void ParseCharacterList( JsonReader reader )
 	{
-		character_list.Clear();
+		character_list = new List<CharacterData>();
 
 		CharacterData c_data=null;
 	}
