@@ -993,6 +993,7 @@ public class UserMgr : DataSingleton<UserMgr>
         if (rewards.ContainsKey(HeroSkinKey.skins.ToString()))
         {
             List<object> srcList = rewards[HeroSkinKey.skins.ToString()] as List<object>;
+            bool surplusDiamondAdded = false;
             for (int i = 0; i < srcList.Count; ++i)
             {
                 Dictionary<string, object> info = srcList[i] as Dictionary<string, object>;
@@ -1019,11 +1020,15 @@ public class UserMgr : DataSingleton<UserMgr>
                     skinItem.State = 3;
                     // The diamond total is raised locally right away. The id "2" on the card below
                     // is the resource id this list uses for diamonds.
-                    SetValue(UserKey.diam, string.Empty + (GetDiam() + int.Parse(rewards["surplusskintodiamond"].ToString())));
-                    BaseItemContext diamondItem = new BaseItemContext();
-                    diamondItem.CID = "2";
-                    diamondItem.Amount = rewards["surplusskintodiamond"].ToString();
-                    rewardList.Add(diamondItem);
+                    if (!surplusDiamondAdded)
+                    {
+                        surplusDiamondAdded = true;
+                        SetValue(UserKey.diam, string.Empty + (GetDiam() + int.Parse(rewards["surplusskintodiamond"].ToString())));
+                        BaseItemContext diamondItem = new BaseItemContext();
+                        diamondItem.CID = "2";
+                        diamondItem.Amount = rewards["surplusskintodiamond"].ToString();
+                        rewardList.Add(diamondItem);
+                    }
                 }
                 else
                 {
