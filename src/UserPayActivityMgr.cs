@@ -109,9 +109,13 @@ public class UserPayActivityMgr : DataSingleton<UserPayActivityMgr>
         if (data != null)
         {
             // A stored activity state replaces the chosen event's type, so the branch below
-            // follows it, and the change stays on the stored entry.
+            // follows it; the stored entry itself keeps its own type.
             if (!String.IsNullOrEmpty(MainPageMgr.instance.ActivitySate))
             {
+                UserPayActivityData stored = data;
+                data = new UserPayActivityData();
+                data.id = stored.id;
+                data.activityId = stored.activityId;
                 data.activityType = MainPageMgr.instance.ActivitySate;
             }
 
