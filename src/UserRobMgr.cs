@@ -297,13 +297,15 @@ public class UserRobMgr : DataSingleton<UserRobMgr>
         string _ids = string.Empty;
         for (int i = 0; i < otherShipsData.Count; i++)
         {
+            if (otherShipsData[i] == null)
+                continue;
             _ids += otherShipsData[i].id + string.Empty;
             if (i != otherShipsData.Count - 1)
             {
                 _ids += ",";
             }
         }
-        return _ids;
+        return _ids.TrimEnd(',');
     }
     public void RemoveShip(int id)
     {
