@@ -722,7 +722,7 @@ public class UserRolesMgr : DataSingleton<UserRolesMgr>{
 		}
 		else if (starLv == 5)
 		{
-			skillName = HaloMgr.instance._GetValueByPropertyName(skillIds[2], SkillDataKey.name);
+			skillName = HaloMgr.instance._GetValueByPropertyName(skillIds[5], SkillDataKey.name);
 		}
 		else if (starLv > 5)
 		{
