@@ -220,7 +220,7 @@ namespace Vellatro
             if (!string.IsNullOrEmpty(createTime))
             {
                 TimeSpan _time = Tools.GetServerDateTime() - Tools.GetDateTimeByMilliseconds(long.Parse(createTime));
-                RoleCTime = _time.Seconds.ToString();
+                RoleCTime = ((long)_time.TotalSeconds).ToString();
             }
             //角色创建时间，单位（秒）
             d1.Add("roleCTime", RoleCTime);
@@ -257,7 +257,7 @@ namespace Vellatro
             if (!string.IsNullOrEmpty(createTime))
             {
                 TimeSpan _time = Tools.GetServerDateTime() - Tools.GetDateTimeByMilliseconds(long.Parse(createTime));
-                RoleCTime = _time.Seconds.ToString();
+                RoleCTime = ((long)_time.TotalSeconds).ToString();
             }
             //角色创建时间，单位（秒）
             d1.Add("roleCTime", RoleCTime);
@@ -290,7 +290,7 @@ namespace Vellatro
             if (!string.IsNullOrEmpty(createTime))
             {
                 TimeSpan _time = Tools.GetServerDateTime() - Tools.GetDateTimeByMilliseconds(long.Parse(createTime));
-                RoleCTime = _time.Seconds.ToString();
+                RoleCTime = ((long)_time.TotalSeconds).ToString();
             }
             //角色创建时间，单位（秒）
             d1.Add("roleCTime", RoleCTime);
@@ -346,10 +346,10 @@ namespace Vellatro
             if (!string.IsNullOrEmpty(createTime))
             {
                 TimeSpan _time = Tools.GetServerDateTime() - Tools.GetDateTimeByMilliseconds(long.Parse(createTime));
-                RoleCTime = _time.Seconds.ToString();
+                RoleCTime = ((long)_time.TotalSeconds).ToString();
             }
             //角色创建时间，单位（秒）
-            d1.Add("roleCTime ", RoleCTime);
+            d1.Add("roleCTime", RoleCTime);
             //角色等级变化时间, 单位（秒）
             d1.Add("rolechangeTime", RoleCTime);
 
@@ -479,7 +479,7 @@ namespace Vellatro
         {
             if (MonoSingleton<AssetBundleLoadMgr>.instance.serverSetting.Operator == "100")
             {
-                exit(activity.GetRawObject(), "Main Camera", " ExitResult");
+                exit(activity.GetRawObject(), "Main Camera", "ExitResult");
                 Debug.Log("exit activity.GetRawObject()");
 
             }
