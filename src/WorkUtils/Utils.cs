@@ -98,9 +98,8 @@ namespace WorkUtils
                         ToString(o, sb);
                         sb.Append(",");
                     }
-                    // Removes the last comma; for an empty list this instead removes the "[" just
-                    // added.
-                    sb.Remove(sb.Length - 1, 1);
+                    // Removes the last comma, if any element was written.
+                    if (sb[sb.Length - 1] == ',') sb.Remove(sb.Length - 1, 1);
                     sb.Append("],");
                 }
                 else if (obj is IDictionary)
@@ -116,7 +115,7 @@ namespace WorkUtils
                         ToString(dic[key], sb);
                         sb.Append(",");
                     }
-                    sb.Remove(sb.Length - 1, 1);
+                    if (sb[sb.Length - 1] == ',') sb.Remove(sb.Length - 1, 1);
                     sb.Append("},");
                 }
                 else if (obj is ByteBuffer)
@@ -128,7 +127,7 @@ namespace WorkUtils
                         ToString(b, sb);
                         sb.Append(",");
                     }
-                    sb.Remove(sb.Length - 1, 1);
+                    if (sb[sb.Length - 1] == ',') sb.Remove(sb.Length - 1, 1);
                     sb.Append("],");
                 }
                 else if (obj is double[])
@@ -140,7 +139,7 @@ namespace WorkUtils
                         ToString(d, sb);
                         sb.Append(",");
                     }
-                    sb.Remove(sb.Length - 1, 1);
+                    if (sb[sb.Length - 1] == ',') sb.Remove(sb.Length - 1, 1);
                     sb.Append("],");
                 }
                 else if (obj is float[])
@@ -152,7 +151,7 @@ namespace WorkUtils
                         ToString(f, sb);
                         sb.Append(",");
                     }
-                    sb.Remove(sb.Length - 1, 1);
+                    if (sb[sb.Length - 1] == ',') sb.Remove(sb.Length - 1, 1);
                     sb.Append("],");
                 }
                 else if (obj is long[])
@@ -164,7 +163,7 @@ namespace WorkUtils
                         ToString(l, sb);
                         sb.Append(",");
                     }
-                    sb.Remove(sb.Length - 1, 1);
+                    if (sb[sb.Length - 1] == ',') sb.Remove(sb.Length - 1, 1);
                     sb.Append("],");
                 }
                 else if (obj is int[])
@@ -176,7 +175,7 @@ namespace WorkUtils
                         ToString(i, sb);
                         sb.Append(",");
                     }
-                    sb.Remove(sb.Length - 1, 1);
+                    if (sb[sb.Length - 1] == ',') sb.Remove(sb.Length - 1, 1);
                     sb.Append("],");
                 }
                 else if (obj is short[])
@@ -188,7 +187,7 @@ namespace WorkUtils
                         ToString(s, sb);
                         sb.Append(",");
                     }
-                    sb.Remove(sb.Length - 1, 1);
+                    if (sb[sb.Length - 1] == ',') sb.Remove(sb.Length - 1, 1);
                     sb.Append("],");
                 }
                 else if (obj is byte[])
@@ -200,7 +199,7 @@ namespace WorkUtils
                         ToString(b, sb);
                         sb.Append(",");
                     }
-                    sb.Remove(sb.Length - 1, 1);
+                    if (sb[sb.Length - 1] == ',') sb.Remove(sb.Length - 1, 1);
                     sb.Append("],");
                 }
                 else if (obj is char[])
@@ -212,7 +211,7 @@ namespace WorkUtils
                         ToString(c, sb);
                         sb.Append(",");
                     }
-                    sb.Remove(sb.Length - 1, 1);
+                    if (sb[sb.Length - 1] == ',') sb.Remove(sb.Length - 1, 1);
                     sb.Append("],");
                 }
                 else if (obj is bool[])
@@ -224,7 +223,7 @@ namespace WorkUtils
                         ToString(b, sb);
                         sb.Append(",");
                     }
-                    sb.Remove(sb.Length - 1, 1);
+                    if (sb[sb.Length - 1] == ',') sb.Remove(sb.Length - 1, 1);
                     sb.Append("],");
                 }
                 else if (obj is string[])
@@ -236,7 +235,7 @@ namespace WorkUtils
                         ToString(s, sb);
                         sb.Append(",");
                     }
-                    sb.Remove(sb.Length - 1, 1);
+                    if (sb[sb.Length - 1] == ',') sb.Remove(sb.Length - 1, 1);
                     sb.Append("],");
                 }
                 else if (obj is IList[])
@@ -248,7 +247,7 @@ namespace WorkUtils
                         ToString(l, sb);
                         sb.Append(",");
                     }
-                    sb.Remove(sb.Length - 1, 1);
+                    if (sb[sb.Length - 1] == ',') sb.Remove(sb.Length - 1, 1);
                     sb.Append("],");
                 }
                 else if (obj is IDictionary[])
@@ -260,7 +259,7 @@ namespace WorkUtils
                         ToString(d, sb);
                         sb.Append(",");
                     }
-                    sb.Remove(sb.Length - 1, 1);
+                    if (sb[sb.Length - 1] == ',') sb.Remove(sb.Length - 1, 1);
                     sb.Append("],");
                 }
                 else if (obj is object[])
@@ -272,12 +271,15 @@ namespace WorkUtils
                         ToString(o, sb);
                         sb.Append(",");
                     }
-                    sb.Remove(sb.Length - 1, 1);
+                    if (sb[sb.Length - 1] == ',') sb.Remove(sb.Length - 1, 1);
                     sb.Append("],");
                 }
+                else
+                {
+                    sb.Append(",");
+                }
 
-                // Strips the trailing comma added by this call's branch; for an unmatched type it
-                // removes a character written earlier.
+                // Strips the trailing comma added by this call's branch.
                 if (sb.Length > 0)
                 {
                     sb.Remove(sb.Length - 1, 1);
