@@ -11,7 +11,7 @@ public class initRedPoint : MonoBehaviour
         // Instantiate must run first, while the prefab from the bundle is still loaded.
         MonoSingleton<AssetBundleLoadMgr>.instance.Unload("UI/redPoint");
         redPoint.transform.parent = transform;
-        redPoint.transform.position = Vector3.zero;
+        redPoint.transform.localPosition = Vector3.zero;
         isVisitBanding = redPoint.AddComponent<NguiVisibilityBinding>();
         // Badge visibility follows the bound IsCanUseMedic value.
         isVisitBanding.Path = "IsCanUseMedic";
