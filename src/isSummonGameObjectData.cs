@@ -56,10 +56,16 @@ public class IsSummonGameObjectData : BuffDataProbBase
                     {
                         // Index 0 of the new string is its level, so bonus entries start at 1;
                         // AddProp returns prop1 unchanged for entries whose key differs.
+                        string merged = prop1[i];
                         for(int j = 1,jsize = prop2.Length;j < jsize;j++)
                         {
-                            sb.Append(AddProp(prop1[i],prop2[j]));
+                            if(prop2[j].Split('&')[0] == propitem1[0])
+                            {
+                                merged = AddProp(prop1[i],prop2[j]);
+                                break;
+                            }
                         }
+                        sb.Append(merged);
                     }
                     else
                     {
