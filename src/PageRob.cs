@@ -220,6 +220,8 @@ public class PageRob : TweenPage
         for (int i = 0; i < DataSingleton<UserRobMgr>.instance.otherShipsData.Count; i++)
         {
             var data = DataSingleton<UserRobMgr>.instance.otherShipsData[i];
+            if (data == null)
+                continue;
             var sc = new ShipControlData();
             SetOtherShip(data, sc);
             robManager.AddRobShip(sc);
