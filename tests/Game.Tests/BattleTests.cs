@@ -83,4 +83,14 @@ public class BattleTests
         UnityEngine.Object.DestroyImmediate(target);
         UnityEngine.Object.DestroyImmediate(level.gameObject);
     }
+
+    // A summon skill's bonus of the next level ("level,key&a&b,...") adds to each entry of its key, once.
+    [Fact]
+    public void SummonBonusOfANewLevelAddsToEachEntryOnce()
+    {
+        IsSummonGameObjectData summon = new IsSummonGameObjectData();
+        summon.SetAddPropPercent("1,atk&10&5,def&4&2");
+        summon.SetAddPropPercent("1,atk&2&1,def&1&1");
+        Assert.Equal("1,atk&12&6,def&5&3", summon.PropPercent);
+    }
 }
