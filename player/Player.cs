@@ -92,7 +92,7 @@ namespace GamePlayer
             else UnityEngine.Debug.LogError("Scene " + name + ": the player knows no root objects for it; it loads empty");
         }
 
-        // FanChenmi: the boot scene (jobs.md 1.1).
+        // FanChenmi: the boot scene.
         static void FanChenmi()
         {
             GameObject mgr = Root("AssetBundleLoadMgr");
