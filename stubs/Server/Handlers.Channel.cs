@@ -1,4 +1,4 @@
-// Stand-in for the game server: the channel reward (J43) of the lobby's mascot, 8933 (PageMeiZuReward).
+// Stand-in for the game server: the channel reward of the lobby's mascot, 8933 (PageMeiZuReward).
 using System;
 using System.Collections.Generic;
 

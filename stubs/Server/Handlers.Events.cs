@@ -1,4 +1,4 @@
-// Stand-in for the game server: the lobby mini-events (J43): lucky turntable 8903, golden eggs 8904, dice 8923/8924, slot machine 8932;
+// Stand-in for the game server: the lobby mini-events: lucky turntable 8903, golden eggs 8904, dice 8923/8924, slot machine 8932;
 // 30-day sign-in 8002, online gift 8012, module-open reward 8013; resource retrieval 8920/8921; points draw 8905 and store 8907/8908;
 // staff level-up 8909, red envelope 8910, wishing pool 8922.
 using System;

@@ -1,4 +1,4 @@
-// Stand-in for the game server: more lobby mini-events (J43): red-bag sharing 8927-8931, time lucky 8911,
+// Stand-in for the game server: more lobby mini-events: red-bag sharing 8927-8931, time lucky 8911,
 // seven good manners 8913, integral gift 8925, server welfare 8926, combine-server gifts 8936 and exchange 7329-7331.
 using System;
 using System.Collections.Generic;
