@@ -4,7 +4,7 @@ using System.IO;
 using GamePlayer;
 using Xunit;
 
-// J17 (activity dungeons) and J18 (monster hunt) from the lobby, as the player drives the pages. The activities open at level 16
+// The activity dungeons and the monster hunt from the lobby, as the player drives the pages. The activities open at level 16
 // (type_module PageStarTrek, which the lobby's entry checks), so new players start there.
 public sealed class ActivityJobFixture : LobbyFixture
 {

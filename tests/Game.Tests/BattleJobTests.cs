@@ -5,7 +5,7 @@ using System.Net;
 using GamePlayer;
 using Xunit;
 
-// J16, the battle, with the story stages' fight of J15: from the lobby's stage map, as the player drives the pages.
+// The battle, with the story stages' fight: from the lobby's stage map, as the player drives the pages.
 public sealed class BattleJobFixture : LobbyFixture
 {
     public BattleJobFixture() { }
@@ -204,7 +204,7 @@ public class BattleJobTests : IClassFixture<BattleJobFixture>
     }
 }
 
-// J16's drops: a coin a hit monster drops arcs from where it fell and lands on its scatter point (LevelManager's TargetPostion).
+// The battle's drops: a coin a hit monster drops arcs from where it fell and lands on its scatter point (LevelManager's TargetPostion).
 [Collection("PlayerLoop")]
 public class BattleDropJobTests : IClassFixture<BattleJobFixture>
 {

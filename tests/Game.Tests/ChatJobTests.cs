@@ -6,7 +6,7 @@ using System.Net.Sockets;
 using GamePlayer;
 using Xunit;
 
-// J34 friends and look-info, J35 chat: a lobby player drives the friends page (7100-7110), another player's information
+// Friends, look-info and chat: a lobby player drives the friends page (7100-7110), another player's information
 // (7108) and the chat window (socket 101); two more players live only on the server (raw wire), one bound to the socket.
 public sealed class ChatJobFixture : IDisposable
 {

@@ -4,7 +4,7 @@ using System.IO;
 using GamePlayer;
 using Xunit;
 
-// J9 (draw, hero reveal) and J39 (normal store) from the lobby, as the player drives the pages; one lobby for both.
+// The draw (with its hero reveal) and the normal store from the lobby, as the player drives the pages; one lobby for both.
 public sealed class DrawJobFixture : LobbyFixture
 {
     public DrawJobFixture() { }

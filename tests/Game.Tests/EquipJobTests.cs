@@ -3,7 +3,7 @@ using System.IO;
 using GamePlayer;
 using Xunit;
 
-// J8 (team formation), J13 (equipment) and J14 (blacksmith) from the lobby, as the player drives the pages.
+// Team formation, equipment and the blacksmith from the lobby, as the player drives the pages.
 public sealed class EquipJobFixture : IDisposable
 {
     public readonly ServerProcess Server = new ServerProcess();

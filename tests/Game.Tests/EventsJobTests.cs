@@ -4,7 +4,7 @@ using System.IO;
 using GamePlayer;
 using Xunit;
 
-// J43 (lobby mini-events) from the lobby, as the player drives the event pages; one lobby for the class. A second
+// The mini-events from the lobby, as the player drives the event pages; one lobby for the class. A second
 // account (Other) sends its requests over HTTP as its client would.
 public sealed class EventsJobFixture : LobbyFixture
 {

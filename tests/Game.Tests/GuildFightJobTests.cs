@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using GamePlayer;
 using Xunit;
 
-// J27 guild boss: the lobby player leads a guild made through its pages; its second member (the fixture's Other, B below) sends its requests over HTTP as its
+// The guild boss: the lobby player leads a guild made through its pages; its second member (the fixture's Other, B below) sends its requests over HTTP as its
 // client would. The jobs build on each other (one guild, one login) and run in the order written.
 [Collection("PlayerLoop")]
 [TestCaseOrderer("DeclarationOrder", "Game.Tests")]

@@ -7,7 +7,7 @@ using Xunit;
 using Xunit.Abstractions;
 using Xunit.Sdk;
 
-// J26 guild core, J31 red bags and wish, J32 auction: the lobby player drives the guild pages; a second account (Other, B below) sends its
+// Guild core, red bags and wish, auction: the lobby player drives the guild pages; a second account (Other, B below) sends its
 // requests over HTTP as its client would. The guild pages open at level 15 (type_module), so new players start there.
 public sealed class GuildJobFixture : LobbyFixture
 {

@@ -5,7 +5,7 @@ using System.Net.Sockets;
 using GamePlayer;
 using Xunit;
 
-// J33 real-time guild PvP: the lobby player is its client (GameCenter in scene MainGUI, --guild-pvp client); the host is the
+// Real-time guild PvP: the lobby player is its client (GameCenter in scene MainGUI, --guild-pvp client); the host is the
 // server-side instance the code names (it binds the socket as uid "0", GameCenter.needSendAction) and sends its moves (0x67).
 public sealed class GuildPvpJobFixture : IDisposable
 {

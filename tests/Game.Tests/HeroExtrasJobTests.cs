@@ -4,7 +4,7 @@ using System.Linq;
 using GamePlayer;
 using Xunit;
 
-// J12 talents, J10 skins, J11 fetters and the gallery, the rest of J9 (hero stones, the 30-day hero), as the player drives
+// Talents, skins, fetters and the gallery, the rest of hero acquisition (hero stones, the 30-day hero), as the player drives
 // the pages. The talent page opens at level 10 (type_module), so new players start at level 12.
 public sealed class HeroExtrasJobFixture : LobbyFixture
 {

@@ -3,7 +3,7 @@ using System.IO;
 using GamePlayer;
 using Xunit;
 
-// J6 (a hero's quality, star and skills, one-key equip) and J7 (wash and reset) from the lobby, as the player drives the pages.
+// A hero's quality, star and skills, one-key equip, and the wash and reset from the lobby, as the player drives the pages.
 public sealed class HeroGrowthJobFixture : LobbyFixture
 {
     public HeroGrowthJobFixture() { }

@@ -3,7 +3,7 @@ using System.IO;
 using GamePlayer;
 using Xunit;
 
-// J6 (hero level-up with an exp potion) and J13 (selling a bag item) from the lobby, as the player drives the pages.
+// A hero's level-up with an exp potion and the sale of a bag item from the lobby, as the player drives the pages.
 public sealed class HeroJobFixture : LobbyFixture
 {
     public HeroJobFixture() { }

@@ -13,7 +13,7 @@ public sealed class HugemoneyJobFixture : LobbyFixture
     public HugemoneyJobFixture() : base("--init-level 15 --clock Wed-18:55 --clock-rate 10") { }
 }
 
-// J29 guild battle: the player's guild and three guilds of other players (sent over HTTP as their clients would) meet.
+// The guild battle: the player's guild and three guilds of other players (sent over HTTP as their clients would) meet.
 [Collection("PlayerLoop")]
 [TestCaseOrderer("DeclarationOrder", "Game.Tests")]
 public class HugemoneyJobTests : IClassFixture<HugemoneyJobFixture>

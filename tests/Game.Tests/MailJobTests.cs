@@ -3,7 +3,7 @@ using System.IO;
 using GamePlayer;
 using Xunit;
 
-// J38 (mail) and J37 (daily tasks) from the lobby, as the player drives the pages; one lobby for both.
+// Mail and daily tasks from the lobby, as the player drives the pages; one lobby for both.
 public sealed class MailJobFixture : LobbyFixture
 {
     public MailJobFixture() { }

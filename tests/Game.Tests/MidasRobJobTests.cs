@@ -4,7 +4,7 @@ using System.IO;
 using GamePlayer;
 using Xunit;
 
-// J19 (the dice board) and J20 (the airship rob) from the lobby, as the player drives the pages; both open at levels 18 and 20.
+// The dice board and the airship rob from the lobby, as the player drives the pages; both open at levels 18 and 20.
 public sealed class MidasRobJobFixture : LobbyFixture
 {
     // A second player of the server, sending its requests as its client would: its ship is the one robbed.
@@ -239,7 +239,7 @@ public class MidasRobJobTests : IClassFixture<MidasRobJobFixture>
     }
 }
 
-// J20's ship whose time is up, on a server whose clock runs 1200 times as fast (--clock-rate): its hour passes in three seconds.
+// The airship rob's ship whose time is up, on a server whose clock runs 1200 times as fast (--clock-rate): its hour passes in three seconds.
 public sealed class AirshipTimeJobFixture : LobbyFixture
 {
     public const int ClockRate = 1200;

@@ -5,7 +5,7 @@ using GamePlayer;
 using UnityEngine;
 using Xunit;
 
-// J15, the stage map: its stars, chapter chests, first-pass rewards, sweeps, elite resets and the level check, as the player drives
+// The stage map: its stars, chapter chests, first-pass rewards, sweeps, elite resets and the level check, as the player drives
 // the pages. The player starts at level 12 (elite stages open) with 1-2 passed (2-1 open), and stage 1-1 is won with three stars
 // through the fight first.
 public sealed class MissionJobFixture : LobbyFixture

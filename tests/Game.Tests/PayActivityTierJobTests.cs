@@ -3,7 +3,7 @@ using System.IO;
 using GamePlayer;
 using Xunit;
 
-// J42's further tabs from the lobby: what the days logged, the diamonds spent and a team buy paid in diamonds reach is taken
+// The pay-activity container's further tabs from the lobby: what the days logged, the diamonds spent and a team buy paid in diamonds reach is taken
 // once; what a recharge gives waits for a paid order, which no run makes. One lobby for all.
 public sealed class PayActivityTierJobFixture : LobbyFixture
 {

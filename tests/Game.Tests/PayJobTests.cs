@@ -4,7 +4,7 @@ using System.IO;
 using GamePlayer;
 using Xunit;
 
-// J41 (diamond shop and VIP) from the lobby, as the player drives the pages; one lobby for all.
+// The diamond shop and VIP from the lobby, as the player drives the pages; one lobby for all.
 public sealed class PayJobFixture : LobbyFixture
 {
     public PayJobFixture() { }
@@ -114,7 +114,7 @@ public class PayJobTests : IClassFixture<PayJobFixture>
     }
 }
 
-// J41's VIP package bought at the level a paid pack gives, with a login of its own: the paid pack changes the VIP level and
+// The diamond shop's VIP package bought at the level a paid pack gives, with a login of its own: the paid pack changes the VIP level and
 // the first-buy state that PayJobTests reads at VIP 0.
 public sealed class PaidVipJobFixture : LobbyFixture
 {
@@ -170,7 +170,7 @@ public class PaidVipJobTests : IClassFixture<PaidVipJobFixture>
     }
 }
 
-// J42 (pay-activity pages) from the lobby: the container with a tab per activity; the sign-in and level gifts pay once;
+// The pay-activity pages from the lobby: the container with a tab per activity; the sign-in and level gifts pay once;
 // the VIP packages wait for the VIP level, the fight-value rewards for the fight value.
 public sealed class PayActivityJobFixture : LobbyFixture
 {

@@ -4,7 +4,7 @@ using System.Linq;
 using GamePlayer;
 using Xunit;
 
-// J21 (arena) and J22 (God PvP) from the lobby, as the player drives the pages, against the robots the server seeds its ladder
+// The arena and God PvP from the lobby, as the player drives the pages, against the robots the server seeds its ladder
 // with; level 22 opens both.
 public sealed class PvpJobFixture : LobbyFixture
 {

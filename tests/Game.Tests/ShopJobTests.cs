@@ -4,7 +4,7 @@ using System.IO;
 using GamePlayer;
 using Xunit;
 
-// J39 (the hunter, PvP and normal stores' refresh) and J40 (stamina, gold, profile, settings, audio) from the lobby,
+// The hunter, PvP and normal stores' refresh, and stamina, gold, profile, settings and audio from the lobby,
 // as the player drives the pages; one lobby for all.
 public sealed class ShopJobFixture : LobbyFixture
 {

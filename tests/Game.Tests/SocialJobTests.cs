@@ -4,7 +4,7 @@ using System.IO;
 using GamePlayer;
 using Xunit;
 
-// J34 friends and invite codes, J36 rankings, J37 bounty tasks, achievements and titles: a lobby player drives the pages; a
+// Friends and invite codes, rankings, bounty tasks, achievements and titles: a lobby player drives the pages; a
 // second account (Other) lives on the server and sends its requests as its client would.
 public sealed class SocialJobFixture : LobbyFixture
 {

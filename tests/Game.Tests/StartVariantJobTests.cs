@@ -3,7 +3,7 @@ using System.IO;
 using GamePlayer;
 using Xunit;
 
-// J2: the second of the stand-in's two servers is chosen by hand on the login screen and logged into.
+// The second of the stand-in's two servers is chosen by hand on the login screen and logged into.
 [Collection("PlayerLoop")]
 public class ServerChoiceJobTests : IDisposable
 {
@@ -31,7 +31,7 @@ public class ServerChoiceJobTests : IDisposable
     }
 }
 
-// J2: the QQ button signs in through the YingYongBao stand-in; the server keeps that sign-in as an account of its own.
+// The QQ button signs in through the YingYongBao stand-in; the server keeps that sign-in as an account of its own.
 [Collection("PlayerLoop")]
 public class QQSignInJobTests : IDisposable
 {
@@ -62,7 +62,7 @@ public class QQSignInJobTests : IDisposable
     }
 }
 
-// J3: a broadcast the server was started with comes in the loading packet (1020) and runs across the lobby's ticker once.
+// A broadcast the server was started with comes in the loading packet (1020) and runs across the lobby's ticker once.
 [Collection("PlayerLoop")]
 public class BroadcastJobTests : IDisposable
 {
@@ -82,7 +82,7 @@ public class BroadcastJobTests : IDisposable
     }
 }
 
-// J3: a module that opens at the player's level once a stage is cleared (type_module 34: level 6, stage 1-2) pops up after
+// A module that opens at the player's level once a stage is cleared (type_module 34: level 6, stage 1-2) pops up after
 // that stage's first win, and the settlement goes on when it is closed.
 [Collection("PlayerLoop")]
 public class ModulePopJobTests : IDisposable

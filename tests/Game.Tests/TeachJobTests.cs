@@ -3,7 +3,7 @@ using System.IO;
 using GamePlayer;
 using Xunit;
 
-// J4 (tutorial): a new player whose record starts at the lobby's first forced step (server option --init-step 3_1).
+// The tutorial: a new player whose record starts at the lobby's first forced step (server option --init-step 3_1).
 public sealed class TeachJobFixture : IDisposable
 {
     public readonly ServerProcess Server = new ServerProcess("--init-step 3_1");
@@ -88,7 +88,7 @@ public class TeachJobTests : IClassFixture<TeachJobFixture>
     }
 }
 
-// J4/J5: a new player before the intro (server option --init-step ""): the intro, its stories and the team name, then the teach battle.
+// Tutorial, cutscenes and stories: a new player before the intro (server option --init-step ""): the intro, its stories and the team name, then the teach battle.
 public sealed class TeachIntroFixture : IDisposable
 {
     public readonly ServerProcess Server = new ServerProcess("--init-step \"\"");

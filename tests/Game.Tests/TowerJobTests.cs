@@ -4,7 +4,7 @@ using System.IO;
 using GamePlayer;
 using Xunit;
 
-// J24 (climb tower), J23 (light battle) and J25 (world boss) from the lobby, as the player drives the pages; the player has won
+// The climb tower, the light battle and the world boss from the lobby, as the player drives the pages; the player has won
 // the story up to 2-1, which opens the tower and the light battle (type_module 41 and 43).
 public sealed class TowerJobFixture : LobbyFixture
 {
@@ -376,7 +376,7 @@ public class TowerJobTests : IClassFixture<TowerJobFixture>
     }
 }
 
-// J24's stamina buy in a floor's fight. The shipped tables take climb_tower_update_cost_power (1) stamina each
+// The climb tower's stamina buy in a floor's fight. The shipped tables take climb_tower_update_cost_power (1) stamina each
 // climb_tower_update_range_time (a minute) of a fight, which floors won in seconds never reach: this server reads a copy
 // (--config) that takes 100 each second, so a new player's first fight (42 left) is short after its first second.
 public sealed class TowerBuyPowerJobFixture : LobbyFixture, IDisposable

@@ -4,7 +4,7 @@ using GamePlayer;
 using UnityEngine;
 using Xunit;
 
-// J1: started with --update, the player downloads a changed bundle from the server stand-in's /update/, GZip-decompresses it
+// Started with --update, the player downloads a changed bundle from the server stand-in's /update/, GZip-decompresses it
 // into persistentDataPath and loads it; the next start loads the stored file without downloading it again.
 [Collection("PlayerLoop")]
 public class UpdateJobTests : IDisposable

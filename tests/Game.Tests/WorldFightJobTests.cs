@@ -4,7 +4,7 @@ using System.IO;
 using GamePlayer;
 using Xunit;
 
-// J30 world fight: the lobby player's guild (made through the guild pages, which open at level 15) holds the castle; a second
+// The world fight: the lobby player's guild (made through the guild pages, which open at level 15) holds the castle; a second
 // account (Other, B below) has a guild that the player invites into its league and that takes the invitation over HTTP, as its client would.
 public sealed class WorldFightJobFixture : LobbyFixture
 {
