@@ -207,7 +207,7 @@ public class AddBlood : MonoBehaviour
                 // max hp, capped at 100%. For example, 500 heal on 2000 max hp is 25%, times the
                 // constant.
                 float realBloodValue = CurrentAi != null ? (bloodValue + CurrentAi.data.magicStr * magicWeight) * (1 + Tools.GetBaseCureAdd(CurrentAi.data.cureAdd, CurrentAi.data.cureAddtion)) : bloodValue;
-                float bloodPencent = realBloodValue / (float)(targetAI.MaxHp);
+                float bloodPencent = realBloodValue / targetAI.MaxHp;
                 if (bloodPencent >= 1f)
                 {
                     bloodPencent = 1;

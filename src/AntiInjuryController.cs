@@ -49,7 +49,7 @@ public class AntiInjuryController : EffectTargetBase
                                 // The reflected amount is InjuryPercentage times the damage,
                                 // truncated and capped at maxDamage: 0.3 of 250 is 75, or 50 if
                                 // the cap is 50.
-                                int num = Mathf.Min((int)(this.InjuryPercentage * (float)HpData), (int)this.maxDamage);
+                                int num = Mathf.Min((int)(this.InjuryPercentage * HpData), (int)this.maxDamage);
                                 enemyAIs[i].ReduceHP(num, targetAI.GetRootGameObject(), damageTypes);//反伤处理
                             }
                         }

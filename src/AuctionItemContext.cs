@@ -139,7 +139,7 @@ public class AuctionItemContext : BaseItemContext
 		AucPrice = auctionItemContext.AucPrice;
 		RightlyPrice = auctionItemContext.RightlyPrice;
 		ProductCountDown = auctionItemContext.ProductCountDown;
-		base.Copy((BaseUnitContext)auctionItemContext);
+		base.Copy(auctionItemContext);
 	}
 
 	public void RightlyBuyClick()

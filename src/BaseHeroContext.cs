@@ -313,7 +313,7 @@ public class BaseHeroContext : BaseUnitContext
         else
         {
             StoneTex = string.Format("{0}/{1}", stoneCtn, needStone);
-            StoneProgressVal = (float)stoneCtn / (float)needStone;
+            StoneProgressVal = stoneCtn / (float)needStone;
             IsShowProgressBar = true;
         }
 

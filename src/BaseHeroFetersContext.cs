@@ -158,7 +158,7 @@ public class BaseHeroFetersContext : BaseUnitContext
                     }
                     // Float division, so 30 owned against 60 needed gives 0.5. Values above 1 are
                     // not clamped.
-                    _feterHero.StarBarVal =(float) _itemCount / (float)_needCount;
+                    _feterHero.StarBarVal = _itemCount / (float)_needCount;
                     _feterHero.StoneText = _itemCount + "/" +_needCount;
                 
                 _feterHero.IsFullStar = _starLv == DataSingleton<UserRolesMgr>.instance.MaxHeroStar();

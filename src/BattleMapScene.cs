@@ -141,7 +141,7 @@ public class BattleMapScene : MonoBehaviour{
             int hp = int.Parse (itemDic ["hp"].ToString ());
             // Health ratio, for example hp 350 of 1000 gives 0.35, shown yellow. With totalHp 0
             // the division gives NaN or infinity, and the bar gets no color.
-            float result = (float)hp / (float)totalHp;
+            float result = hp / (float)totalHp;
             ContextItem.BloodVal = result;
 
             //绿色

@@ -116,7 +116,7 @@ public class BurningEffectController : EffectTargetBase
         {
             if (hitData.hitNumber > 1 && !burningValueSplit)
             {
-                BurningValue = this.BurningValue / (float)hitData.hitNumber;
+                BurningValue = this.BurningValue / hitData.hitNumber;
                 burningValueSplit = true;
             }
         }

@@ -494,7 +494,7 @@ public class ByteUtil
     {
         lock (buf)
         {
-            byte type = (byte)buf.ReadByte();
+            byte type = buf.ReadByte();
             switch (type)
             {
                 case type_double:

@@ -181,7 +181,7 @@ public class ChangeFactions:EventBase{
 		}
 		if (TempHpBarPafab != null)
 		{
-			AI owner = go.GetComponentInChildren<AI>() as AI;
+			AI owner = go.GetComponentInChildren<AI>();
 			HPBar TempHpbar = owner._hpBar;
 			TempHpbar.Init(TempHpBarPafab,path);	
 			

@@ -467,10 +467,10 @@ public class ChatItem : BaseUnitContext
         if (!this.IsLeft ||( this.ID == "0" || this.ID == "-1"))
             return;
         Dictionary<string, object> parameters = new Dictionary<string, object>();
-        parameters.Add("targetUid", (object)this.ID);
+        parameters.Add("targetUid", this.ID);
         // The key is a localized lookup key, not display text, so it must match the entry in the
         // localization table.
-        parameters.Add("title", (object)DataSingleton<LocalizationMgr>.instance.GetValue("人物信息", new object[0]));
+        parameters.Add("title", DataSingleton<LocalizationMgr>.instance.GetValue("人物信息", new object[0]));
         MonoSingleton<HttpRequestControl>.instance.SendRequest("7108", parameters, true);
     }
 

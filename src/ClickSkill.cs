@@ -20,7 +20,7 @@ public class ClickSkill : MonoBehaviour
 
     void Start()
     {
-        controlAutoFight = GameObject.FindObjectOfType<ControlAutoFight>() as ControlAutoFight;
+        controlAutoFight = GameObject.FindObjectOfType<ControlAutoFight>();
         Messenger<Texture>.AddListener("ChangeSkillIcon", ChangeSkillIcon);
     }
     void OnDestroy()

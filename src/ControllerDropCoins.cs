@@ -339,7 +339,7 @@ public class ControllerDropCoins : MonoBehaviour
             }
             if (MonoSingleton<GameControl>.instance.gameType == GameType.Hide || MonoSingleton<GameControl>.instance.gameType == GameType.Guard || MonoSingleton<GameControl>.instance.gameType == GameType.Run)
             {
-                if ((int)dropType == 0)
+                if (dropType == 0)
                 {
                     DropObjectData TempdropObjectData = new DropObjectData();
                     TempdropObjectData.CoinsValue = "Gold+" + dropObjectData.HideLevel_DropCoinInfor.GoldCoinValue;

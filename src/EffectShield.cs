@@ -30,7 +30,7 @@ public class EffectShield : EffectTargetBase {
         {
             // A needTime of 0 means no time limit, so the shield lasts until it is broken or the
             // unit dies.
-            needTime = (float)int.MaxValue;
+            needTime = int.MaxValue;
         }
     }
 

@@ -156,7 +156,7 @@ public class EventTrigger
 
         if (_isHpLessAi != null && _isHpLessAi.IsON)
         {
-            if ((float)_isHpLessAi.status.hp / (float)_isHpLessAi.MaxHp <= isHpLessPercent)
+            if (_isHpLessAi.status.hp / (float)_isHpLessAi.MaxHp <= isHpLessPercent)
             {
                 return true;
             }

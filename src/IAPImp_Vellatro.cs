@@ -186,15 +186,15 @@ public class IAPImp_Vellatro : IAPBase
             info.goodsCount = productId;
             info.notifyUrl = string.Empty;
             info.extraInfo = string.Empty;
-            info.price = DataSingleton<IAPMgr>.instance._GetValueByPropertyName(productId, (object)IAPKey.price);
+            info.price = DataSingleton<IAPMgr>.instance._GetValueByPropertyName(productId, IAPKey.price);
 
             string channel = MonoSingleton<Vellatro.VellatroManager>.instance.channelId; ;
             string pid = string.Empty;
            
             string currency = "CNY";
-            string money = DataSingleton<IAPMgr>.instance._GetValueByPropertyName(productId, (object)IAPKey.price);
-            string incomeGold = DataSingleton<IAPMgr>.instance._GetValueByPropertyName(productId, (object)IAPKey.diamond);
-            string freeGold = DataSingleton<IAPMgr>.instance._GetValueByPropertyName(productId, (object)IAPKey.firstGet);
+            string money = DataSingleton<IAPMgr>.instance._GetValueByPropertyName(productId, IAPKey.price);
+            string incomeGold = DataSingleton<IAPMgr>.instance._GetValueByPropertyName(productId, IAPKey.diamond);
+            string freeGold = DataSingleton<IAPMgr>.instance._GetValueByPropertyName(productId, IAPKey.firstGet);
 
             Dictionary<string, object> dic2 = new Dictionary<string, object>();
             dic2.Add("orderId", orderId);
@@ -233,7 +233,7 @@ public class IAPImp_Vellatro : IAPBase
                 dicInor.Add("ProductId", DataSingleton<IAPMgr>.instance.getIosId(productId));
                 dicInor.Add("ProductName", DataSingleton<IAPMgr>.instance._GetValueByPropertyName(productId,IAPKey.name.ToString()));
                 dicInor.Add("ProductDescription", DataSingleton<IAPMgr>.instance._GetValueByPropertyName(productId, IAPKey.descript.ToString()));
-                dicInor.Add("Amount", DataSingleton<IAPMgr>.instance._GetValueByPropertyName(productId, (object)IAPKey.price));
+                dicInor.Add("Amount", DataSingleton<IAPMgr>.instance._GetValueByPropertyName(productId, IAPKey.price));
                 dicInor.Add("ServerId", MonoSingleton<ServiceManager>.instance.currentServiceData.id);
                 //渠道号，订单号（都要防止被串改）
                 dicInor.Add("GameExtra", channel + "," + orderId);
@@ -268,7 +268,7 @@ public class IAPImp_Vellatro : IAPBase
 
                 //虚拟货币数量（非空，不大于16，正整数，如：560）
 
-                dicInor.Add("yuanbao", DataSingleton<IAPMgr>.instance._GetValueByPropertyName(productId, (object)IAPKey.diamond));
+                dicInor.Add("yuanbao", DataSingleton<IAPMgr>.instance._GetValueByPropertyName(productId, IAPKey.diamond));
 
                 //玩家角色VIP等级（角色VIP等级，从0开始，大于等于0的整数，不大于16，如：0，1，2，不能传null）
                 dicInor.Add("vip", DataSingleton<VipMgr>.instance.VipLevel().ToString());

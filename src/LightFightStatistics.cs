@@ -702,7 +702,7 @@ public class LightFightStatistics : MonoSingleton<LightFightStatistics>
         {
             // Past maxTime, each started block of maxTime costs reduceIntegral. Example with
             // maxTime 300: at time 650, floor(350/300)+1 = 2 reductions.
-            timeIntegral = initIntegral - (((int)Mathf.FloorToInt(((MonoSingleton<InitPlayer>.instance.TempTime - maxTime)  / maxTime)) + 1) * reduceIntegral);
+            timeIntegral = initIntegral - ((Mathf.FloorToInt(((MonoSingleton<InitPlayer>.instance.TempTime - maxTime) / maxTime)) + 1) * reduceIntegral);
         }
         // The time bonus never goes below zero.
         if (timeIntegral <= 0)

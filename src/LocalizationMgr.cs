@@ -76,7 +76,7 @@ public class LocalizationMgr : DataSingleton<LocalizationMgr>
 
         if (idDic != null)
         {
-            if ((int)MonoSingleton<AssetBundleLoadMgr>.instance.serverSetting.language == (int)languageType.Chinese)
+            if (MonoSingleton<AssetBundleLoadMgr>.instance.serverSetting.language == (int)languageType.Chinese)
             {
                 return string.Format((idDic[languageType.Chinese.ToString()]), strs).Replace("\\n", "\n");
             }

@@ -391,7 +391,7 @@ public class MainPageMgr : NewPageMgrSingleton<MainPageMgr>
     /// </summary>
     void Awake()
     {
-        float screenAspect = (float)Screen.width / (float)Screen.height;
+        float screenAspect = Screen.width / (float)Screen.height;
         if(screenAspect>1.4f)
         {
             root.manualHeight = root.manualHeight = 768;
@@ -635,7 +635,7 @@ public class MainPageMgr : NewPageMgrSingleton<MainPageMgr>
 
                 // mainPageKey is treated as a bit set. The checks below can open several pages in
                 // order, each one stacking on the one before.
-                if ((MonoSingleton<GameControl>.instance.mainPageKey & MainPageKey.Mission) != 0 || (int)MonoSingleton<GameControl>.instance.mainPageKey == 0)
+                if ((MonoSingleton<GameControl>.instance.mainPageKey & MainPageKey.Mission) != 0 || MonoSingleton<GameControl>.instance.mainPageKey == 0)
                 {
                     return;
                 }
@@ -643,7 +643,7 @@ public class MainPageMgr : NewPageMgrSingleton<MainPageMgr>
             else
             {
                 BringPageMission(true, MonoSingleton<GameControl>.instance.missionId, false);
-                if ((MonoSingleton<GameControl>.instance.mainPageKey & MainPageKey.Mission) != 0 || (int)MonoSingleton<GameControl>.instance.mainPageKey == 0)
+                if ((MonoSingleton<GameControl>.instance.mainPageKey & MainPageKey.Mission) != 0 || MonoSingleton<GameControl>.instance.mainPageKey == 0)
                 {
                     return;
                 }

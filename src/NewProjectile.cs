@@ -128,7 +128,7 @@ public class NewProjectile : MonoBehaviour {
 	private void ChangeEffectGO(){
 		NewProjectile newProjectile = null;
 		// The return leg is a fresh object with MoveType 2, aimed back at the hitter.
-		GameObject go = (GameObject)GameObject.Instantiate( _nProjectileData.MoveOutEffect , transform.position , _nProjectileData.MoveOutEffect.transform.rotation ) as GameObject;
+		GameObject go = (GameObject)GameObject.Instantiate( _nProjectileData.MoveOutEffect , transform.position , _nProjectileData.MoveOutEffect.transform.rotation );
 		if( null == go.GetComponent<NewProjectile>() ){
 			newProjectile = go.AddComponent<NewProjectile>();	
 		}else{

@@ -83,7 +83,7 @@ public class NewProjectileManager : MonoBehaviour {
 	private void CreateEffect( HitData hitData , GameObject hitter , GameObject target , NProjectileData nProjectileData , Vector3 InitPosition , Vector3 MaxPoint ){
 
 		// Position and scale are set again after spawning, whatever the prefab holds.
-		GameObject pGO = (GameObject)GameObject.Instantiate( nProjectileData.MoveOutEffect , InitPosition , nProjectileData.MoveOutEffect.transform.rotation ) as GameObject;
+		GameObject pGO = (GameObject)GameObject.Instantiate( nProjectileData.MoveOutEffect , InitPosition , nProjectileData.MoveOutEffect.transform.rotation );
 		pGO.name = nProjectileData.MoveOutEffect.name;
 		pGO.transform.localScale = Vector3.one;
 		pGO.transform.position = InitPosition;

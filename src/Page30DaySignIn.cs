@@ -138,7 +138,7 @@ public class Page30DaySignIn : TweenPage
         int temp = -1;
         for (int i = 0; i < context.SignInItems.Count; i++)
         {
-            Day30SignInItem item = context.SignInItems.GetItem(i) as Day30SignInItem;
+            Day30SignInItem item = context.SignInItems.GetItem(i);
             if (item.State != 1 && temp == -1)
             {
                 if (item.State == 2)
@@ -189,7 +189,7 @@ public class Page30DaySignIn : TweenPage
         int canSignInDay = DataSingleton<SignIn30DayMgr>.instance.canSignInDay;
         for (int i = 0; i < context.SignInItems.Count; i++)
         {
-            Day30SignInItem item = context.SignInItems.GetItem(i) as Day30SignInItem;
+            Day30SignInItem item = context.SignInItems.GetItem(i);
             int id = int.Parse(item.SignInDay);
             item.State = id <= curSignInDay ? 1 : id == (curSignInDay + 1) && DataSingleton<SignIn30DayMgr>.instance.CanGet() ? 2 : id <= canSignInDay && id == (curSignInDay + 1) ? 4 : 3;
         }

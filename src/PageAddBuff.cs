@@ -52,7 +52,7 @@ public class SimpleBuffContext : Context
     /// </summary>
     public void OnClickSelectBuff()
     {
-        string effPath = DataSingleton<HaloMgr>.instance._GetValueByPropertyName(buffValue, (object)HaloKey.icon);
+        string effPath = DataSingleton<HaloMgr>.instance._GetValueByPropertyName(buffValue, HaloKey.icon);
        
 
         MonoSingleton<ClimbFightUI>.instance.PlayerEffect = MonoSingleton<ResourceManager>.instance.Load("Prefabs/"+effPath, typeof(GameObject), false, false) as GameObject;
@@ -155,28 +155,28 @@ public class PageAddBuff : MonoSingleton<PageAddBuff>
         }
         // The tower's buff list is "&"-separated and must hold at least three ids, or the Split
         // indexing below throws.
-        string buffList = DataSingleton<climbTowerMgr>.instance._GetValueByPropertyName(MonoSingleton<GameControl>.instance.ClimbId, (object)climbTowerKey.buffs );
+        string buffList = DataSingleton<climbTowerMgr>.instance._GetValueByPropertyName(MonoSingleton<GameControl>.instance.ClimbId, climbTowerKey.buffs);
         string tempBuff01 = buffList.Split('&')[0];
-        string temp01 = DataSingleton<HaloMgr>.instance._GetValueByPropertyName(tempBuff01, (object)HaloKey.icon);
+        string temp01 = DataSingleton<HaloMgr>.instance._GetValueByPropertyName(tempBuff01, HaloKey.icon);
         context.Buff01.AddBuffBg = MonoSingleton<ResourceManager>.instance.Load("Textures/"+temp01, typeof(Texture2D), false, true) as Texture2D;
-        context.Buff01.BuffTitle = DataSingleton<HaloMgr>.instance._GetValueByPropertyName(tempBuff01, (object)HaloKey.name);
-        context.Buff01.BuffDes = DataSingleton<HaloMgr>.instance._GetValueByPropertyName(tempBuff01, (object)HaloKey.descript);
+        context.Buff01.BuffTitle = DataSingleton<HaloMgr>.instance._GetValueByPropertyName(tempBuff01, HaloKey.name);
+        context.Buff01.BuffDes = DataSingleton<HaloMgr>.instance._GetValueByPropertyName(tempBuff01, HaloKey.descript);
         context.Buff01.buffValue = tempBuff01;
         Label1.gradientBottom = GetLabelColor(temp01);
 
         string tempBuff02 = buffList.Split('&')[1];
-        string temp02 = DataSingleton<HaloMgr>.instance._GetValueByPropertyName(tempBuff02, (object)HaloKey.icon);
+        string temp02 = DataSingleton<HaloMgr>.instance._GetValueByPropertyName(tempBuff02, HaloKey.icon);
         context.Buff02.AddBuffBg = MonoSingleton<ResourceManager>.instance.Load("Textures/" + temp02, typeof(Texture2D), false, true) as Texture2D;
-        context.Buff02.BuffTitle = DataSingleton<HaloMgr>.instance._GetValueByPropertyName(tempBuff02, (object)HaloKey.name);
-        context.Buff02.BuffDes = DataSingleton<HaloMgr>.instance._GetValueByPropertyName(tempBuff02, (object)HaloKey.descript);
+        context.Buff02.BuffTitle = DataSingleton<HaloMgr>.instance._GetValueByPropertyName(tempBuff02, HaloKey.name);
+        context.Buff02.BuffDes = DataSingleton<HaloMgr>.instance._GetValueByPropertyName(tempBuff02, HaloKey.descript);
         context.Buff02.buffValue = tempBuff02;
         Label2.gradientBottom = GetLabelColor(temp02);
 
         string tempBuff03 = buffList.Split('&')[2];
-        string temp03 = DataSingleton<HaloMgr>.instance._GetValueByPropertyName(tempBuff03, (object)HaloKey.icon);
+        string temp03 = DataSingleton<HaloMgr>.instance._GetValueByPropertyName(tempBuff03, HaloKey.icon);
         context.Buff03.AddBuffBg = MonoSingleton<ResourceManager>.instance.Load("Textures/" + temp03, typeof(Texture2D), false, true) as Texture2D;
-        context.Buff03.BuffTitle = DataSingleton<HaloMgr>.instance._GetValueByPropertyName(tempBuff03, (object)HaloKey.name);
-        context.Buff03.BuffDes = DataSingleton<HaloMgr>.instance._GetValueByPropertyName(tempBuff03, (object)HaloKey.descript);
+        context.Buff03.BuffTitle = DataSingleton<HaloMgr>.instance._GetValueByPropertyName(tempBuff03, HaloKey.name);
+        context.Buff03.BuffDes = DataSingleton<HaloMgr>.instance._GetValueByPropertyName(tempBuff03, HaloKey.descript);
         context.Buff03.buffValue = tempBuff03;
         Label3.gradientBottom = GetLabelColor(temp03);
 
@@ -227,7 +227,7 @@ public class PageAddBuff : MonoSingleton<PageAddBuff>
             context.HoldTime = ((int)(10 - tempTime + 1)).ToString();
             if (tempTime >= 10)
             {
-                string effPath = DataSingleton<HaloMgr>.instance._GetValueByPropertyName(context.Buff01.buffValue, (object)HaloKey.icon);
+                string effPath = DataSingleton<HaloMgr>.instance._GetValueByPropertyName(context.Buff01.buffValue, HaloKey.icon);
                 
 
                 MonoSingleton<ClimbFightUI>.instance.PlayerEffect = MonoSingleton<ResourceManager>.instance.Load("Prefabs/" + effPath, typeof(GameObject), false, false) as GameObject;

@@ -423,7 +423,7 @@ public class PageAuction : TweenPage
         string tempMyUID = DataSingleton<UserMgr>.instance.GetValue(UserKey.uid);
         for (int i = 0; i < tempCount; i++)
         {
-            Dictionary<string, object> dic = (Dictionary<string, object>)Cdatas[i];
+            Dictionary<string, object> dic = Cdatas[i];
             AuctionItemContext info = new AuctionItemContext();
             info.IsShow = true;
             info.id = dic[AuctionItemKey.id.ToString()].ToString();
@@ -555,7 +555,7 @@ public class PageAuction : TweenPage
         string tempMyUID = DataSingleton<UserMgr>.instance.GetValue(UserKey.uid);
         for (int i = 0; i < tempCount; i++)
         {
-            Dictionary<string, object> dic = (Dictionary<string, object>)Cdatas[i];
+            Dictionary<string, object> dic = Cdatas[i];
             AuctionItemContext info = new AuctionItemContext();
             info.IsShow = true;
             info.id = dic[AuctionItemKey.id.ToString()].ToString();
@@ -809,7 +809,7 @@ public class PageAuction : TweenPage
         List<RecordItem> templist = new List<RecordItem>();
         for (int i = 0; i < tempCount; i++)
         {
-            Dictionary<string, object> dic = (Dictionary<string, object>)Cdatas[i];
+            Dictionary<string, object> dic = Cdatas[i];
             RecordItem info = new RecordItem();
             info.Cost = dic[AuctionRecordKey.cost.ToString()].ToString();
             info.ProductName = dic[AuctionRecordKey.itemname.ToString()].ToString();

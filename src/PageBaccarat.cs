@@ -133,7 +133,7 @@ public class PageBaccarat : TweenPage
         double skiptime = DataSingleton<UserPayActivityMgr>.instance.GetDataByAcitivityType("type_goldDiam").time;
         // Epoch as local time, so millisecond timestamps from the server become local dates.
         StartTime = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1, 0, 0, 0)); 
-        DateTime _time = StartTime.AddMilliseconds((double)time);
+        DateTime _time = StartTime.AddMilliseconds(time);
         endTime = _time.AddDays(skiptime);
         // The countdown ends at local midnight one day before the start plus duration; e.g. a
         // 7-day run from day 1 noon ends at day 7 00:00.
@@ -149,7 +149,7 @@ public class PageBaccarat : TweenPage
 
     void SetActivityTime()
     {
-        DateTime _time = StartTime.AddMilliseconds((double)MonoSingleton<ServerTimeMgr>.instance.ServerTime);
+        DateTime _time = StartTime.AddMilliseconds(MonoSingleton<ServerTimeMgr>.instance.ServerTime);
         TimeSpan time = endTime - _time;
         if (time.Ticks > 0)
         {

@@ -703,7 +703,7 @@ public class PageContinuousRecharge : ChildTweenPage {
         continuousRechargeContext.GetRate = currentDays + "/" + tempCumulativeChargeReward.Count + DataSingleton<LocalizationMgr>.instance.GetValue("天");
 		// Progress ratio, e.g. 3 days of 7 rewards gives 0.4286. With zero rewards this divides a
 		// float by zero and gives NaN or infinity, not an exception.
-		continuousRechargeContext.GetProgess = (float)currentDays / (float)tempCumulativeChargeReward.Count;
+		continuousRechargeContext.GetProgess = currentDays / (float)tempCumulativeChargeReward.Count;
 
 		int listCount = tempCumulativeChargeReward.Count;
 		//超过应该生成的数量就移除

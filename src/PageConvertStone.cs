@@ -455,7 +455,7 @@ public class PageConvertStone : TweenPage
         // For owned heroes the bar previews stones after the exchange; example: 20 held plus 5
         // chosen out of 50 needed gives 0.5.
         if (context.CurItem.IsHave)
-            context.CurItem.StoneProgressVal1 = (float)(context.CurItem.HeroData.stoneCtn + convertTime) / (float)context.CurItem.HeroData.needStone;
+            context.CurItem.StoneProgressVal1 = (context.CurItem.HeroData.stoneCtn + convertTime) / (float)context.CurItem.HeroData.needStone;
         else
             context.CurItem.StoneProgressVal1 = 0;
     }

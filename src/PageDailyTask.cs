@@ -809,7 +809,7 @@ public class PageDailyTask : TweenPage
         int maxtimes = 0;
         foreach (var ele in DataSingleton<UserDailyTaskMgr>.instance.IdDataDic.Values)
         {
-            var dic = ele as Dictionary<string, string>;
+            var dic = ele;
             string cid = dic[UserDailyTaskKey.task.ToString()].ToString();
             TaskType ty = (TaskType)(int.Parse(dic[UserDailyTaskKey.type.ToString()].ToString()));
             if (task)
@@ -844,7 +844,7 @@ public class PageDailyTask : TweenPage
                 dti.Name = DataSingleton<DailyTaskMgr>.instance._GetValueByPropertyName(cid, DailyTaskKey.timesname.ToString());
                 // If MaxCount is 0 this is a float divide by zero and gives no exception.
                 // ShowProgress then hides the bar.
-                dti.Progress = (float)dti.Count / (float)dti.MaxCount;
+                dti.Progress = dti.Count / (float)dti.MaxCount;
                 dti.ProgressDis = string.Format("{0}/{1}", dti.Count, dti.MaxCount);
                 dti.ShowProgress = dti.MaxCount > 0;
                 dti.State = int.Parse(dic[UserDailyTaskKey.state.ToString()].ToString());
@@ -928,7 +928,7 @@ public class PageDailyTask : TweenPage
                 Tools.CopyContextList<DailyTaskActivityItem>(dailyActiveList, pageDailyTaskCtx.ActivityBoxCollection);
 
                 // If no daily tasks came first, max is 0 and this divides by zero.
-                pageDailyTaskCtx.Progress = (float)cur / (float)max;
+                pageDailyTaskCtx.Progress = cur / (float)max;
                 pageDailyTaskCtx.ProgressDis = string.Format("{0}/{1}", cur, max);
                 // Waits one frame so the grid children exist. Each chest is placed at req/max of a
                 // 530-unit bar. For example, req 50 with max 100 gives x = 265.
@@ -945,7 +945,7 @@ public class PageDailyTask : TweenPage
                 dti.State = int.Parse(dic[UserDailyTaskKey.state.ToString()].ToString());
                 dti.MaxCount = int.Parse(DataSingleton<AchieveMgr>.instance._GetValueByPropertyName(cid, AchieveKey.amount.ToString()));
                 dti.Count = int.Parse(dic[UserDailyTaskKey.progress.ToString()].ToString());
-                dti.Progress = (float)dti.Count / (float)dti.MaxCount;
+                dti.Progress = dti.Count / (float)dti.MaxCount;
                 dti.ProgressDis = string.Format("{0}/{1}", dti.Count, dti.MaxCount);
                 dti.ShowProgress = dti.MaxCount > 0;
                 dti.Guide = DataSingleton<AchieveMgr>.instance._GetValueByPropertyName(cid, AchieveKey.guide.ToString());
@@ -1024,7 +1024,7 @@ public class PageDailyTask : TweenPage
         {
             int val = int.Parse(DataSingleton<ActivityMgr>.instance._GetValueByPropertyName(ids[i], ActivityKey.activityreq.ToString()));
             Transform tr = activityGrid.GetChild(i);
-            tr.localPosition = new Vector3((float)val / (float)maxCount * 530, 0, 0);
+            tr.localPosition = new Vector3(val / (float)maxCount * 530, 0, 0);
         }
     }
 

@@ -89,7 +89,7 @@ public class PageGowupFund : ChildTweenPage
                 //奖励
                 var v_rewards = d["rewards"] as Dictionary<string, object>;
                 //返回刷新
-                DataSingleton<UserMgr>.instance.UpdateAndShowRewards((Dictionary<string, object>)v_rewards);
+                DataSingleton<UserMgr>.instance.UpdateAndShowRewards(v_rewards);
             }
 
         }

@@ -80,7 +80,7 @@ public class PageGuildInformation : TweenPage
             out tNextContributionValue);
         // A zero next value gives a float result (NaN or infinity) rather than an exception, so
         // the bar would show that value.
-        guildInformationContex.SlideValue = (float)tCurrentContributionValue / (float)tNextContributionValue;
+        guildInformationContex.SlideValue = tCurrentContributionValue / (float)tNextContributionValue;
         guildInformationContex.ContributionLevel = string.Format ("{0}/{1}", tCurrentContributionValue, tNextContributionValue);
         guildInformationContex.GMaterial = DataSingleton<GuildMgr>.instance.GetValue (GuildKey.material);
         guildInformationContex.GMember = DataSingleton<GuildMgr>.instance.GetValue (GuildKey.curMembers) + "/" + DataSingleton<TypeGuildMgr>.instance.GetGuildInforByContribution (iContribution, TypeGuildKey.maxmember);

@@ -47,13 +47,13 @@ public class PageGuildPray : TweenPage
         // from the table row for that level.
         int contri = int.Parse(DataSingleton<GuildMgr>.instance.GetValue(GuildKey.contribution));
         int lvl = DataSingleton<TypeGuildMgr>.instance.GuildLevelByContribution(contri);
-        float qfStage5 = float.Parse(DataSingleton<GuildQfJDMgr>.instance._GetValueByPropertyName(lvl.ToString(), (object)GuildQfJDKey.stage5));
+        float qfStage5 = float.Parse(DataSingleton<GuildQfJDMgr>.instance._GetValueByPropertyName(lvl.ToString(), GuildQfJDKey.stage5));
         // An empty blessProgress counts as 0, so a guild that has not prayed yet still shows the
         // bar.
         int blessProgress = string.IsNullOrEmpty(DataSingleton<GuildMgr>.instance.GetValue(GuildKey.blessProgress)) ? 0 : int.Parse(DataSingleton<GuildMgr>.instance.GetValue(GuildKey.blessProgress));
         this.guildPrayContext.GuildPrayTip = DataSingleton<LocalizationMgr>.instance.GetValue("今日全员签到进度:{0}", blessProgress);
         this.guildPrayContext.QFJDTotal = qfStage5.ToString();
-        this.guildPrayContext.Progress =(float)(blessProgress) / qfStage5;
+        this.guildPrayContext.Progress = blessProgress / qfStage5;
         for (int j = 0; j < 4; j++)
         {
             var p = new PrayPRewardInfor();

@@ -852,7 +852,7 @@ public class PageGuildRedBag : ChildTweenPage
                     grbi.CanSend = taskNum >= neeNum;
                     if (!grbi.CanSend)
                     {
-                        grbi.Progress = (float)taskNum / (float)neeNum;
+                        grbi.Progress = taskNum / (float)neeNum;
                         grbi.ProgressDis = string.Format("{0}/{1}", taskNum, neeNum);
                         grbi.Name = DataSingleton<LocalizationMgr>.instance.GetValue("条件未达成！");
                         grbi.guideName = DataSingleton<GuildRedBagMgr>.instance._GetValueByPropertyName(grbi.taskId, GuildRedBagKey.guide);

@@ -551,7 +551,7 @@ public class PageMissionInfo : TweenPage
 		
 		int userExp = int.Parse( DataSingleton<UserMgr>.instance.GetValue( UserKey.exp.ToString() ) );
 		string currentUserLevel = DataSingleton<ExpMgr>.instance.GetUserLevel( userExp ) + string.Empty;
-		int equipLimit = (int)DataSingleton<ExpMgr>.instance.GetEquipUpLimit();
+		int equipLimit = DataSingleton<ExpMgr>.instance.GetEquipUpLimit();
 		
 		int bagAmount = DataSingleton<UserEquipMgr>.instance.GetBagEquipmentNumber();
 		// A bag over the equipment limit blocks sweeping, since sweeping may add equipment.
@@ -631,7 +631,7 @@ public class PageMissionInfo : TweenPage
 		{
 			int userExp = int.Parse( DataSingleton<UserMgr>.instance.GetValue( UserKey.exp.ToString() ) );
 			string currentUserLevel = DataSingleton<ExpMgr>.instance.GetUserLevel( userExp ) + string.Empty;
-			int equipLimit = (int)DataSingleton<ExpMgr>.instance.GetEquipUpLimit();
+			int equipLimit = DataSingleton<ExpMgr>.instance.GetEquipUpLimit();
 			
 			int bagAmount = DataSingleton<UserEquipMgr>.instance.GetBagEquipmentNumber();
 			if( bagAmount > equipLimit )

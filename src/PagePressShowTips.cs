@@ -181,7 +181,7 @@ public class PagePressShowTips : MonoBehaviour
         Camera guicam = MonoSingleton<MainPageMgr>.IsExist()?MonoSingleton<MainPageMgr>.instance.guiCamera:GameObject.Find("Camera").GetComponent<Camera>();
         float correctValue = 0;
         float height = 768;
-        float width = ((float)Screen.width) / ((float)Screen.height) * height;
+        float width = Screen.width / ((float)Screen.height) * height;
         switch(direction)
         {
             case PressDirection.Left:

@@ -269,8 +269,8 @@ public class PagePvp : TweenPage
             DateTime startTime = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1, 0, 0, 0, 0));
             long recoverTime = long.Parse(DataSingleton<PvpUserRolesMgr>.instance.recoverTime);
             // Recovery moment = last recover stamp (ms) + pvp_recoveryTime (s).
-            DateTime recoverTimeD = startTime.AddMilliseconds((double)recoverTime).AddSeconds((double)DataSingleton<ConstantMgr>.instance.GetValue("pvp_recoveryTime"));
-            DateTime curServerTime = startTime.AddMilliseconds((double)MonoSingleton<ServerTimeMgr>.instance.ServerTime);
+            DateTime recoverTimeD = startTime.AddMilliseconds(recoverTime).AddSeconds((double)DataSingleton<ConstantMgr>.instance.GetValue("pvp_recoveryTime"));
+            DateTime curServerTime = startTime.AddMilliseconds(MonoSingleton<ServerTimeMgr>.instance.ServerTime);
             Context.PvpBackTime = "(" + Tools.GetTimeFormat(recoverTimeD, curServerTime) + ")";
             // Once the recovery moment has passed, the server is asked to grant the recovered
             // attempt.
@@ -344,7 +344,7 @@ public class PagePvp : TweenPage
             {
                 if (leftCount < Context.LeftCollection.Count)
                 {
-                    pvpItem = Context.LeftCollection.GetItem(leftCount) as PvpItem;
+                    pvpItem = Context.LeftCollection.GetItem(leftCount);
                 }
                 else
                 {
@@ -357,7 +357,7 @@ public class PagePvp : TweenPage
             {
                 if (rightCount < Context.RightCollection.Count)
                 {
-                    pvpItem = Context.RightCollection.GetItem(rightCount) as PvpItem;
+                    pvpItem = Context.RightCollection.GetItem(rightCount);
                 }
                 else
                 {
@@ -649,7 +649,7 @@ public class PagePvp : TweenPage
     {
         for (int i = 0; i < Context.LeftCollection.Count; ++i)
         {
-            PvpItem item = Context.LeftCollection.GetItem(i) as PvpItem;
+            PvpItem item = Context.LeftCollection.GetItem(i);
             if (item.uid == uid)
             {
                 return item.Rank;
@@ -658,7 +658,7 @@ public class PagePvp : TweenPage
 
         for (int i = 0; i < Context.RightCollection.Count; ++i)
         {
-            PvpItem item = Context.RightCollection.GetItem(i) as PvpItem;
+            PvpItem item = Context.RightCollection.GetItem(i);
             if (item.uid == uid)
             {
                 return item.Rank;
@@ -806,14 +806,14 @@ public class PagePvp : TweenPage
             {
             	for(int k = 0; k < 3; ++k)
             	{
-            		HeroBottomCtx hbc = tempChampionItem.HeroItemCollection.GetItem(k) as HeroBottomCtx;
+            		HeroBottomCtx hbc = tempChampionItem.HeroItemCollection.GetItem(k);
 		            hbc.IsShow = false;
             	}
             }
 
             for (int j = 0; j < heroList.Count && j < 3; ++j)
             {
-		        HeroBottomCtx hbc = tempChampionItem.HeroItemCollection.GetItem(j) as HeroBottomCtx;
+		        HeroBottomCtx hbc = tempChampionItem.HeroItemCollection.GetItem(j);
                 SetHeroItem(hbc, heroList[j] as Dictionary<string, object>);
                 hbc.IsShow = true;
             }
@@ -934,7 +934,7 @@ public class PagePvp : TweenPage
 			LoadDataFirst = false;
 			for(int i = 0; i < pvpItem.HeroItemCollection.Count; ++i)
 			{
-				Context.HeroItemCollection.Add(pvpItem.HeroItemCollection.GetItem(i) as HeroBottomCtx);
+				Context.HeroItemCollection.Add(pvpItem.HeroItemCollection.GetItem(i));
 			}
 		}
 		else
@@ -969,7 +969,7 @@ public class PagePvp : TweenPage
         for (int i = 0; i < 3; ++i)
         {
             string heroID = DataSingleton<UserRolesMgr>.instance.GetValueByPos(i + 1, UserRolesKey.id.ToString(), PosType.defpos);
-            HeroBottomCtx hbc = Context.HeroIconCollection.GetItem(i) as HeroBottomCtx;
+            HeroBottomCtx hbc = Context.HeroIconCollection.GetItem(i);
             if (!string.IsNullOrEmpty(heroID))
             {
                 hbc.SetHeroInfo(heroID, false);
@@ -984,7 +984,7 @@ public class PagePvp : TweenPage
         for (int i = 3; i < 5; ++i)
         {
             string heroID = DataSingleton<UserRolesMgr>.instance.GetValueByPos(i + 1, UserRolesKey.id.ToString(), PosType.defpos);
-            HeroBottomCtx hbc = Context.AddHeroIconCollection.GetItem(i - 3) as HeroBottomCtx;
+            HeroBottomCtx hbc = Context.AddHeroIconCollection.GetItem(i - 3);
             if (!string.IsNullOrEmpty(heroID))
             {
                 hbc.SetHeroInfo(heroID, false);

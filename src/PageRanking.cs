@@ -345,7 +345,7 @@ public class PageRanking : TweenPage
         string cid = heroData["cid"] + "";
         string skinId = heroData[UserRolesKey.skinId.ToString()].ToString();
 
-        hbc.IconName = (string)DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(skinId, HeroSkinKey.icon);
+        hbc.IconName = DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(skinId, HeroSkinKey.icon);
         int star = int.Parse(heroData["star"] + "");
         hbc.StepBorder = Tools.GetHeroBoxByStarLv(star);
         // The last cid character picks the frame background; cid must be non-empty or Substring

@@ -43,7 +43,7 @@ public class PageResFind :TweenPage
             var item = new ResFindItem();
             item.CID = dic["id"].ToString();
             item.RemainTimes = int.Parse(dic["num"].ToString());
-            item.RemainTimesStr = (DataSingleton<LocalizationMgr>.instance as LocalizationMgr).GetValue("剩余次数") + "：" + item.RemainTimes + "/" + DataSingleton<ResFindMgr>.instance._GetValueByPropertyName(item.CID ,ResFindKey.maxnumber) ;
+            item.RemainTimesStr = DataSingleton<LocalizationMgr>.instance.GetValue("剩余次数") + "：" + item.RemainTimes + "/" + DataSingleton<ResFindMgr>.instance._GetValueByPropertyName(item.CID ,ResFindKey.maxnumber) ;
             item.Icon = DataSingleton<ResFindMgr>.instance._GetValueByPropertyName(item.CID ,ResFindKey.icon) ;
             // Config strings are "&"-separated; index 1 of the cost must be an integer, or the
             // parse below throws.

@@ -34,11 +34,11 @@ public class PageResFindContext : Context
         // means every entry has no remaining times and no request is sent.
         if (GetAllCostAmount == "0")
         {
-            MonoSingleton<CommonPageMgr>.instance.BringTextTip((DataSingleton<LocalizationMgr>.instance as LocalizationMgr).GetValue("没有可找回的资源了！"));
+            MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("没有可找回的资源了！"));
             return;
         }
         MonoSingleton<CommonPageMgr>.instance.BringMsgPageWithCost("",
-            (DataSingleton<LocalizationMgr>.instance as LocalizationMgr).GetValue("是否花费钻石一键购回？")
+            DataSingleton<LocalizationMgr>.instance.GetValue("是否花费钻石一键购回？")
             , () =>
             {
                 // int.Parse runs only after the player confirms, and it throws if the total is
@@ -54,8 +54,8 @@ public class PageResFindContext : Context
                       MonoSingleton<HttpRequestControl>.instance.SendRequest("8921", dic, true);
                   }, string.Empty);
             },
-            (DataSingleton<LocalizationMgr>.instance as LocalizationMgr).GetValue("确定"), null,
-            (DataSingleton<LocalizationMgr>.instance as LocalizationMgr).GetValue("取消")
+            DataSingleton<LocalizationMgr>.instance.GetValue("确定"), null,
+            DataSingleton<LocalizationMgr>.instance.GetValue("取消")
             , false, "2", GetAllCostAmount);
     }
     public void OnClickBack()

@@ -154,7 +154,7 @@ public class PageRob : TweenPage
             var mrsi = context.MyShips.GetItem(i);
             if (mrsi.id == data.id)
             {
-                mrsi.RemainResProcess = (float) data.currentRes/(float) data.totalRes;
+                mrsi.RemainResProcess = data.currentRes / (float) data.totalRes;
                 mrsi.RemainRes = string.Format("{0}/{1}", data.currentRes, data.totalRes);
             }
         }
@@ -642,7 +642,7 @@ public class PageRob : TweenPage
                 AirShipKey.type + string.Empty));
         context.otherInfo.Icon = DataSingleton<AirShipMgr>.instance._GetValueByPropertyName(rsi.cid + string.Empty,
             AirShipKey.icon + string.Empty);
-        context.otherInfo.RemainResProcess = (float)rsi.currentRes / (float)rsi.totalRes;
+        context.otherInfo.RemainResProcess = rsi.currentRes / (float)rsi.totalRes;
         context.otherInfo.RemainRes = string.Format("{0}/{1}", rsi.currentRes, rsi.totalRes);
         context.otherInfo.RemainRobTimes = DataSingleton<LocalizationMgr>.instance.GetValue("本次可掠夺：{0}", rsi.lootRes);
         // Stores the heroes that already raided successfully; OnClickBottom checks them through
@@ -724,7 +724,7 @@ public class PageRob : TweenPage
         }
         mrsi.Icon = DataSingleton<AirShipMgr>.instance._GetValueByPropertyName(rsd.cid + string.Empty,
                 AirShipKey.icon + string.Empty);
-        mrsi.RemainResProcess = (float) rsd.currentRes/(float) rsd.totalRes;
+        mrsi.RemainResProcess = rsd.currentRes / (float) rsd.totalRes;
         mrsi.RemainRes = string.Format("{0}/{1}", rsd.currentRes, rsd.totalRes);
         mrsi.ResType =
             int.Parse(DataSingleton<AirShipMgr>.instance._GetValueByPropertyName(rsd.cid + string.Empty,

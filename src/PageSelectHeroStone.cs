@@ -71,7 +71,7 @@ public class PageSelectHeroStone : TweenPage
             info.MagicStoneIcon = stoneId;
             // With a zero goal this float division yields NaN or infinity rather than throwing,
             // e.g. 0/0 is NaN.
-            info.StoneProgress = (float)currStoneCtn / (float)needStone;
+            info.StoneProgress = currStoneCtn / (float)needStone;
             info.StoneProgressDis = string.Format("{0}/{1}", currStoneCtn, needStone);
             
             Dictionary<string, string> vDict = ItemMgr.instance.GetValuesById(stoneId);
@@ -108,7 +108,7 @@ public class PageSelectHeroStone : TweenPage
                     info.StoneId = stoneId;
                     info.Hid = roleId;
                     info.MagicStoneIcon = stoneId;
-                    info.StoneProgress = (float)currStoneCtn / (float)needStone;
+                    info.StoneProgress = currStoneCtn / (float)needStone;
                     info.StoneProgressDis = string.Format("{0}/{1}", currStoneCtn, needStone);
 
                     Dictionary<string, string> vDict = ItemMgr.instance.GetValuesById(stoneId);

@@ -67,7 +67,7 @@ public class PageServerWelfare : TweenPage
             // endTime arrives as milliseconds since the Unix epoch; e.g. 86400000 gives the epoch
             // plus one day, in local time.
             System.DateTime startTime = TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1, 0, 0, 0));
-            endTime = startTime.AddMilliseconds((double)(long.Parse(dic["endTime"].ToString())));
+            endTime = startTime.AddMilliseconds(long.Parse(dic["endTime"].ToString()));
             UpdateTimes();
             // curGrad must be set before the parameterless SetData, which reads it to pick the
             // tier shown.

@@ -151,7 +151,7 @@ public class PageSummonerInformation : TweenPage
         DataSingleton<ExpMgr>.instance.GetExpProgressValues(currentExp, ExpKey.userExp, out mCurrentExp, out mCurrentLvExp);
         // ExpVal is the progress within the current level. With 150 of 600 exp it is 0.25, and
         // ExpTex reads "150/600".
-        summonerInforContext.ExpVal = (float)mCurrentExp / (float)mCurrentLvExp;
+        summonerInforContext.ExpVal = mCurrentExp / (float)mCurrentLvExp;
         summonerInforContext.ExpTex = string.Format("{0}/{1}", mCurrentExp, mCurrentLvExp);
 
         // The add button is shown only once mission "10103" has been won.

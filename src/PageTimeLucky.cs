@@ -218,14 +218,14 @@ public class PageTimeLucky : TweenPage
     private string GetTime(long time)
     {
         DateTime dateTime = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1, 0, 0, 0));
-        DateTime dateTime2 = dateTime.AddMilliseconds((double)time);
+        DateTime dateTime2 = dateTime.AddMilliseconds(time);
         return string.Format("{0:D2}-{1:D2}", dateTime2.Month, dateTime2.Day);
     }
 
     private string GetTime01(long time)
     {
         DateTime dateTime = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1, 0, 0, 0));
-        DateTime dateTime2 = dateTime.AddMilliseconds((double)time);
+        DateTime dateTime2 = dateTime.AddMilliseconds(time);
         return(string.Format("{0:D2}/{1:D2}/{2:D2} {3:D2}", new object[]
         {
             dateTime2.Year,

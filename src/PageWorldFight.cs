@@ -718,7 +718,7 @@ public class PageWorldFight : TweenPage
         string str = string.Empty;
         for (int i = 0; i < context.assign.AssignTeams.Count; i++)
         {
-            WorldFightAssignItem item = context.assign.AssignTeams.GetItem(i) as WorldFightAssignItem;
+            WorldFightAssignItem item = context.assign.AssignTeams.GetItem(i);
             str += item.id + ":" + item.ResNum;
             if(i != context.assign.AssignTeams.Count - 1)
             {

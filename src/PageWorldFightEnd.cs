@@ -203,14 +203,14 @@ public class PageWorldFightEnd : TweenPage
         string rewards = DataSingleton<TeachMgr>.instance._GetValueByPropertyName("guideCastellan_9", TeachKey.rewards);
         string[] rewardStr = rewards.Split('&');
         float targetVipExp = int.Parse(rewardStr[rewardStr.Length-1]);
-        float expBarVal = (float)targetVipExp / (float)DataSingleton<VipMgr>.instance.GetExpByVipLevel(1);
+        float expBarVal = (float)targetVipExp / DataSingleton<VipMgr>.instance.GetExpByVipLevel(1);
         int updateExpVal = 0;
         // Stops on the first frame the bar reaches or passes the target ratio; it may overshoot by
         // up to 0.005.
         while(context.ExpBar < expBarVal)
         {
             context.ExpBar += 0.005f;
-            updateExpVal += (int)( 0.05f * (float)DataSingleton<VipMgr>.instance.GetExpByVipLevel(1));
+            updateExpVal += (int)( 0.05f * DataSingleton<VipMgr>.instance.GetExpByVipLevel(1));
             context.ExpText = targetVipExp + "/" + DataSingleton<VipMgr>.instance.GetExpByVipLevel(1);
             yield return null;
         }

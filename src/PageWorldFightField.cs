@@ -267,7 +267,7 @@ public class PageWorldFightField : TweenPage {
 		int hp = int.Parse (dic ["hp"].ToString ());
 		// hp over totalHp as a float, e.g. 500 / 2000 gives 0.25. A totalHp of 0 gives infinity or
 		// NaN instead of throwing, because both sides are cast to float first.
-		item.Progress = (float)hp / (float)totalHp;
+		item.Progress = hp / (float)totalHp;
 		if(item == context.left)
 		{
 			//显示据点的水晶数量

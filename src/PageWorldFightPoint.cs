@@ -461,7 +461,7 @@ public class PageWorldFightPoint : TweenPage
     {
         context.BloodStr = string.Format("{0}/{1}", curHp, maxHp);
         // A maxHp of 0 would give NaN or infinity here.
-        context.BloodVal = (float)curHp / (float)maxHp;
+        context.BloodVal = curHp / (float)maxHp;
 
         MonoSingleton<GameControl>.instance.CrystalCurrentBlood = curHp;
         MonoSingleton<GameControl>.instance.CrystalMaxBlood = maxHp;

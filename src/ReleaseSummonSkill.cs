@@ -531,7 +531,7 @@ public class ReleaseSummonSkill : MonoSingleton<ReleaseSummonSkill> {
 		if(!IsAddOrReduce)
 		{
 			// DefenseType 1 blocks damage type 0, and DefenseType 2 blocks magic attacks.
-			if(tAi.DefenseType==1 && (int)CSkillData.hitDamageType==0)
+			if(tAi.DefenseType==1 && CSkillData.hitDamageType == 0)
 			{
 				IsCan=false;
 			}

@@ -157,11 +157,11 @@ public class ResFindItem : BaseUnitContext
         // or request follows.
         if (RemainTimes == 0)
         {
-            MonoSingleton<CommonPageMgr>.instance.BringTextTip((DataSingleton<LocalizationMgr>.instance as LocalizationMgr).GetValue("没有可找回的资源了！"));
+            MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("没有可找回的资源了！"));
             return;
         }
         MonoSingleton<CommonPageMgr>.instance.BringMsgPageWithCost("",
-            (DataSingleton<LocalizationMgr>.instance as LocalizationMgr).GetValue("是否花费钻石购回？")
+            DataSingleton<LocalizationMgr>.instance.GetValue("是否花费钻石购回？")
             , () =>
             {
              // OnePriceTex is the unit price from the cost table, parsed here; a non-numeric value
@@ -177,8 +177,8 @@ public class ResFindItem : BaseUnitContext
                  MonoSingleton<HttpRequestControl>.instance.SendRequest("8921", dic, true);
              }, string.Empty);
             },
-            (DataSingleton<LocalizationMgr>.instance as LocalizationMgr).GetValue("确定"), null,
-            (DataSingleton<LocalizationMgr>.instance as LocalizationMgr).GetValue("取消"), false,
+            DataSingleton<LocalizationMgr>.instance.GetValue("确定"), null,
+            DataSingleton<LocalizationMgr>.instance.GetValue("取消"), false,
              "2", OnePriceTex);
     }
     /// <summary>
@@ -189,11 +189,11 @@ public class ResFindItem : BaseUnitContext
     {
         if (RemainTimes == 0)
         {
-            MonoSingleton<CommonPageMgr>.instance.BringTextTip((DataSingleton<LocalizationMgr>.instance as LocalizationMgr).GetValue("没有可找回的资源了！"));
+            MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("没有可找回的资源了！"));
             return;
         }
         MonoSingleton<CommonPageMgr>.instance.BringMsgPageWithCost("",
-         (DataSingleton<LocalizationMgr>.instance as LocalizationMgr).GetValue("是否花费钻石购回？")
+         DataSingleton<LocalizationMgr>.instance.GetValue("是否花费钻石购回？")
          , () =>
          {
              MonoSingleton<CommonPageMgr>.instance.BringCostLimit(CommonPageMgr.CostLimitType.diamLimit, int.Parse(AllPriceTex), () =>
@@ -207,8 +207,8 @@ public class ResFindItem : BaseUnitContext
                  MonoSingleton<HttpRequestControl>.instance.SendRequest("8921", dic, true);
              }, string.Empty);
          },
-         (DataSingleton<LocalizationMgr>.instance as LocalizationMgr).GetValue("确定"), null,
-         (DataSingleton<LocalizationMgr>.instance as LocalizationMgr).GetValue("取消"), false,
+         DataSingleton<LocalizationMgr>.instance.GetValue("确定"), null,
+         DataSingleton<LocalizationMgr>.instance.GetValue("取消"), false,
                "2", AllPriceTex);
     }
 }

@@ -522,7 +522,7 @@ public class MyRobShipItem : BaseUnitContext
     public void OnClickCostGet()
     {
         MonoSingleton<CommonPageMgr>.instance.BringMsgPageWithCost(string.Empty,
-               (DataSingleton<LocalizationMgr>.instance as LocalizationMgr).GetValue("是否花费钻石立即完成？")
+               DataSingleton<LocalizationMgr>.instance.GetValue("是否花费钻石立即完成？")
                , () =>
                {
                    // CostDiam is a plain int field, not a bound property, and it must be set
@@ -542,8 +542,8 @@ public class MyRobShipItem : BaseUnitContext
                     MonoSingleton<HttpRequestControl>.instance.SendRequest("2109", dic, true);
                 }, string.Empty);
                },
-               (DataSingleton<LocalizationMgr>.instance as LocalizationMgr).GetValue("确定"), null,
-                 (DataSingleton<LocalizationMgr>.instance as LocalizationMgr).GetValue("取消"), false,
+               DataSingleton<LocalizationMgr>.instance.GetValue("确定"), null,
+                 DataSingleton<LocalizationMgr>.instance.GetValue("取消"), false,
                 "2", CostDiam+string.Empty);
     }
 

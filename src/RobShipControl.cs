@@ -32,7 +32,7 @@ public class RobShipControl : MonoBehaviour {
 		float height = 768.0f; 
 		// Width in UI units for a 768-high layout, e.g. 16:9 gives about 1365, so each edge moves
 		// out by about 171.
-		float width = (float)Screen.width / (float)Screen.height * height;
+		float width = Screen.width / (float)Screen.height * height;
 		minX -= (width - 1024) / 2;
 		maxX += (width - 1024) / 2;
 	}
@@ -47,7 +47,7 @@ public class RobShipControl : MonoBehaviour {
 		icon.MakePixelPerfect();
 		head.spriteName = data.head;
 		level.text = data.level;
-		progress.value = (float)data.curRes/(float)data.totalRes;
+		progress.value = data.curRes / (float)data.totalRes;
 		// passTime counts milliseconds since the ship entered the lane.
 		beginTime = endTime - offsetMinute*60000;
 		passTime = MonoSingleton<ServerTimeMgr>.instance.ServerTime- beginTime;
@@ -56,7 +56,7 @@ public class RobShipControl : MonoBehaviour {
 
 		// A ship that joins mid-crossing starts part-way along, e.g. passTime of 4 minutes places
 		// it halfway. Each lane sits 160 lower than the one before.
-		transform.localPosition = Vector3.Lerp(new Vector3(minX ,-offsetY*way,0),new Vector3(maxX ,-offsetY*way,0),(float)passTime / (float)(endTime - beginTime));
+		transform.localPosition = Vector3.Lerp(new Vector3(minX ,-offsetY*way,0),new Vector3(maxX ,-offsetY*way,0), passTime / (float)(endTime - beginTime));
 	}
 
 	void FixedUpdate () {
@@ -67,7 +67,7 @@ public class RobShipControl : MonoBehaviour {
 			Relese();
 			return;
 		}
-		transform.localPosition = Vector3.Lerp(new Vector3(minX ,-offsetY*way,0),new Vector3(maxX ,-offsetY*way,0),(float)passTime / (float)(endTime - beginTime));
+		transform.localPosition = Vector3.Lerp(new Vector3(minX ,-offsetY*way,0),new Vector3(maxX ,-offsetY*way,0), passTime / (float)(endTime - beginTime));
 		// Advances by the fixed step in milliseconds, e.g. 0.02 s adds 20; never resynced with the
 		// server.
 		passTime += (long)(Time.fixedDeltaTime *1000);
@@ -97,7 +97,7 @@ public class RobShipControl : MonoBehaviour {
 
 	public void SetRes(int curRes)
 	{
-		progress.value = (float)curRes/(float)totalRes;
+		progress.value = curRes / (float)totalRes;
 	}
 
 	public bool CanAddRobShip(int minute)

@@ -714,7 +714,7 @@ public class RoleMgr : DataSingleton<RoleMgr>
             {
                 data = DataSingleton<PvpUserEquipMgr>.instance.GetValuesById(id);
             }
-            IDataSingleton ds = isPvp ? (IDataSingleton)DataSingleton<PvpUserEquipMgr>.instance : (IDataSingleton)DataSingleton<UserEquipMgr>.instance;
+            IDataSingleton ds = isPvp ? DataSingleton<PvpUserEquipMgr>.instance : (IDataSingleton)DataSingleton<UserEquipMgr>.instance;
             string suit = ds._GetValueByPropertyName(id, UserEquipKey.suit);
             string equipCid = ds._GetValueByPropertyName(id, UserEquipKey.cid);
             // The equipment component is shifted down by one to choose the suit's "property"
@@ -1755,7 +1755,7 @@ public class RoleMgr : DataSingleton<RoleMgr>
             return new Dictionary<string, string>();
         }
         Dictionary<string, Dictionary<string, string>> idDataDic = isPvp ? DataSingleton<PvpUserEquipMgr>.instance.IdDataDic : DataSingleton<UserEquipMgr>.instance.IdDataDic;
-        IDataSingleton ds = isPvp ? (IDataSingleton)DataSingleton<PvpUserEquipMgr>.instance : (IDataSingleton)DataSingleton<UserEquipMgr>.instance;
+        IDataSingleton ds = isPvp ? DataSingleton<PvpUserEquipMgr>.instance : (IDataSingleton)DataSingleton<UserEquipMgr>.instance;
         Dictionary<string, string> allDic = new Dictionary<string, string>();
         // Every equipment record whose rid matches the hero counts, whether or not it holds a
         // valid slot position.

@@ -508,7 +508,7 @@ public class SkillManager : MonoBehaviour
     {
         for (int i = 0; i < skillList.Length; i++)
         {
-            SkillData tempSkillData = (SkillData)skillList[i];
+            SkillData tempSkillData = skillList[i];
             if (MonoSingleton<LevelManager>.instance.FightStart == true)//战斗安全判断
             {
                 tempSkillData.coolFinishTime = Time.time + tempSkillData.startCoolTime;
@@ -1009,7 +1009,7 @@ public class SkillManager : MonoBehaviour
 			}
 			// The second check reads (int)Player == 0; target type 1 is used only when both hold,
 			// otherwise 2.
-			if (tempSD.multiTargetType == MultiTargetType.Player && (int)tempSD.multiTargetType == 0)
+			if (tempSD.multiTargetType == MultiTargetType.Player && tempSD.multiTargetType == 0)
 			{
 				Cm.TargetType = 1;
 			}else
@@ -1326,7 +1326,7 @@ public class SkillManager : MonoBehaviour
 			Ddee.CurrentAI = this._ai;
 			Ddee.StartController = true;
 			Ddee.Temps = 0;
-			if ((int)IsImmuneDatas.immuneBuffType == (int)ImmuneBuffType.physic)//伤害免疫
+			if (IsImmuneDatas.immuneBuffType == (int)ImmuneBuffType.physic)//伤害免疫
 			{
 				Ddee.DefenseType = 1;
 			}else if (IsImmuneDatas.immuneBuffType == ImmuneBuffType.magic)//魔法免疫
@@ -2316,7 +2316,7 @@ public class SkillManager : MonoBehaviour
 	/// </summary>
 	public int GetAttrackType(int skillIndex)
 	{
-		if( (int)skillList[skillIndex].hitDamageType == 0 )
+		if(skillList[skillIndex].hitDamageType == 0 )
 		{
 			return 1;
 		}
@@ -2329,7 +2329,7 @@ public class SkillManager : MonoBehaviour
 		{
 			Transform _transform;
 			if( skillList[skillIndex].multiTargetType == MultiTargetType.Player || 
-			   (int)skillList[skillIndex].multiTargetType == 0 )
+			   skillList[skillIndex].multiTargetType == 0 )
 			{
 				_transform = _ai.GetRootGameObject().transform;
 			}
@@ -2376,7 +2376,7 @@ public class SkillManager : MonoBehaviour
 		{
 			Transform _transform;
 			if( skillList[skillIndex].multiTargetType == MultiTargetType.Player || 
-			   (int)skillList[skillIndex].multiTargetType == 0 )
+			   skillList[skillIndex].multiTargetType == 0 )
 			{
 				_transform = _ai.GetRootGameObject().transform;
 			}
@@ -2944,7 +2944,7 @@ public class SkillManager : MonoBehaviour
 			_ai.AddSkillPoint(skillData.ReleaseSkillGetPower / count, false);
 		}
 		//-----------------------------multihit
-		if ((int)skillData.skillTypes != 0 && skillData.isHitMultiTime >= 1 ) {
+		if (skillData.skillTypes != 0 && skillData.isHitMultiTime >= 1 ) {
 			for( int i = 0 ; i < _projMgr.projectileDataList.Length; i ++ ) {
 				if( _projMgr.projectileDataList[i].aniName == skillData.hitData.aniName 
 				   && _projMgr.projectileDataList[i].time > 0
@@ -2974,7 +2974,7 @@ public class SkillManager : MonoBehaviour
 	{
 		GameObject _target = _ai._targetObjectForSkill;
 		
-        if ((int)hitData.skillTypes == 0)
+        if (hitData.skillTypes == 0)
         {
 			hitData.projData = null;
             // Effect timing for melee: everyTime applies on every hit, type 0 only on the first
@@ -2982,7 +2982,7 @@ public class SkillManager : MonoBehaviour
             if (skillData.multiHitBuffType == MultiHitBuffType.everyTime)
             {
 				ReleaseSkill(hitData, hitData.skillIndex,null,false,true);
-            }else if ((int)skillData.multiHitBuffType == 0 && (int)animationHitType == 0)
+            }else if (skillData.multiHitBuffType == 0 && animationHitType == 0)
 			{
 				ReleaseSkill(hitData, hitData.skillIndex,null,false,true);
 			}else if (skillData.multiHitBuffType == MultiHitBuffType.lastTime && animationHitType == AnimationHitType.lastHit)
@@ -2992,7 +2992,7 @@ public class SkillManager : MonoBehaviour
 			// A single-target melee hit landing when the target is more than 2 units beyond range
 			// shows a dodge text and deals no hit.
 			if( !_ai.CheckTargetDistance( GetSkillRange( _skillIndex ) + 2f, _ai._targetObjectForSkill )
-			   && (int)skillData.multiTargetType == 0 ) {
+			   && skillData.multiTargetType == 0 ) {
 				if (_target)
 				{
 					AI targetAI = _target.GetComponentInChildren<AI>();

@@ -38,13 +38,13 @@ public class StateCondition
 		case AIConditionType.IsHpGreaterThan:
 			// Health is a ratio from hp over MaxHp, so value is a fraction, e.g. 0.3 for 30
 			// percent.
-			if(_ai != null && (float)_ai.status.hp / (float)_ai.MaxHp > value)
+			if(_ai != null && _ai.status.hp / (float)_ai.MaxHp > value)
 			{
 				return true;
 			}
 			break;
 		case AIConditionType.IsHpLessThan:
-			if(_ai != null && (float)_ai.status.hp / (float)_ai.MaxHp < value)
+			if(_ai != null && _ai.status.hp / (float)_ai.MaxHp < value)
 			{
 				return true;
 			}

@@ -85,7 +85,7 @@ public class StoryController : EventBase
 				StoryStructure[] structArray = new StoryStructure[uiStoryList.Count];
                 for (int i = 0; i < uiStoryList.Count; i++)
                 {
-					Dictionary<string, string> dict = uiStoryList[i] as Dictionary<string, string>;
+					Dictionary<string, string> dict = uiStoryList[i];
 					StoryStructure story = new StoryStructure();
                     story.roleName = dict[UIStoryKey.HeroName.ToString()];
                     story.TalkContent = dict[UIStoryKey.TalkContent.ToString()];

@@ -31,7 +31,7 @@ public class SuckBloodController : MonoBehaviour {
 		int damage = (int)(_damage * suckBloodPercentage);
 		if (targetAI.status.hp <= 0)
 			return;
-		int blood = (int)Mathf.Min(_ai.status.maxhp - _ai.status.hp, damage);
+		int blood = Mathf.Min(_ai.status.maxhp - _ai.status.hp, damage);
 		
 		if(blood <= 0){
 			return;

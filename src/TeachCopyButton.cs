@@ -81,7 +81,7 @@ public class TeachCopyButton : MonoBehaviour
             // Zero depth sets the copy on the teaching camera's near plane whatever the source
             // depth was.
             viewportPoint.z = 0;
-            Vector3 wPos = (Vector3)teachCamera.ViewportToWorldPoint(viewportPoint);
+            Vector3 wPos = teachCamera.ViewportToWorldPoint(viewportPoint);
 
             transform.position = wPos;
             transform.localScale = Vector3.one;

@@ -188,13 +188,13 @@ public partial class Tools {
         {
             if(Index>=MaxPerLine)
             {
-                if ((GridChildNumber / MaxPerLine * (cellHeight) - (Mathf.CeilToInt(((float)Index / (float)MaxPerLine))- 1) * cellHeight) <= SizeV)
+                if ((GridChildNumber / MaxPerLine * (cellHeight) - (Mathf.CeilToInt((Index / (float)MaxPerLine))- 1) * cellHeight) <= SizeV)
                 {
                     MoveY = (GridChildNumber / MaxPerLine * (cellHeight)- SizeV);
                 }
                 else
                 {
-                    MoveY = (Mathf.CeilToInt(((float)Index / (float)MaxPerLine))- 1) * cellHeight;
+                    MoveY = (Mathf.CeilToInt((Index / (float)MaxPerLine))- 1) * cellHeight;
                 }
             }
             else

@@ -212,9 +212,9 @@ using System.Linq;
 				// Both HP values are the average base attack of the counted heroes on both sides
 				// times a configured multiple. If no hero is counted, the division is 0/0 and the
 				// int cast of NaN gives an undefined value.
-				int AttackTowerHeadPrec		=(int)((StatisticsHeroTotlalAttValue/(float)StatisticsHeroNumber)*
+				int AttackTowerHeadPrec		=(int)((StatisticsHeroTotlalAttValue/ StatisticsHeroNumber) *
 				                    DataSingleton<ConstantMgr>.instance.GetValue("AttackTowerMultiple"));
-				int GuardianCrystalHeadPrec	=(int)((StatisticsHeroTotlalAttValue/(float)StatisticsHeroNumber)*
+				int GuardianCrystalHeadPrec	=(int)((StatisticsHeroTotlalAttValue/ StatisticsHeroNumber) *
 				                    DataSingleton<ConstantMgr>.instance.GetValue("GuardianCrystalMultiple"));
 				
 				// Structures are recognised only by root object name. Renaming these prefabs stops

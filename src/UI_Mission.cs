@@ -51,7 +51,7 @@ public class UI_Mission : MonoSingleton<UI_Mission>
         // Max_Degree stay unset.
         if (GameControl.instance.gameType == GameType.Activity1 && MonoSingleton<ActivityCondition>.IsExist())
         {
-            activityCondition = (ActivityCondition)MonoSingleton<ActivityCondition>.instance;
+            activityCondition = MonoSingleton<ActivityCondition>.instance;
             Debuger.Log("赋值");
             Context.activityCtx.IsActivityLevel = true;
             // The Add* methods parse this string, so it must start at "0".

@@ -354,7 +354,7 @@ public class UserDailyTaskMgr : DataSingleton<UserDailyTaskMgr>
     /// </summary>
     public uint MakeZero(uint data, byte index)
     {
-        return (uint)((long)data ^ (1 << index));
+        return (uint)(data ^ (1 << index));
     }
 
     /// <summary>

@@ -368,8 +368,8 @@ public class UserEquipMgr : DataSingleton<UserEquipMgr>
         // makes the stat lookup return null and the later indexing throw.
         string ecid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.cid.ToString());
         var userEquipConfig = DataSingleton<UserEquipMgr>.instance.GetEquipConfigValueWithRise(eid, false, true);
-        int equipColor = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(ecid, (object)EquipKey.color));
-        euipCtx.LimitStarSS = DataSingleton<EquipConsumeMgr>.instance._GetValueByPropertyName(equipColor.ToString(), (object)EquipConsumeKey.wearNeedStar);
+        int equipColor = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(ecid, EquipKey.color));
+        euipCtx.LimitStarSS = DataSingleton<EquipConsumeMgr>.instance._GetValueByPropertyName(equipColor.ToString(), EquipConsumeKey.wearNeedStar);
         euipCtx.Name = DataSingleton<UserEquipMgr>.instance.GetColorEquipNameWithSoul(eid);
         euipCtx.EquipType = Tools.GetEquipmentTypeName(userEquipConfig[EquipKey.component + ""]);
         euipCtx.Career = Tools.GetCareerName(userEquipConfig[EquipKey.profNeed + ""]);
@@ -414,8 +414,8 @@ public class UserEquipMgr : DataSingleton<UserEquipMgr>
         // ecid is already a config id, so it is used directly.
         string cid = ecid;
 
-        int equipColor = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, (object)EquipKey.color));
-        string limit = DataSingleton<EquipConsumeMgr>.instance._GetValueByPropertyName(equipColor.ToString(), (object)EquipConsumeKey.wearNeedStar);
+        int equipColor = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.color));
+        string limit = DataSingleton<EquipConsumeMgr>.instance._GetValueByPropertyName(equipColor.ToString(), EquipConsumeKey.wearNeedStar);
         // An empty wear-star limit is shown as 1 star.
         limit = string.IsNullOrEmpty(limit) ? "1" : limit;
         euipCtx.LimitStarSS = string.Format("穿戴条件：英雄达到{0}星", limit);

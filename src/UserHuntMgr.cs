@@ -23,7 +23,7 @@ public class UserHuntMgr : DataSingleton<UserHuntMgr>
     {
         if (dataDic.Count > 0)
         {
-            return dataDic[property] as string;
+            return dataDic[property];
         }
         return null;
 

@@ -350,7 +350,7 @@ public class UserRobMgr : DataSingleton<UserRobMgr>
                 list[i].currentRes = curRes;
                 if (list == otherShipsData)
                 {
-                    if (((float)list[i].currentRes / (float)list[i].totalRes) < 0.5f)
+                    if ((list[i].currentRes / (float)list[i].totalRes) < 0.5f)
                     {
                         list.RemoveAt(i);
                     }

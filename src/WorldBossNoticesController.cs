@@ -41,8 +41,8 @@ public class WorldBossNoticeItem : MonoBehaviour
         }
         this.positionTween.ResetToBeginning();
         // Slot n sits at y = -70 + 35n, so index 0 moves from -70 to -35.
-        this.positionTween.from = new Vector3(0f, -70f + (float)this.index * (float)this.Constant_Distance, 0f);
-        this.positionTween.to = new Vector3(0f, -70f + (float)(this.index + 1) * (float)this.Constant_Distance, 0f);
+        this.positionTween.from = new Vector3(0f, -70f + this.index * (float)this.Constant_Distance, 0f);
+        this.positionTween.to = new Vector3(0f, -70f + (this.index + 1) * (float)this.Constant_Distance, 0f);
         this.positionTween.duration = 1f;
         if (!this.alphaTween)
         {
@@ -71,8 +71,8 @@ public class WorldBossNoticeItem : MonoBehaviour
             this.positionTween = base.transform.GetComponent<TweenPosition>();
         }
         this.positionTween.ResetToBeginning();
-        this.positionTween.from = new Vector3(0f, -70f + (float)this.index * (float)this.Constant_Distance, 0f);
-        this.positionTween.to = new Vector3(0f, -70f + (float)(this.index + 1) * (float)this.Constant_Distance, 0f);
+        this.positionTween.from = new Vector3(0f, -70f + this.index * (float)this.Constant_Distance, 0f);
+        this.positionTween.to = new Vector3(0f, -70f + (this.index + 1) * (float)this.Constant_Distance, 0f);
         this.positionTween.duration = 1f;
         if (!this.alphaTween)
         {
@@ -103,8 +103,8 @@ public class WorldBossNoticeItem : MonoBehaviour
             this.playTween = base.transform.GetComponent<UIPlayTween>();
         }
         this.positionTween.ResetToBeginning();
-        this.positionTween.from = new Vector3(0f, -70f + (float)this.index * (float)this.Constant_Distance, 0f);
-        this.positionTween.to = new Vector3(0f, -70f + (float)(this.index + 1) * (float)this.Constant_Distance, 0f);
+        this.positionTween.from = new Vector3(0f, -70f + this.index * (float)this.Constant_Distance, 0f);
+        this.positionTween.to = new Vector3(0f, -70f + (this.index + 1) * (float)this.Constant_Distance, 0f);
         this.positionTween.duration = 1f;
         this.positionTween.Play(true);
         this.index++;

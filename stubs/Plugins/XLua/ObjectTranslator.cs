@@ -159,7 +159,7 @@ namespace XLua
                 case LuaTypes.LUA_TNUMBER:
                     object n = LuaAPI.lua_isinteger(L, idx) != 0 ? (object)LuaAPI.lua_tointegerx(L, idx, IntPtr.Zero) : LuaAPI.lua_tonumber(L, idx);
                     if (t.IsEnum) return Enum.ToObject(t, Convert.ToInt64(n));
-                    if (t == typeof(object)) return n is long && (long)n >= int.MinValue && (long)n <= int.MaxValue ? (object)(int)(long)n : n;
+                    if (t == typeof(object)) return n is long && (long)n >= int.MinValue && (long)n <= int.MaxValue ? (int)(long)n : n;
                     if (t == typeof(string)) return LuaAPI.lua_tostring(L, idx);
                     return t.IsPrimitive || t == typeof(decimal) ? Convert.ChangeType(n, t) : n;
                 case LuaTypes.LUA_TSTRING:
