@@ -51,7 +51,7 @@ namespace GameServer
 			int times = int.Parse(t.Get(id, "times", "1"));
 			int progress = Math.Min(times, Progress(p, t.Get(id, "functionId")));
 			string state = Today(p).Claimed.Contains(id) ? "1" : progress >= times ? "3" : "2";
-			return Obj("id", id, "uid", p.Uid, "task", id, "type", ((int)2).ToString(), "progress", progress, "stamp", Store.Now(),
+			return Obj("id", id, "uid", p.Uid, "task", id, "type", "2", "progress", progress, "stamp", Store.Now(),
 				"state", state, "submitTime", 0);
 		}
 
