@@ -528,7 +528,7 @@ public class ChangeBackModel : MonoBehaviour
 		if (hasSignalDataInChangeMode)
 		{
 			// Signal frames are at 30 fps, so 45 frames waits 1.5 s before the awake effect.
-			Messenger<AI, float>.Broadcast("WaitPlayAwakeEffect", skillManager._ai,  signalFrames / 30f);
+			Messenger<AI, float>.Broadcast("WaitPlayAwakeEffect", skillManager._ai,  signalFrames / AnimationController.FramesPerSecond);
 		}
 		else
 		{

@@ -771,7 +771,7 @@ public class SkillManager : MonoBehaviour
 			{		
 				// Frames are converted at 30 per second; for example, moveStartFrame 15 waits 0.5
 				// s before the dash starts in Update.
-				ChongciTime = System.Convert.ToSingle( Tools.GetSkillDataByIndex(skillIndex,_ai).moveStartFrame) / 30f;
+				ChongciTime = System.Convert.ToSingle( Tools.GetSkillDataByIndex(skillIndex,_ai).moveStartFrame) / AnimationController.FramesPerSecond;
 			}
 		} 
 		else
@@ -782,7 +782,7 @@ public class SkillManager : MonoBehaviour
 
 				if (IsUsingSkill() && _ai != null && _ai._targetObjectForSkill != null) 
 				{		
-					ChongciTime = System.Convert.ToSingle( Tools.GetSkillDataByIndex(skillIndex,_ai).moveStartFrame) / 30f;
+					ChongciTime = System.Convert.ToSingle( Tools.GetSkillDataByIndex(skillIndex,_ai).moveStartFrame) / AnimationController.FramesPerSecond;
 				}
 			}
 		}
@@ -936,7 +936,7 @@ public class SkillManager : MonoBehaviour
 		// Waits for the first signal frame at 30 frames per second, plus one frame, then releases
 		// only if the matching animation is still playing. This means an interrupted skill never
 		// applies its effects.
-		yield return new WaitForSeconds(currentFrame / 30f);
+		yield return new WaitForSeconds(currentFrame / AnimationController.FramesPerSecond);
 		yield return null;
 		bool isPlayingSkillAni = false;
 		if (IsNormalAttackAniName(skillList [skillIndex].aniName)) 
@@ -1111,7 +1111,7 @@ public class SkillManager : MonoBehaviour
 				// AnimationFrame is parsed as a float and converted at 30 frames per second;
 				// Update counts WTime down to decide when to reposition. A non-numeric value
 				// throws here.
-				WTime = float.Parse(isTelesportDatas.AnimationFrame) / 30f;
+				WTime = float.Parse(isTelesportDatas.AnimationFrame) / AnimationController.FramesPerSecond;
 					Messenger<AI>.Broadcast("RemoveAllEffect",_ai);
 					Messenger<AI>.Broadcast("RemoveHitTargetObject",_ai);
 					// Saves the current untargetable flags before forcing them on. They are
@@ -2145,9 +2145,9 @@ public class SkillManager : MonoBehaviour
 			int skillIndex = _skillIndex;
 			
 			//--------------技能移动在动作动画时间轴start
-			float startTime = System.Convert.ToSingle( skillList[skillIndex].moveStartFrame ) / 30f;
+			float startTime = System.Convert.ToSingle( skillList[skillIndex].moveStartFrame ) / AnimationController.FramesPerSecond;
 			yield return new WaitForSeconds( startTime );
-			float time = ( System.Convert.ToSingle( skillList[skillIndex].moveEndFrame ) - System.Convert.ToSingle( skillList[skillIndex].moveStartFrame ) ) / 30f;
+			float time = ( System.Convert.ToSingle( skillList[skillIndex].moveEndFrame ) - System.Convert.ToSingle( skillList[skillIndex].moveStartFrame ) ) / AnimationController.FramesPerSecond;
 			if(skillList[skillIndex].AutoSetMoveSpeed == true )
 			{
 				// The dash stops 2.5 units short of the target. For example, distance 10 gives
@@ -2596,7 +2596,7 @@ public class SkillManager : MonoBehaviour
 					{
 						
 						//--------------技能移动在动作动画时间轴start
-						float time = (System.Convert.ToSingle( skillList[skillIndex].moveEndFrame ) - System.Convert.ToSingle( skillList[skillIndex].moveStartFrame ) ) / 30f;
+						float time = (System.Convert.ToSingle( skillList[skillIndex].moveEndFrame ) - System.Convert.ToSingle( skillList[skillIndex].moveStartFrame ) ) / AnimationController.FramesPerSecond;
 						if(skillList[skillIndex].AutoSetMoveSpeed == true )
 						{
 							float Dis = Vector3.Distance(_ai.GetPosition(),_ai._targetObjectForSkill.transform.position) - 2.5f;
