@@ -182,7 +182,7 @@ public class ReleaseSummonSkillInPvp : MonoBehaviour {
         if (IsPlayer) {
             for (int i = 0; i < InitPlayer.instance.PlayerSummonSkillData.Count; i++) {
                 if (InitPlayer.instance.PlayerSummonSkillData[i].NoSummon) {
-                    if (InitPlayer.instance.PlayerSummonSkillData[i].heroCareer != 4) {
+                    if (InitPlayer.instance.PlayerSummonSkillData[i].heroCareer != (int)HeroCareer.Doctor) {
                         IsLeft = false;
                         break;
                     }
@@ -191,7 +191,7 @@ public class ReleaseSummonSkillInPvp : MonoBehaviour {
         } else {
             for (int i = 0; i < InitPlayer.instance.MonsterSummonSkillData.Count; i++) {
                 if (InitPlayer.instance.MonsterSummonSkillData[i].NoSummon) {
-                    if (InitPlayer.instance.MonsterSummonSkillData[i].heroCareer != 4) {
+                    if (InitPlayer.instance.MonsterSummonSkillData[i].heroCareer != (int)HeroCareer.Doctor) {
                         IsLeft = false;
                         break;
                     }
@@ -223,7 +223,7 @@ public class ReleaseSummonSkillInPvp : MonoBehaviour {
                             // Career 4 is released only when Tools.IsAllHeroBloodLowValue(0.75f,
                             // ...) holds for that side. Otherwise the side keeps its turn, unless
                             // all of its remaining skills are career 4.
-                            if (SD.heroCareer == 4) {
+                            if (SD.heroCareer == (int)HeroCareer.Doctor) {
                                 if (Tools.IsAllHeroBloodLowValue(0.75f, true)) {
                                     UI_Fight.instance.NReleaseSummonSkill(SD.PlayerIndex, true);
                                     DoSummonSKillUI(SD.PlayerIndex, true, SD.heroCareer);
@@ -258,7 +258,7 @@ public class ReleaseSummonSkillInPvp : MonoBehaviour {
                         int RandomIndex = Random.Range(0, MonsterSkillIndexes.Count);
                         if (GetSSkillData(MonsterSkillIndexes[RandomIndex], false) != null) {
                             SummonSkillData SD = GetSSkillData(MonsterSkillIndexes[RandomIndex], false);
-                            if (SD.heroCareer == 4) {
+                            if (SD.heroCareer == (int)HeroCareer.Doctor) {
                                 if (Tools.IsAllHeroBloodLowValue(0.75f, false)) {
                                     UI_Fight.instance.NReleaseSummonSkill(SD.PlayerIndex, false);
                                     DoSummonSKillUI(SD.PlayerIndex, false, SD.heroCareer);

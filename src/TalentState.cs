@@ -408,7 +408,7 @@ public class TalentState
             {
                 return 0;
             }
-            if (hitterAI.data.heroCareer == 2)
+            if (hitterAI.data.heroCareer == (int)HeroCareer.Fighter)
             {
                 if (targetAI != null && !targetAI.IsDead())
                 {
