@@ -192,7 +192,7 @@ public class PageStoreItemInfo : TweenPage
 		}
 		
 		StoreItemContext.Amount = "0";
-		StoreItemContext.StoreItemState = 1;
+		StoreItemContext.StoreItemState = (int)StoreItemState.bought;
 		
 		OnClickClose();
 	}
