@@ -151,7 +151,7 @@ namespace GameServer
 		{
 			Player p = r.Player;
 			// Nothing taken yet reads as a last claim a day before the player's first day, so the first claim is open that day.
-			long last = p.Num("lastFetchTime") > 0 ? p.Num("lastFetchTime") : p.RegTime - 24L * 3600 * 1000;
+			long last = p.Num("lastFetchTime") > 0 ? p.Num("lastFetchTime") : p.RegTime - DayMs;
 			if (r.Str("isGet") != "1") return Ok(Obj("fetchDays", p.Num("fetchDays"), "lastFetchTime", last));
 			int day = Int(r.Str("day"));
 			string rewards = T["thirtydailySign"].Get(day.ToString(), "hero30Reward");

@@ -151,7 +151,7 @@ namespace GameServer
 				long start = r.Player.RegTime, days;
 				long.TryParse(t.Get(id, "time", "0"), out days);
 				list.Add(Obj("id", id, "activityType", t.Get(id, "activityType"), "activityId", t.Get(id, "activityId"),
-					"starttime", start, "endtime", start + days * 86400000L, "needRemind", "1"));
+					"starttime", start, "endtime", start + days * DayMs, "needRemind", "1"));
 			}
 			return Ok(list);
 		}
@@ -174,7 +174,7 @@ namespace GameServer
 			foreach (string id in T["dailySign"].Ids)
 				if (T["dailySign"].Get(id, "signId") == r.Str("signId") && T["dailySign"].Get(id, "day") == (s[0] + 1).ToString()) row = id;
 			if (row == null) return Info("已领取");
-			if (s[1] > 0 && s[1] / 86400000L == Store.Now() / 86400000L) return Info("今日已领取");
+			if (s[1] > 0 && s[1] / DayMs == Store.Now() / DayMs) return Info("今日已领取");
 			var rewards = new Dictionary<string, object>();
 			foreach (string item in T["dailySign"].Get(row, "rewards").Split(';')[1].Split(','))
 				GiveItem(p, item.Split('&')[0], int.Parse(item.Split('&')[1]), rewards);

@@ -34,7 +34,7 @@ namespace GameServer
 			{
 				int hp = Int(row["crystalhealth"]);
 				crystals[row["id"]] = Obj("id", row["id"], "owner", Int(row["location"]), "hp", hp, "totalHp", hp, "slots", new object[Positions]);
-				if (Int(row["location"]) == 0) crystals[row["id"]]["breakTime"] = Store.Now() - Store.Now() % 86400000 + 86400000;
+				if (Int(row["location"]) == 0) crystals[row["id"]]["breakTime"] = Store.Now() - Store.Now() % DayMs + DayMs;
 			}
 			// A contest over: the camp with more positions takes the crystal, the other's teams go home.
 			foreach (var c in crystals.Values)
@@ -124,7 +124,7 @@ namespace GameServer
 		{
 			string gid = GidOf(r.Player);
 			if (castellan == null && gid != null) castellan = gid;
-			var data = Obj("nextDate", Store.Now() - Store.Now() % 86400000, "guildId", castellan ?? "", "state", "0", "openGuildRank", "1");
+			var data = Obj("nextDate", Store.Now() - Store.Now() % DayMs, "guildId", castellan ?? "", "state", "0", "openGuildRank", "1");
 			Dictionary<string, int> league;
 			if (castellan != null && gid != castellan && leagues.TryGetValue(castellan, out league) && league.ContainsKey(gid ?? "") && league[gid] == 0) data["state"] = "1";
 			var g = castellan == null ? null : Guild(castellan);
