@@ -26,7 +26,7 @@ public sealed class ChatJobFixture : IDisposable
             var servers = (Dictionary<string, object>)Raw("http://127.0.0.1:8080/va_cent/request", new Dictionary<string, object> { { "cmd", "20000" }, { "isDevelop", 1 } })["data"];
             int socketPort = int.Parse(((Dictionary<string, object>)((List<object>)servers["serverList"])[0])["socketPort"].ToString());
             BSocket = new TcpClient("127.0.0.1", socketPort);
-            SocketSend(BSocket, 1, new Dictionary<object, object> { { "uid", B["uid"] }, { "bindID", "b" } });
+            SocketSend(BSocket, (short)SocketProtocol.BindSocket, new Dictionary<object, object> { { "uid", B["uid"] }, { "bindID", "b" } });
             Assert.Equal("b", SocketRead(BSocket)["bindID"]);
             int exceptions = UnityEngine.PlayerLoop.exceptionCount;
             Player = ServerProcess.ToLobby(Log);

@@ -47,7 +47,7 @@ public class GuildPvpJobTests : IClassFixture<GuildPvpJobFixture>
         int socketPort = int.Parse(((Dictionary<string, object>)((List<object>)servers["serverList"])[0])["socketPort"].ToString());
         using (var host = new TcpClient("127.0.0.1", socketPort))
         {
-            ChatJobFixture.SocketSend(host, 1, new Dictionary<object, object> { { "uid", "0" }, { "bindID", "h" } });
+            ChatJobFixture.SocketSend(host, (short)SocketProtocol.BindSocket, new Dictionary<object, object> { { "uid", "0" }, { "bindID", "h" } });
             Assert.Equal("h", ChatJobFixture.SocketRead(host)["bindID"]);
             ChatJobFixture.SocketSend(host, (short)SocketProtocol.LoadSocket, new Dictionary<object, object> { { "uid", "0" }, { "isHost", 0 } });
             // ServerGameMng.Server_S2C_Move: Player1 moves with its skill 2.

@@ -191,8 +191,8 @@ public class ServerTests : IDisposable
         // Socket: a bound player gets the bind id echoed, and a chat line from one player reaches both.
         string uid = RegisterAndLogin();
         TcpClient a = new TcpClient("127.0.0.1", socketPort), b = new TcpClient("127.0.0.1", socketPort);
-        SocketSend(a, 1, new Dictionary<object, object> { { "uid", uid }, { "bindID", "bind-a" } });
-        SocketSend(b, 1, new Dictionary<object, object> { { "uid", uid }, { "bindID", "bind-b" } });
+        SocketSend(a, (short)SocketProtocol.BindSocket, new Dictionary<object, object> { { "uid", uid }, { "bindID", "bind-a" } });
+        SocketSend(b, (short)SocketProtocol.BindSocket, new Dictionary<object, object> { { "uid", uid }, { "bindID", "bind-b" } });
         Assert.Equal("bind-a", SocketRead(a)["bindID"]);
         Assert.Equal("bind-b", SocketRead(b)["bindID"]);
         SocketSend(a, 101, new Dictionary<object, object> { { "talker", uid }, { "channel", "1" }, { "msg", "hello" } });

@@ -84,7 +84,7 @@ public class TowerJobTests : IClassFixture<TowerJobFixture>
         var talker = ChatJobFixture.Register();
         using (var socket = new System.Net.Sockets.TcpClient("127.0.0.1", MonoSingleton<ServiceManager>.instance.GetSocketPort()))
         {
-            ChatJobFixture.SocketSend(socket, 1, new Dictionary<object, object> { { "uid", talker["uid"] }, { "bindID", "t" } });
+            ChatJobFixture.SocketSend(socket, (short)SocketProtocol.BindSocket, new Dictionary<object, object> { { "uid", talker["uid"] }, { "bindID", "t" } });
             ChatJobFixture.SocketRead(socket);
             foreach (string line in new[] { "up we go", "to the top" })
             {
