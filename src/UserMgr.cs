@@ -1017,7 +1017,7 @@ public class UserMgr : DataSingleton<UserMgr>
                 else  if (rewards.ContainsKey("surplusskintodiamond"))
                 {
                     skinItem.ChangeToDiamond = rewards["surplusskintodiamond"].ToString();
-                    skinItem.State = 3;
+                    skinItem.State = SKIN_RES.NOT_SINGLE_OWNED;
                     // The diamond total is raised locally right away. The id "2" on the card below
                     // is the resource id this list uses for diamonds.
                     if (!surplusDiamondAdded)
