@@ -465,7 +465,7 @@ public partial class HttpCallBack
                 DataSingleton<UserFriendMgr>.instance.ApplyDataBase(list, true);
                 // The int picks the friend-page tab: 1 is friends, 3 is requests and 4 is
                 // recommendations.
-                Messenger<int, bool>.Broadcast("GetFriendsData", 1, true);
+                Messenger<int, bool>.Broadcast("GetFriendsData", (int)UserFriendView.ViewType.FriendList, true);
             }
         }
     }
@@ -500,7 +500,7 @@ public partial class HttpCallBack
             DataSingleton<UserFriendMgr>.instance.ApplyRecommendDatas(dataList);
         }
         // This is sent even when "data" is missing, so the tab still refreshes.
-        Messenger<int, bool>.Broadcast("GetFriendsData", 4, true);
+        Messenger<int, bool>.Broadcast("GetFriendsData", (int)UserFriendView.ViewType.RecommendFriend, true);
     }
     /// <summary>
     /// 申请加一个好友

@@ -137,7 +137,7 @@ public class PageIntegralStore : TweenPage
             integralStoreItem.PriceTypeIcon = DataSingleton<ResourcesMgr>.instance._GetValueByPropertyName(icon[0], ResourcesKey.icon.ToString());
             // When buy is 1 the amount is forced to "0" no matter what "num" holds.
             integralStoreItem.StoreItemState = int.Parse(itemCtx["buy"].ToString());
-            integralStoreItem.Amount = integralStoreItem.StoreItemState == 1 ? "0" : itemCtx["num"].ToString();
+            integralStoreItem.Amount = integralStoreItem.StoreItemState == (int)StoreItemState.bought ? "0" : itemCtx["num"].ToString();
             integralStoreItem.NameTex = integralStoreItem.Name + "X" + integralStoreItem.Amount;
         }
     }
