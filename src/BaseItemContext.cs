@@ -543,35 +543,35 @@ public class BaseItemContext:BaseUnitContext,IHeroSetSkin
         // 设置当被抽到的时候 需要提示的信息
         SuitTicketDescript=string.Empty;
 
-        SuitTicketData data = DataSingleton<SuitMgr>.instance.IsSuitTicket(CID);
-        if (data != null)
+        SuitTicketData suitTicket = DataSingleton<SuitMgr>.instance.IsSuitTicket(CID);
+        if (suitTicket != null)
         {
-            Dictionary<string, string> dic = DataSingleton<SuitMgr>.instance.GetValuesById(data.suitId);
+            Dictionary<string, string> suitConfig = DataSingleton<SuitMgr>.instance.GetValuesById(suitTicket.suitId);
 
 
             // Each table value has the form "key&amount". The [0] part goes through localization
-            // and the [1] part is shown. The slot's property key uses data.pos, while the
-            // equipType label uses data.pos+1.
-            string[] propData = dic["property" + data.pos].Split('&');
+            // and the [1] part is shown. The slot's property key uses suitTicket.pos, while the
+            // equipType label uses suitTicket.pos+1.
+            string[] propData = suitConfig["property" + suitTicket.pos].Split('&');
             string attriDescript = DataSingleton<LocalizationMgr>.instance.GetValue("{1}加成：{2}+{3}", 
-                dic[SuitKey.name+string.Empty], 
-                DataSingleton<LocalizationMgr>.instance.GetValue("equipType" + (data.pos + 1)), 
+                suitConfig[SuitKey.name+string.Empty], 
+                DataSingleton<LocalizationMgr>.instance.GetValue("equipType" + (suitTicket.pos + 1)), 
                 DataSingleton<LocalizationMgr>.instance.GetValue(propData[0]), 
                 propData[1]
                 );
-            string suitTitle = DataSingleton<LocalizationMgr>.instance.GetValue("{0}加成", dic[SuitKey.name+string.Empty]);
+            string suitTitle = DataSingleton<LocalizationMgr>.instance.GetValue("{0}加成", suitConfig[SuitKey.name+string.Empty]);
 
-            string[] suit2Data = dic[SuitKey.property_suit2+string.Empty].Split('&');
+            string[] suit2Data = suitConfig[SuitKey.property_suit2+string.Empty].Split('&');
             // The set bonus amount is a fraction. For example, 0.15 is displayed as 15%.
             string suit2Descript = DataSingleton<LocalizationMgr>.instance.GetValue("装备2件时：{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(suit2Data[0]), float.Parse(suit2Data[1]) * 100);
             
-            string[] suit3Data = dic[SuitKey.property_suit3+string.Empty].Split('&');
+            string[] suit3Data = suitConfig[SuitKey.property_suit3+string.Empty].Split('&');
             string suit3Descript = DataSingleton<LocalizationMgr>.instance.GetValue("装备3件时：{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(suit3Data[0]), float.Parse(suit3Data[1]) * 100);
 
-			string[] suit4Data = dic[SuitKey.property_suit4+string.Empty].Split('&');
+			string[] suit4Data = suitConfig[SuitKey.property_suit4+string.Empty].Split('&');
 			string suit4Descript = DataSingleton<LocalizationMgr>.instance.GetValue("装备4件时：{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(suit4Data[0]), float.Parse(suit4Data[1]) * 100);
 
-			string[] suit5Data = dic[SuitKey.property_suit5+string.Empty].Split('&');
+			string[] suit5Data = suitConfig[SuitKey.property_suit5+string.Empty].Split('&');
 			string suit5Descript = DataSingleton<LocalizationMgr>.instance.GetValue("装备5件时：{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(suit5Data[0]), float.Parse(suit5Data[1]) * 100);
 
             // Line order is the description, the slot bonus, the title, and then the 2-, 3-, 4-
