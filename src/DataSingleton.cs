@@ -191,11 +191,11 @@ public abstract class DataSingleton<T> : MonoBehaviour,IDataSingleton where T: M
 						DataSingleton<LocalizationMgr>.instance.GetValue("请检查网络后重试"), ReloadGame, "OK", false);
             return;
         }
-        string a = MonoSingleton<FirstInitData>.instance.ConfigDatas[fileName].ToString();
+        string configText = MonoSingleton<FirstInitData>.instance.ConfigDatas[fileName].ToString();
         // The raw text is removed once parsed, so a second call for the same file takes the
         // missing-file path.
         MonoSingleton<FirstInitData>.instance.ConfigDatas.Remove(fileName);
-        LoadTxtData(a);
+        LoadTxtData(configText);
         OnLoadFinish();
     }
 
@@ -571,14 +571,14 @@ public abstract class DataSingleton<T> : MonoBehaviour,IDataSingleton where T: M
         string cacheId = DataSingletonCacheData.GetCacheId(methodName, args);
         if (CacheDic.ContainsKey(cacheId))
         {
-            DataSingletonCacheData d = CacheDic[cacheId];
+            DataSingletonCacheData cacheData = CacheDic[cacheId];
             // A null return means "not cached", so a cached null value cannot be told apart from a
             // miss.
-            if (d.frameCount != UnityEngine.Time.frameCount)
+            if (cacheData.frameCount != UnityEngine.Time.frameCount)
             {
                 return null;
             }
-            return d.value;
+            return cacheData.value;
         }
         return null;
     }
@@ -588,15 +588,15 @@ public abstract class DataSingleton<T> : MonoBehaviour,IDataSingleton where T: M
         string cacheId = DataSingletonCacheData.GetCacheId(methodName, args);
         if (CacheDic.ContainsKey(cacheId))
         {
-            DataSingletonCacheData d = CacheDic[cacheId];
-            d.frameCount = UnityEngine.Time.frameCount;
-            d.value = value;
+            DataSingletonCacheData cacheData = CacheDic[cacheId];
+            cacheData.frameCount = UnityEngine.Time.frameCount;
+            cacheData.value = value;
         }
         else
         {
-            DataSingletonCacheData d = new DataSingletonCacheData();
-            d.SetCacheData(methodName, args, value, UnityEngine.Time.frameCount);
-            CacheDic.Add(d.id, d);
+            DataSingletonCacheData cacheData = new DataSingletonCacheData();
+            cacheData.SetCacheData(methodName, args, value, UnityEngine.Time.frameCount);
+            CacheDic.Add(cacheData.id, cacheData);
         }
     }
 
