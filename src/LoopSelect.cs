@@ -264,11 +264,11 @@ public class LoopSelect : MonoBehaviour {
     virtual protected void MoveDown () {
         for (int i = 0; i < infos.Length; i++) {
             if (i == infos.Length - 1) {
-                int val = infos[i].index;
-                if (val < totalShowNum) {
-                    MidVal = val + 1;
+                int lastIndex = infos[i].index;
+                if (lastIndex < totalShowNum) {
+                    MidVal = lastIndex + 1;
                 }
-                else if (val == totalShowNum) {
+                else if (lastIndex == totalShowNum) {
                     MidVal = 1;
                 }
             }
