@@ -144,11 +144,11 @@ public class PageBottom : TweenPage
                 }
                 if (MonoSingleton<TeachManager>.instance.currentStepID == "heroHelp_1")
                 {
-                    // num counts the filled slots among the first three team positions. Labels
-                    // continue from there. For example, with num = 2 the next free heroes become
+                    // leftHeroCount counts the filled slots among the first three team positions. Labels
+                    // continue from there. For example, with leftHeroCount = 2 the next free heroes become
                     // hero_po3 and hero_po4, and then labelling stops.
-                    int num = HeroNumInLeft();
-                    int addcount = num;
+                    int leftHeroCount = HeroNumInLeft();
+                    int addcount = leftHeroCount;
                     for (int i = 0; i < pageBottomContext.HeroCollection.Count; i++)
                     {
                         HeroBottomCtx hbc = pageBottomContext.HeroCollection.GetItem(i);
@@ -188,7 +188,7 @@ public class PageBottom : TweenPage
                     }
                     // Always fires heroHelp_(num+1), whether or not any button was added. With num
                     // = 0 the event is heroHelp_1.
-                    MonoSingleton<TeachManager>.instance.ReceiveEvent("heroHelp_" + (num + 1));
+                    MonoSingleton<TeachManager>.instance.ReceiveEvent("heroHelp_" + (leftHeroCount + 1));
                 }
                 
                 if (MonoSingleton<TeachManager>.instance.currentStepID == "pvp_3")
@@ -232,16 +232,16 @@ public class PageBottom : TweenPage
     /// </summary>
     private int HeroNumInPos()
     {
-        int num = 0;
+        int heroCount = 0;
         for (int i = 0; i < 5; i++)
         {
             string hid = DataSingleton<UserRolesMgr>.instance.GetValueByPos(i + 1, UserRolesKey.id.ToString(), PosType.pos);
             if (!string.IsNullOrEmpty(hid) && hid != "0")
             {
-                num += 1;
+                heroCount += 1;
             }
         }
-        return num;
+        return heroCount;
     }
 
     /// <summary>
@@ -249,16 +249,16 @@ public class PageBottom : TweenPage
     /// </summary>
     private int HeroNumInLeft()
     {
-        int num = 0;
+        int heroCount = 0;
         for (int i = 0; i < 3; i++)
         {
             string hid = DataSingleton<UserRolesMgr>.instance.GetValueByPos(i + 1, UserRolesKey.id.ToString(), PosType.pos);
             if (!string.IsNullOrEmpty(hid) && hid != "0")
             {
-                num += 1;
+                heroCount += 1;
             }
         }
-        return num;
+        return heroCount;
     }
 
     /// <summary>
@@ -416,14 +416,14 @@ public class PageBottom : TweenPage
     /// </summary>
     int GodPvpHeroCompare(string hid1, string hid2)
     {
-        var dic1 = new Dictionary<string, string>();
-        var dic2 = new Dictionary<string, string>();
-        dic1 = DataSingleton<UserRolesMgr>.instance.GetUserRoleData(hid1);
-        dic2 = DataSingleton<UserRolesMgr>.instance.GetUserRoleData(hid2);
+        var roleData1 = new Dictionary<string, string>();
+        var roleData2 = new Dictionary<string, string>();
+        roleData1 = DataSingleton<UserRolesMgr>.instance.GetUserRoleData(hid1);
+        roleData2 = DataSingleton<UserRolesMgr>.instance.GetUserRoleData(hid2);
 
         var pagegodpvp = MonoSingleton<MainPageMgr>.instance.Context.pageGodPvp;
-        var heroId1 = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(dic1[UserRolesKey.cid.ToString() + string.Empty], RoleKey.heroId.ToString() + string.Empty);
-        var heroId2 = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(dic2[UserRolesKey.cid.ToString() + string.Empty], RoleKey.heroId.ToString() + string.Empty);
+        var heroId1 = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(roleData1[UserRolesKey.cid.ToString() + string.Empty], RoleKey.heroId.ToString() + string.Empty);
+        var heroId2 = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(roleData2[UserRolesKey.cid.ToString() + string.Empty], RoleKey.heroId.ToString() + string.Empty);
 
         var level1 =  DataSingleton<UserRolesMgr>.instance.GetHeroLevel(hid1);
         var level2 =  DataSingleton<UserRolesMgr>.instance.GetHeroLevel(hid2);
@@ -439,8 +439,8 @@ public class PageBottom : TweenPage
             }
         }
         
-        int starlv1 = int.Parse(dic1[UserRolesKey.starlv.ToString()]);
-        int starlv2 = int.Parse(dic2[UserRolesKey.starlv.ToString()]);
+        int starlv1 = int.Parse(roleData1[UserRolesKey.starlv.ToString()]);
+        int starlv2 = int.Parse(roleData2[UserRolesKey.starlv.ToString()]);
         
         int starLimit = DataSingleton<UserDailyTaskMgr>.instance.bountyStarLimit;
         // Partitions heroes around the limit. With a limit of 3, a 3-star hero comes before a
@@ -474,8 +474,8 @@ public class PageBottom : TweenPage
             return 1;
         }
         
-        string cid0 = dic1[UserRolesKey.cid.ToString()];
-        string cid1 = dic2[UserRolesKey.cid.ToString()];
+        string cid0 = roleData1[UserRolesKey.cid.ToString()];
+        string cid1 = roleData2[UserRolesKey.cid.ToString()];
         if (int.Parse(cid0) > int.Parse(cid1))
         {
             return -1;
@@ -494,10 +494,10 @@ public class PageBottom : TweenPage
     /// </summary>
     int OtherHeroCompare(string hid1, string hid2, int state)
     {
-        var dic1 = new Dictionary<string, string>();
-        var dic2 = new Dictionary<string, string>();
-        dic1 = DataSingleton<UserRolesMgr>.instance.GetUserRoleData(hid1);
-        dic2 = DataSingleton<UserRolesMgr>.instance.GetUserRoleData(hid2);
+        var roleData1 = new Dictionary<string, string>();
+        var roleData2 = new Dictionary<string, string>();
+        roleData1 = DataSingleton<UserRolesMgr>.instance.GetUserRoleData(hid1);
+        roleData2 = DataSingleton<UserRolesMgr>.instance.GetUserRoleData(hid2);
 
         if (state == 1)
         {
@@ -567,8 +567,8 @@ public class PageBottom : TweenPage
             return 1;
         }
         
-        string cid0 = dic1[UserRolesKey.cid.ToString()];
-        string cid1 = dic2[UserRolesKey.cid.ToString()];
+        string cid0 = roleData1[UserRolesKey.cid.ToString()];
+        string cid1 = roleData2[UserRolesKey.cid.ToString()];
         if (int.Parse(cid0) > int.Parse(cid1))
         {
             return -1;
@@ -586,13 +586,13 @@ public class PageBottom : TweenPage
     /// </summary>
     int BountyHeroCompare(string hid1, string hid2)
     {
-        var dic1 = new Dictionary<string, string>(); 
-        var dic2 = new Dictionary<string, string>();
-        dic1 = DataSingleton<UserRolesMgr>.instance.GetUserRoleData(hid1);
-        dic2 = DataSingleton<UserRolesMgr>.instance.GetUserRoleData(hid2);
+        var roleData1 = new Dictionary<string, string>(); 
+        var roleData2 = new Dictionary<string, string>();
+        roleData1 = DataSingleton<UserRolesMgr>.instance.GetUserRoleData(hid1);
+        roleData2 = DataSingleton<UserRolesMgr>.instance.GetUserRoleData(hid2);
 
-        int starlv1 = int.Parse(dic1[UserRolesKey.starlv.ToString()]);
-        int starlv2 = int.Parse(dic2[UserRolesKey.starlv.ToString()]);
+        int starlv1 = int.Parse(roleData1[UserRolesKey.starlv.ToString()]);
+        int starlv2 = int.Parse(roleData2[UserRolesKey.starlv.ToString()]);
         
         int starLimit = DataSingleton<UserDailyTaskMgr>.instance.bountyStarLimit;
         if (starlv1 >= starLimit && starlv2 < starLimit)
@@ -651,8 +651,8 @@ public class PageBottom : TweenPage
             return 1;
         }
         
-        string cid0 = dic1[UserRolesKey.cid.ToString()];
-        string cid1 = dic2[UserRolesKey.cid.ToString()];
+        string cid0 = roleData1[UserRolesKey.cid.ToString()];
+        string cid1 = roleData2[UserRolesKey.cid.ToString()];
         if (int.Parse(cid0) > int.Parse(cid1))
         {
             return -1;
@@ -677,42 +677,42 @@ public class PageBottom : TweenPage
         kv2 = DataSingleton<UserRolesMgr>.instance.GetUserRoleData(hid2);
 
         PosType posType = PosType.pos;
-        int value1 = int.Parse(kv1[posType.ToString()]);
-        int value2 = int.Parse(kv2[posType.ToString()]);
+        int slot1 = int.Parse(kv1[posType.ToString()]);
+        int slot2 = int.Parse(kv2[posType.ToString()]);
         // A slot value of 0 means "not in the team" and sorts after any filled slot. For example,
         // slots 2, 5 and 0 come out in the order 2, 5, 0.
-        if (value1 == 0 && value2 != 0)
+        if (slot1 == 0 && slot2 != 0)
         {
             return 1;
         }
-        else if (value2 == 0 && value1 != 0)
+        else if (slot2 == 0 && slot1 != 0)
         {
             return -1;
         }
-        else if (value1 < value2)
+        else if (slot1 < slot2)
         {
             return -1;
         }
-        else if (value1 > value2)
+        else if (slot1 > slot2)
         {
             return 1;
         }
         posType = PosType.defpos;
-        value1 = int.Parse(kv1[posType.ToString()]);
-        value2 = int.Parse(kv2[posType.ToString()]);
-        if (value1 == 0 && value2 != 0)
+        slot1 = int.Parse(kv1[posType.ToString()]);
+        slot2 = int.Parse(kv2[posType.ToString()]);
+        if (slot1 == 0 && slot2 != 0)
         {
             return 1;
         }
-        else if (value2 == 0 && value1 != 0)
+        else if (slot2 == 0 && slot1 != 0)
         {
             return -1;
         }
-        else if (value1 < value2)
+        else if (slot1 < slot2)
         {
             return -1;
         }
-        else if (value1 > value2)
+        else if (slot1 > slot2)
         {
             return 1;
         }
@@ -731,13 +731,13 @@ public class PageBottom : TweenPage
             }
         }
 
-        int value11 = int.Parse(kv1[UserRolesKey.starlv.ToString()]);
-        int value22 = int.Parse(kv2[UserRolesKey.starlv.ToString()]);
-        if (value11 > value22)
+        int starlv1 = int.Parse(kv1[UserRolesKey.starlv.ToString()]);
+        int starlv2 = int.Parse(kv2[UserRolesKey.starlv.ToString()]);
+        if (starlv1 > starlv2)
         {
             return -1;
         }
-        else if (value11 < value22)
+        else if (starlv1 < starlv2)
         {
             return 1;
         }
@@ -779,14 +779,14 @@ public class PageBottom : TweenPage
         kv1 = DataSingleton<UserRolesMgr>.instance.GetUserRoleData(hid1);
         kv2 = DataSingleton<UserRolesMgr>.instance.GetUserRoleData(hid2);
         PosType posType = PosType.huntPos;
-        float value1 = float.Parse(kv1[UserRolesKey.huntHpRate.ToString()]);
-        float value2 = float.Parse(kv2[UserRolesKey.huntHpRate.ToString()]);
+        float hpRate1 = float.Parse(kv1[UserRolesKey.huntHpRate.ToString()]);
+        float hpRate2 = float.Parse(kv2[UserRolesKey.huntHpRate.ToString()]);
         // Compares the parsed floats exactly against 0. Any positive rate counts as alive.
-        if(value1 == 0 && value2!=0)
+        if(hpRate1 == 0 && hpRate2!=0)
         {
             return 1;
         }
-        else if(value1!=0 && value2 == 0)
+        else if(hpRate1!=0 && hpRate2 == 0)
         {
             return -1;
         }
@@ -821,13 +821,13 @@ public class PageBottom : TweenPage
                 return 1;
             }
         }
-        int value11 = int.Parse(kv1[UserRolesKey.starlv.ToString()]);
-        int value22 = int.Parse(kv2[UserRolesKey.starlv.ToString()]);
-        if (value11 > value22)
+        int starlv1 = int.Parse(kv1[UserRolesKey.starlv.ToString()]);
+        int starlv2 = int.Parse(kv2[UserRolesKey.starlv.ToString()]);
+        if (starlv1 > starlv2)
         {
             return -1;
         }
-        else if (value11 < value22)
+        else if (starlv1 < starlv2)
         {
             return 1;
         }
@@ -1292,19 +1292,19 @@ public class PageBottom : TweenPage
         pageBottomContext.selectHeroBottonCtx = hbc;
         for (int i = 0; i < pageBottomContext.HeroCollection.Count; i++)
         {
-            HeroBottomCtx obj = pageBottomContext.HeroCollection.GetItem(i);
+            HeroBottomCtx heroCtx = pageBottomContext.HeroCollection.GetItem(i);
             if (hbc == null)
             {
-                obj.IsSelect = false;
+                heroCtx.IsSelect = false;
                 continue;
             }
-            if (System.Object.ReferenceEquals(obj, hbc))
+            if (System.Object.ReferenceEquals(heroCtx, hbc))
             {
-                obj.IsSelect = true;
+                heroCtx.IsSelect = true;
             }
             else
             {
-                obj.IsSelect = false;
+                heroCtx.IsSelect = false;
             }
         }
     }
