@@ -571,15 +571,15 @@ public class PageDailyTask : TweenPage
 
             // Box rewards come from activity ids "1001" to "1004", written as
             // "cid&amount,cid&amount".
-            string str = DataSingleton<ActivityMgr>.instance._GetValueByPropertyName("100" + (i + 1) , ActivityKey.bountyRewards + string.Empty);
+            string rewardsText = DataSingleton<ActivityMgr>.instance._GetValueByPropertyName("100" + (i + 1) , ActivityKey.bountyRewards + string.Empty);
             List<BaseItemContext> bicList = new List<BaseItemContext>();
-            string[] item1 = str.Split(',');
-            for (int j = 0; j < item1.Length; j++)
+            string[] rewards = rewardsText.Split(',');
+            for (int j = 0; j < rewards.Length; j++)
             {
-                string[] item2 = item1[j].Split('&');
+                string[] reward = rewards[j].Split('&');
                 BaseItemContext bic = new BaseItemContext();
-                bic.CID = item2[0];
-                bic.Amount = item2[1];
+                bic.CID = reward[0];
+                bic.Amount = reward[1];
                 bic.press = OnPressItem;
                 bic.pressUp = OnPressUpItem;
                 bicList.Add(bic);
@@ -897,10 +897,10 @@ public class PageDailyTask : TweenPage
                     dtai.GetBoxTip = getActivityTips[j];
                     dtai.ID = ActivityIdList[j];
                     dtai.Index = j;
-                    string[] item = DataSingleton<ActivityMgr>.instance._GetValueByPropertyName(dtai.ID, ActivityKey.reward.ToString()).Split('&');
+                    string[] rewardParts = DataSingleton<ActivityMgr>.instance._GetValueByPropertyName(dtai.ID, ActivityKey.reward.ToString()).Split('&');
                     BaseItemContext tmp = new BaseItemContext();
-                    tmp.CID = item[0];
-                    dtai.Count = int.Parse(item[1]);
+                    tmp.CID = rewardParts[0];
+                    dtai.Count = int.Parse(rewardParts[1]);
                     dtai.Icon = tmp.Icon;
                     int fetch = int.Parse(dic[UserDailyTaskKey.state.ToString()].ToString());
                     // One bit of the state per chest index. A 1 means not yet claimed. In that
@@ -1003,11 +1003,11 @@ public class PageDailyTask : TweenPage
         {
             return;
         }
-        string[] item = str3.Split(';');
+        string[] rewards = str3.Split(';');
         {
-            for (int i = 0; i < item.Length; i++)
+            for (int i = 0; i < rewards.Length; i++)
             {
-                string[] awardtip = item[i].Split('&');
+                string[] awardtip = rewards[i].Split('&');
                 BaseItemContext bic = new BaseItemContext();
                 bic.CID = awardtip[0];
                 bic.Amount = awardtip[1];
@@ -1022,9 +1022,9 @@ public class PageDailyTask : TweenPage
         yield return null;
         for (int i = 0; i < activityGrid.childCount; i++)
         {
-            int val = int.Parse(DataSingleton<ActivityMgr>.instance._GetValueByPropertyName(ids[i], ActivityKey.activityreq.ToString()));
+            int activityReq = int.Parse(DataSingleton<ActivityMgr>.instance._GetValueByPropertyName(ids[i], ActivityKey.activityreq.ToString()));
             Transform tr = activityGrid.GetChild(i);
-            tr.localPosition = new Vector3(val / (float)maxCount * 530, 0, 0);
+            tr.localPosition = new Vector3(activityReq / (float)maxCount * 530, 0, 0);
         }
     }
 
