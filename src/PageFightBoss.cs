@@ -108,17 +108,17 @@ public class PageFightBoss : TweenPage {
 	/// ID of 70+j and the boss id index[j]. This relies on grid order matching Ids order.
 	/// </summary>
 	IEnumerator RefreshRedPoint(List<string> index){
-		List<Transform> list = grid.GetChildList();
-		while(list.Count==0){
+		List<Transform> cards = grid.GetChildList();
+		while(cards.Count==0){
 			yield return null;
-			list = grid.GetChildList();
+			cards = grid.GetChildList();
 		}
 
 		// Only jobs 1 and 2 get method parameters; other jobs keep just the ID.
 		int	 Post  = int.Parse(DataSingleton<GuildMemberMgr>.instance.GetUInfor(GuildMemberKey.job));
 		int redPointId = 70;
-			for (int j = 0; j < list.Count; j++){
-					Transform tr = list[j].FindChild("Btn/ComeIn/redPoint");
+			for (int j = 0; j < cards.Count; j++){
+					Transform tr = cards[j].FindChild("Btn/ComeIn/redPoint");
 					if (tr != null){
 						RedPointControl rpc = tr.GetComponent<RedPointControl>();
 						if (rpc != null){
@@ -277,9 +277,9 @@ public class PageFightBoss : TweenPage {
 				if (guildLevel >= Guildlv) {
 						string cost = DataSingleton<TypeGuildfbMgr>.instance._GetValueByPropertyName (IndexSceneID.ToString (), TypeGuildfbKey.resetCost.ToString ());
 						// get Material count
-						int value2 = int.Parse (DataSingleton<GuildMgr>.instance.GetValue (GuildKey.material));
-								Debuger.Log (" 1: "+cost+" 2 : "+value2);
-								if (value2 >= int.Parse(cost)) {
+						int materialCount = int.Parse (DataSingleton<GuildMgr>.instance.GetValue (GuildKey.material));
+								Debuger.Log (" 1: "+cost+" 2 : "+materialCount);
+								if (materialCount >= int.Parse(cost)) {
 										return true;
 								}
 				}
