@@ -83,15 +83,15 @@ public class PageFriendInvite : TweenPage
 	{
 		// Pay activity "44" controls this page: an extraParam of exactly "1" shows the rebate tab,
 		// and any other value hides it.
-		string text = DataSingleton<PayActivityMgr>.instance._GetValueByPropertyName("44", PayActivityKey.extraParam);
+		string rebateSwitch = DataSingleton<PayActivityMgr>.instance._GetValueByPropertyName("44", PayActivityKey.extraParam);
 		context.Title = DataSingleton<PayActivityMgr>.instance._GetValueByPropertyName("44", PayActivityKey.name);
-		string[] array = null;
-		array = ((!(text == "1")) ? leftTitle01 : leftTitle);
+		string[] tabTitles = null;
+		tabTitles = ((!(rebateSwitch == "1")) ? leftTitle01 : leftTitle);
 		tabButtons = new List<TabButtonInfo>();
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < tabTitles.Length; i++)
 		{
 			TabButtonInfo tabButtonInfo = new TabButtonInfo();
-			tabButtonInfo.buttonName = array[i];
+			tabButtonInfo.buttonName = tabTitles[i];
 			switch (i)
 			{
 			case 0:
@@ -160,28 +160,28 @@ public class PageFriendInvite : TweenPage
 		{
 			context.PageFriendInviteRebateCtx.LeftBtns.Clear();
 			context.PageFriendTogetherCtx.LeftBtns.Clear();
-			int num = 0;
+			int buttonIndex = 0;
 			foreach (string key in inviteRebateTitles.Keys)
 			{
-				num++;
+				buttonIndex++;
 				InviteBtnContext inviteBtnContext = new InviteBtnContext();
 				inviteBtnContext.Name = inviteRebateTitles[key];
 				// Table function ids must be numeric strings or int.Parse throws. index is
 				// 1-based, matching the index argument of GameTogeterView and InviteRebateView.
 				inviteBtnContext.functionId = int.Parse(key);
-				inviteBtnContext.index = num;
+				inviteBtnContext.index = buttonIndex;
 				inviteBtnContext.IsSelect = false;
 				inviteBtnContext.RedPointId = GetId(key);
 				context.PageFriendInviteRebateCtx.LeftBtns.Add(inviteBtnContext);
 			}
-			num = 0;
+			buttonIndex = 0;
 			foreach (string key2 in gameTogetherTitles.Keys)
 			{
-				num++;
+				buttonIndex++;
 				InviteBtnContext inviteBtnContext2 = new InviteBtnContext();
 				inviteBtnContext2.Name = gameTogetherTitles[key2];
 				inviteBtnContext2.functionId = int.Parse(key2);
-				inviteBtnContext2.index = num;
+				inviteBtnContext2.index = buttonIndex;
 				inviteBtnContext2.IsSelect = false;
 				inviteBtnContext2.RedPointId = GetId(key2);
 				context.PageFriendTogetherCtx.LeftBtns.Add(inviteBtnContext2);
@@ -302,16 +302,16 @@ public class PageFriendInvite : TweenPage
 		// With no records the plain table rows are shown through ReadTableData.
 		if (!string.IsNullOrEmpty(model.functionId) && model.rewardsRecords != null && model.rewardsRecords.Count != 0)
 		{
-			bool flag = false;
+			bool hasPendingClaim = false;
 			PageFriendInviteRebateContext pageFriendInviteRebateContext = null;
-			int num = int.Parse(model.functionId);
+			int funcId = int.Parse(model.functionId);
 			// A function id above 6 leaves the target context null, and the copy at the end then
 			// throws.
-			if (num <= 2)
+			if (funcId <= 2)
 			{
 				pageFriendInviteRebateContext = context.PageFriendInviteRebateCtx;
 			}
-			else if (num > 2 && num <= 6)
+			else if (funcId > 2 && funcId <= 6)
 			{
 				pageFriendInviteRebateContext = context.PageFriendTogetherCtx;
 			}
@@ -324,24 +324,24 @@ public class PageFriendInvite : TweenPage
 				{
 					InviteRebateItemContext inviteRebateItemContext = rewardsByFunctionId[i];
 					Dictionary<string, string> rewardsById = DataSingleton<PageFriendInviteMgr>.instance.GetRewardsById(iD);
-					// A record with no comma makes array[1] throw.
-					string[] array = model.rewardsRecords[iD].ToString().Split(',');
-					string text = array[0];
-					string text2 = array[1];
-					string text3 = rewardsById[PageFriendInviteKey.times.ToString()];
-					if (num <= 2)
+					// A record with no comma makes record[1] throw.
+					string[] record = model.rewardsRecords[iD].ToString().Split(',');
+					string pendingCount = record[0];
+					string takenCount = record[1];
+					string limitTimes = rewardsById[PageFriendInviteKey.times.ToString()];
+					if (funcId <= 2)
 					{
-						if (text3 == "0")
+						if (limitTimes == "0")
 						{
 							// A times value of "0" means no limit, so the row shows a count and
 							// never becomes Received.
-							inviteRebateItemContext.LimitGetTime = ((int.Parse(text) <= 0) ? "已有[cf3535]0[-]个好友达成（不限人数）" : ("已有[cf3535]" + text + "[-]个好友达成（不限人数）"));
+							inviteRebateItemContext.LimitGetTime = ((int.Parse(pendingCount) <= 0) ? "已有[cf3535]0[-]个好友达成（不限人数）" : ("已有[cf3535]" + pendingCount + "[-]个好友达成（不限人数）"));
 						}
-						else if (int.Parse(text) > 0)
+						else if (int.Parse(pendingCount) > 0)
 						{
 							inviteRebateItemContext.LimitGetTime = "[54FF9F]达成[-]";
 						}
-						else if (text3 != "0" && int.Parse(text3) - int.Parse(text2) <= 0)
+						else if (limitTimes != "0" && int.Parse(limitTimes) - int.Parse(takenCount) <= 0)
 						{
 							inviteRebateItemContext.LimitGetTime = "[54FF9F]达成[-]";
 						}
@@ -350,25 +350,25 @@ public class PageFriendInvite : TweenPage
 							inviteRebateItemContext.LimitGetTime = "未达成";
 						}
 					}
-					else if (num > 2 && num <= 6)
+					else if (funcId > 2 && funcId <= 6)
 					{
-						if (text3 == "0")
+						if (limitTimes == "0")
 						{
-							inviteRebateItemContext.LimitGetTime = "已领" + text2 + "次(不限次数)";
+							inviteRebateItemContext.LimitGetTime = "已领" + takenCount + "次(不限次数)";
 						}
 						else
 						{
-							inviteRebateItemContext.LimitGetTime = "已领" + text2 + "次(限领" + text3 + "次)";
+							inviteRebateItemContext.LimitGetTime = "已领" + takenCount + "次(限领" + limitTimes + "次)";
 						}
 					}
-					// Any pending claim puts the row in Complete. This also sets flag, which keeps
+					// Any pending claim puts the row in Complete. This also sets hasPendingClaim, which keeps
 					// the red point alive.
-					if (int.Parse(text) > 0)
+					if (int.Parse(pendingCount) > 0)
 					{
 						inviteRebateItemContext.State = RebateItemState.Complete;
-						flag = true;
+						hasPendingClaim = true;
 					}
-					else if (text3 != "0" && int.Parse(text3) - int.Parse(text2) <= 0)
+					else if (limitTimes != "0" && int.Parse(limitTimes) - int.Parse(takenCount) <= 0)
 					{
 						inviteRebateItemContext.State = RebateItemState.Received;
 					}
@@ -382,7 +382,7 @@ public class PageFriendInvite : TweenPage
 			// integers.
 			rewardsByFunctionId.Sort(CompareRewards);
 			// No claimable row remains, so the tab's red point id is dropped.
-			if (!flag)
+			if (!hasPendingClaim)
 			{
 				RemoveRedPoint(model.functionId);
 				Debug.Log("移除:" + model.functionId);
@@ -556,34 +556,34 @@ public class PageFriendInvite : TweenPage
 			MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("my_cdk_code"));
 			return;
 		}
-		Dictionary<string, object> dictionary = new Dictionary<string, object>();
-		dictionary.Add("code", inputCdkView.value);
-		MonoSingleton<HttpRequestControl>.instance.SendRequest("12203", dictionary, true);
+		Dictionary<string, object> requestParams = new Dictionary<string, object>();
+		requestParams.Add("code", inputCdkView.value);
+		MonoSingleton<HttpRequestControl>.instance.SendRequest("12203", requestParams, true);
 		inputCdkView.value = string.Empty;
 	}
 
 	public void GetReward(string id)
 	{
-		Dictionary<string, object> dictionary = new Dictionary<string, object>();
+		Dictionary<string, object> requestParams = new Dictionary<string, object>();
 		// The reward's function id comes from the table. An id not found there sends an empty
 		// string.
-		dictionary.Add("functionId", DataSingleton<PageFriendInviteMgr>.instance.GetFunctionIdById(id));
-		dictionary.Add("rewardId", id);
-		MonoSingleton<HttpRequestControl>.instance.SendRequest("12202", dictionary, true);
+		requestParams.Add("functionId", DataSingleton<PageFriendInviteMgr>.instance.GetFunctionIdById(id));
+		requestParams.Add("rewardId", id);
+		MonoSingleton<HttpRequestControl>.instance.SendRequest("12202", requestParams, true);
 	}
 
 	private void RemoveRedPoint(string functionId)
 	{
-		string text = string.Empty;
+		string redPointId = string.Empty;
 		// GetId never yields an empty string, so the check below only guards the int parse. An
 		// unknown id becomes 0.
-		text = GetId(functionId) + string.Empty;
-		if (!string.IsNullOrEmpty(text) && DataSingleton<UserMgr>.instance.redPointIDs.Contains(int.Parse(text)))
+		redPointId = GetId(functionId) + string.Empty;
+		if (!string.IsNullOrEmpty(redPointId) && DataSingleton<UserMgr>.instance.redPointIDs.Contains(int.Parse(redPointId)))
 		{
-			DataSingleton<UserMgr>.instance.redPointIDs.Remove(int.Parse(text));
+			DataSingleton<UserMgr>.instance.redPointIDs.Remove(int.Parse(redPointId));
 			// The broadcast is sent only when an id was actually removed.
 			Messenger.Broadcast("RefreshRedPoints");
-			Debug.Log("移除:" + text);
+			Debug.Log("移除:" + redPointId);
 		}
 	}
 
