@@ -1486,19 +1486,19 @@ public class PageLobbyContext : Context
     /// </summary>
     public void OnClickCombineActivity()
     {
-        var list = DataSingleton<UserPayActivityMgr>.instance.GetCombineActivitys();
+        var combineActivities = DataSingleton<UserPayActivityMgr>.instance.GetCombineActivitys();
         // An empty list returns before ShowCombine is touched, so the list's open or closed state
         // stays as it was.
-        if (list.Count == 0)
+        if (combineActivities.Count == 0)
         {
             return;
         }
-        else if (list.Count == 1)
+        else if (combineActivities.Count == 1)
         {
             // The single-event request carries both the event id and isGet 0. This is the only
             // handler here that sends an activityId.
             var dataValue = new Dictionary<string, object>();
-            dataValue.Add("activityId", list[0].id);
+            dataValue.Add("activityId", combineActivities[0].id);
             dataValue.Add("isGet", 0);
             MonoSingleton<HttpRequestControl>.instance.SendRequest("8936", dataValue);
         }
@@ -1522,31 +1522,31 @@ public class PageLobbyContext : Context
                 }
                 // Items are built in a plain list first and copied into the bound collection in a
                 // single step at the end.
-                var list2 = new List<CombineActivityItem>();
-                for (int i = 0; i < list.Count; i++)
+                var activityItems = new List<CombineActivityItem>();
+                for (int i = 0; i < combineActivities.Count; i++)
                 {
                     var item = new CombineActivityItem();
-                    item.CID = list[i].id;
+                    item.CID = combineActivities[i].id;
                     item.IsShow = true;
                     // Every freshly built item starts with Effect set to "1", which the clearing
                     // loop above resets on the next open.
                     item.Effect = "1";
                     // The icon comes from the static activity table, looked up by the event id
                     // through its tabIcon key. The name comes from the user-side event entry.
-                    item.Icon = DataSingleton<PayActivityMgr>.instance._GetValueByPropertyName (list[i].id, PayActivityKey.tabIcon);
-                    item.Name = list[i].name;
+                    item.Icon = DataSingleton<PayActivityMgr>.instance._GetValueByPropertyName (combineActivities[i].id, PayActivityKey.tabIcon);
+                    item.Name = combineActivities[i].name;
                     // The entry is looked up again by id for its timing fields. The code reads
-                    // data.time without a null check, so the id must resolve.
-                    var data = DataSingleton<UserPayActivityMgr>.instance.GetByID(list[i].id);
+                    // activityData.time without a null check, so the id must resolve.
+                    var activityData = DataSingleton<UserPayActivityMgr>.instance.GetByID(combineActivities[i].id);
                     // A zero time skips the countdown, so TimeDown stays at the new item's default
                     // and shows no text.
-                    if (data.time != 0)
+                    if (activityData.time != 0)
                     {
                         // Both endtime and ServerTime are treated as milliseconds since the Unix
                         // epoch. Both are offset from the same local-time epoch, so their
                         // difference does not depend on the time zone.
                         var dateStart = System.TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1, 0, 0, 0));
-                        var dateTimeEnd = dateStart.AddMilliseconds(data.endtime);
+                        var dateTimeEnd = dateStart.AddMilliseconds(activityData.endtime);
                         var dateTimeNow = dateStart.AddMilliseconds(MonoSingleton<ServerTimeMgr>.instance.ServerTime);
                         // An end time equal to or before server time counts as finished and gets
                         // the fixed ended text instead of a countdown.
@@ -1563,11 +1563,11 @@ public class PageLobbyContext : Context
                             item.TimeDown = "已结束";
                         }
                     }
-                    list2.Add(item);
+                    activityItems.Add(item);
                 }
                 // The rebuilt list is copied into the bound collection, which is what the view
                 // reads.
-                Tools.CopyContextList(list2, CombineActivitys);
+                Tools.CopyContextList(activityItems, CombineActivitys);
             }
         }
     }
