@@ -66,21 +66,21 @@ public class PageLookInfo:TweenPage
             context.SuperHeros.GetItem(counter).hid = string.Empty;
         }
 
-        Dictionary<string, object> dictionary = DataSingleton<UserFriendMgr>.instance.lookInfoData as Dictionary<string, object>;
-        Dictionary<string, object> dictionary2 = dictionary["data"] as Dictionary<string, object>;
+        Dictionary<string, object> lookInfo = DataSingleton<UserFriendMgr>.instance.lookInfoData as Dictionary<string, object>;
+        Dictionary<string, object> friendData = lookInfo["data"] as Dictionary<string, object>;
 
-        context.ID = dictionary2[UserFriendKey.uid + string.Empty].ToString();
+        context.ID = friendData[UserFriendKey.uid + string.Empty].ToString();
         context.State = DataSingleton<UserFriendMgr>.instance.GetFriendState(context.ID);
-        context.Title = dictionary2[UserFriendKey.title + string.Empty].ToString();
-        context.Socaity = dictionary2[UserFriendKey.guildName + string.Empty].ToString();
+        context.Title = friendData[UserFriendKey.title + string.Empty].ToString();
+        context.Socaity = friendData[UserFriendKey.guildName + string.Empty].ToString();
         // The value must be a boxed bool; a string or number here makes the cast throw.
-        context.IsOpenFight = (bool)dictionary2[UserFriendKey.openFight + string.Empty];
-        string head = dictionary2[UserFriendKey.head + string.Empty].ToString();
+        context.IsOpenFight = (bool)friendData[UserFriendKey.openFight + string.Empty];
+        string head = friendData[UserFriendKey.head + string.Empty].ToString();
         context.Icon = DataSingleton<UserMgr>.instance.GetHeroIconInfo(head, HeroIconInfor.HeroIcon);
         context.HeroBg = DataSingleton<UserMgr>.instance.GetHeroIconInfo(head, HeroIconInfor.HeroBg);
         context.HeroBox = DataSingleton<UserMgr>.instance.GetHeroIconInfo(head, HeroIconInfor.HeroBox);
         //vip
-        int chargeVip = DataSingleton<VipMgr>.instance.VipLevel(dictionary2[UserFriendKey.recharge + string.Empty].ToString());
+        int chargeVip = DataSingleton<VipMgr>.instance.VipLevel(friendData[UserFriendKey.recharge + string.Empty].ToString());
         if (chargeVip==0)
         {
             context.Vip = "VIPNo";
@@ -92,14 +92,14 @@ public class PageLookInfo:TweenPage
             context.Vip = (chargeVip <= 9) ? string.Format("vip0{0}", chargeVip) : string.Format("vip{0}", chargeVip);
         }
         
-        context.PvpRank = dictionary2[UserFriendKey.rank + string.Empty].ToString();
-        context.FightVal = dictionary2[UserFriendKey.curSword + string.Empty].ToString();
-        context.UserName = dictionary2[UserFriendKey.nickname + string.Empty].ToString();        
+        context.PvpRank = friendData[UserFriendKey.rank + string.Empty].ToString();
+        context.FightVal = friendData[UserFriendKey.curSword + string.Empty].ToString();
+        context.UserName = friendData[UserFriendKey.nickname + string.Empty].ToString();        
         // Experience is parsed as int, so a non-numeric or out-of-range value throws.
-        context.Level = string.Format("LV{0}", DataSingleton<ExpMgr>.instance.GetUserLevel(int.Parse(dictionary2[UserFriendKey.exp + string.Empty].ToString())));
+        context.Level = string.Format("LV{0}", DataSingleton<ExpMgr>.instance.GetUserLevel(int.Parse(friendData[UserFriendKey.exp + string.Empty].ToString())));
         
         //titlecolor
-        string titleid = dictionary2[UserFriendKey.userTitle + string.Empty].ToString();
+        string titleid = friendData[UserFriendKey.userTitle + string.Empty].ToString();
         // "0" means no title; the name is cleared but the colour is left unchanged.
         if (titleid != "0")
         {
@@ -112,48 +112,48 @@ public class PageLookInfo:TweenPage
             context.title = string.Empty;
         }
         
-        List<object> list = dictionary2["roles"] as List<object>;
+        List<object> roles = friendData["roles"] as List<object>;
         //排除主力旗下的英雄
-        int counter2 = 0;
+        int heroCounter = 0;
         //副将index
         int supercounter = 0;  
         // Fill counters advance only when a slot is used, so slots stay packed from index 0
         // whatever the defpos order.
-        for (int counter = 0; counter < list.Count; counter++)
+        for (int counter = 0; counter < roles.Count; counter++)
         {
-            Dictionary<string, object> dictionary3 = list[counter] as Dictionary<string, object>;
-            int pos = int.Parse(dictionary3["defpos"].ToString());
+            Dictionary<string, object> role = roles[counter] as Dictionary<string, object>;
+            int pos = int.Parse(role["defpos"].ToString());
             PageLookInfoHeroBottomCtx herobottomClient = null;
             //未开启pvp约战，按原逻辑排除武将0，武将index为该英雄的pos
             //开启pvp约战，0为副将，武将index为1-3，需要排除主将数据。
             if (!context.IsOpenFight)
             {
-                if (counter2 < context.Heros.Count)
+                if (heroCounter < context.Heros.Count)
                 {
-                    herobottomClient = context.Heros.GetItem(counter2);
+                    herobottomClient = context.Heros.GetItem(heroCounter);
                 }
                 else
                 {
                     herobottomClient = new PageLookInfoHeroBottomCtx();
                     context.Heros.Add(herobottomClient);
                 }
-                counter2++;
+                heroCounter++;
             }
             else
             {
                 //这三个为上阵主将数据
                 if(pos>0&&pos<4)
                 {
-                     if (counter2 < context.Heros.Count)
+                     if (heroCounter < context.Heros.Count)
                      {
-                         herobottomClient = context.Heros.GetItem(counter2);
+                         herobottomClient = context.Heros.GetItem(heroCounter);
                      }
                      else
                      {
                          herobottomClient = new PageLookInfoHeroBottomCtx();
                          context.Heros.Add(herobottomClient);
                      }
-                     counter2++;
+                     heroCounter++;
                 }
                 else//这是在我旗下的主力
                 {                    
@@ -170,7 +170,7 @@ public class PageLookInfo:TweenPage
                 }
                 
             }
-            string hid = dictionary3["id"].ToString();
+            string hid = role["id"].ToString();
             // Slots past the current count are created and added, so the collections grow to the
             // largest lineup seen.
             herobottomClient.SetHeroInfo(hid, true);
@@ -181,11 +181,11 @@ public class PageLookInfo:TweenPage
     //删除黑名单
     public void OnClickRemoveBlackList()
     {
-        Dictionary<string, object> dictionary = new Dictionary<string, object>();
-        dictionary.Add("targetUid", context.ID);
+        Dictionary<string, object> requestParams = new Dictionary<string, object>();
+        requestParams.Add("targetUid", context.ID);
         // Same request code as blacklisting; type "2" removes from the blacklist, type "1" adds.
-        dictionary.Add("type", "2");
-        MonoSingleton<HttpRequestControl>.instance.SendRequest("7105", dictionary, true);
+        requestParams.Add("type", "2");
+        MonoSingleton<HttpRequestControl>.instance.SendRequest("7105", requestParams, true);
     }
     //私聊
     public void OnClickPrivateChat()
@@ -200,26 +200,26 @@ public class PageLookInfo:TweenPage
     //删除好友
     public void OnClickDeleteFriend()
     {
-        Dictionary<string, object> dictionary = new Dictionary<string, object>();
-        dictionary.Add("targetUid", context.ID);
-        MonoSingleton<HttpRequestControl>.instance.SendRequest("7109", dictionary, true);
+        Dictionary<string, object> requestParams = new Dictionary<string, object>();
+        requestParams.Add("targetUid", context.ID);
+        MonoSingleton<HttpRequestControl>.instance.SendRequest("7109", requestParams, true);
     }
     //黑名单
     public void OnClickToBlackList()
     {
-        Dictionary<string, object> dictionary = new Dictionary<string, object>();
-        dictionary.Add("targetUid", context.ID);
-        dictionary.Add("type", "1");
-        MonoSingleton<HttpRequestControl>.instance.SendRequest("7105", dictionary, true);
+        Dictionary<string, object> requestParams = new Dictionary<string, object>();
+        requestParams.Add("targetUid", context.ID);
+        requestParams.Add("type", "1");
+        MonoSingleton<HttpRequestControl>.instance.SendRequest("7105", requestParams, true);
     }
 
     //添加好友
     public void OnClickAddFriend()
     {
-        Dictionary<string, object> dictionary = new Dictionary<string, object>();
+        Dictionary<string, object> requestParams = new Dictionary<string, object>();
         // Adding a friend sends the uid as a search text rather than a target uid.
-        dictionary.Add("searchText", context.ID);
-        MonoSingleton<HttpRequestControl>.instance.SendRequest("7102", dictionary, true);
+        requestParams.Add("searchText", context.ID);
+        MonoSingleton<HttpRequestControl>.instance.SendRequest("7102", requestParams, true);
     }
 
     //约战
