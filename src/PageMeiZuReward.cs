@@ -54,11 +54,11 @@ public class PageMeiZuReward : TweenPage {
 
         // Tiers come back ordered by their state, so the list order follows claim state rather
         // than grade.
-        List<object> list = Tools.GetOrderListByState(DataSingleton<ActivityRewardMgr>.instance.MeiZuReward);
-        List<MeiZuRewardInfor> tmp = new List<MeiZuRewardInfor>();
+        List<object> tiers = Tools.GetOrderListByState(DataSingleton<ActivityRewardMgr>.instance.MeiZuReward);
+        List<MeiZuRewardInfor> rewardInfos = new List<MeiZuRewardInfor>();
 
-        for (int i = 0; i < list.Count; i++) {
-            Dictionary<string, object> json = list[i] as Dictionary<string, object>;
+        for (int i = 0; i < tiers.Count; i++) {
+            Dictionary<string, object> json = tiers[i] as Dictionary<string, object>;
 
             MeiZuRewardInfor ri = new MeiZuRewardInfor();
             // Every entry must carry "grade" and "state"; a missing key throws, and "state" must
@@ -86,11 +86,11 @@ public class PageMeiZuReward : TweenPage {
                 bic.pressUp = OnPressUpItem;
                 ri.RewardList.Add(bic);
             }
-            tmp.Add(ri);
+            rewardInfos.Add(ri);
         }
         // The list is copied into the bound collection by a coroutine, so the view fills in after
         // this method returns.
-        StartCoroutine(Tools.DelayCopyContextList<MeiZuRewardInfor>(tmp, meiZuRewardContent.RewardList, 0));
+        StartCoroutine(Tools.DelayCopyContextList<MeiZuRewardInfor>(rewardInfos, meiZuRewardContent.RewardList, 0));
 
         // The scroll view is optional; when present it is moved back to the top after a rebuild.
         if (usv) {
