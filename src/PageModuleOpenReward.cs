@@ -91,9 +91,9 @@ public class PageModuleOpenReward:TweenPage
 			items.Sort(Compare);
 			Tools.CopyContextList<ModuleOpenRewardItem>(items,context.Items);
 
-			var dic = data["rewards"] as Dictionary<string,object>;
+			var rewards = data["rewards"] as Dictionary<string,object>;
 			OnClickItem(context.Items.GetItem(0));
-			DataSingleton<UserMgr>.instance.UpdateAndShowRewards(dic);
+			DataSingleton<UserMgr>.instance.UpdateAndShowRewards(rewards);
 		}
 		context.ProgressDescript =DataSingleton<LocalizationMgr>.instance.GetValue("收集[c017ff]公主魂石[-]的进度{0}/30[-]",stoneCount);
 
