@@ -369,8 +369,8 @@ public class PagePicture : TweenPage
         }
         context.HeroProCollection.SelectItem(career);
 
-        List<string> list = new List<string>();
-        List<string> list2 = new List<string>();
+        List<string> ownedCids = new List<string>();
+        List<string> ownedHeroIds = new List<string>();
         List<HeroItemContext> listHave = new List<HeroItemContext>();
         List<HeroItemContext> listNoHave = new List<HeroItemContext>();
 
@@ -384,16 +384,16 @@ public class PagePicture : TweenPage
             HeroItemContext item = context.NoHaveHeroCollection.GetItem(i);
             item.IsShow = false;
         }
-        // Owned heroes get state 2. Characters 2..4 of cid are recorded in list2 so the unowned
-        // pass skips a hero whose id matches them; the unowned pass compares list2 with heroId.
+        // Owned heroes get state 2. Characters 2..4 of cid are recorded in ownedHeroIds so the unowned
+        // pass skips a hero whose id matches them; the unowned pass compares ownedHeroIds with heroId.
         foreach (KeyValuePair<string, Dictionary<string, string>> kp in DataSingleton<UserRolesMgr>.instance.IdDataDic)
         {
             string id = kp.Value[UserRolesKey.id.ToString()];
             string cid = kp.Value[UserRolesKey.cid.ToString()];
             string quaStr = cid.Substring(2, 3);
-            list2.Add(quaStr);
+            ownedHeroIds.Add(quaStr);
 
-            list.Add(cid);
+            ownedCids.Add(cid);
             int rolescare = int.Parse(DataSingleton<RoleMgr>.instance._GetValueByPropertyName(cid, RoleKey.career.ToString()));
             // Shard item id is "122" followed by the hero id; RefreshHeroInfo builds it the same
             // way.
@@ -427,14 +427,14 @@ public class PagePicture : TweenPage
         {
             string cid = kp.Value[RoleKey.id.ToString()];
             string heroId = kp.Value[RoleKey.heroId.ToString()];
-            if (!list.Contains(cid) && !list2.Contains(heroId))
+            if (!ownedCids.Contains(cid) && !ownedHeroIds.Contains(heroId))
             {
                 string stoneId = "122" + kp.Value[RoleKey.heroId.ToString()];
                 int stone = DataSingleton<UserMgr>.instance.GetItemCtn(stoneId);
                 string star = kp.Value[RoleKey.star.ToString()];
                 int starNeed = DataSingleton<RoleStarMgr>.instance.GetNeedStone(int.Parse(star));
                 // Only roles whose id ends in 1 are listed as unowned, and adding the heroId to
-                // list2 keeps other rows for the same hero out.
+                // ownedHeroIds keeps other rows for the same hero out.
                 int quality = int.Parse(cid.Substring(cid.Length - 1));
                 int rolescare = int.Parse(kp.Value[RoleKey.career.ToString()]);
                 if (career == 0 || (career != 0 && rolescare == career))
@@ -464,7 +464,7 @@ public class PagePicture : TweenPage
                             listNoHave.Add(heroItem);
                             RefreshHeroInfo("0", cid, heroItem, 0);
                         }
-                        list2.Add(heroId);
+                        ownedHeroIds.Add(heroId);
                     }
 
                 }
