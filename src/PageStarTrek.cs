@@ -97,42 +97,42 @@ public class PageStarTrek : TweenPage
         // Hide every main slot first. Fewer filled positions must not leave stale heroes visible.
         for (int i = 0; i < 3; i++)
         {
-            var data = starTrekContext.HeroCollection.GetItem(i);
-            data.IsShow = false;
+            var slot = starTrekContext.HeroCollection.GetItem(i);
+            slot.IsShow = false;
         }
 
         // The main slots are compacted. With heroes only at positions 1 and 3, they fill slots 0
         // and 1, and slot 2 stays hidden.
-        var index = 0;
+        var slotIndex = 0;
         for (int i = 0; i < 3; i++)
         {
-            var data = starTrekContext.HeroCollection.GetItem(index);
+            var slot = starTrekContext.HeroCollection.GetItem(slotIndex);
             var hid = DataSingleton<UserRolesMgr>.instance.GetValueByPos(i + 1, UserRolesKey.id.ToString(), PosType.pos);
             if (string.IsNullOrEmpty(hid) == false)
             {
-                data.IsShow = true;
-                data.SetHeroInfo(hid, false);
-                index++;
+                slot.IsShow = true;
+                slot.SetHeroInfo(hid, false);
+                slotIndex++;
             }
         }
 
-        var index1 = 0;
+        var assistSlotIndex = 0;
         // Support slots are not compacted. Position 4 always maps to slot 0 and position 5 to slot
         // 1, so an empty position hides its own slot.
         for (int i = 4; i <= 5; i++)
         {
-            var data = starTrekContext.AssistHeroCollection.GetItem(index1);
+            var slot = starTrekContext.AssistHeroCollection.GetItem(assistSlotIndex);
             var hid = DataSingleton<UserRolesMgr>.instance.GetValueByPos(i, UserRolesKey.id.ToString(), PosType.pos);
             if (string.IsNullOrEmpty(hid) == false)
             {
-                data.IsShow = true;
-                data.SetHeroInfo(hid, false);
+                slot.IsShow = true;
+                slot.SetHeroInfo(hid, false);
             }
             else
             {
-                data.IsShow = false;
+                slot.IsShow = false;
             }
-            index1++;
+            assistSlotIndex++;
         }
 
         var userLv = DataSingleton<UserMgr>.instance.GetValue(UserKey.exp.ToString());
