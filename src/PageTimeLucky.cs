@@ -98,16 +98,16 @@ public class PageTimeLucky : TweenPage
         }
         if (data.ContainsKey("allRankInfos"))
         {
-            List<object> list = data["allRankInfos"] as List<object>;
-            List<TimeLuckyRankItem> list2 = new List<TimeLuckyRankItem>();
-            for (int i = 0; i < list.Count; i++)
+            List<object> rankInfos = data["allRankInfos"] as List<object>;
+            List<TimeLuckyRankItem> rankItems = new List<TimeLuckyRankItem>();
+            for (int i = 0; i < rankInfos.Count; i++)
             {
-                Dictionary<string, object> data2 = list[i] as Dictionary<string, object>;
+                Dictionary<string, object> rankInfo = rankInfos[i] as Dictionary<string, object>;
                 TimeLuckyRankItem timeLuckyRankItem = new TimeLuckyRankItem();
-                this.SetData(data2, timeLuckyRankItem);
-                list2.Add(timeLuckyRankItem);
+                this.SetData(rankInfo, timeLuckyRankItem);
+                rankItems.Add(timeLuckyRankItem);
             }
-            Tools.CopyContextList<TimeLuckyRankItem>(list2, context.Items);
+            Tools.CopyContextList<TimeLuckyRankItem>(rankItems, context.Items);
         }
         if (data.ContainsKey("curRank"))
         {
@@ -139,11 +139,11 @@ public class PageTimeLucky : TweenPage
         // fetched again with isGet = 0 so that the stage states refresh.
         if (data.ContainsKey("rewards"))
         {
-            Dictionary<string, object> data3 = data["rewards"] as Dictionary<string, object>;
-            DataSingleton<UserMgr>.instance.UpdateAndShowRewards(data3);
-            Dictionary<string, object> data4 = new Dictionary<string, object>();
-            data4.Add("isGet", 0);
-            MonoSingleton<HttpRequestControl>.instance.SendRequest("8911", data4, true);
+            Dictionary<string, object> rewards = data["rewards"] as Dictionary<string, object>;
+            DataSingleton<UserMgr>.instance.UpdateAndShowRewards(rewards);
+            Dictionary<string, object> requestParams = new Dictionary<string, object>();
+            requestParams.Add("isGet", 0);
+            MonoSingleton<HttpRequestControl>.instance.SendRequest("8911", requestParams, true);
         }
         context.me.diamond = DataSingleton<UserMgr>.instance.GetDiam() + string.Empty;
         context.me.IsShow = true;
@@ -246,35 +246,35 @@ public class PageTimeLucky : TweenPage
         {
             return;
         }
-        List<TimeLuckyRewardItem> list = new List<TimeLuckyRewardItem>();
-        int num = 0;
-        foreach (Dictionary<string, string> current in DataSingleton<TimeLuckyRewardMgr>.instance.IdDataDic.Values)
+        List<TimeLuckyRewardItem> rewardItems = new List<TimeLuckyRewardItem>();
+        int lastRank = 0;
+        foreach (Dictionary<string, string> row in DataSingleton<TimeLuckyRewardMgr>.instance.IdDataDic.Values)
         {
             TimeLuckyRewardItem timeLuckyRewardItem = new TimeLuckyRewardItem();
             timeLuckyRewardItem.IsShow = true;
-            timeLuckyRewardItem.Id = int.Parse(current[TimeLuckyRewardKey.id + string.Empty]);
-            int num2 = int.Parse(current[TimeLuckyRewardKey.rank + string.Empty]);
+            timeLuckyRewardItem.Id = int.Parse(row[TimeLuckyRewardKey.id + string.Empty]);
+            int rowRank = int.Parse(row[TimeLuckyRewardKey.rank + string.Empty]);
             timeLuckyRewardItem.IsShowGetView = false;
             timeLuckyRewardItem.TitleColor = UnityEngine.Color.white;
             timeLuckyRewardItem.State = -1;
             // A gap of more than one gives a range label. A gap of 0 or 1 gives a single rank. A
             // rank lower than the previous one stops the build, and context.Rewards is left
             // unchanged.
-            if (num2 - num > 1)
+            if (rowRank - lastRank > 1)
             {
                 timeLuckyRewardItem.Rank = DataSingleton<LocalizationMgr>.instance.GetValue("{0}-{1}名", new object[]
                 {
-                    num + 1,
-                    num2
+                    lastRank + 1,
+                    rowRank
                 });
             }
             else
             {
-                if (num2 - num >= 0 && num2 - num <= 1)
+                if (rowRank - lastRank >= 0 && rowRank - lastRank <= 1)
                 {
                     timeLuckyRewardItem.Rank = DataSingleton<LocalizationMgr>.instance.GetValue("{0}名", new object[]
                     {
-                        num2
+                        rowRank
                     });
                 }
                 else
@@ -283,11 +283,11 @@ public class PageTimeLucky : TweenPage
                     return;
                 }
             }
-            num = num2;
-            Tools.SetItemRewards(timeLuckyRewardItem.Rewards, current[TimeLuckyRewardKey.rewards1 + string.Empty], ';', '&', new BaseItemContext.OnPress(this.OnPressItem), new Action(this.OnPressUpItem));
-            list.Add(timeLuckyRewardItem);
+            lastRank = rowRank;
+            Tools.SetItemRewards(timeLuckyRewardItem.Rewards, row[TimeLuckyRewardKey.rewards1 + string.Empty], ';', '&', new BaseItemContext.OnPress(this.OnPressItem), new Action(this.OnPressUpItem));
+            rewardItems.Add(timeLuckyRewardItem);
         }
-        Tools.CopyContextList<TimeLuckyRewardItem>(list, context.Rewards);
+        Tools.CopyContextList<TimeLuckyRewardItem>(rewardItems, context.Rewards);
     }
 
     /// <summary>
@@ -301,16 +301,16 @@ public class PageTimeLucky : TweenPage
         {
             return;
         }
-        List<TimeLuckyRewardItem> list = new List<TimeLuckyRewardItem>();
-        foreach (Dictionary<string, string> current in DataSingleton<RafflePointterTerRewardsMgr>.instance.IdDataDic.Values)
+        List<TimeLuckyRewardItem> rewardItems = new List<TimeLuckyRewardItem>();
+        foreach (Dictionary<string, string> row in DataSingleton<RafflePointterTerRewardsMgr>.instance.IdDataDic.Values)
         {
             TimeLuckyRewardItem timeLuckyRewardItem = new TimeLuckyRewardItem();
             timeLuckyRewardItem.IsShow = true;
             timeLuckyRewardItem.IsShowGetView = true;
-            int num = int.Parse(current["id"]);
+            int stageId = int.Parse(row["id"]);
             if (gradeInfoslist == null || gradeInfoslist.Count == 0)
             {
-                if (int.Parse(context.me.IntegralNum) >= int.Parse(current[RafflePointterTerRewardsKey.point + string.Empty]))
+                if (int.Parse(context.me.IntegralNum) >= int.Parse(row[RafflePointterTerRewardsKey.point + string.Empty]))
                 {
                     timeLuckyRewardItem.TitleColor = UnityEngine.Color.green;
                     timeLuckyRewardItem.State = 1;
@@ -327,8 +327,8 @@ public class PageTimeLucky : TweenPage
             {
                 // Stage ids are 1-based indexes into gradeInfos, so id n reads gradeInfos[n-1].
                 // Each config id needs a matching entry.
-                Dictionary<string, object> dictionary = gradeInfoslist[num - 1] as Dictionary<string, object>;
-                timeLuckyRewardItem.State = int.Parse(dictionary["state"].ToString());
+                Dictionary<string, object> gradeInfo = gradeInfoslist[stageId - 1] as Dictionary<string, object>;
+                timeLuckyRewardItem.State = int.Parse(gradeInfo["state"].ToString());
                 switch (timeLuckyRewardItem.State)
                 {
                     case 1:
@@ -345,19 +345,19 @@ public class PageTimeLucky : TweenPage
                         break;
                 }
             }
-            timeLuckyRewardItem.Id = num;
+            timeLuckyRewardItem.Id = stageId;
             timeLuckyRewardItem.Rank = DataSingleton<LocalizationMgr>.instance.GetValue("{0}" + DataSingleton<LocalizationMgr>.instance.GetValue("minute", new object[0]) + DataSingleton<LocalizationMgr>.instance.GetValue("reward", new object[0]), new object[]
             {
-                current[RafflePointterTerRewardsKey.point + string.Empty]
+                row[RafflePointterTerRewardsKey.point + string.Empty]
             });
-            Tools.SetItemRewards(timeLuckyRewardItem.Rewards, current[RafflePointterTerRewardsKey.rewards1 + string.Empty], ';', '&', new BaseItemContext.OnPress(this.OnPressItem), new Action(this.OnPressUpItem));
+            Tools.SetItemRewards(timeLuckyRewardItem.Rewards, row[RafflePointterTerRewardsKey.rewards1 + string.Empty], ';', '&', new BaseItemContext.OnPress(this.OnPressItem), new Action(this.OnPressUpItem));
             this.SetRewardGroup(timeLuckyRewardItem.Rewards, timeLuckyRewardItem);
-            list.Add(timeLuckyRewardItem);
+            rewardItems.Add(timeLuckyRewardItem);
         }
         // Sorts using TimeLuckyRewardItem's own comparison, so the display order depends on that
         // type and not on config order.
-        list.Sort();
-        Tools.CopyContextList<TimeLuckyRewardItem>(list, context.Rewards);
+        rewardItems.Sort();
+        Tools.CopyContextList<TimeLuckyRewardItem>(rewardItems, context.Rewards);
     }
     /// <summary>
     /// Stamps each reward icon with its group's id and state. A later press can then claim the
@@ -420,10 +420,10 @@ public class PageTimeLucky : TweenPage
             UnityEngine.Debug.Log("无权领取:" + state);
             return;
         }
-        Dictionary<string, object> dictionary = new Dictionary<string, object>();
-        dictionary.Add("isGet", 1);
-        dictionary.Add("index", id);
-        MonoSingleton<HttpRequestControl>.instance.SendRequest("8911", dictionary, true);
+        Dictionary<string, object> requestParams = new Dictionary<string, object>();
+        requestParams.Add("isGet", 1);
+        requestParams.Add("index", id);
+        MonoSingleton<HttpRequestControl>.instance.SendRequest("8911", requestParams, true);
     }
 
     public void OnClickCloseInfo()
