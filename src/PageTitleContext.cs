@@ -237,16 +237,16 @@ public class PageTitle : TweenPage
     }
     private void InitData()
     {
-        string value = DataSingleton<UserMgr>.instance.GetValue(UserKey.head.ToString());
+        string head = DataSingleton<UserMgr>.instance.GetValue(UserKey.head.ToString());
         // A head with a skin ("head&skinId") selects the hero model by the skin id after '&'; a head
         // without one (UserMgr.GetHeroIconInfo's other form) selects none.
-        string str = value.Split(new char[] { '&' })[value.Contains("&") ? 1 : 0];
-        Context.HeroModel = DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(str, HeroSkinKey.model);
+        string skinId = head.Split(new char[] { '&' })[head.Contains("&") ? 1 : 0];
+        Context.HeroModel = DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(skinId, HeroSkinKey.model);
         CurWearTitleId = DataSingleton<TitleMgr>.instance.CurTitle;
         // ObtainTitleList is a JSON array of owned title ids. Entries are compared as strings, so
         // the ids must match the config id text exactly.
-        List<object> list = MiniJSON.Json.Deserialize(DataSingleton<TitleMgr>.instance.ObtainTitleList) as List<object>; titleStrList = new List<string>();
-        foreach (var item in list)
+        List<object> obtainedTitles = MiniJSON.Json.Deserialize(DataSingleton<TitleMgr>.instance.ObtainTitleList) as List<object>; titleStrList = new List<string>();
+        foreach (var item in obtainedTitles)
         {
             titleStrList.Add(item.ToString());
         }
@@ -272,15 +272,15 @@ public class PageTitle : TweenPage
     public void LoadAllTitleListData()
     {
         this.titleList = new List<TitleItem>();
-        foreach (Dictionary<string, string> current in DataSingleton<TitleMgr>.instance.IdDataDic.Values)
+        foreach (Dictionary<string, string> titleConfig in DataSingleton<TitleMgr>.instance.IdDataDic.Values)
         {
             TitleItem titleItem = new TitleItem();
-            titleItem.TitleId = current[TitleKey.id.ToString()].ToString();
-            titleItem.TitleName = current[TitleKey.name.ToString()].ToString();
-            titleItem.TitleType = current[TitleKey.type.ToString()].ToString();
+            titleItem.TitleId = titleConfig[TitleKey.id.ToString()].ToString();
+            titleItem.TitleName = titleConfig[TitleKey.name.ToString()].ToString();
+            titleItem.TitleType = titleConfig[TitleKey.type.ToString()].ToString();
             titleItem.TitleColor = Tools.GetTitleColorListByTitleId(titleItem.TitleId);
             titleItem.resouse= int.Parse(DataSingleton<TitleMgr>.instance._GetValueByPropertyName(titleItem.TitleId, TitleKey.resource));
-            titleItem.IsShow = (current[TitleKey.visible.ToString()].ToString() == "1");
+            titleItem.IsShow = (titleConfig[TitleKey.visible.ToString()].ToString() == "1");
             titleItem.IsWear = (titleItem.TitleId == this.CurWearTitleId);
             // The tab loaders below filter only this list, so titles that are not owned never
             // appear in any tab.
@@ -470,14 +470,14 @@ public class PageTitle : TweenPage
     /// </summary>
     private void RefreshTitleStateData(string titleId)
     {
-        string value = DataSingleton<TitleMgr>.instance._GetValueByPropertyName(titleId, TitleKey.desc);
-        string value2 = DataSingleton<TitleMgr>.instance._GetValueByPropertyName(titleId, TitleKey.valideType);
-        string value3 = DataSingleton<TitleMgr>.instance._GetValueByPropertyName(titleId, TitleKey.resource);
-        string value4 = DataSingleton<TitleMgr>.instance._GetValueByPropertyName(titleId, TitleKey.name);
-        this.Context.Title = value4;
-        Tools.SetTitleColor(value3, ref this.titleLabel);
-        this.Context.GetWayDes = value;
-        this.JudgeLimitTime(value2);
+        string getWayDesc = DataSingleton<TitleMgr>.instance._GetValueByPropertyName(titleId, TitleKey.desc);
+        string validType = DataSingleton<TitleMgr>.instance._GetValueByPropertyName(titleId, TitleKey.valideType);
+        string resource = DataSingleton<TitleMgr>.instance._GetValueByPropertyName(titleId, TitleKey.resource);
+        string titleName = DataSingleton<TitleMgr>.instance._GetValueByPropertyName(titleId, TitleKey.name);
+        this.Context.Title = titleName;
+        Tools.SetTitleColor(resource, ref this.titleLabel);
+        this.Context.GetWayDes = getWayDesc;
+        this.JudgeLimitTime(validType);
         if (this.CurSelectTitleId == this.CurWearTitleId)
         {
             this.Context.TitleState = 2;
