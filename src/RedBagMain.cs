@@ -429,11 +429,11 @@ public class RedBagManageContext : Context
     /// </summary>
     public void DiamousPressUp()
     {
-        string str = DataSingleton<LocalizationMgr>.instance.GetValue("Diam_redbag_notice");
-        Debuger.Log("Up Diam_redbag_notice=" + str);
-        string str2 = str.Split(new char[] { '&' })[0];
-        string str3 = str.Split(new char[] { '&' })[1];
-        MonoSingleton<CommonPageMgr>.instance.BringPressShowTips(false, str2, str3, PressDirection.Top);
+        string notice = DataSingleton<LocalizationMgr>.instance.GetValue("Diam_redbag_notice");
+        Debuger.Log("Up Diam_redbag_notice=" + notice);
+        string noticeTitle = notice.Split(new char[] { '&' })[0];
+        string noticeBody = notice.Split(new char[] { '&' })[1];
+        MonoSingleton<CommonPageMgr>.instance.BringPressShowTips(false, noticeTitle, noticeBody, PressDirection.Top);
     }
 
     /// <summary>
@@ -441,11 +441,11 @@ public class RedBagManageContext : Context
     /// </summary>
     public void DiamousPressDown()
     {
-        string str = DataSingleton<LocalizationMgr>.instance.GetValue("Diam_redbag_notice");
-        Debuger.Log("Down Diam_redbag_notice=" + str);
-        string str2 = str.Split(new char[] { '&' })[0];
-        string str3 = str.Split(new char[] { '&' })[1];
-        MonoSingleton<CommonPageMgr>.instance.BringPressShowTips(true, str2, str3, PressDirection.Top);
+        string notice = DataSingleton<LocalizationMgr>.instance.GetValue("Diam_redbag_notice");
+        Debuger.Log("Down Diam_redbag_notice=" + notice);
+        string noticeTitle = notice.Split(new char[] { '&' })[0];
+        string noticeBody = notice.Split(new char[] { '&' })[1];
+        MonoSingleton<CommonPageMgr>.instance.BringPressShowTips(true, noticeTitle, noticeBody, PressDirection.Top);
     }
 
     /// <summary>
@@ -453,11 +453,11 @@ public class RedBagManageContext : Context
     /// </summary>
     public void GoldCoinPressUp()
     {
-        string str = DataSingleton<LocalizationMgr>.instance.GetValue("Gold_redbag_notice");
-        Debuger.Log("Up Gold_redbag_notice=" + str);
-        string str2 = str.Split(new char[] { '&' })[0];
-        string str3 = str.Split(new char[] { '&' })[1];
-        MonoSingleton<CommonPageMgr>.instance.BringPressShowTips(false, str2, str3, PressDirection.Top);
+        string notice = DataSingleton<LocalizationMgr>.instance.GetValue("Gold_redbag_notice");
+        Debuger.Log("Up Gold_redbag_notice=" + notice);
+        string noticeTitle = notice.Split(new char[] { '&' })[0];
+        string noticeBody = notice.Split(new char[] { '&' })[1];
+        MonoSingleton<CommonPageMgr>.instance.BringPressShowTips(false, noticeTitle, noticeBody, PressDirection.Top);
     }
 
     /// <summary>
@@ -465,11 +465,11 @@ public class RedBagManageContext : Context
     /// </summary>
     public void GoldCoinPressDown()
     {
-        string str = DataSingleton<LocalizationMgr>.instance.GetValue("Gold_redbag_notice");
-        Debuger.Log("Down Gold_redbag_notice=" + str);
-        string str2 = str.Split(new char[] { '&' })[0];
-        string str3 = str.Split(new char[] { '&' })[1];
-        MonoSingleton<CommonPageMgr>.instance.BringPressShowTips(true, str2, str3, PressDirection.Top);
+        string notice = DataSingleton<LocalizationMgr>.instance.GetValue("Gold_redbag_notice");
+        Debuger.Log("Down Gold_redbag_notice=" + notice);
+        string noticeTitle = notice.Split(new char[] { '&' })[0];
+        string noticeBody = notice.Split(new char[] { '&' })[1];
+        MonoSingleton<CommonPageMgr>.instance.BringPressShowTips(true, noticeTitle, noticeBody, PressDirection.Top);
     }
 
     public Collection<RbRankInfor> RankList
