@@ -227,9 +227,9 @@ public class StarCondision : MonoSingleton<StarCondision>
     {
         SceneTypeMgr stm = DataSingleton<SceneTypeMgr>.instance;
         string guanqia = MonoSingleton<GameControl>.instance.missionId;
-        string value1 = stm._GetValueByPropertyName(guanqia, SceneTypeKey.taskName1.ToString());
-        string value2 = stm._GetValueByPropertyName(guanqia, SceneTypeKey.taskName2.ToString());
-        string value3 = stm._GetValueByPropertyName(guanqia, SceneTypeKey.taskName3.ToString());
+        string taskName1 = stm._GetValueByPropertyName(guanqia, SceneTypeKey.taskName1.ToString());
+        string taskName2 = stm._GetValueByPropertyName(guanqia, SceneTypeKey.taskName2.ToString());
+        string taskName3 = stm._GetValueByPropertyName(guanqia, SceneTypeKey.taskName3.ToString());
 
         // With no models configured, nothing is renamed. Start may still build models later for
         // hunting levels.
@@ -242,135 +242,135 @@ public class StarCondision : MonoSingleton<StarCondision>
                 {
                     if (ctm.IsLiveHeroTaskPosition == TaskPositionModel.FirstPositon)
                     {
-                        conditionTypeModels[i].IsLiveHeroTaskName = value1;
+                        conditionTypeModels[i].IsLiveHeroTaskName = taskName1;
                     }
                     if (ctm.IsLiveHeroTaskPosition == TaskPositionModel.SecondPosition)
                     {
-                        conditionTypeModels[i].IsLiveHeroTaskName = value2;
+                        conditionTypeModels[i].IsLiveHeroTaskName = taskName2;
                     }
                     if (ctm.IsLiveHeroTaskPosition == TaskPositionModel.ThirdPositon)
                     {
-                        conditionTypeModels[i].IsLiveHeroTaskName = value3;
+                        conditionTypeModels[i].IsLiveHeroTaskName = taskName3;
                     }
                 }
                 if (ctm.IsKillNumberMonster)
                 {
                     if (ctm.IsKillNumberMonsterTaskPosition == TaskPositionModel.FirstPositon)
                     {
-                        conditionTypeModels[i].IsKillNumberMonsterTaskName = value1;
+                        conditionTypeModels[i].IsKillNumberMonsterTaskName = taskName1;
                     }
                     if (ctm.IsKillNumberMonsterTaskPosition == TaskPositionModel.SecondPosition)
                     {
-                        conditionTypeModels[i].IsKillNumberMonsterTaskName = value2;
+                        conditionTypeModels[i].IsKillNumberMonsterTaskName = taskName2;
                     }
                     if (ctm.IsKillNumberMonsterTaskPosition == TaskPositionModel.ThirdPositon)
                     {
-                        conditionTypeModels[i].IsKillNumberMonsterTaskName = value3;
+                        conditionTypeModels[i].IsKillNumberMonsterTaskName = taskName3;
                     }
                 }
                 if (ctm.IsLimitedPass)
                 {
                     if (ctm.IsLimitedPassTaskPosition == TaskPositionModel.FirstPositon)
                     {
-                        conditionTypeModels[i].IsLimitedPassTaskName = value1;
+                        conditionTypeModels[i].IsLimitedPassTaskName = taskName1;
                     }
                     if (ctm.IsLimitedPassTaskPosition == TaskPositionModel.SecondPosition)
                     {
-                        conditionTypeModels[i].IsLimitedPassTaskName = value2;
+                        conditionTypeModels[i].IsLimitedPassTaskName = taskName2;
                     }
                     if (ctm.IsLimitedPassTaskPosition == TaskPositionModel.ThirdPositon)
                     {
-                        conditionTypeModels[i].IsLimitedPassTaskName = value3;
+                        conditionTypeModels[i].IsLimitedPassTaskName = taskName3;
                     }
                 }
                 if (ctm.IsReachTarget)
                 {
                     if (ctm.IsReachTargetTaskPosition == TaskPositionModel.FirstPositon)
                     {
-                        conditionTypeModels[i].IsReachTargetTaskName = value1;
+                        conditionTypeModels[i].IsReachTargetTaskName = taskName1;
                     }
                     if (ctm.IsReachTargetTaskPosition == TaskPositionModel.SecondPosition)
                     {
-                        conditionTypeModels[i].IsReachTargetTaskName = value2;
+                        conditionTypeModels[i].IsReachTargetTaskName = taskName2;
                     }
                     if (ctm.IsReachTargetTaskPosition == TaskPositionModel.ThirdPositon)
                     {
-                        conditionTypeModels[i].IsReachTargetTaskName = value3;
+                        conditionTypeModels[i].IsReachTargetTaskName = taskName3;
                     }
                 }
                 if (ctm.IsNPCLive)
                 {
                     if (ctm.IsNPCLiveTaskPosition == TaskPositionModel.FirstPositon)
                     {
-                        conditionTypeModels[i].IsNPCLiveTaskName = value1;
+                        conditionTypeModels[i].IsNPCLiveTaskName = taskName1;
                     }
                     if (ctm.IsNPCLiveTaskPosition == TaskPositionModel.SecondPosition)
                     {
-                        conditionTypeModels[i].IsNPCLiveTaskName = value2;
+                        conditionTypeModels[i].IsNPCLiveTaskName = taskName2;
                     }
                     if (ctm.IsNPCLiveTaskPosition == TaskPositionModel.ThirdPositon)
                     {
-                        conditionTypeModels[i].IsNPCLiveTaskName = value3;
+                        conditionTypeModels[i].IsNPCLiveTaskName = taskName3;
                     }
                 }
                 if (ctm.IsHeroBlood)
                 {
                     if (ctm.IsHeroBloodValuePosition == TaskPositionModel.FirstPositon)
                     {
-                        conditionTypeModels[i].IsHeroBloodValueTaskName = value1;
+                        conditionTypeModels[i].IsHeroBloodValueTaskName = taskName1;
                     }
                     if (ctm.IsHeroBloodValuePosition == TaskPositionModel.SecondPosition)
                     {
-                        conditionTypeModels[i].IsHeroBloodValueTaskName = value2;
+                        conditionTypeModels[i].IsHeroBloodValueTaskName = taskName2;
                     }
                     if (ctm.IsHeroBloodValuePosition == TaskPositionModel.ThirdPositon)
                     {
-                        conditionTypeModels[i].IsHeroBloodValueTaskName = value3;
+                        conditionTypeModels[i].IsHeroBloodValueTaskName = taskName3;
                     }
                 }
                 if (ctm.IsPickUpGood)
                 {
                     if (ctm.IsPickUpGoodPositon == TaskPositionModel.FirstPositon)
                     {
-                        conditionTypeModels[i].IsPickUpGoodTaskName = value1;
+                        conditionTypeModels[i].IsPickUpGoodTaskName = taskName1;
                     }
                     if (ctm.IsPickUpGoodPositon == TaskPositionModel.SecondPosition)
                     {
-                        conditionTypeModels[i].IsPickUpGoodTaskName = value2;
+                        conditionTypeModels[i].IsPickUpGoodTaskName = taskName2;
                     }
                     if (ctm.IsPickUpGoodPositon == TaskPositionModel.ThirdPositon)
                     {
-                        conditionTypeModels[i].IsPickUpGoodTaskName = value3;
+                        conditionTypeModels[i].IsPickUpGoodTaskName = taskName3;
                     }
                 }
                 if (ctm.IsPickUpChest)
                 {
                     if (ctm.IsPickUpChestPosition == TaskPositionModel.FirstPositon)
                     {
-                        conditionTypeModels[i].IsPickUpChestTaskName = value1;
+                        conditionTypeModels[i].IsPickUpChestTaskName = taskName1;
                     }
                     if (ctm.IsPickUpChestPosition == TaskPositionModel.SecondPosition)
                     {
-                        conditionTypeModels[i].IsPickUpChestTaskName = value2;
+                        conditionTypeModels[i].IsPickUpChestTaskName = taskName2;
                     }
                     if (ctm.IsPickUpChestPosition == TaskPositionModel.ThirdPositon)
                     {
-                        conditionTypeModels[i].IsPickUpChestTaskName = value3;
+                        conditionTypeModels[i].IsPickUpChestTaskName = taskName3;
                     }
                 }
                 if (ctm.IsNotReachTarget)
                 {
                     if (ctm.IsNotReachTargetPosition == TaskPositionModel.FirstPositon)
                     {
-                        conditionTypeModels[i].IsNotReachTargetTargetName = value1;
+                        conditionTypeModels[i].IsNotReachTargetTargetName = taskName1;
                     }
                     if (ctm.IsNotReachTargetPosition == TaskPositionModel.SecondPosition)
                     {
-                        conditionTypeModels[i].IsNotReachTargetTargetName = value2;
+                        conditionTypeModels[i].IsNotReachTargetTargetName = taskName2;
                     }
                     if (ctm.IsNotReachTargetPosition == TaskPositionModel.ThirdPositon)
                     {
-                        conditionTypeModels[i].IsNotReachTargetTargetName = value3;
+                        conditionTypeModels[i].IsNotReachTargetTargetName = taskName3;
                     }
                 }
             }
@@ -397,23 +397,23 @@ public class StarCondision : MonoSingleton<StarCondision>
             // goals. The first star comes from group type 10, the second from the health floor,
             // and the third from the time limit.
             conditionTypeModels = new ConditionTypeModel[1];
-            string value = DataSingleton<LocalizationMgr>.instance.GetValue("HuntTaskName");
+            string huntTaskNames = DataSingleton<LocalizationMgr>.instance.GetValue("HuntTaskName");
             ConditionTypeModel huntConditionTypeModel = new ConditionTypeModel();
             huntConditionTypeModel.IsFirstGroup = true;
             // The localized text must hold at least three '&'-separated parts, one name per star.
             // With fewer parts, the Split indexing throws.
-            huntConditionTypeModel.IsFirstGroupTargetName = value.Split('&')[0];
+            huntConditionTypeModel.IsFirstGroupTargetName = huntTaskNames.Split('&')[0];
             huntConditionTypeModel.IsFirstGroupTargetPosition = TaskPositionModel.FirstPositon;
             huntConditionTypeModel.IsHeroBlood = true;
             // The constant is stored as a percentage. Example: 30 becomes 0.3.
             huntConditionTypeModel.IsHeroBloodValue = DataSingleton<ConstantMgr>.instance.GetValue("HuntingHeroBlood") * 0.01f;
-            huntConditionTypeModel.IsHeroBloodValueTaskName = value.Split('&')[1];
+            huntConditionTypeModel.IsHeroBloodValueTaskName = huntTaskNames.Split('&')[1];
             // The health goal tracks the three fixed player slots by name.
             huntConditionTypeModel.IsHeroBloodTargets = "Player1,Player2,Player3";
             huntConditionTypeModel.IsHeroBloodValuePosition = TaskPositionModel.SecondPosition;
             huntConditionTypeModel.IsLimitedPass = true;
             huntConditionTypeModel.IsLimitedPassMaxTime = DataSingleton<ConstantMgr>.instance.GetValue("HuntingLimitedTime");
-            huntConditionTypeModel.IsLimitedPassTaskName = value.Split('&')[2];
+            huntConditionTypeModel.IsLimitedPassTaskName = huntTaskNames.Split('&')[2];
             huntConditionTypeModel.IsLimitedPassTaskPosition = TaskPositionModel.ThirdPositon;
             conditionTypeModels[0] = huntConditionTypeModel;
         }
@@ -2543,15 +2543,15 @@ public class StarCondision : MonoSingleton<StarCondision>
         int heroNumber = 0;
         // Only living heroes in slots 1 to 3 count. Outside hunting mode each one must also be a
         // main fight hero. Null entries are skipped.
-        foreach (AI b in MonoSingleton<LevelManager>.instance.PlayerAIs)
+        foreach (AI playerAI in MonoSingleton<LevelManager>.instance.PlayerAIs)
         {
-            if (b != null && b.status.hp > 0)
+            if (playerAI != null && playerAI.status.hp > 0)
             {
                 if (MonoSingleton<GameControl>.instance.gameType != GameType.Monster_Hunting)
                 {
-                    if (b._aniCtrl.PositionCode == 1 || b._aniCtrl.PositionCode == 2 || b._aniCtrl.PositionCode == 3)
+                    if (playerAI._aniCtrl.PositionCode == 1 || playerAI._aniCtrl.PositionCode == 2 || playerAI._aniCtrl.PositionCode == 3)
                     {
-                        if (Tools.IsMainFightHero(b))
+                        if (Tools.IsMainFightHero(playerAI))
                         {
                             heroNumber++;
                         }
@@ -2559,7 +2559,7 @@ public class StarCondision : MonoSingleton<StarCondision>
                 }
                 else
                 {
-                    if (b._aniCtrl.PositionCode == 1 || b._aniCtrl.PositionCode == 2 || b._aniCtrl.PositionCode == 3)
+                    if (playerAI._aniCtrl.PositionCode == 1 || playerAI._aniCtrl.PositionCode == 2 || playerAI._aniCtrl.PositionCode == 3)
                     {
                         heroNumber++;
                     }
