@@ -726,26 +726,26 @@ public partial class Tools
     /// </summary>
     public static string GetGameFailInfor(string FailType, string LocalType)
     {
-        string str = string.Empty;
+        string failInfo = string.Empty;
         if (!string.IsNullOrEmpty(DataSingleton<SceneTypeMgr>.instance._GetValueByPropertyName(GameControl.instance.missionId, SceneTypeKey.GameFail.ToString())))
         {
             string GameFailType = DataSingleton<SceneTypeMgr>.instance._GetValueByPropertyName(GameControl.instance.missionId, SceneTypeKey.GameFail.ToString());
 
-            string[] array = GameFailType.Split(new char[] { ';' });
-            for (int i = 0; i < array.Length; i++)
+            string[] failEntries = GameFailType.Split(new char[] { ';' });
+            for (int i = 0; i < failEntries.Length; i++)
             {
-                if (array[i].Split(new char[] { ',' })[0] == FailType)
+                if (failEntries[i].Split(new char[] { ',' })[0] == FailType)
                 {
-                    str = array[i].Split(new char[] { ',' })[1];
+                    failInfo = failEntries[i].Split(new char[] { ',' })[1];
                 }
             }
 
         }
-        if (string.IsNullOrEmpty(str))
+        if (string.IsNullOrEmpty(failInfo))
         {
-            str = DataSingleton<LocalizationMgr>.instance.GetValue(LocalType);
+            failInfo = DataSingleton<LocalizationMgr>.instance.GetValue(LocalType);
         }
-        return str;
+        return failInfo;
     }
 	
 	
@@ -793,8 +793,8 @@ public partial class Tools
             return null;
         }
 
-        float item = 0;
-        if (!float.TryParse(sourceVal, out item) &&
+        float parsedNumber = 0;
+        if (!float.TryParse(sourceVal, out parsedNumber) &&
             Enum.IsDefined(typeof(HeroAllAttrs), sourceVal))
         {
             sourceVal = ((HeroAllAttrs)Enum.Parse(typeof(HeroAllAttrs), sourceVal)).ToString();
@@ -806,8 +806,8 @@ public partial class Tools
         {
             string[] enumValues = Enum.GetNames(type);
             int index = int.Parse(sourceVal + string.Empty);
-            string value = enumValues[index];
-            result = Enum.Parse(type, value);
+            string enumName = enumValues[index];
+            result = Enum.Parse(type, enumName);
         }
         else if (type == typeof(bool))
         {
@@ -977,9 +977,9 @@ public partial class Tools
 
         // The multiplier names do not match the stats they scale (cri uses k3elseBase, breakArm
         // uses k3cri, and so on). The values as written define the formula.
-        float result1 = ((attBase + magicStr) / 2) * k1 * (1 + cri * k3elseBase + breakArm * k3cri + attSpe * k3cureAdd);
-        float result2 = hpBase * (1 + wisBase * k3defBase + defBase * k3wisBase + harmReduce * k3harmReduce + evaBase * k3breakArm + suckBlood * k3evaBase + cureAdd * k3suckBlood);
-        float result = (result1 + result2) * k3AttSpe;
+        float attackPart = ((attBase + magicStr) / 2) * k1 * (1 + cri * k3elseBase + breakArm * k3cri + attSpe * k3cureAdd);
+        float hpPart = hpBase * (1 + wisBase * k3defBase + defBase * k3wisBase + harmReduce * k3harmReduce + evaBase * k3breakArm + suckBlood * k3evaBase + cureAdd * k3suckBlood);
+        float result = (attackPart + hpPart) * k3AttSpe;
         return (int)result;
     }
 
