@@ -565,23 +565,23 @@ public partial class Tools
             {
                 for (int i = 0; i < 7; i++)
                 {
-                    string str = PlayerPrefs.GetString("SelfPriceFirst");//首冲
+                    string firstDays = PlayerPrefs.GetString("SelfPriceFirst");//首冲
                     if (i + 1 <= nDay)
                     {
                         if (!PlayerPrefs.HasKey("SelfPriceFirstHadBuy"))
                             BRedFalgIn = true;
                         else
                         {
-                            string str2 = PlayerPrefs.GetString("SelfPriceFirstHadBuy");//首次领取过首冲
-                            if (!str2.Contains((i + 1).ToString()))
+                            string hadBuyDays = PlayerPrefs.GetString("SelfPriceFirstHadBuy");//首次领取过首冲
+                            if (!hadBuyDays.Contains((i + 1).ToString()))
                                 BRedFalgIn = true;
                         }
                         if (!PlayerPrefs.HasKey("VipMallFirstHadBuy"))
                             BRedFalgIn = true;
                         else
                         {
-                            string str2 = PlayerPrefs.GetString("VipMallFirstHadBuy");//首次领取过钻石
-                            if (!str2.Contains((i + 1).ToString()))
+                            string hadBuyDays = PlayerPrefs.GetString("VipMallFirstHadBuy");//首次领取过钻石
+                            if (!hadBuyDays.Contains((i + 1).ToString()))
                                 BRedFalgIn = true;
                         }
                     }
@@ -595,19 +595,19 @@ public partial class Tools
                 {
                     if (PlayerPrefs.HasKey("SelfPriceFirst"))
                     {
-                        string str = PlayerPrefs.GetString("SelfPriceFirst");
+                        string firstDays = PlayerPrefs.GetString("SelfPriceFirst");
                         if (i + 1 <= nDay)
                         {
                             // Contains works on substrings, so a record such as "12" would also
                             // match day 1 and day 2.
-                            if (!str.Contains((i + 1).ToString()))
+                            if (!firstDays.Contains((i + 1).ToString()))
                             {
                                 if (!PlayerPrefs.HasKey("SelfPriceFirstHadBuy"))
                                     BRedFalgIn = true;
                                 else
                                 {
-                                    string str2 = PlayerPrefs.GetString("SelfPriceFirstHadBuy");
-                                    if (!str2.Contains((i + 1).ToString()))
+                                    string hadBuyDays = PlayerPrefs.GetString("SelfPriceFirstHadBuy");
+                                    if (!hadBuyDays.Contains((i + 1).ToString()))
                                         BRedFalgIn = true;
                                 }
                             }
@@ -615,17 +615,17 @@ public partial class Tools
                     }
                     if (PlayerPrefs.HasKey("VipMallFirst"))
                     {
-                        string str = PlayerPrefs.GetString("VipMallFirst");
+                        string firstDays = PlayerPrefs.GetString("VipMallFirst");
                         if (i + 1 <= nDay)
                         {
-                            if (!str.Contains((i + 1).ToString()))
+                            if (!firstDays.Contains((i + 1).ToString()))
                             {
                                 if (!PlayerPrefs.HasKey("VipMallFirstHadBuy"))
                                     BRedFalgIn = true;
                                 else
                                 {
-                                    string str2 = PlayerPrefs.GetString("VipMallFirstHadBuy");
-                                    if (!str2.Contains((i + 1).ToString()))
+                                    string hadBuyDays = PlayerPrefs.GetString("VipMallFirstHadBuy");
+                                    if (!hadBuyDays.Contains((i + 1).ToString()))
                                         BRedFalgIn = true;
                                 }
                             }
