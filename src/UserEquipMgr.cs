@@ -32,17 +32,17 @@ public class UserEquipMgr : DataSingleton<UserEquipMgr>
     //背包里可用的数量(英雄未装备)
     public int GetBagEquipmentNumber()
     {
-        int num = 0;
-        var v = IdDataDic.Values;
-        foreach (Dictionary<string, string> dic in v)
+        int bagCount = 0;
+        var equips = IdDataDic.Values;
+        foreach (Dictionary<string, string> dic in equips)
         {
             // Only an explicit "0" rid counts as in the bag here; an empty rid does not.
             if (!string.IsNullOrEmpty(dic[UserEquipKey.rid.ToString()]) && dic[UserEquipKey.rid.ToString()] == "0")
             {
-                num++;
+                bagCount++;
             }
         }
-        return num;
+        return bagCount;
     }
 
     public bool HaveEquip(string ecid, int num)
@@ -194,8 +194,8 @@ public class UserEquipMgr : DataSingleton<UserEquipMgr>
     public float GetEquipStarUpValue(int Star,float BasePro, string keys, string ecid)
     {
         float currentValue = 0;
-        var val = DataSingleton<EquipMgr>.instance.GetValuesById(ecid);
-        string str = val[keys + "Star"];
+        var equipConfig = DataSingleton<EquipMgr>.instance.GetValuesById(ecid);
+        string starRatios = equipConfig[keys + "Star"];
         // Star 0 (or below) leaves the value unchanged; only stars from 1 upward read the ratio
         // list.
         if (Star - 1 >= 0)
@@ -203,7 +203,7 @@ public class UserEquipMgr : DataSingleton<UserEquipMgr>
             // The "<key>Star" config holds one '&'-separated bonus ratio per star, indexed from
             // star 1, e.g. star 2 with "0.1&0.25" gives BasePro * 1.25. A star count past the list
             // length throws.
-            currentValue = BasePro * (1 + float.Parse(str.Split('&')[Star - 1]));
+            currentValue = BasePro * (1 + float.Parse(starRatios.Split('&')[Star - 1]));
         }
         else
         {
@@ -662,8 +662,8 @@ public class UserEquipMgr : DataSingleton<UserEquipMgr>
         }
         //检测装备
         int useEquipNum = 0;
-        var v = DataSingleton<UserEquipMgr>.instance.IdDataDic.Values;
-        foreach (Dictionary<string, string> dic in v)
+        var equips = DataSingleton<UserEquipMgr>.instance.IdDataDic.Values;
+        foreach (Dictionary<string, string> dic in equips)
         {
             // An empty rid is counted as unworn as well as "0".
             if (!string.IsNullOrEmpty(dic[UserEquipKey.rid.ToString()])
@@ -997,9 +997,9 @@ public class UserEquipMgr : DataSingleton<UserEquipMgr>
     //这个added判断有可用的武器，结果可用于判断武器类型按钮是否显示higher箭头
     public bool HasAvaliableEquip(string equipType, string needCareer, string hid = "",bool notBeEquiped = true)
     {
-        var v = DataSingleton<UserEquipMgr>.instance.IdDataDic.Values;
+        var equips = DataSingleton<UserEquipMgr>.instance.IdDataDic.Values;
         int starLv = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.starlv));
-        foreach (Dictionary<string, string> dic in v)
+        foreach (Dictionary<string, string> dic in equips)
         {
             string rid = dic[UserEquipKey.rid.ToString()];
             // With notBeEquiped true only unworn items (empty or "0" rid) are checked; with false
@@ -1140,18 +1140,18 @@ public class UserEquipMgr : DataSingleton<UserEquipMgr>
             }
             string suitId = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.suit.ToString(), isPvp);
             var eids = GetEuipsOfHero(hid, isPvp);
-            int num = 0;
+            int suitPieces = 0;
             for (int i = 0; i < eids.Count; i++)
             {
                 string celSuitId = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eids[i], UserEquipKey.suit.ToString(), isPvp);
                 if (celSuitId == suitId)
                 {
-                    num++;
+                    suitPieces++;
                 }
             }
             // A suit counts as active only when the wearing hero has at least two items with the
             // same suit id, this item included.
-            if (num >= 2)
+            if (suitPieces >= 2)
             {
                 return true;
             }
@@ -1195,7 +1195,7 @@ public class UserEquipMgr : DataSingleton<UserEquipMgr>
     //升级属性判断
     public bool IsCanUpAttack(string _hid)
     {
-        var v = DataSingleton<UserEquipMgr>.instance.IdDataDic.Values;
+        var equips = DataSingleton<UserEquipMgr>.instance.IdDataDic.Values;
         string hid = _hid;
         if (!string.IsNullOrEmpty(hid))
         {
@@ -1204,7 +1204,7 @@ public class UserEquipMgr : DataSingleton<UserEquipMgr>
             string star = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.starlv);
             int starLevel = int.Parse(star);
             List<string> besteids = DataSingleton<RoleMgr>.instance.GetHeroEquips(hid);
-            foreach (Dictionary<string, string> dic in v)
+            foreach (Dictionary<string, string> dic in equips)
             {
                 if (!string.IsNullOrEmpty(dic[UserEquipKey.rid.ToString()]) && dic[UserEquipKey.rid.ToString()] != "0")
                 {
@@ -1251,8 +1251,8 @@ public class UserEquipMgr : DataSingleton<UserEquipMgr>
     //判断背包內是否有该类型的装备
     public bool HasEquipTypeBg(string _compent)
     {
-        var v = DataSingleton<UserEquipMgr>.instance.IdDataDic.Values;
-        foreach (Dictionary<string, string> dic in v)
+        var equips = DataSingleton<UserEquipMgr>.instance.IdDataDic.Values;
+        foreach (Dictionary<string, string> dic in equips)
         {
             if (!string.IsNullOrEmpty(dic[UserEquipKey.rid.ToString()]) && dic[UserEquipKey.rid.ToString()] != "0")
             {
@@ -1374,34 +1374,34 @@ public class UserEquipMgr : DataSingleton<UserEquipMgr>
         {
             Dictionary<string, string> suitVal = DataSingleton<SuitMgr>.instance.GetValuesById(suitId);
             string[] proLevel1 = suitVal["property" + index].Split('&');
-            string str1 = string.Format("{0}+{1}", DataSingleton<LocalizationMgr>.instance.GetValue(proLevel1[0], new object[0]), proLevel1[1]);
+            string tier1Text = string.Format("{0}+{1}", DataSingleton<LocalizationMgr>.instance.GetValue(proLevel1[0], new object[0]), proLevel1[1]);
             string[] proLevel2 = suitVal[SuitKey.property_suit2.ToString()].Split('&');
-            string str2 = string.Format("{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(proLevel2[0], new object[0]), float.Parse(proLevel2[1]) * 100);
+            string tier2Text = string.Format("{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(proLevel2[0], new object[0]), float.Parse(proLevel2[1]) * 100);
             string[] proLevel3 = suitVal[SuitKey.property_suit3.ToString()].Split('&');
-            string str3 = string.Format("{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(proLevel3[0], new object[0]), float.Parse(proLevel3[1]) * 100);
+            string tier3Text = string.Format("{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(proLevel3[0], new object[0]), float.Parse(proLevel3[1]) * 100);
             string[] proLevel4 = suitVal[SuitKey.property_suit4.ToString()].Split('&');
-            string str4 = string.Format("{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(proLevel4[0], new object[0]), float.Parse(proLevel4[1]) * 100);
+            string tier4Text = string.Format("{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(proLevel4[0], new object[0]), float.Parse(proLevel4[1]) * 100);
             string[] proLevel5 = suitVal[SuitKey.property_suit5.ToString()].Split('&');
-            string str5 = string.Format("{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(proLevel5[0], new object[0]), float.Parse(proLevel5[1]) * 100);
+            string tier5Text = string.Format("{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(proLevel5[0], new object[0]), float.Parse(proLevel5[1]) * 100);
             // The suit text lists the head, the first-tier bonus on its line, then tiers 2 to 5
             // two per line; each tier turns green once the wearer has that many pieces.
             suitDescript = string.Format("{0}{1}\n{2} {3}\n{4} {5}", GetSuitDescriptHead(eid, suitVal[SuitKey.name.ToString()]),
-                GetSuitDescriptColor(str1, eid, 1), GetSuitDescriptColor( str2, eid, 2), GetSuitDescriptColor(str3, eid, 3),
-                GetSuitDescriptColor( str4, eid, 4), GetSuitDescriptColor(str5, eid, 5));
+                GetSuitDescriptColor(tier1Text, eid, 1), GetSuitDescriptColor( tier2Text, eid, 2), GetSuitDescriptColor(tier3Text, eid, 3),
+                GetSuitDescriptColor( tier4Text, eid, 4), GetSuitDescriptColor(tier5Text, eid, 5));
         }
         return suitDescript;
     }
 
     public string GetSuitDescriptHead(string eid, string suitName)
     {
-        int num = GetSuitNum(eid);
-        if (num > 0)
+        int suitPieces = GetSuitNum(eid);
+        if (suitPieces > 0)
         {
 			// Green when the wearer has at least one piece of this suit, white otherwise; the
 			// total is always shown out of 5.
-			return Tools.TargetColorText("00ff00", string.Format("{0}({1}/5)", suitName, num));
+			return Tools.TargetColorText("00ff00", string.Format("{0}({1}/5)", suitName, suitPieces));
         }
-        return Tools.TargetColorText("ffffff", string.Format("{0}({1}/5)", suitName, num));
+        return Tools.TargetColorText("ffffff", string.Format("{0}({1}/5)", suitName, suitPieces));
     }
 
     public string GetSuitDescriptColor(string des, string eid, int suitNum)
@@ -1422,8 +1422,8 @@ public class UserEquipMgr : DataSingleton<UserEquipMgr>
         }
 
         var eids = GetEuipsOfHero(rid);
-        int num = GetSuitNum(eid);
-        if(num >= suitNum)
+        int suitPieces = GetSuitNum(eid);
+        if(suitPieces >= suitNum)
         {
             return Tools.TargetColorText("00ff00", des);
         }
@@ -1432,7 +1432,7 @@ public class UserEquipMgr : DataSingleton<UserEquipMgr>
 
     public int GetSuitNum(string eid)
     {
-        int num = 0;
+        int suitPieces = 0;
 		// Whether the eid is pvp is decided by which manager holds it, since callers do not pass a
 		// flag here.
 		bool ispvp = DataSingleton<PvpUserEquipMgr>.instance.HasID(eid);
@@ -1442,7 +1442,7 @@ public class UserEquipMgr : DataSingleton<UserEquipMgr>
         // An unworn item counts zero pieces.
         if (rid == "0")
         {
-            return num;
+            return suitPieces;
         }
 
 		var eids = GetEuipsOfHero(rid, ispvp);
@@ -1452,10 +1452,10 @@ public class UserEquipMgr : DataSingleton<UserEquipMgr>
             string suitId2 = euipVal2[UserEquipKey.suit.ToString()];
             if (suitId2 == suitId)
             {
-                num++;
+                suitPieces++;
             }
         }
-        return num;
+        return suitPieces;
     }
 
     /// <summary>
@@ -1520,8 +1520,8 @@ public class UserEquipMgr : DataSingleton<UserEquipMgr>
     //到一个英雄部位上在用的装备ID
     public string GetEquipOfHero(string hid, string component)
     {
-        var v = idDataDic.Values;
-        foreach (Dictionary<string, string> dic in v)
+        var equips = idDataDic.Values;
+        foreach (Dictionary<string, string> dic in equips)
         {
             string eid = dic[UserEquipKey.id.ToString()];
             string cid = dic[UserEquipKey.cid.ToString()];
@@ -1541,8 +1541,8 @@ public class UserEquipMgr : DataSingleton<UserEquipMgr>
     public List<string> GetEuipsOfHero(string hid, bool isPvp = false)
     {
         List<string> eids = new List<string>();
-        var v = !isPvp ? idDataDic.Values : DataSingleton<PvpUserEquipMgr>.instance.IdDataDic.Values;
-        foreach (Dictionary<string, string> dic in v)
+        var equips = !isPvp ? idDataDic.Values : DataSingleton<PvpUserEquipMgr>.instance.IdDataDic.Values;
+        foreach (Dictionary<string, string> dic in equips)
         {
             string eid = dic[UserEquipKey.id.ToString()];
             string erid = dic[UserEquipKey.rid.ToString()];
@@ -1557,10 +1557,10 @@ public class UserEquipMgr : DataSingleton<UserEquipMgr>
 
     public float GetStarLv(string eid, bool isPvp = false)
     {
-        var v = !isPvp ? idDataDic : DataSingleton<PvpUserEquipMgr>.instance.IdDataDic;
+        var equips = !isPvp ? idDataDic : DataSingleton<PvpUserEquipMgr>.instance.IdDataDic;
         // Stored star is divided by 10, e.g. a stored "25" yields 2.5; the return type is float
         // for that reason.
-        return int.Parse(v[eid][UserEquipKey.star + ""]) / 10f;
+        return int.Parse(equips[eid][UserEquipKey.star + ""]) / 10f;
     }
 
     #endregion
