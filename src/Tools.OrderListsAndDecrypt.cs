@@ -599,18 +599,18 @@ public partial class Tools {
 			y = int.Parse(Go2["state"].ToString());
 			int result = x.CompareTo(y);
 			if(result == 0) {
-				int day = 0;
-				int hp = 0;
+				int order1 = 0;
+				int order2 = 0;
 				if(Go1.ContainsKey("id")) {
-					day = int.Parse(Go1["id"].ToString());
-					hp = int.Parse(Go2["id"].ToString());
+					order1 = int.Parse(Go1["id"].ToString());
+					order2 = int.Parse(Go2["id"].ToString());
 				}
 				if(Go1.ContainsKey("day")) {
-					day = int.Parse(Go1["day"].ToString());
-					hp = int.Parse(Go2["day"].ToString());
+					order1 = int.Parse(Go1["day"].ToString());
+					order2 = int.Parse(Go2["day"].ToString());
 				}
 				
-				result = day.CompareTo(hp);
+				result = order1.CompareTo(order2);
 			}
 			return result;
 		});
@@ -645,13 +645,13 @@ public partial class Tools {
 			y = int.Parse(Go2["state"].ToString());
 			int result = x.CompareTo(y);
 			if(result == 0) {
-				int day = 0;
-				int hp = 0;
+				int order1 = 0;
+				int order2 = 0;
 				if(Go1.ContainsKey("id")) {
-					day = int.Parse(Go1["id"].ToString());
-					hp = int.Parse(Go2["id"].ToString());
+					order1 = int.Parse(Go1["id"].ToString());
+					order2 = int.Parse(Go2["id"].ToString());
 				}
-				result = day.CompareTo(hp);
+				result = order1.CompareTo(order2);
 			}
 			return result;
 		});
