@@ -120,14 +120,14 @@ public class PageHero : TweenPage
         Messenger.AddListener("OnEquipSuccess", new Action(this.OnEquipSuccess));
         Messenger.AddListener("RefreshEquipWindow", new Action(this.RefreshEquipWindow));
         this.InitHeroEffect();
-        GameObject original = MonoSingleton<ResourceManager>.instance.Load("UI/redPoint", typeof(GameObject), false, false) as GameObject;
+        GameObject redPointPrefab = MonoSingleton<ResourceManager>.instance.Load("UI/redPoint", typeof(GameObject), false, false) as GameObject;
         for (int i = 0; i < this.tabButtons.Count; i++)
         {
             // Every index from 0 to 4 gets a red point bound to its own context flag. Higher tabs
             // get none.
             if (i == 0 || i == 1 || i == 2 || i == 4 || i == 3)
             {
-                this.redPoint = (UnityEngine.Object.Instantiate(original) as GameObject);
+                this.redPoint = (UnityEngine.Object.Instantiate(redPointPrefab) as GameObject);
                 // The red-point prefab bundle is unloaded after each copy. The copies already made
                 // stay valid.
                 MonoSingleton<AssetBundleLoadMgr>.instance.Unload("UI/redPoint");
@@ -163,16 +163,16 @@ public class PageHero : TweenPage
                 {
                     // An empty string lets the tab open; any other text is shown as the reason it
                     // is locked.
-                    string result;
+                    string lockTip;
                     if (!Tools.IsOpenUpQuality())
                     {
-                        result = DataSingleton<LocalizationMgr>.instance.GetValue("通关第一章第7关开启此功能", new object[0]);
+                        lockTip = DataSingleton<LocalizationMgr>.instance.GetValue("通关第一章第7关开启此功能", new object[0]);
                     }
                     else
                     {
-                        result = string.Empty;
+                        lockTip = string.Empty;
                     }
-                    return result;
+                    return lockTip;
                 };
                 break;
             }
@@ -222,18 +222,18 @@ public class PageHero : TweenPage
 
     private void UpdateHeroInjectData()
     {
-        string value = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(MonoSingleton<MainPageMgr>.instance.Context.pageHeroCtx.CurHeroId, UserRolesKey.proexp);
-        string str = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(MonoSingleton<MainPageMgr>.instance.Context.pageHeroCtx.CurHeroId, UserRolesKey.node);
-        string value2 = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(MonoSingleton<MainPageMgr>.instance.Context.pageHeroCtx.CurHeroId, UserRolesKey.cid);
+        string proexp = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(MonoSingleton<MainPageMgr>.instance.Context.pageHeroCtx.CurHeroId, UserRolesKey.proexp);
+        string node = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(MonoSingleton<MainPageMgr>.instance.Context.pageHeroCtx.CurHeroId, UserRolesKey.node);
+        string cid = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(MonoSingleton<MainPageMgr>.instance.Context.pageHeroCtx.CurHeroId, UserRolesKey.cid);
         // Field 1 of the ';'-separated "pointPro" record is the energy required for this node.
-        string str2 = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(value2, "pointPro" + str).Split(new char[]
+        string needProexp = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(cid, "pointPro" + node).Split(new char[]
         {
             ';'
         })[1];
         // Treats a progress of "0" as a node that has just been broken through. The server resets
         // progress after an advance. Progress at or above the node requirement also counts. Either
         // case plays the breakthrough and delays the star-map redraw.
-        if (value == "0" || int.Parse(value) >= int.Parse(str2))
+        if (proexp == "0" || int.Parse(proexp) >= int.Parse(needProexp))
         {
             MonoSingleton<MainPageMgr>.instance.BringPageNodeBreakSuccess(true);
             Messenger.Broadcast("OnGetNewPoint");
@@ -326,10 +326,10 @@ public class PageHero : TweenPage
 
     public void OnClickUpSkin(HeroSkinItem hsi)
     {
-        Dictionary<string, object> dictionary = new Dictionary<string, object>();
-        dictionary.Add("cid", hsi.CID);
-        dictionary.Add("rid", this.Context.CurHeroId);
-        MonoSingleton<HttpRequestControl>.instance.SendRequest("2066", dictionary, true);
+        Dictionary<string, object> requestData = new Dictionary<string, object>();
+        requestData.Add("cid", hsi.CID);
+        requestData.Add("rid", this.Context.CurHeroId);
+        MonoSingleton<HttpRequestControl>.instance.SendRequest("2066", requestData, true);
     }
 
     public void OnClickGetSkin(HeroSkinItem hsi)
@@ -390,40 +390,40 @@ public class PageHero : TweenPage
 
     private void UpdateLevelProgress()
     {
-        int val = 0;
-        int val2 = 0;
+        int leftExp = 0;
+        int rightExp = 0;
         if (this.curExp == this.targetExp)
         {
             return;
         }
-        int num = this.curExp;
+        int lastExp = this.curExp;
         // The displayed experience eases toward the target. When rounding stalls the step, it
         // snaps straight to the target so the animation always ends.
         this.curExp = (int)Mathf.SmoothDamp((float)(this.curExp * 1), (float)(this.targetExp * 1), ref this.expVec, 0.1f);
-        if (num == this.curExp)
+        if (lastExp == this.curExp)
         {
             this.curExp = this.targetExp;
         }
-        DataSingleton<ExpMgr>.instance.GetExpProgressValues(this.curExp, ExpKey.heroExp, out val, out val2);
-        this.Context.ExpBar = (float)val / (float)val2;
-        this.Context.ExpText = string.Format("{0}/{1}", val, val2);
+        DataSingleton<ExpMgr>.instance.GetExpProgressValues(this.curExp, ExpKey.heroExp, out leftExp, out rightExp);
+        this.Context.ExpBar = (float)leftExp / (float)rightExp;
+        this.Context.ExpText = string.Format("{0}/{1}", leftExp, rightExp);
     }
 
     public void ShowExpBar(int beginExp, int targetExp, string hId)
     {
-        int num = 0;
-        int num2 = 0;
-        int num3 = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hId, UserRolesKey.exp + string.Empty));
-        DataSingleton<ExpMgr>.instance.GetExpProgressValues(num3, ExpKey.heroExp, out num, out num2);
+        int leftExp = 0;
+        int rightExp = 0;
+        int exp = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hId, UserRolesKey.exp + string.Empty));
+        DataSingleton<ExpMgr>.instance.GetExpProgressValues(exp, ExpKey.heroExp, out leftExp, out rightExp);
         // When the hero changes, the bar jumps to the new hero's stored experience with no
         // animation. When it is the same hero, only the target moves and the damping velocity is
         // reset.
         if (this.curHeroId != hId)
         {
             this.curHeroId = hId;
-            this.curExp = num3;
-            this.Context.ExpBar = (float)num / (float)num2;
-            this.Context.ExpText = string.Format("{0}/{1}", num, num2);
+            this.curExp = exp;
+            this.Context.ExpBar = (float)leftExp / (float)rightExp;
+            this.Context.ExpText = string.Format("{0}/{1}", leftExp, rightExp);
             this.targetExp = targetExp;
         }
         else
@@ -435,12 +435,12 @@ public class PageHero : TweenPage
 
     public void RefreshHeroInfo(string hId, bool onlyRefreshHeroInfo = false)
     {
-        bool flag = false;
+        bool heroChanged = false;
         // Changing hero clears the floating combat-power deltas. Otherwise the stat differences
         // between two heroes would show up as gains.
         if (this.Context.CurHeroId != hId)
         {
-            flag = true;
+            heroChanged = true;
             this.fightValEffectControl.Clear();
         }
         this.Context.CurHeroId = hId;
@@ -450,19 +450,19 @@ public class PageHero : TweenPage
         {
             return;
         }
-        if (flag)
+        if (heroChanged)
         {
             this.Context.IsAwakeState = false;
         }
-        string value = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hId, UserRolesKey.pos);
-        int num = int.Parse(value);
+        string pos = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hId, UserRolesKey.pos);
+        int teamPos = int.Parse(pos);
         this.Context.IsPosOne = false;
         // Team positions 1 to 3 mean the hero is in the fighting line-up; position 1 is also
         // flagged separately.
-        if (num <= 3 && num > 0)
+        if (teamPos <= 3 && teamPos > 0)
         {
             this.Context.IsInFight = true;
-            if (num == 1)
+            if (teamPos == 1)
             {
                 this.Context.IsPosOne = true;
             }
@@ -471,25 +471,25 @@ public class PageHero : TweenPage
         {
             this.Context.IsInFight = false;
         }
-        int num2 = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hId, UserRolesKey.exp));
-        this.ShowExpBar(num2, num2, hId);
+        int exp = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hId, UserRolesKey.exp));
+        this.ShowExpBar(exp, exp, hId);
         Dictionary<string, string> heroDataWithAll = DataSingleton<RoleMgr>.instance.GetHeroDataWithAll(hId, false, string.Empty, false);
-        string value2 = heroDataWithAll[RoleKey.heroId + string.Empty];
-        string value3 = DataSingleton<HeroAbilityMgr>.instance._GetValueByPropertyName(value2, HeroAbilityKey.herodesc + string.Empty);
-        this.Context.HeroInfo.Descript = value3;
+        string heroId = heroDataWithAll[RoleKey.heroId + string.Empty];
+        string heroDesc = DataSingleton<HeroAbilityMgr>.instance._GetValueByPropertyName(heroId, HeroAbilityKey.herodesc + string.Empty);
+        this.Context.HeroInfo.Descript = heroDesc;
         this.Context.HeroInfo.Name = Tools.GetHeroInjectName(hId, false);
         this.Context.HeroInfo.heroId = hId;
         HeroCtx atkCtx = this.Context.HeroInfo;
 
-        int num3 = Tools.FloatStringToInt(heroDataWithAll[RoleKey.attBase + string.Empty]);
+        int atk = Tools.FloatStringToInt(heroDataWithAll[RoleKey.attBase + string.Empty]);
 
-        atkCtx.Atk = num3.ToString();
+        atkCtx.Atk = atk.ToString();
         HeroCtx attSpeCtx = this.Context.HeroInfo;
-        int val = Tools.FloatStringToInt(heroDataWithAll[RoleKey.attSpe + string.Empty]);
-        attSpeCtx.AttSpe = val.ToString();
+        int attSpe = Tools.FloatStringToInt(heroDataWithAll[RoleKey.attSpe + string.Empty]);
+        attSpeCtx.AttSpe = attSpe.ToString();
         HeroCtx evaCtx = this.Context.HeroInfo;
-        int val2 = Tools.FloatStringToInt(heroDataWithAll[RoleKey.evaBase + string.Empty]);
-        evaCtx.Eva = val2.ToString();
+        int eva = Tools.FloatStringToInt(heroDataWithAll[RoleKey.evaBase + string.Empty]);
+        evaCtx.Eva = eva.ToString();
         this.Context.HeroInfo.Exp = 0;
         // On the first call there is no earlier snapshot, so this one becomes the baseline and
         // every delta below is zero.
@@ -499,83 +499,83 @@ public class PageHero : TweenPage
         }
         int lastFightVal = (!string.IsNullOrEmpty(this.Context.HeroInfo.FightVal)) ? int.Parse(this.Context.HeroInfo.FightVal) : 0;
         HeroCtx fightCtx = this.Context.HeroInfo;
-        int val3 = DataSingleton<RoleMgr>.instance.GetFightVal(hId, false, string.Empty, false);
-        fightCtx.FightVal = val3.ToString();
+        int fightVal = DataSingleton<RoleMgr>.instance.GetFightVal(hId, false, string.Empty, false);
+        fightCtx.FightVal = fightVal.ToString();
         // Attribute change popups are shown only for the same hero after a previous combat-power
         // value exists. They are emitted once per HeroAllAttrs field as the new value minus the
         // old.
-        if (!flag && lastFightVal != 0 && this.lastHeroDatas.Count > 0)
+        if (!heroChanged && lastFightVal != 0 && this.lastHeroDatas.Count > 0)
         {
             string[] names = Enum.GetNames(typeof(HeroAllAttrs));
-            string[] array = names;
-            for (int i = 0; i < array.Length; i++)
+            string[] attrNames = names;
+            for (int i = 0; i < attrNames.Length; i++)
             {
-                string text = array[i];
-                float val4 = float.Parse(heroDataWithAll[text]);
-                float val5 = float.Parse(this.lastHeroDatas[text]);
-                string value4 = DataSingleton<LocalizationMgr>.instance.GetValue(text, new object[0]);
-                this.fightValEffectControl.AddFightVal(text, value4, val4 - val5);
+                string attr = attrNames[i];
+                float newVal = float.Parse(heroDataWithAll[attr]);
+                float lastVal = float.Parse(this.lastHeroDatas[attr]);
+                string attrName = DataSingleton<LocalizationMgr>.instance.GetValue(attr, new object[0]);
+                this.fightValEffectControl.AddFightVal(attr, attrName, newVal - lastVal);
             }
         }
         this.lastHeroDatas = heroDataWithAll;
         HeroCtx hpCtx = this.Context.HeroInfo;
-        int val6 = Tools.FloatStringToInt(heroDataWithAll[RoleKey.hpBase + string.Empty]);
-        hpCtx.Hp = val6.ToString();
+        int hp = Tools.FloatStringToInt(heroDataWithAll[RoleKey.hpBase + string.Empty]);
+        hpCtx.Hp = hp.ToString();
         SkinHeroData heroSkinData = DataSingleton<HeroSkinMgr>.instance.GetHeroSkinData(hId, true, false);
         this.Context.HeroInfo.IconName = (this.Context.IconName = heroSkinData.icon);
 
         this.Context.StepBg = heroSkinData.stepBg;
         this.Context.StepBorder = heroSkinData.stepBorder;
-        int val7 = DataSingleton<ExpMgr>.instance.GetHeroLevel(num2);
-        this.Context.ShowReset = (val7 >= DataSingleton<ConstantMgr>.instance.GetValue("hero_bornagain_limit"));
-        this.Context.HeroInfo.Lv = (this.Context.Lv = val7);
+        int heroLevel = DataSingleton<ExpMgr>.instance.GetHeroLevel(exp);
+        this.Context.ShowReset = (heroLevel >= DataSingleton<ConstantMgr>.instance.GetValue("hero_bornagain_limit"));
+        this.Context.HeroInfo.Lv = (this.Context.Lv = heroLevel);
         HeroCtx mDefCtx = this.Context.HeroInfo;
-        int val8 = Tools.FloatStringToInt(heroDataWithAll[RoleKey.wisBase + string.Empty]);
-        mDefCtx.MDef = val8.ToString();
+        int mDef = Tools.FloatStringToInt(heroDataWithAll[RoleKey.wisBase + string.Empty]);
+        mDefCtx.MDef = mDef.ToString();
         this.Context.HeroInfo.PCri = Tools.FloatStringToInt(heroDataWithAll[RoleKey.cri + string.Empty]).ToString();
         this.Context.HeroInfo.PDef = Tools.FloatStringToInt(heroDataWithAll[RoleKey.defBase + string.Empty]).ToString();
         this.Context.HeroInfo.Spe = Tools.FloatStringToInt(heroDataWithAll[RoleKey.spe + string.Empty]).ToString();
         this.Context.HeroInfo.MagicValue = Tools.FloatStringToInt(heroDataWithAll[RoleKey.magicStr + string.Empty]).ToString();
-        this.Context.HeroInfo.Feature = DataSingleton<HeroAbilityMgr>.instance._GetValueByPropertyName(value2, HeroAbilityKey.feature);
-        string text2 = heroDataWithAll[RoleKey.career + string.Empty];
+        this.Context.HeroInfo.Feature = DataSingleton<HeroAbilityMgr>.instance._GetValueByPropertyName(heroId, HeroAbilityKey.feature);
+        string career = heroDataWithAll[RoleKey.career + string.Empty];
         this.Context.CareerIcon = "profession_0" + heroDataWithAll[RoleKey.career + string.Empty];
         this.Context.CareerTxt = DataSingleton<LocalizationMgr>.instance.GetValue("职业：{0}", new object[]
         {
-            DataSingleton<LocalizationMgr>.instance.GetValue("career" + text2, new object[0])
+            DataSingleton<LocalizationMgr>.instance.GetValue("career" + career, new object[0])
         });
         int camp = int.Parse(heroDataWithAll[RoleKey.camp.ToString()]);
         this.Context.CampIcon = Tools.GetCampSprite((HeroCamp)camp);
-        string text3 = heroDataWithAll[RoleKey.heroId + string.Empty];
+        string stoneHeroId = heroDataWithAll[RoleKey.heroId + string.Empty];
         // The hero's stone item id is "122" followed by the hero id; the same scheme appears for
         // the wash stone.
-        this.Context.StoneID = "122" + text3;
-        int itemCtn = DataSingleton<UserMgr>.instance.GetItemCtn(this.Context.StoneID);
-        string value5 = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hId, UserRolesKey.starlv);
-        int num4 = int.Parse(value5);
+        this.Context.StoneID = "122" + stoneHeroId;
+        int stoneCtn = DataSingleton<UserMgr>.instance.GetItemCtn(this.Context.StoneID);
+        string starLvText = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hId, UserRolesKey.starlv);
+        int starLv = int.Parse(starLvText);
         // A star level below 1 is read as 1, so the next-star cost row is at least 2.
-        if (num4 < 1)
+        if (starLv < 1)
         {
-            num4 = 1;
+            starLv = 1;
         }
-        if (num4 < DataSingleton<UserRolesMgr>.instance.MaxHeroStar())
+        if (starLv < DataSingleton<UserRolesMgr>.instance.MaxHeroStar())
         {
             this.Context.IsMaxStar = false;
-            this.Context.NeedStoneCtn = int.Parse(DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName(num4 + 1 + string.Empty, RoleStarKey.stone + string.Empty));
-            this.Context.NeedGoldCtn = int.Parse(DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName(num4 + 1 + string.Empty, RoleStarKey.money + string.Empty));
-            this.Context.StarBarVal = (float)itemCtn / (float)this.Context.NeedStoneCtn;
-            this.Context.StoneText = itemCtn + "/" + this.Context.NeedStoneCtn;
+            this.Context.NeedStoneCtn = int.Parse(DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName(starLv + 1 + string.Empty, RoleStarKey.stone + string.Empty));
+            this.Context.NeedGoldCtn = int.Parse(DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName(starLv + 1 + string.Empty, RoleStarKey.money + string.Empty));
+            this.Context.StarBarVal = (float)stoneCtn / (float)this.Context.NeedStoneCtn;
+            this.Context.StoneText = stoneCtn + "/" + this.Context.NeedStoneCtn;
         }
         else
         {
             this.Context.IsMaxStar = true;
             // At maximum star the requirement is shown as the held count, so the bar is full. With
             // zero stones it becomes 0/0, which gives NaN.
-            this.Context.NeedStoneCtn = itemCtn;
-            this.Context.StarBarVal = (float)itemCtn / (float)this.Context.NeedStoneCtn;
-            this.Context.StoneText = itemCtn + "/" + this.Context.NeedStoneCtn;
+            this.Context.NeedStoneCtn = stoneCtn;
+            this.Context.StarBarVal = (float)stoneCtn / (float)this.Context.NeedStoneCtn;
+            this.Context.StoneText = stoneCtn + "/" + this.Context.NeedStoneCtn;
         }
-        this.Context.StarCount = DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName(num4.ToString(), RoleStarKey.heroquality);
-        this.Context.LevelLabel = "Lv" + val7;
+        this.Context.StarCount = DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName(starLv.ToString(), RoleStarKey.heroquality);
+        this.Context.LevelLabel = "Lv" + heroLevel;
         this.SetHeroInfo(heroDataWithAll, Enum.GetNames(typeof(HeroShowAttrs)), this.Context.HeroAttrCollection);
         string[] shortAttrs = new string[]
         {
@@ -592,7 +592,7 @@ public class PageHero : TweenPage
         // reroll config. A missing saved value counts as "0".
         for (int j = 0; j < 5; j++)
         {
-            string key = DataSingleton<ChangeBornMgr>.instance._GetValueByPropertyName(text2, string.Format("att{0}Type", j + 1));
+            string key = DataSingleton<ChangeBornMgr>.instance._GetValueByPropertyName(career, string.Format("att{0}Type", j + 1));
             washValues.Add(key, (!washDic.ContainsKey(key)) ? "0" : washDic[key].ToString());
         }
         this.SetHeroInfo(heroDataWithAll, shortAttrs, this.Context.HeroShorAttrCollection);
@@ -622,11 +622,11 @@ public class PageHero : TweenPage
         this.Context.HeroInfo.FightValAdd = this.Context.HeroInfo.FightVal;
         int heroQuality = DataSingleton<UserRolesMgr>.instance.GetQuality(hId, false);
         this.ShowQualityEffects(heroQuality);
-        string[] array2 = DataSingleton<LocalizationMgr>.instance.GetValue("showEquipRateAttr", new object[0]).Split(new char[]
+        string[] rateAttrs = DataSingleton<LocalizationMgr>.instance.GetValue("showEquipRateAttr", new object[0]).Split(new char[]
         {
             '&'
         });
-        Tools.SetHeroRateAttInfo(heroDataWithAll, array2, this.Context.HeroRateAttsList);
+        Tools.SetHeroRateAttInfo(heroDataWithAll, rateAttrs, this.Context.HeroRateAttsList);
         this.RefreshDetailWash(hId);
         // Light refreshes stop here. The model, companions and skins are not rebuilt.
         if (onlyRefreshHeroInfo)
@@ -644,9 +644,9 @@ public class PageHero : TweenPage
     private void RefreshDetailWash(string hid)
     {
         this.Context.currentShowHid = hid;
-        string empty = string.Empty;
-        MonoSingleton<MainPageMgr>.instance.ModuleIsOpen("PageHero&1", ref empty);
-        this.Context.WashLimitTip = empty;
+        string washLimitTip = string.Empty;
+        MonoSingleton<MainPageMgr>.instance.ModuleIsOpen("PageHero&1", ref washLimitTip);
+        this.Context.WashLimitTip = washLimitTip;
         this.Context.WashName = DataSingleton<ModuleMgr>.instance.GetValueByPageName("PageHero&1", ModuleKey.name + string.Empty);
         this.Context.IsOpen = DataSingleton<ModuleMgr>.instance.IsOpenModuleByFightScene("38");
         // When the reroll module was closed on entry, the panel is forced open here.
@@ -658,8 +658,8 @@ public class PageHero : TweenPage
         {
             return;
         }
-        int num = int.Parse(this.Context.HeroInfo.FightVal);
-        string[] array = new string[]
+        int fightVal = int.Parse(this.Context.HeroInfo.FightVal);
+        string[] grades = new string[]
         {
             "D",
             "C",
@@ -667,7 +667,7 @@ public class PageHero : TweenPage
             "A",
             "S"
         };
-        string[] array2 = new string[]
+        string[] barSprites = new string[]
         {
             "progress_01white",
             "progress_02green",
@@ -675,18 +675,18 @@ public class PageHero : TweenPage
             "progress_04purple",
             "progress_05orange"
         };
-        string value = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.cid);
-        string value2 = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(value, RoleKey.career);
-        string value3 = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.washTempAtt);
-        string value4 = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.washAtt);
-        string value5 = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.washLimits);
-        Dictionary<string, object> dictionary = Json.Deserialize(value3) as Dictionary<string, object>;
+        string cid = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.cid);
+        string career = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(cid, RoleKey.career);
+        string washTempAtt = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.washTempAtt);
+        string washAtt = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.washAtt);
+        string washLimits = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.washLimits);
+        Dictionary<string, object> washTempDic = Json.Deserialize(washTempAtt) as Dictionary<string, object>;
         // A non-empty pending result means a reroll is waiting to be saved or discarded. Each row
         // then shows the pending delta and animates toward the combined value.
-        this.Context.ShowSave = (dictionary.Count != 0);
-        Dictionary<string, object> dictionary2 = Json.Deserialize(value4) as Dictionary<string, object>;
-        Dictionary<string, object> dictionary3 = Json.Deserialize(value5) as Dictionary<string, object>;
-        Dictionary<string, string> dictionary4 = new Dictionary<string, string>();
+        this.Context.ShowSave = (washTempDic.Count != 0);
+        Dictionary<string, object> washDic = Json.Deserialize(washAtt) as Dictionary<string, object>;
+        Dictionary<string, object> limitDic = Json.Deserialize(washLimits) as Dictionary<string, object>;
+        Dictionary<string, string> washValues = new Dictionary<string, string>();
         for (int i = 0; i < 5; i++)
         {
             WashItem washItem;
@@ -700,70 +700,70 @@ public class PageHero : TweenPage
                 this.Context.RiseAttrs.Add(washItem);
             }
             washItem.ShowSave = this.Context.ShowSave;
-            string key = DataSingleton<ChangeBornMgr>.instance._GetValueByPropertyName(value2, string.Format("att{0}Type", i + 1));
-            dictionary4.Add(key, (!dictionary2.ContainsKey(key)) ? "0" : dictionary2[key].ToString());
-            string[] array3 = DataSingleton<ChangeBornMgr>.instance._GetValueByPropertyName(value2, string.Format("att{0}limit", i + 1)).Split(new char[]
+            string key = DataSingleton<ChangeBornMgr>.instance._GetValueByPropertyName(career, string.Format("att{0}Type", i + 1));
+            washValues.Add(key, (!washDic.ContainsKey(key)) ? "0" : washDic[key].ToString());
+            string[] limits = DataSingleton<ChangeBornMgr>.instance._GetValueByPropertyName(career, string.Format("att{0}limit", i + 1)).Split(new char[]
             {
                 '&'
             });
             // The limit tier is stored 1-based. It indexes the grade letters D to S, the bar
             // sprites and the '&'-separated cap values, so it must be in 1 to 5.
-            int num2 = int.Parse(dictionary3[key].ToString()) - 1;
-            washItem.Name = DataSingleton<RoleMgr>.instance.GetColorName(num2 + 1, string.Format("{0}：{1}", DataSingleton<LocalizationMgr>.instance.GetValue(key, new object[0]), array[num2]));
-            decimal d = (!dictionary2.ContainsKey(key)) ? new decimal(0) : decimal.Parse(dictionary2[key].ToString());
-            decimal num3 = decimal.Parse(array3[num2]);
-            washItem.WashBg = array2[num2];
-            string value6 = "ffffff";
+            int tier = int.Parse(limitDic[key].ToString()) - 1;
+            washItem.Name = DataSingleton<RoleMgr>.instance.GetColorName(tier + 1, string.Format("{0}：{1}", DataSingleton<LocalizationMgr>.instance.GetValue(key, new object[0]), grades[tier]));
+            decimal curVal = (!washDic.ContainsKey(key)) ? new decimal(0) : decimal.Parse(washDic[key].ToString());
+            decimal maxVal = decimal.Parse(limits[tier]);
+            washItem.WashBg = barSprites[tier];
+            string color = "ffffff";
             if (washItem.ShowSave)
             {
-                decimal d2 = decimal.Parse(dictionary[key].ToString());
-                if (d2 == 0m)
+                decimal delta = decimal.Parse(washTempDic[key].ToString());
+                if (delta == 0m)
                 {
                     washItem.State = 0;
                     washItem.Amount = "+0";
-                    value6 = "ffffff";
+                    color = "ffffff";
                 }
-                else if (d2 > 0m)
+                else if (delta > 0m)
                 {
                     washItem.State = 1;
-                    washItem.Amount = "+" + d2;
-                    value6 = "00ff00";
+                    washItem.Amount = "+" + delta;
+                    color = "00ff00";
                 }
                 else
                 {
                     washItem.State = 2;
-                    washItem.Amount = d2 + string.Empty;
-                    value6 = "ff0000";
+                    washItem.Amount = delta + string.Empty;
+                    color = "ff0000";
                 }
                 // A pending decrease is clamped so the preview never goes below zero.
-                decimal num4 = d + d2;
-                if (num4 < 0m)
+                decimal previewVal = curVal + delta;
+                if (previewVal < 0m)
                 {
-                    num4 = 0m;
+                    previewVal = 0m;
                 }
-                this.ShowWashBar(d, num4, num3, washItem);
-                d = num4;
-                washItem.lastCur = d;
+                this.ShowWashBar(curVal, previewVal, maxVal, washItem);
+                curVal = previewVal;
+                washItem.lastCur = curVal;
             }
-            else if (washItem.lastCur == d || washItem.curWashHeroId != this.Context.CurHeroId)
+            else if (washItem.lastCur == curVal || washItem.curWashHeroId != this.Context.CurHeroId)
             {
-                washItem.Progress = d / num3;
+                washItem.Progress = curVal / maxVal;
                 washItem.curWashHeroId = this.Context.CurHeroId;
-                washItem.lastCur = d;
+                washItem.lastCur = curVal;
             }
             else
             {
-                this.ShowWashBar(washItem.lastCur, d, num3, washItem);
-                washItem.lastCur = d;
+                this.ShowWashBar(washItem.lastCur, curVal, maxVal, washItem);
+                washItem.lastCur = curVal;
             }
-            washItem.ProgressDis = string.Format("[{0}]{1}[-]/{2}", value6, d, num3);
+            washItem.ProgressDis = string.Format("[{0}]{1}[-]/{2}", color, curVal, maxVal);
         }
         // baseP is always true when this point is reached, because it is reset after every call.
         // The short-attribute and combat-power refresh therefore runs each time.
         if (this.baseP)
         {
             Dictionary<string, string> riseValuesNoLv = DataSingleton<RoleMgr>.instance.GetRiseValuesNoLv(hid, false);
-            riseValuesNoLv = Tools.CombineBaseUpAttris(riseValuesNoLv, dictionary4);
+            riseValuesNoLv = Tools.CombineBaseUpAttris(riseValuesNoLv, washValues);
             string[] rise = new string[]
             {
                 "attRise",
@@ -786,78 +786,78 @@ public class PageHero : TweenPage
             {
                 this.lastHeroDatas = heroDataWithAll;
             }
-            int num5 = -1;
+            int lastFightVal = -1;
             // -1 marks a combat power that could not be parsed. No attribute deltas are shown in
             // that case.
-            int.TryParse(this.Context.HeroInfo.FightVal, out num5);
+            int.TryParse(this.Context.HeroInfo.FightVal, out lastFightVal);
             this.Context.HeroInfo.FightVal = DataSingleton<RoleMgr>.instance.GetFightVal(hid, false, string.Empty, false).ToString();
             this.Context.HeroInfo.FightValAdd = this.Context.HeroInfo.FightVal;
-            if (num5 != int.Parse(this.Context.HeroInfo.FightVal) && num5 != -1 && this.lastHeroDatas.Count > 0)
+            if (lastFightVal != int.Parse(this.Context.HeroInfo.FightVal) && lastFightVal != -1 && this.lastHeroDatas.Count > 0)
             {
                 string[] names = Enum.GetNames(typeof(BasePropKey));
-                string[] array4 = names;
-                for (int j = 0; j < array4.Length; j++)
+                string[] attrNames = names;
+                for (int j = 0; j < attrNames.Length; j++)
                 {
-                    string text = array4[j];
-                    float val = float.Parse(heroDataWithAll[text]);
-                    float val2 = float.Parse(this.lastHeroDatas[text]);
-                    string value7 = DataSingleton<LocalizationMgr>.instance.GetValue(text, new object[0]);
-                    this.fightValEffectControl.AddFightVal(text, value7, val - val2);
+                    string attr = attrNames[j];
+                    float newVal = float.Parse(heroDataWithAll[attr]);
+                    float lastVal = float.Parse(this.lastHeroDatas[attr]);
+                    string attrName = DataSingleton<LocalizationMgr>.instance.GetValue(attr, new object[0]);
+                    this.fightValEffectControl.AddFightVal(attr, attrName, newVal - lastVal);
                 }
             }
             this.lastHeroDatas = heroDataWithAll;
             this.SetHeroInfo(heroDataWithAll, attris, this.Context.HeroShorAttrCollection);
         }
         this.baseP = true;
-        int val3 = int.Parse(DataSingleton<HeroWashMgr>.instance._GetValueByPropertyName("1", HeroWashKey.cost));
+        int goldCost = int.Parse(DataSingleton<HeroWashMgr>.instance._GetValueByPropertyName("1", HeroWashKey.cost));
         int gold = DataSingleton<UserMgr>.instance.GetGold();
-        this.Context.WashGoldNum = val3.ToString();
-        this.Context.WashGoldNumColor = ((gold >= val3) ? Color.white : Color.red);
-        int val4 = int.Parse(DataSingleton<HeroWashMgr>.instance._GetValueByPropertyName("2", HeroWashKey.cost));
+        this.Context.WashGoldNum = goldCost.ToString();
+        this.Context.WashGoldNumColor = ((gold >= goldCost) ? Color.white : Color.red);
+        int stoneCost = int.Parse(DataSingleton<HeroWashMgr>.instance._GetValueByPropertyName("2", HeroWashKey.cost));
         int heroStoneNum = DataSingleton<UserMgr>.instance.GetHeroStoneNum(hid);
-        this.Context.WashStoneNum = val4.ToString();
-        this.Context.WashStoneNumColor = ((heroStoneNum >= val4) ? Color.white : Color.red);
-        int val5 = int.Parse(DataSingleton<HeroWashMgr>.instance._GetValueByPropertyName("3", HeroWashKey.cost));
+        this.Context.WashStoneNum = stoneCost.ToString();
+        this.Context.WashStoneNumColor = ((heroStoneNum >= stoneCost) ? Color.white : Color.red);
+        int diamCost = int.Parse(DataSingleton<HeroWashMgr>.instance._GetValueByPropertyName("3", HeroWashKey.cost));
         int diam = DataSingleton<UserMgr>.instance.GetDiam();
-        this.Context.WashDiamNum = val5.ToString();
-        this.Context.WashDiamNumColor = ((diam >= val5) ? Color.white : Color.red);
+        this.Context.WashDiamNum = diamCost.ToString();
+        this.Context.WashDiamNumColor = ((diam >= diamCost) ? Color.white : Color.red);
         this.Context.WashBNum = DataSingleton<UserMgr>.instance.GetItemCtn("125122") + string.Empty;
         this.Context.WashBNumColor = ((DataSingleton<UserMgr>.instance.GetItemCtn("125122") >= 1) ? Color.white : Color.red);
-        int itemCtn = DataSingleton<UserMgr>.instance.GetItemCtn("125121");
-        int val6 = int.Parse(DataSingleton<ChangeBornMgr>.instance._GetValueByPropertyName(value2, ChangeBornKey.costBoneNum));
+        int boneCtn = DataSingleton<UserMgr>.instance.GetItemCtn("125121");
+        int costBoneNum = int.Parse(DataSingleton<ChangeBornMgr>.instance._GetValueByPropertyName(career, ChangeBornKey.costBoneNum));
         // When enough reroll items are held, the item count and icon are shown. Otherwise the
         // diamond rate and diamond icon replace them.
-        if (itemCtn >= val6)
+        if (boneCtn >= costBoneNum)
         {
             this.Context.WashANum = DataSingleton<UserMgr>.instance.GetItemCtn("125121") + string.Empty;
             this.Context.WashAIcon = DataSingleton<ItemMgr>.instance._GetValueByPropertyName("125121", ItemKey.image);
         }
         else
         {
-            this.Context.WashANum = DataSingleton<ChangeBornMgr>.instance._GetValueByPropertyName(value2, ChangeBornKey.costDiamRate);
+            this.Context.WashANum = DataSingleton<ChangeBornMgr>.instance._GetValueByPropertyName(career, ChangeBornKey.costDiamRate);
             this.Context.WashAIcon = DataSingleton<ResourcesMgr>.instance._GetValueByPropertyName("2", ResourcesKey.icon);
         }
         this.Context.WashBIcon = DataSingleton<ItemMgr>.instance._GetValueByPropertyName("125122", ItemKey.image);
-        this.Context.WashStoneIcon = "122" + DataSingleton<RoleMgr>.instance._GetValueByPropertyName(value, RoleKey.heroId + string.Empty);
+        this.Context.WashStoneIcon = "122" + DataSingleton<RoleMgr>.instance._GetValueByPropertyName(cid, RoleKey.heroId + string.Empty);
         // The last argument of GetFightVal appears to include the pending reroll, and the
         // difference from the current value is shown as a green gain or red loss.
         this.Context.HeroInfo.FightValAdd = DataSingleton<RoleMgr>.instance.GetFightVal(this.Context.CurHeroId, false, string.Empty, true).ToString();
         if (this.Context.ShowSave)
         {
-            if (num != int.Parse(this.Context.HeroInfo.FightValAdd))
+            if (fightVal != int.Parse(this.Context.HeroInfo.FightValAdd))
             {
-                if (int.Parse(this.Context.HeroInfo.FightValAdd) > num)
+                if (int.Parse(this.Context.HeroInfo.FightValAdd) > fightVal)
                 {
                     this.Context.HeroInfo.FightValAdd = DataSingleton<LocalizationMgr>.instance.GetValue("战斗力[00ff00]+{0}[-]", new object[]
                     {
-                        int.Parse(this.Context.HeroInfo.FightValAdd) - num
+                        int.Parse(this.Context.HeroInfo.FightValAdd) - fightVal
                     });
                 }
                 else
                 {
                     this.Context.HeroInfo.FightValAdd = DataSingleton<LocalizationMgr>.instance.GetValue("战斗力[ff0000]-{0}[-]", new object[]
                     {
-                        num - int.Parse(this.Context.HeroInfo.FightValAdd)
+                        fightVal - int.Parse(this.Context.HeroInfo.FightValAdd)
                     });
                 }
             }
