@@ -985,7 +985,7 @@ public class PageHero : TweenPage
     public void RefreshHeroModel(string hid)
     {
         string skinId = DataSingleton<HeroSkinMgr>.instance.GetSkinId(hid, false);
-        string value = DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(skinId, HeroSkinKey.unlockLv);
+        string unlockLv = DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(skinId, HeroSkinKey.unlockLv);
         this.Context.cid = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.cid + string.Empty);
         this.Context.HeroModel = DataSingleton<HeroSkinMgr>.instance.GetHeroSkinModel(hid, true, false);
         if (this.Context.IsAwakeState)
@@ -1010,45 +1010,45 @@ public class PageHero : TweenPage
         string cid = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.cid + string.Empty);
         string skinId = DataSingleton<HeroSkinMgr>.instance.GetSkinId(hid, false);
         List<string> allSkins = DataSingleton<HeroSkinMgr>.instance.GetAllSkins(hid, true);
-        List<HeroSkinItem> list = new List<HeroSkinItem>();
+        List<HeroSkinItem> skinItems = new List<HeroSkinItem>();
         for (int i = 0; i < allSkins.Count; i++)
         {
-            string text = allSkins[i];
-            bool flag = DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(text, HeroSkinKey.isComplete + string.Empty) == "1";
-            if (flag)
+            string skinCid = allSkins[i];
+            bool isComplete = DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(skinCid, HeroSkinKey.isComplete + string.Empty) == "1";
+            if (isComplete)
             {
                 HeroSkinItem heroSkinItem = new HeroSkinItem();
-                heroSkinItem.CID = text;
-                heroSkinItem.Name = DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(text, HeroSkinKey.name + string.Empty);
-                int num = int.Parse(DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(text, HeroSkinKey.unlockLv + string.Empty));
+                heroSkinItem.CID = skinCid;
+                heroSkinItem.Name = DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(skinCid, HeroSkinKey.name + string.Empty);
+                int unlockLv = int.Parse(DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(skinCid, HeroSkinKey.unlockLv + string.Empty));
                 // The last digit of the hero cid is its quality step. It is compared with the
                 // skin's unlock step.
-                int num2 = int.Parse(cid.Substring(cid.Length - 1));
-                string text2 = DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(text, HeroSkinKey.borderLv + string.Empty);
-                string text3 = DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(text, HeroSkinKey.chipCost + string.Empty);
+                int heroStep = int.Parse(cid.Substring(cid.Length - 1));
+                string borderLv = DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(skinCid, HeroSkinKey.borderLv + string.Empty);
+                string chipCost = DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(skinCid, HeroSkinKey.chipCost + string.Empty);
                 // Skin state order: 1 worn, 2 owned, 4/5 craftable from pieces (short or enough),
                 // 3 locked by quality, and 4 otherwise.
-                if (skinId == text)
+                if (skinId == skinCid)
                 {
                     heroSkinItem.State = 1;
                 }
-                else if (DataSingleton<UserHeroSkinMgr>.instance.HaveSkin(text))
+                else if (DataSingleton<UserHeroSkinMgr>.instance.HaveSkin(skinCid))
                 {
                     heroSkinItem.State = 2;
                 }
-                else if (!string.IsNullOrEmpty(text3) && text3 != "0")
+                else if (!string.IsNullOrEmpty(chipCost) && chipCost != "0")
                 {
-                    string[] array = text3.Split(new char[]
+                    string[] chipParts = chipCost.Split(new char[]
                     {
                         '&'
                     });
-                    int itemCtn = DataSingleton<UserMgr>.instance.GetItemCtn(array[0]);
-                    if (itemCtn < int.Parse(array[1]))
+                    int chipCtn = DataSingleton<UserMgr>.instance.GetItemCtn(chipParts[0]);
+                    if (chipCtn < int.Parse(chipParts[1]))
                     {
                         heroSkinItem.State = 4;
                         heroSkinItem.ShowProgress = true;
-                        heroSkinItem.Progress = (float)itemCtn / float.Parse(array[1]);
-                        heroSkinItem.ProgressDis = string.Format("{0}/{1}", itemCtn, array[1]);
+                        heroSkinItem.Progress = (float)chipCtn / float.Parse(chipParts[1]);
+                        heroSkinItem.ProgressDis = string.Format("{0}/{1}", chipCtn, chipParts[1]);
                     }
                     else
                     {
@@ -1056,40 +1056,40 @@ public class PageHero : TweenPage
                         heroSkinItem.ShowProgress = true;
                         // The progress bar is capped at full when more pieces are held than
                         // needed.
-                        heroSkinItem.Progress = ((float)itemCtn / float.Parse(array[1]) <= 1f) ? ((float)itemCtn / float.Parse(array[1])) : 1f;
-                        heroSkinItem.ProgressDis = string.Format("{0}/{1}", itemCtn, array[1]);
+                        heroSkinItem.Progress = ((float)chipCtn / float.Parse(chipParts[1]) <= 1f) ? ((float)chipCtn / float.Parse(chipParts[1])) : 1f;
+                        heroSkinItem.ProgressDis = string.Format("{0}/{1}", chipCtn, chipParts[1]);
                     }
                 }
-                else if (num != 0 && num2 < num)
+                else if (unlockLv != 0 && heroStep < unlockLv)
                 {
                     heroSkinItem.State = 3;
                     // The lock tip names the required step. unlockLv counts from 1, so it indexes
                     // heroSteps at unlockLv - 1.
-                    heroSkinItem.LockTip = string.Format("{0}{1}", DataSingleton<RoleMgr>.instance.GetColorName(num, DataSingleton<LocalizationMgr>.instance.GetValue(this.heroSteps[num - 1], new object[0])), Tools.TargetColorText(Color.black, DataSingleton<LocalizationMgr>.instance.GetValue("解锁", new object[0])));
+                    heroSkinItem.LockTip = string.Format("{0}{1}", DataSingleton<RoleMgr>.instance.GetColorName(unlockLv, DataSingleton<LocalizationMgr>.instance.GetValue(this.heroSteps[unlockLv - 1], new object[0])), Tools.TargetColorText(Color.black, DataSingleton<LocalizationMgr>.instance.GetValue("解锁", new object[0])));
                 }
                 else
                 {
                     heroSkinItem.State = 4;
                 }
-                heroSkinItem.StepBg = string.Format("head_box{0}b", text2);
-                if (num == 0)
+                heroSkinItem.StepBg = string.Format("head_box{0}b", borderLv);
+                if (unlockLv == 0)
                 {
-                    heroSkinItem.StepBorder = string.Format("head_box{0}a", text2);
+                    heroSkinItem.StepBorder = string.Format("head_box{0}a", borderLv);
                 }
                 else
                 {
-                    heroSkinItem.StepBorder = string.Format("head_box{0}1a", text2);
+                    heroSkinItem.StepBorder = string.Format("head_box{0}1a", borderLv);
                 }
-                heroSkinItem.Icon = DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(text, HeroSkinKey.icon + string.Empty);
-                heroSkinItem.order = int.Parse(DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(text, HeroSkinKey.order + string.Empty));
-                this.SetSkinAttrs(text, heroSkinItem.Attrs);
-                list.Add(heroSkinItem);
+                heroSkinItem.Icon = DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(skinCid, HeroSkinKey.icon + string.Empty);
+                heroSkinItem.order = int.Parse(DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(skinCid, HeroSkinKey.order + string.Empty));
+                this.SetSkinAttrs(skinCid, heroSkinItem.Attrs);
+                skinItems.Add(heroSkinItem);
             }
         }
-        this.Context.HaveSkin = (list.Count != 0);
+        this.Context.HaveSkin = (skinItems.Count != 0);
         // Skins are shown in ascending config order.
-        list.Sort(new Comparison<HeroSkinItem>(this.SkinCompare));
-        Tools.CopyContextList<HeroSkinItem>(list, this.Context.Skins);
+        skinItems.Sort(new Comparison<HeroSkinItem>(this.SkinCompare));
+        Tools.CopyContextList<HeroSkinItem>(skinItems, this.Context.Skins);
         if (resetPosition)
         {
             this.skinScroll.ResetPosition();
@@ -1111,29 +1111,29 @@ public class PageHero : TweenPage
 
     private void SetSkinAttrs(string skinId, EZData.Collection<EquipAttriCtx> attrsCollection)
     {
-        string value = DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(skinId, HeroSkinKey.attrAdd + string.Empty);
-        List<EquipAttriCtx> list = new List<EquipAttriCtx>();
+        string attrAdd = DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(skinId, HeroSkinKey.attrAdd + string.Empty);
+        List<EquipAttriCtx> attrs = new List<EquipAttriCtx>();
         // An attrAdd value of "0" means the skin grants no attributes. Otherwise it holds
         // ','-separated "name&value" pairs.
-        if (value != "0")
+        if (attrAdd != "0")
         {
-            string[] array = value.Split(new char[]
+            string[] pairs = attrAdd.Split(new char[]
             {
                 ','
             });
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < pairs.Length; i++)
             {
-                string[] array2 = array[i].Split(new char[]
+                string[] pair = pairs[i].Split(new char[]
                 {
                     '&'
                 });
                 EquipAttriCtx equipAttriCtx = new EquipAttriCtx();
                 equipAttriCtx.IsShow = true;
-                equipAttriCtx.AttriVal = DataSingleton<LocalizationMgr>.instance.GetValue(array2[0], new object[0]) + "+" + array2[1];
-                list.Add(equipAttriCtx);
+                equipAttriCtx.AttriVal = DataSingleton<LocalizationMgr>.instance.GetValue(pair[0], new object[0]) + "+" + pair[1];
+                attrs.Add(equipAttriCtx);
             }
         }
-        Tools.CopyContextList<EquipAttriCtx>(list, attrsCollection);
+        Tools.CopyContextList<EquipAttriCtx>(attrs, attrsCollection);
     }
 
     private void SetHeroInfo(Dictionary<string, string> roleDatas, string[] attrNames, EZData.Collection<HeroAttrCtx> HeroAttrCollection)
@@ -1147,8 +1147,8 @@ public class PageHero : TweenPage
         // hidden, which creates gaps in the list.
         for (int i = 0; i < attrNames.Length; i++)
         {
-            string text = attrNames[i];
-            if (roleDatas.ContainsKey(text))
+            string attr = attrNames[i];
+            if (roleDatas.ContainsKey(attr))
             {
                 HeroAttrCtx heroAttrCtx;
                 if (i < HeroAttrCollection.Count)
@@ -1161,22 +1161,22 @@ public class PageHero : TweenPage
                     HeroAttrCollection.Add(heroAttrCtx);
                 }
                 heroAttrCtx.IsShow = true;
-                heroAttrCtx.Icon = "icon_" + text;
-                heroAttrCtx.attr = text;
+                heroAttrCtx.Icon = "icon_" + attr;
+                heroAttrCtx.attr = attr;
                 heroAttrCtx.IsShow = true;
-                heroAttrCtx.AttrName = DataSingleton<LocalizationMgr>.instance.GetValue(text, new object[0]) + "：";
-                double num2 = double.Parse(roleDatas[text]);
+                heroAttrCtx.AttrName = DataSingleton<LocalizationMgr>.instance.GetValue(attr, new object[0]) + "：";
+                double attrValue = double.Parse(roleDatas[attr]);
                 // Base stats are shown as integers. Other stats also show an effective rate of v /
                 // (v + 1115). For example, 1115 gives 50.000%.
-                heroAttrCtx.AttrVal = (this.baseAttrs.ToList<string>().Contains(text) ? Tools.FloatStringToInt(roleDatas[text]).ToString() : string.Format("{0}({1}%)", Tools.FloatStringToInt(roleDatas[text]).ToString(), (num2 / (num2 + 1115.0) * 100.0).ToString("0.000")));
+                heroAttrCtx.AttrVal = (this.baseAttrs.ToList<string>().Contains(attr) ? Tools.FloatStringToInt(roleDatas[attr]).ToString() : string.Format("{0}({1}%)", Tools.FloatStringToInt(roleDatas[attr]).ToString(), (attrValue / (attrValue + 1115.0) * 100.0).ToString("0.000")));
             }
         }
     }
 
     public void RefreshHeroEquipInfo(string hId)
     {
-        string value = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hId, UserRolesKey.cid);
-        string value2 = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(value, RoleKey.career);
+        string heroCid = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hId, UserRolesKey.cid);
+        string career = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(heroCid, RoleKey.career);
         List<string> heroEquips = DataSingleton<RoleMgr>.instance.GetHeroEquips(hId, false);
         // There are always six equipment slots. Their type is the 1-based slot number, and an eid
         // of "0" or empty means the slot is empty.
@@ -1193,7 +1193,7 @@ public class PageHero : TweenPage
             item.type = string.Concat(i + 1);
             string aEid = heroEquips[i];
             item.eid = aEid;
-            bool flag = false;
+            bool canUpStar = false;
             if (!string.IsNullOrEmpty(aEid.ToString()) && aEid.ToString() != "0")
             {
                 string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(aEid.ToString(), UserEquipKey.cid + string.Empty);
@@ -1202,7 +1202,7 @@ public class PageHero : TweenPage
                 item.ShowIcon = true;
                 item.cid = cid;
                 item.LevelTxt = "Lv" + DataSingleton<UserEquipMgr>.instance.GetEquipLevel(aEid, false);
-                if (DataSingleton<UserEquipMgr>.instance.HasBetterEquip(aEid, value2, hId))
+                if (DataSingleton<UserEquipMgr>.instance.HasBetterEquip(aEid, career, hId))
                 {
                     item.HasBetterEquip = true;
                 }
@@ -1224,14 +1224,14 @@ public class PageHero : TweenPage
                 }
                 item.EquipTag = DataSingleton<UserEquipMgr>.instance.GetEquipTagIcon(aEid, false);
                 item.StarLv = DataSingleton<UserEquipMgr>.instance.GetStarLv(aEid, false);
-                flag = DataSingleton<UserEquipMgr>.instance.IsCanUpStarEquip(aEid);
+                canUpStar = DataSingleton<UserEquipMgr>.instance.IsCanUpStarEquip(aEid);
             }
             else
             {
                 item.LevelTxt = string.Empty;
                 item.IconName = "plane_equip";
                 item.ShowIcon = false;
-                if (DataSingleton<UserEquipMgr>.instance.HasAvaliableEquip(item.type, value2, hId, true))
+                if (DataSingleton<UserEquipMgr>.instance.HasAvaliableEquip(item.type, career, hId, true))
                 {
                     item.HasAvaliableEquip = false;
                 }
@@ -1241,7 +1241,7 @@ public class PageHero : TweenPage
                 }
             }
             // The slot red point is driven by the star-up, strengthen and advance flags.
-            if (item.HasAvaliableEquip || flag || item.CanStrenge || item.CanUpAdanvace)
+            if (item.HasAvaliableEquip || canUpStar || item.CanStrenge || item.CanUpAdanvace)
             {
                 item.IsShowRedPoint = true;
             }
@@ -1333,11 +1333,11 @@ public class PageHero : TweenPage
 
     private void PageFetterInit()
     {
-        string empty = string.Empty;
+        string lockTip = string.Empty;
         // ModuleIsOpenById appears to return true when the module is still locked. That would
         // explain why open is set to the inverse here. InitFetters stores the direct result
         // instead.
-        if (MonoSingleton<MainPageMgr>.instance.ModuleIsOpenById("34", ref empty))
+        if (MonoSingleton<MainPageMgr>.instance.ModuleIsOpenById("34", ref lockTip))
         {
             this.Context.FetterModuleIsOpen = false;
         }
@@ -1399,12 +1399,12 @@ public class PageHero : TweenPage
         {
             this.SendSkillLevelUpInfo(this.upLevelSkillItem, this.skillInfo);
         }
-        Dictionary<string, object> dictionary = new Dictionary<string, object>();
-        List<Dictionary<string, string>> list = new List<Dictionary<string, string>>();
-        list.AddRange(DataSingleton<UserEquipMgr>.instance.IdDataDic.Values);
-        dictionary.Add("rid", hid);
-        dictionary.Add("op", "1");
-        MonoSingleton<HttpRequestControl>.instance.SendRequest("2006", dictionary, true);
+        Dictionary<string, object> requestData = new Dictionary<string, object>();
+        List<Dictionary<string, string>> allEquips = new List<Dictionary<string, string>>();
+        allEquips.AddRange(DataSingleton<UserEquipMgr>.instance.IdDataDic.Values);
+        requestData.Add("rid", hid);
+        requestData.Add("op", "1");
+        MonoSingleton<HttpRequestControl>.instance.SendRequest("2006", requestData, true);
     }
 
     public void OneKeyDownEquip(string hid)
@@ -1413,12 +1413,12 @@ public class PageHero : TweenPage
         {
             this.SendSkillLevelUpInfo(this.upLevelSkillItem, this.skillInfo);
         }
-        Dictionary<string, object> dictionary = new Dictionary<string, object>();
-        List<Dictionary<string, string>> list = new List<Dictionary<string, string>>();
-        list.AddRange(DataSingleton<UserEquipMgr>.instance.IdDataDic.Values);
-        dictionary.Add("rid", hid);
-        dictionary.Add("op", "0");
-        MonoSingleton<HttpRequestControl>.instance.SendRequest("2006", dictionary, true);
+        Dictionary<string, object> requestData = new Dictionary<string, object>();
+        List<Dictionary<string, string>> allEquips = new List<Dictionary<string, string>>();
+        allEquips.AddRange(DataSingleton<UserEquipMgr>.instance.IdDataDic.Values);
+        requestData.Add("rid", hid);
+        requestData.Add("op", "0");
+        MonoSingleton<HttpRequestControl>.instance.SendRequest("2006", requestData, true);
     }
 
     private void OnClickBottom(string hid)
@@ -1518,7 +1518,7 @@ public class PageHero : TweenPage
     public void RefreshSkills()
     {
         string curHeroId = this.Context.CurHeroId;
-        string value = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(curHeroId, UserRolesKey.cid + string.Empty);
+        string cid = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(curHeroId, UserRolesKey.cid + string.Empty);
         List<string> skillIds = DataSingleton<UserRolesMgr>.instance.GetSkillIds(curHeroId);
         List<string> avaliableSkills = DataSingleton<UserRolesMgr>.instance.GetAvaliableSkills(curHeroId);
         this.RefreshSkillPoint();
@@ -1534,37 +1534,37 @@ public class PageHero : TweenPage
         // the swapped index plus one, which is the hero's own skill slot.
         for (int i = 0; i < skillIds.Count; i++)
         {
-            int num = i;
+            int slotIndex = i;
             if (i == 2)
             {
-                num = 3;
+                slotIndex = 3;
             }
             if (i == 3)
             {
-                num = 2;
+                slotIndex = 2;
             }
             SkillItem item = this.Context.SkillInfo.SkillCollection.GetItem(i);
-            string skillId = skillIds[num];
-            this.SetSkillItem(item, skillId, false, curHeroId, num + 1);
+            string skillId = skillIds[slotIndex];
+            this.SetSkillItem(item, skillId, false, curHeroId, slotIndex + 1);
         }
         this.Context.IsCanUpSkill = MonoSingleton<RedPointHandle>.instance.IsHeroCanUpSkillLevel(curHeroId);
     }
 
     private void SetSkillItem(SkillItem item, string skillId, bool isAvailable, string hid, int skillIndex)
     {
-        int num = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.exp + string.Empty));
-        int heroLevel = DataSingleton<ExpMgr>.instance.GetHeroLevel(num);
+        int exp = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.exp + string.Empty));
+        int heroLevel = DataSingleton<ExpMgr>.instance.GetHeroLevel(exp);
         int[] skillLevels = DataSingleton<UserRolesMgr>.instance.GetSkillLevels(hid, false);
-        int num2 = skillLevels[skillIndex - 1];
+        int skillLevel = skillLevels[skillIndex - 1];
         int maxSkillLevel = DataSingleton<ExpMgr>.instance.GetMaxSkillLevel(skillId);
-        int num3 = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.starlv + string.Empty));
-        if (num2 < 1)
+        int starLv = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.starlv + string.Empty));
+        if (skillLevel < 1)
         {
             isAvailable = false;
         }
         item.GoldColor = Constant.white1;
         item.UpBottomColor = Color.white;
-        int num4 = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.starlv + string.Empty));
+        int heroStarLv = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.starlv + string.Empty));
         if (skillIndex == 1 || skillIndex == 2)
         {
             item.IsSkill = true;
@@ -1582,8 +1582,8 @@ public class PageHero : TweenPage
             // For slots 3 to 6, the last two digits of the skill id decide the type. Up to 10
             // means an active skill. Above 10 means a halo entry, whose skillType is 0 for a
             // passive shown in blue and 1 for a halo.
-            string value = skillId.Substring(skillId.Length - 2, 2);
-            if (int.Parse(value) <= 10)
+            string skillNo = skillId.Substring(skillId.Length - 2, 2);
+            if (int.Parse(skillNo) <= 10)
             {
                 item.IsSkill = true;
                 item.IsBlue = false;
@@ -1592,13 +1592,13 @@ public class PageHero : TweenPage
             else
             {
                 item.IsSkill = false;
-                string value2 = DataSingleton<HaloMgr>.instance._GetValueByPropertyName(skillId, HaloKey.skillType);
-                if (value2 == "0")
+                string skillType = DataSingleton<HaloMgr>.instance._GetValueByPropertyName(skillId, HaloKey.skillType);
+                if (skillType == "0")
                 {
                     item.IsBlue = true;
                     item.IsHalo = false;
                 }
-                else if (value2 == "1")
+                else if (skillType == "1")
                 {
                     item.IsBlue = false;
                     item.IsHalo = true;
@@ -1609,35 +1609,35 @@ public class PageHero : TweenPage
         item.hid = hid;
         item.skillIndex = skillIndex;
         item.IsOpenSkill = this.isOpenSkillLevelUp;
-        item.IsLock = (num2 < 1);
+        item.IsLock = (skillLevel < 1);
         if (item.IsSkill)
         {
-            item.IsMaxLevel = (num2 >= maxSkillLevel);
+            item.IsMaxLevel = (skillLevel >= maxSkillLevel);
         }
         else if (item.IsBlue)
         {
-            item.IsMaxLevel = (num2 >= maxSkillLevel);
+            item.IsMaxLevel = (skillLevel >= maxSkillLevel);
         }
         else
         {
             // Halo skills cannot be levelled, so they are always shown at maximum.
             item.IsMaxLevel = true;
         }
-        if (!DataSingleton<UserRolesMgr>.instance.IsSkillLevelInHeroLevel(skillIndex, hid, num2, item.skillId))
+        if (!DataSingleton<UserRolesMgr>.instance.IsSkillLevelInHeroLevel(skillIndex, hid, skillLevel, item.skillId))
         {
-            int num5 = 0;
+            int heroPerLv = 0;
             if (Tools.isHaloSkill(item.skillId))
             {
-                num5 = int.Parse(DataSingleton<HaloMgr>.instance._GetValueByPropertyName(item.skillId, HaloKey.heroPerLv + string.Empty));
+                heroPerLv = int.Parse(DataSingleton<HaloMgr>.instance._GetValueByPropertyName(item.skillId, HaloKey.heroPerLv + string.Empty));
             }
             else
             {
-                num5 = int.Parse(DataSingleton<SkillDataMgr>.instance._GetValueByPropertyName(item.skillId, SkillDataKey.heroPerLv + string.Empty));
+                heroPerLv = int.Parse(DataSingleton<SkillDataMgr>.instance._GetValueByPropertyName(item.skillId, SkillDataKey.heroPerLv + string.Empty));
             }
-            int val = num2 * num5 + 1;
+            int needHeroLv = skillLevel * heroPerLv + 1;
             item.OpenDescript = DataSingleton<LocalizationMgr>.instance.GetValue("需英雄{0}级", new object[]
             {
-                val
+                needHeroLv
             });
             item.IsShowLevelUp = false;
         }
@@ -1651,34 +1651,34 @@ public class PageHero : TweenPage
             // quality rows 3, 2, 4 and 5.
             if (skillIndex == 3)
             {
-                string state = DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName("3", RoleStarKey.heroquality);
+                string qualityName = DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName("3", RoleStarKey.heroquality);
                 item.OpenDescript = DataSingleton<LocalizationMgr>.instance.GetValue("{0}品阶解锁", new object[]
                 {
-                    state
+                    qualityName
                 });
             }
             else if (skillIndex == 4)
             {
-                string state = DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName("2", RoleStarKey.heroquality);
+                string qualityName = DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName("2", RoleStarKey.heroquality);
                 item.OpenDescript = DataSingleton<LocalizationMgr>.instance.GetValue("{0}品阶解锁", new object[]
                 {
-                    state
+                    qualityName
                 });
             }
             else if (skillIndex == 5)
             {
-                string state = DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName("4", RoleStarKey.heroquality);
+                string qualityName = DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName("4", RoleStarKey.heroquality);
                 item.OpenDescript = DataSingleton<LocalizationMgr>.instance.GetValue("{0}品阶解锁", new object[]
                 {
-                    state
+                    qualityName
                 });
             }
             else if (skillIndex == 6)
             {
-                string state = DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName("5", RoleStarKey.heroquality);
+                string qualityName = DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName("5", RoleStarKey.heroquality);
                 item.OpenDescript = DataSingleton<LocalizationMgr>.instance.GetValue("{0}品阶解锁", new object[]
                 {
-                    state
+                    qualityName
                 });
             }
             else if (skillIndex == 7)
@@ -1691,8 +1691,8 @@ public class PageHero : TweenPage
         if (skillIndex == 7)
         {
             item.IsShowLevelUp = false;
-            item.IsMaxLevel = (num4 == 7);
-            if (num4 == 6)
+            item.IsMaxLevel = (heroStarLv == 7);
+            if (heroStarLv == 6)
             {
                 item.OpenDescript = DataSingleton<LocalizationMgr>.instance.GetValue("下一级七星", new object[0]);
             }
@@ -1701,8 +1701,8 @@ public class PageHero : TweenPage
         {
             item.Name = DataSingleton<SkillDataMgr>.instance._GetValueByPropertyName(skillId, SkillDataKey.name + string.Empty);
             item.Icon = DataSingleton<SkillDataMgr>.instance._GetValueByPropertyName(skillId, SkillDataKey.icon + string.Empty);
-            string value3 = DataSingleton<SkillDataMgr>.instance._GetValueByPropertyName(skillId, SkillDataKey.coolTime + string.Empty);
-            if (value3 == "0")
+            string coolTime = DataSingleton<SkillDataMgr>.instance._GetValueByPropertyName(skillId, SkillDataKey.coolTime + string.Empty);
+            if (coolTime == "0")
             {
                 item.Cd = DataSingleton<LocalizationMgr>.instance.GetValue("无", new object[0]);
             }
@@ -1710,7 +1710,7 @@ public class PageHero : TweenPage
             {
                 item.Cd = DataSingleton<LocalizationMgr>.instance.GetValue("{0}秒", new object[]
                 {
-                    value3
+                    coolTime
                 });
             }
             item.SkillType = DataSingleton<SkillDataMgr>.instance._GetValueByPropertyName(skillId, SkillDataKey.type + string.Empty);
@@ -1722,11 +1722,11 @@ public class PageHero : TweenPage
             item.Cd = DataSingleton<LocalizationMgr>.instance.GetValue("无", new object[0]);
             item.SkillType = DataSingleton<HaloMgr>.instance._GetValueByPropertyName(skillId, HaloKey.type + string.Empty);
         }
-        item.Level = "Lv" + num2;
+        item.Level = "Lv" + skillLevel;
         // Only slots 1 to 6 have a gold price.
         if (skillIndex <= 6)
         {
-            int skillLevelUpPrice = DataSingleton<ExpMgr>.instance.GetSkillLevelUpPrice(hid, skillIndex, num2, item.skillId);
+            int skillLevelUpPrice = DataSingleton<ExpMgr>.instance.GetSkillLevelUpPrice(hid, skillIndex, skillLevel, item.skillId);
             item.Gold = DataSingleton<LocalizationMgr>.instance.GetValue("（{0}" + DataSingleton<LocalizationMgr>.instance.GetValue("gold", new object[0]) + "）", new object[]
             {
                 skillLevelUpPrice
@@ -1740,7 +1740,7 @@ public class PageHero : TweenPage
         {
             item.Gold = string.Empty;
         }
-        item.ShortDescript = DataSingleton<SkillDataMgr>.instance.GetSkillDescript(skillId, item.IsSkill, true, num2, hid);
+        item.ShortDescript = DataSingleton<SkillDataMgr>.instance.GetSkillDescript(skillId, item.IsSkill, true, skillLevel, hid);
     }
 
     public void OnClickTabBaseAttr()
@@ -1810,16 +1810,16 @@ public class PageHero : TweenPage
         this.CanSendSkillData = true;
         int skillIndex = item.skillIndex;
         string hid = item.hid;
-        int num = DataSingleton<UserRolesMgr>.instance.GetSkillLevels(hid, false)[skillIndex - 1];
+        int skillLevel = DataSingleton<UserRolesMgr>.instance.GetSkillLevels(hid, false)[skillIndex - 1];
         int maxSkillLevel = DataSingleton<ExpMgr>.instance.GetMaxSkillLevel(item.skillId);
         // This check uses equality. A level already above the configured maximum would not be
         // stopped here.
-        if (num == maxSkillLevel)
+        if (skillLevel == maxSkillLevel)
         {
             MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("技能已经达到最大等级", new object[0]));
             return;
         }
-        int skillLevelUpPrice = DataSingleton<ExpMgr>.instance.GetSkillLevelUpPrice(hid, skillIndex, num, item.skillId);
+        int skillLevelUpPrice = DataSingleton<ExpMgr>.instance.GetSkillLevelUpPrice(hid, skillIndex, skillLevel, item.skillId);
         int gold = DataSingleton<UserMgr>.instance.GetGold();
         // If the player runs out of gold partway through a batch, the pending level-ups are sent
         // before the gold prompt opens.
@@ -1832,30 +1832,30 @@ public class PageHero : TweenPage
             MonoSingleton<CommonPageMgr>.instance.BringCostLimit(CommonPageMgr.CostLimitType.goldLimit, skillLevelUpPrice, null, string.Empty);
             return;
         }
-        int num2 = int.Parse(DataSingleton<UserMgr>.instance.GetValue(string.Concat(UserKey.skillpots)));
-        if (num2 < 1)
+        int skillPoints = int.Parse(DataSingleton<UserMgr>.instance.GetValue(string.Concat(UserKey.skillpots)));
+        if (skillPoints < 1)
         {
             this.OnClickBuySkill();
             return;
         }
-        if (!DataSingleton<UserRolesMgr>.instance.IsSkillLevelInHeroLevel(skillIndex, hid, num, item.skillId))
+        if (!DataSingleton<UserRolesMgr>.instance.IsSkillLevelInHeroLevel(skillIndex, hid, skillLevel, item.skillId))
         {
-            int num3 = 0;
+            int heroPerLv = 0;
             if (Tools.isHaloSkill(item.skillId))
             {
-                num3 = int.Parse(DataSingleton<HaloMgr>.instance._GetValueByPropertyName(item.skillId, HaloKey.heroPerLv + string.Empty));
+                heroPerLv = int.Parse(DataSingleton<HaloMgr>.instance._GetValueByPropertyName(item.skillId, HaloKey.heroPerLv + string.Empty));
             }
             else
             {
-                num3 = int.Parse(DataSingleton<SkillDataMgr>.instance._GetValueByPropertyName(item.skillId, SkillDataKey.heroPerLv + string.Empty));
+                heroPerLv = int.Parse(DataSingleton<SkillDataMgr>.instance._GetValueByPropertyName(item.skillId, SkillDataKey.heroPerLv + string.Empty));
             }
             // The required hero level is the current skill level times the configured
             // hero-levels-per-skill-level, plus one. For example, skill level 4 with a step of 5
             // needs hero level 21.
-            int val = num * num3 + 1;
+            int needHeroLv = skillLevel * heroPerLv + 1;
             MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("需要英雄等级{0}", new object[]
             {
-                val
+                needHeroLv
             }));
             return;
         }
@@ -1878,8 +1878,8 @@ public class PageHero : TweenPage
 
     private bool IsCanSendSkillInfo()
     {
-        int num = int.Parse(DataSingleton<UserMgr>.instance.GetValue(string.Concat(UserKey.skillpots)));
-        if (num < 0)
+        int skillPoints = int.Parse(DataSingleton<UserMgr>.instance.GetValue(string.Concat(UserKey.skillpots)));
+        if (skillPoints < 0)
         {
             return true;
         }
@@ -1894,11 +1894,11 @@ public class PageHero : TweenPage
     {
         int skillIndex = item.skillIndex;
         string hid = item.hid;
-        Dictionary<string, object> dictionary = new Dictionary<string, object>();
-        dictionary.Add("rid", hid);
-        dictionary.Add("skillInfo", skillInfo);
-        dictionary.Add("skillIndex", skillIndex - 1);
-        MonoSingleton<HttpRequestControl>.instance.SendRequest("2023", dictionary, true);
+        Dictionary<string, object> requestData = new Dictionary<string, object>();
+        requestData.Add("rid", hid);
+        requestData.Add("skillInfo", skillInfo);
+        requestData.Add("skillIndex", skillIndex - 1);
+        MonoSingleton<HttpRequestControl>.instance.SendRequest("2023", requestData, true);
         Debuger.Log("协议发送！  ——  UpLevelSkillTimes   ::    " + item.UpLevelSkillTimes);
         // After sending, every slot's pending count and the whole batch are cleared. The next
         // click then starts a fresh batch.
@@ -1913,7 +1913,7 @@ public class PageHero : TweenPage
 
     public void CopyUpSkillLevelEffect(SkillItem item, int price)
     {
-        int num = int.Parse(this.Context.HeroInfo.FightVal);
+        int oldFightVal = int.Parse(this.Context.HeroInfo.FightVal);
         // Spends one skill point locally before the server confirms. Dropping from the cap to the
         // cap minus one, which the code treats as "9", starts the regeneration clock from now.
         string skillpots = (int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.skillpots)) - 1) + string.Empty;
@@ -1922,33 +1922,33 @@ public class PageHero : TweenPage
         {
             DataSingleton<UserMgr>.instance.SetValue(UserKey.skillpotcd, MonoSingleton<ServerTimeMgr>.instance.ServerTime + string.Empty, true);
         }
-        string value = DataSingleton<UserMgr>.instance.GetValue(UserKey.skillpotcd);
+        string skillpotcd = DataSingleton<UserMgr>.instance.GetValue(UserKey.skillpotcd);
         int skillIndex = item.skillIndex;
         int gold = DataSingleton<UserMgr>.instance.GetGold();
-        string gold2 = (gold - price) + string.Empty;
-        List<object> list = new List<object>();
+        string goldLeft = (gold - price) + string.Empty;
+        List<object> skillLevels = new List<object>();
         // The local skill levels are rewritten with the chosen slot raised by one. This lets the
         // UI show the new level before request 2023 is answered.
         for (int i = 0; i < 6; i++)
         {
-            int value2 = DataSingleton<UserRolesMgr>.instance.GetSkillLevels(hid, false)[i];
+            int skillLevel = DataSingleton<UserRolesMgr>.instance.GetSkillLevels(hid, false)[i];
             if (skillIndex - 1 == i)
             {
-                value2++;
+                skillLevel++;
             }
-            list.Add(value2);
+            skillLevels.Add(skillLevel);
         }
-        string text = Json.Serialize(list);
-        DataSingleton<UserRolesMgr>.instance.IdDataDic[hid][UserRolesKey.skills + string.Empty] = text;
-        List<string> list2 = new List<string>();
-        list2.Add(UserKey.gold + string.Empty);
-        list2.Add(UserKey.skillpots + string.Empty);
-        list2.Add(UserKey.skillpotcd + string.Empty);
-        List<string> list3 = new List<string>();
-        list3.Add(gold2);
-        list3.Add(skillpots);
-        list3.Add(value);
-        DataSingleton<UserMgr>.instance.SetValues(list2, list3);
+        string skillsJson = Json.Serialize(skillLevels);
+        DataSingleton<UserRolesMgr>.instance.IdDataDic[hid][UserRolesKey.skills + string.Empty] = skillsJson;
+        List<string> keys = new List<string>();
+        keys.Add(UserKey.gold + string.Empty);
+        keys.Add(UserKey.skillpots + string.Empty);
+        keys.Add(UserKey.skillpotcd + string.Empty);
+        List<string> values = new List<string>();
+        values.Add(goldLeft);
+        values.Add(skillpots);
+        values.Add(skillpotcd);
+        DataSingleton<UserMgr>.instance.SetValues(keys, values);
         this.RefreshSkills();
         if (this.upLevelSkillItem != null)
         {
@@ -1959,7 +1959,7 @@ public class PageHero : TweenPage
         this.RefreshHeroInfo(this.Context.CurHeroId, true);
         // The floating combat-power change is the difference between the value before the local
         // level-up and the value after it.
-        this.fightValEffectControl.AddFightVal(DataSingleton<LocalizationMgr>.instance.GetValue("战斗力", new object[0]), (float)(int.Parse(this.Context.HeroInfo.FightVal) - num));
+        this.fightValEffectControl.AddFightVal(DataSingleton<LocalizationMgr>.instance.GetValue("战斗力", new object[0]), (float)(int.Parse(this.Context.HeroInfo.FightVal) - oldFightVal));
     }
 
     private void SkillLevelUpSuccess()
@@ -2016,52 +2016,52 @@ public class PageHero : TweenPage
 
     private void RefreshSkillPoint()
     {
-        string value = DataSingleton<UserMgr>.instance.GetValue(UserKey.skillpotcd);
-        long num = 0L;
-        if (!long.TryParse(value, out num))
+        string skillpotcd = DataSingleton<UserMgr>.instance.GetValue(UserKey.skillpotcd);
+        long cdStamp = 0L;
+        if (!long.TryParse(skillpotcd, out cdStamp))
         {
             return;
         }
-        string value2 = DataSingleton<UserMgr>.instance.GetValue(UserKey.skillpots);
-        int num2 = 0;
-        if (!int.TryParse(value2, out num2))
+        string skillpots = DataSingleton<UserMgr>.instance.GetValue(UserKey.skillpots);
+        int skillPoints = 0;
+        if (!int.TryParse(skillpots, out skillPoints))
         {
             return;
         }
         // This is the number of seconds since the last skill-point regeneration stamp. The server
         // time and the stamp are both in milliseconds.
-        int num3 = (int)((MonoSingleton<ServerTimeMgr>.instance.ServerTime - num) / 1000f);
+        int elapsed = (int)((MonoSingleton<ServerTimeMgr>.instance.ServerTime - cdStamp) / 1000f);
         // At most one point is regenerated per call. The stamp is reset to now, so a long absence
         // still adds one point per call, and Update calls this once a second. Request 2024 reports
         // each regenerated point to the server.
-        if (num3 >= Constant.SkillPointCdTime && num2 < Constant.maxSkillPoint)
+        if (elapsed >= Constant.SkillPointCdTime && skillPoints < Constant.maxSkillPoint)
         {
             DataSingleton<UserMgr>.instance.SetValue(UserKey.skillpotcd + string.Empty, MonoSingleton<ServerTimeMgr>.instance.ServerTime + string.Empty, true);
-            num2++;
-            DataSingleton<UserMgr>.instance.SetValue(UserKey.skillpots, num2 + string.Empty, true);
+            skillPoints++;
+            DataSingleton<UserMgr>.instance.SetValue(UserKey.skillpots, skillPoints + string.Empty, true);
             MonoSingleton<HttpRequestControl>.instance.SendRequest("2024", null, true);
         }
         // The remaining cooldown can be negative if the cap was reached earlier. In that case it
         // is shown only when the player is below the cap.
-        string text = Tools.FormatSecond(Constant.SkillPointCdTime - num3);
-        if (num2 < Constant.maxSkillPoint)
+        string cdText = Tools.FormatSecond(Constant.SkillPointCdTime - elapsed);
+        if (skillPoints < Constant.maxSkillPoint)
         {
             this.Context.SkillInfo.SkillPoint = DataSingleton<LocalizationMgr>.instance.GetValue("剩余技能点数：{0}/{1} ({2})", new object[]
             {
-                num2,
+                skillPoints,
                 Constant.maxSkillPoint,
-                text
+                cdText
             });
         }
         else
         {
             this.Context.SkillInfo.SkillPoint = DataSingleton<LocalizationMgr>.instance.GetValue("剩余技能点数：{0}/{1}", new object[]
             {
-                num2,
+                skillPoints,
                 Constant.maxSkillPoint
             });
         }
-        if (num2 == 0)
+        if (skillPoints == 0)
         {
             this.Context.SkillInfo.IsShowBuySkill = true;
         }
@@ -2107,21 +2107,21 @@ public class PageHero : TweenPage
 
     public void RefreshEquipInfo(PageEquipContext equipCtx, string eid, bool isPvp = false)
     {
-        string heroId = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.cid + string.Empty, isPvp);
+        string equipCid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.cid + string.Empty, isPvp);
         Dictionary<string, string> equipConfigValueWithRise = DataSingleton<UserEquipMgr>.instance.GetEquipConfigValueWithRise(eid, isPvp, true, 0, -1);
         if (equipConfigValueWithRise != null)
         {
             equipCtx.eid = eid;
             equipCtx.StarLv = DataSingleton<UserEquipMgr>.instance.GetStarLv(eid, isPvp);
-            DataSingleton<UserEquipMgr>.instance.SetEquipAttrs(heroId, equipConfigValueWithRise, equipCtx.EquipAttriCollection, equipCtx.RateAttriCollection);
+            DataSingleton<UserEquipMgr>.instance.SetEquipAttrs(equipCid, equipConfigValueWithRise, equipCtx.EquipAttriCollection, equipCtx.RateAttriCollection);
             equipCtx.IconName = equipConfigValueWithRise[EquipKey.icon + string.Empty];
             equipCtx.Descript = equipConfigValueWithRise[EquipKey.descp + string.Empty];
             equipCtx.Name = DataSingleton<UserEquipMgr>.instance.GetColorEquipNameWithSoul(eid, isPvp);
             equipCtx.Level = "Lv" + DataSingleton<UserEquipMgr>.instance.GetEquipLevel(eid, isPvp);
             int equipColor = DataSingleton<UserEquipMgr>.instance.GetEquipColor(eid, isPvp);
             equipCtx.ShowUpStar = (equipColor >= 4 && MonoSingleton<MainPageMgr>.instance.IsPageInLevel("PageHero", false));
-            string value = DataSingleton<EquipConsumeMgr>.instance._GetValueByPropertyName(equipColor.ToString(), EquipConsumeKey.wearNeedStar);
-            equipCtx.LimitStar = DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName(value, RoleStarKey.heroquality) + DataSingleton<LocalizationMgr>.instance.GetValue("品阶", new object[0]);
+            string wearNeedStar = DataSingleton<EquipConsumeMgr>.instance._GetValueByPropertyName(equipColor.ToString(), EquipConsumeKey.wearNeedStar);
+            equipCtx.LimitStar = DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName(wearNeedStar, RoleStarKey.heroquality) + DataSingleton<LocalizationMgr>.instance.GetValue("品阶", new object[0]);
             // "Lv30" is displayed as MAX.
             if (equipCtx.Level == "Lv30")
             {
@@ -2132,7 +2132,7 @@ public class PageHero : TweenPage
             {
                 // These three equipment cids get strength type 3; otherwise advance takes priority
                 // over strengthen.
-                if (heroId == "119997" || heroId == "119998" || heroId == "119999")
+                if (equipCid == "119997" || equipCid == "119998" || equipCid == "119999")
                 {
                     equipCtx.StrengthType = 3;
                 }
@@ -2144,8 +2144,8 @@ public class PageHero : TweenPage
                 {
                     equipCtx.StrengthType = 1;
                 }
-                equipCtx.IsCanSoul = DataSingleton<UserEquipMgr>.instance.IsCanSoul(heroId);
-                equipCtx.IsCanSuit = DataSingleton<UserEquipMgr>.instance.IsCanSuit(heroId);
+                equipCtx.IsCanSoul = DataSingleton<UserEquipMgr>.instance.IsCanSoul(equipCid);
+                equipCtx.IsCanSuit = DataSingleton<UserEquipMgr>.instance.IsCanSuit(equipCid);
             }
             equipCtx.EquipTag = DataSingleton<UserEquipMgr>.instance.GetEquipTagIcon(eid, isPvp);
             equipCtx.SoulDescript = DataSingleton<UserEquipMgr>.instance.GetSoulDescript(eid, isPvp);
