@@ -2241,29 +2241,29 @@ public class PageHero : TweenPage
             this.OldHeroMagic = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(curHeroId, UserRolesKey.proexp.ToString()));
             this.SetOldInjectData = false;
         }
-        int num = int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.spar.ToString()));
-        if (num <= 0)
+        int spar = int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.spar.ToString()));
+        if (spar <= 0)
         {
             MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("魔晶不足！", new object[0]));
             Messenger<LobbyAudioType, bool>.Broadcast("LoopPlayLobbyAudio", LobbyAudioType.HeroInjectionEnergy, false);
             return false;
         }
-        bool flag = false;
-        int num2 = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(curHeroId, UserRolesKey.proexp.ToString()));
-        int num3 = num2;
-        int num4 = 0;
-        int num5 = 0;
-        string value = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(curHeroId, UserRolesKey.cid.ToString());
-        Dictionary<string, string> valuesById = DataSingleton<RoleMgr>.instance.GetValuesById(value);
+        bool crossedPoint = false;
+        int proexp = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(curHeroId, UserRolesKey.proexp.ToString()));
+        int startProexp = proexp;
+        int proexpPerPoint = 0;
+        int needProexp = 0;
+        string cid = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(curHeroId, UserRolesKey.cid.ToString());
+        Dictionary<string, string> valuesById = DataSingleton<RoleMgr>.instance.GetValuesById(cid);
         // An empty node value is treated as node 1. The node number picks the "pointPro" config
         // column. That column is a ';'-separated record: required hero level, required energy,
         // then a ','-separated list of point attributes.
-        int num6 = string.IsNullOrEmpty(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(curHeroId, UserRolesKey.node.ToString())) ? 1 : int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(curHeroId, UserRolesKey.node.ToString()));
-        string text = valuesById["pointPro" + num6].Split(new char[]
+        int node = string.IsNullOrEmpty(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(curHeroId, UserRolesKey.node.ToString())) ? 1 : int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(curHeroId, UserRolesKey.node.ToString()));
+        string needProexpText = valuesById["pointPro" + node].Split(new char[]
         {
             ';'
         })[1];
-        int num7 = valuesById["pointPro" + num6].Split(new char[]
+        int pointCount = valuesById["pointPro" + node].Split(new char[]
         {
             ';'
         })[2].Split(new char[]
@@ -2273,25 +2273,25 @@ public class PageHero : TweenPage
         // The energy needed for the current node is split evenly across its star points. For
         // example, a requirement of 1000 with 5 points gives 200 per point. Integer division drops
         // any remainder, so the last point fills only when the full requirement is reached.
-        num4 = int.Parse(text) / num7;
+        proexpPerPoint = int.Parse(needProexpText) / pointCount;
         // The amount injected per frame scales with frame time, so one second of holding adds
         // about two points' worth. At 200 per point and 0.02 s per frame that is 8 per frame. The
         // result is truncated toward zero, so a very short frame can inject nothing.
-        int num8 = (int)((float)num4 * Time.deltaTime * 2f);
+        int injectAmount = (int)((float)proexpPerPoint * Time.deltaTime * 2f);
         // Never inject more crystals than the player holds. The local balance can therefore only
         // reach zero, not go below it.
-        if (num8 > num)
+        if (injectAmount > spar)
         {
-            num8 = num;
+            injectAmount = spar;
         }
         // Records which star-point slot the effect should play on. The last slot reached wins. In
         // a five-point node the fifth point is drawn in slot index 5, which leaves index 4 hidden.
         // This matches the layout in RefreshStarMap.
-        for (int i = 1; i <= num7; i++)
+        for (int i = 1; i <= pointCount; i++)
         {
-            if (num3 + num8 >= num4 * i)
+            if (startProexp + injectAmount >= proexpPerPoint * i)
             {
-                if (num7 == 5)
+                if (pointCount == 5)
                 {
                     if (i == 5)
                     {
@@ -2310,26 +2310,26 @@ public class PageHero : TweenPage
         }
         // A new point is crossed only when the integer quotient of energy over per-point cost goes
         // up during this step. Progress inside one point does not count.
-        if (num2 / num4 < (num3 + num8) / num4)
+        if (proexp / proexpPerPoint < (startProexp + injectAmount) / proexpPerPoint)
         {
-            flag = true;
+            crossedPoint = true;
         }
-        if (flag)
+        if (crossedPoint)
         {
             this.OnGetNewPoint(curHeroId);
         }
         else
         {
-            this.RefreshStarMap(curHeroId, false, false, num);
+            this.RefreshStarMap(curHeroId, false, false, spar);
         }
-        num5 = int.Parse(text);
+        needProexp = int.Parse(needProexpText);
         // Progress is only added while the node is not yet full. Once it is full, the accumulated
         // total is sent a single time and injecting stops. SendHeroExpOne guards against a second
         // send until the press is released.
-        if (num2 < num5)
+        if (proexp < needProexp)
         {
-            num2 += num8;
-            num -= num8;
+            proexp += injectAmount;
+            spar -= injectAmount;
         }
         else
         {
@@ -2343,39 +2343,39 @@ public class PageHero : TweenPage
         }
         // Any amount that overshoots the node requirement goes back to the crystal balance, so the
         // hero never stores more than the requirement.
-        if (num2 > num5)
+        if (proexp > needProexp)
         {
-            int num9 = num2 - num5;
-            num2 = num5;
-            num += num9;
+            int overflow = proexp - needProexp;
+            proexp = needProexp;
+            spar += overflow;
         }
         // The crystal balance and hero progress are changed locally for instant feedback. The
         // server only hears about it through SendExpData, as a delta against OldHeroMagic.
-        DataSingleton<UserMgr>.instance.SetValue(UserKey.spar.ToString(), num + string.Empty, false);
-        DataSingleton<UserRolesMgr>.instance.GetValuesById(curHeroId)[UserRolesKey.proexp + string.Empty] = num2 + string.Empty;
-        DataSingleton<UserRolesMgr>.instance.GetValuesById(curHeroId)[UserRolesKey.node.ToString()] = num6.ToString();
+        DataSingleton<UserMgr>.instance.SetValue(UserKey.spar.ToString(), spar + string.Empty, false);
+        DataSingleton<UserRolesMgr>.instance.GetValuesById(curHeroId)[UserRolesKey.proexp + string.Empty] = proexp + string.Empty;
+        DataSingleton<UserRolesMgr>.instance.GetValuesById(curHeroId)[UserRolesKey.node.ToString()] = node.ToString();
         return true;
     }
 
     public void SendExpData(string hid)
     {
         this.oldHeroModelId = DataSingleton<HeroSkinMgr>.instance.GetHeroSkinModel(hid, true, false);
-        string text = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.proexp.ToString());
-        this.OldProexp = text;
+        string proexp = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.proexp.ToString());
+        this.OldProexp = proexp;
         // The request carries the gained amount, which is current progress minus the value
         // captured at press start. It does not carry the absolute progress.
-        text = (int.Parse(text) - this.OldHeroMagic).ToString();
+        proexp = (int.Parse(proexp) - this.OldHeroMagic).ToString();
         // Nothing is sent when no progress was gained during this hold.
-        if (int.Parse(text) == 0)
+        if (int.Parse(proexp) == 0)
         {
             return;
         }
-        string text2 = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.node.ToString());
-        Dictionary<string, object> dictionary = new Dictionary<string, object>();
-        dictionary.Add("rid", hid);
-        dictionary.Add("proexp", text);
-        dictionary.Add("node", text2);
-        MonoSingleton<HttpRequestControl>.instance.SendRequest("2008", dictionary, true);
+        string node = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.node.ToString());
+        Dictionary<string, object> requestData = new Dictionary<string, object>();
+        requestData.Add("rid", hid);
+        requestData.Add("proexp", proexp);
+        requestData.Add("node", node);
+        MonoSingleton<HttpRequestControl>.instance.SendRequest("2008", requestData, true);
     }
 
     private void OnGetNewPoint(string hid)
@@ -2431,24 +2431,24 @@ public class PageHero : TweenPage
         }
         float total = float.Parse(DataSingleton<UserMgr>.instance.GetValue(string.Concat(UserKey.spar)));
         this.Context.TotalMoJing = (int)total;
-        float num = float.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, string.Concat(UserRolesKey.proexp)));
-        int num2 = string.IsNullOrEmpty(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, string.Concat(UserRolesKey.node))) ? 1 : int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, string.Concat(UserRolesKey.node)));
+        float proexp = float.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, string.Concat(UserRolesKey.proexp)));
+        int node = string.IsNullOrEmpty(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, string.Concat(UserRolesKey.node))) ? 1 : int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, string.Concat(UserRolesKey.node)));
         string cid = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.cid.ToString());
-        string value = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.starlv.ToString());
-        float num3 = num;
+        string starLv = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.starlv.ToString());
+        float num3 = proexp;
         int currentTotalPoint = DataSingleton<RoleMgr>.instance.GetCurrentTotalPoint(cid);
         // This is the energy requirement of the hero's last node. Together with the check below,
         // it detects a hero that has filled every node and is ready to evolve.
-        int num4 = int.Parse(DataSingleton<RoleMgr>.instance._GetValueByPropertyName(cid, "pointPro" + currentTotalPoint).Split(new char[]
+        int lastNodeProexp = int.Parse(DataSingleton<RoleMgr>.instance._GetValueByPropertyName(cid, "pointPro" + currentTotalPoint).Split(new char[]
         {
             ';'
         })[1]);
-        string value2 = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(cid, "pointPro" + num2);
+        string pointPro = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(cid, "pointPro" + node);
         // A full last node is treated as one past the end. After the decrement further down, this
         // lets the highest-quality and evolution checks compare equal to the total point count.
-        if (num2 == currentTotalPoint && num4 <= num)
+        if (node == currentTotalPoint && lastNodeProexp <= proexp)
         {
-            num2++;
+            node++;
         }
         // The last digit of the cid is the hero's quality step. Steps 1 and 3 unlock a skin on the
         // next step; other steps unlock it two steps ahead. Characters 2 to 4 are the role id used
@@ -2456,39 +2456,39 @@ public class PageHero : TweenPage
         if (cid.Substring(cid.Length - 1, 1) == "1" || cid.Substring(cid.Length - 1, 1) == "3")
         {
             this.Context.SkinNameTip = DataSingleton<LocalizationMgr>.instance.GetValue("升星解锁时装：", new object[0]);
-            int num5 = int.Parse(cid.Substring(cid.Length - 1, 1)) + 1;
+            int skinQuality = int.Parse(cid.Substring(cid.Length - 1, 1)) + 1;
             string roleIDByCid = cid.Substring(2, 3);
-            this.Context.SkinName = DataSingleton<HeroSkinMgr>.instance.GetInforByRoleAndQu(roleIDByCid, num5.ToString(), HeroSkinKey.name);
+            this.Context.SkinName = DataSingleton<HeroSkinMgr>.instance.GetInforByRoleAndQu(roleIDByCid, skinQuality.ToString(), HeroSkinKey.name);
         }
         else
         {
             this.Context.SkinNameTip = DataSingleton<LocalizationMgr>.instance.GetValue("下一星级解锁时装：", new object[0]);
-            int num6 = int.Parse(cid.Substring(cid.Length - 1, 1)) + 2;
-            string roleIDByCid2 = cid.Substring(2, 3);
-            this.Context.SkinName = DataSingleton<HeroSkinMgr>.instance.GetInforByRoleAndQu(roleIDByCid2, num6.ToString(), HeroSkinKey.name);
+            int skinQuality = int.Parse(cid.Substring(cid.Length - 1, 1)) + 2;
+            string roleIDByCid = cid.Substring(2, 3);
+            this.Context.SkinName = DataSingleton<HeroSkinMgr>.instance.GetInforByRoleAndQu(roleIDByCid, skinQuality.ToString(), HeroSkinKey.name);
         }
         Dictionary<string, string> valuesById = DataSingleton<RoleMgr>.instance.GetValuesById(cid);
         string skinId = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.skinId.ToString(), false);
-        string value3 = DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(skinId, HeroSkinKey.icon);
-        this.Context.HeroHeadIcon = value3;
-        this.OldHeroSkinIcon = value3;
+        string headIcon = DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(skinId, HeroSkinKey.icon);
+        this.Context.HeroHeadIcon = headIcon;
+        this.OldHeroSkinIcon = headIcon;
         this.Context.HeroInjectStarLv = Tools.GetHeroStarById(hid, false);
         this.Context.HeroHeadBg = "head_box01b";
         this.Context.HeroHeadBox = Tools.GetHeroBoxById(hid, false);
-        int num7 = int.Parse(value2.Split(new char[]
+        int needHeroLv = int.Parse(pointPro.Split(new char[]
         {
             ';'
         })[0]);
-        int num8 = int.Parse(value2.Split(new char[]
+        int needProexp = int.Parse(pointPro.Split(new char[]
         {
             ';'
         })[1]);
-        // From here on num2 holds the node count already completed. That count also becomes the
+        // From here on node holds the node count already completed. That count also becomes the
         // "+n" suffix on the hero name.
-        num2--;
+        node--;
         // A hero is at its top quality only when the cid ends in 5 and both the last node and its
         // energy are full.
-        if (cid.Substring(cid.Length - 1) == "5" && num == (float)num8 && num2 == currentTotalPoint)
+        if (cid.Substring(cid.Length - 1) == "5" && proexp == (float)needProexp && node == currentTotalPoint)
         {
             this.Context.IsHighestQuality = true;
             this.Context.AddSkillDescript = string.Empty;
@@ -2500,43 +2500,43 @@ public class PageHero : TweenPage
             string hcidByQuality = DataSingleton<UserRolesMgr>.instance.GetHcidByQuality(hid, quality + 1);
             // The evolution preview skill for quality q is read from column "skill(q+2)" of the
             // next-quality cid. If the skill table has no name for it, it is treated as a halo.
-            string text = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(hcidByQuality, "skill" + (quality + 2).ToString());
-            string text2 = DataSingleton<SkillDataMgr>.instance._GetValueByPropertyName(text, SkillDataKey.name + string.Empty);
-            this.Context.EvolutionSkillId = text;
-            this.Context.EvolutionSkillIcon = DataSingleton<SkillDataMgr>.instance._GetValueByPropertyName(text, SkillDataKey.icon + string.Empty);
-            if (string.IsNullOrEmpty(text2))
+            string skillId = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(hcidByQuality, "skill" + (quality + 2).ToString());
+            string skillName = DataSingleton<SkillDataMgr>.instance._GetValueByPropertyName(skillId, SkillDataKey.name + string.Empty);
+            this.Context.EvolutionSkillId = skillId;
+            this.Context.EvolutionSkillIcon = DataSingleton<SkillDataMgr>.instance._GetValueByPropertyName(skillId, SkillDataKey.icon + string.Empty);
+            if (string.IsNullOrEmpty(skillName))
             {
-                this.Context.EvolutionSkillIcon = DataSingleton<HaloMgr>.instance._GetValueByPropertyName(text, HaloKey.icon + string.Empty);
-                text2 = DataSingleton<HaloMgr>.instance._GetValueByPropertyName(text, HaloKey.name + string.Empty);
+                this.Context.EvolutionSkillIcon = DataSingleton<HaloMgr>.instance._GetValueByPropertyName(skillId, HaloKey.icon + string.Empty);
+                skillName = DataSingleton<HaloMgr>.instance._GetValueByPropertyName(skillId, HaloKey.name + string.Empty);
             }
-            string text3 = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.cid).Substring(2, 3);
-            string value4 = DataSingleton<HeroAbilityMgr>.instance._GetValueByPropertyName(text3, "Product" + quality);
-            if (!string.IsNullOrEmpty(value4))
+            string roleId = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.cid).Substring(2, 3);
+            string product = DataSingleton<HeroAbilityMgr>.instance._GetValueByPropertyName(roleId, "Product" + quality);
+            if (!string.IsNullOrEmpty(product))
             {
                 int count = this.Context.HeroProductAttr.Count;
                 // Trims surplus attribute rows so the collection matches the number of
                 // ','-separated entries in the "Product" config. The index counts down from the
                 // end so that earlier rows stay in place while later ones are removed.
-                if (count > value4.Split(new char[]
+                if (count > product.Split(new char[]
                 {
                     ','
                 }).Length)
                 {
                     for (int i = 0; i < count; i++)
                     {
-                        if (i >= value4.Split(new char[]
+                        if (i >= product.Split(new char[]
                         {
                             ','
                         }).Length)
                         {
-                            this.Context.HeroProductAttr.Remove(this.Context.HeroProductAttr.GetItem(count - 1 - i + value4.Split(new char[]
+                            this.Context.HeroProductAttr.Remove(this.Context.HeroProductAttr.GetItem(count - 1 - i + product.Split(new char[]
                             {
                                 ','
                             }).Length));
                         }
                     }
                 }
-                for (int i = 0; i < value4.Split(new char[]
+                for (int i = 0; i < product.Split(new char[]
                 {
                     ','
                 }).Length; i++)
@@ -2551,16 +2551,16 @@ public class PageHero : TweenPage
                         heroAttrCtx = new HeroAttrCtx();
                         this.Context.HeroProductAttr.Add(heroAttrCtx);
                     }
-                    string text4 = value4.Split(new char[]
+                    string attr = product.Split(new char[]
                     {
                         ','
                     })[i].Split(new char[]
                     {
                         '&'
                     })[0];
-                    heroAttrCtx.Icon = "icon_" + text4;
-                    heroAttrCtx.attr = text4;
-                    heroAttrCtx.AttrVal = value4.Split(new char[]
+                    heroAttrCtx.Icon = "icon_" + attr;
+                    heroAttrCtx.attr = attr;
+                    heroAttrCtx.AttrVal = product.Split(new char[]
                     {
                         ','
                     })[i].Split(new char[]
@@ -2571,53 +2571,53 @@ public class PageHero : TweenPage
             }
             // The colour follows the next skill slot number. Slots 3 to 6 map to green, blue,
             // purple and orange; anything else stays white.
-            int num9 = quality + 2;
+            int skillSlot = quality + 2;
             Color color = Constant.white1;
-            if (num9 == 3)
+            if (skillSlot == 3)
             {
                 color = Constant.green1;
             }
-            else if (num9 == 4)
+            else if (skillSlot == 4)
             {
                 color = Constant.blue1;
             }
-            else if (num9 == 5)
+            else if (skillSlot == 5)
             {
                 color = Constant.purple1;
             }
-            else if (num9 == 6)
+            else if (skillSlot == 6)
             {
                 color = Constant.orange1;
             }
-            this.Context.EvolutionSkillName = Tools.TargetColorText(color, text2);
+            this.Context.EvolutionSkillName = Tools.TargetColorText(color, skillName);
         }
-        string[] array = value2.Split(new char[]
+        string[] points = pointPro.Split(new char[]
         {
             ';'
         })[2].Split(new char[]
         {
             ','
         });
-        int num10 = array.Length;
+        int pointCount = points.Length;
         // Progress is clamped to the node requirement so the bar and the lit-point count never
         // pass full.
-        if (num >= (float)num8)
+        if (proexp >= (float)needProexp)
         {
-            num = (float)num8;
+            proexp = (float)needProexp;
         }
         // This is the number of points already lit. For example, 450 energy with a requirement of
         // 1000 over 5 points gives 450 / 200 = 2. If the requirement is smaller than the point
         // count, the divisor becomes 0 and this line throws.
-        int num11 = (int)num / (num8 / num10);
+        int litCount = (int)proexp / (needProexp / pointCount);
         // Five-point nodes are laid out in six slots with slot index 4 left empty. The fifth point
         // is moved to the sixth slot.
-        bool flag = num10 == 5;
-        string colorName = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(cid, RoleKey.name + string.Empty);
-        if (num2 != 0)
+        bool isFivePoint = pointCount == 5;
+        string heroName = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(cid, RoleKey.name + string.Empty);
+        if (node != 0)
         {
-            colorName = colorName + "+" + num2;
+            heroName = heroName + "+" + node;
         }
-        this.Context.HeroInjectName = Tools.GetColorHeroName(int.Parse(value), colorName);
+        this.Context.HeroInjectName = Tools.GetColorHeroName(int.Parse(starLv), heroName);
         this.Context.HeroInfo.Name = this.Context.HeroInjectName;
         // Six slots are created once and reused on every later refresh. Only visibility and
         // content are updated afterwards.
@@ -2627,7 +2627,7 @@ public class PageHero : TweenPage
             {
                 PointAddAttrCtx pointAddAttrCtx = new PointAddAttrCtx();
                 pointAddAttrCtx.Icon = this.pointItemIcons[0];
-                if (flag)
+                if (isFivePoint)
                 {
                     if (i == 4)
                     {
@@ -2648,7 +2648,7 @@ public class PageHero : TweenPage
         for (int i = 0; i < 6; i++)
         {
             PointAddAttrCtx item = this.Context.PointItemCollection.GetItem(i);
-            if (flag)
+            if (isFivePoint)
             {
                 if (i == 4)
                 {
@@ -2664,49 +2664,49 @@ public class PageHero : TweenPage
                 item.IsShowPoint = true;
             }
         }
-        for (int i = 1; i <= num10; i++)
+        for (int i = 1; i <= pointCount; i++)
         {
-            int num12 = i;
-            if (flag && i == num10)
+            int slot = i;
+            if (isFivePoint && i == pointCount)
             {
-                num12 = 6;
+                slot = 6;
             }
-            PointAddAttrCtx item = this.Context.PointItemCollection.GetItem(num12 - 1);
-            bool flag2 = false;
+            PointAddAttrCtx item = this.Context.PointItemCollection.GetItem(slot - 1);
+            bool isLit = false;
             // A point is lit if the energy already covers it, or if every node is complete.
-            if (i <= num11 || num2 >= currentTotalPoint + 1)
+            if (i <= litCount || node >= currentTotalPoint + 1)
             {
-                flag2 = true;
+                isLit = true;
             }
             else
             {
-                flag2 = false;
+                isLit = false;
             }
-            string text5 = array[i - 1];
-            string value5 = DataSingleton<LocalizationMgr>.instance.GetValue(text5.Split(new char[]
+            string point = points[i - 1];
+            string attrName = DataSingleton<LocalizationMgr>.instance.GetValue(point.Split(new char[]
             {
                 '&'
             })[0], new object[0]);
-            float num13 = float.Parse(text5.Split(new char[]
+            float attrVal = float.Parse(point.Split(new char[]
             {
                 '&'
             })[1]);
-            string text6 = string.Empty;
+            string attrText = string.Empty;
             // A value of 1 or more is a flat bonus. Anything smaller is a rate, shown as a
             // percentage, so 0.05 is shown as "+5%".
-            if (num13 >= 1f)
+            if (attrVal >= 1f)
             {
-                text6 = value5 + "+" + num13;
+                attrText = attrName + "+" + attrVal;
             }
             else
             {
-                text6 = value5 + "+" + (num13 * 100f).ToString() + "%";
+                attrText = attrName + "+" + (attrVal * 100f).ToString() + "%";
             }
-            item.Name = text6;
-            item.ActiveStr = text6;
-            item.Descrip = text6;
-            item.ConsumeMoJing = num8 / num10;
-            if (flag2)
+            item.Name = attrText;
+            item.ActiveStr = attrText;
+            item.Descrip = attrText;
+            item.ConsumeMoJing = needProexp / pointCount;
+            if (isLit)
             {
                 item.Icon = "pp7";
             }
@@ -2717,45 +2717,45 @@ public class PageHero : TweenPage
             item.IsActive = true;
             this.NSetAddAttrData(item, false);
         }
-        float num14 = num / ((float)num8 * 1f);
+        float progress = proexp / ((float)needProexp * 1f);
         // The visible bar is mapped into the 0.158–0.852 range of its sprite, so 0 progress sits
         // at 0.158 and full progress at 0.852.
-        this.Context.ProgressVal = Mathf.Lerp(0.158f, 0.852f, num14);
-        this.Context.OtherProgressVal = num14;
-        this.Context.NeedMoJing = ((float)num8 - num).ToString();
+        this.Context.ProgressVal = Mathf.Lerp(0.158f, 0.852f, progress);
+        this.Context.OtherProgressVal = progress;
+        this.Context.NeedMoJing = ((float)needProexp - proexp).ToString();
         this.Context.ShowInjectBtn = Tools.HeroCanInjectExp(hid);
         if (!this.Context.ShowInjectBtn)
         {
             this.Context.InjectNeedHeroLevel = DataSingleton<LocalizationMgr>.instance.GetValue("需要英雄等级：{0}", new object[]
             {
-                num7
+                needHeroLv
             });
         }
         else
         {
             this.Context.InjectNeedHeroLevel = string.Empty;
         }
-        int num15 = 0;
-        float num16 = 0f;
-        for (int i = 1; (float)i < num16; i++)
+        int activeCount = 0;
+        float totalNeed = 0f;
+        for (int i = 1; (float)i < totalNeed; i++)
         {
-            string[] array2 = valuesById["pointPro" + i].Split(new char[]
+            string[] nodePointPro = valuesById["pointPro" + i].Split(new char[]
             {
                 ';'
             });
-            num16 += (float)int.Parse(array2[1]);
+            totalNeed += (float)int.Parse(nodePointPro[1]);
         }
         this.Context.EvolutionGold = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(cid, RoleKey.nextGold.ToString());
-        this.Context.ActiveStr = string.Format("{0}/{1}", num15, 6);
+        this.Context.ActiveStr = string.Format("{0}/{1}", activeCount, 6);
         if (isRefreshConsume)
         {
             this.RefreshConsumeItems(hid);
         }
-        string a = valuesById[RoleKey.nextId.ToString()];
-        int quality2 = DataSingleton<UserRolesMgr>.instance.GetQuality(hid, false);
+        string nextId = valuesById[RoleKey.nextId.ToString()];
+        int heroQuality = DataSingleton<UserRolesMgr>.instance.GetQuality(hid, false);
         // Evolution is offered only once all nodes are complete and their energy is full, and
         // never at quality 5.
-        if (num2 == currentTotalPoint && num4 <= num && quality2 != 5)
+        if (node == currentTotalPoint && lastNodeProexp <= proexp && heroQuality != 5)
         {
             this.Context.CanEvolution = true;
         }
@@ -2763,14 +2763,14 @@ public class PageHero : TweenPage
         {
             this.Context.CanEvolution = false;
         }
-        this.Context.IsHighest = (this.Context.IsHighestQuality && num2 == currentTotalPoint);
+        this.Context.IsHighest = (this.Context.IsHighestQuality && node == currentTotalPoint);
         this.Context.IsShowGold = this.Context.CanEvolution;
         // Injecting and evolving are mutually exclusive; the inject control is enabled only when
         // evolution is not available.
         this.Context.CanInject = !this.Context.CanEvolution;
         int heroLevel = DataSingleton<UserRolesMgr>.instance.GetHeroLevel(hid);
-        int num17 = int.Parse(valuesById[RoleKey.nextLv + string.Empty]);
-        if (heroLevel >= num17)
+        int nextLv = int.Parse(valuesById[RoleKey.nextLv + string.Empty]);
+        if (heroLevel >= nextLv)
         {
             this.Context.EvolutionLevel = valuesById[RoleKey.nextLv + string.Empty];
         }
@@ -2829,31 +2829,31 @@ public class PageHero : TweenPage
     public void OnClickEvolution()
     {
         string curHeroId = MonoSingleton<MainPageMgr>.instance.Context.pageHeroCtx.CurHeroId;
-        string value = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(curHeroId, UserRolesKey.cid.ToString());
+        string cid = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(curHeroId, UserRolesKey.cid.ToString());
         int heroLevel = DataSingleton<UserRolesMgr>.instance.GetHeroLevel(curHeroId);
-        int num = int.Parse(DataSingleton<RoleMgr>.instance._GetValueByPropertyName(value, RoleKey.nextLv.ToString()));
-        if (heroLevel < num)
+        int nextLv = int.Parse(DataSingleton<RoleMgr>.instance._GetValueByPropertyName(cid, RoleKey.nextLv.ToString()));
+        if (heroLevel < nextLv)
         {
             MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("需要英雄等级{0}", new object[]
             {
-                num
+                nextLv
             }));
             return;
         }
-        int num2 = int.Parse(this.Context.EvolutionGold);
+        int evolutionGold = int.Parse(this.Context.EvolutionGold);
         int gold = DataSingleton<UserMgr>.instance.GetGold();
-        if (num2 > gold)
+        if (evolutionGold > gold)
         {
-            MonoSingleton<CommonPageMgr>.instance.BringCostLimit(CommonPageMgr.CostLimitType.goldLimit, num2, null, string.Empty);
+            MonoSingleton<CommonPageMgr>.instance.BringCostLimit(CommonPageMgr.CostLimitType.goldLimit, evolutionGold, null, string.Empty);
             return;
         }
         this.oldHeroModelId = DataSingleton<HeroSkinMgr>.instance.GetHeroSkinModel(curHeroId, true, false);
         Dictionary<string, string> valuesById = DataSingleton<UserRolesMgr>.instance.GetValuesById(curHeroId);
-        Dictionary<string, object> dictionary = new Dictionary<string, object>();
-        dictionary.Add("role", valuesById);
+        Dictionary<string, object> requestData = new Dictionary<string, object>();
+        requestData.Add("role", valuesById);
         MonoSingleton<MainPageMgr>.instance.Context.pageHero.OldHeroNames = Tools.GetHeroInjectName(curHeroId, false);
         this.OldNode = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(curHeroId, UserRolesKey.node.ToString());
-        MonoSingleton<HttpRequestControl>.instance.SendRequest("2007", dictionary, true);
+        MonoSingleton<HttpRequestControl>.instance.SendRequest("2007", requestData, true);
         DataSingleton<UserMgr>.instance.SetFightVal();
     }
 
@@ -2861,8 +2861,8 @@ public class PageHero : TweenPage
     {
         // This is called on every frame the inject button is held. The effect stays on only while
         // InjectExp actually changed something.
-        bool flag = this.InjectExp();
-        if (flag)
+        bool injected = this.InjectExp();
+        if (injected)
         {
             this.Context.IsShowInjectEffect = "1";
         }
@@ -2894,96 +2894,96 @@ public class PageHero : TweenPage
 
     public void InitFetters(string hid)
     {
-        string empty = string.Empty;
-        this.Context.FetterModuleIsOpen = MonoSingleton<MainPageMgr>.instance.ModuleIsOpenById("34", ref empty);
+        string lockTip = string.Empty;
+        this.Context.FetterModuleIsOpen = MonoSingleton<MainPageMgr>.instance.ModuleIsOpenById("34", ref lockTip);
         this.Context.FetterTip = DataSingleton<ModuleOpenRewardMgr>.instance._GetValueByPropertyName("18", ModuleOpenRewardKey.discription.ToString());
         if (!this.Context.FetterModuleIsOpen)
         {
             return;
         }
-        string text = string.Empty;
+        string cid = string.Empty;
         if (DataSingleton<FettersMgr>.instance.identifie == 0)
         {
-            text = ((!string.IsNullOrEmpty(hid)) ? DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.cid) : text);
-            string value = text;
-            string text2 = string.IsNullOrEmpty(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, string.Concat(UserRolesKey.node))) ? "1" : DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, string.Concat(UserRolesKey.node));
-            string value2 = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(value, RoleKey.camp.ToString());
-            string value3 = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(value, RoleKey.name.ToString());
-            string value4 = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(value, RoleKey.heroId.ToString());
-            string text3 = DataSingleton<LocalizationMgr>.instance.GetValue("集齐以下英雄，[FFFFFF]{0}[-]将获得属性提升。", new object[]
+            cid = ((!string.IsNullOrEmpty(hid)) ? DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.cid) : cid);
+            string heroCid = cid;
+            string node = string.IsNullOrEmpty(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, string.Concat(UserRolesKey.node))) ? "1" : DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, string.Concat(UserRolesKey.node));
+            string camp = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(heroCid, RoleKey.camp.ToString());
+            string heroName = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(heroCid, RoleKey.name.ToString());
+            string heroId = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(heroCid, RoleKey.heroId.ToString());
+            string collectTip = DataSingleton<LocalizationMgr>.instance.GetValue("集齐以下英雄，[FFFFFF]{0}[-]将获得属性提升。", new object[]
             {
-                value3
+                heroName
             });
-            List<BaseHeroFeterContext> list = new List<BaseHeroFeterContext>();
+            List<BaseHeroFeterContext> feterList = new List<BaseHeroFeterContext>();
             // Each hero has four companion slots, roleId1 to roleId4, in the companion config.
             for (int i = 1; i <= 4; i++)
             {
                 BaseHeroFeterContext baseHeroFeterContext = new BaseHeroFeterContext();
-                string valueByHeroID = DataSingleton<FettersMgr>.instance.GetValueByHeroID(value4, (FettersKey)Enum.Parse(typeof(FettersKey), "roleId" + i));
-                string fetterStar = DataSingleton<UserRolesMgr>.instance.GetFetterStar(value, i, string.Empty);
-                int num = string.IsNullOrEmpty(fetterStar) ? 0 : int.Parse(fetterStar);
+                string roleId = DataSingleton<FettersMgr>.instance.GetValueByHeroID(heroId, (FettersKey)Enum.Parse(typeof(FettersKey), "roleId" + i));
+                string fetterStar = DataSingleton<UserRolesMgr>.instance.GetFetterStar(heroCid, i, string.Empty);
+                int star = string.IsNullOrEmpty(fetterStar) ? 0 : int.Parse(fetterStar);
                 // Companion cids are "10" + role id + quality digit. The base "…1" entry supplies
                 // the star used to build the displayed cid.
-                string text4 = "10" + valueByHeroID + "1";
-                string text5 = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(text4, RoleKey.star + string.Empty);
-                text4 = "10" + valueByHeroID + text5;
-                baseHeroFeterContext.HeroIcon = DataSingleton<HeroSkinMgr>.instance.GetSkinIcon(text4);
-                baseHeroFeterContext.HeroBg = "head_box0" + DataSingleton<UserRolesMgr>.instance.GetHeroQuByRoleId(valueByHeroID) + "b";
-                baseHeroFeterContext.HeroBox = Tools.GetHeroBoxByStarLv(int.Parse(text5));
-                baseHeroFeterContext.StarCount = text5.ToString();
-                baseHeroFeterContext.NewStar = ((int.Parse(text5) >= 6) ? (int.Parse(text5) - 5).ToString() : string.Empty);
-                baseHeroFeterContext.NewStarPic = ((int.Parse(text5) >= 6) ? "icon_bs05" : ("icon_bs0" + text5));
-                string text6 = "122" + valueByHeroID;
-                int itemCtn = DataSingleton<UserMgr>.instance.GetItemCtn(text6);
+                string feterCid = "10" + roleId + "1";
+                string baseStar = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(feterCid, RoleKey.star + string.Empty);
+                feterCid = "10" + roleId + baseStar;
+                baseHeroFeterContext.HeroIcon = DataSingleton<HeroSkinMgr>.instance.GetSkinIcon(feterCid);
+                baseHeroFeterContext.HeroBg = "head_box0" + DataSingleton<UserRolesMgr>.instance.GetHeroQuByRoleId(roleId) + "b";
+                baseHeroFeterContext.HeroBox = Tools.GetHeroBoxByStarLv(int.Parse(baseStar));
+                baseHeroFeterContext.StarCount = baseStar.ToString();
+                baseHeroFeterContext.NewStar = ((int.Parse(baseStar) >= 6) ? (int.Parse(baseStar) - 5).ToString() : string.Empty);
+                baseHeroFeterContext.NewStarPic = ((int.Parse(baseStar) >= 6) ? "icon_bs05" : ("icon_bs0" + baseStar));
+                string stoneId = "122" + roleId;
+                int stoneCtn = DataSingleton<UserMgr>.instance.GetItemCtn(stoneId);
                 // The stone requirement is for the next star. At maximum star the current star's
                 // requirement is shown instead. An unowned companion uses the summon cost for its
                 // base star.
-                int num2 = (num < DataSingleton<UserRolesMgr>.instance.MaxHeroStar()) ? int.Parse(DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName(num + 1 + string.Empty, RoleStarKey.stone + string.Empty)) : int.Parse(DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName(num.ToString(), RoleStarKey.stone + string.Empty));
-                if (num == 0)
+                int needStoneCtn = (star < DataSingleton<UserRolesMgr>.instance.MaxHeroStar()) ? int.Parse(DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName(star + 1 + string.Empty, RoleStarKey.stone + string.Empty)) : int.Parse(DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName(star.ToString(), RoleStarKey.stone + string.Empty));
+                if (star == 0)
                 {
-                    num2 = DataSingleton<RoleStarMgr>.instance.GetNeedStone(int.Parse(text5));
+                    needStoneCtn = DataSingleton<RoleStarMgr>.instance.GetNeedStone(int.Parse(baseStar));
                 }
-                baseHeroFeterContext.StarBarVal = (float)itemCtn / (float)num2;
-                baseHeroFeterContext.StoneText = itemCtn + "/" + num2;
-                baseHeroFeterContext.IsFullStar = (num == DataSingleton<UserRolesMgr>.instance.MaxHeroStar());
-                string cidByRoleID = DataSingleton<UserRolesMgr>.instance.GetCidByRoleID(valueByHeroID);
-                baseHeroFeterContext.CID = (string.IsNullOrEmpty(cidByRoleID) ? text4 : cidByRoleID);
+                baseHeroFeterContext.StarBarVal = (float)stoneCtn / (float)needStoneCtn;
+                baseHeroFeterContext.StoneText = stoneCtn + "/" + needStoneCtn;
+                baseHeroFeterContext.IsFullStar = (star == DataSingleton<UserRolesMgr>.instance.MaxHeroStar());
+                string cidByRoleID = DataSingleton<UserRolesMgr>.instance.GetCidByRoleID(roleId);
+                baseHeroFeterContext.CID = (string.IsNullOrEmpty(cidByRoleID) ? feterCid : cidByRoleID);
                 // The three branches cover an owned companion below maximum, an unowned companion,
                 // and one at maximum star. Only owned companions are marked IsHave, and the sorted
                 // list puts those first.
-                if (num != 0 && num != DataSingleton<UserRolesMgr>.instance.MaxHeroStar())
+                if (star != 0 && star != DataSingleton<UserRolesMgr>.instance.MaxHeroStar())
                 {
-                    string text7 = DataSingleton<FettersMgr>.instance.GetNameOrValue(value4, i, "0", 1) + "+" + DataSingleton<FettersMgr>.instance.GetNameOrValue(value4, i, "1", num);
-                    baseHeroFeterContext.EnchanceAttr = string.Format("[26e22c]{0}[-]", text7);
+                    string attrText = DataSingleton<FettersMgr>.instance.GetNameOrValue(heroId, i, "0", 1) + "+" + DataSingleton<FettersMgr>.instance.GetNameOrValue(heroId, i, "1", star);
+                    baseHeroFeterContext.EnchanceAttr = string.Format("[26e22c]{0}[-]", attrText);
                     baseHeroFeterContext.AttrDescript = DataSingleton<LocalizationMgr>.instance.GetValue("下一品阶{0}", new object[]
                     {
-                        DataSingleton<FettersMgr>.instance.GetNameOrValue(value4, i, "0", 1) + " +" + DataSingleton<FettersMgr>.instance.GetNameOrValue(value4, i, "1", num + 1)
+                        DataSingleton<FettersMgr>.instance.GetNameOrValue(heroId, i, "0", 1) + " +" + DataSingleton<FettersMgr>.instance.GetNameOrValue(heroId, i, "1", star + 1)
                     });
                     baseHeroFeterContext.Descript = baseHeroFeterContext.EnchanceAttr;
                     baseHeroFeterContext.NewAttr = DataSingleton<LocalizationMgr>.instance.GetValue("[26e22c]{0}阶 {1} 加成：{2}[-]", new object[]
                     {
-                        num,
+                        star,
                         DataSingleton<RoleMgr>.instance._GetValueByPropertyName(baseHeroFeterContext.CID, RoleKey.name),
                         baseHeroFeterContext.EnchanceAttr
                     });
                     baseHeroFeterContext.IsHave = true;
                 }
-                else if (num == 0)
+                else if (star == 0)
                 {
-                    string text8 = DataSingleton<FettersMgr>.instance.GetNameOrValue(value4, i, "0", 1) + "+" + DataSingleton<FettersMgr>.instance.GetNameOrValue(value4, i, "1", int.Parse(text5));
-                    baseHeroFeterContext.EnchanceAttr = string.Format("[404040]{0}[-]", text8);
+                    string attrText = DataSingleton<FettersMgr>.instance.GetNameOrValue(heroId, i, "0", 1) + "+" + DataSingleton<FettersMgr>.instance.GetNameOrValue(heroId, i, "1", int.Parse(baseStar));
+                    baseHeroFeterContext.EnchanceAttr = string.Format("[404040]{0}[-]", attrText);
                     baseHeroFeterContext.AttrDescript = DataSingleton<LocalizationMgr>.instance.GetValue("[9a9b9f]点击头像查看获取途径[-]", new object[0]);
                     baseHeroFeterContext.Descript = baseHeroFeterContext.EnchanceAttr;
                     baseHeroFeterContext.NewAttr = DataSingleton<LocalizationMgr>.instance.GetValue("[9a9b9f]{0}阶 {1} 加成：{2}[-]", new object[]
                     {
-                        num,
+                        star,
                         DataSingleton<RoleMgr>.instance._GetValueByPropertyName(baseHeroFeterContext.CID, RoleKey.name),
                         baseHeroFeterContext.EnchanceAttr
                     });
-                    string text9 = "122" + DataSingleton<RoleMgr>.instance._GetValueByPropertyName(baseHeroFeterContext.CID, RoleKey.heroId + string.Empty);
-                    int itemCtn2 = DataSingleton<UserMgr>.instance.GetItemCtn(text9);
-                    int needStone = DataSingleton<RoleStarMgr>.instance.GetNeedStone(int.Parse(text5));
-                    if (itemCtn2 >= needStone)
+                    string callStoneId = "122" + DataSingleton<RoleMgr>.instance._GetValueByPropertyName(baseHeroFeterContext.CID, RoleKey.heroId + string.Empty);
+                    int callStoneCtn = DataSingleton<UserMgr>.instance.GetItemCtn(callStoneId);
+                    int needStone = DataSingleton<RoleStarMgr>.instance.GetNeedStone(int.Parse(baseStar));
+                    if (callStoneCtn >= needStone)
                     {
                         baseHeroFeterContext.CanCall = true;
                         baseHeroFeterContext.AttrDescript = string.Empty;
@@ -2993,125 +2993,125 @@ public class PageHero : TweenPage
                         baseHeroFeterContext.CanGet = true;
                     }
                 }
-                else if (num == DataSingleton<UserRolesMgr>.instance.MaxHeroStar())
+                else if (star == DataSingleton<UserRolesMgr>.instance.MaxHeroStar())
                 {
-                    string text10 = DataSingleton<FettersMgr>.instance.GetNameOrValue(value4, i, "0", 1) + "+" + DataSingleton<FettersMgr>.instance.GetNameOrValue(value4, i, "1", num);
-                    baseHeroFeterContext.EnchanceAttr = string.Format("[26e22c]{0}[-]", text10);
+                    string attrText = DataSingleton<FettersMgr>.instance.GetNameOrValue(heroId, i, "0", 1) + "+" + DataSingleton<FettersMgr>.instance.GetNameOrValue(heroId, i, "1", star);
+                    baseHeroFeterContext.EnchanceAttr = string.Format("[26e22c]{0}[-]", attrText);
                     baseHeroFeterContext.AttrDescript = DataSingleton<LocalizationMgr>.instance.GetValue("hero_quality_max", new object[0]);
                     baseHeroFeterContext.Descript = baseHeroFeterContext.EnchanceAttr;
                     baseHeroFeterContext.NewAttr = DataSingleton<LocalizationMgr>.instance.GetValue("[26e22c]{0}阶 {1} 加成：{2}[-]", new object[]
                     {
-                        num,
+                        star,
                         DataSingleton<RoleMgr>.instance._GetValueByPropertyName(baseHeroFeterContext.CID, RoleKey.name),
                         baseHeroFeterContext.EnchanceAttr
                     });
                     baseHeroFeterContext.IsHave = true;
                 }
-                list.Add(baseHeroFeterContext);
+                feterList.Add(baseHeroFeterContext);
             }
-            Tools.CopyContextList<BaseHeroFeterContext>(list, this.Context.FeterHeroList);
-            list.Sort(new Comparison<BaseHeroFeterContext>(this.Compare));
-            Tools.CopyContextList<BaseHeroFeterContext>(list, this.Context.SortFeterHeroList);
-            string starLv = (!string.IsNullOrEmpty(hid)) ? DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.starlv) : DataSingleton<RoleMgr>.instance._GetValueByPropertyName(value, RoleKey.star);
-            Dictionary<string, string> riseValues = this.GetRiseValues(value, starLv);
+            Tools.CopyContextList<BaseHeroFeterContext>(feterList, this.Context.FeterHeroList);
+            feterList.Sort(new Comparison<BaseHeroFeterContext>(this.Compare));
+            Tools.CopyContextList<BaseHeroFeterContext>(feterList, this.Context.SortFeterHeroList);
+            string starLv = (!string.IsNullOrEmpty(hid)) ? DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.starlv) : DataSingleton<RoleMgr>.instance._GetValueByPropertyName(heroCid, RoleKey.star);
+            Dictionary<string, string> riseValues = this.GetRiseValues(heroCid, starLv);
         }
         else if (DataSingleton<FettersMgr>.instance.identifie == 1)
         {
-            text = ((!string.IsNullOrEmpty(hid)) ? DataSingleton<PvpFetterHeroMgr>.instance._GetValueByPropertyName(hid, PvpFetterHeroKey.cid) : text);
-            string value5 = text;
-            string value6 = string.IsNullOrEmpty(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, string.Concat(UserRolesKey.node))) ? "1" : DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, string.Concat(UserRolesKey.node));
-            string value7 = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(value5, RoleKey.camp.ToString());
-            string value8 = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(value5, RoleKey.name.ToString());
-            string value9 = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(value5, RoleKey.heroId.ToString());
-            string text11 = DataSingleton<LocalizationMgr>.instance.GetValue("集齐以下英雄，[FFFFFF]{0}[-]将获得属性提升。", new object[]
+            cid = ((!string.IsNullOrEmpty(hid)) ? DataSingleton<PvpFetterHeroMgr>.instance._GetValueByPropertyName(hid, PvpFetterHeroKey.cid) : cid);
+            string heroCid = cid;
+            string node = string.IsNullOrEmpty(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, string.Concat(UserRolesKey.node))) ? "1" : DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, string.Concat(UserRolesKey.node));
+            string camp = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(heroCid, RoleKey.camp.ToString());
+            string heroName = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(heroCid, RoleKey.name.ToString());
+            string heroId = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(heroCid, RoleKey.heroId.ToString());
+            string collectTip = DataSingleton<LocalizationMgr>.instance.GetValue("集齐以下英雄，[FFFFFF]{0}[-]将获得属性提升。", new object[]
             {
-                value8
+                heroName
             });
-            string value10 = DataSingleton<PvpFetterHeroMgr>.instance._GetValueByPropertyName(hid, PvpFetterHeroKey.fetterStarInfos);
-            List<object> list2 = Json.Deserialize(value10) as List<object>;
-            List<BaseHeroFeterContext> list3 = new List<BaseHeroFeterContext>();
+            string fetterStarInfos = DataSingleton<PvpFetterHeroMgr>.instance._GetValueByPropertyName(hid, PvpFetterHeroKey.fetterStarInfos);
+            List<object> starInfos = Json.Deserialize(fetterStarInfos) as List<object>;
+            List<BaseHeroFeterContext> feterList = new List<BaseHeroFeterContext>();
             for (int j = 1; j <= 4; j++)
             {
                 // In this branch the companion stars come from a JSON list of four objects with
                 // "cid" and "star". Fewer than four entries would throw.
-                Dictionary<string, object> dictionary = list2[j - 1] as Dictionary<string, object>;
-                string text12 = dictionary["cid"].ToString();
-                BaseHeroFeterContext baseHeroFeterContext2 = new BaseHeroFeterContext();
-                string text13 = dictionary["star"].ToString();
-                int num3 = string.IsNullOrEmpty(text13) ? 0 : int.Parse(text13);
-                string text14 = "10" + text12 + "1";
-                string text15 = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(text14, RoleKey.star + string.Empty);
-                text14 = "10" + text12 + text15;
-                baseHeroFeterContext2.HeroIcon = DataSingleton<HeroSkinMgr>.instance.GetSkinIcon(text14);
-                baseHeroFeterContext2.HeroBg = "head_box0" + DataSingleton<UserRolesMgr>.instance.GetHeroQuByRoleId(text12) + "b";
-                baseHeroFeterContext2.HeroBox = Tools.GetHeroBoxByStarLv(int.Parse(text15));
-                baseHeroFeterContext2.StarCount = text15.ToString();
-                string cidByRoleID2 = DataSingleton<UserRolesMgr>.instance.GetCidByRoleID(text12);
-                baseHeroFeterContext2.CID = (string.IsNullOrEmpty(cidByRoleID2) ? text14 : cidByRoleID2);
-                if (num3 != 0 && num3 != DataSingleton<UserRolesMgr>.instance.MaxHeroStar())
+                Dictionary<string, object> starInfo = starInfos[j - 1] as Dictionary<string, object>;
+                string roleId = starInfo["cid"].ToString();
+                BaseHeroFeterContext baseHeroFeterContext = new BaseHeroFeterContext();
+                string starText = starInfo["star"].ToString();
+                int star = string.IsNullOrEmpty(starText) ? 0 : int.Parse(starText);
+                string feterCid = "10" + roleId + "1";
+                string baseStar = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(feterCid, RoleKey.star + string.Empty);
+                feterCid = "10" + roleId + baseStar;
+                baseHeroFeterContext.HeroIcon = DataSingleton<HeroSkinMgr>.instance.GetSkinIcon(feterCid);
+                baseHeroFeterContext.HeroBg = "head_box0" + DataSingleton<UserRolesMgr>.instance.GetHeroQuByRoleId(roleId) + "b";
+                baseHeroFeterContext.HeroBox = Tools.GetHeroBoxByStarLv(int.Parse(baseStar));
+                baseHeroFeterContext.StarCount = baseStar.ToString();
+                string cidByRoleID = DataSingleton<UserRolesMgr>.instance.GetCidByRoleID(roleId);
+                baseHeroFeterContext.CID = (string.IsNullOrEmpty(cidByRoleID) ? feterCid : cidByRoleID);
+                if (star != 0 && star != DataSingleton<UserRolesMgr>.instance.MaxHeroStar())
                 {
-                    string text16 = DataSingleton<FettersMgr>.instance.GetNameOrValue(value9, j, "0", 1) + "+" + DataSingleton<FettersMgr>.instance.GetNameOrValue(value9, j, "1", num3);
-                    baseHeroFeterContext2.EnchanceAttr = string.Format("[26e22c]{0}[-]", text16);
-                    baseHeroFeterContext2.AttrDescript = DataSingleton<LocalizationMgr>.instance.GetValue("下一品阶{0}", new object[]
+                    string attrText = DataSingleton<FettersMgr>.instance.GetNameOrValue(heroId, j, "0", 1) + "+" + DataSingleton<FettersMgr>.instance.GetNameOrValue(heroId, j, "1", star);
+                    baseHeroFeterContext.EnchanceAttr = string.Format("[26e22c]{0}[-]", attrText);
+                    baseHeroFeterContext.AttrDescript = DataSingleton<LocalizationMgr>.instance.GetValue("下一品阶{0}", new object[]
                     {
-                        DataSingleton<FettersMgr>.instance.GetNameOrValue(value9, j, "0", 1) + " +" + DataSingleton<FettersMgr>.instance.GetNameOrValue(value9, j, "1", num3 + 1)
+                        DataSingleton<FettersMgr>.instance.GetNameOrValue(heroId, j, "0", 1) + " +" + DataSingleton<FettersMgr>.instance.GetNameOrValue(heroId, j, "1", star + 1)
                     });
-                    baseHeroFeterContext2.Descript = baseHeroFeterContext2.EnchanceAttr;
-                    baseHeroFeterContext2.NewAttr = DataSingleton<LocalizationMgr>.instance.GetValue("[26e22c]{0}阶 {1} 加成：{2}[-]", new object[]
+                    baseHeroFeterContext.Descript = baseHeroFeterContext.EnchanceAttr;
+                    baseHeroFeterContext.NewAttr = DataSingleton<LocalizationMgr>.instance.GetValue("[26e22c]{0}阶 {1} 加成：{2}[-]", new object[]
                     {
-                        num3,
-                        DataSingleton<RoleMgr>.instance._GetValueByPropertyName(baseHeroFeterContext2.CID, RoleKey.name),
-                        baseHeroFeterContext2.EnchanceAttr
+                        star,
+                        DataSingleton<RoleMgr>.instance._GetValueByPropertyName(baseHeroFeterContext.CID, RoleKey.name),
+                        baseHeroFeterContext.EnchanceAttr
                     });
-                    baseHeroFeterContext2.IsHave = true;
+                    baseHeroFeterContext.IsHave = true;
                 }
-                else if (num3 == 0)
+                else if (star == 0)
                 {
-                    string text17 = DataSingleton<FettersMgr>.instance.GetNameOrValue(value9, j, "0", 1) + "+" + DataSingleton<FettersMgr>.instance.GetNameOrValue(value9, j, "1", int.Parse(text15));
-                    baseHeroFeterContext2.EnchanceAttr = string.Format("[9a9b9f]{0}[-]", text17);
-                    baseHeroFeterContext2.AttrDescript = DataSingleton<LocalizationMgr>.instance.GetValue("[9a9b9f]点击头像查看获取途径[-]", new object[0]);
-                    baseHeroFeterContext2.Descript = baseHeroFeterContext2.EnchanceAttr;
-                    baseHeroFeterContext2.NewAttr = DataSingleton<LocalizationMgr>.instance.GetValue("[9a9b9f]{0}阶 {1} 加成：{2}[-]", new object[]
+                    string attrText = DataSingleton<FettersMgr>.instance.GetNameOrValue(heroId, j, "0", 1) + "+" + DataSingleton<FettersMgr>.instance.GetNameOrValue(heroId, j, "1", int.Parse(baseStar));
+                    baseHeroFeterContext.EnchanceAttr = string.Format("[9a9b9f]{0}[-]", attrText);
+                    baseHeroFeterContext.AttrDescript = DataSingleton<LocalizationMgr>.instance.GetValue("[9a9b9f]点击头像查看获取途径[-]", new object[0]);
+                    baseHeroFeterContext.Descript = baseHeroFeterContext.EnchanceAttr;
+                    baseHeroFeterContext.NewAttr = DataSingleton<LocalizationMgr>.instance.GetValue("[9a9b9f]{0}阶 {1} 加成：{2}[-]", new object[]
                     {
-                        text15,
-                        DataSingleton<RoleMgr>.instance._GetValueByPropertyName(baseHeroFeterContext2.CID, RoleKey.name),
-                        baseHeroFeterContext2.EnchanceAttr
+                        baseStar,
+                        DataSingleton<RoleMgr>.instance._GetValueByPropertyName(baseHeroFeterContext.CID, RoleKey.name),
+                        baseHeroFeterContext.EnchanceAttr
                     });
-                    string text18 = "122" + DataSingleton<RoleMgr>.instance._GetValueByPropertyName(baseHeroFeterContext2.CID, RoleKey.heroId + string.Empty);
-                    int itemCtn3 = DataSingleton<UserMgr>.instance.GetItemCtn(text18);
-                    int needStone2 = DataSingleton<RoleStarMgr>.instance.GetNeedStone(int.Parse(text15));
-                    if (itemCtn3 >= needStone2)
+                    string callStoneId = "122" + DataSingleton<RoleMgr>.instance._GetValueByPropertyName(baseHeroFeterContext.CID, RoleKey.heroId + string.Empty);
+                    int callStoneCtn = DataSingleton<UserMgr>.instance.GetItemCtn(callStoneId);
+                    int needStone = DataSingleton<RoleStarMgr>.instance.GetNeedStone(int.Parse(baseStar));
+                    if (callStoneCtn >= needStone)
                     {
-                        baseHeroFeterContext2.CanCall = true;
+                        baseHeroFeterContext.CanCall = true;
                     }
                     else
                     {
-                        baseHeroFeterContext2.CanGet = true;
+                        baseHeroFeterContext.CanGet = true;
                     }
                 }
-                else if (num3 == DataSingleton<UserRolesMgr>.instance.MaxHeroStar())
+                else if (star == DataSingleton<UserRolesMgr>.instance.MaxHeroStar())
                 {
-                    string text19 = DataSingleton<FettersMgr>.instance.GetNameOrValue(value9, j, "0", 1) + "+" + DataSingleton<FettersMgr>.instance.GetNameOrValue(value9, j, "1", num3);
-                    baseHeroFeterContext2.EnchanceAttr = string.Format("[26e22c]{0}[-]", text19);
-                    baseHeroFeterContext2.AttrDescript = DataSingleton<LocalizationMgr>.instance.GetValue("hero_quality_max", new object[0]);
-                    baseHeroFeterContext2.Descript = baseHeroFeterContext2.EnchanceAttr;
-                    baseHeroFeterContext2.NewAttr = DataSingleton<LocalizationMgr>.instance.GetValue("[26e22c]{0}阶 {1} 加成：{2}[-]", new object[]
+                    string attrText = DataSingleton<FettersMgr>.instance.GetNameOrValue(heroId, j, "0", 1) + "+" + DataSingleton<FettersMgr>.instance.GetNameOrValue(heroId, j, "1", star);
+                    baseHeroFeterContext.EnchanceAttr = string.Format("[26e22c]{0}[-]", attrText);
+                    baseHeroFeterContext.AttrDescript = DataSingleton<LocalizationMgr>.instance.GetValue("hero_quality_max", new object[0]);
+                    baseHeroFeterContext.Descript = baseHeroFeterContext.EnchanceAttr;
+                    baseHeroFeterContext.NewAttr = DataSingleton<LocalizationMgr>.instance.GetValue("[26e22c]{0}阶 {1} 加成：{2}[-]", new object[]
                     {
-                        text15,
-                        DataSingleton<RoleMgr>.instance._GetValueByPropertyName(baseHeroFeterContext2.CID, RoleKey.name),
-                        baseHeroFeterContext2.EnchanceAttr
+                        baseStar,
+                        DataSingleton<RoleMgr>.instance._GetValueByPropertyName(baseHeroFeterContext.CID, RoleKey.name),
+                        baseHeroFeterContext.EnchanceAttr
                     });
-                    baseHeroFeterContext2.IsHave = true;
+                    baseHeroFeterContext.IsHave = true;
                 }
-                list3.Add(baseHeroFeterContext2);
+                feterList.Add(baseHeroFeterContext);
             }
-            Tools.CopyContextList<BaseHeroFeterContext>(list3, this.Context.FeterHeroList);
-            list3.Sort(new Comparison<BaseHeroFeterContext>(this.Compare));
-            Tools.CopyContextList<BaseHeroFeterContext>(list3, this.Context.SortFeterHeroList);
-            string starLv2 = (!string.IsNullOrEmpty(hid)) ? DataSingleton<PvpFetterHeroMgr>.instance._GetValueByPropertyName(hid, "star") : DataSingleton<RoleMgr>.instance._GetValueByPropertyName(value5, RoleKey.star);
-            Dictionary<string, string> riseValues2 = this.GetRiseValues(value5, starLv2);
-            List<FeterAttrAdd> list4 = new List<FeterAttrAdd>();
-            foreach (KeyValuePair<string, string> current in riseValues2)
+            Tools.CopyContextList<BaseHeroFeterContext>(feterList, this.Context.FeterHeroList);
+            feterList.Sort(new Comparison<BaseHeroFeterContext>(this.Compare));
+            Tools.CopyContextList<BaseHeroFeterContext>(feterList, this.Context.SortFeterHeroList);
+            string starLv = (!string.IsNullOrEmpty(hid)) ? DataSingleton<PvpFetterHeroMgr>.instance._GetValueByPropertyName(hid, "star") : DataSingleton<RoleMgr>.instance._GetValueByPropertyName(heroCid, RoleKey.star);
+            Dictionary<string, string> riseValues = this.GetRiseValues(heroCid, starLv);
+            List<FeterAttrAdd> attrAdds = new List<FeterAttrAdd>();
+            foreach (KeyValuePair<string, string> current in riseValues)
             {
                 FeterAttrAdd item = new FeterAttrAdd();
                 item.Attr = DataSingleton<LocalizationMgr>.instance.GetValue("{0}成长 {1}", new object[]
@@ -3119,23 +3119,23 @@ public class PageHero : TweenPage
                     DataSingleton<LocalizationMgr>.instance.GetValue(current.Key, new object[0]),
                     current.Value
                 });
-                list4.Add(item);
+                attrAdds.Add(item);
             }
         }
     }
 
     private Dictionary<string, string> GetRiseValues(string hcid, string starLv)
     {
-        Dictionary<string, string> dictionary = new Dictionary<string, string>();
+        Dictionary<string, string> riseValues = new Dictionary<string, string>();
         Dictionary<string, string> valuesById = DataSingleton<RoleMgr>.instance.GetValuesById(hcid);
         string[] names = Enum.GetNames(typeof(BasePropKey));
         string heroId = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(hcid, RoleKey.heroId.ToString());
-        dictionary.Add("attBase", DataSingleton<HeroStarMgr>.instance.GetRoleRiseProperty(heroId, starLv, "attBase").ToString());
-        dictionary.Add("hpBase", DataSingleton<HeroStarMgr>.instance.GetRoleRiseProperty(heroId, starLv, "hpBase").ToString());
-        dictionary.Add("defBase", DataSingleton<HeroStarMgr>.instance.GetRoleRiseProperty(heroId, starLv, "defBase").ToString());
-        dictionary.Add("magicStr", DataSingleton<HeroStarMgr>.instance.GetRoleRiseProperty(heroId, starLv, "magicStr").ToString());
-        dictionary.Add("wisBase", DataSingleton<HeroStarMgr>.instance.GetRoleRiseProperty(heroId, starLv, "wisBase").ToString());
-        return dictionary;
+        riseValues.Add("attBase", DataSingleton<HeroStarMgr>.instance.GetRoleRiseProperty(heroId, starLv, "attBase").ToString());
+        riseValues.Add("hpBase", DataSingleton<HeroStarMgr>.instance.GetRoleRiseProperty(heroId, starLv, "hpBase").ToString());
+        riseValues.Add("defBase", DataSingleton<HeroStarMgr>.instance.GetRoleRiseProperty(heroId, starLv, "defBase").ToString());
+        riseValues.Add("magicStr", DataSingleton<HeroStarMgr>.instance.GetRoleRiseProperty(heroId, starLv, "magicStr").ToString());
+        riseValues.Add("wisBase", DataSingleton<HeroStarMgr>.instance.GetRoleRiseProperty(heroId, starLv, "wisBase").ToString());
+        return riseValues;
     }
 
     /// <summary>
@@ -3169,41 +3169,41 @@ public class PageHero : TweenPage
             this.Context.ConsumCollection.GetItem(i).IsShow = false;
         }
         this.Context.ConsumCollection.Clear();
-        string value = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.cid.ToString());
-        Dictionary<string, string> valuesById = DataSingleton<RoleMgr>.instance.GetValuesById(value);
+        string cid = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.cid.ToString());
+        Dictionary<string, string> valuesById = DataSingleton<RoleMgr>.instance.GetValuesById(cid);
         // nextItem holds ';'-separated "itemId&count" pairs, where "0" means none. An entry
         // without '&' throws.
-        string text = valuesById[RoleKey.nextItem.ToString()];
-        if (text != "0")
+        string nextItem = valuesById[RoleKey.nextItem.ToString()];
+        if (nextItem != "0")
         {
-            string[] array = text.Split(new char[]
+            string[] entries = nextItem.Split(new char[]
             {
                 ';'
             });
-            if (array != null)
+            if (entries != null)
             {
-                for (int i = 0; i < array.Length; i++)
+                for (int i = 0; i < entries.Length; i++)
                 {
-                    string[] array2 = array[i].Split(new char[]
+                    string[] entry = entries[i].Split(new char[]
                     {
                         '&'
                     });
-                    string text2 = array2[0];
-                    string text3 = array2[1];
+                    string itemId = entry[0];
+                    string countText = entry[1];
                     ConsumePointCtx consumePointCtx = new ConsumePointCtx();
                     consumePointCtx.IsShow = true;
-                    string value2 = DataSingleton<ItemMgr>.instance._GetValueByPropertyName(text2, ItemKey.image.ToString());
-                    consumePointCtx.Icon = value2;
-                    consumePointCtx.Id = text2;
+                    string icon = DataSingleton<ItemMgr>.instance._GetValueByPropertyName(itemId, ItemKey.image.ToString());
+                    consumePointCtx.Icon = icon;
+                    consumePointCtx.Id = itemId;
                     Dictionary<string, int> items = DataSingleton<UserMgr>.instance.GetItems();
-                    int num = int.Parse(text3);
-                    int num2 = 0;
-                    if (items.ContainsKey(text2))
+                    int needCtn = int.Parse(countText);
+                    int haveCtn = 0;
+                    if (items.ContainsKey(itemId))
                     {
-                        num2 = items[text2];
+                        haveCtn = items[itemId];
                     }
-                    string color = (num2 >= num) ? Constant.green3 : Constant.red1;
-                    consumePointCtx.Amount = Tools.TargetColorText(color, num2.ToString()) + Tools.TargetColorText(Constant.white3, "/" + num);
+                    string color = (haveCtn >= needCtn) ? Constant.green3 : Constant.red1;
+                    consumePointCtx.Amount = Tools.TargetColorText(color, haveCtn.ToString()) + Tools.TargetColorText(Constant.white3, "/" + needCtn);
                     this.Context.ConsumCollection.Add(consumePointCtx);
                 }
                 this.Context.HasConsum = true;
@@ -3248,18 +3248,18 @@ public class PageHero : TweenPage
         if (isDown)
         {
             CampTipContext campTipContext = this.Context.campTipContext;
-            string value = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(this.Context.CurHeroId, UserRolesKey.cid.ToString());
-            int num = int.Parse(DataSingleton<RoleMgr>.instance._GetValueByPropertyName(value, RoleKey.camp.ToString()));
-            HeroCamp campType = (HeroCamp)num;
-            string campName = Tools.GetCampName(num.ToString());
+            string heroCid = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(this.Context.CurHeroId, UserRolesKey.cid.ToString());
+            int camp = int.Parse(DataSingleton<RoleMgr>.instance._GetValueByPropertyName(heroCid, RoleKey.camp.ToString()));
+            HeroCamp campType = (HeroCamp)camp;
+            string campName = Tools.GetCampName(camp.ToString());
             campTipContext.Title = campName;
-            campTipContext.Descript1 = DataSingleton<LocalizationMgr>.instance.GetValue("campDescript" + num, new object[0]);
-            campTipContext.Descript2 = DataSingleton<LocalizationMgr>.instance.GetValue("campSkillDescript" + num, new object[0]);
+            campTipContext.Descript1 = DataSingleton<LocalizationMgr>.instance.GetValue("campDescript" + camp, new object[0]);
+            campTipContext.Descript2 = DataSingleton<LocalizationMgr>.instance.GetValue("campSkillDescript" + camp, new object[0]);
             campTipContext.Descript3 = DataSingleton<LocalizationMgr>.instance.GetValue("{0}其他角色：", new object[]
             {
                 campName
             });
-            List<string> hcidByCamp = DataSingleton<RoleMgr>.instance.GetHcidByCamp(num.ToString());
+            List<string> hcidByCamp = DataSingleton<RoleMgr>.instance.GetHcidByCamp(camp.ToString());
             // Twelve head slots are created once. Extra camp members beyond twelve are not shown.
             if (campTipContext.CampHeadCollection.Count <= 0)
             {
@@ -3291,25 +3291,25 @@ public class PageHero : TweenPage
         }
         // The number of purchases so far is compared with the VIP daily limit. The cost row is
         // purchase number + 1.
-        int num = int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.buySkillPointCount.ToString()));
-        int num2 = int.Parse(DataSingleton<VipMgr>.instance.VipTotalValue(VipKey.buySkillLimit));
-        if (num >= num2)
+        int buyCount = int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.buySkillPointCount.ToString()));
+        int buyLimit = int.Parse(DataSingleton<VipMgr>.instance.VipTotalValue(VipKey.buySkillLimit));
+        if (buyCount >= buyLimit)
         {
             MonoSingleton<CommonPageMgr>.instance.BringMsgBoxPageOne(string.Empty, DataSingleton<LocalizationMgr>.instance.GetValue("技能点数的购买今日已达到上限{0}次,请提升VIP等级增加购买次数", new object[]
             {
-                num2
+                buyLimit
             }), null, "确定", true, true);
             return;
         }
-        int num3 = DataSingleton<BuyPowerMgr>.instance.GetCost(num + 1, BuyPowerKey.skillPointCost);
+        int cost = DataSingleton<BuyPowerMgr>.instance.GetCost(buyCount + 1, BuyPowerKey.skillPointCost);
         MonoSingleton<CommonPageMgr>.instance.BringMsgPageWithCost(string.Empty, DataSingleton<LocalizationMgr>.instance.GetValue("是否购买10点技能点？\n还可购买{0}/{1}次", new object[]
         {
-            num2 - num,
-            num2
+            buyLimit - buyCount,
+            buyLimit
         }), delegate
         {
             MonoSingleton<HttpRequestControl>.instance.SendRequest("2052", null, true);
-        }, DataSingleton<LocalizationMgr>.instance.GetValue("确定", new object[0]), null, DataSingleton<LocalizationMgr>.instance.GetValue("取消", new object[0]), true, "2", num3 + string.Empty);
+        }, DataSingleton<LocalizationMgr>.instance.GetValue("确定", new object[0]), null, DataSingleton<LocalizationMgr>.instance.GetValue("取消", new object[0]), true, "2", cost + string.Empty);
     }
 
     private void OnBuySkillPoints()
@@ -3335,11 +3335,11 @@ public class PageHero : TweenPage
             MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("has_reborn_hero", new object[0]));
             return;
         }
-        Dictionary<string, object> dictionary = new Dictionary<string, object>();
-        dictionary.Add("rid", this.curHeroId);
-        dictionary.Add("isGet", 0);
-        dictionary.Add("isKeepStar", 0);
-        dictionary.Add("firstEnter", 1);
-        MonoSingleton<HttpRequestControl>.instance.SendRequest("6002", dictionary, true);
+        Dictionary<string, object> requestData = new Dictionary<string, object>();
+        requestData.Add("rid", this.curHeroId);
+        requestData.Add("isGet", 0);
+        requestData.Add("isKeepStar", 0);
+        requestData.Add("firstEnter", 1);
+        MonoSingleton<HttpRequestControl>.instance.SendRequest("6002", requestData, true);
     }
 }
