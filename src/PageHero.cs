@@ -376,7 +376,7 @@ public class PageHero : TweenPage
             DataSingleton<ExpMgr>.instance.GetExpProgressValues(this.curExp, ExpKey.heroExp, out left, out right);
             // Right is the span of the current level. A value of 0 from the experience table would
             // make this division produce infinity or NaN.
-            this.Context.ExpBar = (float)left / (float)right;
+            this.Context.ExpBar = (float)left / right;
             this.Context.ExpText = string.Format("{0}/{1}", left, right);
             if (this.curExp >= targetExp)
             {
@@ -405,7 +405,7 @@ public class PageHero : TweenPage
             this.curExp = this.targetExp;
         }
         DataSingleton<ExpMgr>.instance.GetExpProgressValues(this.curExp, ExpKey.heroExp, out leftExp, out rightExp);
-        this.Context.ExpBar = (float)leftExp / (float)rightExp;
+        this.Context.ExpBar = (float)leftExp / rightExp;
         this.Context.ExpText = string.Format("{0}/{1}", leftExp, rightExp);
     }
 
@@ -422,7 +422,7 @@ public class PageHero : TweenPage
         {
             this.curHeroId = hId;
             this.curExp = exp;
-            this.Context.ExpBar = (float)leftExp / (float)rightExp;
+            this.Context.ExpBar = (float)leftExp / rightExp;
             this.Context.ExpText = string.Format("{0}/{1}", leftExp, rightExp);
             this.targetExp = targetExp;
         }
@@ -562,7 +562,7 @@ public class PageHero : TweenPage
             this.Context.IsMaxStar = false;
             this.Context.NeedStoneCtn = int.Parse(DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName(starLv + 1 + string.Empty, RoleStarKey.stone + string.Empty));
             this.Context.NeedGoldCtn = int.Parse(DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName(starLv + 1 + string.Empty, RoleStarKey.money + string.Empty));
-            this.Context.StarBarVal = (float)stoneCtn / (float)this.Context.NeedStoneCtn;
+            this.Context.StarBarVal = (float)stoneCtn / this.Context.NeedStoneCtn;
             this.Context.StoneText = stoneCtn + "/" + this.Context.NeedStoneCtn;
         }
         else
@@ -571,7 +571,7 @@ public class PageHero : TweenPage
             // At maximum star the requirement is shown as the held count, so the bar is full. With
             // zero stones it becomes 0/0, which gives NaN.
             this.Context.NeedStoneCtn = stoneCtn;
-            this.Context.StarBarVal = (float)stoneCtn / (float)this.Context.NeedStoneCtn;
+            this.Context.StarBarVal = (float)stoneCtn / this.Context.NeedStoneCtn;
             this.Context.StoneText = stoneCtn + "/" + this.Context.NeedStoneCtn;
         }
         this.Context.StarCount = DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName(starLv.ToString(), RoleStarKey.heroquality);
@@ -1047,7 +1047,7 @@ public class PageHero : TweenPage
                     {
                         heroSkinItem.State = 4;
                         heroSkinItem.ShowProgress = true;
-                        heroSkinItem.Progress = (float)chipCtn / float.Parse(chipParts[1]);
+                        heroSkinItem.Progress = chipCtn / float.Parse(chipParts[1]);
                         heroSkinItem.ProgressDis = string.Format("{0}/{1}", chipCtn, chipParts[1]);
                     }
                     else
@@ -1056,7 +1056,7 @@ public class PageHero : TweenPage
                         heroSkinItem.ShowProgress = true;
                         // The progress bar is capped at full when more pieces are held than
                         // needed.
-                        heroSkinItem.Progress = ((float)chipCtn / float.Parse(chipParts[1]) <= 1f) ? ((float)chipCtn / float.Parse(chipParts[1])) : 1f;
+                        heroSkinItem.Progress = (chipCtn / float.Parse(chipParts[1]) <= 1f) ? (chipCtn / float.Parse(chipParts[1])) : 1f;
                         heroSkinItem.ProgressDis = string.Format("{0}/{1}", chipCtn, chipParts[1]);
                     }
                 }
@@ -2277,7 +2277,7 @@ public class PageHero : TweenPage
         // The amount injected per frame scales with frame time, so one second of holding adds
         // about two points' worth. At 200 per point and 0.02 s per frame that is 8 per frame. The
         // result is truncated toward zero, so a very short frame can inject nothing.
-        int injectAmount = (int)((float)proexpPerPoint * Time.deltaTime * 2f);
+        int injectAmount = (int)(proexpPerPoint * Time.deltaTime * 2f);
         // Never inject more crystals than the player holds. The local balance can therefore only
         // reach zero, not go below it.
         if (injectAmount > spar)
@@ -2488,7 +2488,7 @@ public class PageHero : TweenPage
         node--;
         // A hero is at its top quality only when the cid ends in 5 and both the last node and its
         // energy are full.
-        if (cid.Substring(cid.Length - 1) == "5" && proexp == (float)needProexp && node == currentTotalPoint)
+        if (cid.Substring(cid.Length - 1) == "5" && proexp == needProexp && node == currentTotalPoint)
         {
             this.Context.IsHighestQuality = true;
             this.Context.AddSkillDescript = string.Empty;
@@ -2601,9 +2601,9 @@ public class PageHero : TweenPage
         int pointCount = points.Length;
         // Progress is clamped to the node requirement so the bar and the lit-point count never
         // pass full.
-        if (proexp >= (float)needProexp)
+        if (proexp >= needProexp)
         {
-            proexp = (float)needProexp;
+            proexp = needProexp;
         }
         // This is the number of points already lit. For example, 450 energy with a requirement of
         // 1000 over 5 points gives 450 / 200 = 2. If the requirement is smaller than the point
@@ -2717,12 +2717,12 @@ public class PageHero : TweenPage
             item.IsActive = true;
             this.NSetAddAttrData(item, false);
         }
-        float progress = proexp / ((float)needProexp * 1f);
+        float progress = proexp / (needProexp * 1f);
         // The visible bar is mapped into the 0.158–0.852 range of its sprite, so 0 progress sits
         // at 0.158 and full progress at 0.852.
         this.Context.ProgressVal = Mathf.Lerp(0.158f, 0.852f, progress);
         this.Context.OtherProgressVal = progress;
-        this.Context.NeedMoJing = ((float)needProexp - proexp).ToString();
+        this.Context.NeedMoJing = (needProexp - proexp).ToString();
         this.Context.ShowInjectBtn = Tools.HeroCanInjectExp(hid);
         if (!this.Context.ShowInjectBtn)
         {
@@ -2737,13 +2737,13 @@ public class PageHero : TweenPage
         }
         int activeCount = 0;
         float totalNeed = 0f;
-        for (int i = 1; (float)i < totalNeed; i++)
+        for (int i = 1; i < totalNeed; i++)
         {
             string[] nodePointPro = valuesById["pointPro" + i].Split(new char[]
             {
                 ';'
             });
-            totalNeed += (float)int.Parse(nodePointPro[1]);
+            totalNeed += int.Parse(nodePointPro[1]);
         }
         this.Context.EvolutionGold = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(cid, RoleKey.nextGold.ToString());
         this.Context.ActiveStr = string.Format("{0}/{1}", activeCount, 6);
@@ -2943,7 +2943,7 @@ public class PageHero : TweenPage
                 {
                     needStoneCtn = DataSingleton<RoleStarMgr>.instance.GetNeedStone(int.Parse(baseStar));
                 }
-                baseHeroFeterContext.StarBarVal = (float)stoneCtn / (float)needStoneCtn;
+                baseHeroFeterContext.StarBarVal = (float)stoneCtn / needStoneCtn;
                 baseHeroFeterContext.StoneText = stoneCtn + "/" + needStoneCtn;
                 baseHeroFeterContext.IsFullStar = (star == DataSingleton<UserRolesMgr>.instance.MaxHeroStar());
                 string cidByRoleID = DataSingleton<UserRolesMgr>.instance.GetCidByRoleID(roleId);
