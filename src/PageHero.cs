@@ -301,8 +301,7 @@ public class PageHero : TweenPage
     {
         for (int i = 0; i < this.Context.heroFetersContext.FeterHeroList.Count; i++)
         {
-            BaseHeroFeterContext item = this.Context.heroFetersContext.FeterHeroList.GetItem(i);
-            if (item == feter)
+            if (this.Context.heroFetersContext.FeterHeroList.GetItem(i) == feter)
             {
                 return i;
             }
@@ -454,8 +453,7 @@ public class PageHero : TweenPage
         {
             this.Context.IsAwakeState = false;
         }
-        string pos = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hId, UserRolesKey.pos);
-        int teamPos = int.Parse(pos);
+        int teamPos = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hId, UserRolesKey.pos));
         this.Context.IsPosOne = false;
         // Team positions 1 to 3 mean the hero is in the fighting line-up; position 1 is also
         // flagged separately.
@@ -506,8 +504,7 @@ public class PageHero : TweenPage
         // old.
         if (!heroChanged && lastFightVal != 0 && this.lastHeroDatas.Count > 0)
         {
-            string[] names = Enum.GetNames(typeof(HeroAllAttrs));
-            string[] attrNames = names;
+            string[] attrNames = Enum.GetNames(typeof(HeroAllAttrs));
             for (int i = 0; i < attrNames.Length; i++)
             {
                 string attr = attrNames[i];
@@ -550,8 +547,7 @@ public class PageHero : TweenPage
         // the wash stone.
         this.Context.StoneID = "122" + stoneHeroId;
         int stoneCtn = DataSingleton<UserMgr>.instance.GetItemCtn(this.Context.StoneID);
-        string starLvText = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hId, UserRolesKey.starlv);
-        int starLv = int.Parse(starLvText);
+        int starLv = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hId, UserRolesKey.starlv));
         // A star level below 1 is read as 1, so the next-star cost row is at least 2.
         if (starLv < 1)
         {
@@ -585,8 +581,7 @@ public class PageHero : TweenPage
             HeroShowAttrs.wisBase.ToString(),
             HeroShowAttrs.hpBase.ToString()
         };
-        string washAtt = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hId, UserRolesKey.washAtt);
-        Dictionary<string, object> washDic = Json.Deserialize(washAtt) as Dictionary<string, object>;
+        Dictionary<string, object> washDic = Json.Deserialize(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hId, UserRolesKey.washAtt)) as Dictionary<string, object>;
         Dictionary<string, string> washValues = new Dictionary<string, string>();
         // The five rerollable attributes come from columns att1Type to att5Type of the career's
         // reroll config. A missing saved value counts as "0".
@@ -794,8 +789,7 @@ public class PageHero : TweenPage
             this.Context.HeroInfo.FightValAdd = this.Context.HeroInfo.FightVal;
             if (lastFightVal != int.Parse(this.Context.HeroInfo.FightVal) && lastFightVal != -1 && this.lastHeroDatas.Count > 0)
             {
-                string[] names = Enum.GetNames(typeof(BasePropKey));
-                string[] attrNames = names;
+                string[] attrNames = Enum.GetNames(typeof(BasePropKey));
                 for (int j = 0; j < attrNames.Length; j++)
                 {
                     string attr = attrNames[j];
@@ -1014,8 +1008,7 @@ public class PageHero : TweenPage
         for (int i = 0; i < allSkins.Count; i++)
         {
             string skinCid = allSkins[i];
-            bool isComplete = DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(skinCid, HeroSkinKey.isComplete + string.Empty) == "1";
-            if (isComplete)
+            if (DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(skinCid, HeroSkinKey.isComplete + string.Empty) == "1")
             {
                 HeroSkinItem heroSkinItem = new HeroSkinItem();
                 heroSkinItem.CID = skinCid;
@@ -1140,8 +1133,7 @@ public class PageHero : TweenPage
     {
         for (int i = 0; i < HeroAttrCollection.Count; i++)
         {
-            HeroAttrCtx item = HeroAttrCollection.GetItem(i);
-            item.IsShow = false;
+            HeroAttrCollection.GetItem(i).IsShow = false;
         }
         // Rows are matched by index in attrNames. Names missing from the data leave their row
         // hidden, which creates gaps in the list.
@@ -1261,8 +1253,7 @@ public class PageHero : TweenPage
         }
         for (int i = 0; i < this.Context.EquipBoxCollection.Count; i++)
         {
-            EquipBoxCtx item = this.Context.EquipBoxCollection.GetItem(i);
-            item.HasBetterEquip = false;
+            this.Context.EquipBoxCollection.GetItem(i).HasBetterEquip = false;
         }
     }
 
@@ -1582,8 +1573,7 @@ public class PageHero : TweenPage
             // For slots 3 to 6, the last two digits of the skill id decide the type. Up to 10
             // means an active skill. Above 10 means a halo entry, whose skillType is 0 for a
             // passive shown in blue and 1 for a halo.
-            string skillNo = skillId.Substring(skillId.Length - 2, 2);
-            if (int.Parse(skillNo) <= 10)
+            if (int.Parse(skillId.Substring(skillId.Length - 2, 2)) <= 10)
             {
                 item.IsSkill = true;
                 item.IsBlue = false;
@@ -1878,8 +1868,7 @@ public class PageHero : TweenPage
 
     private bool IsCanSendSkillInfo()
     {
-        int skillPoints = int.Parse(DataSingleton<UserMgr>.instance.GetValue(string.Concat(UserKey.skillpots)));
-        if (skillPoints < 0)
+        if (int.Parse(DataSingleton<UserMgr>.instance.GetValue(string.Concat(UserKey.skillpots))) < 0)
         {
             return true;
         }
@@ -2861,8 +2850,7 @@ public class PageHero : TweenPage
     {
         // This is called on every frame the inject button is held. The effect stays on only while
         // InjectExp actually changed something.
-        bool injected = this.InjectExp();
-        if (injected)
+        if (this.InjectExp())
         {
             this.Context.IsShowInjectEffect = "1";
         }
@@ -3027,8 +3015,7 @@ public class PageHero : TweenPage
             {
                 heroName
             });
-            string fetterStarInfos = DataSingleton<PvpFetterHeroMgr>.instance._GetValueByPropertyName(hid, PvpFetterHeroKey.fetterStarInfos);
-            List<object> starInfos = Json.Deserialize(fetterStarInfos) as List<object>;
+            List<object> starInfos = Json.Deserialize(DataSingleton<PvpFetterHeroMgr>.instance._GetValueByPropertyName(hid, PvpFetterHeroKey.fetterStarInfos)) as List<object>;
             List<BaseHeroFeterContext> feterList = new List<BaseHeroFeterContext>();
             for (int j = 1; j <= 4; j++)
             {
