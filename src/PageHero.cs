@@ -120,14 +120,14 @@ public class PageHero : TweenPage
         Messenger.AddListener("OnEquipSuccess", new Action(this.OnEquipSuccess));
         Messenger.AddListener("RefreshEquipWindow", new Action(this.RefreshEquipWindow));
         this.InitHeroEffect();
-        GameObject original = MonoSingleton<ResourceManager>.instance.Load("UI/redPoint", typeof(GameObject), false, false) as GameObject;
+        GameObject redPointPrefab = MonoSingleton<ResourceManager>.instance.Load("UI/redPoint", typeof(GameObject), false, false) as GameObject;
         for (int i = 0; i < this.tabButtons.Count; i++)
         {
             // Every index from 0 to 4 gets a red point bound to its own context flag. Higher tabs
             // get none.
             if (i == 0 || i == 1 || i == 2 || i == 4 || i == 3)
             {
-                this.redPoint = (UnityEngine.Object.Instantiate(original) as GameObject);
+                this.redPoint = (UnityEngine.Object.Instantiate(redPointPrefab) as GameObject);
                 // The red-point prefab bundle is unloaded after each copy. The copies already made
                 // stay valid.
                 MonoSingleton<AssetBundleLoadMgr>.instance.Unload("UI/redPoint");
@@ -163,16 +163,16 @@ public class PageHero : TweenPage
                 {
                     // An empty string lets the tab open; any other text is shown as the reason it
                     // is locked.
-                    string result;
+                    string lockTip;
                     if (!Tools.IsOpenUpQuality())
                     {
-                        result = DataSingleton<LocalizationMgr>.instance.GetValue("通关第一章第7关开启此功能", new object[0]);
+                        lockTip = DataSingleton<LocalizationMgr>.instance.GetValue("通关第一章第7关开启此功能", new object[0]);
                     }
                     else
                     {
-                        result = string.Empty;
+                        lockTip = string.Empty;
                     }
-                    return result;
+                    return lockTip;
                 };
                 break;
             }
@@ -222,18 +222,18 @@ public class PageHero : TweenPage
 
     private void UpdateHeroInjectData()
     {
-        string value = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(MonoSingleton<MainPageMgr>.instance.Context.pageHeroCtx.CurHeroId, UserRolesKey.proexp);
-        string str = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(MonoSingleton<MainPageMgr>.instance.Context.pageHeroCtx.CurHeroId, UserRolesKey.node);
-        string value2 = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(MonoSingleton<MainPageMgr>.instance.Context.pageHeroCtx.CurHeroId, UserRolesKey.cid);
+        string proexp = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(MonoSingleton<MainPageMgr>.instance.Context.pageHeroCtx.CurHeroId, UserRolesKey.proexp);
+        string node = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(MonoSingleton<MainPageMgr>.instance.Context.pageHeroCtx.CurHeroId, UserRolesKey.node);
+        string cid = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(MonoSingleton<MainPageMgr>.instance.Context.pageHeroCtx.CurHeroId, UserRolesKey.cid);
         // Field 1 of the ';'-separated "pointPro" record is the energy required for this node.
-        string str2 = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(value2, "pointPro" + str).Split(new char[]
+        string needProexp = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(cid, "pointPro" + node).Split(new char[]
         {
             ';'
         })[1];
         // Treats a progress of "0" as a node that has just been broken through. The server resets
         // progress after an advance. Progress at or above the node requirement also counts. Either
         // case plays the breakthrough and delays the star-map redraw.
-        if (value == "0" || int.Parse(value) >= int.Parse(str2))
+        if (proexp == "0" || int.Parse(proexp) >= int.Parse(needProexp))
         {
             MonoSingleton<MainPageMgr>.instance.BringPageNodeBreakSuccess(true);
             Messenger.Broadcast("OnGetNewPoint");
@@ -301,8 +301,7 @@ public class PageHero : TweenPage
     {
         for (int i = 0; i < this.Context.heroFetersContext.FeterHeroList.Count; i++)
         {
-            BaseHeroFeterContext item = this.Context.heroFetersContext.FeterHeroList.GetItem(i);
-            if (item == feter)
+            if (this.Context.heroFetersContext.FeterHeroList.GetItem(i) == feter)
             {
                 return i;
             }
@@ -326,10 +325,10 @@ public class PageHero : TweenPage
 
     public void OnClickUpSkin(HeroSkinItem hsi)
     {
-        Dictionary<string, object> dictionary = new Dictionary<string, object>();
-        dictionary.Add("cid", hsi.CID);
-        dictionary.Add("rid", this.Context.CurHeroId);
-        MonoSingleton<HttpRequestControl>.instance.SendRequest("2066", dictionary, true);
+        Dictionary<string, object> requestData = new Dictionary<string, object>();
+        requestData.Add("cid", hsi.CID);
+        requestData.Add("rid", this.Context.CurHeroId);
+        MonoSingleton<HttpRequestControl>.instance.SendRequest("2066", requestData, true);
     }
 
     public void OnClickGetSkin(HeroSkinItem hsi)
@@ -376,7 +375,7 @@ public class PageHero : TweenPage
             DataSingleton<ExpMgr>.instance.GetExpProgressValues(this.curExp, ExpKey.heroExp, out left, out right);
             // Right is the span of the current level. A value of 0 from the experience table would
             // make this division produce infinity or NaN.
-            this.Context.ExpBar = (float)left / (float)right;
+            this.Context.ExpBar = (float)left / right;
             this.Context.ExpText = string.Format("{0}/{1}", left, right);
             if (this.curExp >= targetExp)
             {
@@ -390,40 +389,40 @@ public class PageHero : TweenPage
 
     private void UpdateLevelProgress()
     {
-        int val = 0;
-        int val2 = 0;
+        int leftExp = 0;
+        int rightExp = 0;
         if (this.curExp == this.targetExp)
         {
             return;
         }
-        int num = this.curExp;
+        int lastExp = this.curExp;
         // The displayed experience eases toward the target. When rounding stalls the step, it
         // snaps straight to the target so the animation always ends.
         this.curExp = (int)Mathf.SmoothDamp((float)(this.curExp * 1), (float)(this.targetExp * 1), ref this.expVec, 0.1f);
-        if (num == this.curExp)
+        if (lastExp == this.curExp)
         {
             this.curExp = this.targetExp;
         }
-        DataSingleton<ExpMgr>.instance.GetExpProgressValues(this.curExp, ExpKey.heroExp, out val, out val2);
-        this.Context.ExpBar = (float)val / (float)val2;
-        this.Context.ExpText = string.Format("{0}/{1}", val, val2);
+        DataSingleton<ExpMgr>.instance.GetExpProgressValues(this.curExp, ExpKey.heroExp, out leftExp, out rightExp);
+        this.Context.ExpBar = (float)leftExp / rightExp;
+        this.Context.ExpText = string.Format("{0}/{1}", leftExp, rightExp);
     }
 
     public void ShowExpBar(int beginExp, int targetExp, string hId)
     {
-        int num = 0;
-        int num2 = 0;
-        int num3 = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hId, UserRolesKey.exp + string.Empty));
-        DataSingleton<ExpMgr>.instance.GetExpProgressValues(num3, ExpKey.heroExp, out num, out num2);
+        int leftExp = 0;
+        int rightExp = 0;
+        int exp = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hId, UserRolesKey.exp + string.Empty));
+        DataSingleton<ExpMgr>.instance.GetExpProgressValues(exp, ExpKey.heroExp, out leftExp, out rightExp);
         // When the hero changes, the bar jumps to the new hero's stored experience with no
         // animation. When it is the same hero, only the target moves and the damping velocity is
         // reset.
         if (this.curHeroId != hId)
         {
             this.curHeroId = hId;
-            this.curExp = num3;
-            this.Context.ExpBar = (float)num / (float)num2;
-            this.Context.ExpText = string.Format("{0}/{1}", num, num2);
+            this.curExp = exp;
+            this.Context.ExpBar = (float)leftExp / rightExp;
+            this.Context.ExpText = string.Format("{0}/{1}", leftExp, rightExp);
             this.targetExp = targetExp;
         }
         else
@@ -435,12 +434,12 @@ public class PageHero : TweenPage
 
     public void RefreshHeroInfo(string hId, bool onlyRefreshHeroInfo = false)
     {
-        bool flag = false;
+        bool heroChanged = false;
         // Changing hero clears the floating combat-power deltas. Otherwise the stat differences
         // between two heroes would show up as gains.
         if (this.Context.CurHeroId != hId)
         {
-            flag = true;
+            heroChanged = true;
             this.fightValEffectControl.Clear();
         }
         this.Context.CurHeroId = hId;
@@ -450,19 +449,18 @@ public class PageHero : TweenPage
         {
             return;
         }
-        if (flag)
+        if (heroChanged)
         {
             this.Context.IsAwakeState = false;
         }
-        string value = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hId, UserRolesKey.pos);
-        int num = int.Parse(value);
+        int teamPos = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hId, UserRolesKey.pos));
         this.Context.IsPosOne = false;
         // Team positions 1 to 3 mean the hero is in the fighting line-up; position 1 is also
         // flagged separately.
-        if (num <= 3 && num > 0)
+        if (teamPos <= 3 && teamPos > 0)
         {
             this.Context.IsInFight = true;
-            if (num == 1)
+            if (teamPos == 1)
             {
                 this.Context.IsPosOne = true;
             }
@@ -471,25 +469,25 @@ public class PageHero : TweenPage
         {
             this.Context.IsInFight = false;
         }
-        int num2 = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hId, UserRolesKey.exp));
-        this.ShowExpBar(num2, num2, hId);
+        int exp = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hId, UserRolesKey.exp));
+        this.ShowExpBar(exp, exp, hId);
         Dictionary<string, string> heroDataWithAll = DataSingleton<RoleMgr>.instance.GetHeroDataWithAll(hId, false, string.Empty, false);
-        string value2 = heroDataWithAll[RoleKey.heroId + string.Empty];
-        string value3 = DataSingleton<HeroAbilityMgr>.instance._GetValueByPropertyName(value2, HeroAbilityKey.herodesc + string.Empty);
-        this.Context.HeroInfo.Descript = value3;
+        string heroId = heroDataWithAll[RoleKey.heroId + string.Empty];
+        string heroDesc = DataSingleton<HeroAbilityMgr>.instance._GetValueByPropertyName(heroId, HeroAbilityKey.herodesc + string.Empty);
+        this.Context.HeroInfo.Descript = heroDesc;
         this.Context.HeroInfo.Name = Tools.GetHeroInjectName(hId, false);
         this.Context.HeroInfo.heroId = hId;
         HeroCtx atkCtx = this.Context.HeroInfo;
 
-        int num3 = Tools.FloatStringToInt(heroDataWithAll[RoleKey.attBase + string.Empty]);
+        int atk = Tools.FloatStringToInt(heroDataWithAll[RoleKey.attBase + string.Empty]);
 
-        atkCtx.Atk = num3.ToString();
+        atkCtx.Atk = atk.ToString();
         HeroCtx attSpeCtx = this.Context.HeroInfo;
-        int val = Tools.FloatStringToInt(heroDataWithAll[RoleKey.attSpe + string.Empty]);
-        attSpeCtx.AttSpe = val.ToString();
+        int attSpe = Tools.FloatStringToInt(heroDataWithAll[RoleKey.attSpe + string.Empty]);
+        attSpeCtx.AttSpe = attSpe.ToString();
         HeroCtx evaCtx = this.Context.HeroInfo;
-        int val2 = Tools.FloatStringToInt(heroDataWithAll[RoleKey.evaBase + string.Empty]);
-        evaCtx.Eva = val2.ToString();
+        int eva = Tools.FloatStringToInt(heroDataWithAll[RoleKey.evaBase + string.Empty]);
+        evaCtx.Eva = eva.ToString();
         this.Context.HeroInfo.Exp = 0;
         // On the first call there is no earlier snapshot, so this one becomes the baseline and
         // every delta below is zero.
@@ -499,83 +497,81 @@ public class PageHero : TweenPage
         }
         int lastFightVal = (!string.IsNullOrEmpty(this.Context.HeroInfo.FightVal)) ? int.Parse(this.Context.HeroInfo.FightVal) : 0;
         HeroCtx fightCtx = this.Context.HeroInfo;
-        int val3 = DataSingleton<RoleMgr>.instance.GetFightVal(hId, false, string.Empty, false);
-        fightCtx.FightVal = val3.ToString();
+        int fightVal = DataSingleton<RoleMgr>.instance.GetFightVal(hId, false, string.Empty, false);
+        fightCtx.FightVal = fightVal.ToString();
         // Attribute change popups are shown only for the same hero after a previous combat-power
         // value exists. They are emitted once per HeroAllAttrs field as the new value minus the
         // old.
-        if (!flag && lastFightVal != 0 && this.lastHeroDatas.Count > 0)
+        if (!heroChanged && lastFightVal != 0 && this.lastHeroDatas.Count > 0)
         {
-            string[] names = Enum.GetNames(typeof(HeroAllAttrs));
-            string[] array = names;
-            for (int i = 0; i < array.Length; i++)
+            string[] attrNames = Enum.GetNames(typeof(HeroAllAttrs));
+            for (int i = 0; i < attrNames.Length; i++)
             {
-                string text = array[i];
-                float val4 = float.Parse(heroDataWithAll[text]);
-                float val5 = float.Parse(this.lastHeroDatas[text]);
-                string value4 = DataSingleton<LocalizationMgr>.instance.GetValue(text, new object[0]);
-                this.fightValEffectControl.AddFightVal(text, value4, val4 - val5);
+                string attr = attrNames[i];
+                float newVal = float.Parse(heroDataWithAll[attr]);
+                float lastVal = float.Parse(this.lastHeroDatas[attr]);
+                string attrName = DataSingleton<LocalizationMgr>.instance.GetValue(attr, new object[0]);
+                this.fightValEffectControl.AddFightVal(attr, attrName, newVal - lastVal);
             }
         }
         this.lastHeroDatas = heroDataWithAll;
         HeroCtx hpCtx = this.Context.HeroInfo;
-        int val6 = Tools.FloatStringToInt(heroDataWithAll[RoleKey.hpBase + string.Empty]);
-        hpCtx.Hp = val6.ToString();
+        int hp = Tools.FloatStringToInt(heroDataWithAll[RoleKey.hpBase + string.Empty]);
+        hpCtx.Hp = hp.ToString();
         SkinHeroData heroSkinData = DataSingleton<HeroSkinMgr>.instance.GetHeroSkinData(hId, true, false);
         this.Context.HeroInfo.IconName = (this.Context.IconName = heroSkinData.icon);
 
         this.Context.StepBg = heroSkinData.stepBg;
         this.Context.StepBorder = heroSkinData.stepBorder;
-        int val7 = DataSingleton<ExpMgr>.instance.GetHeroLevel(num2);
-        this.Context.ShowReset = (val7 >= DataSingleton<ConstantMgr>.instance.GetValue("hero_bornagain_limit"));
-        this.Context.HeroInfo.Lv = (this.Context.Lv = val7);
+        int heroLevel = DataSingleton<ExpMgr>.instance.GetHeroLevel(exp);
+        this.Context.ShowReset = (heroLevel >= DataSingleton<ConstantMgr>.instance.GetValue("hero_bornagain_limit"));
+        this.Context.HeroInfo.Lv = (this.Context.Lv = heroLevel);
         HeroCtx mDefCtx = this.Context.HeroInfo;
-        int val8 = Tools.FloatStringToInt(heroDataWithAll[RoleKey.wisBase + string.Empty]);
-        mDefCtx.MDef = val8.ToString();
+        int mDef = Tools.FloatStringToInt(heroDataWithAll[RoleKey.wisBase + string.Empty]);
+        mDefCtx.MDef = mDef.ToString();
         this.Context.HeroInfo.PCri = Tools.FloatStringToInt(heroDataWithAll[RoleKey.cri + string.Empty]).ToString();
         this.Context.HeroInfo.PDef = Tools.FloatStringToInt(heroDataWithAll[RoleKey.defBase + string.Empty]).ToString();
         this.Context.HeroInfo.Spe = Tools.FloatStringToInt(heroDataWithAll[RoleKey.spe + string.Empty]).ToString();
         this.Context.HeroInfo.MagicValue = Tools.FloatStringToInt(heroDataWithAll[RoleKey.magicStr + string.Empty]).ToString();
-        this.Context.HeroInfo.Feature = DataSingleton<HeroAbilityMgr>.instance._GetValueByPropertyName(value2, HeroAbilityKey.feature);
-        string text2 = heroDataWithAll[RoleKey.career + string.Empty];
+        this.Context.HeroInfo.Feature = DataSingleton<HeroAbilityMgr>.instance._GetValueByPropertyName(heroId, HeroAbilityKey.feature);
+        string career = heroDataWithAll[RoleKey.career + string.Empty];
         this.Context.CareerIcon = "profession_0" + heroDataWithAll[RoleKey.career + string.Empty];
         this.Context.CareerTxt = DataSingleton<LocalizationMgr>.instance.GetValue("职业：{0}", new object[]
         {
-            DataSingleton<LocalizationMgr>.instance.GetValue("career" + text2, new object[0])
+            DataSingleton<LocalizationMgr>.instance.GetValue("career" + career, new object[0])
         });
         int camp = int.Parse(heroDataWithAll[RoleKey.camp.ToString()]);
         this.Context.CampIcon = Tools.GetCampSprite((HeroCamp)camp);
-        string text3 = heroDataWithAll[RoleKey.heroId + string.Empty];
+        string stoneHeroId = heroDataWithAll[RoleKey.heroId + string.Empty];
         // The hero's stone item id is "122" followed by the hero id; the same scheme appears for
         // the wash stone.
-        this.Context.StoneID = "122" + text3;
-        int itemCtn = DataSingleton<UserMgr>.instance.GetItemCtn(this.Context.StoneID);
-        string value5 = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hId, UserRolesKey.starlv);
-        int num4 = int.Parse(value5);
+        this.Context.StoneID = "122" + stoneHeroId;
+        int stoneCtn = DataSingleton<UserMgr>.instance.GetItemCtn(this.Context.StoneID);
+        int starLv = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hId, UserRolesKey.starlv));
         // A star level below 1 is read as 1, so the next-star cost row is at least 2.
-        if (num4 < 1)
+        if (starLv < 1)
         {
-            num4 = 1;
+            starLv = 1;
         }
-        if (num4 < DataSingleton<UserRolesMgr>.instance.MaxHeroStar())
+        if (starLv < DataSingleton<UserRolesMgr>.instance.MaxHeroStar())
         {
             this.Context.IsMaxStar = false;
-            this.Context.NeedStoneCtn = int.Parse(DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName(num4 + 1 + string.Empty, RoleStarKey.stone + string.Empty));
-            this.Context.NeedGoldCtn = int.Parse(DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName(num4 + 1 + string.Empty, RoleStarKey.money + string.Empty));
-            this.Context.StarBarVal = (float)itemCtn / (float)this.Context.NeedStoneCtn;
-            this.Context.StoneText = itemCtn + "/" + this.Context.NeedStoneCtn;
+            this.Context.NeedStoneCtn = int.Parse(DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName(starLv + 1 + string.Empty, RoleStarKey.stone + string.Empty));
+            this.Context.NeedGoldCtn = int.Parse(DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName(starLv + 1 + string.Empty, RoleStarKey.money + string.Empty));
+            this.Context.StarBarVal = (float)stoneCtn / this.Context.NeedStoneCtn;
+            this.Context.StoneText = stoneCtn + "/" + this.Context.NeedStoneCtn;
         }
         else
         {
             this.Context.IsMaxStar = true;
             // At maximum star the requirement is shown as the held count, so the bar is full. With
             // zero stones it becomes 0/0, which gives NaN.
-            this.Context.NeedStoneCtn = itemCtn;
-            this.Context.StarBarVal = (float)itemCtn / (float)this.Context.NeedStoneCtn;
-            this.Context.StoneText = itemCtn + "/" + this.Context.NeedStoneCtn;
+            this.Context.NeedStoneCtn = stoneCtn;
+            this.Context.StarBarVal = (float)stoneCtn / this.Context.NeedStoneCtn;
+            this.Context.StoneText = stoneCtn + "/" + this.Context.NeedStoneCtn;
         }
-        this.Context.StarCount = DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName(num4.ToString(), RoleStarKey.heroquality);
-        this.Context.LevelLabel = "Lv" + val7;
+        this.Context.StarCount = DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName(starLv.ToString(), RoleStarKey.heroquality);
+        this.Context.LevelLabel = "Lv" + heroLevel;
         this.SetHeroInfo(heroDataWithAll, Enum.GetNames(typeof(HeroShowAttrs)), this.Context.HeroAttrCollection);
         string[] shortAttrs = new string[]
         {
@@ -585,14 +581,13 @@ public class PageHero : TweenPage
             HeroShowAttrs.wisBase.ToString(),
             HeroShowAttrs.hpBase.ToString()
         };
-        string washAtt = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hId, UserRolesKey.washAtt);
-        Dictionary<string, object> washDic = Json.Deserialize(washAtt) as Dictionary<string, object>;
+        Dictionary<string, object> washDic = Json.Deserialize(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hId, UserRolesKey.washAtt)) as Dictionary<string, object>;
         Dictionary<string, string> washValues = new Dictionary<string, string>();
         // The five rerollable attributes come from columns att1Type to att5Type of the career's
         // reroll config. A missing saved value counts as "0".
         for (int j = 0; j < 5; j++)
         {
-            string key = DataSingleton<ChangeBornMgr>.instance._GetValueByPropertyName(text2, string.Format("att{0}Type", j + 1));
+            string key = DataSingleton<ChangeBornMgr>.instance._GetValueByPropertyName(career, string.Format("att{0}Type", j + 1));
             washValues.Add(key, (!washDic.ContainsKey(key)) ? "0" : washDic[key].ToString());
         }
         this.SetHeroInfo(heroDataWithAll, shortAttrs, this.Context.HeroShorAttrCollection);
@@ -622,11 +617,11 @@ public class PageHero : TweenPage
         this.Context.HeroInfo.FightValAdd = this.Context.HeroInfo.FightVal;
         int heroQuality = DataSingleton<UserRolesMgr>.instance.GetQuality(hId, false);
         this.ShowQualityEffects(heroQuality);
-        string[] array2 = DataSingleton<LocalizationMgr>.instance.GetValue("showEquipRateAttr", new object[0]).Split(new char[]
+        string[] rateAttrs = DataSingleton<LocalizationMgr>.instance.GetValue("showEquipRateAttr", new object[0]).Split(new char[]
         {
             '&'
         });
-        Tools.SetHeroRateAttInfo(heroDataWithAll, array2, this.Context.HeroRateAttsList);
+        Tools.SetHeroRateAttInfo(heroDataWithAll, rateAttrs, this.Context.HeroRateAttsList);
         this.RefreshDetailWash(hId);
         // Light refreshes stop here. The model, companions and skins are not rebuilt.
         if (onlyRefreshHeroInfo)
@@ -644,9 +639,9 @@ public class PageHero : TweenPage
     private void RefreshDetailWash(string hid)
     {
         this.Context.currentShowHid = hid;
-        string empty = string.Empty;
-        MonoSingleton<MainPageMgr>.instance.ModuleIsOpen("PageHero&1", ref empty);
-        this.Context.WashLimitTip = empty;
+        string washLimitTip = string.Empty;
+        MonoSingleton<MainPageMgr>.instance.ModuleIsOpen("PageHero&1", ref washLimitTip);
+        this.Context.WashLimitTip = washLimitTip;
         this.Context.WashName = DataSingleton<ModuleMgr>.instance.GetValueByPageName("PageHero&1", ModuleKey.name + string.Empty);
         this.Context.IsOpen = DataSingleton<ModuleMgr>.instance.IsOpenModuleByFightScene("38");
         // When the reroll module was closed on entry, the panel is forced open here.
@@ -658,8 +653,8 @@ public class PageHero : TweenPage
         {
             return;
         }
-        int num = int.Parse(this.Context.HeroInfo.FightVal);
-        string[] array = new string[]
+        int fightVal = int.Parse(this.Context.HeroInfo.FightVal);
+        string[] grades = new string[]
         {
             "D",
             "C",
@@ -667,7 +662,7 @@ public class PageHero : TweenPage
             "A",
             "S"
         };
-        string[] array2 = new string[]
+        string[] barSprites = new string[]
         {
             "progress_01white",
             "progress_02green",
@@ -675,18 +670,18 @@ public class PageHero : TweenPage
             "progress_04purple",
             "progress_05orange"
         };
-        string value = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.cid);
-        string value2 = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(value, RoleKey.career);
-        string value3 = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.washTempAtt);
-        string value4 = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.washAtt);
-        string value5 = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.washLimits);
-        Dictionary<string, object> dictionary = Json.Deserialize(value3) as Dictionary<string, object>;
+        string cid = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.cid);
+        string career = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(cid, RoleKey.career);
+        string washTempAtt = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.washTempAtt);
+        string washAtt = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.washAtt);
+        string washLimits = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.washLimits);
+        Dictionary<string, object> washTempDic = Json.Deserialize(washTempAtt) as Dictionary<string, object>;
         // A non-empty pending result means a reroll is waiting to be saved or discarded. Each row
         // then shows the pending delta and animates toward the combined value.
-        this.Context.ShowSave = (dictionary.Count != 0);
-        Dictionary<string, object> dictionary2 = Json.Deserialize(value4) as Dictionary<string, object>;
-        Dictionary<string, object> dictionary3 = Json.Deserialize(value5) as Dictionary<string, object>;
-        Dictionary<string, string> dictionary4 = new Dictionary<string, string>();
+        this.Context.ShowSave = (washTempDic.Count != 0);
+        Dictionary<string, object> washDic = Json.Deserialize(washAtt) as Dictionary<string, object>;
+        Dictionary<string, object> limitDic = Json.Deserialize(washLimits) as Dictionary<string, object>;
+        Dictionary<string, string> washValues = new Dictionary<string, string>();
         for (int i = 0; i < 5; i++)
         {
             WashItem washItem;
@@ -700,70 +695,70 @@ public class PageHero : TweenPage
                 this.Context.RiseAttrs.Add(washItem);
             }
             washItem.ShowSave = this.Context.ShowSave;
-            string key = DataSingleton<ChangeBornMgr>.instance._GetValueByPropertyName(value2, string.Format("att{0}Type", i + 1));
-            dictionary4.Add(key, (!dictionary2.ContainsKey(key)) ? "0" : dictionary2[key].ToString());
-            string[] array3 = DataSingleton<ChangeBornMgr>.instance._GetValueByPropertyName(value2, string.Format("att{0}limit", i + 1)).Split(new char[]
+            string key = DataSingleton<ChangeBornMgr>.instance._GetValueByPropertyName(career, string.Format("att{0}Type", i + 1));
+            washValues.Add(key, (!washDic.ContainsKey(key)) ? "0" : washDic[key].ToString());
+            string[] limits = DataSingleton<ChangeBornMgr>.instance._GetValueByPropertyName(career, string.Format("att{0}limit", i + 1)).Split(new char[]
             {
                 '&'
             });
             // The limit tier is stored 1-based. It indexes the grade letters D to S, the bar
             // sprites and the '&'-separated cap values, so it must be in 1 to 5.
-            int num2 = int.Parse(dictionary3[key].ToString()) - 1;
-            washItem.Name = DataSingleton<RoleMgr>.instance.GetColorName(num2 + 1, string.Format("{0}：{1}", DataSingleton<LocalizationMgr>.instance.GetValue(key, new object[0]), array[num2]));
-            decimal d = (!dictionary2.ContainsKey(key)) ? new decimal(0) : decimal.Parse(dictionary2[key].ToString());
-            decimal num3 = decimal.Parse(array3[num2]);
-            washItem.WashBg = array2[num2];
-            string value6 = "ffffff";
+            int tier = int.Parse(limitDic[key].ToString()) - 1;
+            washItem.Name = DataSingleton<RoleMgr>.instance.GetColorName(tier + 1, string.Format("{0}：{1}", DataSingleton<LocalizationMgr>.instance.GetValue(key, new object[0]), grades[tier]));
+            decimal curVal = (!washDic.ContainsKey(key)) ? new decimal(0) : decimal.Parse(washDic[key].ToString());
+            decimal maxVal = decimal.Parse(limits[tier]);
+            washItem.WashBg = barSprites[tier];
+            string color = "ffffff";
             if (washItem.ShowSave)
             {
-                decimal d2 = decimal.Parse(dictionary[key].ToString());
-                if (d2 == 0m)
+                decimal delta = decimal.Parse(washTempDic[key].ToString());
+                if (delta == 0m)
                 {
                     washItem.State = 0;
                     washItem.Amount = "+0";
-                    value6 = "ffffff";
+                    color = "ffffff";
                 }
-                else if (d2 > 0m)
+                else if (delta > 0m)
                 {
                     washItem.State = 1;
-                    washItem.Amount = "+" + d2;
-                    value6 = "00ff00";
+                    washItem.Amount = "+" + delta;
+                    color = "00ff00";
                 }
                 else
                 {
                     washItem.State = 2;
-                    washItem.Amount = d2 + string.Empty;
-                    value6 = "ff0000";
+                    washItem.Amount = delta + string.Empty;
+                    color = "ff0000";
                 }
                 // A pending decrease is clamped so the preview never goes below zero.
-                decimal num4 = d + d2;
-                if (num4 < 0m)
+                decimal previewVal = curVal + delta;
+                if (previewVal < 0m)
                 {
-                    num4 = 0m;
+                    previewVal = 0m;
                 }
-                this.ShowWashBar(d, num4, num3, washItem);
-                d = num4;
-                washItem.lastCur = d;
+                this.ShowWashBar(curVal, previewVal, maxVal, washItem);
+                curVal = previewVal;
+                washItem.lastCur = curVal;
             }
-            else if (washItem.lastCur == d || washItem.curWashHeroId != this.Context.CurHeroId)
+            else if (washItem.lastCur == curVal || washItem.curWashHeroId != this.Context.CurHeroId)
             {
-                washItem.Progress = d / num3;
+                washItem.Progress = curVal / maxVal;
                 washItem.curWashHeroId = this.Context.CurHeroId;
-                washItem.lastCur = d;
+                washItem.lastCur = curVal;
             }
             else
             {
-                this.ShowWashBar(washItem.lastCur, d, num3, washItem);
-                washItem.lastCur = d;
+                this.ShowWashBar(washItem.lastCur, curVal, maxVal, washItem);
+                washItem.lastCur = curVal;
             }
-            washItem.ProgressDis = string.Format("[{0}]{1}[-]/{2}", value6, d, num3);
+            washItem.ProgressDis = string.Format("[{0}]{1}[-]/{2}", color, curVal, maxVal);
         }
         // baseP is always true when this point is reached, because it is reset after every call.
         // The short-attribute and combat-power refresh therefore runs each time.
         if (this.baseP)
         {
             Dictionary<string, string> riseValuesNoLv = DataSingleton<RoleMgr>.instance.GetRiseValuesNoLv(hid, false);
-            riseValuesNoLv = Tools.CombineBaseUpAttris(riseValuesNoLv, dictionary4);
+            riseValuesNoLv = Tools.CombineBaseUpAttris(riseValuesNoLv, washValues);
             string[] rise = new string[]
             {
                 "attRise",
@@ -786,78 +781,77 @@ public class PageHero : TweenPage
             {
                 this.lastHeroDatas = heroDataWithAll;
             }
-            int num5 = -1;
+            int lastFightVal = -1;
             // -1 marks a combat power that could not be parsed. No attribute deltas are shown in
             // that case.
-            int.TryParse(this.Context.HeroInfo.FightVal, out num5);
+            int.TryParse(this.Context.HeroInfo.FightVal, out lastFightVal);
             this.Context.HeroInfo.FightVal = DataSingleton<RoleMgr>.instance.GetFightVal(hid, false, string.Empty, false).ToString();
             this.Context.HeroInfo.FightValAdd = this.Context.HeroInfo.FightVal;
-            if (num5 != int.Parse(this.Context.HeroInfo.FightVal) && num5 != -1 && this.lastHeroDatas.Count > 0)
+            if (lastFightVal != int.Parse(this.Context.HeroInfo.FightVal) && lastFightVal != -1 && this.lastHeroDatas.Count > 0)
             {
-                string[] names = Enum.GetNames(typeof(BasePropKey));
-                string[] array4 = names;
-                for (int j = 0; j < array4.Length; j++)
+                string[] attrNames = Enum.GetNames(typeof(BasePropKey));
+                for (int j = 0; j < attrNames.Length; j++)
                 {
-                    string text = array4[j];
-                    float val = float.Parse(heroDataWithAll[text]);
-                    float val2 = float.Parse(this.lastHeroDatas[text]);
-                    string value7 = DataSingleton<LocalizationMgr>.instance.GetValue(text, new object[0]);
-                    this.fightValEffectControl.AddFightVal(text, value7, val - val2);
+                    string attr = attrNames[j];
+                    float newVal = float.Parse(heroDataWithAll[attr]);
+                    float lastVal = float.Parse(this.lastHeroDatas[attr]);
+                    string attrName = DataSingleton<LocalizationMgr>.instance.GetValue(attr, new object[0]);
+                    this.fightValEffectControl.AddFightVal(attr, attrName, newVal - lastVal);
                 }
             }
             this.lastHeroDatas = heroDataWithAll;
             this.SetHeroInfo(heroDataWithAll, attris, this.Context.HeroShorAttrCollection);
         }
         this.baseP = true;
-        int val3 = int.Parse(DataSingleton<HeroWashMgr>.instance._GetValueByPropertyName("1", HeroWashKey.cost));
+        int goldCost = int.Parse(DataSingleton<HeroWashMgr>.instance._GetValueByPropertyName("1", HeroWashKey.cost));
         int gold = DataSingleton<UserMgr>.instance.GetGold();
-        this.Context.WashGoldNum = val3.ToString();
-        this.Context.WashGoldNumColor = ((gold >= val3) ? Color.white : Color.red);
-        int val4 = int.Parse(DataSingleton<HeroWashMgr>.instance._GetValueByPropertyName("2", HeroWashKey.cost));
+        this.Context.WashGoldNum = goldCost.ToString();
+        this.Context.WashGoldNumColor = ((gold >= goldCost) ? Color.white : Color.red);
+        int stoneCost = int.Parse(DataSingleton<HeroWashMgr>.instance._GetValueByPropertyName("2", HeroWashKey.cost));
         int heroStoneNum = DataSingleton<UserMgr>.instance.GetHeroStoneNum(hid);
-        this.Context.WashStoneNum = val4.ToString();
-        this.Context.WashStoneNumColor = ((heroStoneNum >= val4) ? Color.white : Color.red);
-        int val5 = int.Parse(DataSingleton<HeroWashMgr>.instance._GetValueByPropertyName("3", HeroWashKey.cost));
+        this.Context.WashStoneNum = stoneCost.ToString();
+        this.Context.WashStoneNumColor = ((heroStoneNum >= stoneCost) ? Color.white : Color.red);
+        int diamCost = int.Parse(DataSingleton<HeroWashMgr>.instance._GetValueByPropertyName("3", HeroWashKey.cost));
         int diam = DataSingleton<UserMgr>.instance.GetDiam();
-        this.Context.WashDiamNum = val5.ToString();
-        this.Context.WashDiamNumColor = ((diam >= val5) ? Color.white : Color.red);
+        this.Context.WashDiamNum = diamCost.ToString();
+        this.Context.WashDiamNumColor = ((diam >= diamCost) ? Color.white : Color.red);
         this.Context.WashBNum = DataSingleton<UserMgr>.instance.GetItemCtn("125122") + string.Empty;
         this.Context.WashBNumColor = ((DataSingleton<UserMgr>.instance.GetItemCtn("125122") >= 1) ? Color.white : Color.red);
-        int itemCtn = DataSingleton<UserMgr>.instance.GetItemCtn("125121");
-        int val6 = int.Parse(DataSingleton<ChangeBornMgr>.instance._GetValueByPropertyName(value2, ChangeBornKey.costBoneNum));
+        int boneCtn = DataSingleton<UserMgr>.instance.GetItemCtn("125121");
+        int costBoneNum = int.Parse(DataSingleton<ChangeBornMgr>.instance._GetValueByPropertyName(career, ChangeBornKey.costBoneNum));
         // When enough reroll items are held, the item count and icon are shown. Otherwise the
         // diamond rate and diamond icon replace them.
-        if (itemCtn >= val6)
+        if (boneCtn >= costBoneNum)
         {
             this.Context.WashANum = DataSingleton<UserMgr>.instance.GetItemCtn("125121") + string.Empty;
             this.Context.WashAIcon = DataSingleton<ItemMgr>.instance._GetValueByPropertyName("125121", ItemKey.image);
         }
         else
         {
-            this.Context.WashANum = DataSingleton<ChangeBornMgr>.instance._GetValueByPropertyName(value2, ChangeBornKey.costDiamRate);
+            this.Context.WashANum = DataSingleton<ChangeBornMgr>.instance._GetValueByPropertyName(career, ChangeBornKey.costDiamRate);
             this.Context.WashAIcon = DataSingleton<ResourcesMgr>.instance._GetValueByPropertyName("2", ResourcesKey.icon);
         }
         this.Context.WashBIcon = DataSingleton<ItemMgr>.instance._GetValueByPropertyName("125122", ItemKey.image);
-        this.Context.WashStoneIcon = "122" + DataSingleton<RoleMgr>.instance._GetValueByPropertyName(value, RoleKey.heroId + string.Empty);
+        this.Context.WashStoneIcon = "122" + DataSingleton<RoleMgr>.instance._GetValueByPropertyName(cid, RoleKey.heroId + string.Empty);
         // The last argument of GetFightVal appears to include the pending reroll, and the
         // difference from the current value is shown as a green gain or red loss.
         this.Context.HeroInfo.FightValAdd = DataSingleton<RoleMgr>.instance.GetFightVal(this.Context.CurHeroId, false, string.Empty, true).ToString();
         if (this.Context.ShowSave)
         {
-            if (num != int.Parse(this.Context.HeroInfo.FightValAdd))
+            if (fightVal != int.Parse(this.Context.HeroInfo.FightValAdd))
             {
-                if (int.Parse(this.Context.HeroInfo.FightValAdd) > num)
+                if (int.Parse(this.Context.HeroInfo.FightValAdd) > fightVal)
                 {
                     this.Context.HeroInfo.FightValAdd = DataSingleton<LocalizationMgr>.instance.GetValue("战斗力[00ff00]+{0}[-]", new object[]
                     {
-                        int.Parse(this.Context.HeroInfo.FightValAdd) - num
+                        int.Parse(this.Context.HeroInfo.FightValAdd) - fightVal
                     });
                 }
                 else
                 {
                     this.Context.HeroInfo.FightValAdd = DataSingleton<LocalizationMgr>.instance.GetValue("战斗力[ff0000]-{0}[-]", new object[]
                     {
-                        num - int.Parse(this.Context.HeroInfo.FightValAdd)
+                        fightVal - int.Parse(this.Context.HeroInfo.FightValAdd)
                     });
                 }
             }
@@ -985,7 +979,7 @@ public class PageHero : TweenPage
     public void RefreshHeroModel(string hid)
     {
         string skinId = DataSingleton<HeroSkinMgr>.instance.GetSkinId(hid, false);
-        string value = DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(skinId, HeroSkinKey.unlockLv);
+        string unlockLv = DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(skinId, HeroSkinKey.unlockLv);
         this.Context.cid = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.cid + string.Empty);
         this.Context.HeroModel = DataSingleton<HeroSkinMgr>.instance.GetHeroSkinModel(hid, true, false);
         if (this.Context.IsAwakeState)
@@ -1010,45 +1004,44 @@ public class PageHero : TweenPage
         string cid = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.cid + string.Empty);
         string skinId = DataSingleton<HeroSkinMgr>.instance.GetSkinId(hid, false);
         List<string> allSkins = DataSingleton<HeroSkinMgr>.instance.GetAllSkins(hid, true);
-        List<HeroSkinItem> list = new List<HeroSkinItem>();
+        List<HeroSkinItem> skinItems = new List<HeroSkinItem>();
         for (int i = 0; i < allSkins.Count; i++)
         {
-            string text = allSkins[i];
-            bool flag = DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(text, HeroSkinKey.isComplete + string.Empty) == "1";
-            if (flag)
+            string skinCid = allSkins[i];
+            if (DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(skinCid, HeroSkinKey.isComplete + string.Empty) == "1")
             {
                 HeroSkinItem heroSkinItem = new HeroSkinItem();
-                heroSkinItem.CID = text;
-                heroSkinItem.Name = DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(text, HeroSkinKey.name + string.Empty);
-                int num = int.Parse(DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(text, HeroSkinKey.unlockLv + string.Empty));
+                heroSkinItem.CID = skinCid;
+                heroSkinItem.Name = DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(skinCid, HeroSkinKey.name + string.Empty);
+                int unlockLv = int.Parse(DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(skinCid, HeroSkinKey.unlockLv + string.Empty));
                 // The last digit of the hero cid is its quality step. It is compared with the
                 // skin's unlock step.
-                int num2 = int.Parse(cid.Substring(cid.Length - 1));
-                string text2 = DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(text, HeroSkinKey.borderLv + string.Empty);
-                string text3 = DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(text, HeroSkinKey.chipCost + string.Empty);
+                int heroStep = int.Parse(cid.Substring(cid.Length - 1));
+                string borderLv = DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(skinCid, HeroSkinKey.borderLv + string.Empty);
+                string chipCost = DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(skinCid, HeroSkinKey.chipCost + string.Empty);
                 // Skin state order: 1 worn, 2 owned, 4/5 craftable from pieces (short or enough),
                 // 3 locked by quality, and 4 otherwise.
-                if (skinId == text)
+                if (skinId == skinCid)
                 {
                     heroSkinItem.State = 1;
                 }
-                else if (DataSingleton<UserHeroSkinMgr>.instance.HaveSkin(text))
+                else if (DataSingleton<UserHeroSkinMgr>.instance.HaveSkin(skinCid))
                 {
                     heroSkinItem.State = 2;
                 }
-                else if (!string.IsNullOrEmpty(text3) && text3 != "0")
+                else if (!string.IsNullOrEmpty(chipCost) && chipCost != "0")
                 {
-                    string[] array = text3.Split(new char[]
+                    string[] chipParts = chipCost.Split(new char[]
                     {
                         '&'
                     });
-                    int itemCtn = DataSingleton<UserMgr>.instance.GetItemCtn(array[0]);
-                    if (itemCtn < int.Parse(array[1]))
+                    int chipCtn = DataSingleton<UserMgr>.instance.GetItemCtn(chipParts[0]);
+                    if (chipCtn < int.Parse(chipParts[1]))
                     {
                         heroSkinItem.State = 4;
                         heroSkinItem.ShowProgress = true;
-                        heroSkinItem.Progress = (float)itemCtn / float.Parse(array[1]);
-                        heroSkinItem.ProgressDis = string.Format("{0}/{1}", itemCtn, array[1]);
+                        heroSkinItem.Progress = chipCtn / float.Parse(chipParts[1]);
+                        heroSkinItem.ProgressDis = string.Format("{0}/{1}", chipCtn, chipParts[1]);
                     }
                     else
                     {
@@ -1056,40 +1049,40 @@ public class PageHero : TweenPage
                         heroSkinItem.ShowProgress = true;
                         // The progress bar is capped at full when more pieces are held than
                         // needed.
-                        heroSkinItem.Progress = ((float)itemCtn / float.Parse(array[1]) <= 1f) ? ((float)itemCtn / float.Parse(array[1])) : 1f;
-                        heroSkinItem.ProgressDis = string.Format("{0}/{1}", itemCtn, array[1]);
+                        heroSkinItem.Progress = (chipCtn / float.Parse(chipParts[1]) <= 1f) ? (chipCtn / float.Parse(chipParts[1])) : 1f;
+                        heroSkinItem.ProgressDis = string.Format("{0}/{1}", chipCtn, chipParts[1]);
                     }
                 }
-                else if (num != 0 && num2 < num)
+                else if (unlockLv != 0 && heroStep < unlockLv)
                 {
                     heroSkinItem.State = 3;
                     // The lock tip names the required step. unlockLv counts from 1, so it indexes
                     // heroSteps at unlockLv - 1.
-                    heroSkinItem.LockTip = string.Format("{0}{1}", DataSingleton<RoleMgr>.instance.GetColorName(num, DataSingleton<LocalizationMgr>.instance.GetValue(this.heroSteps[num - 1], new object[0])), Tools.TargetColorText(Color.black, DataSingleton<LocalizationMgr>.instance.GetValue("解锁", new object[0])));
+                    heroSkinItem.LockTip = string.Format("{0}{1}", DataSingleton<RoleMgr>.instance.GetColorName(unlockLv, DataSingleton<LocalizationMgr>.instance.GetValue(this.heroSteps[unlockLv - 1], new object[0])), Tools.TargetColorText(Color.black, DataSingleton<LocalizationMgr>.instance.GetValue("解锁", new object[0])));
                 }
                 else
                 {
                     heroSkinItem.State = 4;
                 }
-                heroSkinItem.StepBg = string.Format("head_box{0}b", text2);
-                if (num == 0)
+                heroSkinItem.StepBg = string.Format("head_box{0}b", borderLv);
+                if (unlockLv == 0)
                 {
-                    heroSkinItem.StepBorder = string.Format("head_box{0}a", text2);
+                    heroSkinItem.StepBorder = string.Format("head_box{0}a", borderLv);
                 }
                 else
                 {
-                    heroSkinItem.StepBorder = string.Format("head_box{0}1a", text2);
+                    heroSkinItem.StepBorder = string.Format("head_box{0}1a", borderLv);
                 }
-                heroSkinItem.Icon = DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(text, HeroSkinKey.icon + string.Empty);
-                heroSkinItem.order = int.Parse(DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(text, HeroSkinKey.order + string.Empty));
-                this.SetSkinAttrs(text, heroSkinItem.Attrs);
-                list.Add(heroSkinItem);
+                heroSkinItem.Icon = DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(skinCid, HeroSkinKey.icon + string.Empty);
+                heroSkinItem.order = int.Parse(DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(skinCid, HeroSkinKey.order + string.Empty));
+                this.SetSkinAttrs(skinCid, heroSkinItem.Attrs);
+                skinItems.Add(heroSkinItem);
             }
         }
-        this.Context.HaveSkin = (list.Count != 0);
+        this.Context.HaveSkin = (skinItems.Count != 0);
         // Skins are shown in ascending config order.
-        list.Sort(new Comparison<HeroSkinItem>(this.SkinCompare));
-        Tools.CopyContextList<HeroSkinItem>(list, this.Context.Skins);
+        skinItems.Sort(new Comparison<HeroSkinItem>(this.SkinCompare));
+        Tools.CopyContextList<HeroSkinItem>(skinItems, this.Context.Skins);
         if (resetPosition)
         {
             this.skinScroll.ResetPosition();
@@ -1111,44 +1104,43 @@ public class PageHero : TweenPage
 
     private void SetSkinAttrs(string skinId, EZData.Collection<EquipAttriCtx> attrsCollection)
     {
-        string value = DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(skinId, HeroSkinKey.attrAdd + string.Empty);
-        List<EquipAttriCtx> list = new List<EquipAttriCtx>();
+        string attrAdd = DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(skinId, HeroSkinKey.attrAdd + string.Empty);
+        List<EquipAttriCtx> attrs = new List<EquipAttriCtx>();
         // An attrAdd value of "0" means the skin grants no attributes. Otherwise it holds
         // ','-separated "name&value" pairs.
-        if (value != "0")
+        if (attrAdd != "0")
         {
-            string[] array = value.Split(new char[]
+            string[] pairs = attrAdd.Split(new char[]
             {
                 ','
             });
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < pairs.Length; i++)
             {
-                string[] array2 = array[i].Split(new char[]
+                string[] pair = pairs[i].Split(new char[]
                 {
                     '&'
                 });
                 EquipAttriCtx equipAttriCtx = new EquipAttriCtx();
                 equipAttriCtx.IsShow = true;
-                equipAttriCtx.AttriVal = DataSingleton<LocalizationMgr>.instance.GetValue(array2[0], new object[0]) + "+" + array2[1];
-                list.Add(equipAttriCtx);
+                equipAttriCtx.AttriVal = DataSingleton<LocalizationMgr>.instance.GetValue(pair[0], new object[0]) + "+" + pair[1];
+                attrs.Add(equipAttriCtx);
             }
         }
-        Tools.CopyContextList<EquipAttriCtx>(list, attrsCollection);
+        Tools.CopyContextList<EquipAttriCtx>(attrs, attrsCollection);
     }
 
     private void SetHeroInfo(Dictionary<string, string> roleDatas, string[] attrNames, EZData.Collection<HeroAttrCtx> HeroAttrCollection)
     {
         for (int i = 0; i < HeroAttrCollection.Count; i++)
         {
-            HeroAttrCtx item = HeroAttrCollection.GetItem(i);
-            item.IsShow = false;
+            HeroAttrCollection.GetItem(i).IsShow = false;
         }
         // Rows are matched by index in attrNames. Names missing from the data leave their row
         // hidden, which creates gaps in the list.
         for (int i = 0; i < attrNames.Length; i++)
         {
-            string text = attrNames[i];
-            if (roleDatas.ContainsKey(text))
+            string attr = attrNames[i];
+            if (roleDatas.ContainsKey(attr))
             {
                 HeroAttrCtx heroAttrCtx;
                 if (i < HeroAttrCollection.Count)
@@ -1161,22 +1153,22 @@ public class PageHero : TweenPage
                     HeroAttrCollection.Add(heroAttrCtx);
                 }
                 heroAttrCtx.IsShow = true;
-                heroAttrCtx.Icon = "icon_" + text;
-                heroAttrCtx.attr = text;
+                heroAttrCtx.Icon = "icon_" + attr;
+                heroAttrCtx.attr = attr;
                 heroAttrCtx.IsShow = true;
-                heroAttrCtx.AttrName = DataSingleton<LocalizationMgr>.instance.GetValue(text, new object[0]) + "：";
-                double num2 = double.Parse(roleDatas[text]);
+                heroAttrCtx.AttrName = DataSingleton<LocalizationMgr>.instance.GetValue(attr, new object[0]) + "：";
+                double attrValue = double.Parse(roleDatas[attr]);
                 // Base stats are shown as integers. Other stats also show an effective rate of v /
                 // (v + 1115). For example, 1115 gives 50.000%.
-                heroAttrCtx.AttrVal = (this.baseAttrs.ToList<string>().Contains(text) ? Tools.FloatStringToInt(roleDatas[text]).ToString() : string.Format("{0}({1}%)", Tools.FloatStringToInt(roleDatas[text]).ToString(), (num2 / (num2 + 1115.0) * 100.0).ToString("0.000")));
+                heroAttrCtx.AttrVal = (this.baseAttrs.ToList<string>().Contains(attr) ? Tools.FloatStringToInt(roleDatas[attr]).ToString() : string.Format("{0}({1}%)", Tools.FloatStringToInt(roleDatas[attr]).ToString(), (attrValue / (attrValue + 1115.0) * 100.0).ToString("0.000")));
             }
         }
     }
 
     public void RefreshHeroEquipInfo(string hId)
     {
-        string value = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hId, UserRolesKey.cid);
-        string value2 = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(value, RoleKey.career);
+        string heroCid = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hId, UserRolesKey.cid);
+        string career = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(heroCid, RoleKey.career);
         List<string> heroEquips = DataSingleton<RoleMgr>.instance.GetHeroEquips(hId, false);
         // There are always six equipment slots. Their type is the 1-based slot number, and an eid
         // of "0" or empty means the slot is empty.
@@ -1193,7 +1185,7 @@ public class PageHero : TweenPage
             item.type = string.Concat(i + 1);
             string aEid = heroEquips[i];
             item.eid = aEid;
-            bool flag = false;
+            bool canUpStar = false;
             if (!string.IsNullOrEmpty(aEid.ToString()) && aEid.ToString() != "0")
             {
                 string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(aEid.ToString(), UserEquipKey.cid + string.Empty);
@@ -1202,7 +1194,7 @@ public class PageHero : TweenPage
                 item.ShowIcon = true;
                 item.cid = cid;
                 item.LevelTxt = "Lv" + DataSingleton<UserEquipMgr>.instance.GetEquipLevel(aEid, false);
-                if (DataSingleton<UserEquipMgr>.instance.HasBetterEquip(aEid, value2, hId))
+                if (DataSingleton<UserEquipMgr>.instance.HasBetterEquip(aEid, career, hId))
                 {
                     item.HasBetterEquip = true;
                 }
@@ -1224,14 +1216,14 @@ public class PageHero : TweenPage
                 }
                 item.EquipTag = DataSingleton<UserEquipMgr>.instance.GetEquipTagIcon(aEid, false);
                 item.StarLv = DataSingleton<UserEquipMgr>.instance.GetStarLv(aEid, false);
-                flag = DataSingleton<UserEquipMgr>.instance.IsCanUpStarEquip(aEid);
+                canUpStar = DataSingleton<UserEquipMgr>.instance.IsCanUpStarEquip(aEid);
             }
             else
             {
                 item.LevelTxt = string.Empty;
                 item.IconName = "plane_equip";
                 item.ShowIcon = false;
-                if (DataSingleton<UserEquipMgr>.instance.HasAvaliableEquip(item.type, value2, hId, true))
+                if (DataSingleton<UserEquipMgr>.instance.HasAvaliableEquip(item.type, career, hId, true))
                 {
                     item.HasAvaliableEquip = false;
                 }
@@ -1241,7 +1233,7 @@ public class PageHero : TweenPage
                 }
             }
             // The slot red point is driven by the star-up, strengthen and advance flags.
-            if (item.HasAvaliableEquip || flag || item.CanStrenge || item.CanUpAdanvace)
+            if (item.HasAvaliableEquip || canUpStar || item.CanStrenge || item.CanUpAdanvace)
             {
                 item.IsShowRedPoint = true;
             }
@@ -1261,8 +1253,7 @@ public class PageHero : TweenPage
         }
         for (int i = 0; i < this.Context.EquipBoxCollection.Count; i++)
         {
-            EquipBoxCtx item = this.Context.EquipBoxCollection.GetItem(i);
-            item.HasBetterEquip = false;
+            this.Context.EquipBoxCollection.GetItem(i).HasBetterEquip = false;
         }
     }
 
@@ -1333,11 +1324,11 @@ public class PageHero : TweenPage
 
     private void PageFetterInit()
     {
-        string empty = string.Empty;
+        string lockTip = string.Empty;
         // ModuleIsOpenById appears to return true when the module is still locked. That would
         // explain why open is set to the inverse here. InitFetters stores the direct result
         // instead.
-        if (MonoSingleton<MainPageMgr>.instance.ModuleIsOpenById("34", ref empty))
+        if (MonoSingleton<MainPageMgr>.instance.ModuleIsOpenById("34", ref lockTip))
         {
             this.Context.FetterModuleIsOpen = false;
         }
@@ -1399,12 +1390,12 @@ public class PageHero : TweenPage
         {
             this.SendSkillLevelUpInfo(this.upLevelSkillItem, this.skillInfo);
         }
-        Dictionary<string, object> dictionary = new Dictionary<string, object>();
-        List<Dictionary<string, string>> list = new List<Dictionary<string, string>>();
-        list.AddRange(DataSingleton<UserEquipMgr>.instance.IdDataDic.Values);
-        dictionary.Add("rid", hid);
-        dictionary.Add("op", "1");
-        MonoSingleton<HttpRequestControl>.instance.SendRequest("2006", dictionary, true);
+        Dictionary<string, object> requestData = new Dictionary<string, object>();
+        List<Dictionary<string, string>> allEquips = new List<Dictionary<string, string>>();
+        allEquips.AddRange(DataSingleton<UserEquipMgr>.instance.IdDataDic.Values);
+        requestData.Add("rid", hid);
+        requestData.Add("op", "1");
+        MonoSingleton<HttpRequestControl>.instance.SendRequest("2006", requestData, true);
     }
 
     public void OneKeyDownEquip(string hid)
@@ -1413,12 +1404,12 @@ public class PageHero : TweenPage
         {
             this.SendSkillLevelUpInfo(this.upLevelSkillItem, this.skillInfo);
         }
-        Dictionary<string, object> dictionary = new Dictionary<string, object>();
-        List<Dictionary<string, string>> list = new List<Dictionary<string, string>>();
-        list.AddRange(DataSingleton<UserEquipMgr>.instance.IdDataDic.Values);
-        dictionary.Add("rid", hid);
-        dictionary.Add("op", "0");
-        MonoSingleton<HttpRequestControl>.instance.SendRequest("2006", dictionary, true);
+        Dictionary<string, object> requestData = new Dictionary<string, object>();
+        List<Dictionary<string, string>> allEquips = new List<Dictionary<string, string>>();
+        allEquips.AddRange(DataSingleton<UserEquipMgr>.instance.IdDataDic.Values);
+        requestData.Add("rid", hid);
+        requestData.Add("op", "0");
+        MonoSingleton<HttpRequestControl>.instance.SendRequest("2006", requestData, true);
     }
 
     private void OnClickBottom(string hid)
@@ -1518,7 +1509,7 @@ public class PageHero : TweenPage
     public void RefreshSkills()
     {
         string curHeroId = this.Context.CurHeroId;
-        string value = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(curHeroId, UserRolesKey.cid + string.Empty);
+        string cid = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(curHeroId, UserRolesKey.cid + string.Empty);
         List<string> skillIds = DataSingleton<UserRolesMgr>.instance.GetSkillIds(curHeroId);
         List<string> avaliableSkills = DataSingleton<UserRolesMgr>.instance.GetAvaliableSkills(curHeroId);
         this.RefreshSkillPoint();
@@ -1534,37 +1525,37 @@ public class PageHero : TweenPage
         // the swapped index plus one, which is the hero's own skill slot.
         for (int i = 0; i < skillIds.Count; i++)
         {
-            int num = i;
+            int slotIndex = i;
             if (i == 2)
             {
-                num = 3;
+                slotIndex = 3;
             }
             if (i == 3)
             {
-                num = 2;
+                slotIndex = 2;
             }
             SkillItem item = this.Context.SkillInfo.SkillCollection.GetItem(i);
-            string skillId = skillIds[num];
-            this.SetSkillItem(item, skillId, false, curHeroId, num + 1);
+            string skillId = skillIds[slotIndex];
+            this.SetSkillItem(item, skillId, false, curHeroId, slotIndex + 1);
         }
         this.Context.IsCanUpSkill = MonoSingleton<RedPointHandle>.instance.IsHeroCanUpSkillLevel(curHeroId);
     }
 
     private void SetSkillItem(SkillItem item, string skillId, bool isAvailable, string hid, int skillIndex)
     {
-        int num = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.exp + string.Empty));
-        int heroLevel = DataSingleton<ExpMgr>.instance.GetHeroLevel(num);
+        int exp = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.exp + string.Empty));
+        int heroLevel = DataSingleton<ExpMgr>.instance.GetHeroLevel(exp);
         int[] skillLevels = DataSingleton<UserRolesMgr>.instance.GetSkillLevels(hid, false);
-        int num2 = skillLevels[skillIndex - 1];
+        int skillLevel = skillLevels[skillIndex - 1];
         int maxSkillLevel = DataSingleton<ExpMgr>.instance.GetMaxSkillLevel(skillId);
-        int num3 = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.starlv + string.Empty));
-        if (num2 < 1)
+        int starLv = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.starlv + string.Empty));
+        if (skillLevel < 1)
         {
             isAvailable = false;
         }
         item.GoldColor = Constant.white1;
         item.UpBottomColor = Color.white;
-        int num4 = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.starlv + string.Empty));
+        int heroStarLv = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.starlv + string.Empty));
         if (skillIndex == 1 || skillIndex == 2)
         {
             item.IsSkill = true;
@@ -1582,8 +1573,7 @@ public class PageHero : TweenPage
             // For slots 3 to 6, the last two digits of the skill id decide the type. Up to 10
             // means an active skill. Above 10 means a halo entry, whose skillType is 0 for a
             // passive shown in blue and 1 for a halo.
-            string value = skillId.Substring(skillId.Length - 2, 2);
-            if (int.Parse(value) <= 10)
+            if (int.Parse(skillId.Substring(skillId.Length - 2, 2)) <= 10)
             {
                 item.IsSkill = true;
                 item.IsBlue = false;
@@ -1592,13 +1582,13 @@ public class PageHero : TweenPage
             else
             {
                 item.IsSkill = false;
-                string value2 = DataSingleton<HaloMgr>.instance._GetValueByPropertyName(skillId, HaloKey.skillType);
-                if (value2 == "0")
+                string skillType = DataSingleton<HaloMgr>.instance._GetValueByPropertyName(skillId, HaloKey.skillType);
+                if (skillType == "0")
                 {
                     item.IsBlue = true;
                     item.IsHalo = false;
                 }
-                else if (value2 == "1")
+                else if (skillType == "1")
                 {
                     item.IsBlue = false;
                     item.IsHalo = true;
@@ -1609,35 +1599,35 @@ public class PageHero : TweenPage
         item.hid = hid;
         item.skillIndex = skillIndex;
         item.IsOpenSkill = this.isOpenSkillLevelUp;
-        item.IsLock = (num2 < 1);
+        item.IsLock = (skillLevel < 1);
         if (item.IsSkill)
         {
-            item.IsMaxLevel = (num2 >= maxSkillLevel);
+            item.IsMaxLevel = (skillLevel >= maxSkillLevel);
         }
         else if (item.IsBlue)
         {
-            item.IsMaxLevel = (num2 >= maxSkillLevel);
+            item.IsMaxLevel = (skillLevel >= maxSkillLevel);
         }
         else
         {
             // Halo skills cannot be levelled, so they are always shown at maximum.
             item.IsMaxLevel = true;
         }
-        if (!DataSingleton<UserRolesMgr>.instance.IsSkillLevelInHeroLevel(skillIndex, hid, num2, item.skillId))
+        if (!DataSingleton<UserRolesMgr>.instance.IsSkillLevelInHeroLevel(skillIndex, hid, skillLevel, item.skillId))
         {
-            int num5 = 0;
+            int heroPerLv = 0;
             if (Tools.isHaloSkill(item.skillId))
             {
-                num5 = int.Parse(DataSingleton<HaloMgr>.instance._GetValueByPropertyName(item.skillId, HaloKey.heroPerLv + string.Empty));
+                heroPerLv = int.Parse(DataSingleton<HaloMgr>.instance._GetValueByPropertyName(item.skillId, HaloKey.heroPerLv + string.Empty));
             }
             else
             {
-                num5 = int.Parse(DataSingleton<SkillDataMgr>.instance._GetValueByPropertyName(item.skillId, SkillDataKey.heroPerLv + string.Empty));
+                heroPerLv = int.Parse(DataSingleton<SkillDataMgr>.instance._GetValueByPropertyName(item.skillId, SkillDataKey.heroPerLv + string.Empty));
             }
-            int val = num2 * num5 + 1;
+            int needHeroLv = skillLevel * heroPerLv + 1;
             item.OpenDescript = DataSingleton<LocalizationMgr>.instance.GetValue("需英雄{0}级", new object[]
             {
-                val
+                needHeroLv
             });
             item.IsShowLevelUp = false;
         }
@@ -1651,34 +1641,34 @@ public class PageHero : TweenPage
             // quality rows 3, 2, 4 and 5.
             if (skillIndex == 3)
             {
-                string state = DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName("3", RoleStarKey.heroquality);
+                string qualityName = DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName("3", RoleStarKey.heroquality);
                 item.OpenDescript = DataSingleton<LocalizationMgr>.instance.GetValue("{0}品阶解锁", new object[]
                 {
-                    state
+                    qualityName
                 });
             }
             else if (skillIndex == 4)
             {
-                string state = DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName("2", RoleStarKey.heroquality);
+                string qualityName = DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName("2", RoleStarKey.heroquality);
                 item.OpenDescript = DataSingleton<LocalizationMgr>.instance.GetValue("{0}品阶解锁", new object[]
                 {
-                    state
+                    qualityName
                 });
             }
             else if (skillIndex == 5)
             {
-                string state = DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName("4", RoleStarKey.heroquality);
+                string qualityName = DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName("4", RoleStarKey.heroquality);
                 item.OpenDescript = DataSingleton<LocalizationMgr>.instance.GetValue("{0}品阶解锁", new object[]
                 {
-                    state
+                    qualityName
                 });
             }
             else if (skillIndex == 6)
             {
-                string state = DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName("5", RoleStarKey.heroquality);
+                string qualityName = DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName("5", RoleStarKey.heroquality);
                 item.OpenDescript = DataSingleton<LocalizationMgr>.instance.GetValue("{0}品阶解锁", new object[]
                 {
-                    state
+                    qualityName
                 });
             }
             else if (skillIndex == 7)
@@ -1691,8 +1681,8 @@ public class PageHero : TweenPage
         if (skillIndex == 7)
         {
             item.IsShowLevelUp = false;
-            item.IsMaxLevel = (num4 == 7);
-            if (num4 == 6)
+            item.IsMaxLevel = (heroStarLv == 7);
+            if (heroStarLv == 6)
             {
                 item.OpenDescript = DataSingleton<LocalizationMgr>.instance.GetValue("下一级七星", new object[0]);
             }
@@ -1701,8 +1691,8 @@ public class PageHero : TweenPage
         {
             item.Name = DataSingleton<SkillDataMgr>.instance._GetValueByPropertyName(skillId, SkillDataKey.name + string.Empty);
             item.Icon = DataSingleton<SkillDataMgr>.instance._GetValueByPropertyName(skillId, SkillDataKey.icon + string.Empty);
-            string value3 = DataSingleton<SkillDataMgr>.instance._GetValueByPropertyName(skillId, SkillDataKey.coolTime + string.Empty);
-            if (value3 == "0")
+            string coolTime = DataSingleton<SkillDataMgr>.instance._GetValueByPropertyName(skillId, SkillDataKey.coolTime + string.Empty);
+            if (coolTime == "0")
             {
                 item.Cd = DataSingleton<LocalizationMgr>.instance.GetValue("无", new object[0]);
             }
@@ -1710,7 +1700,7 @@ public class PageHero : TweenPage
             {
                 item.Cd = DataSingleton<LocalizationMgr>.instance.GetValue("{0}秒", new object[]
                 {
-                    value3
+                    coolTime
                 });
             }
             item.SkillType = DataSingleton<SkillDataMgr>.instance._GetValueByPropertyName(skillId, SkillDataKey.type + string.Empty);
@@ -1722,11 +1712,11 @@ public class PageHero : TweenPage
             item.Cd = DataSingleton<LocalizationMgr>.instance.GetValue("无", new object[0]);
             item.SkillType = DataSingleton<HaloMgr>.instance._GetValueByPropertyName(skillId, HaloKey.type + string.Empty);
         }
-        item.Level = "Lv" + num2;
+        item.Level = "Lv" + skillLevel;
         // Only slots 1 to 6 have a gold price.
         if (skillIndex <= 6)
         {
-            int skillLevelUpPrice = DataSingleton<ExpMgr>.instance.GetSkillLevelUpPrice(hid, skillIndex, num2, item.skillId);
+            int skillLevelUpPrice = DataSingleton<ExpMgr>.instance.GetSkillLevelUpPrice(hid, skillIndex, skillLevel, item.skillId);
             item.Gold = DataSingleton<LocalizationMgr>.instance.GetValue("（{0}" + DataSingleton<LocalizationMgr>.instance.GetValue("gold", new object[0]) + "）", new object[]
             {
                 skillLevelUpPrice
@@ -1740,7 +1730,7 @@ public class PageHero : TweenPage
         {
             item.Gold = string.Empty;
         }
-        item.ShortDescript = DataSingleton<SkillDataMgr>.instance.GetSkillDescript(skillId, item.IsSkill, true, num2, hid);
+        item.ShortDescript = DataSingleton<SkillDataMgr>.instance.GetSkillDescript(skillId, item.IsSkill, true, skillLevel, hid);
     }
 
     public void OnClickTabBaseAttr()
@@ -1810,16 +1800,16 @@ public class PageHero : TweenPage
         this.CanSendSkillData = true;
         int skillIndex = item.skillIndex;
         string hid = item.hid;
-        int num = DataSingleton<UserRolesMgr>.instance.GetSkillLevels(hid, false)[skillIndex - 1];
+        int skillLevel = DataSingleton<UserRolesMgr>.instance.GetSkillLevels(hid, false)[skillIndex - 1];
         int maxSkillLevel = DataSingleton<ExpMgr>.instance.GetMaxSkillLevel(item.skillId);
         // This check uses equality. A level already above the configured maximum would not be
         // stopped here.
-        if (num == maxSkillLevel)
+        if (skillLevel == maxSkillLevel)
         {
             MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("技能已经达到最大等级", new object[0]));
             return;
         }
-        int skillLevelUpPrice = DataSingleton<ExpMgr>.instance.GetSkillLevelUpPrice(hid, skillIndex, num, item.skillId);
+        int skillLevelUpPrice = DataSingleton<ExpMgr>.instance.GetSkillLevelUpPrice(hid, skillIndex, skillLevel, item.skillId);
         int gold = DataSingleton<UserMgr>.instance.GetGold();
         // If the player runs out of gold partway through a batch, the pending level-ups are sent
         // before the gold prompt opens.
@@ -1832,30 +1822,30 @@ public class PageHero : TweenPage
             MonoSingleton<CommonPageMgr>.instance.BringCostLimit(CommonPageMgr.CostLimitType.goldLimit, skillLevelUpPrice, null, string.Empty);
             return;
         }
-        int num2 = int.Parse(DataSingleton<UserMgr>.instance.GetValue(string.Concat(UserKey.skillpots)));
-        if (num2 < 1)
+        int skillPoints = int.Parse(DataSingleton<UserMgr>.instance.GetValue(string.Concat(UserKey.skillpots)));
+        if (skillPoints < 1)
         {
             this.OnClickBuySkill();
             return;
         }
-        if (!DataSingleton<UserRolesMgr>.instance.IsSkillLevelInHeroLevel(skillIndex, hid, num, item.skillId))
+        if (!DataSingleton<UserRolesMgr>.instance.IsSkillLevelInHeroLevel(skillIndex, hid, skillLevel, item.skillId))
         {
-            int num3 = 0;
+            int heroPerLv = 0;
             if (Tools.isHaloSkill(item.skillId))
             {
-                num3 = int.Parse(DataSingleton<HaloMgr>.instance._GetValueByPropertyName(item.skillId, HaloKey.heroPerLv + string.Empty));
+                heroPerLv = int.Parse(DataSingleton<HaloMgr>.instance._GetValueByPropertyName(item.skillId, HaloKey.heroPerLv + string.Empty));
             }
             else
             {
-                num3 = int.Parse(DataSingleton<SkillDataMgr>.instance._GetValueByPropertyName(item.skillId, SkillDataKey.heroPerLv + string.Empty));
+                heroPerLv = int.Parse(DataSingleton<SkillDataMgr>.instance._GetValueByPropertyName(item.skillId, SkillDataKey.heroPerLv + string.Empty));
             }
             // The required hero level is the current skill level times the configured
             // hero-levels-per-skill-level, plus one. For example, skill level 4 with a step of 5
             // needs hero level 21.
-            int val = num * num3 + 1;
+            int needHeroLv = skillLevel * heroPerLv + 1;
             MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("需要英雄等级{0}", new object[]
             {
-                val
+                needHeroLv
             }));
             return;
         }
@@ -1878,8 +1868,7 @@ public class PageHero : TweenPage
 
     private bool IsCanSendSkillInfo()
     {
-        int num = int.Parse(DataSingleton<UserMgr>.instance.GetValue(string.Concat(UserKey.skillpots)));
-        if (num < 0)
+        if (int.Parse(DataSingleton<UserMgr>.instance.GetValue(string.Concat(UserKey.skillpots))) < 0)
         {
             return true;
         }
@@ -1894,11 +1883,11 @@ public class PageHero : TweenPage
     {
         int skillIndex = item.skillIndex;
         string hid = item.hid;
-        Dictionary<string, object> dictionary = new Dictionary<string, object>();
-        dictionary.Add("rid", hid);
-        dictionary.Add("skillInfo", skillInfo);
-        dictionary.Add("skillIndex", skillIndex - 1);
-        MonoSingleton<HttpRequestControl>.instance.SendRequest("2023", dictionary, true);
+        Dictionary<string, object> requestData = new Dictionary<string, object>();
+        requestData.Add("rid", hid);
+        requestData.Add("skillInfo", skillInfo);
+        requestData.Add("skillIndex", skillIndex - 1);
+        MonoSingleton<HttpRequestControl>.instance.SendRequest("2023", requestData, true);
         Debuger.Log("协议发送！  ——  UpLevelSkillTimes   ::    " + item.UpLevelSkillTimes);
         // After sending, every slot's pending count and the whole batch are cleared. The next
         // click then starts a fresh batch.
@@ -1913,7 +1902,7 @@ public class PageHero : TweenPage
 
     public void CopyUpSkillLevelEffect(SkillItem item, int price)
     {
-        int num = int.Parse(this.Context.HeroInfo.FightVal);
+        int oldFightVal = int.Parse(this.Context.HeroInfo.FightVal);
         // Spends one skill point locally before the server confirms. Dropping from the cap to the
         // cap minus one, which the code treats as "9", starts the regeneration clock from now.
         string skillpots = (int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.skillpots)) - 1) + string.Empty;
@@ -1922,33 +1911,33 @@ public class PageHero : TweenPage
         {
             DataSingleton<UserMgr>.instance.SetValue(UserKey.skillpotcd, MonoSingleton<ServerTimeMgr>.instance.ServerTime + string.Empty, true);
         }
-        string value = DataSingleton<UserMgr>.instance.GetValue(UserKey.skillpotcd);
+        string skillpotcd = DataSingleton<UserMgr>.instance.GetValue(UserKey.skillpotcd);
         int skillIndex = item.skillIndex;
         int gold = DataSingleton<UserMgr>.instance.GetGold();
-        string gold2 = (gold - price) + string.Empty;
-        List<object> list = new List<object>();
+        string goldLeft = (gold - price) + string.Empty;
+        List<object> skillLevels = new List<object>();
         // The local skill levels are rewritten with the chosen slot raised by one. This lets the
         // UI show the new level before request 2023 is answered.
         for (int i = 0; i < 6; i++)
         {
-            int value2 = DataSingleton<UserRolesMgr>.instance.GetSkillLevels(hid, false)[i];
+            int skillLevel = DataSingleton<UserRolesMgr>.instance.GetSkillLevels(hid, false)[i];
             if (skillIndex - 1 == i)
             {
-                value2++;
+                skillLevel++;
             }
-            list.Add(value2);
+            skillLevels.Add(skillLevel);
         }
-        string text = Json.Serialize(list);
-        DataSingleton<UserRolesMgr>.instance.IdDataDic[hid][UserRolesKey.skills + string.Empty] = text;
-        List<string> list2 = new List<string>();
-        list2.Add(UserKey.gold + string.Empty);
-        list2.Add(UserKey.skillpots + string.Empty);
-        list2.Add(UserKey.skillpotcd + string.Empty);
-        List<string> list3 = new List<string>();
-        list3.Add(gold2);
-        list3.Add(skillpots);
-        list3.Add(value);
-        DataSingleton<UserMgr>.instance.SetValues(list2, list3);
+        string skillsJson = Json.Serialize(skillLevels);
+        DataSingleton<UserRolesMgr>.instance.IdDataDic[hid][UserRolesKey.skills + string.Empty] = skillsJson;
+        List<string> keys = new List<string>();
+        keys.Add(UserKey.gold + string.Empty);
+        keys.Add(UserKey.skillpots + string.Empty);
+        keys.Add(UserKey.skillpotcd + string.Empty);
+        List<string> values = new List<string>();
+        values.Add(goldLeft);
+        values.Add(skillpots);
+        values.Add(skillpotcd);
+        DataSingleton<UserMgr>.instance.SetValues(keys, values);
         this.RefreshSkills();
         if (this.upLevelSkillItem != null)
         {
@@ -1959,7 +1948,7 @@ public class PageHero : TweenPage
         this.RefreshHeroInfo(this.Context.CurHeroId, true);
         // The floating combat-power change is the difference between the value before the local
         // level-up and the value after it.
-        this.fightValEffectControl.AddFightVal(DataSingleton<LocalizationMgr>.instance.GetValue("战斗力", new object[0]), (float)(int.Parse(this.Context.HeroInfo.FightVal) - num));
+        this.fightValEffectControl.AddFightVal(DataSingleton<LocalizationMgr>.instance.GetValue("战斗力", new object[0]), (float)(int.Parse(this.Context.HeroInfo.FightVal) - oldFightVal));
     }
 
     private void SkillLevelUpSuccess()
@@ -2016,52 +2005,52 @@ public class PageHero : TweenPage
 
     private void RefreshSkillPoint()
     {
-        string value = DataSingleton<UserMgr>.instance.GetValue(UserKey.skillpotcd);
-        long num = 0L;
-        if (!long.TryParse(value, out num))
+        string skillpotcd = DataSingleton<UserMgr>.instance.GetValue(UserKey.skillpotcd);
+        long cdStamp = 0L;
+        if (!long.TryParse(skillpotcd, out cdStamp))
         {
             return;
         }
-        string value2 = DataSingleton<UserMgr>.instance.GetValue(UserKey.skillpots);
-        int num2 = 0;
-        if (!int.TryParse(value2, out num2))
+        string skillpots = DataSingleton<UserMgr>.instance.GetValue(UserKey.skillpots);
+        int skillPoints = 0;
+        if (!int.TryParse(skillpots, out skillPoints))
         {
             return;
         }
         // This is the number of seconds since the last skill-point regeneration stamp. The server
         // time and the stamp are both in milliseconds.
-        int num3 = (int)((MonoSingleton<ServerTimeMgr>.instance.ServerTime - num) / 1000f);
+        int elapsed = (int)((MonoSingleton<ServerTimeMgr>.instance.ServerTime - cdStamp) / 1000f);
         // At most one point is regenerated per call. The stamp is reset to now, so a long absence
         // still adds one point per call, and Update calls this once a second. Request 2024 reports
         // each regenerated point to the server.
-        if (num3 >= Constant.SkillPointCdTime && num2 < Constant.maxSkillPoint)
+        if (elapsed >= Constant.SkillPointCdTime && skillPoints < Constant.maxSkillPoint)
         {
             DataSingleton<UserMgr>.instance.SetValue(UserKey.skillpotcd + string.Empty, MonoSingleton<ServerTimeMgr>.instance.ServerTime + string.Empty, true);
-            num2++;
-            DataSingleton<UserMgr>.instance.SetValue(UserKey.skillpots, num2 + string.Empty, true);
+            skillPoints++;
+            DataSingleton<UserMgr>.instance.SetValue(UserKey.skillpots, skillPoints + string.Empty, true);
             MonoSingleton<HttpRequestControl>.instance.SendRequest("2024", null, true);
         }
         // The remaining cooldown can be negative if the cap was reached earlier. In that case it
         // is shown only when the player is below the cap.
-        string text = Tools.FormatSecond(Constant.SkillPointCdTime - num3);
-        if (num2 < Constant.maxSkillPoint)
+        string cdText = Tools.FormatSecond(Constant.SkillPointCdTime - elapsed);
+        if (skillPoints < Constant.maxSkillPoint)
         {
             this.Context.SkillInfo.SkillPoint = DataSingleton<LocalizationMgr>.instance.GetValue("剩余技能点数：{0}/{1} ({2})", new object[]
             {
-                num2,
+                skillPoints,
                 Constant.maxSkillPoint,
-                text
+                cdText
             });
         }
         else
         {
             this.Context.SkillInfo.SkillPoint = DataSingleton<LocalizationMgr>.instance.GetValue("剩余技能点数：{0}/{1}", new object[]
             {
-                num2,
+                skillPoints,
                 Constant.maxSkillPoint
             });
         }
-        if (num2 == 0)
+        if (skillPoints == 0)
         {
             this.Context.SkillInfo.IsShowBuySkill = true;
         }
@@ -2107,21 +2096,21 @@ public class PageHero : TweenPage
 
     public void RefreshEquipInfo(PageEquipContext equipCtx, string eid, bool isPvp = false)
     {
-        string heroId = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.cid + string.Empty, isPvp);
+        string equipCid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.cid + string.Empty, isPvp);
         Dictionary<string, string> equipConfigValueWithRise = DataSingleton<UserEquipMgr>.instance.GetEquipConfigValueWithRise(eid, isPvp, true, 0, -1);
         if (equipConfigValueWithRise != null)
         {
             equipCtx.eid = eid;
             equipCtx.StarLv = DataSingleton<UserEquipMgr>.instance.GetStarLv(eid, isPvp);
-            DataSingleton<UserEquipMgr>.instance.SetEquipAttrs(heroId, equipConfigValueWithRise, equipCtx.EquipAttriCollection, equipCtx.RateAttriCollection);
+            DataSingleton<UserEquipMgr>.instance.SetEquipAttrs(equipCid, equipConfigValueWithRise, equipCtx.EquipAttriCollection, equipCtx.RateAttriCollection);
             equipCtx.IconName = equipConfigValueWithRise[EquipKey.icon + string.Empty];
             equipCtx.Descript = equipConfigValueWithRise[EquipKey.descp + string.Empty];
             equipCtx.Name = DataSingleton<UserEquipMgr>.instance.GetColorEquipNameWithSoul(eid, isPvp);
             equipCtx.Level = "Lv" + DataSingleton<UserEquipMgr>.instance.GetEquipLevel(eid, isPvp);
             int equipColor = DataSingleton<UserEquipMgr>.instance.GetEquipColor(eid, isPvp);
             equipCtx.ShowUpStar = (equipColor >= 4 && MonoSingleton<MainPageMgr>.instance.IsPageInLevel("PageHero", false));
-            string value = DataSingleton<EquipConsumeMgr>.instance._GetValueByPropertyName(equipColor.ToString(), EquipConsumeKey.wearNeedStar);
-            equipCtx.LimitStar = DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName(value, RoleStarKey.heroquality) + DataSingleton<LocalizationMgr>.instance.GetValue("品阶", new object[0]);
+            string wearNeedStar = DataSingleton<EquipConsumeMgr>.instance._GetValueByPropertyName(equipColor.ToString(), EquipConsumeKey.wearNeedStar);
+            equipCtx.LimitStar = DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName(wearNeedStar, RoleStarKey.heroquality) + DataSingleton<LocalizationMgr>.instance.GetValue("品阶", new object[0]);
             // "Lv30" is displayed as MAX.
             if (equipCtx.Level == "Lv30")
             {
@@ -2132,7 +2121,7 @@ public class PageHero : TweenPage
             {
                 // These three equipment cids get strength type 3; otherwise advance takes priority
                 // over strengthen.
-                if (heroId == "119997" || heroId == "119998" || heroId == "119999")
+                if (equipCid == "119997" || equipCid == "119998" || equipCid == "119999")
                 {
                     equipCtx.StrengthType = 3;
                 }
@@ -2144,8 +2133,8 @@ public class PageHero : TweenPage
                 {
                     equipCtx.StrengthType = 1;
                 }
-                equipCtx.IsCanSoul = DataSingleton<UserEquipMgr>.instance.IsCanSoul(heroId);
-                equipCtx.IsCanSuit = DataSingleton<UserEquipMgr>.instance.IsCanSuit(heroId);
+                equipCtx.IsCanSoul = DataSingleton<UserEquipMgr>.instance.IsCanSoul(equipCid);
+                equipCtx.IsCanSuit = DataSingleton<UserEquipMgr>.instance.IsCanSuit(equipCid);
             }
             equipCtx.EquipTag = DataSingleton<UserEquipMgr>.instance.GetEquipTagIcon(eid, isPvp);
             equipCtx.SoulDescript = DataSingleton<UserEquipMgr>.instance.GetSoulDescript(eid, isPvp);
@@ -2241,29 +2230,29 @@ public class PageHero : TweenPage
             this.OldHeroMagic = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(curHeroId, UserRolesKey.proexp.ToString()));
             this.SetOldInjectData = false;
         }
-        int num = int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.spar.ToString()));
-        if (num <= 0)
+        int spar = int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.spar.ToString()));
+        if (spar <= 0)
         {
             MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("魔晶不足！", new object[0]));
             Messenger<LobbyAudioType, bool>.Broadcast("LoopPlayLobbyAudio", LobbyAudioType.HeroInjectionEnergy, false);
             return false;
         }
-        bool flag = false;
-        int num2 = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(curHeroId, UserRolesKey.proexp.ToString()));
-        int num3 = num2;
-        int num4 = 0;
-        int num5 = 0;
-        string value = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(curHeroId, UserRolesKey.cid.ToString());
-        Dictionary<string, string> valuesById = DataSingleton<RoleMgr>.instance.GetValuesById(value);
+        bool crossedPoint = false;
+        int proexp = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(curHeroId, UserRolesKey.proexp.ToString()));
+        int startProexp = proexp;
+        int proexpPerPoint = 0;
+        int needProexp = 0;
+        string cid = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(curHeroId, UserRolesKey.cid.ToString());
+        Dictionary<string, string> valuesById = DataSingleton<RoleMgr>.instance.GetValuesById(cid);
         // An empty node value is treated as node 1. The node number picks the "pointPro" config
         // column. That column is a ';'-separated record: required hero level, required energy,
         // then a ','-separated list of point attributes.
-        int num6 = string.IsNullOrEmpty(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(curHeroId, UserRolesKey.node.ToString())) ? 1 : int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(curHeroId, UserRolesKey.node.ToString()));
-        string text = valuesById["pointPro" + num6].Split(new char[]
+        int node = string.IsNullOrEmpty(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(curHeroId, UserRolesKey.node.ToString())) ? 1 : int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(curHeroId, UserRolesKey.node.ToString()));
+        string needProexpText = valuesById["pointPro" + node].Split(new char[]
         {
             ';'
         })[1];
-        int num7 = valuesById["pointPro" + num6].Split(new char[]
+        int pointCount = valuesById["pointPro" + node].Split(new char[]
         {
             ';'
         })[2].Split(new char[]
@@ -2273,25 +2262,25 @@ public class PageHero : TweenPage
         // The energy needed for the current node is split evenly across its star points. For
         // example, a requirement of 1000 with 5 points gives 200 per point. Integer division drops
         // any remainder, so the last point fills only when the full requirement is reached.
-        num4 = int.Parse(text) / num7;
+        proexpPerPoint = int.Parse(needProexpText) / pointCount;
         // The amount injected per frame scales with frame time, so one second of holding adds
         // about two points' worth. At 200 per point and 0.02 s per frame that is 8 per frame. The
         // result is truncated toward zero, so a very short frame can inject nothing.
-        int num8 = (int)((float)num4 * Time.deltaTime * 2f);
+        int injectAmount = (int)(proexpPerPoint * Time.deltaTime * 2f);
         // Never inject more crystals than the player holds. The local balance can therefore only
         // reach zero, not go below it.
-        if (num8 > num)
+        if (injectAmount > spar)
         {
-            num8 = num;
+            injectAmount = spar;
         }
         // Records which star-point slot the effect should play on. The last slot reached wins. In
         // a five-point node the fifth point is drawn in slot index 5, which leaves index 4 hidden.
         // This matches the layout in RefreshStarMap.
-        for (int i = 1; i <= num7; i++)
+        for (int i = 1; i <= pointCount; i++)
         {
-            if (num3 + num8 >= num4 * i)
+            if (startProexp + injectAmount >= proexpPerPoint * i)
             {
-                if (num7 == 5)
+                if (pointCount == 5)
                 {
                     if (i == 5)
                     {
@@ -2310,26 +2299,26 @@ public class PageHero : TweenPage
         }
         // A new point is crossed only when the integer quotient of energy over per-point cost goes
         // up during this step. Progress inside one point does not count.
-        if (num2 / num4 < (num3 + num8) / num4)
+        if (proexp / proexpPerPoint < (startProexp + injectAmount) / proexpPerPoint)
         {
-            flag = true;
+            crossedPoint = true;
         }
-        if (flag)
+        if (crossedPoint)
         {
             this.OnGetNewPoint(curHeroId);
         }
         else
         {
-            this.RefreshStarMap(curHeroId, false, false, num);
+            this.RefreshStarMap(curHeroId, false, false, spar);
         }
-        num5 = int.Parse(text);
+        needProexp = int.Parse(needProexpText);
         // Progress is only added while the node is not yet full. Once it is full, the accumulated
         // total is sent a single time and injecting stops. SendHeroExpOne guards against a second
         // send until the press is released.
-        if (num2 < num5)
+        if (proexp < needProexp)
         {
-            num2 += num8;
-            num -= num8;
+            proexp += injectAmount;
+            spar -= injectAmount;
         }
         else
         {
@@ -2343,39 +2332,39 @@ public class PageHero : TweenPage
         }
         // Any amount that overshoots the node requirement goes back to the crystal balance, so the
         // hero never stores more than the requirement.
-        if (num2 > num5)
+        if (proexp > needProexp)
         {
-            int num9 = num2 - num5;
-            num2 = num5;
-            num += num9;
+            int overflow = proexp - needProexp;
+            proexp = needProexp;
+            spar += overflow;
         }
         // The crystal balance and hero progress are changed locally for instant feedback. The
         // server only hears about it through SendExpData, as a delta against OldHeroMagic.
-        DataSingleton<UserMgr>.instance.SetValue(UserKey.spar.ToString(), num + string.Empty, false);
-        DataSingleton<UserRolesMgr>.instance.GetValuesById(curHeroId)[UserRolesKey.proexp + string.Empty] = num2 + string.Empty;
-        DataSingleton<UserRolesMgr>.instance.GetValuesById(curHeroId)[UserRolesKey.node.ToString()] = num6.ToString();
+        DataSingleton<UserMgr>.instance.SetValue(UserKey.spar.ToString(), spar + string.Empty, false);
+        DataSingleton<UserRolesMgr>.instance.GetValuesById(curHeroId)[UserRolesKey.proexp + string.Empty] = proexp + string.Empty;
+        DataSingleton<UserRolesMgr>.instance.GetValuesById(curHeroId)[UserRolesKey.node.ToString()] = node.ToString();
         return true;
     }
 
     public void SendExpData(string hid)
     {
         this.oldHeroModelId = DataSingleton<HeroSkinMgr>.instance.GetHeroSkinModel(hid, true, false);
-        string text = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.proexp.ToString());
-        this.OldProexp = text;
+        string proexp = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.proexp.ToString());
+        this.OldProexp = proexp;
         // The request carries the gained amount, which is current progress minus the value
         // captured at press start. It does not carry the absolute progress.
-        text = (int.Parse(text) - this.OldHeroMagic).ToString();
+        proexp = (int.Parse(proexp) - this.OldHeroMagic).ToString();
         // Nothing is sent when no progress was gained during this hold.
-        if (int.Parse(text) == 0)
+        if (int.Parse(proexp) == 0)
         {
             return;
         }
-        string text2 = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.node.ToString());
-        Dictionary<string, object> dictionary = new Dictionary<string, object>();
-        dictionary.Add("rid", hid);
-        dictionary.Add("proexp", text);
-        dictionary.Add("node", text2);
-        MonoSingleton<HttpRequestControl>.instance.SendRequest("2008", dictionary, true);
+        string node = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.node.ToString());
+        Dictionary<string, object> requestData = new Dictionary<string, object>();
+        requestData.Add("rid", hid);
+        requestData.Add("proexp", proexp);
+        requestData.Add("node", node);
+        MonoSingleton<HttpRequestControl>.instance.SendRequest("2008", requestData, true);
     }
 
     private void OnGetNewPoint(string hid)
@@ -2431,24 +2420,24 @@ public class PageHero : TweenPage
         }
         float total = float.Parse(DataSingleton<UserMgr>.instance.GetValue(string.Concat(UserKey.spar)));
         this.Context.TotalMoJing = (int)total;
-        float num = float.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, string.Concat(UserRolesKey.proexp)));
-        int num2 = string.IsNullOrEmpty(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, string.Concat(UserRolesKey.node))) ? 1 : int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, string.Concat(UserRolesKey.node)));
+        float proexp = float.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, string.Concat(UserRolesKey.proexp)));
+        int node = string.IsNullOrEmpty(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, string.Concat(UserRolesKey.node))) ? 1 : int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, string.Concat(UserRolesKey.node)));
         string cid = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.cid.ToString());
-        string value = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.starlv.ToString());
-        float num3 = num;
+        string starLv = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.starlv.ToString());
+        float num3 = proexp;
         int currentTotalPoint = DataSingleton<RoleMgr>.instance.GetCurrentTotalPoint(cid);
         // This is the energy requirement of the hero's last node. Together with the check below,
         // it detects a hero that has filled every node and is ready to evolve.
-        int num4 = int.Parse(DataSingleton<RoleMgr>.instance._GetValueByPropertyName(cid, "pointPro" + currentTotalPoint).Split(new char[]
+        int lastNodeProexp = int.Parse(DataSingleton<RoleMgr>.instance._GetValueByPropertyName(cid, "pointPro" + currentTotalPoint).Split(new char[]
         {
             ';'
         })[1]);
-        string value2 = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(cid, "pointPro" + num2);
+        string pointPro = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(cid, "pointPro" + node);
         // A full last node is treated as one past the end. After the decrement further down, this
         // lets the highest-quality and evolution checks compare equal to the total point count.
-        if (num2 == currentTotalPoint && num4 <= num)
+        if (node == currentTotalPoint && lastNodeProexp <= proexp)
         {
-            num2++;
+            node++;
         }
         // The last digit of the cid is the hero's quality step. Steps 1 and 3 unlock a skin on the
         // next step; other steps unlock it two steps ahead. Characters 2 to 4 are the role id used
@@ -2456,39 +2445,39 @@ public class PageHero : TweenPage
         if (cid.Substring(cid.Length - 1, 1) == "1" || cid.Substring(cid.Length - 1, 1) == "3")
         {
             this.Context.SkinNameTip = DataSingleton<LocalizationMgr>.instance.GetValue("升星解锁时装：", new object[0]);
-            int num5 = int.Parse(cid.Substring(cid.Length - 1, 1)) + 1;
+            int skinQuality = int.Parse(cid.Substring(cid.Length - 1, 1)) + 1;
             string roleIDByCid = cid.Substring(2, 3);
-            this.Context.SkinName = DataSingleton<HeroSkinMgr>.instance.GetInforByRoleAndQu(roleIDByCid, num5.ToString(), HeroSkinKey.name);
+            this.Context.SkinName = DataSingleton<HeroSkinMgr>.instance.GetInforByRoleAndQu(roleIDByCid, skinQuality.ToString(), HeroSkinKey.name);
         }
         else
         {
             this.Context.SkinNameTip = DataSingleton<LocalizationMgr>.instance.GetValue("下一星级解锁时装：", new object[0]);
-            int num6 = int.Parse(cid.Substring(cid.Length - 1, 1)) + 2;
-            string roleIDByCid2 = cid.Substring(2, 3);
-            this.Context.SkinName = DataSingleton<HeroSkinMgr>.instance.GetInforByRoleAndQu(roleIDByCid2, num6.ToString(), HeroSkinKey.name);
+            int skinQuality = int.Parse(cid.Substring(cid.Length - 1, 1)) + 2;
+            string roleIDByCid = cid.Substring(2, 3);
+            this.Context.SkinName = DataSingleton<HeroSkinMgr>.instance.GetInforByRoleAndQu(roleIDByCid, skinQuality.ToString(), HeroSkinKey.name);
         }
         Dictionary<string, string> valuesById = DataSingleton<RoleMgr>.instance.GetValuesById(cid);
         string skinId = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.skinId.ToString(), false);
-        string value3 = DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(skinId, HeroSkinKey.icon);
-        this.Context.HeroHeadIcon = value3;
-        this.OldHeroSkinIcon = value3;
+        string headIcon = DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(skinId, HeroSkinKey.icon);
+        this.Context.HeroHeadIcon = headIcon;
+        this.OldHeroSkinIcon = headIcon;
         this.Context.HeroInjectStarLv = Tools.GetHeroStarById(hid, false);
         this.Context.HeroHeadBg = "head_box01b";
         this.Context.HeroHeadBox = Tools.GetHeroBoxById(hid, false);
-        int num7 = int.Parse(value2.Split(new char[]
+        int needHeroLv = int.Parse(pointPro.Split(new char[]
         {
             ';'
         })[0]);
-        int num8 = int.Parse(value2.Split(new char[]
+        int needProexp = int.Parse(pointPro.Split(new char[]
         {
             ';'
         })[1]);
-        // From here on num2 holds the node count already completed. That count also becomes the
+        // From here on node holds the node count already completed. That count also becomes the
         // "+n" suffix on the hero name.
-        num2--;
+        node--;
         // A hero is at its top quality only when the cid ends in 5 and both the last node and its
         // energy are full.
-        if (cid.Substring(cid.Length - 1) == "5" && num == (float)num8 && num2 == currentTotalPoint)
+        if (cid.Substring(cid.Length - 1) == "5" && proexp == needProexp && node == currentTotalPoint)
         {
             this.Context.IsHighestQuality = true;
             this.Context.AddSkillDescript = string.Empty;
@@ -2500,43 +2489,43 @@ public class PageHero : TweenPage
             string hcidByQuality = DataSingleton<UserRolesMgr>.instance.GetHcidByQuality(hid, quality + 1);
             // The evolution preview skill for quality q is read from column "skill(q+2)" of the
             // next-quality cid. If the skill table has no name for it, it is treated as a halo.
-            string text = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(hcidByQuality, "skill" + (quality + 2).ToString());
-            string text2 = DataSingleton<SkillDataMgr>.instance._GetValueByPropertyName(text, SkillDataKey.name + string.Empty);
-            this.Context.EvolutionSkillId = text;
-            this.Context.EvolutionSkillIcon = DataSingleton<SkillDataMgr>.instance._GetValueByPropertyName(text, SkillDataKey.icon + string.Empty);
-            if (string.IsNullOrEmpty(text2))
+            string skillId = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(hcidByQuality, "skill" + (quality + 2).ToString());
+            string skillName = DataSingleton<SkillDataMgr>.instance._GetValueByPropertyName(skillId, SkillDataKey.name + string.Empty);
+            this.Context.EvolutionSkillId = skillId;
+            this.Context.EvolutionSkillIcon = DataSingleton<SkillDataMgr>.instance._GetValueByPropertyName(skillId, SkillDataKey.icon + string.Empty);
+            if (string.IsNullOrEmpty(skillName))
             {
-                this.Context.EvolutionSkillIcon = DataSingleton<HaloMgr>.instance._GetValueByPropertyName(text, HaloKey.icon + string.Empty);
-                text2 = DataSingleton<HaloMgr>.instance._GetValueByPropertyName(text, HaloKey.name + string.Empty);
+                this.Context.EvolutionSkillIcon = DataSingleton<HaloMgr>.instance._GetValueByPropertyName(skillId, HaloKey.icon + string.Empty);
+                skillName = DataSingleton<HaloMgr>.instance._GetValueByPropertyName(skillId, HaloKey.name + string.Empty);
             }
-            string text3 = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.cid).Substring(2, 3);
-            string value4 = DataSingleton<HeroAbilityMgr>.instance._GetValueByPropertyName(text3, "Product" + quality);
-            if (!string.IsNullOrEmpty(value4))
+            string roleId = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.cid).Substring(2, 3);
+            string product = DataSingleton<HeroAbilityMgr>.instance._GetValueByPropertyName(roleId, "Product" + quality);
+            if (!string.IsNullOrEmpty(product))
             {
                 int count = this.Context.HeroProductAttr.Count;
                 // Trims surplus attribute rows so the collection matches the number of
                 // ','-separated entries in the "Product" config. The index counts down from the
                 // end so that earlier rows stay in place while later ones are removed.
-                if (count > value4.Split(new char[]
+                if (count > product.Split(new char[]
                 {
                     ','
                 }).Length)
                 {
                     for (int i = 0; i < count; i++)
                     {
-                        if (i >= value4.Split(new char[]
+                        if (i >= product.Split(new char[]
                         {
                             ','
                         }).Length)
                         {
-                            this.Context.HeroProductAttr.Remove(this.Context.HeroProductAttr.GetItem(count - 1 - i + value4.Split(new char[]
+                            this.Context.HeroProductAttr.Remove(this.Context.HeroProductAttr.GetItem(count - 1 - i + product.Split(new char[]
                             {
                                 ','
                             }).Length));
                         }
                     }
                 }
-                for (int i = 0; i < value4.Split(new char[]
+                for (int i = 0; i < product.Split(new char[]
                 {
                     ','
                 }).Length; i++)
@@ -2551,16 +2540,16 @@ public class PageHero : TweenPage
                         heroAttrCtx = new HeroAttrCtx();
                         this.Context.HeroProductAttr.Add(heroAttrCtx);
                     }
-                    string text4 = value4.Split(new char[]
+                    string attr = product.Split(new char[]
                     {
                         ','
                     })[i].Split(new char[]
                     {
                         '&'
                     })[0];
-                    heroAttrCtx.Icon = "icon_" + text4;
-                    heroAttrCtx.attr = text4;
-                    heroAttrCtx.AttrVal = value4.Split(new char[]
+                    heroAttrCtx.Icon = "icon_" + attr;
+                    heroAttrCtx.attr = attr;
+                    heroAttrCtx.AttrVal = product.Split(new char[]
                     {
                         ','
                     })[i].Split(new char[]
@@ -2571,53 +2560,53 @@ public class PageHero : TweenPage
             }
             // The colour follows the next skill slot number. Slots 3 to 6 map to green, blue,
             // purple and orange; anything else stays white.
-            int num9 = quality + 2;
+            int skillSlot = quality + 2;
             Color color = Constant.white1;
-            if (num9 == 3)
+            if (skillSlot == 3)
             {
                 color = Constant.green1;
             }
-            else if (num9 == 4)
+            else if (skillSlot == 4)
             {
                 color = Constant.blue1;
             }
-            else if (num9 == 5)
+            else if (skillSlot == 5)
             {
                 color = Constant.purple1;
             }
-            else if (num9 == 6)
+            else if (skillSlot == 6)
             {
                 color = Constant.orange1;
             }
-            this.Context.EvolutionSkillName = Tools.TargetColorText(color, text2);
+            this.Context.EvolutionSkillName = Tools.TargetColorText(color, skillName);
         }
-        string[] array = value2.Split(new char[]
+        string[] points = pointPro.Split(new char[]
         {
             ';'
         })[2].Split(new char[]
         {
             ','
         });
-        int num10 = array.Length;
+        int pointCount = points.Length;
         // Progress is clamped to the node requirement so the bar and the lit-point count never
         // pass full.
-        if (num >= (float)num8)
+        if (proexp >= needProexp)
         {
-            num = (float)num8;
+            proexp = needProexp;
         }
         // This is the number of points already lit. For example, 450 energy with a requirement of
         // 1000 over 5 points gives 450 / 200 = 2. If the requirement is smaller than the point
         // count, the divisor becomes 0 and this line throws.
-        int num11 = (int)num / (num8 / num10);
+        int litCount = (int)proexp / (needProexp / pointCount);
         // Five-point nodes are laid out in six slots with slot index 4 left empty. The fifth point
         // is moved to the sixth slot.
-        bool flag = num10 == 5;
-        string colorName = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(cid, RoleKey.name + string.Empty);
-        if (num2 != 0)
+        bool isFivePoint = pointCount == 5;
+        string heroName = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(cid, RoleKey.name + string.Empty);
+        if (node != 0)
         {
-            colorName = colorName + "+" + num2;
+            heroName = heroName + "+" + node;
         }
-        this.Context.HeroInjectName = Tools.GetColorHeroName(int.Parse(value), colorName);
+        this.Context.HeroInjectName = Tools.GetColorHeroName(int.Parse(starLv), heroName);
         this.Context.HeroInfo.Name = this.Context.HeroInjectName;
         // Six slots are created once and reused on every later refresh. Only visibility and
         // content are updated afterwards.
@@ -2627,7 +2616,7 @@ public class PageHero : TweenPage
             {
                 PointAddAttrCtx pointAddAttrCtx = new PointAddAttrCtx();
                 pointAddAttrCtx.Icon = this.pointItemIcons[0];
-                if (flag)
+                if (isFivePoint)
                 {
                     if (i == 4)
                     {
@@ -2648,7 +2637,7 @@ public class PageHero : TweenPage
         for (int i = 0; i < 6; i++)
         {
             PointAddAttrCtx item = this.Context.PointItemCollection.GetItem(i);
-            if (flag)
+            if (isFivePoint)
             {
                 if (i == 4)
                 {
@@ -2664,49 +2653,49 @@ public class PageHero : TweenPage
                 item.IsShowPoint = true;
             }
         }
-        for (int i = 1; i <= num10; i++)
+        for (int i = 1; i <= pointCount; i++)
         {
-            int num12 = i;
-            if (flag && i == num10)
+            int slot = i;
+            if (isFivePoint && i == pointCount)
             {
-                num12 = 6;
+                slot = 6;
             }
-            PointAddAttrCtx item = this.Context.PointItemCollection.GetItem(num12 - 1);
-            bool flag2 = false;
+            PointAddAttrCtx item = this.Context.PointItemCollection.GetItem(slot - 1);
+            bool isLit = false;
             // A point is lit if the energy already covers it, or if every node is complete.
-            if (i <= num11 || num2 >= currentTotalPoint + 1)
+            if (i <= litCount || node >= currentTotalPoint + 1)
             {
-                flag2 = true;
+                isLit = true;
             }
             else
             {
-                flag2 = false;
+                isLit = false;
             }
-            string text5 = array[i - 1];
-            string value5 = DataSingleton<LocalizationMgr>.instance.GetValue(text5.Split(new char[]
+            string point = points[i - 1];
+            string attrName = DataSingleton<LocalizationMgr>.instance.GetValue(point.Split(new char[]
             {
                 '&'
             })[0], new object[0]);
-            float num13 = float.Parse(text5.Split(new char[]
+            float attrVal = float.Parse(point.Split(new char[]
             {
                 '&'
             })[1]);
-            string text6 = string.Empty;
+            string attrText = string.Empty;
             // A value of 1 or more is a flat bonus. Anything smaller is a rate, shown as a
             // percentage, so 0.05 is shown as "+5%".
-            if (num13 >= 1f)
+            if (attrVal >= 1f)
             {
-                text6 = value5 + "+" + num13;
+                attrText = attrName + "+" + attrVal;
             }
             else
             {
-                text6 = value5 + "+" + (num13 * 100f).ToString() + "%";
+                attrText = attrName + "+" + (attrVal * 100f).ToString() + "%";
             }
-            item.Name = text6;
-            item.ActiveStr = text6;
-            item.Descrip = text6;
-            item.ConsumeMoJing = num8 / num10;
-            if (flag2)
+            item.Name = attrText;
+            item.ActiveStr = attrText;
+            item.Descrip = attrText;
+            item.ConsumeMoJing = needProexp / pointCount;
+            if (isLit)
             {
                 item.Icon = "pp7";
             }
@@ -2717,45 +2706,45 @@ public class PageHero : TweenPage
             item.IsActive = true;
             this.NSetAddAttrData(item, false);
         }
-        float num14 = num / ((float)num8 * 1f);
+        float progress = proexp / (needProexp * 1f);
         // The visible bar is mapped into the 0.158–0.852 range of its sprite, so 0 progress sits
         // at 0.158 and full progress at 0.852.
-        this.Context.ProgressVal = Mathf.Lerp(0.158f, 0.852f, num14);
-        this.Context.OtherProgressVal = num14;
-        this.Context.NeedMoJing = ((float)num8 - num).ToString();
+        this.Context.ProgressVal = Mathf.Lerp(0.158f, 0.852f, progress);
+        this.Context.OtherProgressVal = progress;
+        this.Context.NeedMoJing = (needProexp - proexp).ToString();
         this.Context.ShowInjectBtn = Tools.HeroCanInjectExp(hid);
         if (!this.Context.ShowInjectBtn)
         {
             this.Context.InjectNeedHeroLevel = DataSingleton<LocalizationMgr>.instance.GetValue("需要英雄等级：{0}", new object[]
             {
-                num7
+                needHeroLv
             });
         }
         else
         {
             this.Context.InjectNeedHeroLevel = string.Empty;
         }
-        int num15 = 0;
-        float num16 = 0f;
-        for (int i = 1; (float)i < num16; i++)
+        int activeCount = 0;
+        float totalNeed = 0f;
+        for (int i = 1; i < totalNeed; i++)
         {
-            string[] array2 = valuesById["pointPro" + i].Split(new char[]
+            string[] nodePointPro = valuesById["pointPro" + i].Split(new char[]
             {
                 ';'
             });
-            num16 += (float)int.Parse(array2[1]);
+            totalNeed += int.Parse(nodePointPro[1]);
         }
         this.Context.EvolutionGold = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(cid, RoleKey.nextGold.ToString());
-        this.Context.ActiveStr = string.Format("{0}/{1}", num15, 6);
+        this.Context.ActiveStr = string.Format("{0}/{1}", activeCount, 6);
         if (isRefreshConsume)
         {
             this.RefreshConsumeItems(hid);
         }
-        string a = valuesById[RoleKey.nextId.ToString()];
-        int quality2 = DataSingleton<UserRolesMgr>.instance.GetQuality(hid, false);
+        string nextId = valuesById[RoleKey.nextId.ToString()];
+        int heroQuality = DataSingleton<UserRolesMgr>.instance.GetQuality(hid, false);
         // Evolution is offered only once all nodes are complete and their energy is full, and
         // never at quality 5.
-        if (num2 == currentTotalPoint && num4 <= num && quality2 != 5)
+        if (node == currentTotalPoint && lastNodeProexp <= proexp && heroQuality != 5)
         {
             this.Context.CanEvolution = true;
         }
@@ -2763,14 +2752,14 @@ public class PageHero : TweenPage
         {
             this.Context.CanEvolution = false;
         }
-        this.Context.IsHighest = (this.Context.IsHighestQuality && num2 == currentTotalPoint);
+        this.Context.IsHighest = (this.Context.IsHighestQuality && node == currentTotalPoint);
         this.Context.IsShowGold = this.Context.CanEvolution;
         // Injecting and evolving are mutually exclusive; the inject control is enabled only when
         // evolution is not available.
         this.Context.CanInject = !this.Context.CanEvolution;
         int heroLevel = DataSingleton<UserRolesMgr>.instance.GetHeroLevel(hid);
-        int num17 = int.Parse(valuesById[RoleKey.nextLv + string.Empty]);
-        if (heroLevel >= num17)
+        int nextLv = int.Parse(valuesById[RoleKey.nextLv + string.Empty]);
+        if (heroLevel >= nextLv)
         {
             this.Context.EvolutionLevel = valuesById[RoleKey.nextLv + string.Empty];
         }
@@ -2829,31 +2818,31 @@ public class PageHero : TweenPage
     public void OnClickEvolution()
     {
         string curHeroId = MonoSingleton<MainPageMgr>.instance.Context.pageHeroCtx.CurHeroId;
-        string value = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(curHeroId, UserRolesKey.cid.ToString());
+        string cid = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(curHeroId, UserRolesKey.cid.ToString());
         int heroLevel = DataSingleton<UserRolesMgr>.instance.GetHeroLevel(curHeroId);
-        int num = int.Parse(DataSingleton<RoleMgr>.instance._GetValueByPropertyName(value, RoleKey.nextLv.ToString()));
-        if (heroLevel < num)
+        int nextLv = int.Parse(DataSingleton<RoleMgr>.instance._GetValueByPropertyName(cid, RoleKey.nextLv.ToString()));
+        if (heroLevel < nextLv)
         {
             MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("需要英雄等级{0}", new object[]
             {
-                num
+                nextLv
             }));
             return;
         }
-        int num2 = int.Parse(this.Context.EvolutionGold);
+        int evolutionGold = int.Parse(this.Context.EvolutionGold);
         int gold = DataSingleton<UserMgr>.instance.GetGold();
-        if (num2 > gold)
+        if (evolutionGold > gold)
         {
-            MonoSingleton<CommonPageMgr>.instance.BringCostLimit(CommonPageMgr.CostLimitType.goldLimit, num2, null, string.Empty);
+            MonoSingleton<CommonPageMgr>.instance.BringCostLimit(CommonPageMgr.CostLimitType.goldLimit, evolutionGold, null, string.Empty);
             return;
         }
         this.oldHeroModelId = DataSingleton<HeroSkinMgr>.instance.GetHeroSkinModel(curHeroId, true, false);
         Dictionary<string, string> valuesById = DataSingleton<UserRolesMgr>.instance.GetValuesById(curHeroId);
-        Dictionary<string, object> dictionary = new Dictionary<string, object>();
-        dictionary.Add("role", valuesById);
+        Dictionary<string, object> requestData = new Dictionary<string, object>();
+        requestData.Add("role", valuesById);
         MonoSingleton<MainPageMgr>.instance.Context.pageHero.OldHeroNames = Tools.GetHeroInjectName(curHeroId, false);
         this.OldNode = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(curHeroId, UserRolesKey.node.ToString());
-        MonoSingleton<HttpRequestControl>.instance.SendRequest("2007", dictionary, true);
+        MonoSingleton<HttpRequestControl>.instance.SendRequest("2007", requestData, true);
         DataSingleton<UserMgr>.instance.SetFightVal();
     }
 
@@ -2861,8 +2850,7 @@ public class PageHero : TweenPage
     {
         // This is called on every frame the inject button is held. The effect stays on only while
         // InjectExp actually changed something.
-        bool flag = this.InjectExp();
-        if (flag)
+        if (this.InjectExp())
         {
             this.Context.IsShowInjectEffect = "1";
         }
@@ -2894,96 +2882,96 @@ public class PageHero : TweenPage
 
     public void InitFetters(string hid)
     {
-        string empty = string.Empty;
-        this.Context.FetterModuleIsOpen = MonoSingleton<MainPageMgr>.instance.ModuleIsOpenById("34", ref empty);
+        string lockTip = string.Empty;
+        this.Context.FetterModuleIsOpen = MonoSingleton<MainPageMgr>.instance.ModuleIsOpenById("34", ref lockTip);
         this.Context.FetterTip = DataSingleton<ModuleOpenRewardMgr>.instance._GetValueByPropertyName("18", ModuleOpenRewardKey.discription.ToString());
         if (!this.Context.FetterModuleIsOpen)
         {
             return;
         }
-        string text = string.Empty;
+        string cid = string.Empty;
         if (DataSingleton<FettersMgr>.instance.identifie == 0)
         {
-            text = ((!string.IsNullOrEmpty(hid)) ? DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.cid) : text);
-            string value = text;
-            string text2 = string.IsNullOrEmpty(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, string.Concat(UserRolesKey.node))) ? "1" : DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, string.Concat(UserRolesKey.node));
-            string value2 = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(value, RoleKey.camp.ToString());
-            string value3 = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(value, RoleKey.name.ToString());
-            string value4 = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(value, RoleKey.heroId.ToString());
-            string text3 = DataSingleton<LocalizationMgr>.instance.GetValue("集齐以下英雄，[FFFFFF]{0}[-]将获得属性提升。", new object[]
+            cid = ((!string.IsNullOrEmpty(hid)) ? DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.cid) : cid);
+            string heroCid = cid;
+            string node = string.IsNullOrEmpty(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, string.Concat(UserRolesKey.node))) ? "1" : DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, string.Concat(UserRolesKey.node));
+            string camp = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(heroCid, RoleKey.camp.ToString());
+            string heroName = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(heroCid, RoleKey.name.ToString());
+            string heroId = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(heroCid, RoleKey.heroId.ToString());
+            string collectTip = DataSingleton<LocalizationMgr>.instance.GetValue("集齐以下英雄，[FFFFFF]{0}[-]将获得属性提升。", new object[]
             {
-                value3
+                heroName
             });
-            List<BaseHeroFeterContext> list = new List<BaseHeroFeterContext>();
+            List<BaseHeroFeterContext> feterList = new List<BaseHeroFeterContext>();
             // Each hero has four companion slots, roleId1 to roleId4, in the companion config.
             for (int i = 1; i <= 4; i++)
             {
                 BaseHeroFeterContext baseHeroFeterContext = new BaseHeroFeterContext();
-                string valueByHeroID = DataSingleton<FettersMgr>.instance.GetValueByHeroID(value4, (FettersKey)Enum.Parse(typeof(FettersKey), "roleId" + i));
-                string fetterStar = DataSingleton<UserRolesMgr>.instance.GetFetterStar(value, i, string.Empty);
-                int num = string.IsNullOrEmpty(fetterStar) ? 0 : int.Parse(fetterStar);
+                string roleId = DataSingleton<FettersMgr>.instance.GetValueByHeroID(heroId, (FettersKey)Enum.Parse(typeof(FettersKey), "roleId" + i));
+                string fetterStar = DataSingleton<UserRolesMgr>.instance.GetFetterStar(heroCid, i, string.Empty);
+                int star = string.IsNullOrEmpty(fetterStar) ? 0 : int.Parse(fetterStar);
                 // Companion cids are "10" + role id + quality digit. The base "…1" entry supplies
                 // the star used to build the displayed cid.
-                string text4 = "10" + valueByHeroID + "1";
-                string text5 = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(text4, RoleKey.star + string.Empty);
-                text4 = "10" + valueByHeroID + text5;
-                baseHeroFeterContext.HeroIcon = DataSingleton<HeroSkinMgr>.instance.GetSkinIcon(text4);
-                baseHeroFeterContext.HeroBg = "head_box0" + DataSingleton<UserRolesMgr>.instance.GetHeroQuByRoleId(valueByHeroID) + "b";
-                baseHeroFeterContext.HeroBox = Tools.GetHeroBoxByStarLv(int.Parse(text5));
-                baseHeroFeterContext.StarCount = text5.ToString();
-                baseHeroFeterContext.NewStar = ((int.Parse(text5) >= 6) ? (int.Parse(text5) - 5).ToString() : string.Empty);
-                baseHeroFeterContext.NewStarPic = ((int.Parse(text5) >= 6) ? "icon_bs05" : ("icon_bs0" + text5));
-                string text6 = "122" + valueByHeroID;
-                int itemCtn = DataSingleton<UserMgr>.instance.GetItemCtn(text6);
+                string feterCid = "10" + roleId + "1";
+                string baseStar = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(feterCid, RoleKey.star + string.Empty);
+                feterCid = "10" + roleId + baseStar;
+                baseHeroFeterContext.HeroIcon = DataSingleton<HeroSkinMgr>.instance.GetSkinIcon(feterCid);
+                baseHeroFeterContext.HeroBg = "head_box0" + DataSingleton<UserRolesMgr>.instance.GetHeroQuByRoleId(roleId) + "b";
+                baseHeroFeterContext.HeroBox = Tools.GetHeroBoxByStarLv(int.Parse(baseStar));
+                baseHeroFeterContext.StarCount = baseStar.ToString();
+                baseHeroFeterContext.NewStar = ((int.Parse(baseStar) >= 6) ? (int.Parse(baseStar) - 5).ToString() : string.Empty);
+                baseHeroFeterContext.NewStarPic = ((int.Parse(baseStar) >= 6) ? "icon_bs05" : ("icon_bs0" + baseStar));
+                string stoneId = "122" + roleId;
+                int stoneCtn = DataSingleton<UserMgr>.instance.GetItemCtn(stoneId);
                 // The stone requirement is for the next star. At maximum star the current star's
                 // requirement is shown instead. An unowned companion uses the summon cost for its
                 // base star.
-                int num2 = (num < DataSingleton<UserRolesMgr>.instance.MaxHeroStar()) ? int.Parse(DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName(num + 1 + string.Empty, RoleStarKey.stone + string.Empty)) : int.Parse(DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName(num.ToString(), RoleStarKey.stone + string.Empty));
-                if (num == 0)
+                int needStoneCtn = (star < DataSingleton<UserRolesMgr>.instance.MaxHeroStar()) ? int.Parse(DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName(star + 1 + string.Empty, RoleStarKey.stone + string.Empty)) : int.Parse(DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName(star.ToString(), RoleStarKey.stone + string.Empty));
+                if (star == 0)
                 {
-                    num2 = DataSingleton<RoleStarMgr>.instance.GetNeedStone(int.Parse(text5));
+                    needStoneCtn = DataSingleton<RoleStarMgr>.instance.GetNeedStone(int.Parse(baseStar));
                 }
-                baseHeroFeterContext.StarBarVal = (float)itemCtn / (float)num2;
-                baseHeroFeterContext.StoneText = itemCtn + "/" + num2;
-                baseHeroFeterContext.IsFullStar = (num == DataSingleton<UserRolesMgr>.instance.MaxHeroStar());
-                string cidByRoleID = DataSingleton<UserRolesMgr>.instance.GetCidByRoleID(valueByHeroID);
-                baseHeroFeterContext.CID = (string.IsNullOrEmpty(cidByRoleID) ? text4 : cidByRoleID);
+                baseHeroFeterContext.StarBarVal = (float)stoneCtn / needStoneCtn;
+                baseHeroFeterContext.StoneText = stoneCtn + "/" + needStoneCtn;
+                baseHeroFeterContext.IsFullStar = (star == DataSingleton<UserRolesMgr>.instance.MaxHeroStar());
+                string cidByRoleID = DataSingleton<UserRolesMgr>.instance.GetCidByRoleID(roleId);
+                baseHeroFeterContext.CID = (string.IsNullOrEmpty(cidByRoleID) ? feterCid : cidByRoleID);
                 // The three branches cover an owned companion below maximum, an unowned companion,
                 // and one at maximum star. Only owned companions are marked IsHave, and the sorted
                 // list puts those first.
-                if (num != 0 && num != DataSingleton<UserRolesMgr>.instance.MaxHeroStar())
+                if (star != 0 && star != DataSingleton<UserRolesMgr>.instance.MaxHeroStar())
                 {
-                    string text7 = DataSingleton<FettersMgr>.instance.GetNameOrValue(value4, i, "0", 1) + "+" + DataSingleton<FettersMgr>.instance.GetNameOrValue(value4, i, "1", num);
-                    baseHeroFeterContext.EnchanceAttr = string.Format("[26e22c]{0}[-]", text7);
+                    string attrText = DataSingleton<FettersMgr>.instance.GetNameOrValue(heroId, i, "0", 1) + "+" + DataSingleton<FettersMgr>.instance.GetNameOrValue(heroId, i, "1", star);
+                    baseHeroFeterContext.EnchanceAttr = string.Format("[26e22c]{0}[-]", attrText);
                     baseHeroFeterContext.AttrDescript = DataSingleton<LocalizationMgr>.instance.GetValue("下一品阶{0}", new object[]
                     {
-                        DataSingleton<FettersMgr>.instance.GetNameOrValue(value4, i, "0", 1) + " +" + DataSingleton<FettersMgr>.instance.GetNameOrValue(value4, i, "1", num + 1)
+                        DataSingleton<FettersMgr>.instance.GetNameOrValue(heroId, i, "0", 1) + " +" + DataSingleton<FettersMgr>.instance.GetNameOrValue(heroId, i, "1", star + 1)
                     });
                     baseHeroFeterContext.Descript = baseHeroFeterContext.EnchanceAttr;
                     baseHeroFeterContext.NewAttr = DataSingleton<LocalizationMgr>.instance.GetValue("[26e22c]{0}阶 {1} 加成：{2}[-]", new object[]
                     {
-                        num,
+                        star,
                         DataSingleton<RoleMgr>.instance._GetValueByPropertyName(baseHeroFeterContext.CID, RoleKey.name),
                         baseHeroFeterContext.EnchanceAttr
                     });
                     baseHeroFeterContext.IsHave = true;
                 }
-                else if (num == 0)
+                else if (star == 0)
                 {
-                    string text8 = DataSingleton<FettersMgr>.instance.GetNameOrValue(value4, i, "0", 1) + "+" + DataSingleton<FettersMgr>.instance.GetNameOrValue(value4, i, "1", int.Parse(text5));
-                    baseHeroFeterContext.EnchanceAttr = string.Format("[404040]{0}[-]", text8);
+                    string attrText = DataSingleton<FettersMgr>.instance.GetNameOrValue(heroId, i, "0", 1) + "+" + DataSingleton<FettersMgr>.instance.GetNameOrValue(heroId, i, "1", int.Parse(baseStar));
+                    baseHeroFeterContext.EnchanceAttr = string.Format("[404040]{0}[-]", attrText);
                     baseHeroFeterContext.AttrDescript = DataSingleton<LocalizationMgr>.instance.GetValue("[9a9b9f]点击头像查看获取途径[-]", new object[0]);
                     baseHeroFeterContext.Descript = baseHeroFeterContext.EnchanceAttr;
                     baseHeroFeterContext.NewAttr = DataSingleton<LocalizationMgr>.instance.GetValue("[9a9b9f]{0}阶 {1} 加成：{2}[-]", new object[]
                     {
-                        num,
+                        star,
                         DataSingleton<RoleMgr>.instance._GetValueByPropertyName(baseHeroFeterContext.CID, RoleKey.name),
                         baseHeroFeterContext.EnchanceAttr
                     });
-                    string text9 = "122" + DataSingleton<RoleMgr>.instance._GetValueByPropertyName(baseHeroFeterContext.CID, RoleKey.heroId + string.Empty);
-                    int itemCtn2 = DataSingleton<UserMgr>.instance.GetItemCtn(text9);
-                    int needStone = DataSingleton<RoleStarMgr>.instance.GetNeedStone(int.Parse(text5));
-                    if (itemCtn2 >= needStone)
+                    string callStoneId = "122" + DataSingleton<RoleMgr>.instance._GetValueByPropertyName(baseHeroFeterContext.CID, RoleKey.heroId + string.Empty);
+                    int callStoneCtn = DataSingleton<UserMgr>.instance.GetItemCtn(callStoneId);
+                    int needStone = DataSingleton<RoleStarMgr>.instance.GetNeedStone(int.Parse(baseStar));
+                    if (callStoneCtn >= needStone)
                     {
                         baseHeroFeterContext.CanCall = true;
                         baseHeroFeterContext.AttrDescript = string.Empty;
@@ -2993,125 +2981,124 @@ public class PageHero : TweenPage
                         baseHeroFeterContext.CanGet = true;
                     }
                 }
-                else if (num == DataSingleton<UserRolesMgr>.instance.MaxHeroStar())
+                else if (star == DataSingleton<UserRolesMgr>.instance.MaxHeroStar())
                 {
-                    string text10 = DataSingleton<FettersMgr>.instance.GetNameOrValue(value4, i, "0", 1) + "+" + DataSingleton<FettersMgr>.instance.GetNameOrValue(value4, i, "1", num);
-                    baseHeroFeterContext.EnchanceAttr = string.Format("[26e22c]{0}[-]", text10);
+                    string attrText = DataSingleton<FettersMgr>.instance.GetNameOrValue(heroId, i, "0", 1) + "+" + DataSingleton<FettersMgr>.instance.GetNameOrValue(heroId, i, "1", star);
+                    baseHeroFeterContext.EnchanceAttr = string.Format("[26e22c]{0}[-]", attrText);
                     baseHeroFeterContext.AttrDescript = DataSingleton<LocalizationMgr>.instance.GetValue("hero_quality_max", new object[0]);
                     baseHeroFeterContext.Descript = baseHeroFeterContext.EnchanceAttr;
                     baseHeroFeterContext.NewAttr = DataSingleton<LocalizationMgr>.instance.GetValue("[26e22c]{0}阶 {1} 加成：{2}[-]", new object[]
                     {
-                        num,
+                        star,
                         DataSingleton<RoleMgr>.instance._GetValueByPropertyName(baseHeroFeterContext.CID, RoleKey.name),
                         baseHeroFeterContext.EnchanceAttr
                     });
                     baseHeroFeterContext.IsHave = true;
                 }
-                list.Add(baseHeroFeterContext);
+                feterList.Add(baseHeroFeterContext);
             }
-            Tools.CopyContextList<BaseHeroFeterContext>(list, this.Context.FeterHeroList);
-            list.Sort(new Comparison<BaseHeroFeterContext>(this.Compare));
-            Tools.CopyContextList<BaseHeroFeterContext>(list, this.Context.SortFeterHeroList);
-            string starLv = (!string.IsNullOrEmpty(hid)) ? DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.starlv) : DataSingleton<RoleMgr>.instance._GetValueByPropertyName(value, RoleKey.star);
-            Dictionary<string, string> riseValues = this.GetRiseValues(value, starLv);
+            Tools.CopyContextList<BaseHeroFeterContext>(feterList, this.Context.FeterHeroList);
+            feterList.Sort(new Comparison<BaseHeroFeterContext>(this.Compare));
+            Tools.CopyContextList<BaseHeroFeterContext>(feterList, this.Context.SortFeterHeroList);
+            string starLv = (!string.IsNullOrEmpty(hid)) ? DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.starlv) : DataSingleton<RoleMgr>.instance._GetValueByPropertyName(heroCid, RoleKey.star);
+            Dictionary<string, string> riseValues = this.GetRiseValues(heroCid, starLv);
         }
         else if (DataSingleton<FettersMgr>.instance.identifie == 1)
         {
-            text = ((!string.IsNullOrEmpty(hid)) ? DataSingleton<PvpFetterHeroMgr>.instance._GetValueByPropertyName(hid, PvpFetterHeroKey.cid) : text);
-            string value5 = text;
-            string value6 = string.IsNullOrEmpty(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, string.Concat(UserRolesKey.node))) ? "1" : DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, string.Concat(UserRolesKey.node));
-            string value7 = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(value5, RoleKey.camp.ToString());
-            string value8 = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(value5, RoleKey.name.ToString());
-            string value9 = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(value5, RoleKey.heroId.ToString());
-            string text11 = DataSingleton<LocalizationMgr>.instance.GetValue("集齐以下英雄，[FFFFFF]{0}[-]将获得属性提升。", new object[]
+            cid = ((!string.IsNullOrEmpty(hid)) ? DataSingleton<PvpFetterHeroMgr>.instance._GetValueByPropertyName(hid, PvpFetterHeroKey.cid) : cid);
+            string heroCid = cid;
+            string node = string.IsNullOrEmpty(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, string.Concat(UserRolesKey.node))) ? "1" : DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, string.Concat(UserRolesKey.node));
+            string camp = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(heroCid, RoleKey.camp.ToString());
+            string heroName = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(heroCid, RoleKey.name.ToString());
+            string heroId = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(heroCid, RoleKey.heroId.ToString());
+            string collectTip = DataSingleton<LocalizationMgr>.instance.GetValue("集齐以下英雄，[FFFFFF]{0}[-]将获得属性提升。", new object[]
             {
-                value8
+                heroName
             });
-            string value10 = DataSingleton<PvpFetterHeroMgr>.instance._GetValueByPropertyName(hid, PvpFetterHeroKey.fetterStarInfos);
-            List<object> list2 = Json.Deserialize(value10) as List<object>;
-            List<BaseHeroFeterContext> list3 = new List<BaseHeroFeterContext>();
+            List<object> starInfos = Json.Deserialize(DataSingleton<PvpFetterHeroMgr>.instance._GetValueByPropertyName(hid, PvpFetterHeroKey.fetterStarInfos)) as List<object>;
+            List<BaseHeroFeterContext> feterList = new List<BaseHeroFeterContext>();
             for (int j = 1; j <= 4; j++)
             {
                 // In this branch the companion stars come from a JSON list of four objects with
                 // "cid" and "star". Fewer than four entries would throw.
-                Dictionary<string, object> dictionary = list2[j - 1] as Dictionary<string, object>;
-                string text12 = dictionary["cid"].ToString();
-                BaseHeroFeterContext baseHeroFeterContext2 = new BaseHeroFeterContext();
-                string text13 = dictionary["star"].ToString();
-                int num3 = string.IsNullOrEmpty(text13) ? 0 : int.Parse(text13);
-                string text14 = "10" + text12 + "1";
-                string text15 = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(text14, RoleKey.star + string.Empty);
-                text14 = "10" + text12 + text15;
-                baseHeroFeterContext2.HeroIcon = DataSingleton<HeroSkinMgr>.instance.GetSkinIcon(text14);
-                baseHeroFeterContext2.HeroBg = "head_box0" + DataSingleton<UserRolesMgr>.instance.GetHeroQuByRoleId(text12) + "b";
-                baseHeroFeterContext2.HeroBox = Tools.GetHeroBoxByStarLv(int.Parse(text15));
-                baseHeroFeterContext2.StarCount = text15.ToString();
-                string cidByRoleID2 = DataSingleton<UserRolesMgr>.instance.GetCidByRoleID(text12);
-                baseHeroFeterContext2.CID = (string.IsNullOrEmpty(cidByRoleID2) ? text14 : cidByRoleID2);
-                if (num3 != 0 && num3 != DataSingleton<UserRolesMgr>.instance.MaxHeroStar())
+                Dictionary<string, object> starInfo = starInfos[j - 1] as Dictionary<string, object>;
+                string roleId = starInfo["cid"].ToString();
+                BaseHeroFeterContext baseHeroFeterContext = new BaseHeroFeterContext();
+                string starText = starInfo["star"].ToString();
+                int star = string.IsNullOrEmpty(starText) ? 0 : int.Parse(starText);
+                string feterCid = "10" + roleId + "1";
+                string baseStar = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(feterCid, RoleKey.star + string.Empty);
+                feterCid = "10" + roleId + baseStar;
+                baseHeroFeterContext.HeroIcon = DataSingleton<HeroSkinMgr>.instance.GetSkinIcon(feterCid);
+                baseHeroFeterContext.HeroBg = "head_box0" + DataSingleton<UserRolesMgr>.instance.GetHeroQuByRoleId(roleId) + "b";
+                baseHeroFeterContext.HeroBox = Tools.GetHeroBoxByStarLv(int.Parse(baseStar));
+                baseHeroFeterContext.StarCount = baseStar.ToString();
+                string cidByRoleID = DataSingleton<UserRolesMgr>.instance.GetCidByRoleID(roleId);
+                baseHeroFeterContext.CID = (string.IsNullOrEmpty(cidByRoleID) ? feterCid : cidByRoleID);
+                if (star != 0 && star != DataSingleton<UserRolesMgr>.instance.MaxHeroStar())
                 {
-                    string text16 = DataSingleton<FettersMgr>.instance.GetNameOrValue(value9, j, "0", 1) + "+" + DataSingleton<FettersMgr>.instance.GetNameOrValue(value9, j, "1", num3);
-                    baseHeroFeterContext2.EnchanceAttr = string.Format("[26e22c]{0}[-]", text16);
-                    baseHeroFeterContext2.AttrDescript = DataSingleton<LocalizationMgr>.instance.GetValue("下一品阶{0}", new object[]
+                    string attrText = DataSingleton<FettersMgr>.instance.GetNameOrValue(heroId, j, "0", 1) + "+" + DataSingleton<FettersMgr>.instance.GetNameOrValue(heroId, j, "1", star);
+                    baseHeroFeterContext.EnchanceAttr = string.Format("[26e22c]{0}[-]", attrText);
+                    baseHeroFeterContext.AttrDescript = DataSingleton<LocalizationMgr>.instance.GetValue("下一品阶{0}", new object[]
                     {
-                        DataSingleton<FettersMgr>.instance.GetNameOrValue(value9, j, "0", 1) + " +" + DataSingleton<FettersMgr>.instance.GetNameOrValue(value9, j, "1", num3 + 1)
+                        DataSingleton<FettersMgr>.instance.GetNameOrValue(heroId, j, "0", 1) + " +" + DataSingleton<FettersMgr>.instance.GetNameOrValue(heroId, j, "1", star + 1)
                     });
-                    baseHeroFeterContext2.Descript = baseHeroFeterContext2.EnchanceAttr;
-                    baseHeroFeterContext2.NewAttr = DataSingleton<LocalizationMgr>.instance.GetValue("[26e22c]{0}阶 {1} 加成：{2}[-]", new object[]
+                    baseHeroFeterContext.Descript = baseHeroFeterContext.EnchanceAttr;
+                    baseHeroFeterContext.NewAttr = DataSingleton<LocalizationMgr>.instance.GetValue("[26e22c]{0}阶 {1} 加成：{2}[-]", new object[]
                     {
-                        num3,
-                        DataSingleton<RoleMgr>.instance._GetValueByPropertyName(baseHeroFeterContext2.CID, RoleKey.name),
-                        baseHeroFeterContext2.EnchanceAttr
+                        star,
+                        DataSingleton<RoleMgr>.instance._GetValueByPropertyName(baseHeroFeterContext.CID, RoleKey.name),
+                        baseHeroFeterContext.EnchanceAttr
                     });
-                    baseHeroFeterContext2.IsHave = true;
+                    baseHeroFeterContext.IsHave = true;
                 }
-                else if (num3 == 0)
+                else if (star == 0)
                 {
-                    string text17 = DataSingleton<FettersMgr>.instance.GetNameOrValue(value9, j, "0", 1) + "+" + DataSingleton<FettersMgr>.instance.GetNameOrValue(value9, j, "1", int.Parse(text15));
-                    baseHeroFeterContext2.EnchanceAttr = string.Format("[9a9b9f]{0}[-]", text17);
-                    baseHeroFeterContext2.AttrDescript = DataSingleton<LocalizationMgr>.instance.GetValue("[9a9b9f]点击头像查看获取途径[-]", new object[0]);
-                    baseHeroFeterContext2.Descript = baseHeroFeterContext2.EnchanceAttr;
-                    baseHeroFeterContext2.NewAttr = DataSingleton<LocalizationMgr>.instance.GetValue("[9a9b9f]{0}阶 {1} 加成：{2}[-]", new object[]
+                    string attrText = DataSingleton<FettersMgr>.instance.GetNameOrValue(heroId, j, "0", 1) + "+" + DataSingleton<FettersMgr>.instance.GetNameOrValue(heroId, j, "1", int.Parse(baseStar));
+                    baseHeroFeterContext.EnchanceAttr = string.Format("[9a9b9f]{0}[-]", attrText);
+                    baseHeroFeterContext.AttrDescript = DataSingleton<LocalizationMgr>.instance.GetValue("[9a9b9f]点击头像查看获取途径[-]", new object[0]);
+                    baseHeroFeterContext.Descript = baseHeroFeterContext.EnchanceAttr;
+                    baseHeroFeterContext.NewAttr = DataSingleton<LocalizationMgr>.instance.GetValue("[9a9b9f]{0}阶 {1} 加成：{2}[-]", new object[]
                     {
-                        text15,
-                        DataSingleton<RoleMgr>.instance._GetValueByPropertyName(baseHeroFeterContext2.CID, RoleKey.name),
-                        baseHeroFeterContext2.EnchanceAttr
+                        baseStar,
+                        DataSingleton<RoleMgr>.instance._GetValueByPropertyName(baseHeroFeterContext.CID, RoleKey.name),
+                        baseHeroFeterContext.EnchanceAttr
                     });
-                    string text18 = "122" + DataSingleton<RoleMgr>.instance._GetValueByPropertyName(baseHeroFeterContext2.CID, RoleKey.heroId + string.Empty);
-                    int itemCtn3 = DataSingleton<UserMgr>.instance.GetItemCtn(text18);
-                    int needStone2 = DataSingleton<RoleStarMgr>.instance.GetNeedStone(int.Parse(text15));
-                    if (itemCtn3 >= needStone2)
+                    string callStoneId = "122" + DataSingleton<RoleMgr>.instance._GetValueByPropertyName(baseHeroFeterContext.CID, RoleKey.heroId + string.Empty);
+                    int callStoneCtn = DataSingleton<UserMgr>.instance.GetItemCtn(callStoneId);
+                    int needStone = DataSingleton<RoleStarMgr>.instance.GetNeedStone(int.Parse(baseStar));
+                    if (callStoneCtn >= needStone)
                     {
-                        baseHeroFeterContext2.CanCall = true;
+                        baseHeroFeterContext.CanCall = true;
                     }
                     else
                     {
-                        baseHeroFeterContext2.CanGet = true;
+                        baseHeroFeterContext.CanGet = true;
                     }
                 }
-                else if (num3 == DataSingleton<UserRolesMgr>.instance.MaxHeroStar())
+                else if (star == DataSingleton<UserRolesMgr>.instance.MaxHeroStar())
                 {
-                    string text19 = DataSingleton<FettersMgr>.instance.GetNameOrValue(value9, j, "0", 1) + "+" + DataSingleton<FettersMgr>.instance.GetNameOrValue(value9, j, "1", num3);
-                    baseHeroFeterContext2.EnchanceAttr = string.Format("[26e22c]{0}[-]", text19);
-                    baseHeroFeterContext2.AttrDescript = DataSingleton<LocalizationMgr>.instance.GetValue("hero_quality_max", new object[0]);
-                    baseHeroFeterContext2.Descript = baseHeroFeterContext2.EnchanceAttr;
-                    baseHeroFeterContext2.NewAttr = DataSingleton<LocalizationMgr>.instance.GetValue("[26e22c]{0}阶 {1} 加成：{2}[-]", new object[]
+                    string attrText = DataSingleton<FettersMgr>.instance.GetNameOrValue(heroId, j, "0", 1) + "+" + DataSingleton<FettersMgr>.instance.GetNameOrValue(heroId, j, "1", star);
+                    baseHeroFeterContext.EnchanceAttr = string.Format("[26e22c]{0}[-]", attrText);
+                    baseHeroFeterContext.AttrDescript = DataSingleton<LocalizationMgr>.instance.GetValue("hero_quality_max", new object[0]);
+                    baseHeroFeterContext.Descript = baseHeroFeterContext.EnchanceAttr;
+                    baseHeroFeterContext.NewAttr = DataSingleton<LocalizationMgr>.instance.GetValue("[26e22c]{0}阶 {1} 加成：{2}[-]", new object[]
                     {
-                        text15,
-                        DataSingleton<RoleMgr>.instance._GetValueByPropertyName(baseHeroFeterContext2.CID, RoleKey.name),
-                        baseHeroFeterContext2.EnchanceAttr
+                        baseStar,
+                        DataSingleton<RoleMgr>.instance._GetValueByPropertyName(baseHeroFeterContext.CID, RoleKey.name),
+                        baseHeroFeterContext.EnchanceAttr
                     });
-                    baseHeroFeterContext2.IsHave = true;
+                    baseHeroFeterContext.IsHave = true;
                 }
-                list3.Add(baseHeroFeterContext2);
+                feterList.Add(baseHeroFeterContext);
             }
-            Tools.CopyContextList<BaseHeroFeterContext>(list3, this.Context.FeterHeroList);
-            list3.Sort(new Comparison<BaseHeroFeterContext>(this.Compare));
-            Tools.CopyContextList<BaseHeroFeterContext>(list3, this.Context.SortFeterHeroList);
-            string starLv2 = (!string.IsNullOrEmpty(hid)) ? DataSingleton<PvpFetterHeroMgr>.instance._GetValueByPropertyName(hid, "star") : DataSingleton<RoleMgr>.instance._GetValueByPropertyName(value5, RoleKey.star);
-            Dictionary<string, string> riseValues2 = this.GetRiseValues(value5, starLv2);
-            List<FeterAttrAdd> list4 = new List<FeterAttrAdd>();
-            foreach (KeyValuePair<string, string> current in riseValues2)
+            Tools.CopyContextList<BaseHeroFeterContext>(feterList, this.Context.FeterHeroList);
+            feterList.Sort(new Comparison<BaseHeroFeterContext>(this.Compare));
+            Tools.CopyContextList<BaseHeroFeterContext>(feterList, this.Context.SortFeterHeroList);
+            string starLv = (!string.IsNullOrEmpty(hid)) ? DataSingleton<PvpFetterHeroMgr>.instance._GetValueByPropertyName(hid, "star") : DataSingleton<RoleMgr>.instance._GetValueByPropertyName(heroCid, RoleKey.star);
+            Dictionary<string, string> riseValues = this.GetRiseValues(heroCid, starLv);
+            List<FeterAttrAdd> attrAdds = new List<FeterAttrAdd>();
+            foreach (KeyValuePair<string, string> current in riseValues)
             {
                 FeterAttrAdd item = new FeterAttrAdd();
                 item.Attr = DataSingleton<LocalizationMgr>.instance.GetValue("{0}成长 {1}", new object[]
@@ -3119,23 +3106,23 @@ public class PageHero : TweenPage
                     DataSingleton<LocalizationMgr>.instance.GetValue(current.Key, new object[0]),
                     current.Value
                 });
-                list4.Add(item);
+                attrAdds.Add(item);
             }
         }
     }
 
     private Dictionary<string, string> GetRiseValues(string hcid, string starLv)
     {
-        Dictionary<string, string> dictionary = new Dictionary<string, string>();
+        Dictionary<string, string> riseValues = new Dictionary<string, string>();
         Dictionary<string, string> valuesById = DataSingleton<RoleMgr>.instance.GetValuesById(hcid);
         string[] names = Enum.GetNames(typeof(BasePropKey));
         string heroId = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(hcid, RoleKey.heroId.ToString());
-        dictionary.Add("attBase", DataSingleton<HeroStarMgr>.instance.GetRoleRiseProperty(heroId, starLv, "attBase").ToString());
-        dictionary.Add("hpBase", DataSingleton<HeroStarMgr>.instance.GetRoleRiseProperty(heroId, starLv, "hpBase").ToString());
-        dictionary.Add("defBase", DataSingleton<HeroStarMgr>.instance.GetRoleRiseProperty(heroId, starLv, "defBase").ToString());
-        dictionary.Add("magicStr", DataSingleton<HeroStarMgr>.instance.GetRoleRiseProperty(heroId, starLv, "magicStr").ToString());
-        dictionary.Add("wisBase", DataSingleton<HeroStarMgr>.instance.GetRoleRiseProperty(heroId, starLv, "wisBase").ToString());
-        return dictionary;
+        riseValues.Add("attBase", DataSingleton<HeroStarMgr>.instance.GetRoleRiseProperty(heroId, starLv, "attBase").ToString());
+        riseValues.Add("hpBase", DataSingleton<HeroStarMgr>.instance.GetRoleRiseProperty(heroId, starLv, "hpBase").ToString());
+        riseValues.Add("defBase", DataSingleton<HeroStarMgr>.instance.GetRoleRiseProperty(heroId, starLv, "defBase").ToString());
+        riseValues.Add("magicStr", DataSingleton<HeroStarMgr>.instance.GetRoleRiseProperty(heroId, starLv, "magicStr").ToString());
+        riseValues.Add("wisBase", DataSingleton<HeroStarMgr>.instance.GetRoleRiseProperty(heroId, starLv, "wisBase").ToString());
+        return riseValues;
     }
 
     /// <summary>
@@ -3169,41 +3156,41 @@ public class PageHero : TweenPage
             this.Context.ConsumCollection.GetItem(i).IsShow = false;
         }
         this.Context.ConsumCollection.Clear();
-        string value = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.cid.ToString());
-        Dictionary<string, string> valuesById = DataSingleton<RoleMgr>.instance.GetValuesById(value);
+        string cid = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.cid.ToString());
+        Dictionary<string, string> valuesById = DataSingleton<RoleMgr>.instance.GetValuesById(cid);
         // nextItem holds ';'-separated "itemId&count" pairs, where "0" means none. An entry
         // without '&' throws.
-        string text = valuesById[RoleKey.nextItem.ToString()];
-        if (text != "0")
+        string nextItem = valuesById[RoleKey.nextItem.ToString()];
+        if (nextItem != "0")
         {
-            string[] array = text.Split(new char[]
+            string[] entries = nextItem.Split(new char[]
             {
                 ';'
             });
-            if (array != null)
+            if (entries != null)
             {
-                for (int i = 0; i < array.Length; i++)
+                for (int i = 0; i < entries.Length; i++)
                 {
-                    string[] array2 = array[i].Split(new char[]
+                    string[] entry = entries[i].Split(new char[]
                     {
                         '&'
                     });
-                    string text2 = array2[0];
-                    string text3 = array2[1];
+                    string itemId = entry[0];
+                    string countText = entry[1];
                     ConsumePointCtx consumePointCtx = new ConsumePointCtx();
                     consumePointCtx.IsShow = true;
-                    string value2 = DataSingleton<ItemMgr>.instance._GetValueByPropertyName(text2, ItemKey.image.ToString());
-                    consumePointCtx.Icon = value2;
-                    consumePointCtx.Id = text2;
+                    string icon = DataSingleton<ItemMgr>.instance._GetValueByPropertyName(itemId, ItemKey.image.ToString());
+                    consumePointCtx.Icon = icon;
+                    consumePointCtx.Id = itemId;
                     Dictionary<string, int> items = DataSingleton<UserMgr>.instance.GetItems();
-                    int num = int.Parse(text3);
-                    int num2 = 0;
-                    if (items.ContainsKey(text2))
+                    int needCtn = int.Parse(countText);
+                    int haveCtn = 0;
+                    if (items.ContainsKey(itemId))
                     {
-                        num2 = items[text2];
+                        haveCtn = items[itemId];
                     }
-                    string color = (num2 >= num) ? Constant.green3 : Constant.red1;
-                    consumePointCtx.Amount = Tools.TargetColorText(color, num2.ToString()) + Tools.TargetColorText(Constant.white3, "/" + num);
+                    string color = (haveCtn >= needCtn) ? Constant.green3 : Constant.red1;
+                    consumePointCtx.Amount = Tools.TargetColorText(color, haveCtn.ToString()) + Tools.TargetColorText(Constant.white3, "/" + needCtn);
                     this.Context.ConsumCollection.Add(consumePointCtx);
                 }
                 this.Context.HasConsum = true;
@@ -3248,18 +3235,18 @@ public class PageHero : TweenPage
         if (isDown)
         {
             CampTipContext campTipContext = this.Context.campTipContext;
-            string value = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(this.Context.CurHeroId, UserRolesKey.cid.ToString());
-            int num = int.Parse(DataSingleton<RoleMgr>.instance._GetValueByPropertyName(value, RoleKey.camp.ToString()));
-            HeroCamp campType = (HeroCamp)num;
-            string campName = Tools.GetCampName(num.ToString());
+            string heroCid = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(this.Context.CurHeroId, UserRolesKey.cid.ToString());
+            int camp = int.Parse(DataSingleton<RoleMgr>.instance._GetValueByPropertyName(heroCid, RoleKey.camp.ToString()));
+            HeroCamp campType = (HeroCamp)camp;
+            string campName = Tools.GetCampName(camp.ToString());
             campTipContext.Title = campName;
-            campTipContext.Descript1 = DataSingleton<LocalizationMgr>.instance.GetValue("campDescript" + num, new object[0]);
-            campTipContext.Descript2 = DataSingleton<LocalizationMgr>.instance.GetValue("campSkillDescript" + num, new object[0]);
+            campTipContext.Descript1 = DataSingleton<LocalizationMgr>.instance.GetValue("campDescript" + camp, new object[0]);
+            campTipContext.Descript2 = DataSingleton<LocalizationMgr>.instance.GetValue("campSkillDescript" + camp, new object[0]);
             campTipContext.Descript3 = DataSingleton<LocalizationMgr>.instance.GetValue("{0}其他角色：", new object[]
             {
                 campName
             });
-            List<string> hcidByCamp = DataSingleton<RoleMgr>.instance.GetHcidByCamp(num.ToString());
+            List<string> hcidByCamp = DataSingleton<RoleMgr>.instance.GetHcidByCamp(camp.ToString());
             // Twelve head slots are created once. Extra camp members beyond twelve are not shown.
             if (campTipContext.CampHeadCollection.Count <= 0)
             {
@@ -3291,25 +3278,25 @@ public class PageHero : TweenPage
         }
         // The number of purchases so far is compared with the VIP daily limit. The cost row is
         // purchase number + 1.
-        int num = int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.buySkillPointCount.ToString()));
-        int num2 = int.Parse(DataSingleton<VipMgr>.instance.VipTotalValue(VipKey.buySkillLimit));
-        if (num >= num2)
+        int buyCount = int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.buySkillPointCount.ToString()));
+        int buyLimit = int.Parse(DataSingleton<VipMgr>.instance.VipTotalValue(VipKey.buySkillLimit));
+        if (buyCount >= buyLimit)
         {
             MonoSingleton<CommonPageMgr>.instance.BringMsgBoxPageOne(string.Empty, DataSingleton<LocalizationMgr>.instance.GetValue("技能点数的购买今日已达到上限{0}次,请提升VIP等级增加购买次数", new object[]
             {
-                num2
+                buyLimit
             }), null, "确定", true, true);
             return;
         }
-        int num3 = DataSingleton<BuyPowerMgr>.instance.GetCost(num + 1, BuyPowerKey.skillPointCost);
+        int cost = DataSingleton<BuyPowerMgr>.instance.GetCost(buyCount + 1, BuyPowerKey.skillPointCost);
         MonoSingleton<CommonPageMgr>.instance.BringMsgPageWithCost(string.Empty, DataSingleton<LocalizationMgr>.instance.GetValue("是否购买10点技能点？\n还可购买{0}/{1}次", new object[]
         {
-            num2 - num,
-            num2
+            buyLimit - buyCount,
+            buyLimit
         }), delegate
         {
             MonoSingleton<HttpRequestControl>.instance.SendRequest("2052", null, true);
-        }, DataSingleton<LocalizationMgr>.instance.GetValue("确定", new object[0]), null, DataSingleton<LocalizationMgr>.instance.GetValue("取消", new object[0]), true, "2", num3 + string.Empty);
+        }, DataSingleton<LocalizationMgr>.instance.GetValue("确定", new object[0]), null, DataSingleton<LocalizationMgr>.instance.GetValue("取消", new object[0]), true, "2", cost + string.Empty);
     }
 
     private void OnBuySkillPoints()
@@ -3335,11 +3322,11 @@ public class PageHero : TweenPage
             MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("has_reborn_hero", new object[0]));
             return;
         }
-        Dictionary<string, object> dictionary = new Dictionary<string, object>();
-        dictionary.Add("rid", this.curHeroId);
-        dictionary.Add("isGet", 0);
-        dictionary.Add("isKeepStar", 0);
-        dictionary.Add("firstEnter", 1);
-        MonoSingleton<HttpRequestControl>.instance.SendRequest("6002", dictionary, true);
+        Dictionary<string, object> requestData = new Dictionary<string, object>();
+        requestData.Add("rid", this.curHeroId);
+        requestData.Add("isGet", 0);
+        requestData.Add("isKeepStar", 0);
+        requestData.Add("firstEnter", 1);
+        MonoSingleton<HttpRequestControl>.instance.SendRequest("6002", requestData, true);
     }
 }
