@@ -40,22 +40,22 @@ public class PageClimbBuyPower : MonoSingleton<PageClimbBuyPower>
 		// Stamina gained is the selected count times purchase_power, read from the context before
 		// the popup is destroyed.
 		MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("购买成功，获得体力：{0}", int.Parse(context.PurchaseNumbers) * (int)DataSingleton<ConstantMgr>.instance.GetValue("purchase_power")));
-		Dictionary<string, object> dictionary = ob as Dictionary<string, object>;
-		if (dictionary.ContainsKey("data"))
+		Dictionary<string, object> response = ob as Dictionary<string, object>;
+		if (response.ContainsKey("data"))
 		{
-			Dictionary<string, object> dictionary2 = dictionary["data"] as Dictionary<string, object>;
-			if (dictionary2.ContainsKey("power"))
+			Dictionary<string, object> data = response["data"] as Dictionary<string, object>;
+			if (data.ContainsKey("power"))
 			{
-				DataSingleton<UserMgr>.instance.SetValue(UserKey.power.ToString(), dictionary2["power"].ToString(), true);
+				DataSingleton<UserMgr>.instance.SetValue(UserKey.power.ToString(), data["power"].ToString(), true);
 				Messenger.Broadcast("RefreshMopUpData");
 			}
-			if (dictionary2.ContainsKey("diam"))
+			if (data.ContainsKey("diam"))
 			{
-				DataSingleton<UserMgr>.instance.SetValue(UserKey.diam.ToString(), dictionary2["diam"].ToString(), true);
+				DataSingleton<UserMgr>.instance.SetValue(UserKey.diam.ToString(), data["diam"].ToString(), true);
 			}
-			if (dictionary2.ContainsKey("buyPowerCount"))
+			if (data.ContainsKey("buyPowerCount"))
 			{
-				DataSingleton<UserMgr>.instance.SetValue(UserKey.buyPowerCount.ToString(), dictionary2["buyPowerCount"].ToString(), true);
+				DataSingleton<UserMgr>.instance.SetValue(UserKey.buyPowerCount.ToString(), data["buyPowerCount"].ToString(), true);
 			}
 		}
 		MonoSingleton<TimeManager>.instance.SetTimeScale(MonoSingleton<ClimbFightUI>.instance, 1f);
@@ -68,17 +68,17 @@ public class PageClimbBuyPower : MonoSingleton<PageClimbBuyPower>
 	/// </summary>
 	private void UpdateInfo()
 	{
-		int num = int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.buyPowerCount.ToString()));
-		int num2 = int.Parse(DataSingleton<VipMgr>.instance.VipTotalValue(VipKey.powerLimit));
-		int num3 = (int)DataSingleton<ConstantMgr>.instance.GetValue("purchase_power");
+		int boughtCount = int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.buyPowerCount.ToString()));
+		int buyLimit = int.Parse(DataSingleton<VipMgr>.instance.VipTotalValue(VipKey.powerLimit));
+		int powerPerPurchase = (int)DataSingleton<ConstantMgr>.instance.GetValue("purchase_power");
 		int addValue = DataSingleton<BuyPowerMgr>.instance.GetAddValue(1, BuyPowerKey.powerCost);
-		context.MidPurchaseInfor = DataSingleton<LocalizationMgr>.instance.GetValue("(今日已购买次数: {0}/{1})", num, num2);
-		context.BackPurchaseInfor = DataSingleton<LocalizationMgr>.instance.GetValue("金钱价格恒定:{0}钻石购买体力{1}", addValue, num3);
+		context.MidPurchaseInfor = DataSingleton<LocalizationMgr>.instance.GetValue("(今日已购买次数: {0}/{1})", boughtCount, buyLimit);
+		context.BackPurchaseInfor = DataSingleton<LocalizationMgr>.instance.GetValue("金钱价格恒定:{0}钻石购买体力{1}", addValue, powerPerPurchase);
 		context.DiamondsNumerber = addValue.ToString();
-		context.GoldCoinNumber = num3.ToString();
+		context.GoldCoinNumber = powerPerPurchase.ToString();
 		context.DiamousColor = Color.white;
 		context.LeftBtn = "button_11";
-		if (num2 - num >= 2)
+		if (buyLimit - boughtCount >= 2)
 		{
 			context.RightBtn = "button_09";
 		}
@@ -88,7 +88,7 @@ public class PageClimbBuyPower : MonoSingleton<PageClimbBuyPower>
 		}
 		context.PurchaseNumbers = "1";
 		// No purchases left today: selection 0 so the buy action shows the limit tip.
-		if (num2 - num == 0)
+		if (buyLimit - boughtCount == 0)
 		{
 			context.PurchaseNumbers = "0";
 			context.RightBtn = "button_11";
