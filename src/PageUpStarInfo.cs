@@ -33,34 +33,34 @@ public class PageUpStarInfoContext : Context
     public void UpStar()
     {
         string curHeroId = MonoSingleton<MainPageMgr>.instance.Context.pageHeroCtx.CurHeroId;
-        string value = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(curHeroId, UserRolesKey.cid + string.Empty);
-        string heroId = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(value, RoleKey.heroId + string.Empty);
+        string cid = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(curHeroId, UserRolesKey.cid + string.Empty);
+        string heroId = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(cid, RoleKey.heroId + string.Empty);
         // The soul stone item id is "122" followed by the hero's table heroId.
-        string item = "122" + heroId;
-        int num = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(curHeroId, UserRolesKey.starlv + string.Empty));
-        if (num >= DataSingleton<UserRolesMgr>.instance.MaxHeroStar())
+        string stoneId = "122" + heroId;
+        int starLevel = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(curHeroId, UserRolesKey.starlv + string.Empty));
+        if (starLevel >= DataSingleton<UserRolesMgr>.instance.MaxHeroStar())
         {
             MonoSingleton<CommonPageMgr>.instance.BringMsgBoxPageOne(string.Empty, DataSingleton<LocalizationMgr>.instance.GetValue("已达到最大星级", new object[0]), null, "确定", true, true);
             return;
         }
-        int num2 = int.Parse(DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName(string.Concat(num + 1), RoleStarKey.money + string.Empty));
-        int num3 = int.Parse(DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName(string.Concat(num + 1), RoleStarKey.stone + string.Empty));
+        int goldCost = int.Parse(DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName(string.Concat(starLevel + 1), RoleStarKey.money + string.Empty));
+        int stoneCost = int.Parse(DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName(string.Concat(starLevel + 1), RoleStarKey.stone + string.Empty));
         int gold = DataSingleton<UserMgr>.instance.GetGold();
-        int itemCtn = DataSingleton<UserMgr>.instance.GetItemCtn(item);
-        if (num3 > itemCtn)
+        int itemCtn = DataSingleton<UserMgr>.instance.GetItemCtn(stoneId);
+        if (stoneCost > itemCtn)
         {
             MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("英雄魂石不足", new object[0]));
             return;
         }
-        if (num2 > gold)
+        if (goldCost > gold)
         {
-            MonoSingleton<CommonPageMgr>.instance.BringCostLimit(CommonPageMgr.CostLimitType.goldLimit, num2, null, string.Empty);
+            MonoSingleton<CommonPageMgr>.instance.BringCostLimit(CommonPageMgr.CostLimitType.goldLimit, goldCost, null, string.Empty);
             return;
         }
-        Dictionary<string, object> dictionary = new Dictionary<string, object>();
-        dictionary.Add("rid", curHeroId);
-        dictionary.Add("stoneid", item);
-        MonoSingleton<HttpRequestControl>.instance.SendRequest("2010", dictionary, true);
+        Dictionary<string, object> requestData = new Dictionary<string, object>();
+        requestData.Add("rid", curHeroId);
+        requestData.Add("stoneid", stoneId);
+        MonoSingleton<HttpRequestControl>.instance.SendRequest("2010", requestData, true);
         Messenger<LobbyAudioType, bool>.Broadcast("PlayLobbyAudio", LobbyAudioType.HeroStarUp, true);
         this.IsCanUpStar = MonoSingleton<MainPageMgr>.instance.Context.pageHeroCtx.IsCanUpStar;
     }
