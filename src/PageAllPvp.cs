@@ -51,22 +51,22 @@ public class PageAllPvp : TweenPage
 	protected override void OnPreBringIn()
 	{
 		base.OnPreBringIn();
-		string result = string.Empty;
-		string result2 = string.Empty;
-		string result3 = string.Empty;
-		string value = DataSingleton<LocalizationMgr>.instance.GetValue("暂未开放，尽请期待");
-		string result4 = string.Empty;
+		string pvpTip = string.Empty;
+		string godPvpTip = string.Empty;
+		string guildPvpTip = string.Empty;
+		string notOpenTip = DataSingleton<LocalizationMgr>.instance.GetValue("暂未开放，尽请期待");
+		string lightBattleTip = string.Empty;
 
 		// Tools.IsOpenDoubleReward(7) decides the double-reward flag. The 7 is passed through as
 		// given.
 		context.PvpDoubleReward = Tools.IsOpenDoubleReward(7);
 
-		context.CanEnter1 = MonoSingleton<MainPageMgr>.instance.ModuleIsOpen("PagePvp", ref result);
-		context.LimitTip1 = result;
-		context.CanEnter2 = MonoSingleton<MainPageMgr>.instance.ModuleIsOpen("PageGodPvp", ref result2);
-		context.CanEnter5 = MonoSingleton<MainPageMgr>.instance.ModuleIsOpen("PageLightBattle", ref result4);
-		context.LimitTip2 = result2;
-		context.LimitTip5 = result4;
+		context.CanEnter1 = MonoSingleton<MainPageMgr>.instance.ModuleIsOpen("PagePvp", ref pvpTip);
+		context.LimitTip1 = pvpTip;
+		context.CanEnter2 = MonoSingleton<MainPageMgr>.instance.ModuleIsOpen("PageGodPvp", ref godPvpTip);
+		context.CanEnter5 = MonoSingleton<MainPageMgr>.instance.ModuleIsOpen("PageLightBattle", ref lightBattleTip);
+		context.LimitTip2 = godPvpTip;
+		context.LimitTip5 = lightBattleTip;
 		// An empty team name blocks slot 3, except during a tutorial step, which must be able to
 		// enter it.
 		if (string.IsNullOrEmpty(DataSingleton<UserMgr>.instance.GetValue(UserKey.guildName.ToString())) && !MonoSingleton<TeachManager>.instance.isTeachStep)
@@ -77,11 +77,11 @@ public class PageAllPvp : TweenPage
 		else
 		{
 			context.CanEnter3 = true;
-			// result3 is never written, so an open slot 3 always shows an empty tip.
-			context.LimitTip3 = result3;
+			// guildPvpTip is never written, so an open slot 3 always shows an empty tip.
+			context.LimitTip3 = guildPvpTip;
 		}
 		context.CanEnter4 = false;
-		context.LimitTip4 = value;
+		context.LimitTip4 = notOpenTip;
 	}
 
 	public override void OnClickBack()
@@ -98,28 +98,28 @@ public class PageAllPvp : TweenPage
 	private void TeachStepTrigger()
 	{
 		List<string> userTeamInfo = DataSingleton<UserRolesMgr>.instance.GetUserTeamInfo();
-		foreach (string item in userTeamInfo)
+		foreach (string heroId in userTeamInfo)
 		{
-			string text = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(item, UserRolesKey.cid);
+			string cid = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(heroId, UserRolesKey.cid);
 			// Only the team member with cid "101031" is checked. The first match with a usable or
 			// better equip ends the method, so the fallback event does not also fire.
-			if (text == "101031")
+			if (cid == "101031")
 			{
-				string text2 = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(text, RoleKey.career);
-				bool flag = DataSingleton<UserEquipMgr>.instance.HasAvaliableEquip("0", text2, item);
-				bool flag2 = false;
-				List<string> heroEquips = DataSingleton<RoleMgr>.instance.GetHeroEquips(item);
+				string career = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(cid, RoleKey.career);
+				bool hasUsableEquip = DataSingleton<UserEquipMgr>.instance.HasAvaliableEquip("0", career, heroId);
+				bool hasBetterEquip = false;
+				List<string> heroEquips = DataSingleton<RoleMgr>.instance.GetHeroEquips(heroId);
 				// "0" in the first equip slot means it is empty, so any equip counts as an
 				// upgrade.
 				if (heroEquips[0] == "0")
 				{
-					flag2 = true;
+					hasBetterEquip = true;
 				}
 				else
 				{
-					flag2 = DataSingleton<UserEquipMgr>.instance.HasBetterEquip(heroEquips[0], text2, item);
+					hasBetterEquip = DataSingleton<UserEquipMgr>.instance.HasBetterEquip(heroEquips[0], career, heroId);
 				}
-				if (flag || flag2)
+				if (hasUsableEquip || hasBetterEquip)
 				{
 					if (MonoSingleton<TeachManager>.instance.lastStepId == "pvpStore_4")
 					{
