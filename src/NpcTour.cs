@@ -50,9 +50,9 @@ public class NpcTour : EventBase
 
         ControllerRun = true;
         // Start throws if ControllerGO has no NavMeshAgent in its children.
-        NavMeshAgent tempAi1Title = ControllerGO.GetComponentInChildren<NavMeshAgent>();
+        NavMeshAgent navAgent = ControllerGO.GetComponentInChildren<NavMeshAgent>();
         // Keeps the starting speed so it can be reapplied every frame.
-        speed = tempAi1Title.speed;
+        speed = navAgent.speed;
     }
 
     private void Update()
@@ -98,8 +98,8 @@ public class NpcTour : EventBase
                 if (NPCDestroyEffectController)
                 {                
                     NPCDestroyEffectController = false;
-                    GameObject obj1 =Instantiate(NPCDestroyEffect, ControllerGO.transform.position, ControllerGO.transform.rotation) as GameObject;
-                    obj1.transform.position = ControllerGO.transform.position;
+                    GameObject destroyEffect =Instantiate(NPCDestroyEffect, ControllerGO.transform.position, ControllerGO.transform.rotation) as GameObject;
+                    destroyEffect.transform.position = ControllerGO.transform.position;
                 }
                
                 TempTime += Time.deltaTime;
