@@ -34,47 +34,47 @@ public class PageTuntableReward : TweenPage
     {
         List<string> itemsByBags = DataSingleton<RaffleItemMgr>.instance.GetItemsByBags(this.bagIndex);
         Debuger.Log("bagIndex=" + this.bagIndex);
-        List<string> list = new List<string>();
+        List<string> itemIds = new List<string>();
         if (this.bagIndex != "15")
         {
             for (int i = 0; i < itemsByBags.Count; i++)
             {
                 // Only the part before the first '&' is used as an id; the rest of the entry is
                 // ignored.
-                string text = itemsByBags[i].Split(new char[]
+                string storeId = itemsByBags[i].Split(new char[]
                 {
                     '&'
                 })[0];
-                List<string> itemsByIdString = DataSingleton<StoreMgr>.instance.GetItemsByIdString(text, StoreKey.item);
+                List<string> itemsByIdString = DataSingleton<StoreMgr>.instance.GetItemsByIdString(storeId, StoreKey.item);
                 for (int j = 0; j < itemsByIdString.Count; j++)
                 {
-                    string text2 = itemsByIdString[j];
-                    string text3 = text2.Split(new char[]
+                    string storeItem = itemsByIdString[j];
+                    string itemId = storeItem.Split(new char[]
                     {
                         '&'
                     })[0];
-                    string item = string.Empty;
+                    string plainId = string.Empty;
                     // IndexOf(...) == 0 means the id starts with "13". Such an id is never added
                     // itself, only the ids it expands to.
-                    if (text3.IndexOf("13") == 0)
+                    if (itemId.IndexOf("13") == 0)
                     {
-                        List<string> list2 = DataSingleton<PackageMgr>.instance.ItemIdsList(text3);
-                        for (int k = 0; k < list2.Count; k++)
+                        List<string> packageItemIds = DataSingleton<PackageMgr>.instance.ItemIdsList(itemId);
+                        for (int k = 0; k < packageItemIds.Count; k++)
                         {
-                            if (!list.Contains(list2[k]))
+                            if (!itemIds.Contains(packageItemIds[k]))
                             {
-                                list.Add(list2[k]);
+                                itemIds.Add(packageItemIds[k]);
                             }
                         }
                     }
                     else
                     {
-                        item = text3;
+                        plainId = itemId;
                     }
-                    // item stays empty for expanded ids, so only plain ids get added here.
-                    if (!string.IsNullOrEmpty(item) && !list.Contains(item))
+                    // plainId stays empty for expanded ids, so only plain ids get added here.
+                    if (!string.IsNullOrEmpty(plainId) && !itemIds.Contains(plainId))
                     {
-                        list.Add(item);
+                        itemIds.Add(plainId);
                     }
                 }
             }
@@ -83,76 +83,76 @@ public class PageTuntableReward : TweenPage
         {
             for (int l = 0; l < itemsByBags.Count; l++)
             {
-                string text4 = itemsByBags[l].Split(new char[]
+                string bagEntryId = itemsByBags[l].Split(new char[]
                 {
                     '&'
                 })[0];
-                string text5 = text4;
-                string item2 = string.Empty;
-                if (text5.IndexOf("13") == 0)
+                string itemId = bagEntryId;
+                string plainId = string.Empty;
+                if (itemId.IndexOf("13") == 0)
                 {
-                    List<string> list3 = DataSingleton<PackageMgr>.instance.ItemIdsList(text5);
-                    for (int m = 0; m < list3.Count; m++)
+                    List<string> packageItemIds = DataSingleton<PackageMgr>.instance.ItemIdsList(itemId);
+                    for (int m = 0; m < packageItemIds.Count; m++)
                     {
-                        if (!list.Contains(list3[m]))
+                        if (!itemIds.Contains(packageItemIds[m]))
                         {
-                            list.Add(list3[m]);
+                            itemIds.Add(packageItemIds[m]);
                         }
                     }
                 }
                 else
                 {
-                    item2 = text5;
+                    plainId = itemId;
                 }
-                if (!string.IsNullOrEmpty(item2) && !list.Contains(item2))
+                if (!string.IsNullOrEmpty(plainId) && !itemIds.Contains(plainId))
                 {
-                    list.Add(item2);
+                    itemIds.Add(plainId);
                 }
             }
         }
-        List<HeroAndItemContext> list4 = new List<HeroAndItemContext>();
-        Debuger.Log("ItemIds=" + MiniJSON.Json.Serialize(list));
-        for (int n = 0; n < list.Count; n++)
+        List<HeroAndItemContext> rewardContexts = new List<HeroAndItemContext>();
+        Debuger.Log("ItemIds=" + MiniJSON.Json.Serialize(itemIds));
+        for (int n = 0; n < itemIds.Count; n++)
         {
             HeroAndItemContext heroAndItemContext = new HeroAndItemContext();
-            string text6 = list[n].Split(new char[]
+            string itemId = itemIds[n].Split(new char[]
             {
                 '&'
             })[0];
-            heroAndItemContext.Icon = Tools.GetIconByDataId(text6);
-            heroAndItemContext.Name = Tools.GetNameByDataId(text6);
-            heroAndItemContext.Id = text6;
+            heroAndItemContext.Icon = Tools.GetIconByDataId(itemId);
+            heroAndItemContext.Name = Tools.GetNameByDataId(itemId);
+            heroAndItemContext.Id = itemId;
             // A hero is an id longer than five characters that starts with "10". Its frame names
             // use the id's last character, e.g. an id ending in 3 gives "head_box03b" and
             // "head_box031a".
-            if (text6.Length > 5 && text6.IndexOf("10") == 0)
+            if (itemId.Length > 5 && itemId.IndexOf("10") == 0)
             {
                 heroAndItemContext.IsHero = true;
-                heroAndItemContext.HeroBg = "head_box0" + text6.Split(new char[]
+                heroAndItemContext.HeroBg = "head_box0" + itemId.Split(new char[]
                 {
                     '&'
-                })[0].Substring(text6.Split(new char[]
+                })[0].Substring(itemId.Split(new char[]
                 {
                     '&'
                 })[0].Length - 1, 1) + "b";
-                heroAndItemContext.HeroBox = "head_box0" + text6.Split(new char[]
+                heroAndItemContext.HeroBox = "head_box0" + itemId.Split(new char[]
                 {
                     '&'
-                })[0].Substring(text6.Split(new char[]
+                })[0].Substring(itemId.Split(new char[]
                 {
                     '&'
                 })[0].Length - 1, 1) + "1a";
-                heroAndItemContext.Stars = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(text6, RoleKey.star);
+                heroAndItemContext.Stars = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(itemId, RoleKey.star);
             }
             else
             {
                 heroAndItemContext.IsHero = false;
             }
-            list4.Add(heroAndItemContext);
+            rewardContexts.Add(heroAndItemContext);
         }
         // Copies the new list into the bound RewardList through a coroutine. ResetPosition runs
         // straight after the start call, so it may run before the copy finishes.
-        base.StartCoroutine(Tools.DelayCopyContextList<HeroAndItemContext>(list4, this.tuntableRewardContext.RewardList, 0));
+        base.StartCoroutine(Tools.DelayCopyContextList<HeroAndItemContext>(rewardContexts, this.tuntableRewardContext.RewardList, 0));
         if (this.usv)
         {
             this.usv.ResetPosition();
