@@ -19,25 +19,25 @@ public class PageFriendInviteMgr : DataSingleton<PageFriendInviteMgr>
 	/// </summary>
 	public List<Dictionary<string, string>> GetRewardsByType(string functionId)
 	{
-		List<Dictionary<string, string>> list = new List<Dictionary<string, string>>();
+		List<Dictionary<string, string>> rows = new List<Dictionary<string, string>>();
 		foreach (string key in idDataDic.Keys)
 		{
 			if (idDataDic[key][PageFriendInviteKey.functionId.ToString()].Equals(functionId))
 			{
-				Dictionary<string, string> dictionary = new Dictionary<string, string>();
-				dictionary.Add(PageFriendInviteKey.ID.ToString(), idDataDic[key][PageFriendInviteKey.ID.ToString()]);
-				dictionary.Add(PageFriendInviteKey.description.ToString(), idDataDic[key][PageFriendInviteKey.description.ToString()]);
-				dictionary.Add(PageFriendInviteKey.functionId.ToString(), idDataDic[key][PageFriendInviteKey.functionId.ToString()]);
-				dictionary.Add(PageFriendInviteKey.number.ToString(), idDataDic[key][PageFriendInviteKey.number.ToString()]);
-				dictionary.Add(PageFriendInviteKey.numberlimit.ToString(), idDataDic[key][PageFriendInviteKey.numberlimit.ToString()]);
-				dictionary.Add(PageFriendInviteKey.page.ToString(), idDataDic[key][PageFriendInviteKey.page.ToString()]);
-				dictionary.Add(PageFriendInviteKey.reward.ToString(), idDataDic[key][PageFriendInviteKey.reward.ToString()]);
-				dictionary.Add(PageFriendInviteKey.tab.ToString(), idDataDic[key][PageFriendInviteKey.tab.ToString()]);
-				dictionary.Add(PageFriendInviteKey.times.ToString(), idDataDic[key][PageFriendInviteKey.times.ToString()]);
-				list.Add(dictionary);
+				Dictionary<string, string> row = new Dictionary<string, string>();
+				row.Add(PageFriendInviteKey.ID.ToString(), idDataDic[key][PageFriendInviteKey.ID.ToString()]);
+				row.Add(PageFriendInviteKey.description.ToString(), idDataDic[key][PageFriendInviteKey.description.ToString()]);
+				row.Add(PageFriendInviteKey.functionId.ToString(), idDataDic[key][PageFriendInviteKey.functionId.ToString()]);
+				row.Add(PageFriendInviteKey.number.ToString(), idDataDic[key][PageFriendInviteKey.number.ToString()]);
+				row.Add(PageFriendInviteKey.numberlimit.ToString(), idDataDic[key][PageFriendInviteKey.numberlimit.ToString()]);
+				row.Add(PageFriendInviteKey.page.ToString(), idDataDic[key][PageFriendInviteKey.page.ToString()]);
+				row.Add(PageFriendInviteKey.reward.ToString(), idDataDic[key][PageFriendInviteKey.reward.ToString()]);
+				row.Add(PageFriendInviteKey.tab.ToString(), idDataDic[key][PageFriendInviteKey.tab.ToString()]);
+				row.Add(PageFriendInviteKey.times.ToString(), idDataDic[key][PageFriendInviteKey.times.ToString()]);
+				rows.Add(row);
 			}
 		}
-		return list;
+		return rows;
 	}
 
 	/// <summary>
@@ -46,23 +46,23 @@ public class PageFriendInviteMgr : DataSingleton<PageFriendInviteMgr>
 	/// </summary>
 	public Dictionary<string, string> GetRewardsById(string id)
 	{
-		Dictionary<string, string> dictionary = new Dictionary<string, string>();
+		Dictionary<string, string> row = new Dictionary<string, string>();
 		foreach (string key in idDataDic.Keys)
 		{
 			if (idDataDic[key][PageFriendInviteKey.ID.ToString()].Equals(id))
 			{
-				dictionary.Add(PageFriendInviteKey.ID.ToString(), idDataDic[key][PageFriendInviteKey.ID.ToString()]);
-				dictionary.Add(PageFriendInviteKey.description.ToString(), idDataDic[key][PageFriendInviteKey.description.ToString()]);
-				dictionary.Add(PageFriendInviteKey.functionId.ToString(), idDataDic[key][PageFriendInviteKey.functionId.ToString()]);
-				dictionary.Add(PageFriendInviteKey.number.ToString(), idDataDic[key][PageFriendInviteKey.number.ToString()]);
-				dictionary.Add(PageFriendInviteKey.numberlimit.ToString(), idDataDic[key][PageFriendInviteKey.numberlimit.ToString()]);
-				dictionary.Add(PageFriendInviteKey.page.ToString(), idDataDic[key][PageFriendInviteKey.page.ToString()]);
-				dictionary.Add(PageFriendInviteKey.reward.ToString(), idDataDic[key][PageFriendInviteKey.reward.ToString()]);
-				dictionary.Add(PageFriendInviteKey.tab.ToString(), idDataDic[key][PageFriendInviteKey.tab.ToString()]);
-				dictionary.Add(PageFriendInviteKey.times.ToString(), idDataDic[key][PageFriendInviteKey.times.ToString()]);
+				row.Add(PageFriendInviteKey.ID.ToString(), idDataDic[key][PageFriendInviteKey.ID.ToString()]);
+				row.Add(PageFriendInviteKey.description.ToString(), idDataDic[key][PageFriendInviteKey.description.ToString()]);
+				row.Add(PageFriendInviteKey.functionId.ToString(), idDataDic[key][PageFriendInviteKey.functionId.ToString()]);
+				row.Add(PageFriendInviteKey.number.ToString(), idDataDic[key][PageFriendInviteKey.number.ToString()]);
+				row.Add(PageFriendInviteKey.numberlimit.ToString(), idDataDic[key][PageFriendInviteKey.numberlimit.ToString()]);
+				row.Add(PageFriendInviteKey.page.ToString(), idDataDic[key][PageFriendInviteKey.page.ToString()]);
+				row.Add(PageFriendInviteKey.reward.ToString(), idDataDic[key][PageFriendInviteKey.reward.ToString()]);
+				row.Add(PageFriendInviteKey.tab.ToString(), idDataDic[key][PageFriendInviteKey.tab.ToString()]);
+				row.Add(PageFriendInviteKey.times.ToString(), idDataDic[key][PageFriendInviteKey.times.ToString()]);
 			}
 		}
-		return dictionary;
+		return row;
 	}
 
 	/// <summary>
@@ -71,36 +71,36 @@ public class PageFriendInviteMgr : DataSingleton<PageFriendInviteMgr>
 	/// </summary>
 	public Dictionary<string, string> GetTabsNameByPage(string page)
 	{
-		List<string> list = new List<string>();
-		Dictionary<string, string> dictionary = new Dictionary<string, string>();
+		List<string> seenFunctionIds = new List<string>();
+		Dictionary<string, string> tabNames = new Dictionary<string, string>();
 		foreach (string key in idDataDic.Keys)
 		{
 			if (!idDataDic[key][PageFriendInviteKey.page.ToString()].Equals(page))
 			{
 				continue;
 			}
-			string text = idDataDic[key][PageFriendInviteKey.functionId.ToString()];
-			if (!list.Contains(text))
+			string functionId = idDataDic[key][PageFriendInviteKey.functionId.ToString()];
+			if (!seenFunctionIds.Contains(functionId))
 			{
-				dictionary.Add(text, idDataDic[key][PageFriendInviteKey.tab.ToString()]);
-				list.Add(idDataDic[key][PageFriendInviteKey.functionId.ToString()]);
+				tabNames.Add(functionId, idDataDic[key][PageFriendInviteKey.tab.ToString()]);
+				seenFunctionIds.Add(idDataDic[key][PageFriendInviteKey.functionId.ToString()]);
 			}
 		}
-		return dictionary;
+		return tabNames;
 	}
 
 	public string GetFunctionIdById(string id)
 	{
-		string result = string.Empty;
+		string functionId = string.Empty;
 		foreach (string key in idDataDic.Keys)
 		{
 			if (idDataDic[key][PageFriendInviteKey.ID.ToString()].Equals(id))
 			{
-				result = idDataDic[key][PageFriendInviteKey.functionId.ToString()];
+				functionId = idDataDic[key][PageFriendInviteKey.functionId.ToString()];
 				break;
 			}
 		}
-		return result;
+		return functionId;
 	}
 
 	/// <summary>
@@ -110,28 +110,28 @@ public class PageFriendInviteMgr : DataSingleton<PageFriendInviteMgr>
 	public List<InviteRebateItemContext> GetRewardsByFunctionId(string functionId)
 	{
 		List<Dictionary<string, string>> rewardsByType = DataSingleton<PageFriendInviteMgr>.instance.GetRewardsByType(functionId);
-		List<InviteRebateItemContext> list = new List<InviteRebateItemContext>();
+		List<InviteRebateItemContext> itemContexts = new List<InviteRebateItemContext>();
 		if (int.Parse(functionId) <= 2)
 		{
 			for (int i = 0; i < rewardsByType.Count; i++)
 			{
 				InviteRebateItemContext inviteRebateItemContext = new InviteRebateItemContext();
 				inviteRebateItemContext.RewardIcon = "iconHQ_09";
-				string text = rewardsByType[i][PageFriendInviteKey.reward.ToString()];
+				string reward = rewardsByType[i][PageFriendInviteKey.reward.ToString()];
 				// A rebate reward has the form "icon&amount", for example "x&50" gives the label
 				// "50元超值购物卡". Without "&" the default icon is kept and there is no amount.
-				if (text.Contains("&"))
+				if (reward.Contains("&"))
 				{
-					string[] array = text.Split('&');
-					inviteRebateItemContext.RewardIcon = array[0];
-					inviteRebateItemContext.Index = array[1] + "元超值购物卡";
-					inviteRebateItemContext.RMbCount = array[1];
+					string[] rewardParts = reward.Split('&');
+					inviteRebateItemContext.RewardIcon = rewardParts[0];
+					inviteRebateItemContext.Index = rewardParts[1] + "元超值购物卡";
+					inviteRebateItemContext.RMbCount = rewardParts[1];
 				}
 				inviteRebateItemContext.Descri = rewardsByType[i][PageFriendInviteKey.description.ToString()];
 				inviteRebateItemContext.ContectText = DataSingleton<LocalizationMgr>.instance.GetValue("connect_tell");
-				string text2 = rewardsByType[i][PageFriendInviteKey.times.ToString()];
+				string times = rewardsByType[i][PageFriendInviteKey.times.ToString()];
 				// An empty or "0" times value means no limit.
-				if (string.IsNullOrEmpty(text2) || text2.Equals("0"))
+				if (string.IsNullOrEmpty(times) || times.Equals("0"))
 				{
 					inviteRebateItemContext.LimitGetTime = "已有[cf3535]0[-]个好友达成（不限人数）";
 				}
@@ -141,61 +141,61 @@ public class PageFriendInviteMgr : DataSingleton<PageFriendInviteMgr>
 				}
 				inviteRebateItemContext.id = rewardsByType[i][PageFriendInviteKey.ID.ToString()];
 				inviteRebateItemContext.State = RebateItemState.Ing;
-				list.Add(inviteRebateItemContext);
+				itemContexts.Add(inviteRebateItemContext);
 			}
 		}
 		else if (int.Parse(functionId) > 2)
 		{
 			for (int j = 0; j < rewardsByType.Count; j++)
 			{
-				InviteRebateItemContext inviteRebateItemContext2 = new InviteRebateItemContext();
-				inviteRebateItemContext2.Amuont = rewardsByType[j][PageFriendInviteKey.description.ToString()];
-				inviteRebateItemContext2.RewardIcon = "iconHQ_09";
-				string text3 = rewardsByType[j][PageFriendInviteKey.times.ToString()];
-				if (string.IsNullOrEmpty(text3) || text3.Equals("0"))
+				InviteRebateItemContext coopItemContext = new InviteRebateItemContext();
+				coopItemContext.Amuont = rewardsByType[j][PageFriendInviteKey.description.ToString()];
+				coopItemContext.RewardIcon = "iconHQ_09";
+				string times = rewardsByType[j][PageFriendInviteKey.times.ToString()];
+				if (string.IsNullOrEmpty(times) || times.Equals("0"))
 				{
-					inviteRebateItemContext2.LimitGetTime = "已领0次(不限次数)";
+					coopItemContext.LimitGetTime = "已领0次(不限次数)";
 				}
 				else
 				{
-					inviteRebateItemContext2.LimitGetTime = "已领0次(限领" + text3 + "次)";
+					coopItemContext.LimitGetTime = "已领0次(限领" + times + "次)";
 				}
-				inviteRebateItemContext2.State = RebateItemState.Ing;
-				string text4 = rewardsByType[j][PageFriendInviteKey.reward.ToString()];
+				coopItemContext.State = RebateItemState.Ing;
+				string reward = rewardsByType[j][PageFriendInviteKey.reward.ToString()];
 				// A co-op reward has the form "cid&amount", with several joined by ';'. Each part
 				// must contain '&', or index 1 throws.
-				if (text4.Contains(";"))
+				if (reward.Contains(";"))
 				{
-					string[] array2 = text4.Split(';');
-					for (int k = 0; k < array2.Length; k++)
+					string[] rewardEntries = reward.Split(';');
+					for (int k = 0; k < rewardEntries.Length; k++)
 					{
 						BaseItemContext baseItemContext = new BaseItemContext();
-						string[] array3 = array2[k].Split('&');
-						baseItemContext.CID = array3[0];
+						string[] entryParts = rewardEntries[k].Split('&');
+						baseItemContext.CID = entryParts[0];
 						// Only rewards from a multi-item list get the press tooltip. A single
 						// reward has no press handler.
 						baseItemContext.press = delegate(BaseItemContext innerBic)
 						{
 							MonoSingleton<CommonPageMgr>.instance.BringPressShowTips(true, innerBic.CID + string.Empty, PressDirection.Top, PressShowType.Custom, string.Empty);
 						};
-						baseItemContext.Amount = array3[1];
+						baseItemContext.Amount = entryParts[1];
 						baseItemContext.IsShow = true;
-						inviteRebateItemContext2.RewardItems.Add(baseItemContext);
+						coopItemContext.RewardItems.Add(baseItemContext);
 					}
 				}
 				else
 				{
-					BaseItemContext baseItemContext2 = new BaseItemContext();
-					string[] array4 = text4.Split('&');
-					baseItemContext2.CID = array4[0];
-					baseItemContext2.Amount = array4[1];
-					baseItemContext2.IsShow = true;
-					inviteRebateItemContext2.RewardItems.Add(baseItemContext2);
+					BaseItemContext baseItemContext = new BaseItemContext();
+					string[] entryParts = reward.Split('&');
+					baseItemContext.CID = entryParts[0];
+					baseItemContext.Amount = entryParts[1];
+					baseItemContext.IsShow = true;
+					coopItemContext.RewardItems.Add(baseItemContext);
 				}
-				inviteRebateItemContext2.id = rewardsByType[j][PageFriendInviteKey.ID.ToString()];
-				list.Add(inviteRebateItemContext2);
+				coopItemContext.id = rewardsByType[j][PageFriendInviteKey.ID.ToString()];
+				itemContexts.Add(coopItemContext);
 			}
 		}
-		return list;
+		return itemContexts;
 	}
 }
