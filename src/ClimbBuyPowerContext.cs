@@ -276,11 +276,11 @@ public class ClimbBuyPowerContext : Context
 	{
 		// Purchases already made today, compared against the VIP daily limit; if the limit is at
 		// or below this count nothing more can be bought.
-		int num = int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.buyPowerCount.ToString()));
-		int num2 = int.Parse(DataSingleton<VipMgr>.instance.VipTotalValue(VipKey.powerLimit));
+		int boughtCount = int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.buyPowerCount.ToString()));
+		int buyLimit = int.Parse(DataSingleton<VipMgr>.instance.VipTotalValue(VipKey.powerLimit));
 		// PurchaseNumbers is "0" when the limit was already reached on open, so this guard also
 		// covers a zero selection.
-		if (num2 <= num || int.Parse(PurchaseNumbers) == 0)
+		if (buyLimit <= boughtCount || int.Parse(PurchaseNumbers) == 0)
 		{
 			MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("你的购买的次数用完!"));
 			return;
@@ -288,17 +288,17 @@ public class ClimbBuyPowerContext : Context
 		// Total diamond cost for the selected count, taken from the cost table by count rather
 		// than a flat price times count.
 		int addValue = DataSingleton<BuyPowerMgr>.instance.GetAddValue(int.Parse(PurchaseNumbers), BuyPowerKey.powerCost);
-		int num3 = int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.diam));
-		if (addValue > num3)
+		int diamonds = int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.diam));
+		if (addValue > diamonds)
 		{
 			MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("你的购买金币钻石不足"));
 			return;
 		}
-		Dictionary<string, object> dictionary = new Dictionary<string, object>();
-		dictionary.Add("count", PurchaseNumbers);
+		Dictionary<string, object> requestData = new Dictionary<string, object>();
+		requestData.Add("count", PurchaseNumbers);
 		// Request only; stamina, diamonds and the daily count are updated when the "BuyPower"
 		// message arrives in PageClimbBuyPower.
-		MonoSingleton<HttpRequestControl>.instance.SendRequest("7010", dictionary, true);
+		MonoSingleton<HttpRequestControl>.instance.SendRequest("7010", requestData, true);
 	}
 
 	/// <summary>
@@ -344,12 +344,12 @@ public class ClimbBuyPowerContext : Context
 	/// </summary>
 	private void Add(bool IsJeep)
 	{
-		int num = int.Parse(PurchaseNumbers);
-		int num2 = int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.buyPowerCount.ToString()));
-		int num3 = int.Parse(DataSingleton<VipMgr>.instance.VipTotalValue(VipKey.powerLimit));
+		int count = int.Parse(PurchaseNumbers);
+		int boughtCount = int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.buyPowerCount.ToString()));
+		int buyLimit = int.Parse(DataSingleton<VipMgr>.instance.VipTotalValue(VipKey.powerLimit));
 		// Remaining allowance is limit minus purchases made; e.g. limit 10, bought 7 gives 3, so
 		// the count stops at 3.
-		if (num >= num3 - num2)
+		if (count >= buyLimit - boughtCount)
 		{
 			if (IsJeep)
 			{
@@ -360,9 +360,9 @@ public class ClimbBuyPowerContext : Context
 		}
 		// Checks the cost of the next count before raising it, so the selection never exceeds what
 		// the diamonds cover.
-		int val = int.Parse(DataSingleton<BuyPowerMgr>.instance._GetValueByPropertyName((num + 1).ToString(), BuyPowerKey.powerCost));
-		int val2 = int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.diam));
-		if (val > val2)
+		int nextCost = int.Parse(DataSingleton<BuyPowerMgr>.instance._GetValueByPropertyName((count + 1).ToString(), BuyPowerKey.powerCost));
+		int diamonds = int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.diam));
+		if (nextCost > diamonds)
 		{
 			if (IsJeep)
 			{
@@ -371,16 +371,16 @@ public class ClimbBuyPowerContext : Context
 			RightBtn = "button_11";
 			return;
 		}
-		PurchaseNumbers = (num + 1).ToString();
+		PurchaseNumbers = (count + 1).ToString();
 		// Once above the minimum the minus button becomes active; "button_09" is the active sprite
 		// and "button_11" the greyed one.
 		LeftBtn = "button_09";
-		if (int.Parse(PurchaseNumbers) >= num3 - num2)
+		if (int.Parse(PurchaseNumbers) >= buyLimit - boughtCount)
 		{
 			RightBtn = "button_11";
 		}
-		int value = int.Parse(DataSingleton<BuyPowerMgr>.instance._GetValueByPropertyName((int.Parse(PurchaseNumbers) + 1).ToString(), BuyPowerKey.goldHandCost));
-		if (val > val2)
+		int nextGoldHandCost = int.Parse(DataSingleton<BuyPowerMgr>.instance._GetValueByPropertyName((int.Parse(PurchaseNumbers) + 1).ToString(), BuyPowerKey.goldHandCost));
+		if (nextCost > diamonds)
 		{
 			RightBtn = "button_11";
 		}
@@ -392,13 +392,13 @@ public class ClimbBuyPowerContext : Context
 	/// </summary>
 	public void OnClickReduce()
 	{
-		int num = int.Parse(PurchaseNumbers);
-		if (num <= 1)
+		int count = int.Parse(PurchaseNumbers);
+		if (count <= 1)
 		{
 			LeftBtn = "button_11";
 			return;
 		}
-		PurchaseNumbers = (num - 1).ToString();
+		PurchaseNumbers = (count - 1).ToString();
 		RightBtn = "button_09";
 		if (int.Parse(PurchaseNumbers) == 1)
 		{
@@ -413,20 +413,20 @@ public class ClimbBuyPowerContext : Context
 	/// </summary>
 	private void BindData()
 	{
-		int num = int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.buyPowerCount.ToString()));
-		int num2 = int.Parse(DataSingleton<VipMgr>.instance.VipTotalValue(VipKey.powerLimit));
-		int num3 = int.Parse(PurchaseNumbers) * (int)DataSingleton<ConstantMgr>.instance.GetValue("purchase_power");
+		int boughtCount = int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.buyPowerCount.ToString()));
+		int buyLimit = int.Parse(DataSingleton<VipMgr>.instance.VipTotalValue(VipKey.powerLimit));
+		int totalPower = int.Parse(PurchaseNumbers) * (int)DataSingleton<ConstantMgr>.instance.GetValue("purchase_power");
 		int addValue = DataSingleton<BuyPowerMgr>.instance.GetAddValue(int.Parse(PurchaseNumbers), BuyPowerKey.powerCost);
-		int num4 = int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.diam));
+		int diamonds = int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.diam));
 		// Red price when the total cost exceeds current diamonds.
-		DiamousColor = ((addValue <= num4) ? Color.white : Color.red);
-		MidPurchaseInfor = DataSingleton<LocalizationMgr>.instance.GetValue("(今日已购买次数: {0}/{1})", num, num2);
-		BackPurchaseInfor = DataSingleton<LocalizationMgr>.instance.GetValue("金钱价格恒定:{0}钻石购买体力{1}", addValue, num3);
+		DiamousColor = ((addValue <= diamonds) ? Color.white : Color.red);
+		MidPurchaseInfor = DataSingleton<LocalizationMgr>.instance.GetValue("(今日已购买次数: {0}/{1})", boughtCount, buyLimit);
+		BackPurchaseInfor = DataSingleton<LocalizationMgr>.instance.GetValue("金钱价格恒定:{0}钻石购买体力{1}", addValue, totalPower);
 		DiamondsNumerber = addValue.ToString();
-		GoldCoinNumber = num3.ToString();
+		GoldCoinNumber = totalPower.ToString();
 		// With the daily limit used up the selection is forced to 0, which PurchaseGoldCoin
 		// rejects.
-		if (num2 == num)
+		if (buyLimit == boughtCount)
 		{
 			PurchaseNumbers = "0";
 		}
@@ -443,10 +443,10 @@ public class ClimbBuyPowerContext : Context
 	/// </summary>
 	public void OnClickMax()
 	{
-		int num = int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.buyPowerCount.ToString()));
-		int num2 = int.Parse(DataSingleton<VipMgr>.instance.VipTotalValue(VipKey.powerLimit));
-		int num3 = num2 - num;
-		if (num3 == 0)
+		int boughtCount = int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.buyPowerCount.ToString()));
+		int buyLimit = int.Parse(DataSingleton<VipMgr>.instance.VipTotalValue(VipKey.powerLimit));
+		int remaining = buyLimit - boughtCount;
+		if (remaining == 0)
 		{
 			PurchaseNumbers = "1";
 			LeftBtn = "button_11";
@@ -454,8 +454,8 @@ public class ClimbBuyPowerContext : Context
 		}
 		else
 		{
-			PurchaseNumbers = num3.ToString();
-			int addValue = DataSingleton<BuyPowerMgr>.instance.GetAddValue(num3, BuyPowerKey.powerCost);
+			PurchaseNumbers = remaining.ToString();
+			int addValue = DataSingleton<BuyPowerMgr>.instance.GetAddValue(remaining, BuyPowerKey.powerCost);
 			int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.diam.ToString()));
 			if (PurchaseNumbers == "1" || PurchaseNumbers == "0")
 			{
