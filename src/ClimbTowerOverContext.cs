@@ -188,14 +188,13 @@ public class ClimbTowerOverContext : Context
 	/// </summary>
 	public void DoNextScene()
 	{
-		int num = (int)DataSingleton<ConstantMgr>.instance.GetValue("climb_tower_enter_cost_power");
-		string value = DataSingleton<UserMgr>.instance.GetValue(UserKey.power.ToString());
-		int num2 = int.Parse(value);
-		if (num2 >= num)
+		int enterCost = (int)DataSingleton<ConstantMgr>.instance.GetValue("climb_tower_enter_cost_power");
+		int power = int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.power.ToString()));
+		if (power >= enterCost)
 		{
-			int num3 = int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.exp.ToString()));
-			int num4 = DataSingleton<ExpMgr>.instance.GetUserLevel(num3);
-			num4.ToString();
+			int exp = int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.exp.ToString()));
+			int userLevel = DataSingleton<ExpMgr>.instance.GetUserLevel(exp);
+			userLevel.ToString();
 			int equipUpLimit = DataSingleton<ExpMgr>.instance.GetEquipUpLimit();
 			int bagEquipmentNumber = DataSingleton<UserEquipMgr>.instance.GetBagEquipmentNumber();
 			// Over the bag limit, the message differs by whether a hero can equip something, but
@@ -227,10 +226,10 @@ public class ClimbTowerOverContext : Context
 			}, DataSingleton<LocalizationMgr>.instance.GetValue("去购买"), null, "取消");
 			return;
 		}
-		Dictionary<string, object> dictionary = new Dictionary<string, object>();
+		Dictionary<string, object> requestData = new Dictionary<string, object>();
 		// Requests the floor after the current ClimbId; ClimbId must parse as an integer.
-		dictionary.Add("level", int.Parse(MonoSingleton<GameControl>.instance.ClimbId) + 1);
-		MonoSingleton<HttpRequestControl>.instance.SendRequest("2171", dictionary, true);
+		requestData.Add("level", int.Parse(MonoSingleton<GameControl>.instance.ClimbId) + 1);
+		MonoSingleton<HttpRequestControl>.instance.SendRequest("2171", requestData, true);
 	}
 
 	/// <summary>
