@@ -86,19 +86,19 @@ public class LoopSelectClimbTower : LoopSelect
             }
             // Cleared entries are read as dictionaries keyed head, lv, nickName and passFp; a
             // missing key throws.
-            System.Collections.Generic.Dictionary<string, object> dictionary = data as System.Collections.Generic.Dictionary<string, object>;
+            System.Collections.Generic.Dictionary<string, object> passInfo = data as System.Collections.Generic.Dictionary<string, object>;
             item.transform.Find("IsPass").gameObject.SetActive(true);
             item.transform.Find("NoPass").gameObject.SetActive(false);
-            string text = dictionary["head"].ToString();
-            item.transform.Find("IsPass/SummonerIcon").GetComponent<UISprite>().spriteName = DataSingleton<UserMgr>.instance.GetHeroIconInfo(text, HeroIconInfor.HeroIcon);
-            item.transform.Find("IsPass/SummonerIcon/HeroBg").GetComponent<UISprite>().spriteName = DataSingleton<UserMgr>.instance.GetHeroIconInfo(text, HeroIconInfor.HeroBg);
-            item.transform.Find("IsPass/SummonerIcon/HeroBox").GetComponent<UISprite>().spriteName = DataSingleton<UserMgr>.instance.GetHeroIconInfo(text, HeroIconInfor.HeroBox);
-            item.transform.Find("IsPass/SummonerIcon/lblLevel").GetComponent<UILabel>().text = dictionary["lv"].ToString();
-            item.transform.Find("IsPass/SummonerName").GetComponent<UILabel>().text = dictionary["nickName"].ToString();
+            string head = passInfo["head"].ToString();
+            item.transform.Find("IsPass/SummonerIcon").GetComponent<UISprite>().spriteName = DataSingleton<UserMgr>.instance.GetHeroIconInfo(head, HeroIconInfor.HeroIcon);
+            item.transform.Find("IsPass/SummonerIcon/HeroBg").GetComponent<UISprite>().spriteName = DataSingleton<UserMgr>.instance.GetHeroIconInfo(head, HeroIconInfor.HeroBg);
+            item.transform.Find("IsPass/SummonerIcon/HeroBox").GetComponent<UISprite>().spriteName = DataSingleton<UserMgr>.instance.GetHeroIconInfo(head, HeroIconInfor.HeroBox);
+            item.transform.Find("IsPass/SummonerIcon/lblLevel").GetComponent<UILabel>().text = passInfo["lv"].ToString();
+            item.transform.Find("IsPass/SummonerName").GetComponent<UILabel>().text = passInfo["nickName"].ToString();
             item.transform.Find("ClimbLv").GetComponent<UILabel>().text = (index - 1).ToString();
             item.transform.Find("IsPass/passTime").GetComponent<UILabel>().text = DataSingleton<LocalizationMgr>.instance.GetValue("{0}", new object[]
             {
-                dictionary["passFp"].ToString()
+                passInfo["passFp"].ToString()
             });
         }
     }
@@ -128,8 +128,8 @@ public class LoopSelectClimbTower : LoopSelect
     {
         this.centerObj = center;
         base.OnCenter(center);
-        LoopItemInfo component = center.GetComponent<LoopItemInfo>();
-        if (component.index == 1)
+        LoopItemInfo centerInfo = center.GetComponent<LoopItemInfo>();
+        if (centerInfo.index == 1)
         {
             return;
         }
@@ -162,20 +162,20 @@ public class LoopSelectClimbTower : LoopSelect
         {
             for (int i = 0; i < this.initItemCount; i++)
             {
-                UnityEngine.GameObject gameObject = null;
+                UnityEngine.GameObject itemObject = null;
                 if (this.poorItems.Count > 0)
                 {
-                    gameObject = this.poorItems[0];
+                    itemObject = this.poorItems[0];
                     this.poorItems.RemoveAt(0);
                 }
                 else
                 {
-                    gameObject = (UnityEngine.Object.Instantiate(this.item) as UnityEngine.GameObject);
+                    itemObject = (UnityEngine.Object.Instantiate(this.item) as UnityEngine.GameObject);
                 }
-                gameObject.SetActive(true);
-                gameObject.name = string.Format("item{0}", i);
-                gameObject.transform.parent = this.grid.transform;
-                gameObject.transform.localScale = UnityEngine.Vector3.one;
+                itemObject.SetActive(true);
+                itemObject.name = string.Format("item{0}", i);
+                itemObject.transform.parent = this.grid.transform;
+                itemObject.transform.localScale = UnityEngine.Vector3.one;
             }
         }
         this.grid.Reposition();
@@ -248,21 +248,21 @@ public class LoopSelectClimbTower : LoopSelect
             }
         }
         // Array order runs from top to bottom, so the top items hold the higher indices.
-        int num2 = this.infos.Length / 2 - 1;
-        int num3 = 0;
-        while (num2 >= 0)
+        int upperIndex = this.infos.Length / 2 - 1;
+        int upperStep = 0;
+        while (upperIndex >= 0)
         {
-            this.infos[num2].index = this.MidVal + num3 + 1;
-            num2--;
-            num3++;
+            this.infos[upperIndex].index = this.MidVal + upperStep + 1;
+            upperIndex--;
+            upperStep++;
         }
-        int num4 = this.infos.Length / 2;
-        int num5 = 0;
-        while (num4 < this.infos.Length)
+        int lowerIndex = this.infos.Length / 2;
+        int lowerStep = 0;
+        while (lowerIndex < this.infos.Length)
         {
-            this.infos[num4].index = this.MidVal - num5;
-            num4++;
-            num5++;
+            this.infos[lowerIndex].index = this.MidVal - lowerStep;
+            lowerIndex++;
+            lowerStep++;
         }
         for (int j = 0; j < this.infos.Length; j++)
         {
@@ -295,7 +295,7 @@ public class LoopSelectClimbTower : LoopSelect
         {
             if (j < this.infos.Length / 2)
             {
-                this.infos[j].transform.localPosition -= new UnityEngine.Vector3(0f, (float)(this.itemOffset * this.infos.Length), 0f);
+                this.infos[j].transform.localPosition -= new UnityEngine.Vector3(0f, this.itemOffset * this.infos.Length, 0f);
                 this.Swap<LoopItemInfo>(ref this.infos[j], ref this.infos[j + this.infos.Length / 2]);
             }
         }
@@ -319,7 +319,7 @@ public class LoopSelectClimbTower : LoopSelect
         {
             if (j >= this.infos.Length / 2)
             {
-                this.infos[j].transform.localPosition += new UnityEngine.Vector3(0f, (float)(this.itemOffset * this.infos.Length), 0f);
+                this.infos[j].transform.localPosition += new UnityEngine.Vector3(0f, this.itemOffset * this.infos.Length, 0f);
                 this.Swap<LoopItemInfo>(ref this.infos[j], ref this.infos[j - this.infos.Length / 2]);
             }
         }
