@@ -55,8 +55,8 @@ public class DragTalentTree : MonoBehaviour
     {
         if (gesture is DragGesture)
         {
-            DragGesture gesture2 = gesture as DragGesture;
-            this.OnDrag(gesture2);
+            DragGesture dragGesture = gesture as DragGesture;
+            this.OnDrag(dragGesture);
         }
         else if (gesture is PinchGesture)
         {
@@ -73,21 +73,21 @@ public class DragTalentTree : MonoBehaviour
         {
             return false;
         }
-        RaycastHit[] array = Physics.RaycastAll(MonoSingleton<MainPageMgr>.instance.guiCamera.ScreenPointToRay(gPosition));
-        if (array != null)
+        RaycastHit[] hits = Physics.RaycastAll(MonoSingleton<MainPageMgr>.instance.guiCamera.ScreenPointToRay(gPosition));
+        if (hits != null)
         {
-            if (array.Length == 1)
+            if (hits.Length == 1)
             {
-                if (array[0].collider.gameObject.name == "Texture")
+                if (hits[0].collider.gameObject.name == "Texture")
                 {
                     return true;
                 }
             }
             else
             {
-                for (int i = 0; i < array.Length; i++)
+                for (int i = 0; i < hits.Length; i++)
                 {
-                    if (!this.IsChildOfTalentTree(array[i].collider.transform) && array[i].collider.gameObject.name != "Texture")
+                    if (!this.IsChildOfTalentTree(hits[i].collider.transform) && hits[i].collider.gameObject.name != "Texture")
                     {
                         return false;
                     }
@@ -174,16 +174,16 @@ public class DragTalentTree : MonoBehaviour
         }
         this.isDrag = false;
         Vector3 deltaMove = this.GetDeltaMove(gesture);
-        Vector3 vector = Vector3.zero;
-        int num = 0;
+        Vector3 averageMove = Vector3.zero;
+        int storedCount = 0;
         for (int i = 0; i < this.deltaMoveList.Count; i++)
         {
-            vector += this.deltaMoveList[i];
-            num++;
+            averageMove += this.deltaMoveList[i];
+            storedCount++;
         }
-        vector += deltaMove;
-        vector /= (float)(num + 1);
-        this.targetPos = this.myTransform.localPosition + ((this.myTransform.parent != null) ? this.myTransform.parent.InverseTransformVector(vector) : vector);
+        averageMove += deltaMove;
+        averageMove /= storedCount + 1;
+        this.targetPos = this.myTransform.localPosition + ((this.myTransform.parent != null) ? this.myTransform.parent.InverseTransformVector(averageMove) : averageMove);
     }
     private void OnPinch(PinchGesture gesture)
     {
@@ -220,10 +220,10 @@ public class DragTalentTree : MonoBehaviour
         {
             return;
         }
-        float num = gesture.Gap - this.startGap;
-        float num2 = this.startSize + num * 0.004f;
-        num2 = Mathf.Clamp(num2, this.normalSize, this.maxSize);
-        this.myTransform.localScale = new Vector3(num2, num2, 1f);
+        float gapDelta = gesture.Gap - this.startGap;
+        float scale = this.startSize + gapDelta * 0.004f;
+        scale = Mathf.Clamp(scale, this.normalSize, this.maxSize);
+        this.myTransform.localScale = new Vector3(scale, scale, 1f);
     }
     private void OnPinchEnd(PinchGesture gesture)
     {
@@ -242,8 +242,7 @@ public class DragTalentTree : MonoBehaviour
     private Vector3 GetDeltaMove(DragGesture gesture)
     {
         Vector2 deltaMove = gesture.DeltaMove;
-        Vector3 result = this.Vector2ToVector3(deltaMove) * this.myTransform.lossyScale.x;
-        return result;
+        return this.Vector2ToVector3(deltaMove) * this.myTransform.lossyScale.x;
     }
     private Vector3 Vector2ToVector3(Vector2 source)
     {
@@ -258,20 +257,20 @@ public class DragTalentTree : MonoBehaviour
     }
     /// <summary>
     /// Sets the target so the camp's "Center" child ends up at the tree origin; a camp with no
-    /// matching root leaves transform null.
+    /// matching root leaves center null.
     /// </summary>
     public void MoveToCamp(HeroCamp camp)
     {
-        Transform transform = null;
+        Transform center = null;
         for (int i = 0; i < this.talentCampRoots.Length; i++)
         {
             if (this.talentCampRoots[i].heroCamp == camp)
             {
-                transform = this.talentCampRoots[i].transform.Find("Center");
+                center = this.talentCampRoots[i].transform.Find("Center");
                 break;
             }
         }
-        this.targetPos = -base.transform.InverseTransformPoint(transform.position);
+        this.targetPos = -base.transform.InverseTransformPoint(center.position);
     }
     public void MoveToCenter()
     {
@@ -283,9 +282,9 @@ public class DragTalentTree : MonoBehaviour
     /// </summary>
     public void MoveToBranch(int index)
     {
-        GameObject gameObject = GameObject.Find("CampRoot" + index);
-        Transform transform = gameObject.transform.Find("Center");
-        this.targetPos = -base.transform.InverseTransformPoint(transform.position);
+        GameObject campRoot = GameObject.Find("CampRoot" + index);
+        Transform center = campRoot.transform.Find("Center");
+        this.targetPos = -base.transform.InverseTransformPoint(center.position);
     }
     /// <summary>
     /// Clamps position to the rectangle spanned by the two bounds, whichever corner is larger on
@@ -293,25 +292,25 @@ public class DragTalentTree : MonoBehaviour
     /// </summary>
     private void ClampPosition()
     {
-        Vector3 vector = this.myTransform.localPosition;
-        float num = (this.LtBound.x >= this.RbBound.x) ? this.RbBound.x : this.LtBound.x;
-        float num2 = (this.LtBound.x <= this.RbBound.x) ? this.RbBound.x : this.LtBound.x;
-        float num3 = (this.LtBound.y >= this.RbBound.y) ? this.RbBound.y : this.LtBound.y;
-        float num4 = (this.LtBound.y <= this.RbBound.y) ? this.RbBound.y : this.LtBound.y;
-        vector.x = Mathf.Clamp(vector.x, num, num2);
-        vector.y = Mathf.Clamp(vector.y, num3, num4);
-        this.myTransform.localPosition = vector;
+        Vector3 position = this.myTransform.localPosition;
+        float minX = (this.LtBound.x >= this.RbBound.x) ? this.RbBound.x : this.LtBound.x;
+        float maxX = (this.LtBound.x <= this.RbBound.x) ? this.RbBound.x : this.LtBound.x;
+        float minY = (this.LtBound.y >= this.RbBound.y) ? this.RbBound.y : this.LtBound.y;
+        float maxY = (this.LtBound.y <= this.RbBound.y) ? this.RbBound.y : this.LtBound.y;
+        position.x = Mathf.Clamp(position.x, minX, maxX);
+        position.y = Mathf.Clamp(position.y, minY, maxY);
+        this.myTransform.localPosition = position;
     }
     /// <summary>
     /// Bounds are the limit markers divided by the current scale, offset by the lt marker position.
     /// </summary>
     private void GetBoundary()
     {
-        Vector3 a = this.limitLT.localPosition / this.myTransform.localScale.x;
-        Vector3 localPosition = this.lt.transform.localPosition;
-        this.LtBound = a - localPosition;
-        Vector3 a2 = this.limitRB.localPosition / this.myTransform.localScale.x;
-        Vector3 b = -localPosition;
-        this.RbBound = a2 - b;
+        Vector3 ltLimit = this.limitLT.localPosition / this.myTransform.localScale.x;
+        Vector3 ltPosition = this.lt.transform.localPosition;
+        this.LtBound = ltLimit - ltPosition;
+        Vector3 rbLimit = this.limitRB.localPosition / this.myTransform.localScale.x;
+        Vector3 negatedLtPosition = -ltPosition;
+        this.RbBound = rbLimit - negatedLtPosition;
     }
 }
