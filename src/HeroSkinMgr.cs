@@ -29,11 +29,11 @@ public class HeroSkinMgr : DataSingleton<HeroSkinMgr>
         Dictionary<string, Dictionary<string, string>> curDic = isPvp ? DataSingleton<PvpUserRolesMgr>.instance.IdDataDic : DataSingleton<UserRolesMgr>.instance.IdDataDic;
         if (curDic.ContainsKey(hid))
         {
-            Dictionary<string, string> temp = curDic[hid];
-            string skinId = temp[UserRolesKey.skinId.ToString()];
+            Dictionary<string, string> roleRow = curDic[hid];
+            string skinId = roleRow[UserRolesKey.skinId.ToString()];
             if (skinId == "0" || string.IsNullOrEmpty(skinId))
             {
-                string Hcid = temp[UserRolesKey.cid.ToString()];
+                string Hcid = roleRow[UserRolesKey.cid.ToString()];
                 skinId = GetSkinIdByCid(Hcid);
             }
             return skinId;
@@ -59,8 +59,8 @@ public class HeroSkinMgr : DataSingleton<HeroSkinMgr>
         {
             return string.Empty;
         }
-        string[] temp = attr.Split('&');
-        return DataSingleton<LocalizationMgr>.instance.GetValue(temp[0]) + "+" + temp[1];
+        string[] parts = attr.Split('&');
+        return DataSingleton<LocalizationMgr>.instance.GetValue(parts[0]) + "+" + parts[1];
     }
     public string GetSkinIdByHeroId(string HeroId, bool isPvp = false)
     {
@@ -89,7 +89,7 @@ public class HeroSkinMgr : DataSingleton<HeroSkinMgr>
     public string GetSkinIdByCid(string hcid)
     {
         string heroId = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(hcid, RoleKey.heroId + string.Empty);
-        string flag = string.Empty;
+        string skinId = string.Empty;
         foreach (Dictionary<string, string> info in idDataDic.Values)
         {
             if (info[HeroSkinKey.heroId + string.Empty] == heroId)
@@ -98,12 +98,12 @@ public class HeroSkinMgr : DataSingleton<HeroSkinMgr>
                 int unlockLv = int.Parse(info[HeroSkinKey.unlockLv + string.Empty]);
                 if (unlockLv != 0 && unlockLv <= lastNum)
                 {
-                    flag = info[HeroSkinKey.id + string.Empty];
+                    skinId = info[HeroSkinKey.id + string.Empty];
                 }
             }
         }
        
-        return flag;
+        return skinId;
     }
 
     public string GetInforByRoleAndQu(string RoleId, string Qu, HeroSkinKey keys)
@@ -177,8 +177,7 @@ public class HeroSkinMgr : DataSingleton<HeroSkinMgr>
             m = int.Parse(obj2[HeroSkinKey.order.ToString()].ToString());
 
             
-            int r = n.CompareTo(m);
-            return r;
+            return n.CompareTo(m);
         });
 
         for (int i = 0; i < skinlist.Count; i++)
@@ -227,7 +226,7 @@ public class HeroSkinMgr : DataSingleton<HeroSkinMgr>
             cid = hid;
         }
         string roleId = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(cid, RoleKey.heroId);
-        List<string> flag = new List<string>();
+        List<string> skinIds = new List<string>();
         foreach (Dictionary<string, string> info in idDataDic.Values)
         {
             string hasSkinSpecialID = info[HeroSkinKey.id.ToString()];
@@ -235,7 +234,7 @@ public class HeroSkinMgr : DataSingleton<HeroSkinMgr>
             string changeId = DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(hasSkinSpecialID, HeroSkinKey.idChange);
             if (DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(hasSkinSpecialID, HeroSkinKey.heroId) == roleId)
             {
-                string text = hasSkinSpecialID;
+                string skinId = hasSkinSpecialID;
 
                 // A skin with both allTime and idChange set is hidden once the player owns the
                 // skin it changes into.
@@ -246,11 +245,11 @@ public class HeroSkinMgr : DataSingleton<HeroSkinMgr>
                         continue;
                     }
                 }
-                flag.Add(text);
+                skinIds.Add(skinId);
 
             }
         }
-        return flag;
+        return skinIds;
     }
     public SkinHeroData GetHeroSkinData(string id, bool isHid = false, bool isPvp = false)
     {
@@ -297,20 +296,17 @@ public class HeroSkinMgr : DataSingleton<HeroSkinMgr>
 
     public string GetHeroSkinModel(string id, bool isHid = false, bool isPvp = false)
     {
-        SkinHeroData sd = GetHeroSkinData(id, isHid, isPvp);
-        return sd.model;
+        return GetHeroSkinData(id, isHid, isPvp).model;
     }
 
     public string GetHeroAwakeSkinModel(string id, bool isHid = false, bool isPvp = false)
     {
-        SkinHeroData sd = GetHeroSkinData(id, isHid, isPvp);
-        return sd.awakeModel;
+        return GetHeroSkinData(id, isHid, isPvp).awakeModel;
     }
 
     public string GetHeroSkinModelBySkinId(string skinId)
     {
-        string heroModel = _GetValueByPropertyName(skinId, HeroSkinKey.model + string.Empty);
-        return heroModel;
+        return _GetValueByPropertyName(skinId, HeroSkinKey.model + string.Empty);
     }
     /// <summary>
     /// Matches either the normal or the awakened model; logs an error and returns an empty string
@@ -320,10 +316,10 @@ public class HeroSkinMgr : DataSingleton<HeroSkinMgr>
     {
         foreach (KeyValuePair<string, Dictionary<string, string>> kvp in idDataDic)
         {
-            Dictionary<string, string> item = kvp.Value;
-            if (item[HeroSkinKey.model.ToString()] == modelName || item[HeroSkinKey.awakeModel.ToString()] == modelName)
+            Dictionary<string, string> row = kvp.Value;
+            if (row[HeroSkinKey.model.ToString()] == modelName || row[HeroSkinKey.awakeModel.ToString()] == modelName)
             {
-                return item[HeroSkinKey.audioName.ToString()];
+                return row[HeroSkinKey.audioName.ToString()];
             }
         }
         Debug.LogError("找不到模型:" + modelName + "的音效名");
