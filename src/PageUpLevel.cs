@@ -237,11 +237,11 @@ public class ExpItemContext : Context
             return;
         }
         string curHeroId = MonoSingleton<MainPageMgr>.instance.Context.pageHeroCtx.CurHeroId;
-        Dictionary<string, object> dictionary = new Dictionary<string, object>();
-        dictionary.Add("medid", this.itemId);
-        dictionary.Add("num", this.medicCtn);
-        dictionary.Add("rid", curHeroId);
-        MonoSingleton<HttpRequestControl>.instance.SendRequest("2013", dictionary, true);
+        Dictionary<string, object> requestData = new Dictionary<string, object>();
+        requestData.Add("medid", this.itemId);
+        requestData.Add("num", this.medicCtn);
+        requestData.Add("rid", curHeroId);
+        MonoSingleton<HttpRequestControl>.instance.SendRequest("2013", requestData, true);
         this.medicCtn = 0;
     }
     public void ShowExpUpEffect()
@@ -389,12 +389,12 @@ public class PageUpLevel : TweenPage
     /// </summary>
     public void RefreshMedicItem()
     {
-        int num = 0;
+        int index = 0;
         using (Dictionary<string, Dictionary<string, string>>.Enumerator enumerator = DataSingleton<ExpMedicalMgr>.instance.IdDataDic.GetEnumerator())
         {
             while (enumerator.MoveNext())
             {
-                KeyValuePair<string, Dictionary<string, string>> current = enumerator.Current;
+                KeyValuePair<string, Dictionary<string, string>> medicEntry = enumerator.Current;
                 ExpItemContext expItemContext;
                 if (this.Context.ExpItemCollection.Count < 3)
                 {
@@ -403,17 +403,17 @@ public class PageUpLevel : TweenPage
                 }
                 else
                 {
-                    expItemContext = this.Context.ExpItemCollection.GetItem(num);
+                    expItemContext = this.Context.ExpItemCollection.GetItem(index);
                 }
-                string text = current.Value[ExpMedicalKey.id + string.Empty];
-                string text2 = current.Value[ExpMedicalKey.exp + string.Empty];
-                expItemContext.Icon = DataSingleton<ItemMgr>.instance._GetValueByPropertyName(text, ItemKey.image + string.Empty);
+                string medicId = medicEntry.Value[ExpMedicalKey.id + string.Empty];
+                string medicExp = medicEntry.Value[ExpMedicalKey.exp + string.Empty];
+                expItemContext.Icon = DataSingleton<ItemMgr>.instance._GetValueByPropertyName(medicId, ItemKey.image + string.Empty);
                 expItemContext.Hint = DataSingleton<LocalizationMgr>.instance.GetValue("+{0}经验", new object[]
                 {
-                    text2
+                    medicExp
                 });
-                expItemContext.itemId = text;
-                int itemCtn = DataSingleton<UserMgr>.instance.GetItemCtn(text);
+                expItemContext.itemId = medicId;
+                int itemCtn = DataSingleton<UserMgr>.instance.GetItemCtn(medicId);
                 expItemContext.RemainCtn = itemCtn + string.Empty;
                 // A potion can be used only when the user owns some and the hero can still level
                 // up.
@@ -425,7 +425,7 @@ public class PageUpLevel : TweenPage
                 {
                     expItemContext.IsCanUseMedic = false;
                 }
-                num++;
+                index++;
             }
         }
         this.AddTeachGUIButton();
@@ -507,15 +507,15 @@ public class PageUpLevel : TweenPage
         {
             this.Context.heroBottomCtx.StarCollection.Add(selectHeroBottonCtx.StarCollection.GetItem(i));
         }
-        int num = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(curHeroId, UserRolesKey.exp + string.Empty));
-        int heroLevel = DataSingleton<ExpMgr>.instance.GetHeroLevel(num);
+        int heroExp = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(curHeroId, UserRolesKey.exp + string.Empty));
+        int heroLevel = DataSingleton<ExpMgr>.instance.GetHeroLevel(heroExp);
         int maxLevel = DataSingleton<ExpMgr>.instance.GetMaxLevel(ExpKey.heroExp);
-        int num2 = 0;
-        int num3 = 0;
-        DataSingleton<ExpMgr>.instance.GetExpProgressValues(num, ExpKey.heroExp, out num2, out num3);
+        int levelExp = 0;
+        int levelExpNeeded = 0;
+        DataSingleton<ExpMgr>.instance.GetExpProgressValues(heroExp, ExpKey.heroExp, out levelExp, out levelExpNeeded);
         if (heroLevel < maxLevel)
         {
-            this.Context.ExpVal = num2 + "/" + num3;
+            this.Context.ExpVal = levelExp + "/" + levelExpNeeded;
         }
         else
         {
