@@ -466,12 +466,12 @@ public class CommonPageMgr : NewPageMgrSingleton<CommonPageMgr>
             txt_ok = DataSingleton<LocalizationMgr>.instance.GetValue(txt_ok);
         }
         CreatePage(ref pageVipMsgBox,"PageVipMsgBox");
-        PageVipMsg pageAlert = (PageVipMsg)pageVipMsgBox;
+        PageVipMsg pageVipMsg = (PageVipMsg)pageVipMsgBox;
 
-        pageAlert.Init(needVip , title , descript1 , descript2 , canCheck , clickOK , txt_ok  ,
+        pageVipMsg.Init(needVip , title , descript1 , descript2 , canCheck , clickOK , txt_ok  ,
                        clickCancel , txt_cancel , canClickMask);
 
-        pageAlert.Init(priceIcon,price);
+        pageVipMsg.Init(priceIcon,price);
         pageVipMsgBox.Bring(true);
     }
 
@@ -615,7 +615,7 @@ public class CommonPageMgr : NewPageMgrSingleton<CommonPageMgr>
             }
         }
         CreatePage(ref notice, "PageNotice");
-        PageNotice pageAlert = (PageNotice)notice;
+        PageNotice pageNotice = (PageNotice)notice;
         if (isIn == true)
         {
             // If the notice page is already showing, the new notice is added to it rather than
@@ -623,7 +623,7 @@ public class CommonPageMgr : NewPageMgrSingleton<CommonPageMgr>
             if(notice.IsShow == false)
                 notice.Bring(isIn);
             else
-                pageAlert.AddNotice();
+                pageNotice.AddNotice();
         }
         else
             notice.Bring(isIn);
@@ -755,8 +755,8 @@ public class CommonPageMgr : NewPageMgrSingleton<CommonPageMgr>
 
 			if (magicka < targetNum)
             {
-				string str0 = DataSingleton<ResourcesMgr>.instance.GetResouceValue(UserKey.magicka, ResourcesKey.name);
-                BringMsgBoxPageTwo(DataSingleton<LocalizationMgr>.instance.GetValue("提示"), DataSingleton<LocalizationMgr>.instance.GetValue("您的{0}不足，是否马上去抢夺？", str0), ()=>
+				string resourceName = DataSingleton<ResourcesMgr>.instance.GetResouceValue(UserKey.magicka, ResourcesKey.name);
+                BringMsgBoxPageTwo(DataSingleton<LocalizationMgr>.instance.GetValue("提示"), DataSingleton<LocalizationMgr>.instance.GetValue("您的{0}不足，是否马上去抢夺？", resourceName), ()=>
 				                   {
 					MonoSingleton<ModuleGuide>.instance.GotoPage("PageRob");
 				}, DataSingleton<LocalizationMgr>.instance.GetValue("确定"), null, DataSingleton<LocalizationMgr>.instance.GetValue("取消"));
@@ -769,8 +769,8 @@ public class CommonPageMgr : NewPageMgrSingleton<CommonPageMgr>
 			
 			if (glamour < targetNum)
             {
-				string str0 = DataSingleton<ResourcesMgr>.instance.GetResouceValue(UserKey.glamour, ResourcesKey.name);
-				BringMsgBoxPageTwo(DataSingleton<LocalizationMgr>.instance.GetValue("提示"), DataSingleton<LocalizationMgr>.instance.GetValue("您的{0}不足，是否马上去抢夺？", str0), ()=>
+				string resourceName = DataSingleton<ResourcesMgr>.instance.GetResouceValue(UserKey.glamour, ResourcesKey.name);
+				BringMsgBoxPageTwo(DataSingleton<LocalizationMgr>.instance.GetValue("提示"), DataSingleton<LocalizationMgr>.instance.GetValue("您的{0}不足，是否马上去抢夺？", resourceName), ()=>
 				                   {
 					MonoSingleton<ModuleGuide>.instance.GotoPage("PageRob");
 				}, DataSingleton<LocalizationMgr>.instance.GetValue("确定"), null, DataSingleton<LocalizationMgr>.instance.GetValue("取消"));
@@ -783,8 +783,8 @@ public class CommonPageMgr : NewPageMgrSingleton<CommonPageMgr>
 
 			if (elixir < targetNum)
             {
-				string str0 = DataSingleton<ResourcesMgr>.instance.GetResouceValue(UserKey.elixir, ResourcesKey.name);
-				BringMsgBoxPageTwo(DataSingleton<LocalizationMgr>.instance.GetValue("提示"), DataSingleton<LocalizationMgr>.instance.GetValue("您的{0}不足，是否马上去抢夺？", str0), ()=>
+				string resourceName = DataSingleton<ResourcesMgr>.instance.GetResouceValue(UserKey.elixir, ResourcesKey.name);
+				BringMsgBoxPageTwo(DataSingleton<LocalizationMgr>.instance.GetValue("提示"), DataSingleton<LocalizationMgr>.instance.GetValue("您的{0}不足，是否马上去抢夺？", resourceName), ()=>
 				                   {
 					MonoSingleton<ModuleGuide>.instance.GotoPage("PageRob");
 				}, DataSingleton<LocalizationMgr>.instance.GetValue("确定"), null, DataSingleton<LocalizationMgr>.instance.GetValue("取消"));
@@ -799,8 +799,8 @@ public class CommonPageMgr : NewPageMgrSingleton<CommonPageMgr>
 			
 			if (talpot < targetNum)
             {
-				string str0 = DataSingleton<ResourcesMgr>.instance.GetResouceValue(UserKey.talpot, ResourcesKey.name);
-                BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("{0}不足", str0));
+				string resourceName = DataSingleton<ResourcesMgr>.instance.GetResouceValue(UserKey.talpot, ResourcesKey.name);
+                BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("{0}不足", resourceName));
                 return true;
             }
         }
@@ -808,12 +808,12 @@ public class CommonPageMgr : NewPageMgrSingleton<CommonPageMgr>
         {
             // For itemLimit, itemId selects the item. Its count is compared with targetNum, for
             // example 2 owned against 3 needed shows the tip.
-            int item = DataSingleton<UserMgr>.instance.GetItemCtn(itemId);
+            int itemCount = DataSingleton<UserMgr>.instance.GetItemCtn(itemId);
 
-            if (item < targetNum)
+            if (itemCount < targetNum)
             {
-                string str0 = DataSingleton<ItemMgr>.instance._GetValueByPropertyName(itemId, ItemKey.name);
-                BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("{0}不足", str0));
+                string itemName = DataSingleton<ItemMgr>.instance._GetValueByPropertyName(itemId, ItemKey.name);
+                BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("{0}不足", itemName));
                 return true;
             }
         }
