@@ -420,21 +420,21 @@ public class BranchItemBaseContext : Context
 		}
 
 		string branchIdInMain = DataSingleton<UserTalentMgr>.instance.GetBranchIdInMain(branchIndex);
-		string value = DataSingleton<TalentMgr>.instance._GetValueByPropertyName(branchIdInMain, string.Concat(TalentKey.preId, string.Empty));
-		string[] array = value.Split(new char[]
+		string preId = DataSingleton<TalentMgr>.instance._GetValueByPropertyName(branchIdInMain, string.Concat(TalentKey.preId, string.Empty));
+		string[] preIds = preId.Split(new char[]
 		{
 			'&'
 		});
 		this.PreTalentInfoCollection.Clear();
 		// A missing value or "0" means no prerequisite. Otherwise each '&'-separated part becomes
 		// one prerequisite entry.
-		if (!string.IsNullOrEmpty(value) && value != "0")
+		if (!string.IsNullOrEmpty(preId) && preId != "0")
 		{
 			this.HasPreTalent = true;
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < preIds.Length; i++)
 			{
 				PreTalentInfoCtx preTalentInfoCtx = new PreTalentInfoCtx();
-				MonoSingleton<MainPageMgr>.instance.Context.pageTalent.SetPreTalentCtx(preTalentInfoCtx, array[i]);
+				MonoSingleton<MainPageMgr>.instance.Context.pageTalent.SetPreTalentCtx(preTalentInfoCtx, preIds[i]);
 				this.PreTalentInfoCollection.Add(preTalentInfoCtx);
 			}
 		}
@@ -452,23 +452,23 @@ public class BranchItemBaseContext : Context
 
 	public virtual void OnClickLearn()
 	{
-		Dictionary<string, object> dictionary = new Dictionary<string, object>();
+		Dictionary<string, object> requestData = new Dictionary<string, object>();
 		// Learn request: sends only the talent id; the server decides the level-up.
-		dictionary.Add("id", this.cid);
-		MonoSingleton<HttpRequestControl>.instance.SendRequest("2028", dictionary, true);
+		requestData.Add("id", this.cid);
+		MonoSingleton<HttpRequestControl>.instance.SendRequest("2028", requestData, true);
 	}
 
 	protected bool HasResource(UserKey userKey)
 	{
-		int num = this.resourceNeed;
+		int needCount = this.resourceNeed;
 		// Throws if the user value for the key is not an integer. Note the held amount is read
 		// with resourceNeedKey, while the limit popup uses the userKey argument.
-		int num2 = int.Parse(DataSingleton<UserMgr>.instance.GetValue(this.resourceNeedKey));
-		if (num2 < num)
+		int heldCount = int.Parse(DataSingleton<UserMgr>.instance.GetValue(this.resourceNeedKey));
+		if (heldCount < needCount)
 		{
 			// The UserKey name must also exist as a CostLimitType name, or Enum.Parse throws.
 			CommonPageMgr.CostLimitType costLimitType = (CommonPageMgr.CostLimitType)Enum.Parse(typeof(CommonPageMgr.CostLimitType), userKey.ToString());
-			MonoSingleton<CommonPageMgr>.instance.BringCostLimit(costLimitType, num, null, string.Empty);
+			MonoSingleton<CommonPageMgr>.instance.BringCostLimit(costLimitType, needCount, null, string.Empty);
 			return false;
 		}
 		return true;
@@ -479,8 +479,8 @@ public class BranchItemBaseContext : Context
 		this.ResourceIcon = DataSingleton<ResourcesMgr>.instance.GetResouceValue(userKey, ResourcesKey.icon);
 		this.ResourceName = DataSingleton<ResourcesMgr>.instance.GetResouceValue(userKey, ResourcesKey.name);
 		// Shown as "held/needed", e.g. 40 held against 160 needed gives "40/160".
-		int num = int.Parse(DataSingleton<UserMgr>.instance.GetValue(userKey));
-		this.ResourceCount = num + "/" + needCount;
+		int heldCount = int.Parse(DataSingleton<UserMgr>.instance.GetValue(userKey));
+		this.ResourceCount = heldCount + "/" + needCount;
 		this.resourceNeed = needCount;
 		this.resourceNeedKey = userKey;
 	}
@@ -562,7 +562,7 @@ public class TalentBranchSecondAwakeContext : TalentBranchContext
 	{
 		bsac.cid = tid;
 		int talentLevel = DataSingleton<UserTalentMgr>.instance.GetTalentLevel(tid, null);
-		int num = int.Parse(DataSingleton<TalentAwakeSecondMgr>.instance._GetValueByPropertyName(tid, TalentAwakeSecondKey.maxLv.ToString()));
+		int maxLevel = int.Parse(DataSingleton<TalentAwakeSecondMgr>.instance._GetValueByPropertyName(tid, TalentAwakeSecondKey.maxLv.ToString()));
 		// Level 0 means not yet opened; lv is left as it was in that case, so skill descriptions
 		// use the last value or 0.
 		if (talentLevel == 0)
@@ -572,14 +572,14 @@ public class TalentBranchSecondAwakeContext : TalentBranchContext
 		}
 		else
 		{
-			bsac.Level = talentLevel + "/" + num;
+			bsac.Level = talentLevel + "/" + maxLevel;
 			bsac.lv = talentLevel;
 			bsac.IsOpen = true;
 		}
 		bsac.RefreshSkill();
 		// At or above the max level nothing can be learned. Below it, learning depends only on
 		// whether second awakening is enabled, not on resources, which are checked on click.
-		if (talentLevel >= num)
+		if (talentLevel >= maxLevel)
 		{
 			bsac.IsCanLearn = false;
 			bsac.IsFullLevel = true;
@@ -589,12 +589,12 @@ public class TalentBranchSecondAwakeContext : TalentBranchContext
 			bsac.IsCanLearn = DataSingleton<UserTalentMgr>.instance.IsEnableSecondAwake(null);
 			bsac.IsFullLevel = false;
 		}
-		string value = DataSingleton<TalentAwakeSecondMgr>.instance._GetValueByPropertyName(tid, TalentAwakeSecondKey.consume.ToString());
-		int num2 = int.Parse(value.Split(new char[]
+		string consume = DataSingleton<TalentAwakeSecondMgr>.instance._GetValueByPropertyName(tid, TalentAwakeSecondKey.consume.ToString());
+		int baseCost = int.Parse(consume.Split(new char[]
 		{
 			'&'
 		})[0]);
-		int num3 = int.Parse(value.Split(new char[]
+		int costStep = int.Parse(consume.Split(new char[]
 		{
 			'&'
 		})[1]);
@@ -602,7 +602,7 @@ public class TalentBranchSecondAwakeContext : TalentBranchContext
 		// "100&20" at level 3 needs 100 + 3*20 = 160. Mathf.Max keeps a negative level from
 		// lowering the cost below base. The consume value must hold at least two '&' parts or the
 		// index [1] read throws.
-		int needCount = num2 + Mathf.Max(talentLevel, 0) * num3;
+		int needCount = baseCost + Mathf.Max(talentLevel, 0) * costStep;
 		bsac.SetConsume(this.GetConsumeKey(), needCount);
 		bsac.Descript = DataSingleton<TalentAwakeSecondMgr>.instance._GetValueByPropertyName(tid, TalentAwakeSecondKey.descrip.ToString());
 		bsac.Name = DataSingleton<TalentAwakeSecondMgr>.instance._GetValueByPropertyName(tid, TalentAwakeSecondKey.name.ToString());
@@ -685,8 +685,8 @@ public class BranchSecondAwakeContext : BranchItemBaseContext
 		// Each hero has exactly two skills, filled from skill1 and skill2 in RefreshSkill.
 		for (int i = 0; i < 2; i++)
 		{
-			BranchSecondAwakeContext.SecondAwakeSkillContext item = new BranchSecondAwakeContext.SecondAwakeSkillContext();
-			this.SkillCollection.Add(item);
+			BranchSecondAwakeContext.SecondAwakeSkillContext skillContext = new BranchSecondAwakeContext.SecondAwakeSkillContext();
+			this.SkillCollection.Add(skillContext);
 		}
 	}
 
@@ -760,10 +760,10 @@ public class BranchSecondAwakeContext : BranchItemBaseContext
 
 	public void RefreshSkill()
 	{
-		string value = DataSingleton<TalentAwakeSecondMgr>.instance._GetValueByPropertyName(this.cid, TalentAwakeSecondKey.skill1.ToString());
-		string value2 = DataSingleton<TalentAwakeSecondMgr>.instance._GetValueByPropertyName(this.cid, TalentAwakeSecondKey.skill2.ToString());
-		this.SetSkillCtx(this.SkillCollection.GetItem(0), value);
-		this.SetSkillCtx(this.SkillCollection.GetItem(1), value2);
+		string skill1Id = DataSingleton<TalentAwakeSecondMgr>.instance._GetValueByPropertyName(this.cid, TalentAwakeSecondKey.skill1.ToString());
+		string skill2Id = DataSingleton<TalentAwakeSecondMgr>.instance._GetValueByPropertyName(this.cid, TalentAwakeSecondKey.skill2.ToString());
+		this.SetSkillCtx(this.SkillCollection.GetItem(0), skill1Id);
+		this.SetSkillCtx(this.SkillCollection.GetItem(1), skill2Id);
 	}
 
 	private void SetSkillCtx(BranchSecondAwakeContext.SecondAwakeSkillContext skillCtx, string skillId)
@@ -1045,22 +1045,22 @@ public class TalentBranchTeamSkillContext : TalentBranchContext
 
 	public void RefreshEquipedItem()
 	{
-		int num = 0;
+		int filledSlots = 0;
 		for (int i = 0; i < this.ItemCollection.Count; i++)
 		{
 			BranchSkillItemContext branchSkillItemContext = (BranchSkillItemContext)this.ItemCollection.GetItem(i);
 			// Fills equipped slots in item order, up to the number of slots (three). Slots past
 			// the last checked item are cleared to index 0 and IsShow false below.
-			if (branchSkillItemContext.IsChecked && num < this.EquipedSkillCollection.Count)
+			if (branchSkillItemContext.IsChecked && filledSlots < this.EquipedSkillCollection.Count)
 			{
-				TalentBranchTeamSkillContext.SelectedSkillItemCtx selectedSkillItemCtx = this.EquipedSkillCollection.GetItem(num);
+				TalentBranchTeamSkillContext.SelectedSkillItemCtx selectedSkillItemCtx = this.EquipedSkillCollection.GetItem(filledSlots);
 				selectedSkillItemCtx.index = branchSkillItemContext.index;
 				selectedSkillItemCtx.IsShow = true;
 				selectedSkillItemCtx.Icon = branchSkillItemContext.Icon;
-				num++;
+				filledSlots++;
 			}
 		}
-		for (int j = num; j < this.EquipedSkillCollection.Count; j++)
+		for (int j = filledSlots; j < this.EquipedSkillCollection.Count; j++)
 		{
 			TalentBranchTeamSkillContext.SelectedSkillItemCtx emptySlot = this.EquipedSkillCollection.GetItem(j);
 			emptySlot.index = 0;
@@ -1100,48 +1100,47 @@ public class TalentBranchTeamSkillContext : TalentBranchContext
 		// skill shows level-0 looks with level-1 requirements.
 		Dictionary<string, string> data2 = DataSingleton<TalentSkillMgr>.instance.GetData(tid, talentLevel + 1);
 		ic.cid = tid;
-		string value = data2[TalentSkillKey.needHeroId.ToString()];
-		string[] array = value.Split(new char[]
+		string needHeroId = data2[TalentSkillKey.needHeroId.ToString()];
+		string[] needRoleIds = needHeroId.Split(new char[]
 		{
 			'&'
 		});
-		string text = data[TalentSkillKey.skillId.ToString()];
-		ic.Icon = DataSingleton<SkillDataMgr>.instance._GetValueByPropertyName(text, SkillDataKey.icon.ToString());
+		string skillId = data[TalentSkillKey.skillId.ToString()];
+		ic.Icon = DataSingleton<SkillDataMgr>.instance._GetValueByPropertyName(skillId, SkillDataKey.icon.ToString());
 		ic.NeedHeroCollection.Clear();
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < needRoleIds.Length; i++)
 		{
 			BranchSkillItemContext.NeedHeroItem needHeroItem = new BranchSkillItemContext.NeedHeroItem();
 			ic.NeedHeroCollection.Add(needHeroItem);
-			string text2 = array[i];
+			string roleId = needRoleIds[i];
 			// Hero table ids are built around the role id: "10" + id + "1" for the skin and hero
 			// cid, "122" + id for the hero stone, e.g. role "23" gives "10231" and "12223".
-			string skinIcon = DataSingleton<HeroSkinMgr>.instance.GetSkinIcon("10" + text2 + "1");
-			string heroBg = "head_box0" + DataSingleton<UserRolesMgr>.instance.GetHeroQuByRoleId(text2) + "b";
-			string heroBox = "head_box0" + DataSingleton<UserRolesMgr>.instance.GetHeroQuByRoleId(text2) + "1a";
-			bool hasGet = DataSingleton<UserRolesMgr>.instance.HaveHeroID(text2);
-			needHeroItem.Cid = "10" + text2 + "1";
-			needHeroItem.HeroStoneId = "122" + text2;
+			string skinIcon = DataSingleton<HeroSkinMgr>.instance.GetSkinIcon("10" + roleId + "1");
+			string heroBg = "head_box0" + DataSingleton<UserRolesMgr>.instance.GetHeroQuByRoleId(roleId) + "b";
+			string heroBox = "head_box0" + DataSingleton<UserRolesMgr>.instance.GetHeroQuByRoleId(roleId) + "1a";
+			bool hasGet = DataSingleton<UserRolesMgr>.instance.HaveHeroID(roleId);
+			needHeroItem.Cid = "10" + roleId + "1";
+			needHeroItem.HeroStoneId = "122" + roleId;
 			needHeroItem.Icon = skinIcon;
 			needHeroItem.HeroBg = heroBg;
 			needHeroItem.HeroBox = heroBox;
 			needHeroItem.HasGet = hasGet;
 		}
-		ic.Descript = DataSingleton<SkillDataMgr>.instance.GetSkillDescript(text, true, false, talentLevel, string.Empty);
-		ic.ShortDescript = DataSingleton<SkillDataMgr>.instance.GetSkillDescript(text, true, true, talentLevel, string.Empty);
-		ic.Name = DataSingleton<SkillDataMgr>.instance._GetValueByPropertyName(text, SkillDataKey.name.ToString());
-		int num = talentLevel + 1;
+		ic.Descript = DataSingleton<SkillDataMgr>.instance.GetSkillDescript(skillId, true, false, talentLevel, string.Empty);
+		ic.ShortDescript = DataSingleton<SkillDataMgr>.instance.GetSkillDescript(skillId, true, true, talentLevel, string.Empty);
+		ic.Name = DataSingleton<SkillDataMgr>.instance._GetValueByPropertyName(skillId, SkillDataKey.name.ToString());
+		int nextLevel = talentLevel + 1;
 		// No next-level text is shown when the next level is 1 (still locked, so nothing to
 		// upgrade) or when it reaches or passes the max level.
-		if (num >= maxLevel || num == 1)
+		if (nextLevel >= maxLevel || nextLevel == 1)
 		{
 			ic.NextLevelDescript = string.Empty;
 		}
 		else
 		{
-			ic.NextLevelDescript = DataSingleton<SkillDataMgr>.instance._GetValueByPropertyName(text, SkillDataKey.upLevelDescrip.ToString());
+			ic.NextLevelDescript = DataSingleton<SkillDataMgr>.instance._GetValueByPropertyName(skillId, SkillDataKey.upLevelDescrip.ToString());
 		}
-		string value2 = data2[TalentSkillKey.consume.ToString()];
-		int needCount = int.Parse(value2);
+		int needCount = int.Parse(data2[TalentSkillKey.consume.ToString()]);
 		ic.SetConsume(this.GetConsumeKey(), needCount);
 		ic.CreatePreTalentInfoCollection(2);
 	}
@@ -1168,18 +1167,18 @@ public class TalentBranchTeamSkillContext : TalentBranchContext
 		}
 		else
 		{
-			int num = 0;
+			int checkedCount = 0;
 			for (int i = 0; i < this.ItemCollection.Count; i++)
 			{
-				BranchSkillItemContext branchSkillItemContext2 = (BranchSkillItemContext)this.ItemCollection.GetItem(i);
-				if (branchSkillItemContext2.IsChecked)
+				BranchSkillItemContext skillItemContext = (BranchSkillItemContext)this.ItemCollection.GetItem(i);
+				if (skillItemContext.IsChecked)
 				{
-					num++;
+					checkedCount++;
 				}
 			}
 			// At most three skills may be checked at once; the fourth is refused with a tip and no
 			// request is sent.
-			if (num >= 3)
+			if (checkedCount >= 3)
 			{
 				MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("已经选择了3个技能", new object[0]));
 				return;
@@ -1213,11 +1212,11 @@ public class TalentBranchTeamSkillContext : TalentBranchContext
 
 	private void RequestCheck(bool isCheck, string cid)
 	{
-		Dictionary<string, object> dictionary = new Dictionary<string, object>();
+		Dictionary<string, object> requestData = new Dictionary<string, object>();
 		// The server takes select as 1 for check and 0 for uncheck.
-		dictionary.Add("select", (!isCheck) ? 0 : 1);
-		dictionary.Add("cid", cid);
-		MonoSingleton<HttpRequestControl>.instance.SendRequest("2110", dictionary, true);
+		requestData.Add("select", (!isCheck) ? 0 : 1);
+		requestData.Add("cid", cid);
+		MonoSingleton<HttpRequestControl>.instance.SendRequest("2110", requestData, true);
 	}
 
 	public override void OnUpLevel()
