@@ -51,10 +51,10 @@ public class HttpRequestControl : MonoSingleton<HttpRequestControl>
 			values = new Dictionary<string, object>();
 		}
 		values.Add("cmd", cmd);
-		string value = DataSingleton<UserMgr>.instance.GetValue(UserKey.uid + string.Empty);
-		if (!string.IsNullOrEmpty(value))
+		string uid = DataSingleton<UserMgr>.instance.GetValue(UserKey.uid + string.Empty);
+		if (!string.IsNullOrEmpty(uid))
 		{
-			values.Add("uid", value);
+			values.Add("uid", uid);
 		}
 		string token = DataSingleton<UserMgr>.instance.token;
 		values.Add("token", token);
@@ -62,19 +62,19 @@ public class HttpRequestControl : MonoSingleton<HttpRequestControl>
 		values.Add("time", MonoSingleton<ServerTimeMgr>.instance.ServerTime);
 		requestId++;
 		values.Add("requestId", requestId);
-		string text = MiniJSON.Json.Serialize(values);
-		string text2 = cmd + text;
-		Debuger.Log("Client Data=" + text2);
-		if (text2 == lastRequestJson)
+		string json = MiniJSON.Json.Serialize(values);
+		string currentJson = cmd + json;
+		Debuger.Log("Client Data=" + currentJson);
+		if (currentJson == lastRequestJson)
 		{
-			Debuger.LogError("currentJson:" + text2);
+			Debuger.LogError("currentJson:" + currentJson);
 		}
 		else
 		{
-			lastRequestJson = text2;
+			lastRequestJson = currentJson;
 			RequestPack requestPack = new RequestPack();
 			requestPack.url = url;
-			requestPack.json = text;
+			requestPack.json = json;
 			requestPack.cmd = cmd;
 			requestPack.requestPackState = RequestPackState.inQueue;
 			requestPack.waitingPage = waitingPage;
@@ -86,64 +86,64 @@ public class HttpRequestControl : MonoSingleton<HttpRequestControl>
 			{
 				if (requestPack.cmd == "2174")
 				{
-					bool flag = false;
+					bool alreadyQueued = false;
 					for (int i = 0; i < requestList.Count; i++)
 					{
 						if (requestList[i].cmd == "2174")
 						{
-							flag = true;
+							alreadyQueued = true;
 							break;
 						}
 					}
-					if (!flag)
+					if (!alreadyQueued)
 					{
 						requestList.Add(requestPack);
 					}
 				}
 				if (requestPack.cmd == "2173")
 				{
-					bool flag2 = false;
+					bool alreadyQueued = false;
 					for (int j = 0; j < requestList.Count; j++)
 					{
 						if (requestList[j].cmd == "2173")
 						{
-							flag2 = true;
+							alreadyQueued = true;
 							break;
 						}
 					}
-					if (!flag2)
+					if (!alreadyQueued)
 					{
 						requestList.Add(requestPack);
 					}
 				}
 				if (requestPack.cmd == "2008")
 				{
-					bool flag3 = false;
+					bool alreadyQueued = false;
 					for (int k = 0; k < requestList.Count; k++)
 					{
 						if (requestList[k].cmd == "2008")
 						{
-							flag3 = true;
+							alreadyQueued = true;
 							break;
 						}
 					}
-					if (!flag3)
+					if (!alreadyQueued)
 					{
 						requestList.Add(requestPack);
 					}
 				}
 				if (requestPack.cmd == "8998")
 				{
-					bool flag4 = false;
+					bool alreadyQueued = false;
 					for (int l = 0; l < requestList.Count; l++)
 					{
 						if (requestList[l].cmd == "8998")
 						{
-							flag4 = true;
+							alreadyQueued = true;
 							break;
 						}
 					}
-					if (!flag4)
+					if (!alreadyQueued)
 					{
 						requestList.Add(requestPack);
 					}
@@ -189,8 +189,7 @@ public class HttpRequestControl : MonoSingleton<HttpRequestControl>
 					}
 					requestList.RemoveAt(requestList.Count - 1);
 					MonoSingleton<TimeManager>.instance.SetTimeScale(this, 1f);
-					bool b = HasWaitingPage();
-					if (!b && MonoSingleton<CommonPageMgr>.IsExist())
+					if (!HasWaitingPage() && MonoSingleton<CommonPageMgr>.IsExist())
 					{
 						MonoSingleton<CommonPageMgr>.instance.BringWatingPage(false, true);
 					}
@@ -208,10 +207,10 @@ public class HttpRequestControl : MonoSingleton<HttpRequestControl>
 
 	private bool HasWaitingPage()
 	{
-		bool result = false;
+		bool hasWaiting = false;
 		if (requestList.Count == 0)
 		{
-			result = false;
+			hasWaiting = false;
 		}
 		else
 		{
@@ -219,12 +218,12 @@ public class HttpRequestControl : MonoSingleton<HttpRequestControl>
 			{
 				if (requestList[i].waitingPage)
 				{
-					result = true;
+					hasWaiting = true;
 					break;
 				}
 			}
 		}
-		return result;
+		return hasWaiting;
 	}
 
 	private IEnumerator _SendRequest(RequestPack pack)
@@ -299,8 +298,8 @@ public class HttpRequestControl : MonoSingleton<HttpRequestControl>
 					}
 					if (result.ContainsKey("entraceOpenList"))
 					{
-						List<object> list = result["entraceOpenList"] as List<object>;
-						Messenger<List<object>>.Broadcast("GetEntraceOpenList", list);
+						List<object> entranceOpenList = result["entraceOpenList"] as List<object>;
+						Messenger<List<object>>.Broadcast("GetEntraceOpenList", entranceOpenList);
 					}
 					HandleCastellanStatueData(result);
 					yield return StartCoroutine(HandleResponseData(resultCmd, result));
@@ -378,8 +377,8 @@ public class HttpRequestControl : MonoSingleton<HttpRequestControl>
 			MonoSingleton<HttpResponseControl>.instance.InvokeMethod(cmd, result);
 			if (result.ContainsKey("tasks"))
 			{
-				List<object> list = result["tasks"] as List<object>;
-				DataSingleton<UserDailyTaskMgr>.instance.ApplyDataBase(list);
+				List<object> tasks = result["tasks"] as List<object>;
+				DataSingleton<UserDailyTaskMgr>.instance.ApplyDataBase(tasks);
 				DataSingleton<UserDailyTaskMgr>.instance.ResetBountyBoxData();
 			}
 			else
@@ -550,16 +549,16 @@ public class HttpRequestControl : MonoSingleton<HttpRequestControl>
 		{
 			return;
 		}
-		bool flag = false;
+		bool heartBeatQueued = false;
 		foreach (RequestPack request in requestList)
 		{
 			if (request.cmd == "999")
 			{
-				flag = true;
+				heartBeatQueued = true;
 				break;
 			}
 		}
-		if (!flag)
+		if (!heartBeatQueued)
 		{
 			if (redPoint)
 			{
@@ -585,22 +584,22 @@ public class HttpRequestControl : MonoSingleton<HttpRequestControl>
 
 	public bool HasRequestInQueue(bool wait999 = false)
 	{
-		List<RequestPack> list = new List<RequestPack>();
+		List<RequestPack> pendingRequests = new List<RequestPack>();
 		if (!wait999)
 		{
 			for (int i = 0; i < requestList.Count; i++)
 			{
 				if (requestList[i].cmd != "999")
 				{
-					list.Add(requestList[i]);
+					pendingRequests.Add(requestList[i]);
 				}
 			}
 		}
 		else
 		{
-			list = requestList;
+			pendingRequests = requestList;
 		}
-		if (list.Count == 0)
+		if (pendingRequests.Count == 0)
 		{
 			return false;
 		}
