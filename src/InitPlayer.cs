@@ -1807,9 +1807,9 @@ public class InitPlayer : MonoSingleton<InitPlayer>
 
         int index = 1;
 
-        foreach (KeyValuePair<string, Dictionary<string, string>> item in DataSingleton<PvpUserRolesMgr>.instance.IdDataDic)
+        foreach (KeyValuePair<string, Dictionary<string, string>> roleEntry in DataSingleton<PvpUserRolesMgr>.instance.IdDataDic)
         {
-            Dictionary<string, string> information = item.Value;
+            Dictionary<string, string> information = roleEntry.Value;
             if (information[string.Concat(UserRolesKey.uid, string.Empty)] == UserId)
             {
                 string heroId = information[string.Concat(UserRolesKey.id, string.Empty)];
@@ -1874,9 +1874,9 @@ public class InitPlayer : MonoSingleton<InitPlayer>
         GameObject pos = null;
         PosType otherPosType = PosType.defpos;
         pos = GameObject.Find("SuperiseBorn2");
-        foreach (KeyValuePair<string, Dictionary<string, string>> item in DataSingleton<PvpUserRolesMgr>.instance.IdDataDic)
+        foreach (KeyValuePair<string, Dictionary<string, string>> roleEntry in DataSingleton<PvpUserRolesMgr>.instance.IdDataDic)
         {
-            Dictionary<string, string> information = item.Value;
+            Dictionary<string, string> information = roleEntry.Value;
             if (information[string.Concat(UserRolesKey.uid, string.Empty)] == UserId)
             {
                 string heroId = information[string.Concat(UserRolesKey.id, string.Empty)];
@@ -2104,7 +2104,7 @@ public class InitPlayer : MonoSingleton<InitPlayer>
         GameObject pos = null;
         pos = GameObject.Find("BornPosition2");
         int index = 0;
-        int si = 0;
+        int slot = 0;
         foreach (string id in GameControl.instance.godPvpEnemyTeam1)
         {
             if (!string.IsNullOrEmpty(id))
@@ -2113,8 +2113,8 @@ public class InitPlayer : MonoSingleton<InitPlayer>
 
                 // Team heroes are placed at slots "2", "4" and "6" under the born point, not 1 to
                 // 3.
-                si += 2;
-                string posCode = string.Concat(si, string.Empty);
+                slot += 2;
+                string posCode = string.Concat(slot, string.Empty);
 
                 Debuger.Log("Createor hid : " + hid);
                 GameObject roles = HeroCreator.CreateEnemyPvpHero(hid);
@@ -2154,15 +2154,15 @@ public class InitPlayer : MonoSingleton<InitPlayer>
         GameObject pos = null;
         pos = GameObject.Find("BornPosition2");
         int index = 0;
-        int si = 0;
+        int slot = 0;
         foreach (string id in GameControl.instance.godPvpEnemyTeam2)
         {
             if (!string.IsNullOrEmpty(id))
             {
                 string hid = id;
                 EnemyHeroIds.Add(hid);
-                si += 2;
-                string posCode = string.Concat(si, string.Empty);
+                slot += 2;
+                string posCode = string.Concat(slot, string.Empty);
 
                 GameObject roles = HeroCreator.CreateEnemyPvpHero(hid);
 
@@ -2199,15 +2199,15 @@ public class InitPlayer : MonoSingleton<InitPlayer>
         GameObject pos = null;
         pos = GameObject.Find("BornPosition2");
         int index = 0;
-        int si = 0;
+        int slot = 0;
         foreach (string id in GameControl.instance.godPvpEnemyTeam3)
         {
             if (!string.IsNullOrEmpty(id))
             {
                 string hid = id;
                 EnemyHeroIds.Add(hid);
-                si += 2;
-                string posCode = string.Concat(si, string.Empty);
+                slot += 2;
+                string posCode = string.Concat(slot, string.Empty);
 
                 GameObject roles = HeroCreator.CreateEnemyPvpHero(hid);
 
@@ -2247,7 +2247,7 @@ public class InitPlayer : MonoSingleton<InitPlayer>
 
         HeroIds.Clear();
         int index = 0;
-        int si = 0;
+        int slot = 0;
         int playerPos = 1;
         GameObject pos = GameObject.Find("BornPosition1");
         // The control axis is moved to the player born point before each team spawns.
@@ -2259,8 +2259,8 @@ public class InitPlayer : MonoSingleton<InitPlayer>
                 string hid = id;
 
                 HeroIds.Add(hid);
-                si += 2;
-                string posCode = string.Concat(si, string.Empty);
+                slot += 2;
+                string posCode = string.Concat(slot, string.Empty);
 
                 GameObject roles = HeroCreator.CreatePlayerHero(hid, true);
 
@@ -2355,7 +2355,7 @@ public class InitPlayer : MonoSingleton<InitPlayer>
 
         HeroIds.Clear();
         int index = 0;
-        int si = 0;
+        int slot = 0;
         int playerPos = 1;
         GameObject pos = GameObject.Find("BornPosition1");
         AxisControl.instance.gameObject.transform.position = pos.transform.position;
@@ -2366,8 +2366,8 @@ public class InitPlayer : MonoSingleton<InitPlayer>
                 string hid = id;
 
                 HeroIds.Add(hid);
-                si += 2;
-                string posCode = string.Concat(si, string.Empty);
+                slot += 2;
+                string posCode = string.Concat(slot, string.Empty);
 
                 GameObject roles = HeroCreator.CreatePlayerHero(hid, true);
 
@@ -2461,7 +2461,7 @@ public class InitPlayer : MonoSingleton<InitPlayer>
 
         HeroIds.Clear();
         int index = 0;
-        int si = 0;
+        int slot = 0;
         int playerPos = 1;
         GameObject pos = GameObject.Find("BornPosition1");
         AxisControl.instance.gameObject.transform.position = pos.transform.position;
@@ -2472,8 +2472,8 @@ public class InitPlayer : MonoSingleton<InitPlayer>
                 string hid = id;
 
                 HeroIds.Add(hid);
-                si += 2;
-                string posCode = string.Concat(si, string.Empty);
+                slot += 2;
+                string posCode = string.Concat(slot, string.Empty);
 
                 GameObject roles = HeroCreator.CreatePlayerHero(hid, true);
 
@@ -2679,28 +2679,28 @@ public class InitPlayer : MonoSingleton<InitPlayer>
         // Each dropItem1 to dropItem5 entry is "id&chance&count". An empty entry yields id 0, and
         // id 0 skips the roll below.
         int cid1 = string.IsNullOrEmpty(DropItem1) ? 0 : int.Parse(DropItem1.Split('&')[0]);
-        float g1 = string.IsNullOrEmpty(DropItem1) ? 0 : float.Parse(DropItem1.Split('&')[1]);
-        int num1 = string.IsNullOrEmpty(DropItem1) ? 0 : int.Parse(DropItem1.Split('&')[2]) * rate;
+        float chance1 = string.IsNullOrEmpty(DropItem1) ? 0 : float.Parse(DropItem1.Split('&')[1]);
+        int count1 = string.IsNullOrEmpty(DropItem1) ? 0 : int.Parse(DropItem1.Split('&')[2]) * rate;
 
         string DropItem2 = sceneTypeMgr.GetScenceTypeValueByPropetyName(missionId, SceneTypeKey.dropItem2);
         int cid2 = string.IsNullOrEmpty(DropItem2) ? 0 : int.Parse(DropItem2.Split('&')[0]);
-        float g2 = string.IsNullOrEmpty(DropItem2) ? 0 : float.Parse(DropItem2.Split('&')[1]);
-        int num2 = string.IsNullOrEmpty(DropItem2) ? 0 : int.Parse(DropItem2.Split('&')[2]) * rate;
+        float chance2 = string.IsNullOrEmpty(DropItem2) ? 0 : float.Parse(DropItem2.Split('&')[1]);
+        int count2 = string.IsNullOrEmpty(DropItem2) ? 0 : int.Parse(DropItem2.Split('&')[2]) * rate;
 
         string DropItem3 = sceneTypeMgr.GetScenceTypeValueByPropetyName(missionId, SceneTypeKey.dropItem3);
         int cid3 = string.IsNullOrEmpty(DropItem3) ? 0 : int.Parse(DropItem3.Split('&')[0]);
-        float g3 = string.IsNullOrEmpty(DropItem3) ? 0 : float.Parse(DropItem3.Split('&')[1]);
-        int num3 = string.IsNullOrEmpty(DropItem3) ? 0 : int.Parse(DropItem3.Split('&')[2]) * rate;
+        float chance3 = string.IsNullOrEmpty(DropItem3) ? 0 : float.Parse(DropItem3.Split('&')[1]);
+        int count3 = string.IsNullOrEmpty(DropItem3) ? 0 : int.Parse(DropItem3.Split('&')[2]) * rate;
 
         string DropItem4 = sceneTypeMgr.GetScenceTypeValueByPropetyName(missionId, SceneTypeKey.dropItem4);
         int cid4 = string.IsNullOrEmpty(DropItem4) ? 0 : int.Parse(DropItem4.Split('&')[0]);
-        float g4 = string.IsNullOrEmpty(DropItem4) ? 0 : float.Parse(DropItem4.Split('&')[1]);
-        int num4 = string.IsNullOrEmpty(DropItem4) ? 0 : int.Parse(DropItem4.Split('&')[2]) * rate;
+        float chance4 = string.IsNullOrEmpty(DropItem4) ? 0 : float.Parse(DropItem4.Split('&')[1]);
+        int count4 = string.IsNullOrEmpty(DropItem4) ? 0 : int.Parse(DropItem4.Split('&')[2]) * rate;
 
         string DropItem5 = sceneTypeMgr.GetScenceTypeValueByPropetyName(missionId, SceneTypeKey.dropItem5);
         int cid5 = string.IsNullOrEmpty(DropItem5) ? 0 : int.Parse(DropItem5.Split('&')[0]);
-        float g5 = string.IsNullOrEmpty(DropItem5) ? 0 : float.Parse(DropItem5.Split('&')[1]);
-        int num5 = string.IsNullOrEmpty(DropItem5) ? 0 : int.Parse(DropItem5.Split('&')[2]) * rate;
+        float chance5 = string.IsNullOrEmpty(DropItem5) ? 0 : float.Parse(DropItem5.Split('&')[1]);
+        int count5 = string.IsNullOrEmpty(DropItem5) ? 0 : int.Parse(DropItem5.Split('&')[2]) * rate;
 
 
         //物品配表格式：物品1的兼容id1&物品1兼容id2&物品1兼容id3,概率%&物品ID1&数量1,物品1的兼容id1&物品1兼容id2&物品1兼容id3,概率%&物品ID2&数量2
@@ -2710,28 +2710,28 @@ public class InitPlayer : MonoSingleton<InitPlayer>
         // dropItem6 holds comma-separated entries, and only the first two are read, as slots 6 and
         // 7. A non-empty value must therefore contain at least two entries.
         int cid6 = string.IsNullOrEmpty(activityRewardItemIDs) ? 0 : int.Parse((activityRewardItemIDs.Split(','))[0].Split('&')[0]);
-        float g6 = string.IsNullOrEmpty(activityRewardItemIDs) ? 0 : float.Parse((activityRewardItemIDs.Split(','))[0].Split('&')[1]);
-        int num6 = string.IsNullOrEmpty(activityRewardItemIDs) ? 0 : int.Parse((activityRewardItemIDs.Split(','))[0].Split('&')[2]) * rate;
+        float chance6 = string.IsNullOrEmpty(activityRewardItemIDs) ? 0 : float.Parse((activityRewardItemIDs.Split(','))[0].Split('&')[1]);
+        int count6 = string.IsNullOrEmpty(activityRewardItemIDs) ? 0 : int.Parse((activityRewardItemIDs.Split(','))[0].Split('&')[2]) * rate;
 
         int cid7 = string.IsNullOrEmpty(activityRewardItemIDs) ? 0 : int.Parse((activityRewardItemIDs.Split(','))[1].Split('&')[0]);
-        float g7 = string.IsNullOrEmpty(activityRewardItemIDs) ? 0 : float.Parse((activityRewardItemIDs.Split(','))[1].Split('&')[1]);
-        int num7 = string.IsNullOrEmpty(activityRewardItemIDs) ? 0 : int.Parse((activityRewardItemIDs.Split(','))[1].Split('&')[2]) * rate;
+        float chance7 = string.IsNullOrEmpty(activityRewardItemIDs) ? 0 : float.Parse((activityRewardItemIDs.Split(','))[1].Split('&')[1]);
+        int count7 = string.IsNullOrEmpty(activityRewardItemIDs) ? 0 : int.Parse((activityRewardItemIDs.Split(','))[1].Split('&')[2]) * rate;
 
-        int ac1 = 0;
-        int ac2 = 0;
-        int ac3 = 0;
-        int ac4 = 0;
-        int ac5 = 0;
-        int ac6 = 0;
-        int ac7 = 0;
+        int dropCid1 = 0;
+        int dropCid2 = 0;
+        int dropCid3 = 0;
+        int dropCid4 = 0;
+        int dropCid5 = 0;
+        int dropCid6 = 0;
+        int dropCid7 = 0;
 
         if (cid1 != 0)
         {
             // The integer Random.Range excludes its upper bound, so the roll is 0 to 100. A chance
             // of 100 always hits, and a chance of 0 still hits when the roll is 0.
-            if (UnityEngine.Random.Range(0, 101) <= g1)
+            if (UnityEngine.Random.Range(0, 101) <= chance1)
             {
-                ac1 = cid1;
+                dropCid1 = cid1;
                 if (MonoSingleton<GameControl>.instance.missionId.Substring(0, 1) == "2")
                 {
                     DataSingleton<ActivityFbMgr>.instance.elitPassCount1 = "0";
@@ -2744,31 +2744,31 @@ public class InitPlayer : MonoSingleton<InitPlayer>
                 // resets the count. A hit also resets it.
                 if (MonoSingleton<GameControl>.instance.missionId.Substring(0, 1) == "2")
                 {
-                    int tempI = int.Parse(DataSingleton<ActivityFbMgr>.instance.elitPassCount1);
-                    if (tempI + 1 == 3)
+                    int missCount = int.Parse(DataSingleton<ActivityFbMgr>.instance.elitPassCount1);
+                    if (missCount + 1 == 3)
                     {
-                        ac1 = cid1;
+                        dropCid1 = cid1;
                         DataSingleton<ActivityFbMgr>.instance.elitPassCount1 = "0";
                     }
                     else
                     {
-                        DataSingleton<ActivityFbMgr>.instance.elitPassCount1 = (tempI + 1).ToString();
+                        DataSingleton<ActivityFbMgr>.instance.elitPassCount1 = (missCount + 1).ToString();
                     }
                 }
             }
         }
         if (cid2 != 0)
         {
-            if (UnityEngine.Random.Range(0, 101) <= g2)
+            if (UnityEngine.Random.Range(0, 101) <= chance2)
             {
-                ac2 = cid2;
+                dropCid2 = cid2;
             }
         }
         if (cid3 != 0)
         {
-            if (UnityEngine.Random.Range(0, 101) <= g3)
+            if (UnityEngine.Random.Range(0, 101) <= chance3)
             {
-                ac3 = cid3;
+                dropCid3 = cid3;
                 if (DataSingleton<SceneTypeMgr>.instance._GetValueByPropertyName(gameControl.missionId, SceneTypeKey.type) == "2")
                 {
                     DataSingleton<ActivityFbMgr>.instance.elitPassCount2 = "0";
@@ -2781,25 +2781,25 @@ public class InitPlayer : MonoSingleton<InitPlayer>
                 // threshold of three.
                 if (DataSingleton<SceneTypeMgr>.instance._GetValueByPropertyName(gameControl.missionId, SceneTypeKey.type) == "2")
                 {
-                    int tempI = int.Parse(DataSingleton<ActivityFbMgr>.instance.elitPassCount2);
-                    if (tempI + 1 == 3)
+                    int missCount = int.Parse(DataSingleton<ActivityFbMgr>.instance.elitPassCount2);
+                    if (missCount + 1 == 3)
                     {
-                        ac3 = cid3;
+                        dropCid3 = cid3;
 
                         DataSingleton<ActivityFbMgr>.instance.elitPassCount2 = "0";
                     }
                     else
                     {
-                        DataSingleton<ActivityFbMgr>.instance.elitPassCount2 = (tempI + 1).ToString();
+                        DataSingleton<ActivityFbMgr>.instance.elitPassCount2 = (missCount + 1).ToString();
                     }
                 }
             }
         }
         if (cid4 != 0)
         {
-            if (UnityEngine.Random.Range(0, 101) <= g4)
+            if (UnityEngine.Random.Range(0, 101) <= chance4)
             {
-                ac4 = cid4;
+                dropCid4 = cid4;
                 if (DataSingleton<SceneTypeMgr>.instance._GetValueByPropertyName(gameControl.missionId, SceneTypeKey.type) == "3")
                 {
                     DataSingleton<ActivityFbMgr>.instance.nightMareCount4 = "0";
@@ -2809,101 +2809,101 @@ public class InitPlayer : MonoSingleton<InitPlayer>
             {
                 if (DataSingleton<SceneTypeMgr>.instance._GetValueByPropertyName(gameControl.missionId, SceneTypeKey.type) == "3")
                 {
-                    int tempI = int.Parse(DataSingleton<ActivityFbMgr>.instance.nightMareCount4);
+                    int missCount = int.Parse(DataSingleton<ActivityFbMgr>.instance.nightMareCount4);
                     // For type "3" scenes, the seventh consecutive miss grants slot 4 and resets
                     // the count to "0".
-                    if (tempI + 1 == 7)
+                    if (missCount + 1 == 7)
                     {
-                        ac4 = cid4;
+                        dropCid4 = cid4;
 
                         DataSingleton<ActivityFbMgr>.instance.nightMareCount4 = "0";
                     }
                     else
                     {
-                        DataSingleton<ActivityFbMgr>.instance.nightMareCount4 = (tempI + 1).ToString();
+                        DataSingleton<ActivityFbMgr>.instance.nightMareCount4 = (missCount + 1).ToString();
                     }
                 }
             }
         }
         if (cid5 != 0)
         {
-            if (UnityEngine.Random.Range(0, 101) <= g5)
+            if (UnityEngine.Random.Range(0, 101) <= chance5)
             {
-                ac5 = cid5;
+                dropCid5 = cid5;
             }
         }
         if (cid6 != 0)
         {
-            if (UnityEngine.Random.Range(0, 101) <= g6)
+            if (UnityEngine.Random.Range(0, 101) <= chance6)
             {
-                ac6 = cid6;
+                dropCid6 = cid6;
             }
         }
         if (cid7 != 0)
         {
-            if (UnityEngine.Random.Range(0, 101) <= g7)
+            if (UnityEngine.Random.Range(0, 101) <= chance7)
             {
-                ac7 = cid7;
+                dropCid7 = cid7;
             }
         }
         // The item count is rate-scaled. Each copy is resolved separately, so a package can
         // produce a different member for each copy.
         for (int i = 0; i < 7; i++)
         {
-            if (i == 0 && ac1 != 0)
+            if (i == 0 && dropCid1 != 0)
             {
-                EquipNumber += num1;
-                for (int k = 0; k < num1; k++)
+                EquipNumber += count1;
+                for (int k = 0; k < count1; k++)
                 {
-                    curentEquipIDs.Add(int.Parse(GetEquipIdByID(ac1.ToString())));
+                    curentEquipIDs.Add(int.Parse(GetEquipIdByID(dropCid1.ToString())));
                 }
             }
-            if (i == 1 && ac2 != 0)
+            if (i == 1 && dropCid2 != 0)
             {
-                EquipNumber += num2;
-                for (int k = 0; k < num2; k++)
+                EquipNumber += count2;
+                for (int k = 0; k < count2; k++)
                 {
-                    curentEquipIDs.Add(int.Parse(GetEquipIdByID(ac2.ToString())));
+                    curentEquipIDs.Add(int.Parse(GetEquipIdByID(dropCid2.ToString())));
                 }
             }
-            if (i == 2 && ac3 != 0)
+            if (i == 2 && dropCid3 != 0)
             {
-                EquipNumber += num3;
-                for (int k = 0; k < num3; k++)
+                EquipNumber += count3;
+                for (int k = 0; k < count3; k++)
                 {
-                    curentEquipIDs.Add(int.Parse(GetEquipIdByID(ac3.ToString())));
+                    curentEquipIDs.Add(int.Parse(GetEquipIdByID(dropCid3.ToString())));
                 }
             }
-            if (i == 3 && ac4 != 0)
+            if (i == 3 && dropCid4 != 0)
             {
-                EquipNumber += num4;
-                for (int k = 0; k < num4; k++)
+                EquipNumber += count4;
+                for (int k = 0; k < count4; k++)
                 {
-                    curentEquipIDs.Add(int.Parse(GetEquipIdByID(ac4.ToString())));
+                    curentEquipIDs.Add(int.Parse(GetEquipIdByID(dropCid4.ToString())));
                 }
             }
-            if (i == 4 && ac5 != 0)
+            if (i == 4 && dropCid5 != 0)
             {
-                EquipNumber += num5;
-                for (int k = 0; k < num5; k++)
+                EquipNumber += count5;
+                for (int k = 0; k < count5; k++)
                 {
-                    curentEquipIDs.Add(int.Parse(GetEquipIdByID(ac5.ToString())));
+                    curentEquipIDs.Add(int.Parse(GetEquipIdByID(dropCid5.ToString())));
                 }
             }
-            if (i == 5 && ac6 != 0)
+            if (i == 5 && dropCid6 != 0)
             {
-                EquipNumber += num6;
-                for (int k = 0; k < num6; k++)
+                EquipNumber += count6;
+                for (int k = 0; k < count6; k++)
                 {
-                    curentEquipIDs.Add(int.Parse(GetEquipIdByID(ac6.ToString())));
+                    curentEquipIDs.Add(int.Parse(GetEquipIdByID(dropCid6.ToString())));
                 }
             }
-            if (i == 6 && ac7 != 0)
+            if (i == 6 && dropCid7 != 0)
             {
-                EquipNumber += num7;
-                for (int k = 0; k < num7; k++)
+                EquipNumber += count7;
+                for (int k = 0; k < count7; k++)
                 {
-                    curentEquipIDs.Add(int.Parse(GetEquipIdByID(ac7.ToString())));
+                    curentEquipIDs.Add(int.Parse(GetEquipIdByID(dropCid7.ToString())));
                 }
             }
         }
@@ -2912,7 +2912,7 @@ public class InitPlayer : MonoSingleton<InitPlayer>
         EquipMgr equipMgr = DataSingleton<EquipMgr>.instance;
         ItemMgr itemMgr = DataSingleton<ItemMgr>.instance;
 
-        Dictionary<string, string> item = new Dictionary<string, string>();
+        Dictionary<string, string> dropCounts = new Dictionary<string, string>();
         int aiNumber = _level.RecordMonsterAIs.Count;
         List<AI> RecordMonsters = _level.RecordMonsterAIs;
         // Monster assignment only happens in Level and Activity. Activity1 groups the items but
@@ -2922,23 +2922,23 @@ public class InitPlayer : MonoSingleton<InitPlayer>
         {
             for (int j = 0; j < EquipNumber; j++)
             {
-                if (item.ContainsKey(curentEquipIDs[j].ToString()))
+                if (dropCounts.ContainsKey(curentEquipIDs[j].ToString()))
                 {
-                    item[curentEquipIDs[j].ToString()] = (int.Parse((item[curentEquipIDs[j].ToString()])) + 1).ToString();
+                    dropCounts[curentEquipIDs[j].ToString()] = (int.Parse((dropCounts[curentEquipIDs[j].ToString()])) + 1).ToString();
                 }
                 else
                 {
-                    item.Add(curentEquipIDs[j].ToString(), "1");
+                    dropCounts.Add(curentEquipIDs[j].ToString(), "1");
                 }
             }
 
             if (GameControl.instance.gameType == GameType.Level || GameControl.instance.gameType == GameType.Activity)
             {
-                GetAllObjects.Add("items", item);
+                GetAllObjects.Add("items", dropCounts);
                 int index = 0;
-                foreach (KeyValuePair<string, string> keyValuePair in item)
+                foreach (KeyValuePair<string, string> drop in dropCounts)
                 {
-                    SettleMentObjects.Add("dropItem" + index, keyValuePair.Key + "|" + keyValuePair.Value);
+                    SettleMentObjects.Add("dropItem" + index, drop.Key + "|" + drop.Value);
 
                     // The range shrinks by one on each pass, matching the monster removed below.
                     // Each item therefore lands on a different monster, and the index always stays
@@ -2949,16 +2949,16 @@ public class InitPlayer : MonoSingleton<InitPlayer>
                         RecordMonsters[i].CoinsDieNumber = 1;
                         // The id and CoinsValue both come from the grouped key, and CoinsValue
                         // also shows the grouped count.
-                        RecordMonsters[i].EquiptId = keyValuePair.Key;
+                        RecordMonsters[i].EquiptId = drop.Key;
                         // The first two digits of the id choose which table supplies the display
                         // name. Any other prefix leaves CoinsValue unchanged.
-                        if (keyValuePair.Key.Substring(0, 2) == "11")
+                        if (drop.Key.Substring(0, 2) == "11")
                         {
-                            RecordMonsters[i].CoinsValue = equipMgr._GetValueByPropertyName(keyValuePair.Key.ToString(), EquipKey.name.ToString()) + "x" + keyValuePair.Value;
+                            RecordMonsters[i].CoinsValue = equipMgr._GetValueByPropertyName(drop.Key.ToString(), EquipKey.name.ToString()) + "x" + drop.Value;
                         }
-                        else if (keyValuePair.Key.Substring(0, 2) == "12")
+                        else if (drop.Key.Substring(0, 2) == "12")
                         {
-                            RecordMonsters[i].CoinsValue = itemMgr._GetValueByPropertyName(keyValuePair.Key.ToString(), ItemKey.name.ToString()) + "x" + keyValuePair.Value;
+                            RecordMonsters[i].CoinsValue = itemMgr._GetValueByPropertyName(drop.Key.ToString(), ItemKey.name.ToString()) + "x" + drop.Value;
                         }
                         RecordMonsters[i].dropObjectType = DropObjectType.Equipment;
                         if (Tools.GetDataIdType(RecordMonsters[i].EquiptId, false) == DataIdType.Equip)
@@ -2984,22 +2984,22 @@ public class InitPlayer : MonoSingleton<InitPlayer>
                 // recorded monsters and 1 item, JinBi is 900 / 9 = 100 and RmdJb is 100 / 3 = 33.
                 int JinBi = dropGold / (aiNumber - index);
                 int RmdJb = Mathf.Max(1, JinBi / 3);
-                int rd = dropGold;
+                int remainingGold = dropGold;
                 for (int i = 0; i < RecordMonsters.Count; i++)
                 {
                     if (RecordMonsters[i] != null)
                     {
-                        if (rd > 0)
+                        if (remainingGold > 0)
                         {
                             // Each monster's share varies by ±10% around JinBi, from 90 up to 109
-                            // when JinBi is 100. Shares are taken from rd until it reaches zero,
-                            // and later monsters get no coins.
-                            int x = UnityEngine.Random.Range((int)(JinBi - JinBi * 0.1f), (int)(JinBi + JinBi * 0.1f));
-                            rd -= x;
+                            // when JinBi is 100. Shares are taken from remainingGold until it
+                            // reaches zero, and later monsters get no coins.
+                            int share = UnityEngine.Random.Range((int)(JinBi - JinBi * 0.1f), (int)(JinBi + JinBi * 0.1f));
+                            remainingGold -= share;
                             // The share is dropped as coins worth RmdJb each. A share of 100 with
                             // RmdJb 33 gives 3 coins. The label shows the value of one coin, not
                             // the whole share.
-                            RecordMonsters[i].CoinsDieNumber = x / RmdJb;
+                            RecordMonsters[i].CoinsDieNumber = share / RmdJb;
                             RecordMonsters[i].CoinsValue = DataSingleton<LocalizationMgr>.instance.GetValue("金币+{0}", RmdJb.ToString());
                             RecordMonsters[i].dropObjectType = DropObjectType.GoldCoins;
                             RecordMonsters[i].CoinsObject = GoldCoinsPrefab;
@@ -3036,27 +3036,27 @@ public class InitPlayer : MonoSingleton<InitPlayer>
             List<DropEquipInforModel> DEIModel = new List<DropEquipInforModel>();
             for (int j = 0; j < EquipNumber; j++)
             {
-                if (item.ContainsKey(curentEquipIDs[j].ToString()))
+                if (dropCounts.ContainsKey(curentEquipIDs[j].ToString()))
                 {
-                    item[curentEquipIDs[j].ToString()] = (int.Parse((item[curentEquipIDs[j].ToString()])) + 1).ToString();
+                    dropCounts[curentEquipIDs[j].ToString()] = (int.Parse((dropCounts[curentEquipIDs[j].ToString()])) + 1).ToString();
                 }
                 else
                 {
-                    item.Add(curentEquipIDs[j].ToString(), "1");
+                    dropCounts.Add(curentEquipIDs[j].ToString(), "1");
                 }
             }
 
             int index = 0;
-            foreach (KeyValuePair<string, string> keyValuePair in item)
+            foreach (KeyValuePair<string, string> drop in dropCounts)
             {
-                SettleMentObjects.Add("dropItem" + index, keyValuePair.Key + "|" + keyValuePair.Value);
+                SettleMentObjects.Add("dropItem" + index, drop.Key + "|" + drop.Value);
                 DropEquipInforModel DEI = new DropEquipInforModel();
-                DEI.EquipID = keyValuePair.Key;
-                DEI.EquipNumber = int.Parse(keyValuePair.Value);
+                DEI.EquipID = drop.Key;
+                DEI.EquipNumber = int.Parse(drop.Value);
                 DEIModel.Add(DEI);
                 index++;
             }
-            GetAllObjects.Add("items", item);
+            GetAllObjects.Add("items", dropCounts);
 
             DropGoldCoinInforModel DGCIModel = new DropGoldCoinInforModel();
             // Gold for these modes is split into 6 coins of dropGold / 6 each, so 100 gold gives 6
