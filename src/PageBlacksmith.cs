@@ -239,9 +239,10 @@ public class PageBlacksmith : TweenPage
 		}
 		this.DestoryTab();
 		base.tabButtons.Clear();
-		// flag: the second tab is the suit tab. flag2: the first tab acts as advance.
-		bool flag = true;
-		bool flag2 = false;
+		// secondTabIsSuit: the second tab is the suit tab. firstTabIsAdvance: the first tab acts
+		// as advance.
+		bool secondTabIsSuit = true;
+		bool firstTabIsAdvance = false;
 		this.Context.TitleDri = DataSingleton<LocalizationMgr>.instance.GetValue("选择强化材料", new object[0]);
 		this.Context.TitleName = DataSingleton<LocalizationMgr>.instance.GetValue("装备强化", new object[0]);
 		if (this.tabState == BlacksmithTabState.UpStar || this.tabState == BlacksmithTabState.Strength || this.tabState == BlacksmithTabState.Advance)
@@ -257,21 +258,21 @@ public class PageBlacksmith : TweenPage
 			{
 				cid = MonoSingleton<MainPageMgr>.instance.Context.pageHero.Context.cid;
 			}
-			string a = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.component);
-			if (a.Equals("1"))
+			string component = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.component);
+			if (component.Equals("1"))
 			{
-				flag = false;
+				secondTabIsSuit = false;
 			}
 			if (this.tabState == BlacksmithTabState.Advance)
 			{
-				flag2 = true;
+				firstTabIsAdvance = true;
 				this.Context.TitleDri = DataSingleton<LocalizationMgr>.instance.GetValue("选择进阶材料", new object[0]);
 				this.Context.TitleName = DataSingleton<LocalizationMgr>.instance.GetValue("装备进阶", new object[0]);
 			}
 		}
-		// Suit layout. The Soul check keeps a Soul request from taking this branch even when flag
-		// is true.
-		if (flag || this.tabState == BlacksmithTabState.Suit)
+		// Suit layout. The Soul check keeps a Soul request from taking this branch even when
+		// secondTabIsSuit is true.
+		if (secondTabIsSuit || this.tabState == BlacksmithTabState.Suit)
 		{
 			if (this.tabState != BlacksmithTabState.Soul)
 			{
@@ -290,7 +291,7 @@ public class PageBlacksmith : TweenPage
 					// The LightTab calls below rely on this order.
 					if (i == 0)
 					{
-						if (flag2)
+						if (firstTabIsAdvance)
 						{
 							tabButtonInfo.buttonName = DataSingleton<LocalizationMgr>.instance.GetValue("进阶", new object[0]);
 							EventDelegate eventDelegate = new EventDelegate(this, "OnClickAdvanceAndClearBoxes");
@@ -378,7 +379,7 @@ public class PageBlacksmith : TweenPage
 			}
 		}
 		// Soul layout. It is the same as the suit layout, except that tab 1 opens soul casting.
-		if (this.tabState == BlacksmithTabState.Soul || !flag)
+		if (this.tabState == BlacksmithTabState.Soul || !secondTabIsSuit)
 		{
 			this.titles = new string[]
 			{
@@ -390,37 +391,37 @@ public class PageBlacksmith : TweenPage
 			base.tabButtons = new List<TabButtonInfo>();
 			for (int j = 0; j < this.titles.Length; j++)
 			{
-				TabButtonInfo tabButtonInfo2 = new TabButtonInfo();
-				tabButtonInfo2.buttonName = DataSingleton<LocalizationMgr>.instance.GetValue(this.titles[j], new object[0]);
+				TabButtonInfo tabButtonInfo = new TabButtonInfo();
+				tabButtonInfo.buttonName = DataSingleton<LocalizationMgr>.instance.GetValue(this.titles[j], new object[0]);
 				if (j == 0)
 				{
-					if (flag2)
+					if (firstTabIsAdvance)
 					{
-						tabButtonInfo2.buttonName = DataSingleton<LocalizationMgr>.instance.GetValue("进阶", new object[0]);
+						tabButtonInfo.buttonName = DataSingleton<LocalizationMgr>.instance.GetValue("进阶", new object[0]);
 						EventDelegate eventDelegate5 = new EventDelegate(this, "OnClickAdvanceAndClearBoxes");
-						tabButtonInfo2.eventDelegate = eventDelegate5;
+						tabButtonInfo.eventDelegate = eventDelegate5;
 					}
 					else
 					{
 						EventDelegate eventDelegate6 = new EventDelegate(this, "OnClickStrengthenAndClearBox");
-						tabButtonInfo2.eventDelegate = eventDelegate6;
+						tabButtonInfo.eventDelegate = eventDelegate6;
 					}
 				}
 				else if (j == 1)
 				{
 					EventDelegate eventDelegate7 = new EventDelegate(this, "RefreshSoulPage");
-					tabButtonInfo2.eventDelegate = eventDelegate7;
-					tabButtonInfo2.canClick = new TabButtonInfo.CanClick(this.CanClickRefreshSoulPage);
-					tabButtonInfo2.teachButtonId = "cast_tabBtn";
+					tabButtonInfo.eventDelegate = eventDelegate7;
+					tabButtonInfo.canClick = new TabButtonInfo.CanClick(this.CanClickRefreshSoulPage);
+					tabButtonInfo.teachButtonId = "cast_tabBtn";
 				}
 				else if (j == 2)
 				{
 					EventDelegate eventDelegate8 = new EventDelegate(this, "OnClickUpStar");
-					tabButtonInfo2.eventDelegate = eventDelegate8;
-					tabButtonInfo2.canClick = new TabButtonInfo.CanClick(this.CanClickRefreshUpStar);
-					tabButtonInfo2.teachButtonId = "equipmentStar_btn";
+					tabButtonInfo.eventDelegate = eventDelegate8;
+					tabButtonInfo.canClick = new TabButtonInfo.CanClick(this.CanClickRefreshUpStar);
+					tabButtonInfo.teachButtonId = "equipmentStar_btn";
 				}
-				base.tabButtons.Add(tabButtonInfo2);
+				base.tabButtons.Add(tabButtonInfo);
 			}
 			base.CreateTab();
 			this.Context.IsShowHave = true;
@@ -567,7 +568,7 @@ public class PageBlacksmith : TweenPage
 		this.autoFightValEffectControl.Clear();
 		string[] propNames = Enum.GetNames(typeof(HeroAllAttrs));
 		Dictionary<string, string> equipVal = DataSingleton<UserEquipMgr>.instance.GetEquipConfigValueWithRise(this.Context.upStarCtx.MainItem.Eid, false, false, 0, -1);
-		Dictionary<string, string> equipVal2 = DataSingleton<UserEquipMgr>.instance.GetEquipConfigValueWithRise(this.Context.upStarCtx.MainItem.Eid, false, false, 0, this.lastStarLv);
+		Dictionary<string, string> lastStarEquipVal = DataSingleton<UserEquipMgr>.instance.GetEquipConfigValueWithRise(this.Context.upStarCtx.MainItem.Eid, false, false, 0, this.lastStarLv);
 		string baseAttri = DataSingleton<EquipMgr>.instance.GetShowProperty(ecid);
 		Dictionary<string, string> changeVals = new Dictionary<string, string>();
 		for (int i = 0; i < propNames.Length; i++)
@@ -577,16 +578,16 @@ public class PageBlacksmith : TweenPage
 			// The delta can be negative when the star level dropped.
 			if (baseAttri.Contains(propName) && equipVal[propName] != "0")
 			{
-				float num = float.Parse(equipVal[propName]);
-				float num2 = float.Parse(equipVal2[propName]);
+				float newVal = float.Parse(equipVal[propName]);
+				float oldVal = float.Parse(lastStarEquipVal[propName]);
 				string showName = DataSingleton<LocalizationMgr>.instance.GetValue(propName, new object[0]);
 				if (this.Context.autoUpStarCtx.AutoUpstar)
 				{
-					this.autoFightValEffectControl.AddFightVal(propName, showName, num - num2);
+					this.autoFightValEffectControl.AddFightVal(propName, showName, newVal - oldVal);
 				}
 				else
 				{
-					this.fightValEffectControl.AddFightVal(propName, showName, num - num2);
+					this.fightValEffectControl.AddFightVal(propName, showName, newVal - oldVal);
 				}
 			}
 		}
@@ -670,7 +671,7 @@ public class PageBlacksmith : TweenPage
 	public void OnClickStrengthen(bool isClearBoxes = true)
 	{
 		this.SetTabState(BlacksmithTabState.Strength);
-		List<HeroProCtx> list = new List<HeroProCtx>();
+		List<HeroProCtx> colorFilters = new List<HeroProCtx>();
 		for (int i = 0; i < this.smithTitles.Length; i++)
 		{
 			HeroProCtx heroProCtx = new HeroProCtx();
@@ -684,9 +685,9 @@ public class PageBlacksmith : TweenPage
 			{
 				heroProCtx.Name = DataSingleton<RoleMgr>.instance.GetColorName(i, this.smithTitles[i]);
 			}
-			list.Add(heroProCtx);
+			colorFilters.Add(heroProCtx);
 		}
-		Tools.CopyContextList<HeroProCtx>(list, this.Context.EquipColorCollection);
+		Tools.CopyContextList<HeroProCtx>(colorFilters, this.Context.EquipColorCollection);
 		this.Context.IsShowEquipColor = true;
 		this.curEquipColor = 0;
 		if (isClearBoxes)
@@ -759,9 +760,9 @@ public class PageBlacksmith : TweenPage
 	public void OnSendUpStar()
 	{
 		this.lastStarLv = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(this.Context.upStarCtx.MainItem.Eid, UserEquipKey.star));
-		Dictionary<string, object> dictionary = new Dictionary<string, object>();
-		dictionary.Add("tid", this.Context.upStarCtx.MainItem.Eid);
-		MonoSingleton<HttpRequestControl>.instance.SendRequest("2071", dictionary, true);
+		Dictionary<string, object> requestParams = new Dictionary<string, object>();
+		requestParams.Add("tid", this.Context.upStarCtx.MainItem.Eid);
+		MonoSingleton<HttpRequestControl>.instance.SendRequest("2071", requestParams, true);
 	}
 
 	/// <summary>
@@ -773,16 +774,16 @@ public class PageBlacksmith : TweenPage
 	{
 		if (!this.autoUpstar)
 		{
-			int num = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(this.Context.upStarCtx.MainItem.Eid, UserEquipKey.star));
-			Dictionary<string, int> matirals = DataSingleton<EquipStarMgr>.instance.GetMatirals(num + 1 + string.Empty);
-			if (!DataSingleton<EquipStarMgr>.instance.isMatiralFull(num + 1 + string.Empty))
+			int curStar = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(this.Context.upStarCtx.MainItem.Eid, UserEquipKey.star));
+			Dictionary<string, int> matirals = DataSingleton<EquipStarMgr>.instance.GetMatirals(curStar + 1 + string.Empty);
+			if (!DataSingleton<EquipStarMgr>.instance.isMatiralFull(curStar + 1 + string.Empty))
 			{
 				if (!this.Context.autoUpStarCtx.IsAutoBuy)
 				{
 					MonoSingleton<CommonPageMgr>.instance.BringTextTip("props_not_enough");
 					return;
 				}
-				int autoUpStarNeedDiam = DataSingleton<EquipStarMgr>.instance.getAutoUpStarNeedDiam(num + 1 + string.Empty);
+				int autoUpStarNeedDiam = DataSingleton<EquipStarMgr>.instance.getAutoUpStarNeedDiam(curStar + 1 + string.Empty);
 				int diam = DataSingleton<UserMgr>.instance.GetDiam();
 				if (diam < autoUpStarNeedDiam)
 				{
@@ -812,12 +813,12 @@ public class PageBlacksmith : TweenPage
 	private void sendAutoUpStarRequest()
 	{
 		this.lastStarLv = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(this.Context.upStarCtx.MainItem.Eid, UserEquipKey.star));
-		Dictionary<string, object> dictionary = new Dictionary<string, object>();
-		dictionary.Add("tid", this.Context.upStarCtx.MainItem.Eid);
-		dictionary.Add("autoUp", 1);
-		dictionary.Add("autoStarLv", this.Context.autoUpStarCtx.Amount);
-		dictionary.Add("autoBuyMatiral", this.Context.autoUpStarCtx.IsAutoBuy);
-		MonoSingleton<HttpRequestControl>.instance.SendRequest("2071", dictionary, true);
+		Dictionary<string, object> requestParams = new Dictionary<string, object>();
+		requestParams.Add("tid", this.Context.upStarCtx.MainItem.Eid);
+		requestParams.Add("autoUp", 1);
+		requestParams.Add("autoStarLv", this.Context.autoUpStarCtx.Amount);
+		requestParams.Add("autoBuyMatiral", this.Context.autoUpStarCtx.IsAutoBuy);
+		MonoSingleton<HttpRequestControl>.instance.SendRequest("2071", requestParams, true);
 	}
 
 	/// <summary>
@@ -882,7 +883,7 @@ public class PageBlacksmith : TweenPage
 	{
 		this.autoUpStarTween.Play(true);
 		this.RefreshAutoUpStarPage(this.Context.upStarCtx.MainItem.Eid);
-		int num = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(this.Context.upStarCtx.MainItem.Eid, UserEquipKey.star));
+		int curStar = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(this.Context.upStarCtx.MainItem.Eid, UserEquipKey.star));
 		this.Context.autoUpStarCtx.Amount = 5;
 		this.Context.autoUpStarCtx.AutoUpText = "自动升星";
 		this.Context.autoUpStarCtx.IsAutoBuy = false;
@@ -906,18 +907,18 @@ public class PageBlacksmith : TweenPage
 			this.Context.autoUpStarCtx.EmptyTip = DataSingleton<LocalizationMgr>.instance.GetValue("请选择需要升星的装备", new object[0]);
 			return;
 		}
-		int num = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.star));
+		int curStar = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.star));
 		this.Context.autoUpStarCtx.MainItem.IsShow = true;
 		string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.cid.ToString());
 		this.Context.autoUpStarCtx.MainItem.Icon = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.icon.ToString());
 		this.Context.autoUpStarCtx.MainItem.Name = DataSingleton<UserEquipMgr>.instance.GetColorEquipNameWithSoul(eid, false);
 		// The star level is shown as a fraction of the maximum of 10. For example, star 7 gives
 		// 0.7.
-		this.Context.autoUpStarCtx.MainItem.StarLv = (float)num / 10f;
+		this.Context.autoUpStarCtx.MainItem.StarLv = (float)curStar / 10f;
 		this.Context.autoUpStarCtx.MainItem.EquipTag = DataSingleton<UserEquipMgr>.instance.GetEquipTagIcon(eid, false);
 		// Star 10 is the cap: there is no next-star row to read, so the panel shows the max tip
 		// and stops.
-		if (num == 10)
+		if (curStar == 10)
 		{
 			this.Context.autoUpStarCtx.IsEmpty = true;
 			this.Context.autoUpStarCtx.EmptyTip = DataSingleton<LocalizationMgr>.instance.GetValue("该装备已升到最大星级", new object[0]);
@@ -925,76 +926,76 @@ public class PageBlacksmith : TweenPage
 		}
 		// The next-star material list has the form "cid&count,cid&count". The star table is keyed
 		// by the target star as a string.
-		string[] array = DataSingleton<EquipStarMgr>.instance._GetValueByPropertyName(num + 1 + string.Empty, EquipStarKey.matiral).Split(new char[]
+		string[] matEntries = DataSingleton<EquipStarMgr>.instance._GetValueByPropertyName(curStar + 1 + string.Empty, EquipStarKey.matiral).Split(new char[]
 		{
 			','
 		});
 		// The shown success rate is the equipment's accumulated loss bonus plus the base rate. For
 		// example, 0.05 + 0.30 shows 35%.
-		float num2 = float.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.lossAddRate));
-		float num3 = float.Parse(DataSingleton<EquipStarMgr>.instance._GetValueByPropertyName(num + 1 + string.Empty, EquipStarKey.upRate));
-		float num4 = float.Parse(DataSingleton<EquipStarMgr>.instance._GetValueByPropertyName(num + 1 + string.Empty, EquipStarKey.downRate));
-		List<BaseItemContext> list = new List<BaseItemContext>();
+		float lossAddRate = float.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.lossAddRate));
+		float upRate = float.Parse(DataSingleton<EquipStarMgr>.instance._GetValueByPropertyName(curStar + 1 + string.Empty, EquipStarKey.upRate));
+		float downRate = float.Parse(DataSingleton<EquipStarMgr>.instance._GetValueByPropertyName(curStar + 1 + string.Empty, EquipStarKey.downRate));
+		List<BaseItemContext> matItems = new List<BaseItemContext>();
 		this.Context.upStarCtx.IsHasEnoughMat = true;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < matEntries.Length; i++)
 		{
-			string[] array2 = array[i].Split(new char[]
+			string[] cidAndCount = matEntries[i].Split(new char[]
 			{
 				'&'
 			});
 			BaseItemContext baseItemContext = new BaseItemContext();
-			baseItemContext.CID = array2[0];
+			baseItemContext.CID = cidAndCount[0];
 			int itemCtn = DataSingleton<UserMgr>.instance.GetItemCtn(baseItemContext.CID);
-			int num5 = int.Parse(array2[1]);
-			if (itemCtn >= num5)
+			int needCount = int.Parse(cidAndCount[1]);
+			if (itemCtn >= needCount)
 			{
-				baseItemContext.Amount = string.Format("[00ff00]{0}[-]/{1}", itemCtn, num5);
+				baseItemContext.Amount = string.Format("[00ff00]{0}[-]/{1}", itemCtn, needCount);
 			}
 			else
 			{
-				baseItemContext.Amount = string.Format("[ff0000]{0}[-]/{1}", itemCtn, num5);
+				baseItemContext.Amount = string.Format("[ff0000]{0}[-]/{1}", itemCtn, needCount);
 				this.Context.upStarCtx.IsHasEnoughMat = false;
 			}
 			baseItemContext.press = new BaseItemContext.OnPress(this.PressItemUpStar);
 			baseItemContext.pressUp = new Action(this.PressUpItem);
-			list.Add(baseItemContext);
+			matItems.Add(baseItemContext);
 		}
-		Tools.CopyContextList<BaseItemContext>(list, this.Context.autoUpStarCtx.Items);
-		int num6 = DataSingleton<VipMgr>.instance.VipLevel();
+		Tools.CopyContextList<BaseItemContext>(matItems, this.Context.autoUpStarCtx.Items);
+		int vipLevel = DataSingleton<VipMgr>.instance.VipLevel();
 		// VIP level 0 has no bonus row. For higher levels, a "0" bonus shows the plain text;
 		// otherwise the bonus is shown as an integer percent (0.1 becomes 10).
-		if (num6 != 0)
+		if (vipLevel != 0)
 		{
-			string text = DataSingleton<VipMgr>.instance._GetValueByPropertyName(num6 + string.Empty, VipKey.equipStarUpRate);
-			string text2 = DataSingleton<VipMgr>.instance._GetValueByPropertyName(num6 + string.Empty, VipKey.equipStarDownRate);
-			if (text == "0")
+			string vipUpRate = DataSingleton<VipMgr>.instance._GetValueByPropertyName(vipLevel + string.Empty, VipKey.equipStarUpRate);
+			string vipDownRate = DataSingleton<VipMgr>.instance._GetValueByPropertyName(vipLevel + string.Empty, VipKey.equipStarDownRate);
+			if (vipUpRate == "0")
 			{
 				this.Context.autoUpStarCtx.UpStarTip = DataSingleton<LocalizationMgr>.instance.GetValue("升星率:{0}%", new object[]
 				{
-					(num2 + num3) * 100f
+					(lossAddRate + upRate) * 100f
 				});
 			}
 			else
 			{
 				this.Context.autoUpStarCtx.UpStarTip = DataSingleton<LocalizationMgr>.instance.GetValue("升星率:{0}%(VIP+{1}%)", new object[]
 				{
-					(num2 + num3) * 100f,
-					(int)(float.Parse(text) * 100f)
+					(lossAddRate + upRate) * 100f,
+					(int)(float.Parse(vipUpRate) * 100f)
 				});
 			}
-			if (text2 == "0")
+			if (vipDownRate == "0")
 			{
 				this.Context.autoUpStarCtx.DownStarTip = DataSingleton<LocalizationMgr>.instance.GetValue("降星率:{0}%", new object[]
 				{
-					num4 * 100f
+					downRate * 100f
 				});
 			}
 			else
 			{
 				this.Context.autoUpStarCtx.DownStarTip = DataSingleton<LocalizationMgr>.instance.GetValue("降星率:{0}%(VIP-{1}%)", new object[]
 				{
-					num4 * 100f,
-					(int)(float.Parse(text2) * 100f)
+					downRate * 100f,
+					(int)(float.Parse(vipDownRate) * 100f)
 				});
 			}
 		}
@@ -1002,11 +1003,11 @@ public class PageBlacksmith : TweenPage
 		{
 			this.Context.autoUpStarCtx.UpStarTip = DataSingleton<LocalizationMgr>.instance.GetValue("升星率:{0}%", new object[]
 			{
-				(num2 + num3) * 100f
+				(lossAddRate + upRate) * 100f
 			});
 			this.Context.autoUpStarCtx.DownStarTip = DataSingleton<LocalizationMgr>.instance.GetValue("降星率:{0}%", new object[]
 			{
-				num4 * 100f
+				downRate * 100f
 			});
 		}
 	}
@@ -1037,7 +1038,7 @@ public class PageBlacksmith : TweenPage
 	/// </summary>
 	public void OnClickAdvance(bool isClearBoxes = true)
 	{
-		List<HeroProCtx> list = new List<HeroProCtx>();
+		List<HeroProCtx> colorFilters = new List<HeroProCtx>();
 		for (int i = 0; i < this.smithTitles.Length; i++)
 		{
 			HeroProCtx heroProCtx = new HeroProCtx();
@@ -1051,9 +1052,9 @@ public class PageBlacksmith : TweenPage
 			{
 				heroProCtx.Name = DataSingleton<RoleMgr>.instance.GetColorName(i, this.smithTitles[i]);
 			}
-			list.Add(heroProCtx);
+			colorFilters.Add(heroProCtx);
 		}
-		Tools.CopyContextList<HeroProCtx>(list, this.Context.EquipColorCollection);
+		Tools.CopyContextList<HeroProCtx>(colorFilters, this.Context.EquipColorCollection);
 		this.SetTabState(BlacksmithTabState.Advance);
 		this.Context.IsShowEquipColor = true;
 		this.curEquipColor = 0;
@@ -1072,26 +1073,26 @@ public class PageBlacksmith : TweenPage
 	public void OnClickUpStar()
 	{
 		this.HintRight(true);
-		List<HeroProCtx> list = new List<HeroProCtx>();
+		List<HeroProCtx> colorFilters = new List<HeroProCtx>();
 		for (int i = 0; i < this.smith1Titles.Length; i++)
 		{
 			// For example, i = 1 gives color 4 and i = 2 gives color 5. Only i = 0 indexes
-			// smith1Titles by num, which is 0 in that case.
-			int num = (i == 0) ? i : (i + 3);
+			// smith1Titles by color, which is 0 in that case.
+			int color = (i == 0) ? i : (i + 3);
 			HeroProCtx heroProCtx = new HeroProCtx();
 			heroProCtx.IsShow = true;
-			heroProCtx.Career = num;
+			heroProCtx.Career = color;
 			if (i == 0)
 			{
-				heroProCtx.Name = this.smith1Titles[num];
+				heroProCtx.Name = this.smith1Titles[color];
 			}
 			else
 			{
-				heroProCtx.Name = DataSingleton<RoleMgr>.instance.GetColorName(num, this.smith1Titles[i]);
+				heroProCtx.Name = DataSingleton<RoleMgr>.instance.GetColorName(color, this.smith1Titles[i]);
 			}
-			list.Add(heroProCtx);
+			colorFilters.Add(heroProCtx);
 		}
-		Tools.CopyContextList<HeroProCtx>(list, this.Context.EquipColorCollection);
+		Tools.CopyContextList<HeroProCtx>(colorFilters, this.Context.EquipColorCollection);
 		this.Context.IsShowEquipColor = true;
 		this.curEquipColor = 0;
 		if (string.IsNullOrEmpty(this.defaultEid))
