@@ -1160,7 +1160,7 @@ public class PageBlacksmith : TweenPage
 			hasSelectEid = true;
 			selectEid = this.defaultEid;
 		}
-		List<string> list = new List<string>();
+		List<string> materialEids = new List<string>();
 		if (state == 1)
 		{
 			Debug.Log(1);
@@ -1174,7 +1174,7 @@ public class PageBlacksmith : TweenPage
 				StrengthenItem item = this.Context.StrengthenCtx.Items.GetItem(i);
 				if (!string.IsNullOrEmpty(item.Eid))
 				{
-					list.Add(item.Eid);
+					materialEids.Add(item.Eid);
 				}
 			}
 			// On first use, four empty placeholder cells are added so the grid shows a minimum of
@@ -1205,9 +1205,9 @@ public class PageBlacksmith : TweenPage
 				this.Context.IsShowEquipColor = true;
 				this.Context.AdvanceCtx.IsShow = true;
 				string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(selectEid, UserEquipKey.cid.ToString());
-				string text = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.color);
+				string color = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.color);
 				// Color 5 is the highest here, so the equipment cannot advance further.
-				if (text == "5")
+				if (color == "5")
 				{
 					this.Context.AdvanceCtx.IsAdvanceMax = true;
 				}
@@ -1216,10 +1216,10 @@ public class PageBlacksmith : TweenPage
 					this.Context.AdvanceCtx.IsAdvanceMax = false;
 				}
 				int rate = DataSingleton<EquipConsumeMgr>.instance.GetConsume(selectEid, EquipConsumeKey.rate);
-				int advanceRate = this.GetAdvanceRate(text);
+				int advanceRate = this.GetAdvanceRate(color);
 				// steps has five entries, so a color below 5 has a next tier to name. The tip
 				// shows the tier at index color, coloured with color + 1.
-				if (int.Parse(text) < this.steps.Length)
+				if (int.Parse(color) < this.steps.Length)
 				{
 					this.Context.AdvanceCtx.AdvanceRate = DataSingleton<LocalizationMgr>.instance.GetValue("成功率：{0}% [00ff00]+[-] {1}%", new object[]
 					{
@@ -1228,7 +1228,7 @@ public class PageBlacksmith : TweenPage
 					});
 					this.Context.AdvanceCtx.AdvanceTip = DataSingleton<LocalizationMgr>.instance.GetValue("进阶成功后获得{0}装备", new object[]
 					{
-						DataSingleton<RoleMgr>.instance.GetColorName(int.Parse(text) + 1, DataSingleton<LocalizationMgr>.instance.GetValue(this.steps[int.Parse(text)], new object[0]))
+						DataSingleton<RoleMgr>.instance.GetColorName(int.Parse(color) + 1, DataSingleton<LocalizationMgr>.instance.GetValue(this.steps[int.Parse(color)], new object[0]))
 					});
 				}
 				else
@@ -1237,16 +1237,16 @@ public class PageBlacksmith : TweenPage
 					this.Context.AdvanceCtx.AdvanceTip = string.Empty;
 				}
 				List<string> equipAdvanceItems = DataSingleton<UserEquipMgr>.instance.GetEquipAdvanceItems(selectEid, false);
-				List<BaseItemContext> list2 = new List<BaseItemContext>();
+				List<BaseItemContext> advanceShowItems = new List<BaseItemContext>();
 				for (int k = 0; k < equipAdvanceItems.Count; k++)
 				{
 					BaseItemContext baseItemContext = new BaseItemContext();
 					baseItemContext.press = new BaseItemContext.OnPress(this.PressItem);
 					baseItemContext.pressUp = new Action(this.PressUpItem);
 					baseItemContext.CID = equipAdvanceItems[k];
-					list2.Add(baseItemContext);
+					advanceShowItems.Add(baseItemContext);
 				}
-				Tools.CopyContextList<BaseItemContext>(list2, this.Context.AdvanceCtx.AdvanceShowItemCollection);
+				Tools.CopyContextList<BaseItemContext>(advanceShowItems, this.Context.AdvanceCtx.AdvanceShowItemCollection);
 			}
 			else
 			{
@@ -1255,7 +1255,7 @@ public class PageBlacksmith : TweenPage
 			}
 			if (!string.IsNullOrEmpty(this.Context.AdvanceCtx.SecondItem.Eid))
 			{
-				list.Add(this.Context.AdvanceCtx.SecondItem.Eid);
+				materialEids.Add(this.Context.AdvanceCtx.SecondItem.Eid);
 			}
 		}
 		else if (state == 5)
@@ -1264,74 +1264,74 @@ public class PageBlacksmith : TweenPage
 			selectEid = this.Context.upStarCtx.MainItem.Eid;
 			hasSelectEid = true;
 		}
-		List<string> list3 = new List<string>();
+		List<string> eidList = new List<string>();
 		ICollection<string> keys = DataSingleton<UserEquipMgr>.instance.IdDataDic.Keys;
 		// maxLevel is read but not used in the filters below.
 		int maxLevel = DataSingleton<ExpMgr>.instance.GetMaxLevel(ExpKey.whiteExp);
-		foreach (string current in keys)
+		foreach (string eid in keys)
 		{
 			if (state == 1)
 			{
-				int equipColor = DataSingleton<UserEquipMgr>.instance.GetEquipColor(current, false);
-				string cid2 = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(current, UserEquipKey.cid.ToString());
-				int num = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid2, EquipKey.component.ToString()));
+				int equipColor = DataSingleton<UserEquipMgr>.instance.GetEquipColor(eid, false);
+				string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.cid.ToString());
+				int component = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.component.ToString()));
 				// Strengthen list: matches the color filter and only components up to 7. The three
 				// special cids are hidden while no main equipment is chosen.
 				if (this.curEquipColor == 0 || (this.curEquipColor != 0 && this.curEquipColor == equipColor))
 				{
-					if (!(string.IsNullOrEmpty(selectEid) && (cid2 == "119997" || cid2 == "119998" || cid2 == "119999")) && num <= 7)
+					if (!(string.IsNullOrEmpty(selectEid) && (cid == "119997" || cid == "119998" || cid == "119999")) && component <= 7)
 					{
-						list3.Add(current);
+						eidList.Add(eid);
 					}
 				}
 			}
 			else if (state == 2)
 			{
-				int equipLevel = DataSingleton<UserEquipMgr>.instance.GetEquipLevel(current, false);
-				int equipColor2 = DataSingleton<UserEquipMgr>.instance.GetEquipColor(current, false);
-				string cid3 = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(current, UserEquipKey.cid);
-				string text2 = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid3, EquipKey.component);
+				int equipLevel = DataSingleton<UserEquipMgr>.instance.GetEquipLevel(eid, false);
+				int equipColor = DataSingleton<UserEquipMgr>.instance.GetEquipColor(eid, false);
+				string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.cid);
+				string component = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.component);
 				// Advance list: color-5 equipment is skipped unless its component is "8".
 				// Otherwise only level-30 equipment or component-8 equipment is listed.
-				if (equipColor2 == 5 && text2 != "8")
+				if (equipColor == 5 && component != "8")
 				{
 					continue;
 				}
-				if (equipLevel == 30 || text2 == "8")
+				if (equipLevel == 30 || component == "8")
 				{
 					// With a main equipment chosen, only equipment of the same color as the main
 					// one can appear.
 					if (!string.IsNullOrEmpty(selectEid))
 					{
-						int equipColor3 = DataSingleton<UserEquipMgr>.instance.GetEquipColor(selectEid, false);
-						if (equipColor3 == equipColor2 && (this.curEquipColor == 0 || (this.curEquipColor != 0 && this.curEquipColor == equipColor2)))
+						int mainColor = DataSingleton<UserEquipMgr>.instance.GetEquipColor(selectEid, false);
+						if (mainColor == equipColor && (this.curEquipColor == 0 || (this.curEquipColor != 0 && this.curEquipColor == equipColor)))
 						{
-							Debug.Log("放入进阶装备:" + DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid3, EquipKey.name));
-							list3.Add(current);
+							Debug.Log("放入进阶装备:" + DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.name));
+							eidList.Add(eid);
 						}
 					}
-					else if (this.curEquipColor == 0 || (this.curEquipColor != 0 && this.curEquipColor == equipColor2))
+					else if (this.curEquipColor == 0 || (this.curEquipColor != 0 && this.curEquipColor == equipColor))
 					{
-						list3.Add(current);
+						eidList.Add(eid);
 					}
 				}
 			}
 			else if (state == 5)
 			{
-				string text3 = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(current, UserEquipKey.star);
-				int equipColor4 = DataSingleton<UserEquipMgr>.instance.GetEquipColor(current, false);
-				string text4 = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(current, UserEquipKey.cid.ToString());
+				string star = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.star);
+				int equipColor = DataSingleton<UserEquipMgr>.instance.GetEquipColor(eid, false);
+				string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.cid.ToString());
 				// Star-up list: equipment below 10 stars, color 4 or higher, not one of the
 				// special cids, and matching the filter.
-				if (text3 != "10")
+				if (star != "10")
 				{
-					if (equipColor4 >= 4)
+					if (equipColor >= 4)
 					{
-						if (!(text4 == "119997") && !(text4 == "119998") && !(text4 == "119999"))
+						if (!(cid == "119997") && !(cid == "119998") && !(cid == "119999"))
 						{
-							if (this.curEquipColor == 0 || (this.curEquipColor != 0 && this.curEquipColor == equipColor4))
+							if (this.curEquipColor == 0 || (this.curEquipColor != 0 && this.curEquipColor == equipColor))
 							{
-								list3.Add(current);
+								eidList.Add(eid);
 							}
 						}
 					}
@@ -1340,7 +1340,7 @@ public class PageBlacksmith : TweenPage
 		}
 		// Without a main equipment the list is ordered best-first. With one, material ordering is
 		// used, and the main equipment is placed first.
-		list3.Sort(delegate(string eid1, string eid2)
+		eidList.Sort(delegate(string eid1, string eid2)
 		{
 			if (!hasSelectEid)
 			{
@@ -1350,9 +1350,9 @@ public class PageBlacksmith : TweenPage
 		});
 		object[] args = new object[]
 		{
-			list3,
+			eidList,
 			selectEid,
-			list,
+			materialEids,
 			hasSelectEid,
 			state
 		};
@@ -1366,16 +1366,16 @@ public class PageBlacksmith : TweenPage
 	/// </summary>
 	private int GetAdvanceRate(string color)
 	{
-		string value = DataSingleton<UserMgr>.instance.GetValue(UserKey.equipAdvanceFailureRate);
-		Dictionary<string, object> dictionary = new Dictionary<string, object>();
-		dictionary = (Json.Deserialize(value) as Dictionary<string, object>);
-		if (dictionary == null || dictionary.Keys.Count == 0)
+		string failureRateJson = DataSingleton<UserMgr>.instance.GetValue(UserKey.equipAdvanceFailureRate);
+		Dictionary<string, object> rateByColor = new Dictionary<string, object>();
+		rateByColor = (Json.Deserialize(failureRateJson) as Dictionary<string, object>);
+		if (rateByColor == null || rateByColor.Keys.Count == 0)
 		{
 			return 0;
 		}
-		if (dictionary.ContainsKey(color))
+		if (rateByColor.ContainsKey(color))
 		{
-			return int.Parse(dictionary[color] + string.Empty);
+			return int.Parse(rateByColor[color] + string.Empty);
 		}
 		return 0;
 	}
@@ -1404,7 +1404,7 @@ public class PageBlacksmith : TweenPage
 				whichItem.ItemIsShow = false;
 			}
 		}
-		int num = 0;
+		int shownCount = 0;
 		for (int i = 0; i < eidList.Count; i++)
 		{
 			string eid = eidList[i];
@@ -1416,16 +1416,16 @@ public class PageBlacksmith : TweenPage
 				if (!(heroId != "0") || this.Context.IsShowHave)
 				{
 					BlacksmithItem smithItem;
-					if (num >= this.Context.EquipsCollection.Count)
+					if (shownCount >= this.Context.EquipsCollection.Count)
 					{
 						smithItem = new BlacksmithItem();
 						this.Context.EquipsCollection.Add(smithItem);
 					}
 					else
 					{
-						smithItem = this.Context.EquipsCollection.GetItem(num);
+						smithItem = this.Context.EquipsCollection.GetItem(shownCount);
 					}
-					num++;
+					shownCount++;
 					smithItem.ShowBg = true;
 					smithItem.ItemIsShow = true;
 					smithItem.Eid = eid;
@@ -1433,10 +1433,10 @@ public class PageBlacksmith : TweenPage
 					string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.cid.ToString());
 					if (heroId != "0")
 					{
-						string cid2 = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(heroId, UserRolesKey.cid.ToString());
+						string heroCid = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(heroId, UserRolesKey.cid.ToString());
 						smithItem.Hero = DataSingleton<LocalizationMgr>.instance.GetValue("{0}已装备", new object[]
 						{
-							DataSingleton<RoleMgr>.instance._GetValueByPropertyName(cid2, RoleKey.name.ToString())
+							DataSingleton<RoleMgr>.instance._GetValueByPropertyName(heroCid, RoleKey.name.ToString())
 						});
 					}
 					else
@@ -1456,9 +1456,9 @@ public class PageBlacksmith : TweenPage
 			}
 		}
 		// Pads the grid up to four visible cells, keeping the layout's minimum size.
-		if (num < 4)
+		if (shownCount < 4)
 		{
-			for (int j = num; j < 4; j++)
+			for (int j = shownCount; j < 4; j++)
 			{
 				BlacksmithItem smithItem;
 				if (j >= this.Context.EquipsCollection.Count)
@@ -1485,7 +1485,7 @@ public class PageBlacksmith : TweenPage
 	private void SetEquipItem(string selectEid, List<string> materialEids, BlacksmithItem bsi, string eid, int state)
 	{
 		string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.cid + string.Empty);
-		bool flag = !string.IsNullOrEmpty(selectEid);
+		bool hasSelectEid = !string.IsNullOrEmpty(selectEid);
 		if (string.IsNullOrEmpty(selectEid))
 		{
 			bsi.IsFirstSelect = false;
@@ -1523,7 +1523,7 @@ public class PageBlacksmith : TweenPage
 		bsi.EquipTag = DataSingleton<UserEquipMgr>.instance.GetEquipTagIcon(eid, false);
 		bsi.IsLock = false;
 		bsi.AddExp = string.Empty;
-		if (flag)
+		if (hasSelectEid)
 		{
 			if (!bsi.IsFirstSelect && !bsi.IsSecondSelect)
 			{
@@ -1607,27 +1607,27 @@ public class PageBlacksmith : TweenPage
 	{
 		string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid1, UserEquipKey.cid.ToString());
 		string cid2 = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid2, UserEquipKey.cid.ToString());
-		int num = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.color.ToString()));
-		int num2 = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid2, EquipKey.color.ToString()));
-		int num3 = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid1, UserEquipKey.exp.ToString()));
-		int num4 = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid2, UserEquipKey.exp.ToString()));
-		int num5 = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.component.ToString()));
-		int num6 = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid2, EquipKey.component.ToString()));
-		string text = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid1, UserEquipKey.rid.ToString());
-		string text2 = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid2, UserEquipKey.rid.ToString());
-		string text3 = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(text, UserRolesKey.cid + string.Empty);
-		string text4 = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(text2, UserRolesKey.cid + string.Empty);
-		int num7 = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid1, UserEquipKey.star));
-		int num8 = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid2, UserEquipKey.star));
-		int equipLevel = DataSingleton<ExpMgr>.instance.GetEquipLevel(num3, num, num5);
-		int equipLevel2 = DataSingleton<ExpMgr>.instance.GetEquipLevel(num4, num2, num6);
+		int color1 = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.color.ToString()));
+		int color2 = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid2, EquipKey.color.ToString()));
+		int exp1 = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid1, UserEquipKey.exp.ToString()));
+		int exp2 = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid2, UserEquipKey.exp.ToString()));
+		int component1 = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.component.ToString()));
+		int component2 = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid2, EquipKey.component.ToString()));
+		string heroId1 = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid1, UserEquipKey.rid.ToString());
+		string heroId2 = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid2, UserEquipKey.rid.ToString());
+		string heroCid1 = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(heroId1, UserRolesKey.cid + string.Empty);
+		string heroCid2 = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(heroId2, UserRolesKey.cid + string.Empty);
+		int star1 = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid1, UserEquipKey.star));
+		int star2 = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid2, UserEquipKey.star));
+		int equipLevel = DataSingleton<ExpMgr>.instance.GetEquipLevel(exp1, color1, component1);
+		int equipLevel2 = DataSingleton<ExpMgr>.instance.GetEquipLevel(exp2, color2, component2);
 		if (state == 5)
 		{
-			if (num7 == 10 && num8 < 10)
+			if (star1 == 10 && star2 < 10)
 			{
 				return 1;
 			}
-			if (num7 < 10 && num8 == 10)
+			if (star1 < 10 && star2 == 10)
 			{
 				return -1;
 			}
@@ -1645,44 +1645,44 @@ public class PageBlacksmith : TweenPage
 		}
 		if (state == 2)
 		{
-			if (num5 == 8 && num6 != 8)
+			if (component1 == 8 && component2 != 8)
 			{
 				return -1;
 			}
-			if (num5 != 8 && num6 == 8)
+			if (component1 != 8 && component2 == 8)
 			{
 				return 1;
 			}
 		}
-		// A higher color sorts first, so num < num2 puts eid1 later.
-		if (num < num2)
+		// A higher color sorts first, so color1 < color2 puts eid1 later.
+		if (color1 < color2)
 		{
 			return 1;
 		}
-		if (num > num2)
+		if (color1 > color2)
 		{
 			return -1;
 		}
 		// Equipment worn by a hero sorts ahead of free equipment in this view.
-		if (text == "0" && text2 != "0")
+		if (heroId1 == "0" && heroId2 != "0")
 		{
 			return 1;
 		}
-		if (text2 == "0" && text != "0")
+		if (heroId2 == "0" && heroId1 != "0")
 		{
 			return -1;
 		}
-		if (text != "0" && text2 != "0")
+		if (heroId1 != "0" && heroId2 != "0")
 		{
-			if (string.IsNullOrEmpty(text3) || string.IsNullOrEmpty(text4))
+			if (string.IsNullOrEmpty(heroCid1) || string.IsNullOrEmpty(heroCid2))
 			{
-				Debuger.Log("hid1=" + text + ";hid2=" + text2);
+				Debuger.Log("hid1=" + heroId1 + ";hid2=" + heroId2);
 			}
-			if (int.Parse(text3) > int.Parse(text4))
+			if (int.Parse(heroCid1) > int.Parse(heroCid2))
 			{
 				return -1;
 			}
-			if (int.Parse(text3) < int.Parse(text4))
+			if (int.Parse(heroCid1) < int.Parse(heroCid2))
 			{
 				return 1;
 			}
@@ -1716,20 +1716,20 @@ public class PageBlacksmith : TweenPage
 	{
 		string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid1, UserEquipKey.cid.ToString());
 		string cid2 = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid2, UserEquipKey.cid.ToString());
-		int num = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.color.ToString()));
-		int num2 = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid2, EquipKey.color.ToString()));
-		int num3 = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid1, UserEquipKey.exp.ToString()));
-		int num4 = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid2, UserEquipKey.exp.ToString()));
-		int num5 = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.component.ToString()));
-		int num6 = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid2, EquipKey.component.ToString()));
-		string text = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid1, UserEquipKey.rid.ToString());
-		string text2 = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid2, UserEquipKey.rid.ToString());
-		string text3 = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(text, string.Concat(new object[]
+		int color1 = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.color.ToString()));
+		int color2 = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid2, EquipKey.color.ToString()));
+		int exp1 = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid1, UserEquipKey.exp.ToString()));
+		int exp2 = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid2, UserEquipKey.exp.ToString()));
+		int component1 = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.component.ToString()));
+		int component2 = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid2, EquipKey.component.ToString()));
+		string heroId1 = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid1, UserEquipKey.rid.ToString());
+		string heroId2 = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid2, UserEquipKey.rid.ToString());
+		string heroCid1 = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(heroId1, string.Concat(new object[]
 		{
 			UserRolesKey.cid,
 			string.Empty
 		}));
-		string text4 = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(text2, string.Concat(new object[]
+		string heroCid2 = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(heroId2, string.Concat(new object[]
 		{
 			UserRolesKey.cid,
 			string.Empty
@@ -1768,44 +1768,44 @@ public class PageBlacksmith : TweenPage
 		}
 		if (state == 2)
 		{
-			if (num5 == 8 && num6 != 8)
+			if (component1 == 8 && component2 != 8)
 			{
 				return -1;
 			}
-			if (num6 == 8 && num5 != 8)
+			if (component2 == 8 && component1 != 8)
 			{
 				return 1;
 			}
 		}
-		if (text == "0" && text2 != "0")
+		if (heroId1 == "0" && heroId2 != "0")
 		{
 			return -1;
 		}
-		if (text2 == "0" && text != "0")
+		if (heroId2 == "0" && heroId1 != "0")
 		{
 			return 1;
 		}
-		if (num < num2)
+		if (color1 < color2)
 		{
 			return -1;
 		}
-		if (num > num2)
+		if (color1 > color2)
 		{
 			return 1;
 		}
-		if (text != "0" && text2 != "0")
+		if (heroId1 != "0" && heroId2 != "0")
 		{
-			if (int.Parse(text3) < int.Parse(text4))
+			if (int.Parse(heroCid1) < int.Parse(heroCid2))
 			{
 				return -1;
 			}
-			if (int.Parse(text3) > int.Parse(text4))
+			if (int.Parse(heroCid1) > int.Parse(heroCid2))
 			{
 				return 1;
 			}
 		}
-		int equipLevel = DataSingleton<ExpMgr>.instance.GetEquipLevel(num3, num, num5);
-		int equipLevel2 = DataSingleton<ExpMgr>.instance.GetEquipLevel(num4, num2, num6);
+		int equipLevel = DataSingleton<ExpMgr>.instance.GetEquipLevel(exp1, color1, component1);
+		int equipLevel2 = DataSingleton<ExpMgr>.instance.GetEquipLevel(exp2, color2, component2);
 		if (equipLevel < equipLevel2)
 		{
 			return -1;
@@ -1894,25 +1894,25 @@ public class PageBlacksmith : TweenPage
 		{
 			string eid = this.Context.StrengthenCtx.MainItem.Eid;
 			int equipMaxExp = DataSingleton<UserEquipMgr>.instance.GetEquipMaxExp(eid, false);
-			int num = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.exp.ToString()));
-			if (equipMaxExp <= num)
+			int mainExp = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.exp.ToString()));
+			if (equipMaxExp <= mainExp)
 			{
 				MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("当前强化的装备经验已满", new object[0]));
 				return;
 			}
 			// For example, with max exp 1000, current exp 700 and 300 from queued materials, no
 			// further material is accepted.
-			if (num + this.CurExpInLeftByStrength() >= equipMaxExp)
+			if (mainExp + this.CurExpInLeftByStrength() >= equipMaxExp)
 			{
 				MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("当前装备强化所需经验已满", new object[0]));
 				return;
 			}
 			for (int j = 0; j < this.Context.StrengthenCtx.Items.Count; j++)
 			{
-				StrengthenItem item2 = this.Context.StrengthenCtx.Items.GetItem(j);
-				if (string.IsNullOrEmpty(item2.Eid))
+				StrengthenItem item = this.Context.StrengthenCtx.Items.GetItem(j);
+				if (string.IsNullOrEmpty(item.Eid))
 				{
-					this.SetStrengthBox(item2, bsi);
+					this.SetStrengthBox(item, bsi);
 					bsi.IsSecondSelect = true;
 					break;
 				}
@@ -1958,7 +1958,7 @@ public class PageBlacksmith : TweenPage
 	private void RefreshAdvanceInfo()
 	{
 		string defaultEid = this.defaultEid;
-		string eid = this.Context.AdvanceCtx.SecondItem.Eid;
+		string materialEid = this.Context.AdvanceCtx.SecondItem.Eid;
 		if (string.IsNullOrEmpty(defaultEid))
 		{
 			this.Context.AdvanceCtx.GoldConsume = "0";
@@ -1981,7 +1981,7 @@ public class PageBlacksmith : TweenPage
 			else
 			{
 				this.Context.AdvanceCtx.IsToStrength = false;
-				if (string.IsNullOrEmpty(eid))
+				if (string.IsNullOrEmpty(materialEid))
 				{
 					this.Context.AdvanceCtx.IsShowClickAdvance = false;
 				}
@@ -1994,13 +1994,13 @@ public class PageBlacksmith : TweenPage
 			this.Context.AdvanceCtx.IsMax = false;
 			Debug.Log("不是最高阶级");
 		}
-		string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(defaultEid, UserEquipKey.cid.ToString());
-		string cid2 = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.cid.ToString());
-		string text = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.color.ToString());
-		string text2 = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid2, EquipKey.color.ToString());
+		string mainCid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(defaultEid, UserEquipKey.cid.ToString());
+		string materialCid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(materialEid, UserEquipKey.cid.ToString());
+		string mainColor = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(mainCid, EquipKey.color.ToString());
+		string materialColor = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(materialCid, EquipKey.color.ToString());
 		// The gold cost is looked up by the main equipment's color in the consume table.
-		string text3 = DataSingleton<EquipConsumeMgr>.instance._GetValueByPropertyName(text, EquipConsumeKey.advance.ToString());
-		this.Context.AdvanceCtx.GoldConsume = text3;
+		string goldConsume = DataSingleton<EquipConsumeMgr>.instance._GetValueByPropertyName(mainColor, EquipConsumeKey.advance.ToString());
+		this.Context.AdvanceCtx.GoldConsume = goldConsume;
 	}
 
 	/// <summary>
@@ -2014,26 +2014,26 @@ public class PageBlacksmith : TweenPage
 		{
 			return false;
 		}
-		string text = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.rid.ToString());
-		if (text != "0" && !string.IsNullOrEmpty(text))
+		string heroId = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.rid.ToString());
+		if (heroId != "0" && !string.IsNullOrEmpty(heroId))
 		{
 			negtiveType = 1;
 			return false;
 		}
-		string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(mainEid, UserEquipKey.cid.ToString());
-		string cid2 = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.cid.ToString());
-		int num = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.color.ToString()));
-		int num2 = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid2, EquipKey.color.ToString()));
-		if (cid2 == "119997" || cid2 == "119998" || cid2 == "119999")
+		string mainCid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(mainEid, UserEquipKey.cid.ToString());
+		string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.cid.ToString());
+		int mainColor = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(mainCid, EquipKey.color.ToString()));
+		int color = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.color.ToString()));
+		if (cid == "119997" || cid == "119998" || cid == "119999")
 		{
 			return true;
 		}
-		bool flag = num2 <= num;
-		if (!flag)
+		bool canBeMaterial = color <= mainColor;
+		if (!canBeMaterial)
 		{
 			negtiveType = 2;
 		}
-		return flag;
+		return canBeMaterial;
 	}
 
 	/// <summary>
@@ -2048,26 +2048,26 @@ public class PageBlacksmith : TweenPage
 			Debug.Log("1");
 			return false;
 		}
-		string text = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.rid.ToString());
-		if (text != "0" && !string.IsNullOrEmpty(text))
+		string heroId = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.rid.ToString());
+		if (heroId != "0" && !string.IsNullOrEmpty(heroId))
 		{
 			Debug.Log("3");
 			negtiveType = 1;
 			return false;
 		}
-		string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(mainEid, UserEquipKey.cid.ToString());
-		string cid2 = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.cid.ToString());
-		int num = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.color.ToString()));
-		int num2 = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid2, EquipKey.color.ToString()));
+		string mainCid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(mainEid, UserEquipKey.cid.ToString());
+		string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.cid.ToString());
+		int mainColor = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(mainCid, EquipKey.color.ToString()));
+		int color = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.color.ToString()));
 		int equipLevel = DataSingleton<UserEquipMgr>.instance.GetEquipLevel(eid, false);
-		string text2 = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid2, EquipKey.component);
-		bool flag = num2 == num && ((num2 < 5 && equipLevel == 30) || text2 == "8");
-		if (!flag)
+		string component = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.component);
+		bool canBeMaterial = color == mainColor && ((color < 5 && equipLevel == 30) || component == "8");
+		if (!canBeMaterial)
 		{
 			negtiveType = 2;
 		}
 		Debug.Log("2");
-		return flag;
+		return canBeMaterial;
 	}
 
 	/// <summary>
@@ -2204,8 +2204,8 @@ public class PageBlacksmith : TweenPage
 		}
 		this.Context.LevelUpInfoCtx.IsShowOneKeyAdd = true;
 		this.Context.LevelUpInfoCtx.IsShow = true;
-		int num = 0;
-		int num2 = 0;
+		int addExp = 0;
+		int goldConsume = 0;
 		BlacksmithLevelUpInfo levelUpInfoCtx = this.Context.LevelUpInfoCtx;
 		string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(defaultEid, UserEquipKey.cid.ToString());
 		if (!DataSingleton<UserEquipMgr>.instance.IsMaxAdvance(defaultEid))
@@ -2229,7 +2229,7 @@ public class PageBlacksmith : TweenPage
 		{
 			return;
 		}
-		int num3 = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.color.ToString()));
+		int color = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.color.ToString()));
 		this.Context.LevelUpInfoCtx.IsShowStrengthen = false;
 		for (int i = 0; i < strengthenCtx.Items.Count; i++)
 		{
@@ -2237,76 +2237,76 @@ public class PageBlacksmith : TweenPage
 			string eid = item.Eid;
 			if (!string.IsNullOrEmpty(eid))
 			{
-				string cid2 = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.cid.ToString());
+				string materialCid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.cid.ToString());
 				int equipMaterialExp = DataSingleton<UserEquipMgr>.instance.GetEquipMaterialExp(eid);
-				num += equipMaterialExp;
-				int strengthenGold = int.Parse(DataSingleton<EquipConsumeMgr>.instance._GetValueByPropertyName(num3 + string.Empty, EquipConsumeKey.strengthen.ToString()));
-				num2 += strengthenGold;
+				addExp += equipMaterialExp;
+				int strengthenGold = int.Parse(DataSingleton<EquipConsumeMgr>.instance._GetValueByPropertyName(color + string.Empty, EquipConsumeKey.strengthen.ToString()));
+				goldConsume += strengthenGold;
 				this.Context.LevelUpInfoCtx.IsShowStrengthen = true;
 			}
 		}
-		int num4 = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(defaultEid, UserEquipKey.exp.ToString()));
-		this.ShowExpBar(num4, num4 + num, cid);
-		int exp = num4 + num;
-		int num5 = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.component.ToString()));
-		int equipLevel = DataSingleton<ExpMgr>.instance.GetEquipLevel(num4, num3, num5);
-		int equipLevel2 = DataSingleton<ExpMgr>.instance.GetEquipLevel(exp, num3, num5);
+		int beginExp = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(defaultEid, UserEquipKey.exp.ToString()));
+		this.ShowExpBar(beginExp, beginExp + addExp, cid);
+		int exp = beginExp + addExp;
+		int component = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.component.ToString()));
+		int oldLevel = DataSingleton<ExpMgr>.instance.GetEquipLevel(beginExp, color, component);
+		int newLevel = DataSingleton<ExpMgr>.instance.GetEquipLevel(exp, color, component);
 		// Pair cells are reused. All are hidden first, and slot 0 is always the level row, so
 		// attributes start at slot 1.
 		for (int j = 0; j < levelUpInfoCtx.AttrPairs.Count; j++)
 		{
-			EquipLevelUpAttrPair item2 = levelUpInfoCtx.AttrPairs.GetItem(j);
-			item2.IsShow = false;
+			EquipLevelUpAttrPair pair = levelUpInfoCtx.AttrPairs.GetItem(j);
+			pair.IsShow = false;
 		}
-		EquipLevelUpAttrPair item3;
+		EquipLevelUpAttrPair levelPair;
 		if (levelUpInfoCtx.AttrPairs.Count > 0)
 		{
-			item3 = levelUpInfoCtx.AttrPairs.GetItem(0);
+			levelPair = levelUpInfoCtx.AttrPairs.GetItem(0);
 		}
 		else
 		{
-			item3 = new EquipLevelUpAttrPair();
-			levelUpInfoCtx.AttrPairs.Add(item3);
+			levelPair = new EquipLevelUpAttrPair();
+			levelUpInfoCtx.AttrPairs.Add(levelPair);
 		}
-		item3.AttrName = DataSingleton<LocalizationMgr>.instance.GetValue("等级", new object[0]);
-		item3.OldVal = string.Concat(equipLevel);
-		item3.NewVal = string.Concat(equipLevel2);
-		item3.IsShow = true;
-		string[] names = Enum.GetNames(typeof(PregrossBasePropKey));
-		Dictionary<string, string> equipConfigValueWithRise = DataSingleton<UserEquipMgr>.instance.GetEquipConfigValueWithRise(defaultEid, false, false, 0, -1);
-		Dictionary<string, string> equipConfigValueWithRise2 = DataSingleton<UserEquipMgr>.instance.GetEquipConfigValueWithRise(defaultEid, false, false, equipLevel2, -1);
+		levelPair.AttrName = DataSingleton<LocalizationMgr>.instance.GetValue("等级", new object[0]);
+		levelPair.OldVal = string.Concat(oldLevel);
+		levelPair.NewVal = string.Concat(newLevel);
+		levelPair.IsShow = true;
+		string[] propNames = Enum.GetNames(typeof(PregrossBasePropKey));
+		Dictionary<string, string> equipVal = DataSingleton<UserEquipMgr>.instance.GetEquipConfigValueWithRise(defaultEid, false, false, 0, -1);
+		Dictionary<string, string> newEquipVal = DataSingleton<UserEquipMgr>.instance.GetEquipConfigValueWithRise(defaultEid, false, false, newLevel, -1);
 		string showProperty = DataSingleton<EquipMgr>.instance.GetShowProperty(cid);
-		int num6 = 1;
-		for (int k = 0; k < names.Length; k++)
+		int pairIndex = 1;
+		for (int k = 0; k < propNames.Length; k++)
 		{
-			string text = names[k];
-			if (showProperty.Contains(text) && equipConfigValueWithRise[text] != "0")
+			string propName = propNames[k];
+			if (showProperty.Contains(propName) && equipVal[propName] != "0")
 			{
-				EquipLevelUpAttrPair item4;
-				if (levelUpInfoCtx.AttrPairs.Count > num6)
+				EquipLevelUpAttrPair attrPair;
+				if (levelUpInfoCtx.AttrPairs.Count > pairIndex)
 				{
-					item4 = levelUpInfoCtx.AttrPairs.GetItem(num6);
+					attrPair = levelUpInfoCtx.AttrPairs.GetItem(pairIndex);
 				}
 				else
 				{
-					item4 = new EquipLevelUpAttrPair();
-					levelUpInfoCtx.AttrPairs.Add(item4);
+					attrPair = new EquipLevelUpAttrPair();
+					levelUpInfoCtx.AttrPairs.Add(attrPair);
 				}
-				item4.IsShow = true;
-				item4.AttrName = DataSingleton<LocalizationMgr>.instance.GetValue(text, new object[0]);
+				attrPair.IsShow = true;
+				attrPair.AttrName = DataSingleton<LocalizationMgr>.instance.GetValue(propName, new object[0]);
 				// Only the part before the first '&' is the shown value, rounded up for display.
-				item4.OldVal = Mathf.Ceil(float.Parse(equipConfigValueWithRise[text].Split(new char[]
+				attrPair.OldVal = Mathf.Ceil(float.Parse(equipVal[propName].Split(new char[]
 				{
 					'&'
 				})[0])).ToString();
-				item4.NewVal = Mathf.Ceil(float.Parse(equipConfigValueWithRise2[text].Split(new char[]
+				attrPair.NewVal = Mathf.Ceil(float.Parse(newEquipVal[propName].Split(new char[]
 				{
 					'&'
 				})[0])).ToString();
-				num6++;
+				pairIndex++;
 			}
 		}
-		levelUpInfoCtx.GoldConsume = string.Concat(num2);
+		levelUpInfoCtx.GoldConsume = string.Concat(goldConsume);
 	}
 
 	/// <summary>
@@ -2358,17 +2358,17 @@ public class PageBlacksmith : TweenPage
 	/// </summary>
 	public void ShowExpBar(int beginExp, int targetExp, string ecid)
 	{
-		int num = 0;
-		int num2 = 0;
+		int left = 0;
+		int right = 0;
 		int color = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(ecid, EquipKey.color.ToString()));
 		int component = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(ecid, EquipKey.component.ToString()));
-		DataSingleton<UserEquipMgr>.instance.GetEquipExpProgressValues(targetExp, color, component, out num, out num2);
+		DataSingleton<UserEquipMgr>.instance.GetEquipExpProgressValues(targetExp, color, component, out left, out right);
 		if (this.curEid != ecid)
 		{
 			this.curEid = ecid;
 			this.curExp = beginExp;
-			this.Context.LevelUpInfoCtx.ExpProgressVal = (float)num / (float)num2;
-			this.Context.LevelUpInfoCtx.ExpTxt = string.Format("{0}/{1}", num, num2);
+			this.Context.LevelUpInfoCtx.ExpProgressVal = (float)left / (float)right;
+			this.Context.LevelUpInfoCtx.ExpTxt = string.Format("{0}/{1}", left, right);
 		}
 		else
 		{
@@ -2376,7 +2376,7 @@ public class PageBlacksmith : TweenPage
 			{
 				this.curExp,
 				targetExp,
-				num2,
+				right,
 				ecid
 			};
 			base.StopCoroutine("DelayShowExpBar");
@@ -2389,7 +2389,7 @@ public class PageBlacksmith : TweenPage
 	/// </summary>
 	private int CurExpInLeftByStrength()
 	{
-		int num = 0;
+		int totalExp = 0;
 		for (int i = 0; i < this.Context.StrengthenCtx.Items.Count; i++)
 		{
 			StrengthenItem item = this.Context.StrengthenCtx.Items.GetItem(i);
@@ -2397,10 +2397,10 @@ public class PageBlacksmith : TweenPage
 			if (!string.IsNullOrEmpty(eid))
 			{
 				int equipMaterialExp = DataSingleton<UserEquipMgr>.instance.GetEquipMaterialExp(eid);
-				num += equipMaterialExp;
+				totalExp += equipMaterialExp;
 			}
 		}
-		return num;
+		return totalExp;
 	}
 
 	/// <summary>
@@ -2412,44 +2412,44 @@ public class PageBlacksmith : TweenPage
 	{
 		if (isStrengthenOrAdvance)
 		{
-			List<BlacksmithItem> list = new List<BlacksmithItem>();
+			List<BlacksmithItem> pickedItems = new List<BlacksmithItem>();
 			string eid = this.Context.StrengthenCtx.MainItem.Eid;
 			int equipMaxExp = DataSingleton<UserEquipMgr>.instance.GetEquipMaxExp(eid, false);
-			int num = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.exp.ToString()));
-			if (equipMaxExp <= num)
+			int mainExp = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.exp.ToString()));
+			if (equipMaxExp <= mainExp)
 			{
 				MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("当前强化的装备经验已满", new object[0]));
 				return;
 			}
-			if (num + this.CurExpInLeftByStrength() >= equipMaxExp)
+			if (mainExp + this.CurExpInLeftByStrength() >= equipMaxExp)
 			{
 				MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("当前装备强化所需经验已满", new object[0]));
 				return;
 			}
-			int num2 = num;
+			int totalExp = mainExp;
 			for (int i = 0; i < this.Context.EquipsCollection.Count; i++)
 			{
 				BlacksmithItem blacksmithItem = this.Context.EquipsCollection.GetItem(i);
-				if (blacksmithItem.ItemIsShow && !blacksmithItem.IsFirstSelect && !blacksmithItem.IsSecondSelect && !blacksmithItem.IsLock && list.Count < this.Context.StrengthenCtx.Items.Count)
+				if (blacksmithItem.ItemIsShow && !blacksmithItem.IsFirstSelect && !blacksmithItem.IsSecondSelect && !blacksmithItem.IsLock && pickedItems.Count < this.Context.StrengthenCtx.Items.Count)
 				{
-					list.Add(blacksmithItem);
-					num2 += DataSingleton<UserEquipMgr>.instance.GetEquipMaterialExp(blacksmithItem.Eid);
-					if (num2 >= equipMaxExp)
+					pickedItems.Add(blacksmithItem);
+					totalExp += DataSingleton<UserEquipMgr>.instance.GetEquipMaterialExp(blacksmithItem.Eid);
+					if (totalExp >= equipMaxExp)
 					{
 						break;
 					}
 				}
 			}
-			if (list.Count <= 0)
+			if (pickedItems.Count <= 0)
 			{
 				MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("没有多余装备可供强化", new object[0]));
 				return;
 			}
 			// Each cell goes through the normal click path, so the same exp-full checks and slot
 			// assignment apply.
-			for (int j = 0; j < list.Count; j++)
+			for (int j = 0; j < pickedItems.Count; j++)
 			{
-				this.ClickEquipItemInStrengthen(list[j]);
+				this.ClickEquipItemInStrengthen(pickedItems[j]);
 			}
 		}
 		else
@@ -2459,28 +2459,28 @@ public class PageBlacksmith : TweenPage
 			{
 				return;
 			}
-			string eid2 = this.Context.AdvanceCtx.MainItem.Eid;
-			int equipColor = DataSingleton<UserEquipMgr>.instance.GetEquipColor(eid2, false);
+			string mainEid = this.Context.AdvanceCtx.MainItem.Eid;
+			int mainColor = DataSingleton<UserEquipMgr>.instance.GetEquipColor(mainEid, false);
 			for (int k = 0; k < this.Context.EquipsCollection.Count; k++)
 			{
-				BlacksmithItem blacksmithItem2 = this.Context.EquipsCollection.GetItem(k);
-				if (!string.IsNullOrEmpty(blacksmithItem2.Eid))
+				BlacksmithItem blacksmithItem = this.Context.EquipsCollection.GetItem(k);
+				if (!string.IsNullOrEmpty(blacksmithItem.Eid))
 				{
-					int equipLevel = DataSingleton<UserEquipMgr>.instance.GetEquipLevel(blacksmithItem2.Eid, false);
-					int equipColor2 = DataSingleton<UserEquipMgr>.instance.GetEquipColor(blacksmithItem2.Eid, false);
-					string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(blacksmithItem2.Eid, UserEquipKey.cid.ToString());
-					string text = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.component.ToString());
-					if (blacksmithItem2.ItemIsShow && !blacksmithItem2.IsFirstSelect && !blacksmithItem2.IsSecondSelect && !blacksmithItem2.IsLock && equipLevel == 30 && equipColor2 == equipColor)
+					int equipLevel = DataSingleton<UserEquipMgr>.instance.GetEquipLevel(blacksmithItem.Eid, false);
+					int equipColor = DataSingleton<UserEquipMgr>.instance.GetEquipColor(blacksmithItem.Eid, false);
+					string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(blacksmithItem.Eid, UserEquipKey.cid.ToString());
+					string component = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.component.ToString());
+					if (blacksmithItem.ItemIsShow && !blacksmithItem.IsFirstSelect && !blacksmithItem.IsSecondSelect && !blacksmithItem.IsLock && equipLevel == 30 && equipColor == mainColor)
 					{
-						this.SetAdvanceBox(this.Context.AdvanceCtx.SecondItem, blacksmithItem2);
-						blacksmithItem2.IsSecondSelect = true;
+						this.SetAdvanceBox(this.Context.AdvanceCtx.SecondItem, blacksmithItem);
+						blacksmithItem.IsSecondSelect = true;
 						this.RefreshAdvanceInfo();
 						return;
 					}
-					if (blacksmithItem2.ItemIsShow && !blacksmithItem2.IsFirstSelect && !blacksmithItem2.IsSecondSelect && !blacksmithItem2.IsLock && equipColor2 == equipColor && text == "8")
+					if (blacksmithItem.ItemIsShow && !blacksmithItem.IsFirstSelect && !blacksmithItem.IsSecondSelect && !blacksmithItem.IsLock && equipColor == mainColor && component == "8")
 					{
-						this.SetAdvanceBox(this.Context.AdvanceCtx.SecondItem, blacksmithItem2);
-						blacksmithItem2.IsSecondSelect = true;
+						this.SetAdvanceBox(this.Context.AdvanceCtx.SecondItem, blacksmithItem);
+						blacksmithItem.IsSecondSelect = true;
 						this.RefreshAdvanceInfo();
 						return;
 					}
@@ -2504,29 +2504,29 @@ public class PageBlacksmith : TweenPage
 			MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("请选择要强化的装备", new object[0]));
 			return;
 		}
-		int num = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, string.Concat(new object[]
+		int mainExp = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, string.Concat(new object[]
 		{
 			UserEquipKey.exp,
 			string.Empty
 		})));
-		if (num >= DataSingleton<UserEquipMgr>.instance.GetEquipMaxExp(eid, false))
+		if (mainExp >= DataSingleton<UserEquipMgr>.instance.GetEquipMaxExp(eid, false))
 		{
 			MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("当前强化的装备经验已满", new object[0]));
 			return;
 		}
-		bool flag = false;
+		bool needConfirm = false;
 		List<string> matEids = new List<string>();
 		for (int i = 0; i < this.Context.StrengthenCtx.Items.Count; i++)
 		{
 			StrengthenItem item = this.Context.StrengthenCtx.Items.GetItem(i);
 			if (!string.IsNullOrEmpty(item.Eid))
 			{
-				string text = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(item.Eid, string.Concat(new object[]
+				string heroId = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(item.Eid, string.Concat(new object[]
 				{
 					UserEquipKey.rid,
 					string.Empty
 				}));
-				if (text != "0" && !string.IsNullOrEmpty(text))
+				if (heroId != "0" && !string.IsNullOrEmpty(heroId))
 				{
 					MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("请先卸下材料装备", new object[0]));
 					return;
@@ -2544,7 +2544,7 @@ public class PageBlacksmith : TweenPage
 				{
 					if (int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.component)) != 7)
 					{
-						flag = true;
+						needConfirm = true;
 					}
 				}
 				matEids.Add(item.Eid);
@@ -2561,7 +2561,7 @@ public class PageBlacksmith : TweenPage
 		{
 			MonoSingleton<CommonPageMgr>.instance.BringCostLimit(CommonPageMgr.CostLimitType.goldLimit, goldConsume, null, string.Empty);
 		}
-		else if (flag)
+		else if (needConfirm)
 		{
 			MonoSingleton<CommonPageMgr>.instance.BringMsgBoxPageTwo(DataSingleton<LocalizationMgr>.instance.GetValue("强化", new object[0]), DataSingleton<LocalizationMgr>.instance.GetValue("strength_high_equip_prompt", new object[0]), delegate
 			{
@@ -2576,10 +2576,10 @@ public class PageBlacksmith : TweenPage
 
 	private void RequestStrength(string eid, List<string> matEids)
 	{
-		Dictionary<string, object> dictionary = new Dictionary<string, object>();
-		dictionary.Add("tid", eid);
-		dictionary.Add("stuff", matEids);
-		MonoSingleton<HttpRequestControl>.instance.SendRequest("2021", dictionary, true);
+		Dictionary<string, object> requestParams = new Dictionary<string, object>();
+		requestParams.Add("tid", eid);
+		requestParams.Add("stuff", matEids);
+		MonoSingleton<HttpRequestControl>.instance.SendRequest("2021", requestParams, true);
 	}
 
 	private void EquipStrengthenSuccess(string eid)
@@ -2616,18 +2616,18 @@ public class PageBlacksmith : TweenPage
 
 	private void RefreshItem(BlacksmithItem bsi)
 	{
-		string text = bsi.Eid;
-		if (string.IsNullOrEmpty(text))
+		string eid = bsi.Eid;
+		if (string.IsNullOrEmpty(eid))
 		{
 			return;
 		}
-		string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(text, UserEquipKey.cid.ToString());
+		string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.cid.ToString());
 		bsi.Icon = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, string.Concat(new object[]
 		{
 			EquipKey.icon,
 			string.Empty
 		}));
-		bsi.Level = "Lv" + DataSingleton<UserEquipMgr>.instance.GetEquipLevel(text, false) + string.Empty;
+		bsi.Level = "Lv" + DataSingleton<UserEquipMgr>.instance.GetEquipLevel(eid, false) + string.Empty;
 		// Level 30 is shown as "MAX", matching SetEquipItem.
 		if (bsi.Level == "Lv30")
 		{
@@ -2656,70 +2656,70 @@ public class PageBlacksmith : TweenPage
 		}
 		else
 		{
-			string text = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(this.Context.AdvanceCtx.MainItem.Eid, UserEquipKey.cid.ToString());
+			string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(this.Context.AdvanceCtx.MainItem.Eid, UserEquipKey.cid.ToString());
 			string fid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(this.Context.AdvanceCtx.MainItem.Eid, UserEquipKey.rid);
-			string text2 = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(text, EquipKey.color);
+			string color = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.color);
 			// The wear requirement is read for the color after advancing. For example, a color 3
 			// equipment checks row "4".
-			int num = int.Parse(text2) + 1;
-			bool flag = true;
-			int num2 = int.Parse(DataSingleton<EquipConsumeMgr>.instance._GetValueByPropertyName(num.ToString(), EquipConsumeKey.wearNeedStar));
+			int nextColor = int.Parse(color) + 1;
+			bool cannotWear = true;
+			int wearNeedStar = int.Parse(DataSingleton<EquipConsumeMgr>.instance._GetValueByPropertyName(nextColor.ToString(), EquipConsumeKey.wearNeedStar));
 			List<int> allHeroStarLv = DataSingleton<UserRolesMgr>.instance.GetAllHeroStarLv();
 			if (string.IsNullOrEmpty(fid) || fid == "0")
 			{
-				foreach (int current in allHeroStarLv)
+				foreach (int starLv in allHeroStarLv)
 				{
-					if (current >= num2)
+					if (starLv >= wearNeedStar)
 					{
-						flag = false;
+						cannotWear = false;
 					}
 				}
 			}
 			else
 			{
-				int num3 = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(fid, UserRolesKey.starlv));
-				Debuger.Log("heroWearStar : " + num3);
-				if (num3 >= num2)
+				int heroWearStar = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(fid, UserRolesKey.starlv));
+				Debuger.Log("heroWearStar : " + heroWearStar);
+				if (heroWearStar >= wearNeedStar)
 				{
-					flag = false;
+					cannotWear = false;
 				}
 			}
 			// keepSoul is captured by the callbacks below and sent as "1" only when the player
 			// chose to keep the soul and has enough diamonds.
 			string keepSoul = "0";
-			if (flag)
+			if (cannotWear)
 			{
-				string text3 = string.Empty;
-				string text4 = DataSingleton<LocalizationMgr>.instance.GetValue("进阶提示", new object[0]);
+				string stepName = string.Empty;
+				string title = DataSingleton<LocalizationMgr>.instance.GetValue("进阶提示", new object[0]);
 				// Maps the next color (1 to 5) to the tier name shown in the warning.
-				switch (num)
+				switch (nextColor)
 				{
 				case 1:
-					text3 = "白";
+					stepName = "白";
 					break;
 				case 2:
-					text3 = "绿";
+					stepName = "绿";
 					break;
 				case 3:
-					text3 = "蓝";
+					stepName = "蓝";
 					break;
 				case 4:
-					text3 = "紫";
+					stepName = "紫";
 					break;
 				case 5:
-					text3 = "橙";
+					stepName = "橙";
 					break;
 				}
 				string msg = DataSingleton<LocalizationMgr>.instance.GetValue("{0}阶装备，需要英雄达到{1}星才可穿戴！\n该装备所属英雄未满足条件，是否继续？", new object[]
 				{
-					text3,
-					num2
+					stepName,
+					wearNeedStar
 				});
 				Action okCallback = delegate()
 				{
 					if (DataSingleton<UserEquipMgr>.instance.IsAddSoul(this.Context.AdvanceCtx.MainItem.Eid, false))
 					{
-						bool flag2 = DataSingleton<VipMgr>.instance.IsCanKeepSoul();
+						bool canKeepSoul = DataSingleton<VipMgr>.instance.IsCanKeepSoul();
 						string content = DataSingleton<LocalizationMgr>.instance.GetValue("保留装备专属属性", new object[0]);
 						int needDiam = DataSingleton<EquipConsumeMgr>.instance.GetConsume(eid, EquipConsumeKey.keepSoulPrice);
 						Action<bool> action = delegate(bool isCheck)
@@ -2741,7 +2741,7 @@ public class PageBlacksmith : TweenPage
 							this.SendAdvanceRequest(this.Context.AdvanceCtx.MainItem.Eid, this.Context.AdvanceCtx.SecondItem.Eid, keepSoul);
 						};
 						string resouceValue = DataSingleton<ResourcesMgr>.instance.GetResouceValue(UserKey.diam, ResourcesKey.icon);
-						MonoSingleton<CommonPageMgr>.instance.BringVipMsgBox(5, resouceValue, needDiam.ToString(), DataSingleton<LocalizationMgr>.instance.GetValue("专属进阶", new object[0]), DataSingleton<LocalizationMgr>.instance.GetValue("专属装备进阶后会失去专属效果", new object[0]), content, flag2, action, "确定", null, "取消", true);
+						MonoSingleton<CommonPageMgr>.instance.BringVipMsgBox(5, resouceValue, needDiam.ToString(), DataSingleton<LocalizationMgr>.instance.GetValue("专属进阶", new object[0]), DataSingleton<LocalizationMgr>.instance.GetValue("专属装备进阶后会失去专属效果", new object[0]), content, canKeepSoul, action, "确定", null, "取消", true);
 					}
 					else
 					{
@@ -2751,14 +2751,14 @@ public class PageBlacksmith : TweenPage
 				Action cancelClickCallBack = delegate()
 				{
 				};
-				MonoSingleton<CommonPageMgr>.instance.BringAlertPageTwo(text4, msg, okCallback, DataSingleton<LocalizationMgr>.instance.GetValue("确定", new object[0]), cancelClickCallBack, DataSingleton<LocalizationMgr>.instance.GetValue("取消", new object[0]));
+				MonoSingleton<CommonPageMgr>.instance.BringAlertPageTwo(title, msg, okCallback, DataSingleton<LocalizationMgr>.instance.GetValue("确定", new object[0]), cancelClickCallBack, DataSingleton<LocalizationMgr>.instance.GetValue("取消", new object[0]));
 			}
 			else if (DataSingleton<UserEquipMgr>.instance.IsAddSoul(this.Context.AdvanceCtx.MainItem.Eid, false))
 			{
-				bool flag2 = DataSingleton<VipMgr>.instance.IsCanKeepSoul();
-				string content2 = DataSingleton<LocalizationMgr>.instance.GetValue("保留装备专属属性", new object[0]);
+				bool canKeepSoul = DataSingleton<VipMgr>.instance.IsCanKeepSoul();
+				string content = DataSingleton<LocalizationMgr>.instance.GetValue("保留装备专属属性", new object[0]);
 				int needDiam = DataSingleton<EquipConsumeMgr>.instance.GetConsume(eid, EquipConsumeKey.keepSoulPrice);
-				Action<bool> action2 = delegate(bool isCheck)
+				Action<bool> action = delegate(bool isCheck)
 				{
 					if (isCheck)
 					{
@@ -2776,8 +2776,8 @@ public class PageBlacksmith : TweenPage
 					}
 					this.SendAdvanceRequest(this.Context.AdvanceCtx.MainItem.Eid, this.Context.AdvanceCtx.SecondItem.Eid, keepSoul);
 				};
-				string resouceValue2 = DataSingleton<ResourcesMgr>.instance.GetResouceValue(UserKey.diam, ResourcesKey.icon);
-				MonoSingleton<CommonPageMgr>.instance.BringVipMsgBox(5, resouceValue2, needDiam.ToString(), DataSingleton<LocalizationMgr>.instance.GetValue("专属进阶", new object[0]), DataSingleton<LocalizationMgr>.instance.GetValue("专属装备进阶后会失去专属效果", new object[0]), content2, flag2, action2, "确定", null, "取消", true);
+				string resouceValue = DataSingleton<ResourcesMgr>.instance.GetResouceValue(UserKey.diam, ResourcesKey.icon);
+				MonoSingleton<CommonPageMgr>.instance.BringVipMsgBox(5, resouceValue, needDiam.ToString(), DataSingleton<LocalizationMgr>.instance.GetValue("专属进阶", new object[0]), DataSingleton<LocalizationMgr>.instance.GetValue("专属装备进阶后会失去专属效果", new object[0]), content, canKeepSoul, action, "确定", null, "取消", true);
 			}
 			else
 			{
@@ -2788,11 +2788,11 @@ public class PageBlacksmith : TweenPage
 
 	private void SendAdvanceRequest(string eid, string stuff, string keepSoul)
 	{
-		Dictionary<string, object> dictionary = new Dictionary<string, object>();
-		dictionary.Add("tid", eid);
-		dictionary.Add("stuff", stuff);
-		dictionary.Add("keepSoul", keepSoul);
-		MonoSingleton<HttpRequestControl>.instance.SendRequest("2022", dictionary, true);
+		Dictionary<string, object> requestParams = new Dictionary<string, object>();
+		requestParams.Add("tid", eid);
+		requestParams.Add("stuff", stuff);
+		requestParams.Add("keepSoul", keepSoul);
+		MonoSingleton<HttpRequestControl>.instance.SendRequest("2022", requestParams, true);
 	}
 
 	private void EquipAdvanceFail()
