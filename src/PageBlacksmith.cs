@@ -2890,12 +2890,12 @@ public class PageBlacksmith : TweenPage
 		this.Context.upStarCtx.IsCantStarTip = DataSingleton<LocalizationMgr>.instance.GetValue("up_star_equip_limit", new object[0]);
 		this.SetTabState(BlacksmithTabState.UpStar);
 		this.RefreshEquips(5, true);
-		int num = DataSingleton<VipMgr>.instance.VipLevel();
-		string value = DataSingleton<VipMgr>.instance._GetValueByPropertyName(num + string.Empty, VipKey.equipStarAutoUp);
+		int vipLevel = DataSingleton<VipMgr>.instance.VipLevel();
+		string vipAutoUp = DataSingleton<VipMgr>.instance._GetValueByPropertyName(vipLevel + string.Empty, VipKey.equipStarAutoUp);
 		if (string.IsNullOrEmpty(eid))
 		{
 			this.Context.upStarCtx.IsEmpty = true;
-			if (value == "0")
+			if (vipAutoUp == "0")
 			{
 				this.Context.upStarCtx.showEmptyUpStar = false;
 			}
@@ -2907,17 +2907,17 @@ public class PageBlacksmith : TweenPage
 			this.Context.upStarCtx.EmptyTip = DataSingleton<LocalizationMgr>.instance.GetValue("请选择需要升星的装备", new object[0]);
 			return;
 		}
-		int num2 = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.star));
+		int curStar = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.star));
 		this.Context.upStarCtx.MainItem.IsShow = true;
 		string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.cid.ToString());
 		this.Context.upStarCtx.MainItem.Icon = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.icon.ToString());
 		this.Context.upStarCtx.MainItem.Name = DataSingleton<UserEquipMgr>.instance.GetColorEquipNameWithSoul(eid, false);
-		this.Context.upStarCtx.MainItem.StarLv = (float)num2 / 10f;
+		this.Context.upStarCtx.MainItem.StarLv = (float)curStar / 10f;
 		this.Context.upStarCtx.MainItem.EquipTag = DataSingleton<UserEquipMgr>.instance.GetEquipTagIcon(eid, false);
-		if (num2 == 10)
+		if (curStar == 10)
 		{
 			this.Context.upStarCtx.IsEmpty = true;
-			if (value == "0")
+			if (vipAutoUp == "0")
 			{
 				this.Context.upStarCtx.showEmptyUpStar = false;
 			}
@@ -2928,102 +2928,102 @@ public class PageBlacksmith : TweenPage
 			this.Context.upStarCtx.EmptyTip = DataSingleton<LocalizationMgr>.instance.GetValue("该装备已升到最大星级", new object[0]);
 			return;
 		}
-		string[] array = DataSingleton<EquipStarMgr>.instance._GetValueByPropertyName(num2 + 1 + string.Empty, EquipStarKey.matiral).Split(new char[]
+		string[] matEntries = DataSingleton<EquipStarMgr>.instance._GetValueByPropertyName(curStar + 1 + string.Empty, EquipStarKey.matiral).Split(new char[]
 		{
 			','
 		});
-		float num3 = float.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.lossAddRate));
-		float num4 = float.Parse(DataSingleton<EquipStarMgr>.instance._GetValueByPropertyName(num2 + 1 + string.Empty, EquipStarKey.upRate));
-		float num5 = float.Parse(DataSingleton<EquipStarMgr>.instance._GetValueByPropertyName(num2 + 1 + string.Empty, EquipStarKey.downRate));
-		string[] array2 = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.upAtt1).Split(new char[]
+		float lossAddRate = float.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.lossAddRate));
+		float upRate = float.Parse(DataSingleton<EquipStarMgr>.instance._GetValueByPropertyName(curStar + 1 + string.Empty, EquipStarKey.upRate));
+		float downRate = float.Parse(DataSingleton<EquipStarMgr>.instance._GetValueByPropertyName(curStar + 1 + string.Empty, EquipStarKey.downRate));
+		string[] upAttr1 = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.upAtt1).Split(new char[]
 		{
 			'&'
 		});
-		string[] array3 = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.upAtt2).Split(new char[]
+		string[] upAttr2 = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.upAtt2).Split(new char[]
 		{
 			'&'
 		});
-		string[] array4 = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.upAtt1Star).Split(new char[]
+		string[] upAttr1Star = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.upAtt1Star).Split(new char[]
 		{
 			'&'
 		});
-		string[] array5 = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.upAtt2Star).Split(new char[]
+		string[] upAttr2Star = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.upAtt2Star).Split(new char[]
 		{
 			'&'
 		});
 		// The per-star bonus lists are indexed by star - 1 for the current bonus and by star for
 		// the next. For example, at star 3 indices 2 and 3 are used. At star 0 the current bonus
 		// is shown as 0%.
-		if (num2 == 0)
+		if (curStar == 0)
 		{
-			this.Context.upStarCtx.BeforeAttr1 = string.Format("{0}+0%", DataSingleton<LocalizationMgr>.instance.GetValue(array2[0], new object[0]));
-			this.Context.upStarCtx.BeforeAttr2 = string.Format("{0}+0%", DataSingleton<LocalizationMgr>.instance.GetValue(array3[0], new object[0]));
+			this.Context.upStarCtx.BeforeAttr1 = string.Format("{0}+0%", DataSingleton<LocalizationMgr>.instance.GetValue(upAttr1[0], new object[0]));
+			this.Context.upStarCtx.BeforeAttr2 = string.Format("{0}+0%", DataSingleton<LocalizationMgr>.instance.GetValue(upAttr2[0], new object[0]));
 		}
 		else
 		{
-			this.Context.upStarCtx.BeforeAttr1 = string.Format("{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(array2[0], new object[0]), float.Parse(array4[num2 - 1]) * 100f);
-			this.Context.upStarCtx.BeforeAttr2 = string.Format("{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(array3[0], new object[0]), float.Parse(array5[num2 - 1]) * 100f);
+			this.Context.upStarCtx.BeforeAttr1 = string.Format("{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(upAttr1[0], new object[0]), float.Parse(upAttr1Star[curStar - 1]) * 100f);
+			this.Context.upStarCtx.BeforeAttr2 = string.Format("{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(upAttr2[0], new object[0]), float.Parse(upAttr2Star[curStar - 1]) * 100f);
 		}
-		this.Context.upStarCtx.AfterAttr1 = string.Format("{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(array2[0], new object[0]), float.Parse(array4[num2]) * 100f);
-		this.Context.upStarCtx.AfterAttr2 = string.Format("{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(array3[0], new object[0]), float.Parse(array5[num2]) * 100f);
-		List<BaseItemContext> list = new List<BaseItemContext>();
+		this.Context.upStarCtx.AfterAttr1 = string.Format("{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(upAttr1[0], new object[0]), float.Parse(upAttr1Star[curStar]) * 100f);
+		this.Context.upStarCtx.AfterAttr2 = string.Format("{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(upAttr2[0], new object[0]), float.Parse(upAttr2Star[curStar]) * 100f);
+		List<BaseItemContext> matItems = new List<BaseItemContext>();
 		this.Context.upStarCtx.IsHasEnoughMat = true;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < matEntries.Length; i++)
 		{
-			string[] array6 = array[i].Split(new char[]
+			string[] cidAndCount = matEntries[i].Split(new char[]
 			{
 				'&'
 			});
 			BaseItemContext baseItemContext = new BaseItemContext();
-			baseItemContext.CID = array6[0];
+			baseItemContext.CID = cidAndCount[0];
 			int itemCtn = DataSingleton<UserMgr>.instance.GetItemCtn(baseItemContext.CID);
-			int num6 = int.Parse(array6[1]);
-			if (itemCtn >= num6)
+			int needCount = int.Parse(cidAndCount[1]);
+			if (itemCtn >= needCount)
 			{
-				baseItemContext.Amount = string.Format("[00ff00]{0}[-]/{1}", itemCtn, num6);
+				baseItemContext.Amount = string.Format("[00ff00]{0}[-]/{1}", itemCtn, needCount);
 			}
 			else
 			{
-				baseItemContext.Amount = string.Format("[ff0000]{0}[-]/{1}", itemCtn, num6);
+				baseItemContext.Amount = string.Format("[ff0000]{0}[-]/{1}", itemCtn, needCount);
 				this.Context.upStarCtx.IsHasEnoughMat = false;
 			}
 			baseItemContext.press = new BaseItemContext.OnPress(this.PressItemUpStar);
 			baseItemContext.pressUp = new Action(this.PressUpItem);
-			list.Add(baseItemContext);
+			matItems.Add(baseItemContext);
 		}
-		Tools.CopyContextList<BaseItemContext>(list, this.Context.upStarCtx.Items);
-		if (num != 0)
+		Tools.CopyContextList<BaseItemContext>(matItems, this.Context.upStarCtx.Items);
+		if (vipLevel != 0)
 		{
-			string text = DataSingleton<VipMgr>.instance._GetValueByPropertyName(num + string.Empty, VipKey.equipStarUpRate);
-			string text2 = DataSingleton<VipMgr>.instance._GetValueByPropertyName(num + string.Empty, VipKey.equipStarDownRate);
-			if (text == "0")
+			string vipUpRate = DataSingleton<VipMgr>.instance._GetValueByPropertyName(vipLevel + string.Empty, VipKey.equipStarUpRate);
+			string vipDownRate = DataSingleton<VipMgr>.instance._GetValueByPropertyName(vipLevel + string.Empty, VipKey.equipStarDownRate);
+			if (vipUpRate == "0")
 			{
 				this.Context.upStarCtx.UpStarTip = DataSingleton<LocalizationMgr>.instance.GetValue("升星率:{0}%", new object[]
 				{
-					(num3 + num4) * 100f
+					(lossAddRate + upRate) * 100f
 				});
 			}
 			else
 			{
 				this.Context.upStarCtx.UpStarTip = DataSingleton<LocalizationMgr>.instance.GetValue("升星率:{0}%(VIP+{1}%)", new object[]
 				{
-					(num3 + num4) * 100f,
-					(int)(float.Parse(text) * 100f)
+					(lossAddRate + upRate) * 100f,
+					(int)(float.Parse(vipUpRate) * 100f)
 				});
 			}
-			if (text2 == "0")
+			if (vipDownRate == "0")
 			{
 				this.Context.upStarCtx.DownStarTip = DataSingleton<LocalizationMgr>.instance.GetValue("降星率:{0}%", new object[]
 				{
-					num5 * 100f
+					downRate * 100f
 				});
 			}
 			else
 			{
 				this.Context.upStarCtx.DownStarTip = DataSingleton<LocalizationMgr>.instance.GetValue("降星率:{0}%(VIP-{1}%)", new object[]
 				{
-					num5 * 100f,
-					(int)(float.Parse(text2) * 100f)
+					downRate * 100f,
+					(int)(float.Parse(vipDownRate) * 100f)
 				});
 			}
 		}
@@ -3031,14 +3031,14 @@ public class PageBlacksmith : TweenPage
 		{
 			this.Context.upStarCtx.UpStarTip = DataSingleton<LocalizationMgr>.instance.GetValue("升星率:{0}%", new object[]
 			{
-				(num3 + num4) * 100f
+				(lossAddRate + upRate) * 100f
 			});
 			this.Context.upStarCtx.DownStarTip = DataSingleton<LocalizationMgr>.instance.GetValue("降星率:{0}%", new object[]
 			{
-				num5 * 100f
+				downRate * 100f
 			});
 		}
-		if (value == "0")
+		if (vipAutoUp == "0")
 		{
 			this.Context.upStarCtx.showAutoUpStar = false;
 		}
@@ -3126,7 +3126,7 @@ public class PageBlacksmith : TweenPage
 		if (!this.Context.suitCtx.IsEmpty)
 		{
 			this.Context.suitCtx.StarLv = DataSingleton<UserEquipMgr>.instance.GetStarLv(eid, false);
-			int num = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, string.Concat(new object[]
+			int component = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, string.Concat(new object[]
 			{
 				EquipKey.component,
 				string.Empty
@@ -3209,7 +3209,7 @@ public class PageBlacksmith : TweenPage
 				string.Empty
 			})))))
 			{
-				string[] array = DataSingleton<SuitMgr>.instance.GetSuitAttriByCompent(sti.suitId, string.Empty + (int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.ecid, string.Concat(new object[]
+				string[] extraAttr = DataSingleton<SuitMgr>.instance.GetSuitAttriByCompent(sti.suitId, string.Empty + (int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.ecid, string.Concat(new object[]
 				{
 					EquipKey.component,
 					string.Empty
@@ -3217,7 +3217,7 @@ public class PageBlacksmith : TweenPage
 				{
 					'&'
 				});
-				this.Context.suitCtx.ExtraAttri = DataSingleton<LocalizationMgr>.instance.GetValue(array[0], new object[0]) + "+" + array[1];
+				this.Context.suitCtx.ExtraAttri = DataSingleton<LocalizationMgr>.instance.GetValue(extraAttr[0], new object[0]) + "+" + extraAttr[1];
 			}
 			this.GetSuitCostMaterials(sti);
 			this.RefreshSuitTickets(this.Context.suitCtx.filterIndex, false);
@@ -3230,54 +3230,54 @@ public class PageBlacksmith : TweenPage
 	/// </summary>
 	private void GetSuitCostMaterials(SuitTicketItem sti)
 	{
-		List<BaseItemContext> list = new List<BaseItemContext>();
-		string[] array = sti.costMaterials.Split(new char[]
+		List<BaseItemContext> costItems = new List<BaseItemContext>();
+		string[] costEntries = sti.costMaterials.Split(new char[]
 		{
 			';'
 		});
-		BaseItemContext baseItemContext = new BaseItemContext();
-		baseItemContext.CID = sti.CID;
-		int itemCtn = DataSingleton<UserMgr>.instance.GetItemCtn(baseItemContext.CID);
-		string arg = string.Empty;
-		if (itemCtn < 1)
+		BaseItemContext ticketItem = new BaseItemContext();
+		ticketItem.CID = sti.CID;
+		int ticketCtn = DataSingleton<UserMgr>.instance.GetItemCtn(ticketItem.CID);
+		string ticketColor = string.Empty;
+		if (ticketCtn < 1)
 		{
-			arg = "ff0000";
+			ticketColor = "ff0000";
 		}
 		else
 		{
-			arg = "00ff00";
+			ticketColor = "00ff00";
 		}
-		baseItemContext.Amount = string.Format("[{0}]{1}[-]/{2}", arg, itemCtn, 1);
-		list.Add(baseItemContext);
-		for (int i = 0; i < array.Length; i++)
+		ticketItem.Amount = string.Format("[{0}]{1}[-]/{2}", ticketColor, ticketCtn, 1);
+		costItems.Add(ticketItem);
+		for (int i = 0; i < costEntries.Length; i++)
 		{
-			string[] array2 = array[i].Split(new char[]
+			string[] costEntry = costEntries[i].Split(new char[]
 			{
 				'&'
 			});
 			if (i == 0)
 			{
-				this.Context.suitCtx.CostGold = array2[1];
+				this.Context.suitCtx.CostGold = costEntry[1];
 			}
 			else
 			{
-				BaseItemContext baseItemContext2 = new BaseItemContext();
-				baseItemContext2.CID = array2[0];
-				int itemCtn2 = DataSingleton<UserMgr>.instance.GetItemCtn(array2[0]);
-				string arg2 = string.Empty;
-				if (itemCtn2 < int.Parse(array2[1]))
+				BaseItemContext materialItem = new BaseItemContext();
+				materialItem.CID = costEntry[0];
+				int materialCtn = DataSingleton<UserMgr>.instance.GetItemCtn(costEntry[0]);
+				string materialColor = string.Empty;
+				if (materialCtn < int.Parse(costEntry[1]))
 				{
-					arg2 = "ff0000";
+					materialColor = "ff0000";
 				}
 				else
 				{
-					arg2 = "00ff00";
+					materialColor = "00ff00";
 				}
-				baseItemContext2.Amount = string.Format("[{0}]{1}[-]/{2}", arg2, itemCtn2, array2[1]);
-				list.Add(baseItemContext2);
+				materialItem.Amount = string.Format("[{0}]{1}[-]/{2}", materialColor, materialCtn, costEntry[1]);
+				costItems.Add(materialItem);
 			}
 		}
-		Tools.CopyContextList<BaseItemContext>(list, this.Context.suitCtx.CostMaterials);
+		Tools.CopyContextList<BaseItemContext>(costItems, this.Context.suitCtx.CostMaterials);
 	}
 
 	private void OnEquipAddSuit()
@@ -3325,68 +3325,68 @@ public class PageBlacksmith : TweenPage
 			MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("请选择附魔套装配方！", new object[0]));
 			return;
 		}
-		string value = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.eid, UserEquipKey.suit);
-		if (this.Context.suitCtx.SecondItem.suitId + string.Empty == value)
+		string equipSuitId = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.eid, UserEquipKey.suit);
+		if (this.Context.suitCtx.SecondItem.suitId + string.Empty == equipSuitId)
 		{
 			MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("该装备已经附魔过这种图纸了！", new object[0]));
 			return;
 		}
 		Action okCallback = delegate()
 		{
-			Dictionary<string, object> dictionary = new Dictionary<string, object>();
-			dictionary.Add("equid", this.Context.suitCtx.eid);
-			dictionary.Add("suitid", this.Context.suitCtx.SecondItem.suitId);
-			MonoSingleton<HttpRequestControl>.instance.SendRequest("2053", dictionary, true);
+			Dictionary<string, object> requestParams = new Dictionary<string, object>();
+			requestParams.Add("equid", this.Context.suitCtx.eid);
+			requestParams.Add("suitid", this.Context.suitCtx.SecondItem.suitId);
+			MonoSingleton<HttpRequestControl>.instance.SendRequest("2053", requestParams, true);
 		};
 		string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.eid, UserEquipKey.cid);
 		Debuger.Log("ecid:" + cid);
-		string key = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.component);
-		Debuger.Log("comCid:" + key);
-		string str = string.Empty;
+		string component = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.component);
+		Debuger.Log("comCid:" + component);
+		string suitMaterials = string.Empty;
 		// Components 2 to 6 read stuffs1 to stuffs5. Component "1" and unknown components leave
 		// the list empty.
-		switch (key)
+		switch (component)
 		{
 		case "1":
 			Debuger.Log("不符合");
 			break;
 		case "2":
-			str = DataSingleton<SuitMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.SecondItem.suitId.ToString(), SuitKey.stuffs1);
+			suitMaterials = DataSingleton<SuitMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.SecondItem.suitId.ToString(), SuitKey.stuffs1);
 			break;
 		case "3":
-			str = DataSingleton<SuitMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.SecondItem.suitId.ToString(), SuitKey.stuffs2);
+			suitMaterials = DataSingleton<SuitMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.SecondItem.suitId.ToString(), SuitKey.stuffs2);
 			break;
 		case "4":
-			str = DataSingleton<SuitMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.SecondItem.suitId.ToString(), SuitKey.stuffs3);
+			suitMaterials = DataSingleton<SuitMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.SecondItem.suitId.ToString(), SuitKey.stuffs3);
 			break;
 		case "5":
-			str = DataSingleton<SuitMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.SecondItem.suitId.ToString(), SuitKey.stuffs4);
+			suitMaterials = DataSingleton<SuitMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.SecondItem.suitId.ToString(), SuitKey.stuffs4);
 			break;
 		case "6":
-			str = DataSingleton<SuitMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.SecondItem.suitId.ToString(), SuitKey.stuffs5);
+			suitMaterials = DataSingleton<SuitMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.SecondItem.suitId.ToString(), SuitKey.stuffs5);
 			break;
 		}
-		Debuger.Log("suitMaterials:" + str);
-		string[] array = str.Split(new char[]
+		Debuger.Log("suitMaterials:" + suitMaterials);
+		string[] costEntries = suitMaterials.Split(new char[]
 		{
 			';'
 		});
 		int gold = DataSingleton<UserMgr>.instance.GetGold();
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < costEntries.Length; i++)
 		{
-			string[] array2 = array[i].Split(new char[]
+			string[] costEntry = costEntries[i].Split(new char[]
 			{
 				'&'
 			});
 			// The first ';' entry is gold. Its amount replaces CostGold before the gold check.
 			if (i == 0)
 			{
-				this.Context.suitCtx.CostGold = array2[1];
+				this.Context.suitCtx.CostGold = costEntry[1];
 			}
 			else
 			{
-				int itemCtn = DataSingleton<UserMgr>.instance.GetItemCtn(array2[0]);
-				if (itemCtn < int.Parse(array2[1]))
+				int itemCtn = DataSingleton<UserMgr>.instance.GetItemCtn(costEntry[0]);
+				if (itemCtn < int.Parse(costEntry[1]))
 				{
 					MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("材料不足", new object[0]));
 					return;
@@ -3428,15 +3428,15 @@ public class PageBlacksmith : TweenPage
 		}
 		this.Context.suitCtx.filterIndex = filterIndex;
 		this.Context.suitCtx.suitFilterCollection.SelectItem(filterIndex);
-		List<SuitTicketItem> list = new List<SuitTicketItem>();
+		List<SuitTicketItem> ticketItems = new List<SuitTicketItem>();
 		List<SuitTicketData> suitTickets = DataSingleton<SuitMgr>.instance.GetSuitTickets(filterIndex);
 		// Suit positions are 0-based, and the component is 1-based, hence the - 1.
-		int num = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.ecid, string.Concat(new object[]
+		int curPos = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.ecid, string.Concat(new object[]
 		{
 			EquipKey.component,
 			string.Empty
 		}))) - 1;
-		Debug.Log("curPos:" + num);
+		Debug.Log("curPos:" + curPos);
 		for (int i = 0; i < suitTickets.Count; i++)
 		{
 			SuitTicketItem suitTicketItem = new SuitTicketItem();
@@ -3454,7 +3454,7 @@ public class PageBlacksmith : TweenPage
 				{
 					suitTicketItem.SelectType = 1;
 				}
-				else if (itemCtn == 0 && suitTicketItem.pos != num)
+				else if (itemCtn == 0 && suitTicketItem.pos != curPos)
 				{
 					suitTicketItem.SelectType = 2;
 					suitTicketItem.lockType = 3;
@@ -3465,7 +3465,7 @@ public class PageBlacksmith : TweenPage
 					suitTicketItem.lockType = 0;
 				}
 			}
-			else if (itemCtn == 0 && suitTicketItem.pos != num)
+			else if (itemCtn == 0 && suitTicketItem.pos != curPos)
 			{
 				suitTicketItem.SelectType = 2;
 				suitTicketItem.lockType = 3;
@@ -3477,21 +3477,21 @@ public class PageBlacksmith : TweenPage
 			}
 			if (!this.Context.suitCtx.IsEmpty)
 			{
-				int num2 = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.ecid, string.Concat(new object[]
+				int equipPos = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.ecid, string.Concat(new object[]
 				{
 					EquipKey.component,
 					string.Empty
 				}))) - 1;
-				if (suitTickets[i].pos != num2)
+				if (suitTickets[i].pos != equipPos)
 				{
 					suitTicketItem.SelectType = 2;
 					suitTicketItem.lockType = 2;
 				}
 			}
-			list.Add(suitTicketItem);
+			ticketItems.Add(suitTicketItem);
 		}
-		list.Sort(new Comparison<SuitTicketItem>(this.CompareSuitTicket));
-		Tools.CopyContextList<SuitTicketItem>(list, this.Context.suitCtx.SuitTickets);
+		ticketItems.Sort(new Comparison<SuitTicketItem>(this.CompareSuitTicket));
+		Tools.CopyContextList<SuitTicketItem>(ticketItems, this.Context.suitCtx.SuitTickets);
 	}
 
 	private void PressSuitTicket(BaseItemContext bic)
@@ -3520,16 +3520,16 @@ public class PageBlacksmith : TweenPage
 		}
 		if (!string.IsNullOrEmpty(this.Context.suitCtx.ecid))
 		{
-			int num = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.ecid, string.Concat(new object[]
+			int curPos = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.ecid, string.Concat(new object[]
 			{
 				EquipKey.component,
 				string.Empty
 			}))) - 1;
-			if (sti1.pos == num && sti2.pos != num)
+			if (sti1.pos == curPos && sti2.pos != curPos)
 			{
 				return -1;
 			}
-			if (sti1.pos != num && sti2.pos == num)
+			if (sti1.pos != curPos && sti2.pos == curPos)
 			{
 				return 1;
 			}
@@ -3567,17 +3567,17 @@ public class PageBlacksmith : TweenPage
 			item.heroId = string.Empty;
 			item.IsShow = false;
 		}
-		int num = 0;
+		int shownCount = 0;
 		foreach (Dictionary<string, string> soulData in DataSingleton<EquipSoulMgr>.instance.IdDataDic.Values)
 		{
-			string text = soulData[EquipSoulKey.id.ToString()];
-			string careerByHeroId = DataSingleton<RoleMgr>.instance.GetCareerByHeroId(text);
+			string heroId = soulData[EquipSoulKey.id.ToString()];
+			string careerByHeroId = DataSingleton<RoleMgr>.instance.GetCareerByHeroId(heroId);
 			if (careerByHeroId == proNeed)
 			{
 				EquipSoulItem esi;
-				if (num < soulCtx.EquipSoulItemCollection.Count)
+				if (shownCount < soulCtx.EquipSoulItemCollection.Count)
 				{
-					esi = soulCtx.EquipSoulItemCollection.GetItem(num);
+					esi = soulCtx.EquipSoulItemCollection.GetItem(shownCount);
 				}
 				else
 				{
@@ -3585,7 +3585,7 @@ public class PageBlacksmith : TweenPage
 					soulCtx.EquipSoulItemCollection.Add(esi);
 				}
 				this.SetSoulHeroData(ecid, soulData, esi, isAddStone);
-				num++;
+				shownCount++;
 			}
 		}
 	}
@@ -3593,16 +3593,16 @@ public class PageBlacksmith : TweenPage
 	private void SetSoulHeroData(string ecid, Dictionary<string, string> soulData, EquipSoulItem esi, bool isAddStone)
 	{
 		esi.IsShow = true;
-		string text = soulData[EquipSoulKey.id.ToString()];
-		string value = soulData[EquipSoulKey.descript.ToString()];
+		string heroId = soulData[EquipSoulKey.id.ToString()];
+		string descript = soulData[EquipSoulKey.descript.ToString()];
 		// The soul stone item cid is "122" followed by the hero id.
-		string cid = "122" + text;
+		string cid = "122" + heroId;
 		int itemCtn = DataSingleton<UserMgr>.instance.GetItemCtn(cid);
-		esi.heroId = text;
+		esi.heroId = heroId;
 		esi.IconName = DataSingleton<ItemMgr>.instance._GetValueByPropertyName(cid, ItemKey.image.ToString());
 		esi.BagStoneCtn = itemCtn;
 		esi.PutStoneCtn = 0;
-		esi.Descript = value.Replace('|', '\n');
+		esi.Descript = descript.Replace('|', '\n');
 		esi.IsShowAdding = isAddStone;
 		DataSingleton<EquipMgr>.instance._GetValueByPropertyName(ecid, EquipKey.name.ToString());
 		esi.Title = soulData[EquipSoulKey.heroName.ToString()];
@@ -3616,24 +3616,24 @@ public class PageBlacksmith : TweenPage
 	public void RefreshSoulHeroProb(bool isAddStone)
 	{
 		EquipSoulContext soulCtx = this.Context.soulCtx;
-		int num = 0;
+		int totalWeight = 0;
 		for (int i = 0; i < soulCtx.EquipSoulItemCollection.Count; i++)
 		{
 			EquipSoulItem item = soulCtx.EquipSoulItemCollection.GetItem(i);
 			if (item.IsShow)
 			{
-				num += 1 + item.PutStoneCtn;
+				totalWeight += 1 + item.PutStoneCtn;
 				item.IsShowAdding = isAddStone;
 			}
 		}
 		for (int j = 0; j < soulCtx.EquipSoulItemCollection.Count; j++)
 		{
-			EquipSoulItem item2 = soulCtx.EquipSoulItemCollection.GetItem(j);
-			if (item2.IsShow)
+			EquipSoulItem item = soulCtx.EquipSoulItemCollection.GetItem(j);
+			if (item.IsShow)
 			{
-				double num2 = (double)((float)(item2.PutStoneCtn + 1) * 1f / (float)num * 100f);
-				num2 = Math.Round(num2, 2);
-				item2.Prob = num2 + "%";
+				double prob = (double)((float)(item.PutStoneCtn + 1) * 1f / (float)totalWeight * 100f);
+				prob = Math.Round(prob, 2);
+				item.Prob = prob + "%";
 			}
 		}
 	}
@@ -3649,35 +3649,35 @@ public class PageBlacksmith : TweenPage
 			return;
 		}
 		string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(this.Context.soulCtx.eid, UserEquipKey.cid.ToString());
-		string text = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.color.ToString());
+		string color = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.color.ToString());
 		int itemCtn = DataSingleton<UserMgr>.instance.GetItemCtn("121996");
-		int num = int.Parse(DataSingleton<EquipConsumeMgr>.instance._GetValueByPropertyName(text, EquipConsumeKey.soulNeed.ToString()));
-		int num2 = this.Context.soulCtx.soulCount;
+		int soulNeed = int.Parse(DataSingleton<EquipConsumeMgr>.instance._GetValueByPropertyName(color, EquipConsumeKey.soulNeed.ToString()));
+		int soulCount = this.Context.soulCtx.soulCount;
 		if (isAdd)
 		{
-			if (num2 >= itemCtn)
+			if (soulCount >= itemCtn)
 			{
 				return;
 			}
-			if (num2 >= num)
+			if (soulCount >= soulNeed)
 			{
 				MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("铸魂已经100%成功，无需再浪费资源了", new object[0]));
 				return;
 			}
 		}
-		else if (num2 <= 0)
+		else if (soulCount <= 0)
 		{
 			return;
 		}
 		if (isAdd)
 		{
-			num2++;
+			soulCount++;
 		}
 		else
 		{
-			num2--;
+			soulCount--;
 		}
-		this.RefreshSoulItemCount(num2);
+		this.RefreshSoulItemCount(soulCount);
 	}
 
 	/// <summary>
@@ -3692,24 +3692,24 @@ public class PageBlacksmith : TweenPage
 			return;
 		}
 		string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(this.Context.soulCtx.eid, UserEquipKey.cid.ToString());
-		string text = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.color.ToString());
+		string color = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.color.ToString());
 		int itemCtn = DataSingleton<UserMgr>.instance.GetItemCtn("121996");
-		int num = int.Parse(DataSingleton<EquipConsumeMgr>.instance._GetValueByPropertyName(text, EquipConsumeKey.soulNeed.ToString()));
-		if (soulItemCount > num)
+		int soulNeed = int.Parse(DataSingleton<EquipConsumeMgr>.instance._GetValueByPropertyName(color, EquipConsumeKey.soulNeed.ToString()));
+		if (soulItemCount > soulNeed)
 		{
-			soulItemCount = num;
+			soulItemCount = soulNeed;
 		}
 		if (soulItemCount > itemCtn)
 		{
 			soulItemCount = itemCtn;
 		}
-		double num2 = (double)((float)soulItemCount * 1f / (float)num);
-		if (num2 > 1.0)
+		double ratio = (double)((float)soulItemCount * 1f / (float)soulNeed);
+		if (ratio > 1.0)
 		{
-			num2 = 1.0;
+			ratio = 1.0;
 		}
-		num2 *= 100.0;
-		num2 = Math.Round(num2, 2);
+		ratio *= 100.0;
+		ratio = Math.Round(ratio, 2);
 		this.Context.soulCtx.soulCount = soulItemCount;
 		this.Context.soulCtx.SoulCtn = string.Concat(new object[]
 		{
@@ -3717,7 +3717,7 @@ public class PageBlacksmith : TweenPage
 			"/",
 			itemCtn
 		});
-		this.Context.soulCtx.SuccessRatio = num2 + "%";
+		this.Context.soulCtx.SuccessRatio = ratio + "%";
 	}
 
 	/// <summary>
@@ -3754,18 +3754,18 @@ public class PageBlacksmith : TweenPage
 						}
 						else if (item.PutStoneCtn > 0)
 						{
-							string key = "122" + heroId;
-							stoneDic.Add(key, item.PutStoneCtn);
+							string stoneCid = "122" + heroId;
+							stoneDic.Add(stoneCid, item.PutStoneCtn);
 						}
 					}
 				}
 				Action okCallback = delegate()
 				{
-					Dictionary<string, object> dictionary = new Dictionary<string, object>();
-					dictionary.Add("equid", eid);
-					dictionary.Add("soulTicket", soulItemCtn);
-					dictionary.Add("soulStones", stoneDic);
-					MonoSingleton<HttpRequestControl>.instance.SendRequest("2050", dictionary, true);
+					Dictionary<string, object> requestParams = new Dictionary<string, object>();
+					requestParams.Add("equid", eid);
+					requestParams.Add("soulTicket", soulItemCtn);
+					requestParams.Add("soulStones", stoneDic);
+					MonoSingleton<HttpRequestControl>.instance.SendRequest("2050", requestParams, true);
 				};
 				MonoSingleton<CommonPageMgr>.instance.BringAlertPageTwo(DataSingleton<LocalizationMgr>.instance.GetValue("是否铸魂", new object[0]), DataSingleton<LocalizationMgr>.instance.GetValue("是否确定铸魂？", new object[0]), okCallback, "确定", null, "取消");
 			}
