@@ -294,19 +294,19 @@ public class PageBlacksmith : TweenPage
 						if (firstTabIsAdvance)
 						{
 							tabButtonInfo.buttonName = DataSingleton<LocalizationMgr>.instance.GetValue("进阶", new object[0]);
-							EventDelegate eventDelegate = new EventDelegate(this, "OnClickAdvanceAndClearBoxes");
-							tabButtonInfo.eventDelegate = eventDelegate;
+							EventDelegate advanceDelegate = new EventDelegate(this, "OnClickAdvanceAndClearBoxes");
+							tabButtonInfo.eventDelegate = advanceDelegate;
 						}
 						else
 						{
-							EventDelegate eventDelegate2 = new EventDelegate(this, "OnClickStrengthenAndClearBox");
-							tabButtonInfo.eventDelegate = eventDelegate2;
+							EventDelegate strengthenDelegate = new EventDelegate(this, "OnClickStrengthenAndClearBox");
+							tabButtonInfo.eventDelegate = strengthenDelegate;
 						}
 					}
 					else if (i == 1)
 					{
-						EventDelegate eventDelegate3 = new EventDelegate(this, "RefreshSuitPage");
-						tabButtonInfo.eventDelegate = eventDelegate3;
+						EventDelegate suitDelegate = new EventDelegate(this, "RefreshSuitPage");
+						tabButtonInfo.eventDelegate = suitDelegate;
 						// canClick returns a message from ModuleIsOpenById. It is presumably empty
 						// when the module is open.
 						tabButtonInfo.canClick = new TabButtonInfo.CanClick(this.CanClickRefreshSuitPage);
@@ -314,8 +314,8 @@ public class PageBlacksmith : TweenPage
 					}
 					else if (i == 2)
 					{
-						EventDelegate eventDelegate4 = new EventDelegate(this, "OnClickUpStar");
-						tabButtonInfo.eventDelegate = eventDelegate4;
+						EventDelegate upStarDelegate = new EventDelegate(this, "OnClickUpStar");
+						tabButtonInfo.eventDelegate = upStarDelegate;
 						tabButtonInfo.canClick = new TabButtonInfo.CanClick(this.CanClickRefreshUpStar);
 						tabButtonInfo.teachButtonId = "equipmentStar_btn";
 					}
@@ -398,26 +398,26 @@ public class PageBlacksmith : TweenPage
 					if (firstTabIsAdvance)
 					{
 						tabButtonInfo.buttonName = DataSingleton<LocalizationMgr>.instance.GetValue("进阶", new object[0]);
-						EventDelegate eventDelegate5 = new EventDelegate(this, "OnClickAdvanceAndClearBoxes");
-						tabButtonInfo.eventDelegate = eventDelegate5;
+						EventDelegate advanceDelegate = new EventDelegate(this, "OnClickAdvanceAndClearBoxes");
+						tabButtonInfo.eventDelegate = advanceDelegate;
 					}
 					else
 					{
-						EventDelegate eventDelegate6 = new EventDelegate(this, "OnClickStrengthenAndClearBox");
-						tabButtonInfo.eventDelegate = eventDelegate6;
+						EventDelegate strengthenDelegate = new EventDelegate(this, "OnClickStrengthenAndClearBox");
+						tabButtonInfo.eventDelegate = strengthenDelegate;
 					}
 				}
 				else if (j == 1)
 				{
-					EventDelegate eventDelegate7 = new EventDelegate(this, "RefreshSoulPage");
-					tabButtonInfo.eventDelegate = eventDelegate7;
+					EventDelegate soulDelegate = new EventDelegate(this, "RefreshSoulPage");
+					tabButtonInfo.eventDelegate = soulDelegate;
 					tabButtonInfo.canClick = new TabButtonInfo.CanClick(this.CanClickRefreshSoulPage);
 					tabButtonInfo.teachButtonId = "cast_tabBtn";
 				}
 				else if (j == 2)
 				{
-					EventDelegate eventDelegate8 = new EventDelegate(this, "OnClickUpStar");
-					tabButtonInfo.eventDelegate = eventDelegate8;
+					EventDelegate upStarDelegate = new EventDelegate(this, "OnClickUpStar");
+					tabButtonInfo.eventDelegate = upStarDelegate;
 					tabButtonInfo.canClick = new TabButtonInfo.CanClick(this.CanClickRefreshUpStar);
 					tabButtonInfo.teachButtonId = "equipmentStar_btn";
 				}
