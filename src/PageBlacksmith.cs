@@ -914,7 +914,7 @@ public class PageBlacksmith : TweenPage
 		this.Context.autoUpStarCtx.MainItem.Name = DataSingleton<UserEquipMgr>.instance.GetColorEquipNameWithSoul(eid, false);
 		// The star level is shown as a fraction of the maximum of 10. For example, star 7 gives
 		// 0.7.
-		this.Context.autoUpStarCtx.MainItem.StarLv = (float)curStar / 10f;
+		this.Context.autoUpStarCtx.MainItem.StarLv = curStar / 10f;
 		this.Context.autoUpStarCtx.MainItem.EquipTag = DataSingleton<UserEquipMgr>.instance.GetEquipTagIcon(eid, false);
 		// Star 10 is the cap: there is no next-star row to read, so the panel shows the max tip
 		// and stops.
@@ -2331,7 +2331,7 @@ public class PageBlacksmith : TweenPage
 		int component = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(ecid, EquipKey.component.ToString()));
 		for (;;)
 		{
-			this.curExp = (int)Mathf.Lerp((float)beginExp, (float)targetExp, 5f * curTime);
+			this.curExp = (int)Mathf.Lerp(beginExp, targetExp, 5f * curTime);
 			DataSingleton<UserEquipMgr>.instance.GetEquipExpProgressValues(this.curExp, color, component, out left, out right);
 			this.Context.LevelUpInfoCtx.ExpProgressVal = (float)left / (float)right;
 			this.Context.LevelUpInfoCtx.ExpTxt = string.Format("{0}/{1}", left, right);
@@ -2912,7 +2912,7 @@ public class PageBlacksmith : TweenPage
 		string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.cid.ToString());
 		this.Context.upStarCtx.MainItem.Icon = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.icon.ToString());
 		this.Context.upStarCtx.MainItem.Name = DataSingleton<UserEquipMgr>.instance.GetColorEquipNameWithSoul(eid, false);
-		this.Context.upStarCtx.MainItem.StarLv = (float)curStar / 10f;
+		this.Context.upStarCtx.MainItem.StarLv = curStar / 10f;
 		this.Context.upStarCtx.MainItem.EquipTag = DataSingleton<UserEquipMgr>.instance.GetEquipTagIcon(eid, false);
 		if (curStar == 10)
 		{
@@ -3631,7 +3631,7 @@ public class PageBlacksmith : TweenPage
 			EquipSoulItem item = soulCtx.EquipSoulItemCollection.GetItem(j);
 			if (item.IsShow)
 			{
-				double prob = (double)((float)(item.PutStoneCtn + 1) * 1f / (float)totalWeight * 100f);
+				double prob = (item.PutStoneCtn + 1) * 1f / totalWeight * 100f;
 				prob = Math.Round(prob, 2);
 				item.Prob = prob + "%";
 			}
@@ -3703,7 +3703,7 @@ public class PageBlacksmith : TweenPage
 		{
 			soulItemCount = itemCtn;
 		}
-		double ratio = (double)((float)soulItemCount * 1f / (float)soulNeed);
+		double ratio = soulItemCount * 1f / soulNeed;
 		if (ratio > 1.0)
 		{
 			ratio = 1.0;
