@@ -784,8 +784,7 @@ public class PageBlacksmith : TweenPage
 					return;
 				}
 				int autoUpStarNeedDiam = DataSingleton<EquipStarMgr>.instance.getAutoUpStarNeedDiam(curStar + 1 + string.Empty);
-				int diam = DataSingleton<UserMgr>.instance.GetDiam();
-				if (diam < autoUpStarNeedDiam)
+				if (DataSingleton<UserMgr>.instance.GetDiam() < autoUpStarNeedDiam)
 				{
 					MonoSingleton<CommonPageMgr>.instance.BringTextTip("diam_not_enough");
 					return;
@@ -2233,8 +2232,7 @@ public class PageBlacksmith : TweenPage
 		this.Context.LevelUpInfoCtx.IsShowStrengthen = false;
 		for (int i = 0; i < strengthenCtx.Items.Count; i++)
 		{
-			StrengthenItem item = strengthenCtx.Items.GetItem(i);
-			string eid = item.Eid;
+			string eid = strengthenCtx.Items.GetItem(i).Eid;
 			if (!string.IsNullOrEmpty(eid))
 			{
 				string materialCid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.cid.ToString());
@@ -2255,8 +2253,7 @@ public class PageBlacksmith : TweenPage
 		// attributes start at slot 1.
 		for (int j = 0; j < levelUpInfoCtx.AttrPairs.Count; j++)
 		{
-			EquipLevelUpAttrPair pair = levelUpInfoCtx.AttrPairs.GetItem(j);
-			pair.IsShow = false;
+			levelUpInfoCtx.AttrPairs.GetItem(j).IsShow = false;
 		}
 		EquipLevelUpAttrPair levelPair;
 		if (levelUpInfoCtx.AttrPairs.Count > 0)
@@ -2392,8 +2389,7 @@ public class PageBlacksmith : TweenPage
 		int totalExp = 0;
 		for (int i = 0; i < this.Context.StrengthenCtx.Items.Count; i++)
 		{
-			StrengthenItem item = this.Context.StrengthenCtx.Items.GetItem(i);
-			string eid = item.Eid;
+			string eid = this.Context.StrengthenCtx.Items.GetItem(i).Eid;
 			if (!string.IsNullOrEmpty(eid))
 			{
 				int equipMaterialExp = DataSingleton<UserEquipMgr>.instance.GetEquipMaterialExp(eid);
@@ -2726,8 +2722,7 @@ public class PageBlacksmith : TweenPage
 						{
 							if (isCheck)
 							{
-								int diam = DataSingleton<UserMgr>.instance.GetDiam();
-								if (diam < needDiam)
+								if (DataSingleton<UserMgr>.instance.GetDiam() < needDiam)
 								{
 									MonoSingleton<CommonPageMgr>.instance.BringCostLimit(CommonPageMgr.CostLimitType.diamLimit, needDiam, null, string.Empty);
 									return;
@@ -2762,8 +2757,7 @@ public class PageBlacksmith : TweenPage
 				{
 					if (isCheck)
 					{
-						int diam = DataSingleton<UserMgr>.instance.GetDiam();
-						if (diam < needDiam)
+						if (DataSingleton<UserMgr>.instance.GetDiam() < needDiam)
 						{
 							MonoSingleton<CommonPageMgr>.instance.BringCostLimit(CommonPageMgr.CostLimitType.diamLimit, needDiam, null, string.Empty);
 							return;
@@ -3385,8 +3379,7 @@ public class PageBlacksmith : TweenPage
 			}
 			else
 			{
-				int itemCtn = DataSingleton<UserMgr>.instance.GetItemCtn(costEntry[0]);
-				if (itemCtn < int.Parse(costEntry[1]))
+				if (DataSingleton<UserMgr>.instance.GetItemCtn(costEntry[0]) < int.Parse(costEntry[1]))
 				{
 					MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("材料不足", new object[0]));
 					return;
@@ -3571,8 +3564,7 @@ public class PageBlacksmith : TweenPage
 		foreach (Dictionary<string, string> soulData in DataSingleton<EquipSoulMgr>.instance.IdDataDic.Values)
 		{
 			string heroId = soulData[EquipSoulKey.id.ToString()];
-			string careerByHeroId = DataSingleton<RoleMgr>.instance.GetCareerByHeroId(heroId);
-			if (careerByHeroId == proNeed)
+			if (DataSingleton<RoleMgr>.instance.GetCareerByHeroId(heroId) == proNeed)
 			{
 				EquipSoulItem esi;
 				if (shownCount < soulCtx.EquipSoulItemCollection.Count)
