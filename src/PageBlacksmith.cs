@@ -239,9 +239,10 @@ public class PageBlacksmith : TweenPage
 		}
 		this.DestoryTab();
 		base.tabButtons.Clear();
-		// flag: the second tab is the suit tab. flag2: the first tab acts as advance.
-		bool flag = true;
-		bool flag2 = false;
+		// secondTabIsSuit: the second tab is the suit tab. firstTabIsAdvance: the first tab acts
+		// as advance.
+		bool secondTabIsSuit = true;
+		bool firstTabIsAdvance = false;
 		this.Context.TitleDri = DataSingleton<LocalizationMgr>.instance.GetValue("选择强化材料", new object[0]);
 		this.Context.TitleName = DataSingleton<LocalizationMgr>.instance.GetValue("装备强化", new object[0]);
 		if (this.tabState == BlacksmithTabState.UpStar || this.tabState == BlacksmithTabState.Strength || this.tabState == BlacksmithTabState.Advance)
@@ -257,21 +258,21 @@ public class PageBlacksmith : TweenPage
 			{
 				cid = MonoSingleton<MainPageMgr>.instance.Context.pageHero.Context.cid;
 			}
-			string a = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.component);
-			if (a.Equals("1"))
+			string component = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.component);
+			if (component.Equals("1"))
 			{
-				flag = false;
+				secondTabIsSuit = false;
 			}
 			if (this.tabState == BlacksmithTabState.Advance)
 			{
-				flag2 = true;
+				firstTabIsAdvance = true;
 				this.Context.TitleDri = DataSingleton<LocalizationMgr>.instance.GetValue("选择进阶材料", new object[0]);
 				this.Context.TitleName = DataSingleton<LocalizationMgr>.instance.GetValue("装备进阶", new object[0]);
 			}
 		}
-		// Suit layout. The Soul check keeps a Soul request from taking this branch even when flag
-		// is true.
-		if (flag || this.tabState == BlacksmithTabState.Suit)
+		// Suit layout. The Soul check keeps a Soul request from taking this branch even when
+		// secondTabIsSuit is true.
+		if (secondTabIsSuit || this.tabState == BlacksmithTabState.Suit)
 		{
 			if (this.tabState != BlacksmithTabState.Soul)
 			{
@@ -290,22 +291,22 @@ public class PageBlacksmith : TweenPage
 					// The LightTab calls below rely on this order.
 					if (i == 0)
 					{
-						if (flag2)
+						if (firstTabIsAdvance)
 						{
 							tabButtonInfo.buttonName = DataSingleton<LocalizationMgr>.instance.GetValue("进阶", new object[0]);
-							EventDelegate eventDelegate = new EventDelegate(this, "OnClickAdvanceAndClearBoxes");
-							tabButtonInfo.eventDelegate = eventDelegate;
+							EventDelegate advanceDelegate = new EventDelegate(this, "OnClickAdvanceAndClearBoxes");
+							tabButtonInfo.eventDelegate = advanceDelegate;
 						}
 						else
 						{
-							EventDelegate eventDelegate2 = new EventDelegate(this, "OnClickStrengthenAndClearBox");
-							tabButtonInfo.eventDelegate = eventDelegate2;
+							EventDelegate strengthenDelegate = new EventDelegate(this, "OnClickStrengthenAndClearBox");
+							tabButtonInfo.eventDelegate = strengthenDelegate;
 						}
 					}
 					else if (i == 1)
 					{
-						EventDelegate eventDelegate3 = new EventDelegate(this, "RefreshSuitPage");
-						tabButtonInfo.eventDelegate = eventDelegate3;
+						EventDelegate suitDelegate = new EventDelegate(this, "RefreshSuitPage");
+						tabButtonInfo.eventDelegate = suitDelegate;
 						// canClick returns a message from ModuleIsOpenById. It is presumably empty
 						// when the module is open.
 						tabButtonInfo.canClick = new TabButtonInfo.CanClick(this.CanClickRefreshSuitPage);
@@ -313,8 +314,8 @@ public class PageBlacksmith : TweenPage
 					}
 					else if (i == 2)
 					{
-						EventDelegate eventDelegate4 = new EventDelegate(this, "OnClickUpStar");
-						tabButtonInfo.eventDelegate = eventDelegate4;
+						EventDelegate upStarDelegate = new EventDelegate(this, "OnClickUpStar");
+						tabButtonInfo.eventDelegate = upStarDelegate;
 						tabButtonInfo.canClick = new TabButtonInfo.CanClick(this.CanClickRefreshUpStar);
 						tabButtonInfo.teachButtonId = "equipmentStar_btn";
 					}
@@ -378,7 +379,7 @@ public class PageBlacksmith : TweenPage
 			}
 		}
 		// Soul layout. It is the same as the suit layout, except that tab 1 opens soul casting.
-		if (this.tabState == BlacksmithTabState.Soul || !flag)
+		if (this.tabState == BlacksmithTabState.Soul || !secondTabIsSuit)
 		{
 			this.titles = new string[]
 			{
@@ -390,37 +391,37 @@ public class PageBlacksmith : TweenPage
 			base.tabButtons = new List<TabButtonInfo>();
 			for (int j = 0; j < this.titles.Length; j++)
 			{
-				TabButtonInfo tabButtonInfo2 = new TabButtonInfo();
-				tabButtonInfo2.buttonName = DataSingleton<LocalizationMgr>.instance.GetValue(this.titles[j], new object[0]);
+				TabButtonInfo tabButtonInfo = new TabButtonInfo();
+				tabButtonInfo.buttonName = DataSingleton<LocalizationMgr>.instance.GetValue(this.titles[j], new object[0]);
 				if (j == 0)
 				{
-					if (flag2)
+					if (firstTabIsAdvance)
 					{
-						tabButtonInfo2.buttonName = DataSingleton<LocalizationMgr>.instance.GetValue("进阶", new object[0]);
-						EventDelegate eventDelegate5 = new EventDelegate(this, "OnClickAdvanceAndClearBoxes");
-						tabButtonInfo2.eventDelegate = eventDelegate5;
+						tabButtonInfo.buttonName = DataSingleton<LocalizationMgr>.instance.GetValue("进阶", new object[0]);
+						EventDelegate advanceDelegate = new EventDelegate(this, "OnClickAdvanceAndClearBoxes");
+						tabButtonInfo.eventDelegate = advanceDelegate;
 					}
 					else
 					{
-						EventDelegate eventDelegate6 = new EventDelegate(this, "OnClickStrengthenAndClearBox");
-						tabButtonInfo2.eventDelegate = eventDelegate6;
+						EventDelegate strengthenDelegate = new EventDelegate(this, "OnClickStrengthenAndClearBox");
+						tabButtonInfo.eventDelegate = strengthenDelegate;
 					}
 				}
 				else if (j == 1)
 				{
-					EventDelegate eventDelegate7 = new EventDelegate(this, "RefreshSoulPage");
-					tabButtonInfo2.eventDelegate = eventDelegate7;
-					tabButtonInfo2.canClick = new TabButtonInfo.CanClick(this.CanClickRefreshSoulPage);
-					tabButtonInfo2.teachButtonId = "cast_tabBtn";
+					EventDelegate soulDelegate = new EventDelegate(this, "RefreshSoulPage");
+					tabButtonInfo.eventDelegate = soulDelegate;
+					tabButtonInfo.canClick = new TabButtonInfo.CanClick(this.CanClickRefreshSoulPage);
+					tabButtonInfo.teachButtonId = "cast_tabBtn";
 				}
 				else if (j == 2)
 				{
-					EventDelegate eventDelegate8 = new EventDelegate(this, "OnClickUpStar");
-					tabButtonInfo2.eventDelegate = eventDelegate8;
-					tabButtonInfo2.canClick = new TabButtonInfo.CanClick(this.CanClickRefreshUpStar);
-					tabButtonInfo2.teachButtonId = "equipmentStar_btn";
+					EventDelegate upStarDelegate = new EventDelegate(this, "OnClickUpStar");
+					tabButtonInfo.eventDelegate = upStarDelegate;
+					tabButtonInfo.canClick = new TabButtonInfo.CanClick(this.CanClickRefreshUpStar);
+					tabButtonInfo.teachButtonId = "equipmentStar_btn";
 				}
-				base.tabButtons.Add(tabButtonInfo2);
+				base.tabButtons.Add(tabButtonInfo);
 			}
 			base.CreateTab();
 			this.Context.IsShowHave = true;
@@ -567,7 +568,7 @@ public class PageBlacksmith : TweenPage
 		this.autoFightValEffectControl.Clear();
 		string[] propNames = Enum.GetNames(typeof(HeroAllAttrs));
 		Dictionary<string, string> equipVal = DataSingleton<UserEquipMgr>.instance.GetEquipConfigValueWithRise(this.Context.upStarCtx.MainItem.Eid, false, false, 0, -1);
-		Dictionary<string, string> equipVal2 = DataSingleton<UserEquipMgr>.instance.GetEquipConfigValueWithRise(this.Context.upStarCtx.MainItem.Eid, false, false, 0, this.lastStarLv);
+		Dictionary<string, string> lastStarEquipVal = DataSingleton<UserEquipMgr>.instance.GetEquipConfigValueWithRise(this.Context.upStarCtx.MainItem.Eid, false, false, 0, this.lastStarLv);
 		string baseAttri = DataSingleton<EquipMgr>.instance.GetShowProperty(ecid);
 		Dictionary<string, string> changeVals = new Dictionary<string, string>();
 		for (int i = 0; i < propNames.Length; i++)
@@ -577,16 +578,16 @@ public class PageBlacksmith : TweenPage
 			// The delta can be negative when the star level dropped.
 			if (baseAttri.Contains(propName) && equipVal[propName] != "0")
 			{
-				float num = float.Parse(equipVal[propName]);
-				float num2 = float.Parse(equipVal2[propName]);
+				float newVal = float.Parse(equipVal[propName]);
+				float oldVal = float.Parse(lastStarEquipVal[propName]);
 				string showName = DataSingleton<LocalizationMgr>.instance.GetValue(propName, new object[0]);
 				if (this.Context.autoUpStarCtx.AutoUpstar)
 				{
-					this.autoFightValEffectControl.AddFightVal(propName, showName, num - num2);
+					this.autoFightValEffectControl.AddFightVal(propName, showName, newVal - oldVal);
 				}
 				else
 				{
-					this.fightValEffectControl.AddFightVal(propName, showName, num - num2);
+					this.fightValEffectControl.AddFightVal(propName, showName, newVal - oldVal);
 				}
 			}
 		}
@@ -670,7 +671,7 @@ public class PageBlacksmith : TweenPage
 	public void OnClickStrengthen(bool isClearBoxes = true)
 	{
 		this.SetTabState(BlacksmithTabState.Strength);
-		List<HeroProCtx> list = new List<HeroProCtx>();
+		List<HeroProCtx> colorFilters = new List<HeroProCtx>();
 		for (int i = 0; i < this.smithTitles.Length; i++)
 		{
 			HeroProCtx heroProCtx = new HeroProCtx();
@@ -684,9 +685,9 @@ public class PageBlacksmith : TweenPage
 			{
 				heroProCtx.Name = DataSingleton<RoleMgr>.instance.GetColorName(i, this.smithTitles[i]);
 			}
-			list.Add(heroProCtx);
+			colorFilters.Add(heroProCtx);
 		}
-		Tools.CopyContextList<HeroProCtx>(list, this.Context.EquipColorCollection);
+		Tools.CopyContextList<HeroProCtx>(colorFilters, this.Context.EquipColorCollection);
 		this.Context.IsShowEquipColor = true;
 		this.curEquipColor = 0;
 		if (isClearBoxes)
@@ -759,9 +760,9 @@ public class PageBlacksmith : TweenPage
 	public void OnSendUpStar()
 	{
 		this.lastStarLv = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(this.Context.upStarCtx.MainItem.Eid, UserEquipKey.star));
-		Dictionary<string, object> dictionary = new Dictionary<string, object>();
-		dictionary.Add("tid", this.Context.upStarCtx.MainItem.Eid);
-		MonoSingleton<HttpRequestControl>.instance.SendRequest("2071", dictionary, true);
+		Dictionary<string, object> requestParams = new Dictionary<string, object>();
+		requestParams.Add("tid", this.Context.upStarCtx.MainItem.Eid);
+		MonoSingleton<HttpRequestControl>.instance.SendRequest("2071", requestParams, true);
 	}
 
 	/// <summary>
@@ -773,18 +774,17 @@ public class PageBlacksmith : TweenPage
 	{
 		if (!this.autoUpstar)
 		{
-			int num = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(this.Context.upStarCtx.MainItem.Eid, UserEquipKey.star));
-			Dictionary<string, int> matirals = DataSingleton<EquipStarMgr>.instance.GetMatirals(num + 1 + string.Empty);
-			if (!DataSingleton<EquipStarMgr>.instance.isMatiralFull(num + 1 + string.Empty))
+			int curStar = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(this.Context.upStarCtx.MainItem.Eid, UserEquipKey.star));
+			Dictionary<string, int> matirals = DataSingleton<EquipStarMgr>.instance.GetMatirals(curStar + 1 + string.Empty);
+			if (!DataSingleton<EquipStarMgr>.instance.isMatiralFull(curStar + 1 + string.Empty))
 			{
 				if (!this.Context.autoUpStarCtx.IsAutoBuy)
 				{
 					MonoSingleton<CommonPageMgr>.instance.BringTextTip("props_not_enough");
 					return;
 				}
-				int autoUpStarNeedDiam = DataSingleton<EquipStarMgr>.instance.getAutoUpStarNeedDiam(num + 1 + string.Empty);
-				int diam = DataSingleton<UserMgr>.instance.GetDiam();
-				if (diam < autoUpStarNeedDiam)
+				int autoUpStarNeedDiam = DataSingleton<EquipStarMgr>.instance.getAutoUpStarNeedDiam(curStar + 1 + string.Empty);
+				if (DataSingleton<UserMgr>.instance.GetDiam() < autoUpStarNeedDiam)
 				{
 					MonoSingleton<CommonPageMgr>.instance.BringTextTip("diam_not_enough");
 					return;
@@ -812,12 +812,12 @@ public class PageBlacksmith : TweenPage
 	private void sendAutoUpStarRequest()
 	{
 		this.lastStarLv = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(this.Context.upStarCtx.MainItem.Eid, UserEquipKey.star));
-		Dictionary<string, object> dictionary = new Dictionary<string, object>();
-		dictionary.Add("tid", this.Context.upStarCtx.MainItem.Eid);
-		dictionary.Add("autoUp", 1);
-		dictionary.Add("autoStarLv", this.Context.autoUpStarCtx.Amount);
-		dictionary.Add("autoBuyMatiral", this.Context.autoUpStarCtx.IsAutoBuy);
-		MonoSingleton<HttpRequestControl>.instance.SendRequest("2071", dictionary, true);
+		Dictionary<string, object> requestParams = new Dictionary<string, object>();
+		requestParams.Add("tid", this.Context.upStarCtx.MainItem.Eid);
+		requestParams.Add("autoUp", 1);
+		requestParams.Add("autoStarLv", this.Context.autoUpStarCtx.Amount);
+		requestParams.Add("autoBuyMatiral", this.Context.autoUpStarCtx.IsAutoBuy);
+		MonoSingleton<HttpRequestControl>.instance.SendRequest("2071", requestParams, true);
 	}
 
 	/// <summary>
@@ -882,7 +882,7 @@ public class PageBlacksmith : TweenPage
 	{
 		this.autoUpStarTween.Play(true);
 		this.RefreshAutoUpStarPage(this.Context.upStarCtx.MainItem.Eid);
-		int num = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(this.Context.upStarCtx.MainItem.Eid, UserEquipKey.star));
+		int curStar = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(this.Context.upStarCtx.MainItem.Eid, UserEquipKey.star));
 		this.Context.autoUpStarCtx.Amount = 5;
 		this.Context.autoUpStarCtx.AutoUpText = "自动升星";
 		this.Context.autoUpStarCtx.IsAutoBuy = false;
@@ -906,18 +906,18 @@ public class PageBlacksmith : TweenPage
 			this.Context.autoUpStarCtx.EmptyTip = DataSingleton<LocalizationMgr>.instance.GetValue("请选择需要升星的装备", new object[0]);
 			return;
 		}
-		int num = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.star));
+		int curStar = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.star));
 		this.Context.autoUpStarCtx.MainItem.IsShow = true;
 		string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.cid.ToString());
 		this.Context.autoUpStarCtx.MainItem.Icon = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.icon.ToString());
 		this.Context.autoUpStarCtx.MainItem.Name = DataSingleton<UserEquipMgr>.instance.GetColorEquipNameWithSoul(eid, false);
 		// The star level is shown as a fraction of the maximum of 10. For example, star 7 gives
 		// 0.7.
-		this.Context.autoUpStarCtx.MainItem.StarLv = (float)num / 10f;
+		this.Context.autoUpStarCtx.MainItem.StarLv = curStar / 10f;
 		this.Context.autoUpStarCtx.MainItem.EquipTag = DataSingleton<UserEquipMgr>.instance.GetEquipTagIcon(eid, false);
 		// Star 10 is the cap: there is no next-star row to read, so the panel shows the max tip
 		// and stops.
-		if (num == 10)
+		if (curStar == 10)
 		{
 			this.Context.autoUpStarCtx.IsEmpty = true;
 			this.Context.autoUpStarCtx.EmptyTip = DataSingleton<LocalizationMgr>.instance.GetValue("该装备已升到最大星级", new object[0]);
@@ -925,76 +925,76 @@ public class PageBlacksmith : TweenPage
 		}
 		// The next-star material list has the form "cid&count,cid&count". The star table is keyed
 		// by the target star as a string.
-		string[] array = DataSingleton<EquipStarMgr>.instance._GetValueByPropertyName(num + 1 + string.Empty, EquipStarKey.matiral).Split(new char[]
+		string[] matEntries = DataSingleton<EquipStarMgr>.instance._GetValueByPropertyName(curStar + 1 + string.Empty, EquipStarKey.matiral).Split(new char[]
 		{
 			','
 		});
 		// The shown success rate is the equipment's accumulated loss bonus plus the base rate. For
 		// example, 0.05 + 0.30 shows 35%.
-		float num2 = float.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.lossAddRate));
-		float num3 = float.Parse(DataSingleton<EquipStarMgr>.instance._GetValueByPropertyName(num + 1 + string.Empty, EquipStarKey.upRate));
-		float num4 = float.Parse(DataSingleton<EquipStarMgr>.instance._GetValueByPropertyName(num + 1 + string.Empty, EquipStarKey.downRate));
-		List<BaseItemContext> list = new List<BaseItemContext>();
+		float lossAddRate = float.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.lossAddRate));
+		float upRate = float.Parse(DataSingleton<EquipStarMgr>.instance._GetValueByPropertyName(curStar + 1 + string.Empty, EquipStarKey.upRate));
+		float downRate = float.Parse(DataSingleton<EquipStarMgr>.instance._GetValueByPropertyName(curStar + 1 + string.Empty, EquipStarKey.downRate));
+		List<BaseItemContext> matItems = new List<BaseItemContext>();
 		this.Context.upStarCtx.IsHasEnoughMat = true;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < matEntries.Length; i++)
 		{
-			string[] array2 = array[i].Split(new char[]
+			string[] cidAndCount = matEntries[i].Split(new char[]
 			{
 				'&'
 			});
 			BaseItemContext baseItemContext = new BaseItemContext();
-			baseItemContext.CID = array2[0];
+			baseItemContext.CID = cidAndCount[0];
 			int itemCtn = DataSingleton<UserMgr>.instance.GetItemCtn(baseItemContext.CID);
-			int num5 = int.Parse(array2[1]);
-			if (itemCtn >= num5)
+			int needCount = int.Parse(cidAndCount[1]);
+			if (itemCtn >= needCount)
 			{
-				baseItemContext.Amount = string.Format("[00ff00]{0}[-]/{1}", itemCtn, num5);
+				baseItemContext.Amount = string.Format("[00ff00]{0}[-]/{1}", itemCtn, needCount);
 			}
 			else
 			{
-				baseItemContext.Amount = string.Format("[ff0000]{0}[-]/{1}", itemCtn, num5);
+				baseItemContext.Amount = string.Format("[ff0000]{0}[-]/{1}", itemCtn, needCount);
 				this.Context.upStarCtx.IsHasEnoughMat = false;
 			}
 			baseItemContext.press = new BaseItemContext.OnPress(this.PressItemUpStar);
 			baseItemContext.pressUp = new Action(this.PressUpItem);
-			list.Add(baseItemContext);
+			matItems.Add(baseItemContext);
 		}
-		Tools.CopyContextList<BaseItemContext>(list, this.Context.autoUpStarCtx.Items);
-		int num6 = DataSingleton<VipMgr>.instance.VipLevel();
+		Tools.CopyContextList<BaseItemContext>(matItems, this.Context.autoUpStarCtx.Items);
+		int vipLevel = DataSingleton<VipMgr>.instance.VipLevel();
 		// VIP level 0 has no bonus row. For higher levels, a "0" bonus shows the plain text;
 		// otherwise the bonus is shown as an integer percent (0.1 becomes 10).
-		if (num6 != 0)
+		if (vipLevel != 0)
 		{
-			string text = DataSingleton<VipMgr>.instance._GetValueByPropertyName(num6 + string.Empty, VipKey.equipStarUpRate);
-			string text2 = DataSingleton<VipMgr>.instance._GetValueByPropertyName(num6 + string.Empty, VipKey.equipStarDownRate);
-			if (text == "0")
+			string vipUpRate = DataSingleton<VipMgr>.instance._GetValueByPropertyName(vipLevel + string.Empty, VipKey.equipStarUpRate);
+			string vipDownRate = DataSingleton<VipMgr>.instance._GetValueByPropertyName(vipLevel + string.Empty, VipKey.equipStarDownRate);
+			if (vipUpRate == "0")
 			{
 				this.Context.autoUpStarCtx.UpStarTip = DataSingleton<LocalizationMgr>.instance.GetValue("升星率:{0}%", new object[]
 				{
-					(num2 + num3) * 100f
+					(lossAddRate + upRate) * 100f
 				});
 			}
 			else
 			{
 				this.Context.autoUpStarCtx.UpStarTip = DataSingleton<LocalizationMgr>.instance.GetValue("升星率:{0}%(VIP+{1}%)", new object[]
 				{
-					(num2 + num3) * 100f,
-					(int)(float.Parse(text) * 100f)
+					(lossAddRate + upRate) * 100f,
+					(int)(float.Parse(vipUpRate) * 100f)
 				});
 			}
-			if (text2 == "0")
+			if (vipDownRate == "0")
 			{
 				this.Context.autoUpStarCtx.DownStarTip = DataSingleton<LocalizationMgr>.instance.GetValue("降星率:{0}%", new object[]
 				{
-					num4 * 100f
+					downRate * 100f
 				});
 			}
 			else
 			{
 				this.Context.autoUpStarCtx.DownStarTip = DataSingleton<LocalizationMgr>.instance.GetValue("降星率:{0}%(VIP-{1}%)", new object[]
 				{
-					num4 * 100f,
-					(int)(float.Parse(text2) * 100f)
+					downRate * 100f,
+					(int)(float.Parse(vipDownRate) * 100f)
 				});
 			}
 		}
@@ -1002,11 +1002,11 @@ public class PageBlacksmith : TweenPage
 		{
 			this.Context.autoUpStarCtx.UpStarTip = DataSingleton<LocalizationMgr>.instance.GetValue("升星率:{0}%", new object[]
 			{
-				(num2 + num3) * 100f
+				(lossAddRate + upRate) * 100f
 			});
 			this.Context.autoUpStarCtx.DownStarTip = DataSingleton<LocalizationMgr>.instance.GetValue("降星率:{0}%", new object[]
 			{
-				num4 * 100f
+				downRate * 100f
 			});
 		}
 	}
@@ -1037,7 +1037,7 @@ public class PageBlacksmith : TweenPage
 	/// </summary>
 	public void OnClickAdvance(bool isClearBoxes = true)
 	{
-		List<HeroProCtx> list = new List<HeroProCtx>();
+		List<HeroProCtx> colorFilters = new List<HeroProCtx>();
 		for (int i = 0; i < this.smithTitles.Length; i++)
 		{
 			HeroProCtx heroProCtx = new HeroProCtx();
@@ -1051,9 +1051,9 @@ public class PageBlacksmith : TweenPage
 			{
 				heroProCtx.Name = DataSingleton<RoleMgr>.instance.GetColorName(i, this.smithTitles[i]);
 			}
-			list.Add(heroProCtx);
+			colorFilters.Add(heroProCtx);
 		}
-		Tools.CopyContextList<HeroProCtx>(list, this.Context.EquipColorCollection);
+		Tools.CopyContextList<HeroProCtx>(colorFilters, this.Context.EquipColorCollection);
 		this.SetTabState(BlacksmithTabState.Advance);
 		this.Context.IsShowEquipColor = true;
 		this.curEquipColor = 0;
@@ -1072,26 +1072,26 @@ public class PageBlacksmith : TweenPage
 	public void OnClickUpStar()
 	{
 		this.HintRight(true);
-		List<HeroProCtx> list = new List<HeroProCtx>();
+		List<HeroProCtx> colorFilters = new List<HeroProCtx>();
 		for (int i = 0; i < this.smith1Titles.Length; i++)
 		{
 			// For example, i = 1 gives color 4 and i = 2 gives color 5. Only i = 0 indexes
-			// smith1Titles by num, which is 0 in that case.
-			int num = (i == 0) ? i : (i + 3);
+			// smith1Titles by color, which is 0 in that case.
+			int color = (i == 0) ? i : (i + 3);
 			HeroProCtx heroProCtx = new HeroProCtx();
 			heroProCtx.IsShow = true;
-			heroProCtx.Career = num;
+			heroProCtx.Career = color;
 			if (i == 0)
 			{
-				heroProCtx.Name = this.smith1Titles[num];
+				heroProCtx.Name = this.smith1Titles[color];
 			}
 			else
 			{
-				heroProCtx.Name = DataSingleton<RoleMgr>.instance.GetColorName(num, this.smith1Titles[i]);
+				heroProCtx.Name = DataSingleton<RoleMgr>.instance.GetColorName(color, this.smith1Titles[i]);
 			}
-			list.Add(heroProCtx);
+			colorFilters.Add(heroProCtx);
 		}
-		Tools.CopyContextList<HeroProCtx>(list, this.Context.EquipColorCollection);
+		Tools.CopyContextList<HeroProCtx>(colorFilters, this.Context.EquipColorCollection);
 		this.Context.IsShowEquipColor = true;
 		this.curEquipColor = 0;
 		if (string.IsNullOrEmpty(this.defaultEid))
@@ -1159,7 +1159,7 @@ public class PageBlacksmith : TweenPage
 			hasSelectEid = true;
 			selectEid = this.defaultEid;
 		}
-		List<string> list = new List<string>();
+		List<string> materialEids = new List<string>();
 		if (state == 1)
 		{
 			Debug.Log(1);
@@ -1173,7 +1173,7 @@ public class PageBlacksmith : TweenPage
 				StrengthenItem item = this.Context.StrengthenCtx.Items.GetItem(i);
 				if (!string.IsNullOrEmpty(item.Eid))
 				{
-					list.Add(item.Eid);
+					materialEids.Add(item.Eid);
 				}
 			}
 			// On first use, four empty placeholder cells are added so the grid shows a minimum of
@@ -1204,9 +1204,9 @@ public class PageBlacksmith : TweenPage
 				this.Context.IsShowEquipColor = true;
 				this.Context.AdvanceCtx.IsShow = true;
 				string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(selectEid, UserEquipKey.cid.ToString());
-				string text = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.color);
+				string color = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.color);
 				// Color 5 is the highest here, so the equipment cannot advance further.
-				if (text == "5")
+				if (color == "5")
 				{
 					this.Context.AdvanceCtx.IsAdvanceMax = true;
 				}
@@ -1215,10 +1215,10 @@ public class PageBlacksmith : TweenPage
 					this.Context.AdvanceCtx.IsAdvanceMax = false;
 				}
 				int rate = DataSingleton<EquipConsumeMgr>.instance.GetConsume(selectEid, EquipConsumeKey.rate);
-				int advanceRate = this.GetAdvanceRate(text);
+				int advanceRate = this.GetAdvanceRate(color);
 				// steps has five entries, so a color below 5 has a next tier to name. The tip
 				// shows the tier at index color, coloured with color + 1.
-				if (int.Parse(text) < this.steps.Length)
+				if (int.Parse(color) < this.steps.Length)
 				{
 					this.Context.AdvanceCtx.AdvanceRate = DataSingleton<LocalizationMgr>.instance.GetValue("成功率：{0}% [00ff00]+[-] {1}%", new object[]
 					{
@@ -1227,7 +1227,7 @@ public class PageBlacksmith : TweenPage
 					});
 					this.Context.AdvanceCtx.AdvanceTip = DataSingleton<LocalizationMgr>.instance.GetValue("进阶成功后获得{0}装备", new object[]
 					{
-						DataSingleton<RoleMgr>.instance.GetColorName(int.Parse(text) + 1, DataSingleton<LocalizationMgr>.instance.GetValue(this.steps[int.Parse(text)], new object[0]))
+						DataSingleton<RoleMgr>.instance.GetColorName(int.Parse(color) + 1, DataSingleton<LocalizationMgr>.instance.GetValue(this.steps[int.Parse(color)], new object[0]))
 					});
 				}
 				else
@@ -1236,16 +1236,16 @@ public class PageBlacksmith : TweenPage
 					this.Context.AdvanceCtx.AdvanceTip = string.Empty;
 				}
 				List<string> equipAdvanceItems = DataSingleton<UserEquipMgr>.instance.GetEquipAdvanceItems(selectEid, false);
-				List<BaseItemContext> list2 = new List<BaseItemContext>();
+				List<BaseItemContext> advanceShowItems = new List<BaseItemContext>();
 				for (int k = 0; k < equipAdvanceItems.Count; k++)
 				{
 					BaseItemContext baseItemContext = new BaseItemContext();
 					baseItemContext.press = new BaseItemContext.OnPress(this.PressItem);
 					baseItemContext.pressUp = new Action(this.PressUpItem);
 					baseItemContext.CID = equipAdvanceItems[k];
-					list2.Add(baseItemContext);
+					advanceShowItems.Add(baseItemContext);
 				}
-				Tools.CopyContextList<BaseItemContext>(list2, this.Context.AdvanceCtx.AdvanceShowItemCollection);
+				Tools.CopyContextList<BaseItemContext>(advanceShowItems, this.Context.AdvanceCtx.AdvanceShowItemCollection);
 			}
 			else
 			{
@@ -1254,7 +1254,7 @@ public class PageBlacksmith : TweenPage
 			}
 			if (!string.IsNullOrEmpty(this.Context.AdvanceCtx.SecondItem.Eid))
 			{
-				list.Add(this.Context.AdvanceCtx.SecondItem.Eid);
+				materialEids.Add(this.Context.AdvanceCtx.SecondItem.Eid);
 			}
 		}
 		else if (state == 5)
@@ -1263,74 +1263,74 @@ public class PageBlacksmith : TweenPage
 			selectEid = this.Context.upStarCtx.MainItem.Eid;
 			hasSelectEid = true;
 		}
-		List<string> list3 = new List<string>();
+		List<string> eidList = new List<string>();
 		ICollection<string> keys = DataSingleton<UserEquipMgr>.instance.IdDataDic.Keys;
 		// maxLevel is read but not used in the filters below.
 		int maxLevel = DataSingleton<ExpMgr>.instance.GetMaxLevel(ExpKey.whiteExp);
-		foreach (string current in keys)
+		foreach (string eid in keys)
 		{
 			if (state == 1)
 			{
-				int equipColor = DataSingleton<UserEquipMgr>.instance.GetEquipColor(current, false);
-				string cid2 = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(current, UserEquipKey.cid.ToString());
-				int num = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid2, EquipKey.component.ToString()));
+				int equipColor = DataSingleton<UserEquipMgr>.instance.GetEquipColor(eid, false);
+				string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.cid.ToString());
+				int component = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.component.ToString()));
 				// Strengthen list: matches the color filter and only components up to 7. The three
 				// special cids are hidden while no main equipment is chosen.
 				if (this.curEquipColor == 0 || (this.curEquipColor != 0 && this.curEquipColor == equipColor))
 				{
-					if (!(string.IsNullOrEmpty(selectEid) && (cid2 == "119997" || cid2 == "119998" || cid2 == "119999")) && num <= 7)
+					if (!(string.IsNullOrEmpty(selectEid) && (cid == "119997" || cid == "119998" || cid == "119999")) && component <= 7)
 					{
-						list3.Add(current);
+						eidList.Add(eid);
 					}
 				}
 			}
 			else if (state == 2)
 			{
-				int equipLevel = DataSingleton<UserEquipMgr>.instance.GetEquipLevel(current, false);
-				int equipColor2 = DataSingleton<UserEquipMgr>.instance.GetEquipColor(current, false);
-				string cid3 = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(current, UserEquipKey.cid);
-				string text2 = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid3, EquipKey.component);
+				int equipLevel = DataSingleton<UserEquipMgr>.instance.GetEquipLevel(eid, false);
+				int equipColor = DataSingleton<UserEquipMgr>.instance.GetEquipColor(eid, false);
+				string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.cid);
+				string component = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.component);
 				// Advance list: color-5 equipment is skipped unless its component is "8".
 				// Otherwise only level-30 equipment or component-8 equipment is listed.
-				if (equipColor2 == 5 && text2 != "8")
+				if (equipColor == 5 && component != "8")
 				{
 					continue;
 				}
-				if (equipLevel == 30 || text2 == "8")
+				if (equipLevel == 30 || component == "8")
 				{
 					// With a main equipment chosen, only equipment of the same color as the main
 					// one can appear.
 					if (!string.IsNullOrEmpty(selectEid))
 					{
-						int equipColor3 = DataSingleton<UserEquipMgr>.instance.GetEquipColor(selectEid, false);
-						if (equipColor3 == equipColor2 && (this.curEquipColor == 0 || (this.curEquipColor != 0 && this.curEquipColor == equipColor2)))
+						int mainColor = DataSingleton<UserEquipMgr>.instance.GetEquipColor(selectEid, false);
+						if (mainColor == equipColor && (this.curEquipColor == 0 || (this.curEquipColor != 0 && this.curEquipColor == equipColor)))
 						{
-							Debug.Log("放入进阶装备:" + DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid3, EquipKey.name));
-							list3.Add(current);
+							Debug.Log("放入进阶装备:" + DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.name));
+							eidList.Add(eid);
 						}
 					}
-					else if (this.curEquipColor == 0 || (this.curEquipColor != 0 && this.curEquipColor == equipColor2))
+					else if (this.curEquipColor == 0 || (this.curEquipColor != 0 && this.curEquipColor == equipColor))
 					{
-						list3.Add(current);
+						eidList.Add(eid);
 					}
 				}
 			}
 			else if (state == 5)
 			{
-				string text3 = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(current, UserEquipKey.star);
-				int equipColor4 = DataSingleton<UserEquipMgr>.instance.GetEquipColor(current, false);
-				string text4 = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(current, UserEquipKey.cid.ToString());
+				string star = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.star);
+				int equipColor = DataSingleton<UserEquipMgr>.instance.GetEquipColor(eid, false);
+				string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.cid.ToString());
 				// Star-up list: equipment below 10 stars, color 4 or higher, not one of the
 				// special cids, and matching the filter.
-				if (text3 != "10")
+				if (star != "10")
 				{
-					if (equipColor4 >= 4)
+					if (equipColor >= 4)
 					{
-						if (!(text4 == "119997") && !(text4 == "119998") && !(text4 == "119999"))
+						if (!(cid == "119997") && !(cid == "119998") && !(cid == "119999"))
 						{
-							if (this.curEquipColor == 0 || (this.curEquipColor != 0 && this.curEquipColor == equipColor4))
+							if (this.curEquipColor == 0 || (this.curEquipColor != 0 && this.curEquipColor == equipColor))
 							{
-								list3.Add(current);
+								eidList.Add(eid);
 							}
 						}
 					}
@@ -1339,7 +1339,7 @@ public class PageBlacksmith : TweenPage
 		}
 		// Without a main equipment the list is ordered best-first. With one, material ordering is
 		// used, and the main equipment is placed first.
-		list3.Sort(delegate(string eid1, string eid2)
+		eidList.Sort(delegate(string eid1, string eid2)
 		{
 			if (!hasSelectEid)
 			{
@@ -1349,9 +1349,9 @@ public class PageBlacksmith : TweenPage
 		});
 		object[] args = new object[]
 		{
-			list3,
+			eidList,
 			selectEid,
-			list,
+			materialEids,
 			hasSelectEid,
 			state
 		};
@@ -1365,16 +1365,16 @@ public class PageBlacksmith : TweenPage
 	/// </summary>
 	private int GetAdvanceRate(string color)
 	{
-		string value = DataSingleton<UserMgr>.instance.GetValue(UserKey.equipAdvanceFailureRate);
-		Dictionary<string, object> dictionary = new Dictionary<string, object>();
-		dictionary = (Json.Deserialize(value) as Dictionary<string, object>);
-		if (dictionary == null || dictionary.Keys.Count == 0)
+		string failureRateJson = DataSingleton<UserMgr>.instance.GetValue(UserKey.equipAdvanceFailureRate);
+		Dictionary<string, object> rateByColor = new Dictionary<string, object>();
+		rateByColor = (Json.Deserialize(failureRateJson) as Dictionary<string, object>);
+		if (rateByColor == null || rateByColor.Keys.Count == 0)
 		{
 			return 0;
 		}
-		if (dictionary.ContainsKey(color))
+		if (rateByColor.ContainsKey(color))
 		{
-			return int.Parse(dictionary[color] + string.Empty);
+			return int.Parse(rateByColor[color] + string.Empty);
 		}
 		return 0;
 	}
@@ -1403,7 +1403,7 @@ public class PageBlacksmith : TweenPage
 				whichItem.ItemIsShow = false;
 			}
 		}
-		int num = 0;
+		int shownCount = 0;
 		for (int i = 0; i < eidList.Count; i++)
 		{
 			string eid = eidList[i];
@@ -1415,16 +1415,16 @@ public class PageBlacksmith : TweenPage
 				if (!(heroId != "0") || this.Context.IsShowHave)
 				{
 					BlacksmithItem smithItem;
-					if (num >= this.Context.EquipsCollection.Count)
+					if (shownCount >= this.Context.EquipsCollection.Count)
 					{
 						smithItem = new BlacksmithItem();
 						this.Context.EquipsCollection.Add(smithItem);
 					}
 					else
 					{
-						smithItem = this.Context.EquipsCollection.GetItem(num);
+						smithItem = this.Context.EquipsCollection.GetItem(shownCount);
 					}
-					num++;
+					shownCount++;
 					smithItem.ShowBg = true;
 					smithItem.ItemIsShow = true;
 					smithItem.Eid = eid;
@@ -1432,10 +1432,10 @@ public class PageBlacksmith : TweenPage
 					string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.cid.ToString());
 					if (heroId != "0")
 					{
-						string cid2 = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(heroId, UserRolesKey.cid.ToString());
+						string heroCid = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(heroId, UserRolesKey.cid.ToString());
 						smithItem.Hero = DataSingleton<LocalizationMgr>.instance.GetValue("{0}已装备", new object[]
 						{
-							DataSingleton<RoleMgr>.instance._GetValueByPropertyName(cid2, RoleKey.name.ToString())
+							DataSingleton<RoleMgr>.instance._GetValueByPropertyName(heroCid, RoleKey.name.ToString())
 						});
 					}
 					else
@@ -1455,9 +1455,9 @@ public class PageBlacksmith : TweenPage
 			}
 		}
 		// Pads the grid up to four visible cells, keeping the layout's minimum size.
-		if (num < 4)
+		if (shownCount < 4)
 		{
-			for (int j = num; j < 4; j++)
+			for (int j = shownCount; j < 4; j++)
 			{
 				BlacksmithItem smithItem;
 				if (j >= this.Context.EquipsCollection.Count)
@@ -1484,7 +1484,7 @@ public class PageBlacksmith : TweenPage
 	private void SetEquipItem(string selectEid, List<string> materialEids, BlacksmithItem bsi, string eid, int state)
 	{
 		string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.cid + string.Empty);
-		bool flag = !string.IsNullOrEmpty(selectEid);
+		bool hasSelectEid = !string.IsNullOrEmpty(selectEid);
 		if (string.IsNullOrEmpty(selectEid))
 		{
 			bsi.IsFirstSelect = false;
@@ -1522,7 +1522,7 @@ public class PageBlacksmith : TweenPage
 		bsi.EquipTag = DataSingleton<UserEquipMgr>.instance.GetEquipTagIcon(eid, false);
 		bsi.IsLock = false;
 		bsi.AddExp = string.Empty;
-		if (flag)
+		if (hasSelectEid)
 		{
 			if (!bsi.IsFirstSelect && !bsi.IsSecondSelect)
 			{
@@ -1606,27 +1606,27 @@ public class PageBlacksmith : TweenPage
 	{
 		string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid1, UserEquipKey.cid.ToString());
 		string cid2 = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid2, UserEquipKey.cid.ToString());
-		int num = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.color.ToString()));
-		int num2 = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid2, EquipKey.color.ToString()));
-		int num3 = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid1, UserEquipKey.exp.ToString()));
-		int num4 = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid2, UserEquipKey.exp.ToString()));
-		int num5 = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.component.ToString()));
-		int num6 = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid2, EquipKey.component.ToString()));
-		string text = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid1, UserEquipKey.rid.ToString());
-		string text2 = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid2, UserEquipKey.rid.ToString());
-		string text3 = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(text, UserRolesKey.cid + string.Empty);
-		string text4 = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(text2, UserRolesKey.cid + string.Empty);
-		int num7 = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid1, UserEquipKey.star));
-		int num8 = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid2, UserEquipKey.star));
-		int equipLevel = DataSingleton<ExpMgr>.instance.GetEquipLevel(num3, num, num5);
-		int equipLevel2 = DataSingleton<ExpMgr>.instance.GetEquipLevel(num4, num2, num6);
+		int color1 = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.color.ToString()));
+		int color2 = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid2, EquipKey.color.ToString()));
+		int exp1 = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid1, UserEquipKey.exp.ToString()));
+		int exp2 = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid2, UserEquipKey.exp.ToString()));
+		int component1 = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.component.ToString()));
+		int component2 = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid2, EquipKey.component.ToString()));
+		string heroId1 = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid1, UserEquipKey.rid.ToString());
+		string heroId2 = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid2, UserEquipKey.rid.ToString());
+		string heroCid1 = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(heroId1, UserRolesKey.cid + string.Empty);
+		string heroCid2 = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(heroId2, UserRolesKey.cid + string.Empty);
+		int star1 = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid1, UserEquipKey.star));
+		int star2 = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid2, UserEquipKey.star));
+		int equipLevel = DataSingleton<ExpMgr>.instance.GetEquipLevel(exp1, color1, component1);
+		int equipLevel2 = DataSingleton<ExpMgr>.instance.GetEquipLevel(exp2, color2, component2);
 		if (state == 5)
 		{
-			if (num7 == 10 && num8 < 10)
+			if (star1 == 10 && star2 < 10)
 			{
 				return 1;
 			}
-			if (num7 < 10 && num8 == 10)
+			if (star1 < 10 && star2 == 10)
 			{
 				return -1;
 			}
@@ -1644,44 +1644,44 @@ public class PageBlacksmith : TweenPage
 		}
 		if (state == 2)
 		{
-			if (num5 == 8 && num6 != 8)
+			if (component1 == 8 && component2 != 8)
 			{
 				return -1;
 			}
-			if (num5 != 8 && num6 == 8)
+			if (component1 != 8 && component2 == 8)
 			{
 				return 1;
 			}
 		}
-		// A higher color sorts first, so num < num2 puts eid1 later.
-		if (num < num2)
+		// A higher color sorts first, so color1 < color2 puts eid1 later.
+		if (color1 < color2)
 		{
 			return 1;
 		}
-		if (num > num2)
+		if (color1 > color2)
 		{
 			return -1;
 		}
 		// Equipment worn by a hero sorts ahead of free equipment in this view.
-		if (text == "0" && text2 != "0")
+		if (heroId1 == "0" && heroId2 != "0")
 		{
 			return 1;
 		}
-		if (text2 == "0" && text != "0")
+		if (heroId2 == "0" && heroId1 != "0")
 		{
 			return -1;
 		}
-		if (text != "0" && text2 != "0")
+		if (heroId1 != "0" && heroId2 != "0")
 		{
-			if (string.IsNullOrEmpty(text3) || string.IsNullOrEmpty(text4))
+			if (string.IsNullOrEmpty(heroCid1) || string.IsNullOrEmpty(heroCid2))
 			{
-				Debuger.Log("hid1=" + text + ";hid2=" + text2);
+				Debuger.Log("hid1=" + heroId1 + ";hid2=" + heroId2);
 			}
-			if (int.Parse(text3) > int.Parse(text4))
+			if (int.Parse(heroCid1) > int.Parse(heroCid2))
 			{
 				return -1;
 			}
-			if (int.Parse(text3) < int.Parse(text4))
+			if (int.Parse(heroCid1) < int.Parse(heroCid2))
 			{
 				return 1;
 			}
@@ -1715,20 +1715,20 @@ public class PageBlacksmith : TweenPage
 	{
 		string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid1, UserEquipKey.cid.ToString());
 		string cid2 = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid2, UserEquipKey.cid.ToString());
-		int num = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.color.ToString()));
-		int num2 = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid2, EquipKey.color.ToString()));
-		int num3 = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid1, UserEquipKey.exp.ToString()));
-		int num4 = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid2, UserEquipKey.exp.ToString()));
-		int num5 = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.component.ToString()));
-		int num6 = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid2, EquipKey.component.ToString()));
-		string text = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid1, UserEquipKey.rid.ToString());
-		string text2 = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid2, UserEquipKey.rid.ToString());
-		string text3 = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(text, string.Concat(new object[]
+		int color1 = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.color.ToString()));
+		int color2 = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid2, EquipKey.color.ToString()));
+		int exp1 = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid1, UserEquipKey.exp.ToString()));
+		int exp2 = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid2, UserEquipKey.exp.ToString()));
+		int component1 = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.component.ToString()));
+		int component2 = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid2, EquipKey.component.ToString()));
+		string heroId1 = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid1, UserEquipKey.rid.ToString());
+		string heroId2 = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid2, UserEquipKey.rid.ToString());
+		string heroCid1 = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(heroId1, string.Concat(new object[]
 		{
 			UserRolesKey.cid,
 			string.Empty
 		}));
-		string text4 = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(text2, string.Concat(new object[]
+		string heroCid2 = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(heroId2, string.Concat(new object[]
 		{
 			UserRolesKey.cid,
 			string.Empty
@@ -1767,44 +1767,44 @@ public class PageBlacksmith : TweenPage
 		}
 		if (state == 2)
 		{
-			if (num5 == 8 && num6 != 8)
+			if (component1 == 8 && component2 != 8)
 			{
 				return -1;
 			}
-			if (num6 == 8 && num5 != 8)
+			if (component2 == 8 && component1 != 8)
 			{
 				return 1;
 			}
 		}
-		if (text == "0" && text2 != "0")
+		if (heroId1 == "0" && heroId2 != "0")
 		{
 			return -1;
 		}
-		if (text2 == "0" && text != "0")
+		if (heroId2 == "0" && heroId1 != "0")
 		{
 			return 1;
 		}
-		if (num < num2)
+		if (color1 < color2)
 		{
 			return -1;
 		}
-		if (num > num2)
+		if (color1 > color2)
 		{
 			return 1;
 		}
-		if (text != "0" && text2 != "0")
+		if (heroId1 != "0" && heroId2 != "0")
 		{
-			if (int.Parse(text3) < int.Parse(text4))
+			if (int.Parse(heroCid1) < int.Parse(heroCid2))
 			{
 				return -1;
 			}
-			if (int.Parse(text3) > int.Parse(text4))
+			if (int.Parse(heroCid1) > int.Parse(heroCid2))
 			{
 				return 1;
 			}
 		}
-		int equipLevel = DataSingleton<ExpMgr>.instance.GetEquipLevel(num3, num, num5);
-		int equipLevel2 = DataSingleton<ExpMgr>.instance.GetEquipLevel(num4, num2, num6);
+		int equipLevel = DataSingleton<ExpMgr>.instance.GetEquipLevel(exp1, color1, component1);
+		int equipLevel2 = DataSingleton<ExpMgr>.instance.GetEquipLevel(exp2, color2, component2);
 		if (equipLevel < equipLevel2)
 		{
 			return -1;
@@ -1893,25 +1893,25 @@ public class PageBlacksmith : TweenPage
 		{
 			string eid = this.Context.StrengthenCtx.MainItem.Eid;
 			int equipMaxExp = DataSingleton<UserEquipMgr>.instance.GetEquipMaxExp(eid, false);
-			int num = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.exp.ToString()));
-			if (equipMaxExp <= num)
+			int mainExp = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.exp.ToString()));
+			if (equipMaxExp <= mainExp)
 			{
 				MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("当前强化的装备经验已满", new object[0]));
 				return;
 			}
 			// For example, with max exp 1000, current exp 700 and 300 from queued materials, no
 			// further material is accepted.
-			if (num + this.CurExpInLeftByStrength() >= equipMaxExp)
+			if (mainExp + this.CurExpInLeftByStrength() >= equipMaxExp)
 			{
 				MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("当前装备强化所需经验已满", new object[0]));
 				return;
 			}
 			for (int j = 0; j < this.Context.StrengthenCtx.Items.Count; j++)
 			{
-				StrengthenItem item2 = this.Context.StrengthenCtx.Items.GetItem(j);
-				if (string.IsNullOrEmpty(item2.Eid))
+				StrengthenItem item = this.Context.StrengthenCtx.Items.GetItem(j);
+				if (string.IsNullOrEmpty(item.Eid))
 				{
-					this.SetStrengthBox(item2, bsi);
+					this.SetStrengthBox(item, bsi);
 					bsi.IsSecondSelect = true;
 					break;
 				}
@@ -1957,7 +1957,7 @@ public class PageBlacksmith : TweenPage
 	private void RefreshAdvanceInfo()
 	{
 		string defaultEid = this.defaultEid;
-		string eid = this.Context.AdvanceCtx.SecondItem.Eid;
+		string materialEid = this.Context.AdvanceCtx.SecondItem.Eid;
 		if (string.IsNullOrEmpty(defaultEid))
 		{
 			this.Context.AdvanceCtx.GoldConsume = "0";
@@ -1980,7 +1980,7 @@ public class PageBlacksmith : TweenPage
 			else
 			{
 				this.Context.AdvanceCtx.IsToStrength = false;
-				if (string.IsNullOrEmpty(eid))
+				if (string.IsNullOrEmpty(materialEid))
 				{
 					this.Context.AdvanceCtx.IsShowClickAdvance = false;
 				}
@@ -1993,13 +1993,13 @@ public class PageBlacksmith : TweenPage
 			this.Context.AdvanceCtx.IsMax = false;
 			Debug.Log("不是最高阶级");
 		}
-		string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(defaultEid, UserEquipKey.cid.ToString());
-		string cid2 = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.cid.ToString());
-		string text = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.color.ToString());
-		string text2 = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid2, EquipKey.color.ToString());
+		string mainCid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(defaultEid, UserEquipKey.cid.ToString());
+		string materialCid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(materialEid, UserEquipKey.cid.ToString());
+		string mainColor = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(mainCid, EquipKey.color.ToString());
+		string materialColor = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(materialCid, EquipKey.color.ToString());
 		// The gold cost is looked up by the main equipment's color in the consume table.
-		string text3 = DataSingleton<EquipConsumeMgr>.instance._GetValueByPropertyName(text, EquipConsumeKey.advance.ToString());
-		this.Context.AdvanceCtx.GoldConsume = text3;
+		string goldConsume = DataSingleton<EquipConsumeMgr>.instance._GetValueByPropertyName(mainColor, EquipConsumeKey.advance.ToString());
+		this.Context.AdvanceCtx.GoldConsume = goldConsume;
 	}
 
 	/// <summary>
@@ -2013,26 +2013,26 @@ public class PageBlacksmith : TweenPage
 		{
 			return false;
 		}
-		string text = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.rid.ToString());
-		if (text != "0" && !string.IsNullOrEmpty(text))
+		string heroId = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.rid.ToString());
+		if (heroId != "0" && !string.IsNullOrEmpty(heroId))
 		{
 			negtiveType = 1;
 			return false;
 		}
-		string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(mainEid, UserEquipKey.cid.ToString());
-		string cid2 = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.cid.ToString());
-		int num = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.color.ToString()));
-		int num2 = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid2, EquipKey.color.ToString()));
-		if (cid2 == "119997" || cid2 == "119998" || cid2 == "119999")
+		string mainCid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(mainEid, UserEquipKey.cid.ToString());
+		string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.cid.ToString());
+		int mainColor = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(mainCid, EquipKey.color.ToString()));
+		int color = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.color.ToString()));
+		if (cid == "119997" || cid == "119998" || cid == "119999")
 		{
 			return true;
 		}
-		bool flag = num2 <= num;
-		if (!flag)
+		bool canBeMaterial = color <= mainColor;
+		if (!canBeMaterial)
 		{
 			negtiveType = 2;
 		}
-		return flag;
+		return canBeMaterial;
 	}
 
 	/// <summary>
@@ -2047,26 +2047,26 @@ public class PageBlacksmith : TweenPage
 			Debug.Log("1");
 			return false;
 		}
-		string text = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.rid.ToString());
-		if (text != "0" && !string.IsNullOrEmpty(text))
+		string heroId = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.rid.ToString());
+		if (heroId != "0" && !string.IsNullOrEmpty(heroId))
 		{
 			Debug.Log("3");
 			negtiveType = 1;
 			return false;
 		}
-		string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(mainEid, UserEquipKey.cid.ToString());
-		string cid2 = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.cid.ToString());
-		int num = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.color.ToString()));
-		int num2 = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid2, EquipKey.color.ToString()));
+		string mainCid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(mainEid, UserEquipKey.cid.ToString());
+		string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.cid.ToString());
+		int mainColor = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(mainCid, EquipKey.color.ToString()));
+		int color = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.color.ToString()));
 		int equipLevel = DataSingleton<UserEquipMgr>.instance.GetEquipLevel(eid, false);
-		string text2 = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid2, EquipKey.component);
-		bool flag = num2 == num && ((num2 < 5 && equipLevel == 30) || text2 == "8");
-		if (!flag)
+		string component = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.component);
+		bool canBeMaterial = color == mainColor && ((color < 5 && equipLevel == 30) || component == "8");
+		if (!canBeMaterial)
 		{
 			negtiveType = 2;
 		}
 		Debug.Log("2");
-		return flag;
+		return canBeMaterial;
 	}
 
 	/// <summary>
@@ -2203,8 +2203,8 @@ public class PageBlacksmith : TweenPage
 		}
 		this.Context.LevelUpInfoCtx.IsShowOneKeyAdd = true;
 		this.Context.LevelUpInfoCtx.IsShow = true;
-		int num = 0;
-		int num2 = 0;
+		int addExp = 0;
+		int goldConsume = 0;
 		BlacksmithLevelUpInfo levelUpInfoCtx = this.Context.LevelUpInfoCtx;
 		string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(defaultEid, UserEquipKey.cid.ToString());
 		if (!DataSingleton<UserEquipMgr>.instance.IsMaxAdvance(defaultEid))
@@ -2228,84 +2228,82 @@ public class PageBlacksmith : TweenPage
 		{
 			return;
 		}
-		int num3 = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.color.ToString()));
+		int color = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.color.ToString()));
 		this.Context.LevelUpInfoCtx.IsShowStrengthen = false;
 		for (int i = 0; i < strengthenCtx.Items.Count; i++)
 		{
-			StrengthenItem item = strengthenCtx.Items.GetItem(i);
-			string eid = item.Eid;
+			string eid = strengthenCtx.Items.GetItem(i).Eid;
 			if (!string.IsNullOrEmpty(eid))
 			{
-				string cid2 = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.cid.ToString());
+				string materialCid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.cid.ToString());
 				int equipMaterialExp = DataSingleton<UserEquipMgr>.instance.GetEquipMaterialExp(eid);
-				num += equipMaterialExp;
-				int strengthenGold = int.Parse(DataSingleton<EquipConsumeMgr>.instance._GetValueByPropertyName(num3 + string.Empty, EquipConsumeKey.strengthen.ToString()));
-				num2 += strengthenGold;
+				addExp += equipMaterialExp;
+				int strengthenGold = int.Parse(DataSingleton<EquipConsumeMgr>.instance._GetValueByPropertyName(color + string.Empty, EquipConsumeKey.strengthen.ToString()));
+				goldConsume += strengthenGold;
 				this.Context.LevelUpInfoCtx.IsShowStrengthen = true;
 			}
 		}
-		int num4 = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(defaultEid, UserEquipKey.exp.ToString()));
-		this.ShowExpBar(num4, num4 + num, cid);
-		int exp = num4 + num;
-		int num5 = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.component.ToString()));
-		int equipLevel = DataSingleton<ExpMgr>.instance.GetEquipLevel(num4, num3, num5);
-		int equipLevel2 = DataSingleton<ExpMgr>.instance.GetEquipLevel(exp, num3, num5);
+		int beginExp = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(defaultEid, UserEquipKey.exp.ToString()));
+		this.ShowExpBar(beginExp, beginExp + addExp, cid);
+		int exp = beginExp + addExp;
+		int component = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.component.ToString()));
+		int oldLevel = DataSingleton<ExpMgr>.instance.GetEquipLevel(beginExp, color, component);
+		int newLevel = DataSingleton<ExpMgr>.instance.GetEquipLevel(exp, color, component);
 		// Pair cells are reused. All are hidden first, and slot 0 is always the level row, so
 		// attributes start at slot 1.
 		for (int j = 0; j < levelUpInfoCtx.AttrPairs.Count; j++)
 		{
-			EquipLevelUpAttrPair item2 = levelUpInfoCtx.AttrPairs.GetItem(j);
-			item2.IsShow = false;
+			levelUpInfoCtx.AttrPairs.GetItem(j).IsShow = false;
 		}
-		EquipLevelUpAttrPair item3;
+		EquipLevelUpAttrPair levelPair;
 		if (levelUpInfoCtx.AttrPairs.Count > 0)
 		{
-			item3 = levelUpInfoCtx.AttrPairs.GetItem(0);
+			levelPair = levelUpInfoCtx.AttrPairs.GetItem(0);
 		}
 		else
 		{
-			item3 = new EquipLevelUpAttrPair();
-			levelUpInfoCtx.AttrPairs.Add(item3);
+			levelPair = new EquipLevelUpAttrPair();
+			levelUpInfoCtx.AttrPairs.Add(levelPair);
 		}
-		item3.AttrName = DataSingleton<LocalizationMgr>.instance.GetValue("等级", new object[0]);
-		item3.OldVal = string.Concat(equipLevel);
-		item3.NewVal = string.Concat(equipLevel2);
-		item3.IsShow = true;
-		string[] names = Enum.GetNames(typeof(PregrossBasePropKey));
-		Dictionary<string, string> equipConfigValueWithRise = DataSingleton<UserEquipMgr>.instance.GetEquipConfigValueWithRise(defaultEid, false, false, 0, -1);
-		Dictionary<string, string> equipConfigValueWithRise2 = DataSingleton<UserEquipMgr>.instance.GetEquipConfigValueWithRise(defaultEid, false, false, equipLevel2, -1);
+		levelPair.AttrName = DataSingleton<LocalizationMgr>.instance.GetValue("等级", new object[0]);
+		levelPair.OldVal = string.Concat(oldLevel);
+		levelPair.NewVal = string.Concat(newLevel);
+		levelPair.IsShow = true;
+		string[] propNames = Enum.GetNames(typeof(PregrossBasePropKey));
+		Dictionary<string, string> equipVal = DataSingleton<UserEquipMgr>.instance.GetEquipConfigValueWithRise(defaultEid, false, false, 0, -1);
+		Dictionary<string, string> newEquipVal = DataSingleton<UserEquipMgr>.instance.GetEquipConfigValueWithRise(defaultEid, false, false, newLevel, -1);
 		string showProperty = DataSingleton<EquipMgr>.instance.GetShowProperty(cid);
-		int num6 = 1;
-		for (int k = 0; k < names.Length; k++)
+		int pairIndex = 1;
+		for (int k = 0; k < propNames.Length; k++)
 		{
-			string text = names[k];
-			if (showProperty.Contains(text) && equipConfigValueWithRise[text] != "0")
+			string propName = propNames[k];
+			if (showProperty.Contains(propName) && equipVal[propName] != "0")
 			{
-				EquipLevelUpAttrPair item4;
-				if (levelUpInfoCtx.AttrPairs.Count > num6)
+				EquipLevelUpAttrPair attrPair;
+				if (levelUpInfoCtx.AttrPairs.Count > pairIndex)
 				{
-					item4 = levelUpInfoCtx.AttrPairs.GetItem(num6);
+					attrPair = levelUpInfoCtx.AttrPairs.GetItem(pairIndex);
 				}
 				else
 				{
-					item4 = new EquipLevelUpAttrPair();
-					levelUpInfoCtx.AttrPairs.Add(item4);
+					attrPair = new EquipLevelUpAttrPair();
+					levelUpInfoCtx.AttrPairs.Add(attrPair);
 				}
-				item4.IsShow = true;
-				item4.AttrName = DataSingleton<LocalizationMgr>.instance.GetValue(text, new object[0]);
+				attrPair.IsShow = true;
+				attrPair.AttrName = DataSingleton<LocalizationMgr>.instance.GetValue(propName, new object[0]);
 				// Only the part before the first '&' is the shown value, rounded up for display.
-				item4.OldVal = Mathf.Ceil(float.Parse(equipConfigValueWithRise[text].Split(new char[]
+				attrPair.OldVal = Mathf.Ceil(float.Parse(equipVal[propName].Split(new char[]
 				{
 					'&'
 				})[0])).ToString();
-				item4.NewVal = Mathf.Ceil(float.Parse(equipConfigValueWithRise2[text].Split(new char[]
+				attrPair.NewVal = Mathf.Ceil(float.Parse(newEquipVal[propName].Split(new char[]
 				{
 					'&'
 				})[0])).ToString();
-				num6++;
+				pairIndex++;
 			}
 		}
-		levelUpInfoCtx.GoldConsume = string.Concat(num2);
+		levelUpInfoCtx.GoldConsume = string.Concat(goldConsume);
 	}
 
 	/// <summary>
@@ -2330,7 +2328,7 @@ public class PageBlacksmith : TweenPage
 		int component = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(ecid, EquipKey.component.ToString()));
 		for (;;)
 		{
-			this.curExp = (int)Mathf.Lerp((float)beginExp, (float)targetExp, 5f * curTime);
+			this.curExp = (int)Mathf.Lerp(beginExp, targetExp, 5f * curTime);
 			DataSingleton<UserEquipMgr>.instance.GetEquipExpProgressValues(this.curExp, color, component, out left, out right);
 			this.Context.LevelUpInfoCtx.ExpProgressVal = (float)left / (float)right;
 			this.Context.LevelUpInfoCtx.ExpTxt = string.Format("{0}/{1}", left, right);
@@ -2357,17 +2355,17 @@ public class PageBlacksmith : TweenPage
 	/// </summary>
 	public void ShowExpBar(int beginExp, int targetExp, string ecid)
 	{
-		int num = 0;
-		int num2 = 0;
+		int left = 0;
+		int right = 0;
 		int color = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(ecid, EquipKey.color.ToString()));
 		int component = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(ecid, EquipKey.component.ToString()));
-		DataSingleton<UserEquipMgr>.instance.GetEquipExpProgressValues(targetExp, color, component, out num, out num2);
+		DataSingleton<UserEquipMgr>.instance.GetEquipExpProgressValues(targetExp, color, component, out left, out right);
 		if (this.curEid != ecid)
 		{
 			this.curEid = ecid;
 			this.curExp = beginExp;
-			this.Context.LevelUpInfoCtx.ExpProgressVal = (float)num / (float)num2;
-			this.Context.LevelUpInfoCtx.ExpTxt = string.Format("{0}/{1}", num, num2);
+			this.Context.LevelUpInfoCtx.ExpProgressVal = (float)left / (float)right;
+			this.Context.LevelUpInfoCtx.ExpTxt = string.Format("{0}/{1}", left, right);
 		}
 		else
 		{
@@ -2375,7 +2373,7 @@ public class PageBlacksmith : TweenPage
 			{
 				this.curExp,
 				targetExp,
-				num2,
+				right,
 				ecid
 			};
 			base.StopCoroutine("DelayShowExpBar");
@@ -2388,18 +2386,17 @@ public class PageBlacksmith : TweenPage
 	/// </summary>
 	private int CurExpInLeftByStrength()
 	{
-		int num = 0;
+		int totalExp = 0;
 		for (int i = 0; i < this.Context.StrengthenCtx.Items.Count; i++)
 		{
-			StrengthenItem item = this.Context.StrengthenCtx.Items.GetItem(i);
-			string eid = item.Eid;
+			string eid = this.Context.StrengthenCtx.Items.GetItem(i).Eid;
 			if (!string.IsNullOrEmpty(eid))
 			{
 				int equipMaterialExp = DataSingleton<UserEquipMgr>.instance.GetEquipMaterialExp(eid);
-				num += equipMaterialExp;
+				totalExp += equipMaterialExp;
 			}
 		}
-		return num;
+		return totalExp;
 	}
 
 	/// <summary>
@@ -2411,44 +2408,44 @@ public class PageBlacksmith : TweenPage
 	{
 		if (isStrengthenOrAdvance)
 		{
-			List<BlacksmithItem> list = new List<BlacksmithItem>();
+			List<BlacksmithItem> pickedItems = new List<BlacksmithItem>();
 			string eid = this.Context.StrengthenCtx.MainItem.Eid;
 			int equipMaxExp = DataSingleton<UserEquipMgr>.instance.GetEquipMaxExp(eid, false);
-			int num = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.exp.ToString()));
-			if (equipMaxExp <= num)
+			int mainExp = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.exp.ToString()));
+			if (equipMaxExp <= mainExp)
 			{
 				MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("当前强化的装备经验已满", new object[0]));
 				return;
 			}
-			if (num + this.CurExpInLeftByStrength() >= equipMaxExp)
+			if (mainExp + this.CurExpInLeftByStrength() >= equipMaxExp)
 			{
 				MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("当前装备强化所需经验已满", new object[0]));
 				return;
 			}
-			int num2 = num;
+			int totalExp = mainExp;
 			for (int i = 0; i < this.Context.EquipsCollection.Count; i++)
 			{
 				BlacksmithItem blacksmithItem = this.Context.EquipsCollection.GetItem(i);
-				if (blacksmithItem.ItemIsShow && !blacksmithItem.IsFirstSelect && !blacksmithItem.IsSecondSelect && !blacksmithItem.IsLock && list.Count < this.Context.StrengthenCtx.Items.Count)
+				if (blacksmithItem.ItemIsShow && !blacksmithItem.IsFirstSelect && !blacksmithItem.IsSecondSelect && !blacksmithItem.IsLock && pickedItems.Count < this.Context.StrengthenCtx.Items.Count)
 				{
-					list.Add(blacksmithItem);
-					num2 += DataSingleton<UserEquipMgr>.instance.GetEquipMaterialExp(blacksmithItem.Eid);
-					if (num2 >= equipMaxExp)
+					pickedItems.Add(blacksmithItem);
+					totalExp += DataSingleton<UserEquipMgr>.instance.GetEquipMaterialExp(blacksmithItem.Eid);
+					if (totalExp >= equipMaxExp)
 					{
 						break;
 					}
 				}
 			}
-			if (list.Count <= 0)
+			if (pickedItems.Count <= 0)
 			{
 				MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("没有多余装备可供强化", new object[0]));
 				return;
 			}
 			// Each cell goes through the normal click path, so the same exp-full checks and slot
 			// assignment apply.
-			for (int j = 0; j < list.Count; j++)
+			for (int j = 0; j < pickedItems.Count; j++)
 			{
-				this.ClickEquipItemInStrengthen(list[j]);
+				this.ClickEquipItemInStrengthen(pickedItems[j]);
 			}
 		}
 		else
@@ -2458,28 +2455,28 @@ public class PageBlacksmith : TweenPage
 			{
 				return;
 			}
-			string eid2 = this.Context.AdvanceCtx.MainItem.Eid;
-			int equipColor = DataSingleton<UserEquipMgr>.instance.GetEquipColor(eid2, false);
+			string mainEid = this.Context.AdvanceCtx.MainItem.Eid;
+			int mainColor = DataSingleton<UserEquipMgr>.instance.GetEquipColor(mainEid, false);
 			for (int k = 0; k < this.Context.EquipsCollection.Count; k++)
 			{
-				BlacksmithItem blacksmithItem2 = this.Context.EquipsCollection.GetItem(k);
-				if (!string.IsNullOrEmpty(blacksmithItem2.Eid))
+				BlacksmithItem blacksmithItem = this.Context.EquipsCollection.GetItem(k);
+				if (!string.IsNullOrEmpty(blacksmithItem.Eid))
 				{
-					int equipLevel = DataSingleton<UserEquipMgr>.instance.GetEquipLevel(blacksmithItem2.Eid, false);
-					int equipColor2 = DataSingleton<UserEquipMgr>.instance.GetEquipColor(blacksmithItem2.Eid, false);
-					string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(blacksmithItem2.Eid, UserEquipKey.cid.ToString());
-					string text = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.component.ToString());
-					if (blacksmithItem2.ItemIsShow && !blacksmithItem2.IsFirstSelect && !blacksmithItem2.IsSecondSelect && !blacksmithItem2.IsLock && equipLevel == 30 && equipColor2 == equipColor)
+					int equipLevel = DataSingleton<UserEquipMgr>.instance.GetEquipLevel(blacksmithItem.Eid, false);
+					int equipColor = DataSingleton<UserEquipMgr>.instance.GetEquipColor(blacksmithItem.Eid, false);
+					string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(blacksmithItem.Eid, UserEquipKey.cid.ToString());
+					string component = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.component.ToString());
+					if (blacksmithItem.ItemIsShow && !blacksmithItem.IsFirstSelect && !blacksmithItem.IsSecondSelect && !blacksmithItem.IsLock && equipLevel == 30 && equipColor == mainColor)
 					{
-						this.SetAdvanceBox(this.Context.AdvanceCtx.SecondItem, blacksmithItem2);
-						blacksmithItem2.IsSecondSelect = true;
+						this.SetAdvanceBox(this.Context.AdvanceCtx.SecondItem, blacksmithItem);
+						blacksmithItem.IsSecondSelect = true;
 						this.RefreshAdvanceInfo();
 						return;
 					}
-					if (blacksmithItem2.ItemIsShow && !blacksmithItem2.IsFirstSelect && !blacksmithItem2.IsSecondSelect && !blacksmithItem2.IsLock && equipColor2 == equipColor && text == "8")
+					if (blacksmithItem.ItemIsShow && !blacksmithItem.IsFirstSelect && !blacksmithItem.IsSecondSelect && !blacksmithItem.IsLock && equipColor == mainColor && component == "8")
 					{
-						this.SetAdvanceBox(this.Context.AdvanceCtx.SecondItem, blacksmithItem2);
-						blacksmithItem2.IsSecondSelect = true;
+						this.SetAdvanceBox(this.Context.AdvanceCtx.SecondItem, blacksmithItem);
+						blacksmithItem.IsSecondSelect = true;
 						this.RefreshAdvanceInfo();
 						return;
 					}
@@ -2503,29 +2500,29 @@ public class PageBlacksmith : TweenPage
 			MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("请选择要强化的装备", new object[0]));
 			return;
 		}
-		int num = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, string.Concat(new object[]
+		int mainExp = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, string.Concat(new object[]
 		{
 			UserEquipKey.exp,
 			string.Empty
 		})));
-		if (num >= DataSingleton<UserEquipMgr>.instance.GetEquipMaxExp(eid, false))
+		if (mainExp >= DataSingleton<UserEquipMgr>.instance.GetEquipMaxExp(eid, false))
 		{
 			MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("当前强化的装备经验已满", new object[0]));
 			return;
 		}
-		bool flag = false;
+		bool needConfirm = false;
 		List<string> matEids = new List<string>();
 		for (int i = 0; i < this.Context.StrengthenCtx.Items.Count; i++)
 		{
 			StrengthenItem item = this.Context.StrengthenCtx.Items.GetItem(i);
 			if (!string.IsNullOrEmpty(item.Eid))
 			{
-				string text = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(item.Eid, string.Concat(new object[]
+				string heroId = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(item.Eid, string.Concat(new object[]
 				{
 					UserEquipKey.rid,
 					string.Empty
 				}));
-				if (text != "0" && !string.IsNullOrEmpty(text))
+				if (heroId != "0" && !string.IsNullOrEmpty(heroId))
 				{
 					MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("请先卸下材料装备", new object[0]));
 					return;
@@ -2543,7 +2540,7 @@ public class PageBlacksmith : TweenPage
 				{
 					if (int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.component)) != 7)
 					{
-						flag = true;
+						needConfirm = true;
 					}
 				}
 				matEids.Add(item.Eid);
@@ -2560,7 +2557,7 @@ public class PageBlacksmith : TweenPage
 		{
 			MonoSingleton<CommonPageMgr>.instance.BringCostLimit(CommonPageMgr.CostLimitType.goldLimit, goldConsume, null, string.Empty);
 		}
-		else if (flag)
+		else if (needConfirm)
 		{
 			MonoSingleton<CommonPageMgr>.instance.BringMsgBoxPageTwo(DataSingleton<LocalizationMgr>.instance.GetValue("强化", new object[0]), DataSingleton<LocalizationMgr>.instance.GetValue("strength_high_equip_prompt", new object[0]), delegate
 			{
@@ -2575,10 +2572,10 @@ public class PageBlacksmith : TweenPage
 
 	private void RequestStrength(string eid, List<string> matEids)
 	{
-		Dictionary<string, object> dictionary = new Dictionary<string, object>();
-		dictionary.Add("tid", eid);
-		dictionary.Add("stuff", matEids);
-		MonoSingleton<HttpRequestControl>.instance.SendRequest("2021", dictionary, true);
+		Dictionary<string, object> requestParams = new Dictionary<string, object>();
+		requestParams.Add("tid", eid);
+		requestParams.Add("stuff", matEids);
+		MonoSingleton<HttpRequestControl>.instance.SendRequest("2021", requestParams, true);
 	}
 
 	private void EquipStrengthenSuccess(string eid)
@@ -2615,18 +2612,18 @@ public class PageBlacksmith : TweenPage
 
 	private void RefreshItem(BlacksmithItem bsi)
 	{
-		string text = bsi.Eid;
-		if (string.IsNullOrEmpty(text))
+		string eid = bsi.Eid;
+		if (string.IsNullOrEmpty(eid))
 		{
 			return;
 		}
-		string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(text, UserEquipKey.cid.ToString());
+		string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.cid.ToString());
 		bsi.Icon = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, string.Concat(new object[]
 		{
 			EquipKey.icon,
 			string.Empty
 		}));
-		bsi.Level = "Lv" + DataSingleton<UserEquipMgr>.instance.GetEquipLevel(text, false) + string.Empty;
+		bsi.Level = "Lv" + DataSingleton<UserEquipMgr>.instance.GetEquipLevel(eid, false) + string.Empty;
 		// Level 30 is shown as "MAX", matching SetEquipItem.
 		if (bsi.Level == "Lv30")
 		{
@@ -2655,78 +2652,77 @@ public class PageBlacksmith : TweenPage
 		}
 		else
 		{
-			string text = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(this.Context.AdvanceCtx.MainItem.Eid, UserEquipKey.cid.ToString());
+			string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(this.Context.AdvanceCtx.MainItem.Eid, UserEquipKey.cid.ToString());
 			string fid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(this.Context.AdvanceCtx.MainItem.Eid, UserEquipKey.rid);
-			string text2 = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(text, EquipKey.color);
+			string color = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.color);
 			// The wear requirement is read for the color after advancing. For example, a color 3
 			// equipment checks row "4".
-			int num = int.Parse(text2) + 1;
-			bool flag = true;
-			int num2 = int.Parse(DataSingleton<EquipConsumeMgr>.instance._GetValueByPropertyName(num.ToString(), EquipConsumeKey.wearNeedStar));
+			int nextColor = int.Parse(color) + 1;
+			bool cannotWear = true;
+			int wearNeedStar = int.Parse(DataSingleton<EquipConsumeMgr>.instance._GetValueByPropertyName(nextColor.ToString(), EquipConsumeKey.wearNeedStar));
 			List<int> allHeroStarLv = DataSingleton<UserRolesMgr>.instance.GetAllHeroStarLv();
 			if (string.IsNullOrEmpty(fid) || fid == "0")
 			{
-				foreach (int current in allHeroStarLv)
+				foreach (int starLv in allHeroStarLv)
 				{
-					if (current >= num2)
+					if (starLv >= wearNeedStar)
 					{
-						flag = false;
+						cannotWear = false;
 					}
 				}
 			}
 			else
 			{
-				int num3 = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(fid, UserRolesKey.starlv));
-				Debuger.Log("heroWearStar : " + num3);
-				if (num3 >= num2)
+				int heroWearStar = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(fid, UserRolesKey.starlv));
+				Debuger.Log("heroWearStar : " + heroWearStar);
+				if (heroWearStar >= wearNeedStar)
 				{
-					flag = false;
+					cannotWear = false;
 				}
 			}
 			// keepSoul is captured by the callbacks below and sent as "1" only when the player
 			// chose to keep the soul and has enough diamonds.
 			string keepSoul = "0";
-			if (flag)
+			if (cannotWear)
 			{
-				string text3 = string.Empty;
-				string text4 = DataSingleton<LocalizationMgr>.instance.GetValue("进阶提示", new object[0]);
+				string stepName = string.Empty;
+				string title = DataSingleton<LocalizationMgr>.instance.GetValue("进阶提示", new object[0]);
 				// Maps the next color (1 to 5) to the tier name shown in the warning.
-				switch (num)
+				switch (nextColor)
 				{
 				case 1:
-					text3 = "白";
+					stepName = "白";
 					break;
 				case 2:
-					text3 = "绿";
+					stepName = "绿";
 					break;
 				case 3:
-					text3 = "蓝";
+					stepName = "蓝";
 					break;
 				case 4:
-					text3 = "紫";
+					stepName = "紫";
 					break;
 				case 5:
-					text3 = "橙";
+					stepName = "橙";
 					break;
 				}
 				string msg = DataSingleton<LocalizationMgr>.instance.GetValue("{0}阶装备，需要英雄达到{1}星才可穿戴！\n该装备所属英雄未满足条件，是否继续？", new object[]
 				{
-					text3,
-					num2
+					stepName,
+					wearNeedStar
 				});
 				Action okCallback = delegate()
 				{
 					if (DataSingleton<UserEquipMgr>.instance.IsAddSoul(this.Context.AdvanceCtx.MainItem.Eid, false))
 					{
-						bool flag2 = DataSingleton<VipMgr>.instance.IsCanKeepSoul();
+						bool canKeepSoul = DataSingleton<VipMgr>.instance.IsCanKeepSoul();
 						string content = DataSingleton<LocalizationMgr>.instance.GetValue("保留装备专属属性", new object[0]);
 						int needDiam = DataSingleton<EquipConsumeMgr>.instance.GetConsume(eid, EquipConsumeKey.keepSoulPrice);
 						Action<bool> action = delegate(bool isCheck)
 						{
 							if (isCheck)
 							{
-								int diam = DataSingleton<UserMgr>.instance.GetDiam();
-								if (diam < needDiam)
+								if (DataSingleton<UserMgr>.instance.GetDiam() < needDiam)
 								{
 									MonoSingleton<CommonPageMgr>.instance.BringCostLimit(CommonPageMgr.CostLimitType.diamLimit, needDiam, null, string.Empty);
 									return;
@@ -2740,7 +2736,7 @@ public class PageBlacksmith : TweenPage
 							this.SendAdvanceRequest(this.Context.AdvanceCtx.MainItem.Eid, this.Context.AdvanceCtx.SecondItem.Eid, keepSoul);
 						};
 						string resouceValue = DataSingleton<ResourcesMgr>.instance.GetResouceValue(UserKey.diam, ResourcesKey.icon);
-						MonoSingleton<CommonPageMgr>.instance.BringVipMsgBox(5, resouceValue, needDiam.ToString(), DataSingleton<LocalizationMgr>.instance.GetValue("专属进阶", new object[0]), DataSingleton<LocalizationMgr>.instance.GetValue("专属装备进阶后会失去专属效果", new object[0]), content, flag2, action, "确定", null, "取消", true);
+						MonoSingleton<CommonPageMgr>.instance.BringVipMsgBox(5, resouceValue, needDiam.ToString(), DataSingleton<LocalizationMgr>.instance.GetValue("专属进阶", new object[0]), DataSingleton<LocalizationMgr>.instance.GetValue("专属装备进阶后会失去专属效果", new object[0]), content, canKeepSoul, action, "确定", null, "取消", true);
 					}
 					else
 					{
@@ -2750,19 +2746,18 @@ public class PageBlacksmith : TweenPage
 				Action cancelClickCallBack = delegate()
 				{
 				};
-				MonoSingleton<CommonPageMgr>.instance.BringAlertPageTwo(text4, msg, okCallback, DataSingleton<LocalizationMgr>.instance.GetValue("确定", new object[0]), cancelClickCallBack, DataSingleton<LocalizationMgr>.instance.GetValue("取消", new object[0]));
+				MonoSingleton<CommonPageMgr>.instance.BringAlertPageTwo(title, msg, okCallback, DataSingleton<LocalizationMgr>.instance.GetValue("确定", new object[0]), cancelClickCallBack, DataSingleton<LocalizationMgr>.instance.GetValue("取消", new object[0]));
 			}
 			else if (DataSingleton<UserEquipMgr>.instance.IsAddSoul(this.Context.AdvanceCtx.MainItem.Eid, false))
 			{
-				bool flag2 = DataSingleton<VipMgr>.instance.IsCanKeepSoul();
-				string content2 = DataSingleton<LocalizationMgr>.instance.GetValue("保留装备专属属性", new object[0]);
+				bool canKeepSoul = DataSingleton<VipMgr>.instance.IsCanKeepSoul();
+				string content = DataSingleton<LocalizationMgr>.instance.GetValue("保留装备专属属性", new object[0]);
 				int needDiam = DataSingleton<EquipConsumeMgr>.instance.GetConsume(eid, EquipConsumeKey.keepSoulPrice);
-				Action<bool> action2 = delegate(bool isCheck)
+				Action<bool> action = delegate(bool isCheck)
 				{
 					if (isCheck)
 					{
-						int diam = DataSingleton<UserMgr>.instance.GetDiam();
-						if (diam < needDiam)
+						if (DataSingleton<UserMgr>.instance.GetDiam() < needDiam)
 						{
 							MonoSingleton<CommonPageMgr>.instance.BringCostLimit(CommonPageMgr.CostLimitType.diamLimit, needDiam, null, string.Empty);
 							return;
@@ -2775,8 +2770,8 @@ public class PageBlacksmith : TweenPage
 					}
 					this.SendAdvanceRequest(this.Context.AdvanceCtx.MainItem.Eid, this.Context.AdvanceCtx.SecondItem.Eid, keepSoul);
 				};
-				string resouceValue2 = DataSingleton<ResourcesMgr>.instance.GetResouceValue(UserKey.diam, ResourcesKey.icon);
-				MonoSingleton<CommonPageMgr>.instance.BringVipMsgBox(5, resouceValue2, needDiam.ToString(), DataSingleton<LocalizationMgr>.instance.GetValue("专属进阶", new object[0]), DataSingleton<LocalizationMgr>.instance.GetValue("专属装备进阶后会失去专属效果", new object[0]), content2, flag2, action2, "确定", null, "取消", true);
+				string resouceValue = DataSingleton<ResourcesMgr>.instance.GetResouceValue(UserKey.diam, ResourcesKey.icon);
+				MonoSingleton<CommonPageMgr>.instance.BringVipMsgBox(5, resouceValue, needDiam.ToString(), DataSingleton<LocalizationMgr>.instance.GetValue("专属进阶", new object[0]), DataSingleton<LocalizationMgr>.instance.GetValue("专属装备进阶后会失去专属效果", new object[0]), content, canKeepSoul, action, "确定", null, "取消", true);
 			}
 			else
 			{
@@ -2787,11 +2782,11 @@ public class PageBlacksmith : TweenPage
 
 	private void SendAdvanceRequest(string eid, string stuff, string keepSoul)
 	{
-		Dictionary<string, object> dictionary = new Dictionary<string, object>();
-		dictionary.Add("tid", eid);
-		dictionary.Add("stuff", stuff);
-		dictionary.Add("keepSoul", keepSoul);
-		MonoSingleton<HttpRequestControl>.instance.SendRequest("2022", dictionary, true);
+		Dictionary<string, object> requestParams = new Dictionary<string, object>();
+		requestParams.Add("tid", eid);
+		requestParams.Add("stuff", stuff);
+		requestParams.Add("keepSoul", keepSoul);
+		MonoSingleton<HttpRequestControl>.instance.SendRequest("2022", requestParams, true);
 	}
 
 	private void EquipAdvanceFail()
@@ -2889,12 +2884,12 @@ public class PageBlacksmith : TweenPage
 		this.Context.upStarCtx.IsCantStarTip = DataSingleton<LocalizationMgr>.instance.GetValue("up_star_equip_limit", new object[0]);
 		this.SetTabState(BlacksmithTabState.UpStar);
 		this.RefreshEquips(5, true);
-		int num = DataSingleton<VipMgr>.instance.VipLevel();
-		string value = DataSingleton<VipMgr>.instance._GetValueByPropertyName(num + string.Empty, VipKey.equipStarAutoUp);
+		int vipLevel = DataSingleton<VipMgr>.instance.VipLevel();
+		string vipAutoUp = DataSingleton<VipMgr>.instance._GetValueByPropertyName(vipLevel + string.Empty, VipKey.equipStarAutoUp);
 		if (string.IsNullOrEmpty(eid))
 		{
 			this.Context.upStarCtx.IsEmpty = true;
-			if (value == "0")
+			if (vipAutoUp == "0")
 			{
 				this.Context.upStarCtx.showEmptyUpStar = false;
 			}
@@ -2906,17 +2901,17 @@ public class PageBlacksmith : TweenPage
 			this.Context.upStarCtx.EmptyTip = DataSingleton<LocalizationMgr>.instance.GetValue("请选择需要升星的装备", new object[0]);
 			return;
 		}
-		int num2 = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.star));
+		int curStar = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.star));
 		this.Context.upStarCtx.MainItem.IsShow = true;
 		string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.cid.ToString());
 		this.Context.upStarCtx.MainItem.Icon = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.icon.ToString());
 		this.Context.upStarCtx.MainItem.Name = DataSingleton<UserEquipMgr>.instance.GetColorEquipNameWithSoul(eid, false);
-		this.Context.upStarCtx.MainItem.StarLv = (float)num2 / 10f;
+		this.Context.upStarCtx.MainItem.StarLv = curStar / 10f;
 		this.Context.upStarCtx.MainItem.EquipTag = DataSingleton<UserEquipMgr>.instance.GetEquipTagIcon(eid, false);
-		if (num2 == 10)
+		if (curStar == 10)
 		{
 			this.Context.upStarCtx.IsEmpty = true;
-			if (value == "0")
+			if (vipAutoUp == "0")
 			{
 				this.Context.upStarCtx.showEmptyUpStar = false;
 			}
@@ -2927,102 +2922,102 @@ public class PageBlacksmith : TweenPage
 			this.Context.upStarCtx.EmptyTip = DataSingleton<LocalizationMgr>.instance.GetValue("该装备已升到最大星级", new object[0]);
 			return;
 		}
-		string[] array = DataSingleton<EquipStarMgr>.instance._GetValueByPropertyName(num2 + 1 + string.Empty, EquipStarKey.matiral).Split(new char[]
+		string[] matEntries = DataSingleton<EquipStarMgr>.instance._GetValueByPropertyName(curStar + 1 + string.Empty, EquipStarKey.matiral).Split(new char[]
 		{
 			','
 		});
-		float num3 = float.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.lossAddRate));
-		float num4 = float.Parse(DataSingleton<EquipStarMgr>.instance._GetValueByPropertyName(num2 + 1 + string.Empty, EquipStarKey.upRate));
-		float num5 = float.Parse(DataSingleton<EquipStarMgr>.instance._GetValueByPropertyName(num2 + 1 + string.Empty, EquipStarKey.downRate));
-		string[] array2 = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.upAtt1).Split(new char[]
+		float lossAddRate = float.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.lossAddRate));
+		float upRate = float.Parse(DataSingleton<EquipStarMgr>.instance._GetValueByPropertyName(curStar + 1 + string.Empty, EquipStarKey.upRate));
+		float downRate = float.Parse(DataSingleton<EquipStarMgr>.instance._GetValueByPropertyName(curStar + 1 + string.Empty, EquipStarKey.downRate));
+		string[] upAttr1 = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.upAtt1).Split(new char[]
 		{
 			'&'
 		});
-		string[] array3 = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.upAtt2).Split(new char[]
+		string[] upAttr2 = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.upAtt2).Split(new char[]
 		{
 			'&'
 		});
-		string[] array4 = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.upAtt1Star).Split(new char[]
+		string[] upAttr1Star = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.upAtt1Star).Split(new char[]
 		{
 			'&'
 		});
-		string[] array5 = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.upAtt2Star).Split(new char[]
+		string[] upAttr2Star = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.upAtt2Star).Split(new char[]
 		{
 			'&'
 		});
 		// The per-star bonus lists are indexed by star - 1 for the current bonus and by star for
 		// the next. For example, at star 3 indices 2 and 3 are used. At star 0 the current bonus
 		// is shown as 0%.
-		if (num2 == 0)
+		if (curStar == 0)
 		{
-			this.Context.upStarCtx.BeforeAttr1 = string.Format("{0}+0%", DataSingleton<LocalizationMgr>.instance.GetValue(array2[0], new object[0]));
-			this.Context.upStarCtx.BeforeAttr2 = string.Format("{0}+0%", DataSingleton<LocalizationMgr>.instance.GetValue(array3[0], new object[0]));
+			this.Context.upStarCtx.BeforeAttr1 = string.Format("{0}+0%", DataSingleton<LocalizationMgr>.instance.GetValue(upAttr1[0], new object[0]));
+			this.Context.upStarCtx.BeforeAttr2 = string.Format("{0}+0%", DataSingleton<LocalizationMgr>.instance.GetValue(upAttr2[0], new object[0]));
 		}
 		else
 		{
-			this.Context.upStarCtx.BeforeAttr1 = string.Format("{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(array2[0], new object[0]), float.Parse(array4[num2 - 1]) * 100f);
-			this.Context.upStarCtx.BeforeAttr2 = string.Format("{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(array3[0], new object[0]), float.Parse(array5[num2 - 1]) * 100f);
+			this.Context.upStarCtx.BeforeAttr1 = string.Format("{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(upAttr1[0], new object[0]), float.Parse(upAttr1Star[curStar - 1]) * 100f);
+			this.Context.upStarCtx.BeforeAttr2 = string.Format("{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(upAttr2[0], new object[0]), float.Parse(upAttr2Star[curStar - 1]) * 100f);
 		}
-		this.Context.upStarCtx.AfterAttr1 = string.Format("{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(array2[0], new object[0]), float.Parse(array4[num2]) * 100f);
-		this.Context.upStarCtx.AfterAttr2 = string.Format("{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(array3[0], new object[0]), float.Parse(array5[num2]) * 100f);
-		List<BaseItemContext> list = new List<BaseItemContext>();
+		this.Context.upStarCtx.AfterAttr1 = string.Format("{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(upAttr1[0], new object[0]), float.Parse(upAttr1Star[curStar]) * 100f);
+		this.Context.upStarCtx.AfterAttr2 = string.Format("{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(upAttr2[0], new object[0]), float.Parse(upAttr2Star[curStar]) * 100f);
+		List<BaseItemContext> matItems = new List<BaseItemContext>();
 		this.Context.upStarCtx.IsHasEnoughMat = true;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < matEntries.Length; i++)
 		{
-			string[] array6 = array[i].Split(new char[]
+			string[] cidAndCount = matEntries[i].Split(new char[]
 			{
 				'&'
 			});
 			BaseItemContext baseItemContext = new BaseItemContext();
-			baseItemContext.CID = array6[0];
+			baseItemContext.CID = cidAndCount[0];
 			int itemCtn = DataSingleton<UserMgr>.instance.GetItemCtn(baseItemContext.CID);
-			int num6 = int.Parse(array6[1]);
-			if (itemCtn >= num6)
+			int needCount = int.Parse(cidAndCount[1]);
+			if (itemCtn >= needCount)
 			{
-				baseItemContext.Amount = string.Format("[00ff00]{0}[-]/{1}", itemCtn, num6);
+				baseItemContext.Amount = string.Format("[00ff00]{0}[-]/{1}", itemCtn, needCount);
 			}
 			else
 			{
-				baseItemContext.Amount = string.Format("[ff0000]{0}[-]/{1}", itemCtn, num6);
+				baseItemContext.Amount = string.Format("[ff0000]{0}[-]/{1}", itemCtn, needCount);
 				this.Context.upStarCtx.IsHasEnoughMat = false;
 			}
 			baseItemContext.press = new BaseItemContext.OnPress(this.PressItemUpStar);
 			baseItemContext.pressUp = new Action(this.PressUpItem);
-			list.Add(baseItemContext);
+			matItems.Add(baseItemContext);
 		}
-		Tools.CopyContextList<BaseItemContext>(list, this.Context.upStarCtx.Items);
-		if (num != 0)
+		Tools.CopyContextList<BaseItemContext>(matItems, this.Context.upStarCtx.Items);
+		if (vipLevel != 0)
 		{
-			string text = DataSingleton<VipMgr>.instance._GetValueByPropertyName(num + string.Empty, VipKey.equipStarUpRate);
-			string text2 = DataSingleton<VipMgr>.instance._GetValueByPropertyName(num + string.Empty, VipKey.equipStarDownRate);
-			if (text == "0")
+			string vipUpRate = DataSingleton<VipMgr>.instance._GetValueByPropertyName(vipLevel + string.Empty, VipKey.equipStarUpRate);
+			string vipDownRate = DataSingleton<VipMgr>.instance._GetValueByPropertyName(vipLevel + string.Empty, VipKey.equipStarDownRate);
+			if (vipUpRate == "0")
 			{
 				this.Context.upStarCtx.UpStarTip = DataSingleton<LocalizationMgr>.instance.GetValue("升星率:{0}%", new object[]
 				{
-					(num3 + num4) * 100f
+					(lossAddRate + upRate) * 100f
 				});
 			}
 			else
 			{
 				this.Context.upStarCtx.UpStarTip = DataSingleton<LocalizationMgr>.instance.GetValue("升星率:{0}%(VIP+{1}%)", new object[]
 				{
-					(num3 + num4) * 100f,
-					(int)(float.Parse(text) * 100f)
+					(lossAddRate + upRate) * 100f,
+					(int)(float.Parse(vipUpRate) * 100f)
 				});
 			}
-			if (text2 == "0")
+			if (vipDownRate == "0")
 			{
 				this.Context.upStarCtx.DownStarTip = DataSingleton<LocalizationMgr>.instance.GetValue("降星率:{0}%", new object[]
 				{
-					num5 * 100f
+					downRate * 100f
 				});
 			}
 			else
 			{
 				this.Context.upStarCtx.DownStarTip = DataSingleton<LocalizationMgr>.instance.GetValue("降星率:{0}%(VIP-{1}%)", new object[]
 				{
-					num5 * 100f,
-					(int)(float.Parse(text2) * 100f)
+					downRate * 100f,
+					(int)(float.Parse(vipDownRate) * 100f)
 				});
 			}
 		}
@@ -3030,14 +3025,14 @@ public class PageBlacksmith : TweenPage
 		{
 			this.Context.upStarCtx.UpStarTip = DataSingleton<LocalizationMgr>.instance.GetValue("升星率:{0}%", new object[]
 			{
-				(num3 + num4) * 100f
+				(lossAddRate + upRate) * 100f
 			});
 			this.Context.upStarCtx.DownStarTip = DataSingleton<LocalizationMgr>.instance.GetValue("降星率:{0}%", new object[]
 			{
-				num5 * 100f
+				downRate * 100f
 			});
 		}
-		if (value == "0")
+		if (vipAutoUp == "0")
 		{
 			this.Context.upStarCtx.showAutoUpStar = false;
 		}
@@ -3125,7 +3120,7 @@ public class PageBlacksmith : TweenPage
 		if (!this.Context.suitCtx.IsEmpty)
 		{
 			this.Context.suitCtx.StarLv = DataSingleton<UserEquipMgr>.instance.GetStarLv(eid, false);
-			int num = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, string.Concat(new object[]
+			int component = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, string.Concat(new object[]
 			{
 				EquipKey.component,
 				string.Empty
@@ -3208,7 +3203,7 @@ public class PageBlacksmith : TweenPage
 				string.Empty
 			})))))
 			{
-				string[] array = DataSingleton<SuitMgr>.instance.GetSuitAttriByCompent(sti.suitId, string.Empty + (int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.ecid, string.Concat(new object[]
+				string[] extraAttr = DataSingleton<SuitMgr>.instance.GetSuitAttriByCompent(sti.suitId, string.Empty + (int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.ecid, string.Concat(new object[]
 				{
 					EquipKey.component,
 					string.Empty
@@ -3216,7 +3211,7 @@ public class PageBlacksmith : TweenPage
 				{
 					'&'
 				});
-				this.Context.suitCtx.ExtraAttri = DataSingleton<LocalizationMgr>.instance.GetValue(array[0], new object[0]) + "+" + array[1];
+				this.Context.suitCtx.ExtraAttri = DataSingleton<LocalizationMgr>.instance.GetValue(extraAttr[0], new object[0]) + "+" + extraAttr[1];
 			}
 			this.GetSuitCostMaterials(sti);
 			this.RefreshSuitTickets(this.Context.suitCtx.filterIndex, false);
@@ -3229,54 +3224,54 @@ public class PageBlacksmith : TweenPage
 	/// </summary>
 	private void GetSuitCostMaterials(SuitTicketItem sti)
 	{
-		List<BaseItemContext> list = new List<BaseItemContext>();
-		string[] array = sti.costMaterials.Split(new char[]
+		List<BaseItemContext> costItems = new List<BaseItemContext>();
+		string[] costEntries = sti.costMaterials.Split(new char[]
 		{
 			';'
 		});
-		BaseItemContext baseItemContext = new BaseItemContext();
-		baseItemContext.CID = sti.CID;
-		int itemCtn = DataSingleton<UserMgr>.instance.GetItemCtn(baseItemContext.CID);
-		string arg = string.Empty;
-		if (itemCtn < 1)
+		BaseItemContext ticketItem = new BaseItemContext();
+		ticketItem.CID = sti.CID;
+		int ticketCtn = DataSingleton<UserMgr>.instance.GetItemCtn(ticketItem.CID);
+		string ticketColor = string.Empty;
+		if (ticketCtn < 1)
 		{
-			arg = "ff0000";
+			ticketColor = "ff0000";
 		}
 		else
 		{
-			arg = "00ff00";
+			ticketColor = "00ff00";
 		}
-		baseItemContext.Amount = string.Format("[{0}]{1}[-]/{2}", arg, itemCtn, 1);
-		list.Add(baseItemContext);
-		for (int i = 0; i < array.Length; i++)
+		ticketItem.Amount = string.Format("[{0}]{1}[-]/{2}", ticketColor, ticketCtn, 1);
+		costItems.Add(ticketItem);
+		for (int i = 0; i < costEntries.Length; i++)
 		{
-			string[] array2 = array[i].Split(new char[]
+			string[] costEntry = costEntries[i].Split(new char[]
 			{
 				'&'
 			});
 			if (i == 0)
 			{
-				this.Context.suitCtx.CostGold = array2[1];
+				this.Context.suitCtx.CostGold = costEntry[1];
 			}
 			else
 			{
-				BaseItemContext baseItemContext2 = new BaseItemContext();
-				baseItemContext2.CID = array2[0];
-				int itemCtn2 = DataSingleton<UserMgr>.instance.GetItemCtn(array2[0]);
-				string arg2 = string.Empty;
-				if (itemCtn2 < int.Parse(array2[1]))
+				BaseItemContext materialItem = new BaseItemContext();
+				materialItem.CID = costEntry[0];
+				int materialCtn = DataSingleton<UserMgr>.instance.GetItemCtn(costEntry[0]);
+				string materialColor = string.Empty;
+				if (materialCtn < int.Parse(costEntry[1]))
 				{
-					arg2 = "ff0000";
+					materialColor = "ff0000";
 				}
 				else
 				{
-					arg2 = "00ff00";
+					materialColor = "00ff00";
 				}
-				baseItemContext2.Amount = string.Format("[{0}]{1}[-]/{2}", arg2, itemCtn2, array2[1]);
-				list.Add(baseItemContext2);
+				materialItem.Amount = string.Format("[{0}]{1}[-]/{2}", materialColor, materialCtn, costEntry[1]);
+				costItems.Add(materialItem);
 			}
 		}
-		Tools.CopyContextList<BaseItemContext>(list, this.Context.suitCtx.CostMaterials);
+		Tools.CopyContextList<BaseItemContext>(costItems, this.Context.suitCtx.CostMaterials);
 	}
 
 	private void OnEquipAddSuit()
@@ -3324,68 +3319,67 @@ public class PageBlacksmith : TweenPage
 			MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("请选择附魔套装配方！", new object[0]));
 			return;
 		}
-		string value = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.eid, UserEquipKey.suit);
-		if (this.Context.suitCtx.SecondItem.suitId + string.Empty == value)
+		string equipSuitId = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.eid, UserEquipKey.suit);
+		if (this.Context.suitCtx.SecondItem.suitId + string.Empty == equipSuitId)
 		{
 			MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("该装备已经附魔过这种图纸了！", new object[0]));
 			return;
 		}
 		Action okCallback = delegate()
 		{
-			Dictionary<string, object> dictionary = new Dictionary<string, object>();
-			dictionary.Add("equid", this.Context.suitCtx.eid);
-			dictionary.Add("suitid", this.Context.suitCtx.SecondItem.suitId);
-			MonoSingleton<HttpRequestControl>.instance.SendRequest("2053", dictionary, true);
+			Dictionary<string, object> requestParams = new Dictionary<string, object>();
+			requestParams.Add("equid", this.Context.suitCtx.eid);
+			requestParams.Add("suitid", this.Context.suitCtx.SecondItem.suitId);
+			MonoSingleton<HttpRequestControl>.instance.SendRequest("2053", requestParams, true);
 		};
 		string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.eid, UserEquipKey.cid);
 		Debuger.Log("ecid:" + cid);
-		string key = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.component);
-		Debuger.Log("comCid:" + key);
-		string str = string.Empty;
+		string component = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.component);
+		Debuger.Log("comCid:" + component);
+		string suitMaterials = string.Empty;
 		// Components 2 to 6 read stuffs1 to stuffs5. Component "1" and unknown components leave
 		// the list empty.
-		switch (key)
+		switch (component)
 		{
 		case "1":
 			Debuger.Log("不符合");
 			break;
 		case "2":
-			str = DataSingleton<SuitMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.SecondItem.suitId.ToString(), SuitKey.stuffs1);
+			suitMaterials = DataSingleton<SuitMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.SecondItem.suitId.ToString(), SuitKey.stuffs1);
 			break;
 		case "3":
-			str = DataSingleton<SuitMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.SecondItem.suitId.ToString(), SuitKey.stuffs2);
+			suitMaterials = DataSingleton<SuitMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.SecondItem.suitId.ToString(), SuitKey.stuffs2);
 			break;
 		case "4":
-			str = DataSingleton<SuitMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.SecondItem.suitId.ToString(), SuitKey.stuffs3);
+			suitMaterials = DataSingleton<SuitMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.SecondItem.suitId.ToString(), SuitKey.stuffs3);
 			break;
 		case "5":
-			str = DataSingleton<SuitMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.SecondItem.suitId.ToString(), SuitKey.stuffs4);
+			suitMaterials = DataSingleton<SuitMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.SecondItem.suitId.ToString(), SuitKey.stuffs4);
 			break;
 		case "6":
-			str = DataSingleton<SuitMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.SecondItem.suitId.ToString(), SuitKey.stuffs5);
+			suitMaterials = DataSingleton<SuitMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.SecondItem.suitId.ToString(), SuitKey.stuffs5);
 			break;
 		}
-		Debuger.Log("suitMaterials:" + str);
-		string[] array = str.Split(new char[]
+		Debuger.Log("suitMaterials:" + suitMaterials);
+		string[] costEntries = suitMaterials.Split(new char[]
 		{
 			';'
 		});
 		int gold = DataSingleton<UserMgr>.instance.GetGold();
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < costEntries.Length; i++)
 		{
-			string[] array2 = array[i].Split(new char[]
+			string[] costEntry = costEntries[i].Split(new char[]
 			{
 				'&'
 			});
 			// The first ';' entry is gold. Its amount replaces CostGold before the gold check.
 			if (i == 0)
 			{
-				this.Context.suitCtx.CostGold = array2[1];
+				this.Context.suitCtx.CostGold = costEntry[1];
 			}
 			else
 			{
-				int itemCtn = DataSingleton<UserMgr>.instance.GetItemCtn(array2[0]);
-				if (itemCtn < int.Parse(array2[1]))
+				if (DataSingleton<UserMgr>.instance.GetItemCtn(costEntry[0]) < int.Parse(costEntry[1]))
 				{
 					MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("材料不足", new object[0]));
 					return;
@@ -3427,15 +3421,15 @@ public class PageBlacksmith : TweenPage
 		}
 		this.Context.suitCtx.filterIndex = filterIndex;
 		this.Context.suitCtx.suitFilterCollection.SelectItem(filterIndex);
-		List<SuitTicketItem> list = new List<SuitTicketItem>();
+		List<SuitTicketItem> ticketItems = new List<SuitTicketItem>();
 		List<SuitTicketData> suitTickets = DataSingleton<SuitMgr>.instance.GetSuitTickets(filterIndex);
 		// Suit positions are 0-based, and the component is 1-based, hence the - 1.
-		int num = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.ecid, string.Concat(new object[]
+		int curPos = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.ecid, string.Concat(new object[]
 		{
 			EquipKey.component,
 			string.Empty
 		}))) - 1;
-		Debug.Log("curPos:" + num);
+		Debug.Log("curPos:" + curPos);
 		for (int i = 0; i < suitTickets.Count; i++)
 		{
 			SuitTicketItem suitTicketItem = new SuitTicketItem();
@@ -3453,7 +3447,7 @@ public class PageBlacksmith : TweenPage
 				{
 					suitTicketItem.SelectType = 1;
 				}
-				else if (itemCtn == 0 && suitTicketItem.pos != num)
+				else if (itemCtn == 0 && suitTicketItem.pos != curPos)
 				{
 					suitTicketItem.SelectType = 2;
 					suitTicketItem.lockType = 3;
@@ -3464,7 +3458,7 @@ public class PageBlacksmith : TweenPage
 					suitTicketItem.lockType = 0;
 				}
 			}
-			else if (itemCtn == 0 && suitTicketItem.pos != num)
+			else if (itemCtn == 0 && suitTicketItem.pos != curPos)
 			{
 				suitTicketItem.SelectType = 2;
 				suitTicketItem.lockType = 3;
@@ -3476,21 +3470,21 @@ public class PageBlacksmith : TweenPage
 			}
 			if (!this.Context.suitCtx.IsEmpty)
 			{
-				int num2 = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.ecid, string.Concat(new object[]
+				int equipPos = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.ecid, string.Concat(new object[]
 				{
 					EquipKey.component,
 					string.Empty
 				}))) - 1;
-				if (suitTickets[i].pos != num2)
+				if (suitTickets[i].pos != equipPos)
 				{
 					suitTicketItem.SelectType = 2;
 					suitTicketItem.lockType = 2;
 				}
 			}
-			list.Add(suitTicketItem);
+			ticketItems.Add(suitTicketItem);
 		}
-		list.Sort(new Comparison<SuitTicketItem>(this.CompareSuitTicket));
-		Tools.CopyContextList<SuitTicketItem>(list, this.Context.suitCtx.SuitTickets);
+		ticketItems.Sort(new Comparison<SuitTicketItem>(this.CompareSuitTicket));
+		Tools.CopyContextList<SuitTicketItem>(ticketItems, this.Context.suitCtx.SuitTickets);
 	}
 
 	private void PressSuitTicket(BaseItemContext bic)
@@ -3519,16 +3513,16 @@ public class PageBlacksmith : TweenPage
 		}
 		if (!string.IsNullOrEmpty(this.Context.suitCtx.ecid))
 		{
-			int num = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.ecid, string.Concat(new object[]
+			int curPos = int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.ecid, string.Concat(new object[]
 			{
 				EquipKey.component,
 				string.Empty
 			}))) - 1;
-			if (sti1.pos == num && sti2.pos != num)
+			if (sti1.pos == curPos && sti2.pos != curPos)
 			{
 				return -1;
 			}
-			if (sti1.pos != num && sti2.pos == num)
+			if (sti1.pos != curPos && sti2.pos == curPos)
 			{
 				return 1;
 			}
@@ -3566,17 +3560,16 @@ public class PageBlacksmith : TweenPage
 			item.heroId = string.Empty;
 			item.IsShow = false;
 		}
-		int num = 0;
+		int shownCount = 0;
 		foreach (Dictionary<string, string> soulData in DataSingleton<EquipSoulMgr>.instance.IdDataDic.Values)
 		{
-			string text = soulData[EquipSoulKey.id.ToString()];
-			string careerByHeroId = DataSingleton<RoleMgr>.instance.GetCareerByHeroId(text);
-			if (careerByHeroId == proNeed)
+			string heroId = soulData[EquipSoulKey.id.ToString()];
+			if (DataSingleton<RoleMgr>.instance.GetCareerByHeroId(heroId) == proNeed)
 			{
 				EquipSoulItem esi;
-				if (num < soulCtx.EquipSoulItemCollection.Count)
+				if (shownCount < soulCtx.EquipSoulItemCollection.Count)
 				{
-					esi = soulCtx.EquipSoulItemCollection.GetItem(num);
+					esi = soulCtx.EquipSoulItemCollection.GetItem(shownCount);
 				}
 				else
 				{
@@ -3584,7 +3577,7 @@ public class PageBlacksmith : TweenPage
 					soulCtx.EquipSoulItemCollection.Add(esi);
 				}
 				this.SetSoulHeroData(ecid, soulData, esi, isAddStone);
-				num++;
+				shownCount++;
 			}
 		}
 	}
@@ -3592,16 +3585,16 @@ public class PageBlacksmith : TweenPage
 	private void SetSoulHeroData(string ecid, Dictionary<string, string> soulData, EquipSoulItem esi, bool isAddStone)
 	{
 		esi.IsShow = true;
-		string text = soulData[EquipSoulKey.id.ToString()];
-		string value = soulData[EquipSoulKey.descript.ToString()];
+		string heroId = soulData[EquipSoulKey.id.ToString()];
+		string descript = soulData[EquipSoulKey.descript.ToString()];
 		// The soul stone item cid is "122" followed by the hero id.
-		string cid = "122" + text;
+		string cid = "122" + heroId;
 		int itemCtn = DataSingleton<UserMgr>.instance.GetItemCtn(cid);
-		esi.heroId = text;
+		esi.heroId = heroId;
 		esi.IconName = DataSingleton<ItemMgr>.instance._GetValueByPropertyName(cid, ItemKey.image.ToString());
 		esi.BagStoneCtn = itemCtn;
 		esi.PutStoneCtn = 0;
-		esi.Descript = value.Replace('|', '\n');
+		esi.Descript = descript.Replace('|', '\n');
 		esi.IsShowAdding = isAddStone;
 		DataSingleton<EquipMgr>.instance._GetValueByPropertyName(ecid, EquipKey.name.ToString());
 		esi.Title = soulData[EquipSoulKey.heroName.ToString()];
@@ -3615,24 +3608,24 @@ public class PageBlacksmith : TweenPage
 	public void RefreshSoulHeroProb(bool isAddStone)
 	{
 		EquipSoulContext soulCtx = this.Context.soulCtx;
-		int num = 0;
+		int totalWeight = 0;
 		for (int i = 0; i < soulCtx.EquipSoulItemCollection.Count; i++)
 		{
 			EquipSoulItem item = soulCtx.EquipSoulItemCollection.GetItem(i);
 			if (item.IsShow)
 			{
-				num += 1 + item.PutStoneCtn;
+				totalWeight += 1 + item.PutStoneCtn;
 				item.IsShowAdding = isAddStone;
 			}
 		}
 		for (int j = 0; j < soulCtx.EquipSoulItemCollection.Count; j++)
 		{
-			EquipSoulItem item2 = soulCtx.EquipSoulItemCollection.GetItem(j);
-			if (item2.IsShow)
+			EquipSoulItem item = soulCtx.EquipSoulItemCollection.GetItem(j);
+			if (item.IsShow)
 			{
-				double num2 = (double)((float)(item2.PutStoneCtn + 1) * 1f / (float)num * 100f);
-				num2 = Math.Round(num2, 2);
-				item2.Prob = num2 + "%";
+				double prob = (item.PutStoneCtn + 1) * 1f / totalWeight * 100f;
+				prob = Math.Round(prob, 2);
+				item.Prob = prob + "%";
 			}
 		}
 	}
@@ -3648,35 +3641,35 @@ public class PageBlacksmith : TweenPage
 			return;
 		}
 		string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(this.Context.soulCtx.eid, UserEquipKey.cid.ToString());
-		string text = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.color.ToString());
+		string color = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.color.ToString());
 		int itemCtn = DataSingleton<UserMgr>.instance.GetItemCtn("121996");
-		int num = int.Parse(DataSingleton<EquipConsumeMgr>.instance._GetValueByPropertyName(text, EquipConsumeKey.soulNeed.ToString()));
-		int num2 = this.Context.soulCtx.soulCount;
+		int soulNeed = int.Parse(DataSingleton<EquipConsumeMgr>.instance._GetValueByPropertyName(color, EquipConsumeKey.soulNeed.ToString()));
+		int soulCount = this.Context.soulCtx.soulCount;
 		if (isAdd)
 		{
-			if (num2 >= itemCtn)
+			if (soulCount >= itemCtn)
 			{
 				return;
 			}
-			if (num2 >= num)
+			if (soulCount >= soulNeed)
 			{
 				MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("铸魂已经100%成功，无需再浪费资源了", new object[0]));
 				return;
 			}
 		}
-		else if (num2 <= 0)
+		else if (soulCount <= 0)
 		{
 			return;
 		}
 		if (isAdd)
 		{
-			num2++;
+			soulCount++;
 		}
 		else
 		{
-			num2--;
+			soulCount--;
 		}
-		this.RefreshSoulItemCount(num2);
+		this.RefreshSoulItemCount(soulCount);
 	}
 
 	/// <summary>
@@ -3691,24 +3684,24 @@ public class PageBlacksmith : TweenPage
 			return;
 		}
 		string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(this.Context.soulCtx.eid, UserEquipKey.cid.ToString());
-		string text = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.color.ToString());
+		string color = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.color.ToString());
 		int itemCtn = DataSingleton<UserMgr>.instance.GetItemCtn("121996");
-		int num = int.Parse(DataSingleton<EquipConsumeMgr>.instance._GetValueByPropertyName(text, EquipConsumeKey.soulNeed.ToString()));
-		if (soulItemCount > num)
+		int soulNeed = int.Parse(DataSingleton<EquipConsumeMgr>.instance._GetValueByPropertyName(color, EquipConsumeKey.soulNeed.ToString()));
+		if (soulItemCount > soulNeed)
 		{
-			soulItemCount = num;
+			soulItemCount = soulNeed;
 		}
 		if (soulItemCount > itemCtn)
 		{
 			soulItemCount = itemCtn;
 		}
-		double num2 = (double)((float)soulItemCount * 1f / (float)num);
-		if (num2 > 1.0)
+		double ratio = soulItemCount * 1f / soulNeed;
+		if (ratio > 1.0)
 		{
-			num2 = 1.0;
+			ratio = 1.0;
 		}
-		num2 *= 100.0;
-		num2 = Math.Round(num2, 2);
+		ratio *= 100.0;
+		ratio = Math.Round(ratio, 2);
 		this.Context.soulCtx.soulCount = soulItemCount;
 		this.Context.soulCtx.SoulCtn = string.Concat(new object[]
 		{
@@ -3716,7 +3709,7 @@ public class PageBlacksmith : TweenPage
 			"/",
 			itemCtn
 		});
-		this.Context.soulCtx.SuccessRatio = num2 + "%";
+		this.Context.soulCtx.SuccessRatio = ratio + "%";
 	}
 
 	/// <summary>
@@ -3753,18 +3746,18 @@ public class PageBlacksmith : TweenPage
 						}
 						else if (item.PutStoneCtn > 0)
 						{
-							string key = "122" + heroId;
-							stoneDic.Add(key, item.PutStoneCtn);
+							string stoneCid = "122" + heroId;
+							stoneDic.Add(stoneCid, item.PutStoneCtn);
 						}
 					}
 				}
 				Action okCallback = delegate()
 				{
-					Dictionary<string, object> dictionary = new Dictionary<string, object>();
-					dictionary.Add("equid", eid);
-					dictionary.Add("soulTicket", soulItemCtn);
-					dictionary.Add("soulStones", stoneDic);
-					MonoSingleton<HttpRequestControl>.instance.SendRequest("2050", dictionary, true);
+					Dictionary<string, object> requestParams = new Dictionary<string, object>();
+					requestParams.Add("equid", eid);
+					requestParams.Add("soulTicket", soulItemCtn);
+					requestParams.Add("soulStones", stoneDic);
+					MonoSingleton<HttpRequestControl>.instance.SendRequest("2050", requestParams, true);
 				};
 				MonoSingleton<CommonPageMgr>.instance.BringAlertPageTwo(DataSingleton<LocalizationMgr>.instance.GetValue("是否铸魂", new object[0]), DataSingleton<LocalizationMgr>.instance.GetValue("是否确定铸魂？", new object[0]), okCallback, "确定", null, "取消");
 			}
