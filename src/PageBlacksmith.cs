@@ -3813,14 +3813,14 @@ public class PageBlacksmith : TweenPage
 			esi.PutStoneCtn = 0;
 			esi.BagStoneCtn = DataSingleton<UserMgr>.instance.GetItemCtn("122" + esi.heroId);
 			this.Context.soulCtx.SetEid(eid);
-			this.RefreshSoulItemCount(2147483647);
+			this.RefreshSoulItemCount(int.MaxValue);
 			this.RefreshSoulHeroProb(this.Context.soulCtx.IsShowAddStoneList);
 			MonoSingleton<MainPageMgr>.instance.BringPageEquipAdvanceSuccess(true, eid);
 		}
 		else
 		{
 			MonoSingleton<CommonPageMgr>.instance.BringMsgBoxPageOne(DataSingleton<LocalizationMgr>.instance.GetValue("铸魂失败", new object[0]), DataSingleton<LocalizationMgr>.instance.GetValue("铸魂失败了，运气不好再试一次吧", new object[0]), null, "确定", true, true);
-			this.RefreshSoulItemCount(2147483647);
+			this.RefreshSoulItemCount(int.MaxValue);
 		}
 		DataSingleton<UserMgr>.instance.SetFightVal();
 		yield break;
