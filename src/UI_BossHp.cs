@@ -92,33 +92,33 @@ public class UI_BossHp : MonoSingleton<UI_BossHp>
         // Called straight from InitAI, so the bar shows at once in world-boss mode, before the
         // coroutine's wait.
         Context.IsShow = true;
-        float num = 1f/3;
+        float segment = 1f/3;
         float barValue = MonoSingleton<GameControl>.instance.WorldBoss_CurrentHp;
-        float num3 = (barValue - (num * 2)) / num;
-        float num4 = (barValue - num) / num;
-        float num5 = barValue / num;
+        float bar1Value = (barValue - (segment * 2)) / segment;
+        float bar2Value = (barValue - segment) / segment;
+        float bar3Value = barValue / segment;
  
         // Shield fraction is not clamped and is passed straight to the bar.
-        float num6 = bossAI.status.protectHp / bossAI.MaxProtectHp;
-        num3 = Mathf.Clamp(num3, 0f, 1f);
-        num4 = Mathf.Clamp(num4, 0f, 1f);
-        num5 = Mathf.Clamp(num5, 0f, 1f);
-        this.SetWidth(Context.Bar1, num3);
-        this.SetWidth(Context.Bar2, num4);
-        this.SetWidth(Context.Bar3, num5);
-        this.SetWidth(Context.ProtectBar, num6);
+        float protectValue = bossAI.status.protectHp / bossAI.MaxProtectHp;
+        bar1Value = Mathf.Clamp(bar1Value, 0f, 1f);
+        bar2Value = Mathf.Clamp(bar2Value, 0f, 1f);
+        bar3Value = Mathf.Clamp(bar3Value, 0f, 1f);
+        this.SetWidth(Context.Bar1, bar1Value);
+        this.SetWidth(Context.Bar2, bar2Value);
+        this.SetWidth(Context.Bar3, bar3Value);
+        this.SetWidth(Context.ProtectBar, protectValue);
         // The label changes only while a segment is partly full; at exact thirds or at zero the
         // previous text stays.
-        if (num3 > 0f && num3 < 1f)
+        if (bar1Value > 0f && bar1Value < 1f)
         {
 
             Context.LvText = "x3";
         }
-        else if (num4 > 0f && num4 < 1f)
+        else if (bar2Value > 0f && bar2Value < 1f)
         {
             Context.LvText = "x2";
         }
-        else if (num5 > 0f && num5 < 1f)
+        else if (bar3Value > 0f && bar3Value < 1f)
         {
             Context.LvText = "x1";
         }
@@ -218,31 +218,31 @@ public class UI_BossHp : MonoSingleton<UI_BossHp>
     }
     void SetBarValue()
     {
-        float num =  1f/3;
+        float segment =  1f/3;
         // Cast to float so the ratio is not truncated by integer division.
         float barValue = (float)bossAI.status.hp / (float)bossAI.MaxHp;
-        float num3 = (barValue - (num * 2)) / num;
-        float num4 = (barValue - num) / num;
-        float num5 = barValue / num;
+        float bar1Value = (barValue - (segment * 2)) / segment;
+        float bar2Value = (barValue - segment) / segment;
+        float bar3Value = barValue / segment;
 
-        float num6 = bossAI.status.protectHp / bossAI.MaxProtectHp;
-        num3 = Mathf.Clamp(num3, 0f, 1f);
-        num4 = Mathf.Clamp(num4, 0f, 1f);
-        num5 = Mathf.Clamp(num5, 0f, 1f);
-        this.SetWidth(Context.Bar1, num3);
-        this.SetWidth(Context.Bar2, num4);
-        this.SetWidth(Context.Bar3, num5);
-        this.SetWidth(Context.ProtectBar, num6);
-        if (num3 > 0f && num3 < 1f)
+        float protectValue = bossAI.status.protectHp / bossAI.MaxProtectHp;
+        bar1Value = Mathf.Clamp(bar1Value, 0f, 1f);
+        bar2Value = Mathf.Clamp(bar2Value, 0f, 1f);
+        bar3Value = Mathf.Clamp(bar3Value, 0f, 1f);
+        this.SetWidth(Context.Bar1, bar1Value);
+        this.SetWidth(Context.Bar2, bar2Value);
+        this.SetWidth(Context.Bar3, bar3Value);
+        this.SetWidth(Context.ProtectBar, protectValue);
+        if (bar1Value > 0f && bar1Value < 1f)
         {
            
             Context.LvText = "x3";
         }
-        else if (num4 > 0f && num4 < 1f)
+        else if (bar2Value > 0f && bar2Value < 1f)
         {
             Context.LvText = "x2";
         }
-        else if (num5 > 0f && num5 < 1f)
+        else if (bar3Value > 0f && bar3Value < 1f)
         {
             Context.LvText = "x1";
         }
