@@ -220,28 +220,28 @@ public class PageIAP : TweenPage
 
 	private void BindPurchaseEquipData()
 	{
-		string text = string.Empty;
+		string bannerName = string.Empty;
 		// Only RMBId values "10" to "14" have a banner; any other id loads "Textures/" with an
 		// empty name.
 		switch (CurrentPData.RMBId)
 		{
 		case "10":
-			text = "plane_cx05";
+			bannerName = "plane_cx05";
 			break;
 		case "11":
-			text = "plane_cx01";
+			bannerName = "plane_cx01";
 			break;
 		case "12":
-			text = "plane_cx04";
+			bannerName = "plane_cx04";
 			break;
 		case "13":
-			text = "plane_cx03";
+			bannerName = "plane_cx03";
 			break;
 		case "14":
-			text = "plane_cx02";
+			bannerName = "plane_cx02";
 			break;
 		}
-		Context.BannerBg = (MonoSingleton<ResourceManager>.instance.Load("Textures/" + text, typeof(Texture2D), false, true) as Texture2D);
+		Context.BannerBg = (MonoSingleton<ResourceManager>.instance.Load("Textures/" + bannerName, typeof(Texture2D), false, true) as Texture2D);
 		string timeD = CurrentPData.TimeD;
 		Context.ActivityTime = Tools.GetIapTime(double.Parse(timeD.Split('&')[0]), double.Parse(timeD.Split('&')[1]));
 		string rewardData = CurrentPData.RewardData;
@@ -253,8 +253,8 @@ public class PageIAP : TweenPage
 		Context.RewardList.Clear();
 		for (int i = 0; i < rewardData.Split(';').Length; i++)
 		{
-			string text2 = rewardData.Split(';')[i];
-			if (string.IsNullOrEmpty(text2))
+			string reward = rewardData.Split(';')[i];
+			if (string.IsNullOrEmpty(reward))
 			{
 				continue;
 			}
@@ -270,8 +270,8 @@ public class PageIAP : TweenPage
 				baseItemContext = new BaseItemContext();
 				Context.RewardList.Add(baseItemContext);
 			}
-			baseItemContext.CID = text2.Split('&')[0];
-			baseItemContext.Amount = text2.Split('&')[1];
+			baseItemContext.CID = reward.Split('&')[0];
+			baseItemContext.Amount = reward.Split('&')[1];
 			baseItemContext.press = OnPressItem;
 			baseItemContext.pressUp = OnPressUpItem;
 		}
@@ -309,58 +309,58 @@ public class PageIAP : TweenPage
 		Context.ExpStr = currentValues + "/" + maxValues;
 		// When maxValues is 0 this float division gives NaN or infinity rather than throwing.
 		Context.ExpBar = (float)currentValues * 1f / (float)maxValues;
-		int num = DataSingleton<VipMgr>.instance.VipLevel();
-		Context.CurrentVIP = num.ToString();
-		int num2 = num + 1;
+		int vipLevel = DataSingleton<VipMgr>.instance.VipLevel();
+		Context.CurrentVIP = vipLevel.ToString();
+		int nextVip = vipLevel + 1;
 		// Caps the next level at the maximum, so at max VIP the current and next levels are equal.
-		if (num2 > DataSingleton<VipMgr>.instance.GetMaxVip())
+		if (nextVip > DataSingleton<VipMgr>.instance.GetMaxVip())
 		{
-			num2 = num;
+			nextVip = vipLevel;
 		}
-		Context.NextVIP = num2.ToString();
-		if (num == DataSingleton<VipMgr>.instance.GetMaxVip())
+		Context.NextVIP = nextVip.ToString();
+		if (vipLevel == DataSingleton<VipMgr>.instance.GetMaxVip())
 		{
 			Context.VipDescript = DataSingleton<LocalizationMgr>.instance.GetValue("has_to_max_vip_level");
 			return;
 		}
 		// Amount of money still needed: the remaining experience plus one, divided by the
 		// configured ratio with integer division. For example, (500 - 120 + 1) / 10 gives 38.
-		int num3 = (maxValues - currentValues + 1) / int.Parse(DataSingleton<ConstantMgr>.instance._GetValueByPropertyName("money_to_vipexp_ratio", ConstantKey.values));
-		Context.VipDescript = DataSingleton<LocalizationMgr>.instance.GetValue("recharge_{0}_{0}_can_become", Tools.TargetColorText(Constant.blue3, num3.ToString()), DataSingleton<LocalizationMgr>.instance.GetValue("money_type"));
+		int moneyNeeded = (maxValues - currentValues + 1) / int.Parse(DataSingleton<ConstantMgr>.instance._GetValueByPropertyName("money_to_vipexp_ratio", ConstantKey.values));
+		Context.VipDescript = DataSingleton<LocalizationMgr>.instance.GetValue("recharge_{0}_{0}_can_become", Tools.TargetColorText(Constant.blue3, moneyNeeded.ToString()), DataSingleton<LocalizationMgr>.instance.GetValue("money_type"));
 		Debug.Log(Context.VipDescript);
 	}
 
 	private void InitIAPItem()
 	{
 		Dictionary<string, Dictionary<string, string>>.ValueCollection values = DataSingleton<IAPMgr>.instance.IdDataDic.Values;
-		List<Dictionary<string, string>> list = new List<Dictionary<string, string>>();
+		List<Dictionary<string, string>> iapList = new List<Dictionary<string, string>>();
 		// Item contexts are created only on the first open. Later opens reuse them by index, which
 		// assumes the number of non-4/5/6 entries has not grown since then.
 		if (Context.IAPItemCollection.Count == 0)
 		{
-			foreach (Dictionary<string, string> item in values)
+			foreach (Dictionary<string, string> iapData in values)
 			{
-				if (item["type"] != "4" && item["type"] != "5" && item["type"] != "6")
+				if (iapData["type"] != "4" && iapData["type"] != "5" && iapData["type"] != "6")
 				{
-					IAPItem item2 = new IAPItem();
-					Context.IAPItemCollection.Add(item2);
+					IAPItem iapItem = new IAPItem();
+					Context.IAPItemCollection.Add(iapItem);
 				}
 			}
 		}
-		foreach (Dictionary<string, string> item3 in values)
+		foreach (Dictionary<string, string> iapData in values)
 		{
-			if (item3["type"] != "4" && item3["type"] != "5" && item3["type"] != "6")
+			if (iapData["type"] != "4" && iapData["type"] != "5" && iapData["type"] != "6")
 			{
-				list.Add(item3);
+				iapList.Add(iapData);
 			}
 		}
 		// Inactive products sort first and active ones last, with ties broken by ascending numeric
 		// id.
-		list.Sort((Dictionary<string, string> item1, Dictionary<string, string> item2) => SortIAP(item1, item2));
-		for (int i = 0; i < list.Count; i++)
+		iapList.Sort((Dictionary<string, string> item1, Dictionary<string, string> item2) => SortIAP(item1, item2));
+		for (int i = 0; i < iapList.Count; i++)
 		{
-			IAPItem item4 = Context.IAPItemCollection.GetItem(i);
-			SetIAPItem(item4, list[i]);
+			IAPItem iapItem = Context.IAPItemCollection.GetItem(i);
+			SetIAPItem(iapItem, iapList[i]);
 		}
 	}
 
@@ -528,8 +528,8 @@ public class PageIAP : TweenPage
 			Context.HasBuyVipPackage = false;
 		}
 		string text = DataSingleton<VipMgr>.instance._GetValueByPropertyName(vipLevel + string.Empty, VipKey.vipPackagePrice.ToString());
-		string array = DataSingleton<VipMgr>.instance._GetValueByPropertyName(vipLevel + string.Empty, VipKey.vipPackage.ToString());
-		string[] array2 = array.Split(';');
+		string vipPackage = DataSingleton<VipMgr>.instance._GetValueByPropertyName(vipLevel + string.Empty, VipKey.vipPackage.ToString());
+		string[] rewards = vipPackage.Split(';');
 		// The description is the text between <vipN> and </vipN> in helpVIP.txt, with '|' turned
 		// into line breaks.
 		string minStr = Tools.GetMinStr("<vip" + vipLevel + ">", "</vip" + vipLevel + ">", MonoSingleton<FirstInitData>.instance.ConfigDatas["helpVIP.txt"].ToString());
@@ -541,11 +541,11 @@ public class PageIAP : TweenPage
 			BaseItemContext item = Context.RewardItems.GetItem(i);
 			item.IsShow = false;
 		}
-		for (int j = 0; j < array2.Length; j++)
+		for (int j = 0; j < rewards.Length; j++)
 		{
-			string text2 = array2[j];
-			string cid = text2.Split('&')[0];
-			string amount = text2.Split('&')[1];
+			string reward = rewards[j];
+			string cid = reward.Split('&')[0];
+			string amount = reward.Split('&')[1];
 			BaseItemContext baseItemContext = null;
 			if (Context.RewardItems.Count <= j)
 			{
