@@ -223,7 +223,7 @@ public class PageStore : TweenPage
 
 	private void SetTopTimeTip()
 	{
-		bool flag = false;
+		bool hasNextPoint = false;
 		for (int i = 0; i < this.refreshHourPoints.Length; i++)
 		{
 			// The first hour point after the last refresh is today's next restock. If none is
@@ -234,11 +234,11 @@ public class PageStore : TweenPage
 				{
 					this.refreshHourPoints[i]
 				});
-				flag = true;
+				hasNextPoint = true;
 				break;
 			}
 		}
-		if (!flag)
+		if (!hasNextPoint)
 		{
 			this.pageStoreCtx.TimeTip = DataSingleton<LocalizationMgr>.instance.GetValue("下次自动刷新时间：明日9点", new object[0]);
 		}
@@ -277,11 +277,10 @@ public class PageStore : TweenPage
 
 	private void RefreshScrollViews()
 	{
-		UIScrollView[] array = this.scrolViews;
-		for (int i = 0; i < array.Length; i++)
+		UIScrollView[] views = this.scrolViews;
+		for (int i = 0; i < views.Length; i++)
 		{
-			UIScrollView uIScrollView = array[i];
-			uIScrollView.ResetPosition();
+			views[i].ResetPosition();
 		}
 	}
 
@@ -311,48 +310,48 @@ public class PageStore : TweenPage
 
 	private string CanClick1()
 	{
-		string empty = string.Empty;
+		string lockReason = string.Empty;
 		// ModuleIsOpen writes the lock reason into the string. An empty result means the tab can
 		// be clicked.
-		MonoSingleton<MainPageMgr>.instance.ModuleIsOpen("PageStore&0", ref empty);
-		return empty;
+		MonoSingleton<MainPageMgr>.instance.ModuleIsOpen("PageStore&0", ref lockReason);
+		return lockReason;
 	}
 
 	private string CanClick2()
 	{
-		string empty = string.Empty;
-		MonoSingleton<MainPageMgr>.instance.ModuleIsOpen("PageStore&2", ref empty);
-		return empty;
+		string lockReason = string.Empty;
+		MonoSingleton<MainPageMgr>.instance.ModuleIsOpen("PageStore&2", ref lockReason);
+		return lockReason;
 	}
 
 	private string CanClick3()
 	{
-		string empty = string.Empty;
+		string lockReason = string.Empty;
 		// The team store needs a guild name first. Only after that is the guild module's lock
 		// checked.
 		if (string.IsNullOrEmpty(DataSingleton<UserMgr>.instance.GetValue(UserKey.guildName.ToString())))
 		{
-			empty = DataSingleton<LocalizationMgr>.instance.GetValue("还未加入战队", new object[0]);
+			lockReason = DataSingleton<LocalizationMgr>.instance.GetValue("还未加入战队", new object[0]);
 		}
 		else
 		{
-			MonoSingleton<MainPageMgr>.instance.ModuleIsOpen("PageCreateGuild", ref empty);
+			MonoSingleton<MainPageMgr>.instance.ModuleIsOpen("PageCreateGuild", ref lockReason);
 		}
-		return empty;
+		return lockReason;
 	}
 
 	private string CanClick4()
 	{
-		string empty = string.Empty;
-		MonoSingleton<MainPageMgr>.instance.ModuleIsOpen("PageStore&1", ref empty);
-		return empty;
+		string lockReason = string.Empty;
+		MonoSingleton<MainPageMgr>.instance.ModuleIsOpen("PageStore&1", ref lockReason);
+		return lockReason;
 	}
 
 	private string CanClick5()
 	{
-		string empty = string.Empty;
-		MonoSingleton<MainPageMgr>.instance.ModuleIsOpen("PageStore&4", ref empty);
-		return empty;
+		string lockReason = string.Empty;
+		MonoSingleton<MainPageMgr>.instance.ModuleIsOpen("PageStore&4", ref lockReason);
+		return lockReason;
 	}
 
 	private void GetRefreshTimes(object datas)
@@ -361,14 +360,14 @@ public class PageStore : TweenPage
 		// count from user data, and their maximum stays as it was.
 		if (this.curType == StoreType.Mystical)
 		{
-			Dictionary<string, object> dictionary = datas as Dictionary<string, object>;
-			foreach (KeyValuePair<string, object> current in dictionary)
+			Dictionary<string, object> response = datas as Dictionary<string, object>;
+			foreach (KeyValuePair<string, object> pair in response)
 			{
-				if (current.Key == "data")
+				if (pair.Key == "data")
 				{
-					Dictionary<string, object> dictionary2 = (Dictionary<string, object>)current.Value;
-					this.refreshTime = int.Parse(dictionary2["refreshStoreCount"].ToString());
-					this.totalRefreshTime = int.Parse(dictionary2["maxRefreshStoreCount"].ToString());
+					Dictionary<string, object> data = (Dictionary<string, object>)pair.Value;
+					this.refreshTime = int.Parse(data["refreshStoreCount"].ToString());
+					this.totalRefreshTime = int.Parse(data["maxRefreshStoreCount"].ToString());
 				}
 			}
 			this.sendGetRefreshTimesPacket = false;
