@@ -120,11 +120,11 @@ public class PageSevenGoodManners : TweenPage
     {
         if (this.IsShow && (this.FunctionID == "2" || this.FunctionID == "3"))
         {
-            Dictionary<string, object> dictionary = new Dictionary<string, object>();
-            dictionary.Add("isGet", 0);
-            dictionary.Add("needRemind", "1");
-            dictionary.Add("day", this.DayID);
-            MonoSingleton<HttpRequestControl>.instance.SendRequest("8913", dictionary, true);
+            Dictionary<string, object> requestDic = new Dictionary<string, object>();
+            requestDic.Add("isGet", 0);
+            requestDic.Add("needRemind", "1");
+            requestDic.Add("day", this.DayID);
+            MonoSingleton<HttpRequestControl>.instance.SendRequest("8913", requestDic, true);
         }
     }
 
@@ -186,8 +186,8 @@ public class PageSevenGoodManners : TweenPage
             this.RecordRedPoint++;
             for (int i = 0; i < DataSingleton<SevenPrizeMgr>.instance.SevenRemind.Count; i++)
             {
-                string text = DataSingleton<SevenPrizeMgr>.instance.SevenRemind[i].ToString();
-                switch (text)
+                string remindDay = DataSingleton<SevenPrizeMgr>.instance.SevenRemind[i].ToString();
+                switch (remindDay)
                 {
                 case "1":
                     this.RedPointDay1 = true;
@@ -215,33 +215,32 @@ public class PageSevenGoodManners : TweenPage
         }
         // Whether the shown day has any unclaimed entry in tabs 1-3; it later becomes the shown
         // day's marker.
-        bool flag = false;
+        bool hasUnclaimed = false;
         for (int j = 0; j < DataSingleton<SevenPrizeMgr>.instance.DailyBenefitsList.Count; j++)
         {
-            Dictionary<string, object> dictionary = DataSingleton<SevenPrizeMgr>.instance.DailyBenefitsList[j] as Dictionary<string, object>;
-            string values = DataSingleton<SevenPrizeMgr>.instance._GetValueByPropertyName(dictionary["id"].ToString(), SevenPrizeKey.tab);
-            string text = values;
-            switch (text)
+            Dictionary<string, object> benefit = DataSingleton<SevenPrizeMgr>.instance.DailyBenefitsList[j] as Dictionary<string, object>;
+            string entryTab = DataSingleton<SevenPrizeMgr>.instance._GetValueByPropertyName(benefit["id"].ToString(), SevenPrizeKey.tab);
+            switch (entryTab)
             {
             case "1":
-                if (dictionary["state"].ToString() == "0")
+                if (benefit["state"].ToString() == "0")
                 {
                     this.RedPointFunction1 = true;
-                    flag = true;
+                    hasUnclaimed = true;
                 }
                 break;
             case "2":
-                if (dictionary["state"].ToString() == "0")
+                if (benefit["state"].ToString() == "0")
                 {
                     this.RedPointFunction2 = true;
-                    flag = true;
+                    hasUnclaimed = true;
                 }
                 break;
             case "3":
-                if (dictionary["state"].ToString() == "0")
+                if (benefit["state"].ToString() == "0")
                 {
                     this.RedPointFunction3 = true;
-                    flag = true;
+                    hasUnclaimed = true;
                 }
                 break;
             }
@@ -352,25 +351,25 @@ public class PageSevenGoodManners : TweenPage
         switch (dayID)
         {
         case "1":
-            this.RedPointDay1 = flag;
+            this.RedPointDay1 = hasUnclaimed;
             break;
         case "2":
-            this.RedPointDay2 = flag;
+            this.RedPointDay2 = hasUnclaimed;
             break;
         case "3":
-            this.RedPointDay3 = flag;
+            this.RedPointDay3 = hasUnclaimed;
             break;
         case "4":
-            this.RedPointDay4 = flag;
+            this.RedPointDay4 = hasUnclaimed;
             break;
         case "5":
-            this.RedPointDay5 = flag;
+            this.RedPointDay5 = hasUnclaimed;
             break;
         case "6":
-            this.RedPointDay6 = flag;
+            this.RedPointDay6 = hasUnclaimed;
             break;
         case "7":
-            this.RedPointDay7 = flag;
+            this.RedPointDay7 = hasUnclaimed;
             break;
         }
         // Each reached day gets a marker again if either shop is still unviewed and unbought for
@@ -379,8 +378,8 @@ public class PageSevenGoodManners : TweenPage
         {
             if (int.Parse(this.ReachDay) >= k + 1)
             {
-                int num4 = k + 1;
-                switch (num4)
+                int day = k + 1;
+                switch (day)
                 {
                 case 1:
                     if (this.HasRedPoint("1"))
@@ -646,8 +645,8 @@ public class PageSevenGoodManners : TweenPage
     private void BindFunctionData(string fid, string did)
     {
         this.sevenGoodMannersContext.FunctionState = int.Parse(fid);
-        string text = fid;
-        switch (text)
+        string functionId = fid;
+        switch (functionId)
         {
         case "1":
             this.BindDailyBenefits(did);
@@ -671,12 +670,12 @@ public class PageSevenGoodManners : TweenPage
                 }
                 else
                 {
-                    string @string = PlayerPrefs.GetString("SelfPriceFirst");
-                    if (!@string.Contains(this.DayID))
+                    string viewedDays = PlayerPrefs.GetString("SelfPriceFirst");
+                    if (!viewedDays.Contains(this.DayID))
                     {
                         this.RedPointFunction4 = false;
-                        @string += this.DayID;
-                        PlayerPrefs.SetString("SelfPriceFirst", @string);
+                        viewedDays += this.DayID;
+                        PlayerPrefs.SetString("SelfPriceFirst", viewedDays);
                         this.BindRedPoint();
                     }
                 }
@@ -694,12 +693,12 @@ public class PageSevenGoodManners : TweenPage
                 }
                 else
                 {
-                    string string2 = PlayerPrefs.GetString("VipMallFirst");
-                    if (!string2.Contains(this.DayID))
+                    string viewedDays = PlayerPrefs.GetString("VipMallFirst");
+                    if (!viewedDays.Contains(this.DayID))
                     {
                         this.RedPointFunction5 = false;
-                        string2 += this.DayID;
-                        PlayerPrefs.SetString("VipMallFirst", string2);
+                        viewedDays += this.DayID;
+                        PlayerPrefs.SetString("VipMallFirst", viewedDays);
                         this.BindRedPoint();
                     }
                 }
@@ -715,15 +714,15 @@ public class PageSevenGoodManners : TweenPage
     /// </summary>
     private void BindVipMall(string did)
     {
-        List<object> list = new List<object>();
+        List<object> vipEntries = new List<object>();
         for (int i = 0; i < DataSingleton<SevenPrizeMgr>.instance.DailyBenefitsList.Count; i++)
         {
-            Dictionary<string, object> dictionary = DataSingleton<SevenPrizeMgr>.instance.DailyBenefitsList[i] as Dictionary<string, object>;
-            string text = dictionary["id"].ToString();
-            string values = DataSingleton<SevenPrizeMgr>.instance._GetValueByPropertyName(text, SevenPrizeKey.tab);
-            if (values == "5")
+            Dictionary<string, object> benefit = DataSingleton<SevenPrizeMgr>.instance.DailyBenefitsList[i] as Dictionary<string, object>;
+            string id = benefit["id"].ToString();
+            string entryTab = DataSingleton<SevenPrizeMgr>.instance._GetValueByPropertyName(id, SevenPrizeKey.tab);
+            if (entryTab == "5")
             {
-                list.Add(dictionary);
+                vipEntries.Add(benefit);
             }
         }
         // The localized text is also the lookup key, so it must not be edited here alone.
@@ -732,15 +731,15 @@ public class PageSevenGoodManners : TweenPage
             did
         });
         int num = 0;
-        if (list.Count >= 1)
+        if (vipEntries.Count >= 1)
         {
-            for (int j = 0; j < list.Count; j++)
+            for (int j = 0; j < vipEntries.Count; j++)
             {
-                Dictionary<string, object> dictionary2 = list[j] as Dictionary<string, object>;
-                string text2 = dictionary2["id"].ToString();
-                string text3 = dictionary2["state"].ToString();
-                string values2 = DataSingleton<SevenPrizeMgr>.instance._GetValueByPropertyName(text2, SevenPrizeKey.type);
-                string values3 = DataSingleton<SevenPrizeMgr>.instance._GetValueByPropertyName(text2, SevenPrizeKey.reward);
+                Dictionary<string, object> entry = vipEntries[j] as Dictionary<string, object>;
+                string id = entry["id"].ToString();
+                string text3 = entry["state"].ToString();
+                string entryType = DataSingleton<SevenPrizeMgr>.instance._GetValueByPropertyName(id, SevenPrizeKey.type);
+                string reward = DataSingleton<SevenPrizeMgr>.instance._GetValueByPropertyName(id, SevenPrizeKey.reward);
                 VipStoreItem item = null;
                 if (j < this.sevenGoodMannersContext.VipMallList.Count)
                 {
@@ -751,32 +750,32 @@ public class PageSevenGoodManners : TweenPage
                     item = new VipStoreItem();
                     this.sevenGoodMannersContext.VipMallList.Add(item);
                 }
-                item.Ids = text2;
-                string text4 = values3.Split(new char[]
+                item.Ids = id;
+                string itemId = reward.Split(new char[]
                 {
                     '&'
                 })[0];
-                item.ItemId = text4;
-                item.Number = int.Parse(values3.Split(new char[]
+                item.ItemId = itemId;
+                item.Number = int.Parse(reward.Split(new char[]
                 {
                     '&'
                 })[1]);
-                item.NameAndNumber = Tools.GetNameByDataId(text4) + "X" + values3.Split(new char[]
+                item.NameAndNumber = Tools.GetNameByDataId(itemId) + "X" + reward.Split(new char[]
                 {
                     '&'
                 })[1];
-                item.IsHero = (Tools.GetDataIdType(values3.Split(new char[]
+                item.IsHero = (Tools.GetDataIdType(reward.Split(new char[]
                 {
                     '&'
                 })[0], false) == DataIdType.Hero);
-                item.Icon = Tools.GetIconByDataId(text4);
+                item.Icon = Tools.GetIconByDataId(itemId);
                 if (item.IsHero)
                 {
-                    item.HeroBox = "head_box0" + text4.Substring(text4.Length - 1, 1) + "1a";
-                    item.HeroBg = "head_box0" + text4.Substring(text4.Length - 1, 1) + "b";
+                    item.HeroBox = "head_box0" + itemId.Substring(itemId.Length - 1, 1) + "1a";
+                    item.HeroBg = "head_box0" + itemId.Substring(itemId.Length - 1, 1) + "b";
                 }
-                item.BasePrice = DataSingleton<SevenPrizeMgr>.instance._GetValueByPropertyName(text2, SevenPrizeKey.oldprize);
-                item.CurrentPrice = DataSingleton<SevenPrizeMgr>.instance._GetValueByPropertyName(text2, SevenPrizeKey.number);
+                item.BasePrice = DataSingleton<SevenPrizeMgr>.instance._GetValueByPropertyName(id, SevenPrizeKey.oldprize);
+                item.CurrentPrice = DataSingleton<SevenPrizeMgr>.instance._GetValueByPropertyName(id, SevenPrizeKey.number);
                 item.States = int.Parse(text3);
                 if (int.Parse(text3) == 1)
                 {
@@ -817,23 +816,23 @@ public class PageSevenGoodManners : TweenPage
     /// </summary>
     private void DailyBenefitsOrSelfMallBind(List<object> lists, string did, string tab)
     {
-        string text = string.Empty;
+        string reward = string.Empty;
         string text2 = string.Empty;
         for (int i = 0; i < lists.Count; i++)
         {
-            Dictionary<string, object> dictionary = lists[i] as Dictionary<string, object>;
-            string text3 = dictionary["id"].ToString();
-            string values = DataSingleton<SevenPrizeMgr>.instance._GetValueByPropertyName(text3, SevenPrizeKey.tab);
-            if (values == tab)
+            Dictionary<string, object> benefit = lists[i] as Dictionary<string, object>;
+            string id = benefit["id"].ToString();
+            string entryTab = DataSingleton<SevenPrizeMgr>.instance._GetValueByPropertyName(id, SevenPrizeKey.tab);
+            if (entryTab == tab)
             {
-                string values2 = DataSingleton<SevenPrizeMgr>.instance._GetValueByPropertyName(text3, SevenPrizeKey.dayTime);
-                if (values2 == did)
+                string dayTime = DataSingleton<SevenPrizeMgr>.instance._GetValueByPropertyName(id, SevenPrizeKey.dayTime);
+                if (dayTime == did)
                 {
-                    text = DataSingleton<SevenPrizeMgr>.instance._GetValueByPropertyName(text3, SevenPrizeKey.reward);
-                    this.sevenGoodMannersContext.BasePrice = DataSingleton<SevenPrizeMgr>.instance._GetValueByPropertyName(text3, SevenPrizeKey.oldprize);
-                    this.sevenGoodMannersContext.CurrentPrice = DataSingleton<SevenPrizeMgr>.instance._GetValueByPropertyName(text3, SevenPrizeKey.number);
-                    this.sevenGoodMannersContext.Ids = text3;
-                    text2 = dictionary["state"].ToString();
+                    reward = DataSingleton<SevenPrizeMgr>.instance._GetValueByPropertyName(id, SevenPrizeKey.reward);
+                    this.sevenGoodMannersContext.BasePrice = DataSingleton<SevenPrizeMgr>.instance._GetValueByPropertyName(id, SevenPrizeKey.oldprize);
+                    this.sevenGoodMannersContext.CurrentPrice = DataSingleton<SevenPrizeMgr>.instance._GetValueByPropertyName(id, SevenPrizeKey.number);
+                    this.sevenGoodMannersContext.Ids = id;
+                    text2 = benefit["state"].ToString();
                 }
             }
         }
@@ -858,22 +857,22 @@ public class PageSevenGoodManners : TweenPage
             }
         }
         // With no match the previous reward list stays on screen unchanged.
-        if (!string.IsNullOrEmpty(text))
+        if (!string.IsNullOrEmpty(reward))
         {
             this.sevenGoodMannersContext.RewardList.Clear();
-            for (int j = 0; j < text.Split(new char[]
+            for (int j = 0; j < reward.Split(new char[]
 			{
 				','
 			}).Length; j++)
             {
-                string text3 = text.Split(new char[]
+                string cid = reward.Split(new char[]
                 {
                     ','
                 })[j].Split(new char[]
                 {
                     '&'
                 })[0];
-                string text4 = text.Split(new char[]
+                string amount = reward.Split(new char[]
                 {
                     ','
                 })[j].Split(new char[]
@@ -890,12 +889,12 @@ public class PageSevenGoodManners : TweenPage
                     item = new Reward30Infor();
                     this.sevenGoodMannersContext.RewardList.Add(item);
                 }
-                item.cid = text3;
-                item.RewardIcon = Tools.GetIconByDataId(text3);
-                item.RewardNumber = text4;
-                item.EquipName = Tools.GetNameByDataId(text3);
-                item.EquipDescript = Tools.GetDesByDataId(text3);
-                item.IsHero = (Tools.GetDataIdType(text3, false) == DataIdType.Hero);
+                item.cid = cid;
+                item.RewardIcon = Tools.GetIconByDataId(cid);
+                item.RewardNumber = amount;
+                item.EquipName = Tools.GetNameByDataId(cid);
+                item.EquipDescript = Tools.GetDesByDataId(cid);
+                item.IsHero = (Tools.GetDataIdType(cid, false) == DataIdType.Hero);
             }
         }
     }
@@ -906,74 +905,74 @@ public class PageSevenGoodManners : TweenPage
     /// </summary>
     private void BindTeamOrEMYJData(List<object> lists, string did)
     {
-        List<object> list = new List<object>();
+        List<object> tasks = new List<object>();
         for (int i = 0; i < lists.Count; i++)
         {
-            Dictionary<string, object> dictionary = lists[i] as Dictionary<string, object>;
-            string text = dictionary["id"].ToString();
-            string values = DataSingleton<SevenPrizeMgr>.instance._GetValueByPropertyName(text, SevenPrizeKey.tab);
-            if (values == "3")
+            Dictionary<string, object> benefit = lists[i] as Dictionary<string, object>;
+            string id = benefit["id"].ToString();
+            string entryTab = DataSingleton<SevenPrizeMgr>.instance._GetValueByPropertyName(id, SevenPrizeKey.tab);
+            if (entryTab == "3")
             {
-                list.Add(dictionary);
+                tasks.Add(benefit);
             }
         }
-        if (list.Count >= 1)
+        if (tasks.Count >= 1)
         {
-            list = Tools.GetOrderListByState(list);
-            List<DailyTaskItem> list2 = new List<DailyTaskItem>();
-            if (this.sevenGoodMannersContext.TeamList.Count > list.Count)
+            tasks = Tools.GetOrderListByState(tasks);
+            List<DailyTaskItem> taskItems = new List<DailyTaskItem>();
+            if (this.sevenGoodMannersContext.TeamList.Count > tasks.Count)
             {
                 int count = this.sevenGoodMannersContext.TeamList.Count;
                 for (int k = count - 1; k >= 0; k--)
                 {
-                    if (k >= list.Count)
+                    if (k >= tasks.Count)
                     {
                         this.sevenGoodMannersContext.TeamList.Remove(this.sevenGoodMannersContext.TeamList.GetItem(k));
                     }
                 }
-                this.OldTeamCount = list.Count;
+                this.OldTeamCount = tasks.Count;
             }
-            for (int l = 0; l < list.Count; l++)
+            for (int l = 0; l < tasks.Count; l++)
             {
-                Dictionary<string, object> dictionary2 = list[l] as Dictionary<string, object>;
-                string text2 = dictionary2["id"].ToString();
-                string text3 = dictionary2["state"].ToString();
-                string values2 = DataSingleton<SevenPrizeMgr>.instance._GetValueByPropertyName(text2, SevenPrizeKey.number);
-                string text4 = dictionary2["currNum"].ToString();
+                Dictionary<string, object> task = tasks[l] as Dictionary<string, object>;
+                string taskId = task["id"].ToString();
+                string state = task["state"].ToString();
+                string target = DataSingleton<SevenPrizeMgr>.instance._GetValueByPropertyName(taskId, SevenPrizeKey.number);
+                string currNum = task["currNum"].ToString();
                 DailyTaskItem dailyTaskItem = new DailyTaskItem();
-                dailyTaskItem.Name = DataSingleton<SevenPrizeMgr>.instance._GetValueByPropertyName(text2, SevenPrizeKey.descript);
-                dailyTaskItem.Guide = DataSingleton<SevenPrizeMgr>.instance._GetValueByPropertyName(text2, SevenPrizeKey.dropguide);
-                dailyTaskItem.Sort = int.Parse(text3);
-                dailyTaskItem.Level = int.Parse(text2);
+                dailyTaskItem.Name = DataSingleton<SevenPrizeMgr>.instance._GetValueByPropertyName(taskId, SevenPrizeKey.descript);
+                dailyTaskItem.Guide = DataSingleton<SevenPrizeMgr>.instance._GetValueByPropertyName(taskId, SevenPrizeKey.dropguide);
+                dailyTaskItem.Sort = int.Parse(state);
+                dailyTaskItem.Level = int.Parse(taskId);
                 dailyTaskItem.State = 3;
-                if (int.Parse(text3) == 0 || int.Parse(text3) == 3)
+                if (int.Parse(state) == 0 || int.Parse(state) == 3)
                 {
-                    dailyTaskItem.Progress = float.Parse(text4) / float.Parse(values2);
+                    dailyTaskItem.Progress = float.Parse(currNum) / float.Parse(target);
                     dailyTaskItem.ShowProgress = true;
-                    dailyTaskItem.ProgressDis = text4 + "/" + values2;
+                    dailyTaskItem.ProgressDis = currNum + "/" + target;
                 }
                 else
                 {
                     dailyTaskItem.ShowProgress = false;
                 }
-                string values3 = DataSingleton<SevenPrizeMgr>.instance._GetValueByPropertyName(text2, SevenPrizeKey.reward);
-                this.ShowTaskOrAchieveRewards(dailyTaskItem.AwardCollection, values3);
-                list2.Add(dailyTaskItem);
+                string reward = DataSingleton<SevenPrizeMgr>.instance._GetValueByPropertyName(taskId, SevenPrizeKey.reward);
+                this.ShowTaskOrAchieveRewards(dailyTaskItem.AwardCollection, reward);
+                taskItems.Add(dailyTaskItem);
             }
             // Rows are copied into the context by a coroutine, so the context list is not complete
             // when this method returns.
-            base.StartCoroutine(Tools.DelayCopyContextList<DailyTaskItem>(list2, this.sevenGoodMannersContext.TeamList, 0));
-            if (this.OldTeamCount > list.Count)
+            base.StartCoroutine(Tools.DelayCopyContextList<DailyTaskItem>(taskItems, this.sevenGoodMannersContext.TeamList, 0));
+            if (this.OldTeamCount > tasks.Count)
             {
                 for (int m = 0; m < this.OldTeamCount; m++)
                 {
-                    if (m >= list.Count)
+                    if (m >= tasks.Count)
                     {
-                        this.sevenGoodMannersContext.TeamList.Remove(this.sevenGoodMannersContext.TeamList.GetItem(this.OldTeamCount - 1 - m + list.Count));
+                        this.sevenGoodMannersContext.TeamList.Remove(this.sevenGoodMannersContext.TeamList.GetItem(this.OldTeamCount - 1 - m + tasks.Count));
                     }
                 }
             }
-            this.OldTeamCount = list.Count;
+            this.OldTeamCount = tasks.Count;
         }
     }
 
@@ -983,60 +982,60 @@ public class PageSevenGoodManners : TweenPage
     /// </summary>
     private void BindEMYJData(List<object> lists, string did)
     {
-        List<object> list = new List<object>();
+        List<object> tasks = new List<object>();
         for (int i = 0; i < lists.Count; i++)
         {
-            Dictionary<string, object> dictionary = lists[i] as Dictionary<string, object>;
-            string text = dictionary["id"].ToString();
-            string values = DataSingleton<SevenPrizeMgr>.instance._GetValueByPropertyName(text, SevenPrizeKey.tab);
-            if (values == "2")
+            Dictionary<string, object> benefit = lists[i] as Dictionary<string, object>;
+            string id = benefit["id"].ToString();
+            string entryTab = DataSingleton<SevenPrizeMgr>.instance._GetValueByPropertyName(id, SevenPrizeKey.tab);
+            if (entryTab == "2")
             {
-                list.Add(dictionary);
+                tasks.Add(benefit);
             }
         }
-        if (list.Count >= 1)
+        if (tasks.Count >= 1)
         {
-            list = Tools.GetOrderListByState(list);
-            List<DailyTaskItem> list2 = new List<DailyTaskItem>();
-            for (int j = 0; j < list.Count; j++)
+            tasks = Tools.GetOrderListByState(tasks);
+            List<DailyTaskItem> taskItems = new List<DailyTaskItem>();
+            for (int j = 0; j < tasks.Count; j++)
             {
-                Dictionary<string, object> dictionary2 = list[j] as Dictionary<string, object>;
-                string text2 = dictionary2["id"].ToString();
-                string text3 = dictionary2["state"].ToString();
-                string values2 = DataSingleton<SevenPrizeMgr>.instance._GetValueByPropertyName(text2, SevenPrizeKey.number);
-                string text4 = dictionary2["currNum"].ToString();
+                Dictionary<string, object> task = tasks[j] as Dictionary<string, object>;
+                string taskId = task["id"].ToString();
+                string state = task["state"].ToString();
+                string target = DataSingleton<SevenPrizeMgr>.instance._GetValueByPropertyName(taskId, SevenPrizeKey.number);
+                string currNum = task["currNum"].ToString();
                 DailyTaskItem dailyTaskItem = new DailyTaskItem();
-                dailyTaskItem.Name = DataSingleton<SevenPrizeMgr>.instance._GetValueByPropertyName(text2, SevenPrizeKey.descript);
-                dailyTaskItem.Guide = DataSingleton<SevenPrizeMgr>.instance._GetValueByPropertyName(text2, SevenPrizeKey.dropguide);
-                dailyTaskItem.Sort = int.Parse(text3);
-                dailyTaskItem.Level = int.Parse(text2);
+                dailyTaskItem.Name = DataSingleton<SevenPrizeMgr>.instance._GetValueByPropertyName(taskId, SevenPrizeKey.descript);
+                dailyTaskItem.Guide = DataSingleton<SevenPrizeMgr>.instance._GetValueByPropertyName(taskId, SevenPrizeKey.dropguide);
+                dailyTaskItem.Sort = int.Parse(state);
+                dailyTaskItem.Level = int.Parse(taskId);
                 dailyTaskItem.State = 2;
-                if (int.Parse(text3) == 0 || int.Parse(text3) == 3)
+                if (int.Parse(state) == 0 || int.Parse(state) == 3)
                 {
-                    dailyTaskItem.Progress = float.Parse(text4) / float.Parse(values2);
+                    dailyTaskItem.Progress = float.Parse(currNum) / float.Parse(target);
                     dailyTaskItem.ShowProgress = true;
-                    dailyTaskItem.ProgressDis = text4 + "/" + values2;
+                    dailyTaskItem.ProgressDis = currNum + "/" + target;
                 }
                 else
                 {
                     dailyTaskItem.ShowProgress = false;
                 }
-                string values3 = DataSingleton<SevenPrizeMgr>.instance._GetValueByPropertyName(text2, SevenPrizeKey.reward);
-                this.ShowTaskOrAchieveRewards(dailyTaskItem.AwardCollection, values3);
-                list2.Add(dailyTaskItem);
+                string reward = DataSingleton<SevenPrizeMgr>.instance._GetValueByPropertyName(taskId, SevenPrizeKey.reward);
+                this.ShowTaskOrAchieveRewards(dailyTaskItem.AwardCollection, reward);
+                taskItems.Add(dailyTaskItem);
             }
-            base.StartCoroutine(Tools.DelayCopyContextList<DailyTaskItem>(list2, this.sevenGoodMannersContext.EMYJ, 0));
-            if (this.OldEMYJCount > list.Count)
+            base.StartCoroutine(Tools.DelayCopyContextList<DailyTaskItem>(taskItems, this.sevenGoodMannersContext.EMYJ, 0));
+            if (this.OldEMYJCount > tasks.Count)
             {
                 for (int k = 0; k < this.OldEMYJCount; k++)
                 {
-                    if (k >= list.Count)
+                    if (k >= tasks.Count)
                     {
-                        this.sevenGoodMannersContext.EMYJ.Remove(this.sevenGoodMannersContext.EMYJ.GetItem(this.OldEMYJCount - 1 - k + list.Count));
+                        this.sevenGoodMannersContext.EMYJ.Remove(this.sevenGoodMannersContext.EMYJ.GetItem(this.OldEMYJCount - 1 - k + tasks.Count));
                     }
                 }
             }
-            this.OldEMYJCount = list.Count;
+            this.OldEMYJCount = tasks.Count;
         }
     }
 
@@ -1059,19 +1058,19 @@ public class PageSevenGoodManners : TweenPage
         collection.Clear();
         if (!(str3 == "0"))
         {
-            string[] array = str3.Split(new char[]
+            string[] entries = str3.Split(new char[]
             {
                 ','
             });
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < entries.Length; i++)
             {
-                string[] array2 = array[i].Split(new char[]
+                string[] parts = entries[i].Split(new char[]
                 {
                     '&'
                 });
                 BaseItemContext baseItemContext = new BaseItemContext();
-                baseItemContext.CID = array2[0];
-                baseItemContext.Amount = array2[1];
+                baseItemContext.CID = parts[0];
+                baseItemContext.Amount = parts[1];
                 baseItemContext.press = new BaseItemContext.OnPress(this.OnPressItem);
                 baseItemContext.pressUp = new Action(this.OnPressUpItem);
                 collection.Add(baseItemContext);
