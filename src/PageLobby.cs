@@ -77,8 +77,8 @@ public class PageLobby : TweenPage
 		// in range.
 		SceneGo.SetActive(false);
 		base.Awake();
-		string value = DataSingleton<UserMgr>.instance.GetValue(string.Concat(UserKey.uid, string.Empty));
-		MonoSingleton<MainPageMgr>.instance.Context.pageLobbyCtx.UserId = value;
+		string userId = DataSingleton<UserMgr>.instance.GetValue(string.Concat(UserKey.uid, string.Empty));
+		MonoSingleton<MainPageMgr>.instance.Context.pageLobbyCtx.UserId = userId;
 		MonoSingleton<MainPageMgr>.instance.Context.pageLobby = this;
 		Context = MonoSingleton<MainPageMgr>.instance.Context.pageLobbyCtx;
 		infoGui = base.transform.Find("HerosGUI");
@@ -230,15 +230,15 @@ public class PageLobby : TweenPage
 	/// </summary>
 	private void ActivityClose(string id, bool open)
 	{
-		UserPayActivityData byID = DataSingleton<UserPayActivityMgr>.instance.GetByID(id);
-		if (byID == null)
+		UserPayActivityData activity = DataSingleton<UserPayActivityMgr>.instance.GetByID(id);
+		if (activity == null)
 		{
 			return;
 		}
-		bool open2 = byID.open;
-		byID.open = open;
-		UpdateButton(byID);
-		if (open != open2)
+		bool wasOpen = activity.open;
+		activity.open = open;
+		UpdateButton(activity);
+		if (open != wasOpen)
 		{
 			topParent.Reposition();
 		}
@@ -250,13 +250,13 @@ public class PageLobby : TweenPage
 	/// </summary>
 	private void GetEntraceOpenList(List<object> list)
 	{
-		string text = string.Empty;
+		string openIds = string.Empty;
 		for (int i = 0; i < list.Count; i++)
 		{
-			text = text + list[i].ToString() + ",";
+			openIds = openIds + list[i].ToString() + ",";
 		}
-		ActivityClose("33", text.Contains("33"));
-		ActivityClose("34", text.Contains("34"));
+		ActivityClose("33", openIds.Contains("33"));
+		ActivityClose("34", openIds.Contains("34"));
 	}
 
 	/// <summary>
@@ -268,11 +268,11 @@ public class PageLobby : TweenPage
 		if (!string.IsNullOrEmpty(DataSingleton<UserMgr>.instance.GetValue(UserKey.fetchDays)) && int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.fetchDays)) < 30)
 		{
 			Context.IsShow30GetHero = true;
-			if ((bool)Get30HeroEffect1)
+			if (Get30HeroEffect1)
 			{
 				Get30HeroEffect1.SetActive(true);
 			}
-			if ((bool)Get30HeroEffect2)
+			if (Get30HeroEffect2)
 			{
 				Get30HeroEffect2.SetActive(true);
 			}
@@ -280,11 +280,11 @@ public class PageLobby : TweenPage
 		else
 		{
 			Context.IsShow30GetHero = false;
-			if ((bool)Get30HeroEffect1)
+			if (Get30HeroEffect1)
 			{
 				Get30HeroEffect1.SetActive(false);
 			}
-			if ((bool)Get30HeroEffect2)
+			if (Get30HeroEffect2)
 			{
 				Get30HeroEffect2.SetActive(false);
 			}
@@ -300,11 +300,11 @@ public class PageLobby : TweenPage
 		if (!string.IsNullOrEmpty(DataSingleton<UserMgr>.instance.GetValue(UserKey.fetchDays)) && int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.fetchDays)) < 30)
 		{
 			Context.IsShow30GetHero = true;
-			if ((bool)Get30HeroEffect1)
+			if (Get30HeroEffect1)
 			{
 				Get30HeroEffect1.SetActive(true);
 			}
-			if ((bool)Get30HeroEffect2)
+			if (Get30HeroEffect2)
 			{
 				Get30HeroEffect2.SetActive(true);
 			}
@@ -312,11 +312,11 @@ public class PageLobby : TweenPage
 		else
 		{
 			Context.IsShow30GetHero = false;
-			if ((bool)Get30HeroEffect1)
+			if (Get30HeroEffect1)
 			{
 				Get30HeroEffect1.SetActive(false);
 			}
-			if ((bool)Get30HeroEffect2)
+			if (Get30HeroEffect2)
 			{
 				Get30HeroEffect2.SetActive(false);
 			}
@@ -331,22 +331,22 @@ public class PageLobby : TweenPage
 		if (!string.IsNullOrEmpty(DataSingleton<UserMgr>.instance.GetValue(UserKey.fetchDays)) && int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.fetchDays)) < 30)
 		{
 			Context.IsShow30GetHero = true;
-			if ((bool)Get30HeroEffect1)
+			if (Get30HeroEffect1)
 			{
 				Get30HeroEffect1.SetActive(true);
 			}
-			if ((bool)Get30HeroEffect2)
+			if (Get30HeroEffect2)
 			{
 				Get30HeroEffect2.SetActive(true);
 			}
 		}
 		else
 		{
-			if ((bool)Get30HeroEffect1)
+			if (Get30HeroEffect1)
 			{
 				Get30HeroEffect1.SetActive(false);
 			}
-			if ((bool)Get30HeroEffect2)
+			if (Get30HeroEffect2)
 			{
 				Get30HeroEffect2.SetActive(false);
 			}
@@ -424,9 +424,9 @@ public class PageLobby : TweenPage
 			if (IsShowLobbyEffect(2))
 			{
 				SceneGo.SetActive(true);
-				UIPlayTween component = SceneGo.transform.FindChild("ring_start").gameObject.GetComponent<UIPlayTween>();
-				component.resetOnPlay = true;
-				component.Play(true);
+				UIPlayTween ringTween = SceneGo.transform.FindChild("ring_start").gameObject.GetComponent<UIPlayTween>();
+				ringTween.resetOnPlay = true;
+				ringTween.Play(true);
 			}
 			else
 			{
@@ -449,7 +449,7 @@ public class PageLobby : TweenPage
 			lastRefreshTime = Time.realtimeSinceStartup;
 			UpdateActivityTime();
 			Context.IsShowLightBattle = DataSingleton<ModuleMgr>.instance.IsOpenModuleByFightScene("43");
-			bool flag = false;
+			bool anyUpdated = false;
 			foreach (UserPayActivityData data in DataSingleton<UserPayActivityMgr>.instance.datas)
 			{
 				if (!data.isAmazing)
@@ -463,10 +463,10 @@ public class PageLobby : TweenPage
 					// isClose is true only when CheckTime saw the open state change on this tick, so a
 					// closing activity shows the ended tip and hides its pages once.
 					UpdateButton(data, DataSingleton<UserPayActivityMgr>.instance.CheckTime(data));
-					flag = true;
+					anyUpdated = true;
 				}
 			}
-			if (flag)
+			if (anyUpdated)
 			{
 				topParent.Reposition();
 			}
@@ -474,27 +474,27 @@ public class PageLobby : TweenPage
 			UpdateCombineActivity();
 			// The epoch is built as local time and shifted by server milliseconds, so all day and
 			// hour checks use the device time zone.
-			DateTime dateTime = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1, 0, 0, 0));
-			DateTime dateTime2 = dateTime.AddMilliseconds(MonoSingleton<ServerTimeMgr>.instance.ServerTime);
+			DateTime epoch = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1, 0, 0, 0));
+			DateTime now = epoch.AddMilliseconds(MonoSingleton<ServerTimeMgr>.instance.ServerTime);
 			Context.IsShowWorldFight = IsShowWorldFight();
 			// The 20:30 start matches the fight window in IsShowWorldFight. Change both together.
 			// The countdown reads only Hours, Minutes and Seconds, which is enough because the
 			// target is later on the same day.
-			DateTime dateTime3 = new DateTime(dateTime2.Year, dateTime2.Month, dateTime2.Day, 20, 30, 0);
+			DateTime fightStart = new DateTime(now.Year, now.Month, now.Day, 20, 30, 0);
 			Context.IsShowWorldFightLog = IsShowWorldFight(true);
 			if (Context.IsShowWorldFight)
 			{
-				if (dateTime2 >= dateTime3 || MonoSingleton<TeachManager>.instance.isTeachStep)
+				if (now >= fightStart || MonoSingleton<TeachManager>.instance.isTeachStep)
 				{
 					Context.WorldFightTip = DataSingleton<LocalizationMgr>.instance.GetValue("已开启");
 				}
-				else if (dateTime3 > dateTime2)
+				else if (fightStart > now)
 				{
-					TimeSpan timeSpan = dateTime3 - dateTime2;
+					TimeSpan timeSpan = fightStart - now;
 					Context.WorldFightTip = string.Format("{0:D2}:{1:D2}:{2:D2}", timeSpan.Hours, timeSpan.Minutes, timeSpan.Seconds);
 				}
 			}
-			Context.IsShowWorldBoss = IsShowWorldBoss(dateTime2);
+			Context.IsShowWorldBoss = IsShowWorldBoss(now);
 			// Positions are only set while the boss is shown. With fight shown the boss sits at x
 			// 174, otherwise at x 59.
 			if (Context.IsShowWorldFight && Context.IsShowWorldBoss)
@@ -522,29 +522,29 @@ public class PageLobby : TweenPage
 		}
 		// worldFightFirstOpenTime must parse as a long. An empty or missing value throws here, on
 		// every Update tick.
-		long num = long.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.worldFightFirstOpenTime));
-		if (MonoSingleton<ServerTimeMgr>.instance.ServerTime < num)
+		long firstOpenTime = long.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.worldFightFirstOpenTime));
+		if (MonoSingleton<ServerTimeMgr>.instance.ServerTime < firstOpenTime)
 		{
 			return false;
 		}
-		DateTime dateTime = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1, 0, 0, 0));
-		DateTime dateTime2 = dateTime.AddMilliseconds(MonoSingleton<ServerTimeMgr>.instance.ServerTime);
-		string text = dateTime2.DayOfWeek.ToString();
-		if (text != "Sunday" && text != "Thursday")
+		DateTime epoch = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1, 0, 0, 0));
+		DateTime now = epoch.AddMilliseconds(MonoSingleton<ServerTimeMgr>.instance.ServerTime);
+		string dayOfWeek = now.DayOfWeek.ToString();
+		if (dayOfWeek != "Sunday" && dayOfWeek != "Thursday")
 		{
 			return false;
 		}
-		DateTime dateTime3 = new DateTime(dateTime2.Year, dateTime2.Month, dateTime2.Day, 5, 0, 0);
-		DateTime dateTime4 = new DateTime(dateTime2.Year, dateTime2.Month, dateTime2.Day, 20, 30, 0);
-		DateTime dateTime5 = new DateTime(dateTime2.Year, dateTime2.Month, dateTime2.Day, 21, 30, 0);
+		DateTime bannerStart = new DateTime(now.Year, now.Month, now.Day, 5, 0, 0);
+		DateTime fightStart = new DateTime(now.Year, now.Month, now.Day, 20, 30, 0);
+		DateTime fightEnd = new DateTime(now.Year, now.Month, now.Day, 21, 30, 0);
 		if (isFightTime)
 		{
-			if (dateTime2 >= dateTime4 && dateTime2 < dateTime5)
+			if (now >= fightStart && now < fightEnd)
 			{
 				return true;
 			}
 		}
-		else if (dateTime2 >= dateTime3 && dateTime2 < dateTime5)
+		else if (now >= bannerStart && now < fightEnd)
 		{
 			return true;
 		}
@@ -559,35 +559,35 @@ public class PageLobby : TweenPage
 	/// </summary>
 	public bool IsShowWorldBoss(DateTime nowTime)
 	{
-		string text = DataSingleton<ConstantMgr>.instance._GetValueByPropertyName("worldboss_starttime", ConstantKey.values);
-		string[] array = text.Split('|');
-		for (int i = 0; i < array.Length; i++)
+		string startTimes = DataSingleton<ConstantMgr>.instance._GetValueByPropertyName("worldboss_starttime", ConstantKey.values);
+		string[] windows = startTimes.Split('|');
+		for (int i = 0; i < windows.Length; i++)
 		{
-			string[] array2 = array[i].Split('-');
-			string[] array3 = array2[0].Split(':');
-			int num = int.Parse(array3[0]);
-			int num2 = int.Parse(array3[1]);
-			int second = int.Parse(array3[2]);
-			string[] array4 = array2[1].Split(':');
-			int num3 = int.Parse(array4[0]);
-			int num4 = int.Parse(array4[1]);
-			int second2 = int.Parse(array4[2]);
-			DateTime dateTime = new DateTime(nowTime.Year, nowTime.Month, nowTime.Day, num, num2, second);
-			DateTime dateTime2 = new DateTime(nowTime.Year, nowTime.Month, nowTime.Day, num3, num4, second2);
-			DateTime dateTime3 = dateTime.AddMinutes(-10.0);
-			// An instant equal to the start time satisfies both flags. Because flag2 is tested
+			string[] bounds = windows[i].Split('-');
+			string[] startParts = bounds[0].Split(':');
+			int startHour = int.Parse(startParts[0]);
+			int startMinute = int.Parse(startParts[1]);
+			int startSecond = int.Parse(startParts[2]);
+			string[] endParts = bounds[1].Split(':');
+			int endHour = int.Parse(endParts[0]);
+			int endMinute = int.Parse(endParts[1]);
+			int endSecond = int.Parse(endParts[2]);
+			DateTime startTime = new DateTime(nowTime.Year, nowTime.Month, nowTime.Day, startHour, startMinute, startSecond);
+			DateTime endTime = new DateTime(nowTime.Year, nowTime.Month, nowTime.Day, endHour, endMinute, endSecond);
+			DateTime countdownStart = startTime.AddMinutes(-10.0);
+			// An instant equal to the start time satisfies both flags. Because isRunning is tested
 			// first, it shows as running, not as a 00:00 countdown.
-			bool flag = nowTime >= dateTime3 && nowTime <= dateTime;
-			bool flag2 = nowTime >= dateTime && nowTime <= dateTime2;
-			if (flag2)
+			bool isBeforeStart = nowTime >= countdownStart && nowTime <= startTime;
+			bool isRunning = nowTime >= startTime && nowTime <= endTime;
+			if (isRunning)
 			{
 				Context.WorldBossTip = DataSingleton<LocalizationMgr>.instance.GetValue("进行中");
 				worldBossStartCd = 600;
 				return true;
 			}
-			if (flag)
+			if (isBeforeStart)
 			{
-				TimeSpan timeSpan = dateTime - nowTime;
+				TimeSpan timeSpan = startTime - nowTime;
 				Context.WorldBossTip = string.Format("{0:D2}:{1:D2}", timeSpan.Minutes, timeSpan.Seconds);
 				return true;
 			}
@@ -607,14 +607,14 @@ public class PageLobby : TweenPage
 		{
 			return;
 		}
-		bool flag = false;
-		Transform transform = topParent.transform.parent.Find("btn_PageCombineActivity");
-		if ((bool)transform)
+		bool buttonShown = false;
+		Transform combineButton = topParent.transform.parent.Find("btn_PageCombineActivity");
+		if (combineButton)
 		{
-			transform.gameObject.SetActive(true);
-			flag = true;
+			combineButton.gameObject.SetActive(true);
+			buttonShown = true;
 		}
-		if (flag)
+		if (buttonShown)
 		{
 			topParent.Reposition();
 		}
@@ -662,7 +662,7 @@ public class PageLobby : TweenPage
 			{
 				Context.CombineActivitys.GetItem(i).Effect = string.Empty;
 			}
-			List<CombineActivityItem> list = new List<CombineActivityItem>();
+			List<CombineActivityItem> items = new List<CombineActivityItem>();
 			for (int j = 0; j < combineActivitys.Count; j++)
 			{
 				CombineActivityItem combineActivityItem = new CombineActivityItem();
@@ -688,9 +688,9 @@ public class PageLobby : TweenPage
 						combineActivityItem.TimeDown = "已结束";
 					}
 				}
-				list.Add(combineActivityItem);
+				items.Add(combineActivityItem);
 			}
-			Tools.CopyContextList(list, Context.CombineActivitys);
+			Tools.CopyContextList(items, Context.CombineActivitys);
 		}
 	}
 
@@ -703,18 +703,18 @@ public class PageLobby : TweenPage
 	{
 		if (data != null)
 		{
-			string[] array = data.page.Split('&');
-			if (!string.IsNullOrEmpty(array[0]) && !(array[0] == "0"))
+			string[] pages = data.page.Split('&');
+			if (!string.IsNullOrEmpty(pages[0]) && !(pages[0] == "0"))
 			{
 				// Find returns null when no such child exists, so a page name without a matching
 				// button throws here.
-				topParent.transform.Find("btn_" + array[0]).gameObject.SetActive(data.open);
+				topParent.transform.Find("btn_" + pages[0]).gameObject.SetActive(data.open);
 				if (!data.open && isClose)
 				{
 					MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("{0}活动已结束", data.name));
-					for (int i = 0; i < array.Length; i++)
+					for (int i = 0; i < pages.Length; i++)
 					{
-						MonoSingleton<MainPageMgr>.instance.HidePage(array[i]);
+						MonoSingleton<MainPageMgr>.instance.HidePage(pages[i]);
 					}
 				}
 			}
@@ -727,32 +727,32 @@ public class PageLobby : TweenPage
 	/// </summary>
 	private void CloseButtons()
 	{
-		bool flag = false;
+		bool anyHidden = false;
 		List<string> invaildIds = DataSingleton<UserPayActivityMgr>.instance.GetInvaildIds();
 		for (int i = 0; i < invaildIds.Count; i++)
 		{
-			string[] array = DataSingleton<PayActivityMgr>.instance._GetValueByPropertyName(invaildIds[i], PayActivityKey.page).Split('&');
-			if (array[0] != "0")
+			string[] pages = DataSingleton<PayActivityMgr>.instance._GetValueByPropertyName(invaildIds[i], PayActivityKey.page).Split('&');
+			if (pages[0] != "0")
 			{
-				Transform transform = topParent.transform.Find("btn_" + array[0]);
-				if ((bool)transform)
+				Transform button = topParent.transform.Find("btn_" + pages[0]);
+				if (button)
 				{
-					transform.gameObject.SetActive(false);
-					flag = true;
+					button.gameObject.SetActive(false);
+					anyHidden = true;
 				}
 			}
 		}
 		List<UserPayActivityData> combineActivitys = DataSingleton<UserPayActivityMgr>.instance.GetCombineActivitys();
 		if (combineActivitys.Count == 0)
 		{
-			Transform transform2 = topParent.transform.parent.Find("btn_PageCombineActivity");
-			if ((bool)transform2)
+			Transform combineButton = topParent.transform.parent.Find("btn_PageCombineActivity");
+			if (combineButton)
 			{
-				transform2.gameObject.SetActive(false);
-				flag = true;
+				combineButton.gameObject.SetActive(false);
+				anyHidden = true;
 			}
 		}
-		if (flag)
+		if (anyHidden)
 		{
 			topParent.Reposition();
 		}
@@ -765,21 +765,21 @@ public class PageLobby : TweenPage
 	public bool IsShowLobbyEffect(int Types)
 	{
 		bool result = false;
-		int num = 0;
-		int num2 = 1;
+		int exp = 0;
+		int level = 1;
 		if (!string.IsNullOrEmpty(DataSingleton<UserMgr>.instance.GetValue(UserKey.exp.ToString())))
 		{
-			num = int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.exp.ToString()));
-			num2 = DataSingleton<ExpMgr>.instance.GetUserLevel(num);
+			exp = int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.exp.ToString()));
+			level = DataSingleton<ExpMgr>.instance.GetUserLevel(exp);
 		}
 		if (Types == 1)
 		{
-			if (num2 >= (int)DataSingleton<ConstantMgr>.instance.GetValue("lobby_task_min_effect") && num2 <= (int)DataSingleton<ConstantMgr>.instance.GetValue("lobby_task_max_effect"))
+			if (level >= (int)DataSingleton<ConstantMgr>.instance.GetValue("lobby_task_min_effect") && level <= (int)DataSingleton<ConstantMgr>.instance.GetValue("lobby_task_max_effect"))
 			{
 				result = true;
 			}
 		}
-		else if (Types == 2 && num2 >= (int)DataSingleton<ConstantMgr>.instance.GetValue("lobby_scene_min_effect") && num2 <= (int)DataSingleton<ConstantMgr>.instance.GetValue("lobby_scene_max_effect"))
+		else if (Types == 2 && level >= (int)DataSingleton<ConstantMgr>.instance.GetValue("lobby_scene_min_effect") && level <= (int)DataSingleton<ConstantMgr>.instance.GetValue("lobby_scene_max_effect"))
 		{
 			result = true;
 		}
@@ -829,9 +829,9 @@ public class PageLobby : TweenPage
 
 	public void OnClick30DaySignIn()
 	{
-		Dictionary<string, object> dictionary = new Dictionary<string, object>();
-		dictionary.Add("isGet", 0);
-		MonoSingleton<HttpRequestControl>.instance.SendRequest("8002", dictionary);
+		Dictionary<string, object> requestDic = new Dictionary<string, object>();
+		requestDic.Add("isGet", 0);
+		MonoSingleton<HttpRequestControl>.instance.SendRequest("8002", requestDic);
 	}
 
 	public void OnClickRob()
@@ -946,7 +946,7 @@ public class PageLobby : TweenPage
 		UpdateCombineActivity();
 		CheckChatOpen();
 		SetLock();
-		Debug.Log((object)"判断是否提升战斗力");
+		Debug.Log("判断是否提升战斗力");
 	}
 
 	/// <summary>
@@ -957,27 +957,27 @@ public class PageLobby : TweenPage
 	private void CheckArrow()
 	{
 		string currentMission = DataSingleton<UserMgr>.instance.CurrentMission;
-		string text = DataSingleton<SceneTypeMgr>.instance._GetValueByPropertyName(currentMission, SceneTypeKey.arrow);
-		Debug.Log((object)(text + "+++++"));
+		string arrowText = DataSingleton<SceneTypeMgr>.instance._GetValueByPropertyName(currentMission, SceneTypeKey.arrow);
+		Debug.Log(arrowText + "+++++");
 		if (MonoSingleton<TeachManager>.instance.IsInNForceStep())
 		{
 			return;
 		}
-		if (string.IsNullOrEmpty(text))
+		if (string.IsNullOrEmpty(arrowText))
 		{
 			Context.IsShowArrow = false;
 			return;
 		}
 		Context.IsShowArrow = true;
-		if (text.Contains(";"))
+		if (arrowText.Contains(";"))
 		{
-			string[] array = text.Split(';');
-			string[] array2 = array[0].Split('|');
-			string[] array3 = array[1].Split('&');
+			string[] parts = arrowText.Split(';');
+			string[] titleAndContent = parts[0].Split('|');
+			string[] iconParts = parts[1].Split('&');
 			Context.havepicture = true;
-			Context.titlelabelb = array2[0];
-			Context.contentB = array2[1];
-			Context.iconType = array3[0];
+			Context.titlelabelb = titleAndContent[0];
+			Context.contentB = titleAndContent[1];
+			Context.iconType = iconParts[0];
 			switch (Context.iconType)
 			{
 			case "1":
@@ -996,14 +996,14 @@ public class PageLobby : TweenPage
 				Context.IsEquip = false;
 				break;
 			}
-			Context.iconName = array3[1];
+			Context.iconName = iconParts[1];
 		}
 		else
 		{
 			Context.havepicture = false;
-			string[] array4 = text.Split('|');
-			Context.titlelabela = array4[0];
-			Context.contenta = array4[1];
+			string[] titleAndContent = arrowText.Split('|');
+			Context.titlelabela = titleAndContent[0];
+			Context.contenta = titleAndContent[1];
 		}
 	}
 
@@ -1024,8 +1024,8 @@ public class PageLobby : TweenPage
 	{
 		if (myLobbyHeroInfo == null)
 		{
-			GameObject gameObject = CreateMyLobbyHeroInfoObj();
-			myLobbyHeroInfo = gameObject.GetComponent<LobbyHeroInfo>();
+			GameObject infoObj = CreateMyLobbyHeroInfoObj();
+			myLobbyHeroInfo = infoObj.GetComponent<LobbyHeroInfo>();
 		}
 		myLobbyHeroInfo.isPlayer = true;
 		myLobbyHeroInfo.UpdateSummonerInformation();
@@ -1113,34 +1113,34 @@ public class PageLobby : TweenPage
 		{
 			return;
 		}
-		GameObject gameObject = HeroCreator.CreateShowHeroByModelName(Names, 0, Panel);
-		if (gameObject != null && gos != null)
+		GameObject heroModel = HeroCreator.CreateShowHeroByModelName(Names, 0, Panel);
+		if (heroModel != null && gos != null)
 		{
-			HeroInfoColor componentInChildren = gos.GetComponentInChildren<HeroInfoColor>();
-			componentInChildren.targetModel = gameObject;
-			componentInChildren.label_heroName.text = heroName;
-			componentInChildren.label_attack.text = DataSingleton<LocalizationMgr>.instance.GetValue("战斗力{0}", fightNum);
-			componentInChildren.SetStarCnt(int.Parse(starLev));
-			componentInChildren.label_lv.text = "Lv" + lv;
-			gameObject.name = Names;
+			HeroInfoColor heroInfoColor = gos.GetComponentInChildren<HeroInfoColor>();
+			heroInfoColor.targetModel = heroModel;
+			heroInfoColor.label_heroName.text = heroName;
+			heroInfoColor.label_attack.text = DataSingleton<LocalizationMgr>.instance.GetValue("战斗力{0}", fightNum);
+			heroInfoColor.SetStarCnt(int.Parse(starLev));
+			heroInfoColor.label_lv.text = "Lv" + lv;
+			heroModel.name = Names;
 			if (positons == "1")
 			{
-				player1 = gameObject;
+				player1 = heroModel;
 			}
 			if (positons == "2")
 			{
-				player2 = gameObject;
+				player2 = heroModel;
 			}
 			if (positons == "3")
 			{
-				player3 = gameObject;
+				player3 = heroModel;
 			}
-			gameObject.transform.eulerAngles = new Vector3(0f, 180f, 0f);
-			gameObject.transform.position = gos.transform.position;
-			gameObject.transform.parent = gos.transform;
-			gameObject.transform.localScale = Vector3.one;
-			gameObject.AddComponent<RotateToCamera>();
-			gameObject.AddComponent<DragModelsOutNgui>();
+			heroModel.transform.eulerAngles = new Vector3(0f, 180f, 0f);
+			heroModel.transform.position = gos.transform.position;
+			heroModel.transform.parent = gos.transform;
+			heroModel.transform.localScale = Vector3.one;
+			heroModel.AddComponent<RotateToCamera>();
+			heroModel.AddComponent<DragModelsOutNgui>();
 		}
 	}
 
@@ -1238,7 +1238,7 @@ public class PageLobby : TweenPage
 	private void SetNpcHeroInfo()
 	{
 		List<Dictionary<string, string>> heroInfoModel = DataSingleton<HeromodelMgr>.instance.GetHeroInfoModel();
-		Debug.Log((object)("获取英雄数量:" + heroInfoModel.Count));
+		Debug.Log("获取英雄数量:" + heroInfoModel.Count);
 		for (int i = 0; i < heroInfoModel.Count; i++)
 		{
 			LobbyAIData lobbyAIData = new LobbyAIData();
@@ -1246,9 +1246,9 @@ public class PageLobby : TweenPage
 			lobbyAIData.vip = 0;
 			lobbyAIData.lv = 0;
 			lobbyAIData.titleId = string.Empty;
-			string empty = string.Empty;
-			empty = heroInfoModel[i][HeroModelKey.model.ToString()];
-			lobbyAIData.model = empty;
+			string modelName = string.Empty;
+			modelName = heroInfoModel[i][HeroModelKey.model.ToString()];
+			lobbyAIData.model = modelName;
 			lobbyAIData.nickname = heroInfoModel[i][HeroModelKey.name.ToString()];
 			LobbyAIControl lobbyAIControl = lobbyWorldControl.npcList[i];
 			lobbyAIControl.InitHero(lobbyAIData);
@@ -1288,16 +1288,15 @@ public class PageLobby : TweenPage
 			{
 				break;
 			}
-			object item = datas[i];
-			Dictionary<string, object> dictionary2 = item as Dictionary<string, object>;
-			string head = dictionary2["head"].ToString();
-			string uid = dictionary2["uid"].ToString();
-			string recharge = dictionary2["recharge"].ToString();
-			string nickname = dictionary2["nickname"].ToString();
-			string cid = dictionary2["cid"].ToString();
-			string exp = dictionary2["exp"].ToString();
-			string guildName = dictionary2["guildName"].ToString();
-			string titleId = dictionary2["titleId"].ToString();
+			Dictionary<string, object> playerData = datas[i] as Dictionary<string, object>;
+			string head = playerData["head"].ToString();
+			string uid = playerData["uid"].ToString();
+			string recharge = playerData["recharge"].ToString();
+			string nickname = playerData["nickname"].ToString();
+			string cid = playerData["cid"].ToString();
+			string exp = playerData["exp"].ToString();
+			string guildName = playerData["guildName"].ToString();
+			string titleId = playerData["titleId"].ToString();
 			LobbyAIData lobbyAiData = new LobbyAIData();
 			lobbyAiData.uid = uid;
 			lobbyAiData.vip = DataSingleton<VipMgr>.instance.GetVipLevelByRecharge(int.Parse(recharge));
@@ -1346,11 +1345,11 @@ public class PageLobby : TweenPage
 
 	public void InitInfo(LobbyAIData lobbyAiData, LobbyAIControl lobbyAiControl)
 	{
-		GameObject gameObject = CreateLobbyHeroInfoObj();
-		LobbyHeroInfo component = gameObject.GetComponent<LobbyHeroInfo>();
-		component.Init(lobbyAiData);
-		lobbyAiControl.infoObj = gameObject;
-		SetLobbyHeroInfo(component, lobbyAiControl.guiPivot.transform, worldCamera, MonoSingleton<MainPageMgr>.instance.guiCamera);
+		GameObject infoObj = CreateLobbyHeroInfoObj();
+		LobbyHeroInfo heroInfo = infoObj.GetComponent<LobbyHeroInfo>();
+		heroInfo.Init(lobbyAiData);
+		lobbyAiControl.infoObj = infoObj;
+		SetLobbyHeroInfo(heroInfo, lobbyAiControl.guiPivot.transform, worldCamera, MonoSingleton<MainPageMgr>.instance.guiCamera);
 	}
 
 	public void ResetCastellanInfos()
@@ -1367,22 +1366,22 @@ public class PageLobby : TweenPage
 	/// </summary>
 	public void InitCastellanStatuesInfo(int index, LobbyAIData lobbyAiData, CastellanStatueModel castellanStatue)
 	{
-		GameObject gameObject = castellanHeroGui.GetChild(index).gameObject;
-		gameObject.SetActive(true);
-		LobbyHeroInfo component = gameObject.GetComponent<LobbyHeroInfo>();
-		component.Init(lobbyAiData);
-		castellanStatue.infoObj = gameObject;
-		SetLobbyHeroInfo(component, castellanStatue.guiPivot.transform, worldCamera, MonoSingleton<MainPageMgr>.instance.guiCamera);
+		GameObject infoObj = castellanHeroGui.GetChild(index).gameObject;
+		infoObj.SetActive(true);
+		LobbyHeroInfo heroInfo = infoObj.GetComponent<LobbyHeroInfo>();
+		heroInfo.Init(lobbyAiData);
+		castellanStatue.infoObj = infoObj;
+		SetLobbyHeroInfo(heroInfo, castellanStatue.guiPivot.transform, worldCamera, MonoSingleton<MainPageMgr>.instance.guiCamera);
 	}
 
 	private GameObject CreateMyLobbyHeroInfoObj()
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate(lobbyHeroInfoPrefab) as GameObject;
-		gameObject.transform.parent = infoGui;
-		gameObject.transform.localScale = Vector3.one;
+		GameObject infoObj = UnityEngine.Object.Instantiate(lobbyHeroInfoPrefab) as GameObject;
+		infoObj.transform.parent = infoGui;
+		infoObj.transform.localScale = Vector3.one;
 		// Starts far off-screen at y 5000 until MainGUIFollow places it over its target.
-		gameObject.transform.localPosition = new Vector3(0f, 5000f, 0f);
-		return gameObject;
+		infoObj.transform.localPosition = new Vector3(0f, 5000f, 0f);
+		return infoObj;
 	}
 
 	/// <summary>
@@ -1391,20 +1390,20 @@ public class PageLobby : TweenPage
 	/// </summary>
 	private GameObject CreateLobbyHeroInfoObj()
 	{
-		GameObject gameObject = lobbyWorldControl.PoorInfo();
-		GameObject gameObject2 = (gameObject ? gameObject : (UnityEngine.Object.Instantiate(lobbyHeroInfoPrefab) as GameObject));
-		gameObject2.transform.parent = infoGui;
-		gameObject2.transform.localScale = Vector3.one;
-		gameObject2.transform.localPosition = new Vector3(0f, 5000f, 0f);
-		return gameObject2;
+		GameObject pooled = lobbyWorldControl.PoorInfo();
+		GameObject infoObj = (pooled ? pooled : (UnityEngine.Object.Instantiate(lobbyHeroInfoPrefab) as GameObject));
+		infoObj.transform.parent = infoGui;
+		infoObj.transform.localScale = Vector3.one;
+		infoObj.transform.localPosition = new Vector3(0f, 5000f, 0f);
+		return infoObj;
 	}
 
 	private void SetLobbyHeroInfo(LobbyHeroInfo lobbyHeroInfo, Transform target, Camera gameCamera, Camera uiCamera)
 	{
-		MainGUIFollow component = lobbyHeroInfo.gameObject.GetComponent<MainGUIFollow>();
-		component.target = target;
-		component.gameCamera = gameCamera;
-		component.uiCamera = uiCamera;
+		MainGUIFollow follow = lobbyHeroInfo.gameObject.GetComponent<MainGUIFollow>();
+		follow.target = target;
+		follow.gameCamera = gameCamera;
+		follow.uiCamera = uiCamera;
 	}
 
 	private void ShowHeroInfos(bool isShow)
