@@ -212,7 +212,7 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 		controlAutoFight = UnityEngine.Object.FindObjectOfType<ControlAutoFight>();
 		Context.VipLevelTip = DataSingleton<LocalizationMgr>.instance.GetValue("AddSpeedVipLevelTip");
 		Context.TipAhpla = 1f;
-		if ((bool)SuperHeroEffect)
+		if (SuperHeroEffect)
 		{
 			SuperHeroEffect.SetActive(false);
 		}
@@ -229,27 +229,27 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 		Messenger<int>.AddListener("SuperHeroUIEffect", SuperHeroUIEffect);
 		Messenger<int>.AddListener("UpdateAssistHeroIconData", UpdateAssistHeroIconData);
 		Messenger.AddListener("InitAvatarPvp", InitAvatarPvp);
-		int num = 0;
+		int exp = 0;
 		if (!string.IsNullOrEmpty(DataSingleton<UserMgr>.instance.GetValue(UserKey.exp.ToString())))
 		{
-			num = int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.exp.ToString()));
-			SummonerLevel = DataSingleton<ExpMgr>.instance.GetUserLevel(num);
+			exp = int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.exp.ToString()));
+			SummonerLevel = DataSingleton<ExpMgr>.instance.GetUserLevel(exp);
 		}
 		if (MonoSingleton<GameControl>.instance.gameType == GameType.Teach || MonoSingleton<GameControl>.instance.gameType == GameType.Teach_Guild)
 		{
 			Context.IsShowAddRate = false;
-			if ((bool)NoTeamSkill)
+			if (NoTeamSkill)
 			{
 				NoTeamSkill.SetActive(false);
 			}
-			if ((bool)AddRateEffect)
+			if (AddRateEffect)
 			{
 				AddRateEffect.SetActive(false);
 			}
 		}
 		else
 		{
-			if ((bool)NoTeamSkill)
+			if (NoTeamSkill)
 			{
 				NoTeamSkill.SetActive(true);
 			}
@@ -260,7 +260,7 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 		if (!PlayerPrefs.HasKey("AddRate" + DataSingleton<UserMgr>.instance.account))
 		{
 			MonoSingleton<TimeManager>.instance.SetTimeScale(this, 1f);
-			if ((bool)AddRateEffect)
+			if (AddRateEffect)
 			{
 				AddRateEffect.SetActive(false);
 			}
@@ -269,7 +269,7 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 		else if (PlayerPrefs.GetString("AddRate" + DataSingleton<UserMgr>.instance.account) == "0")
 		{
 			MonoSingleton<TimeManager>.instance.SetTimeScale(this, 1f);
-			if ((bool)AddRateEffect)
+			if (AddRateEffect)
 			{
 				AddRateEffect.SetActive(false);
 			}
@@ -278,7 +278,7 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 		else
 		{
 			MonoSingleton<TimeManager>.instance.SetTimeScale(this, 1.5f);
-			if ((bool)AddRateEffect && Context.IsShowAddRate)
+			if (AddRateEffect && Context.IsShowAddRate)
 			{
 				AddRateEffect.SetActive(true);
 			}
@@ -312,13 +312,13 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 		}
 		LsHoldTime = DataSingleton<ConstantMgr>.instance.GetValue("TeachGuildLSTime");
 		Messenger<bool, bool>.AddListener("TeachGuildUserLSData", TeachGuildUserLSData);
-		int num2 = (int)DataSingleton<ConstantMgr>.instance.GetValue("strikePos1OpenLv");
-		UserMissionInfo missionInfo = DataSingleton<UserMgr>.instance.GetMissionInfo(num2 + string.Empty);
+		int strikePos1Mission = (int)DataSingleton<ConstantMgr>.instance.GetValue("strikePos1OpenLv");
+		UserMissionInfo missionInfo = DataSingleton<UserMgr>.instance.GetMissionInfo(strikePos1Mission + string.Empty);
 		Context.Lock1 = !missionInfo.hasWin;
-		int num3 = (int)DataSingleton<ConstantMgr>.instance.GetValue("strikePos2OpenLv");
+		int strikePos2Level = (int)DataSingleton<ConstantMgr>.instance.GetValue("strikePos2OpenLv");
 		// The second strike slot unlocks by player level. The first unlocks when the mission
 		// numbered by the config value has been won.
-		Context.Lock2 = int.Parse(DataSingleton<UserMgr>.instance.GetLevel().ToString()) < num3;
+		Context.Lock2 = int.Parse(DataSingleton<UserMgr>.instance.GetLevel().ToString()) < strikePos2Level;
 	}
 
 	private void SetTogetherState()
@@ -327,19 +327,19 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 		{
 			if (PlayerPrefs.GetString("GatherState") == "1")
 			{
-				if ((bool)EGather && Context.IsShowGather)
+				if (EGather && Context.IsShowGather)
 				{
 					EGather.SetActive(true);
 					Context.GatherIcon = "button_together_open";
 				}
 			}
-			else if ((bool)EGather)
+			else if (EGather)
 			{
 				EGather.SetActive(false);
 				Context.GatherIcon = "button_together";
 			}
 		}
-		else if ((bool)EGather)
+		else if (EGather)
 		{
 			EGather.SetActive(false);
 			Context.GatherIcon = "button_together";
@@ -381,42 +381,42 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 		{
 			for (int j = 0; j < MonoSingleton<InitPlayer>.instance.MonsterSummonSkillData.Count; j++)
 			{
-				SummonSkillData summonSkillData2 = MonoSingleton<InitPlayer>.instance.MonsterSummonSkillData[j];
-				if (!summonSkillData2.NoSummon || Index != j)
+				SummonSkillData summonSkillData = MonoSingleton<InitPlayer>.instance.MonsterSummonSkillData[j];
+				if (!summonSkillData.NoSummon || Index != j)
 				{
 					continue;
 				}
-				summonSkillData2.NoSummon = false;
-				switch (summonSkillData2.PlayerIndex)
+				summonSkillData.NoSummon = false;
+				switch (summonSkillData.PlayerIndex)
 				{
 				case 1:
-					Context.MonsterSUI1.SkillIcon = "icon_hero0" + summonSkillData2.heroCareer + "b";
+					Context.MonsterSUI1.SkillIcon = "icon_hero0" + summonSkillData.heroCareer + "b";
 					Context.MonsterSUI1.ShowEffect = string.Empty;
 					break;
 				case 2:
-					Context.MonsterSUI2.SkillIcon = "icon_hero0" + summonSkillData2.heroCareer + "b";
+					Context.MonsterSUI2.SkillIcon = "icon_hero0" + summonSkillData.heroCareer + "b";
 					Context.MonsterSUI2.ShowEffect = string.Empty;
 					break;
 				case 3:
-					Context.MonsterSUI3.SkillIcon = "icon_hero0" + summonSkillData2.heroCareer + "b";
+					Context.MonsterSUI3.SkillIcon = "icon_hero0" + summonSkillData.heroCareer + "b";
 					Context.MonsterSUI3.ShowEffect = string.Empty;
 					break;
 				}
 			}
 		}
-		int num = 0;
-		// num is only a flag: the loop stops at the first unused player summon. The right-side
+		int unusedCount = 0;
+		// unusedCount is only a flag: the loop stops at the first unused player summon. The right-side
 		// tween plays only after every player summon is used.
 		for (int k = 0; k < MonoSingleton<InitPlayer>.instance.PlayerSummonSkillData.Count; k++)
 		{
-			SummonSkillData summonSkillData3 = MonoSingleton<InitPlayer>.instance.PlayerSummonSkillData[k];
-			if (summonSkillData3.NoSummon)
+			SummonSkillData summonSkillData = MonoSingleton<InitPlayer>.instance.PlayerSummonSkillData[k];
+			if (summonSkillData.NoSummon)
 			{
-				num++;
+				unusedCount++;
 				break;
 			}
 		}
-		if (num == 0 && RightSummonPT != null)
+		if (unusedCount == 0 && RightSummonPT != null)
 		{
 			RightSummonPT.Play(true);
 		}
@@ -437,10 +437,10 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 		Context.MonsterSUI1.ShowEffect = string.Empty;
 		Context.MonsterSUI2.ShowEffect = string.Empty;
 		Context.MonsterSUI3.ShowEffect = string.Empty;
-		string empty = string.Empty;
-		string empty2 = string.Empty;
-		string empty3 = string.Empty;
-		int num = 0;
+		string playerCareer1 = string.Empty;
+		string playerCareer2 = string.Empty;
+		string playerCareer3 = string.Empty;
+		int playerCount = 0;
 		for (int i = 0; i < MonoSingleton<InitPlayer>.instance.PlayerSummonSkillData.Count; i++)
 		{
 			SummonSkillData summonSkillData = MonoSingleton<InitPlayer>.instance.PlayerSummonSkillData[i];
@@ -451,117 +451,117 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 			switch (summonSkillData.PlayerIndex)
 			{
 			case 1:
-				empty = summonSkillData.heroCareer.ToString();
-				num++;
+				playerCareer1 = summonSkillData.heroCareer.ToString();
+				playerCount++;
 				break;
 			case 2:
-				empty2 = summonSkillData.heroCareer.ToString();
-				num++;
+				playerCareer2 = summonSkillData.heroCareer.ToString();
+				playerCount++;
 				break;
 			case 3:
-				empty3 = summonSkillData.heroCareer.ToString();
-				num++;
+				playerCareer3 = summonSkillData.heroCareer.ToString();
+				playerCount++;
 				break;
 			}
 		}
 		// Packs the available summons (slots 1 to 3) into the leftmost UI buttons while keeping
 		// each original SkillIndex. For example, with only slots 2 and 3 left, button 1 holds slot
 		// 2 and button 2 holds slot 3.
-		switch (num)
+		switch (playerCount)
 		{
 		case 3:
 			Context.PlayerSUI1.IsShow = true;
 			Context.PlayerSUI1.IsPlayer = true;
-			Context.PlayerSUI1.HeroCareer = int.Parse(empty);
+			Context.PlayerSUI1.HeroCareer = int.Parse(playerCareer1);
 			Context.PlayerSUI1.SkillIndex = 1;
-			Context.PlayerSUI1.SkillIcon = "icon_hero0" + empty + "a";
+			Context.PlayerSUI1.SkillIcon = "icon_hero0" + playerCareer1 + "a";
 			Context.PlayerSUI1.ShowEffect = "1";
 			Context.PlayerSUI2.IsShow = true;
 			Context.PlayerSUI2.IsPlayer = true;
-			Context.PlayerSUI2.HeroCareer = int.Parse(empty2);
+			Context.PlayerSUI2.HeroCareer = int.Parse(playerCareer2);
 			Context.PlayerSUI2.SkillIndex = 2;
-			Context.PlayerSUI2.SkillIcon = "icon_hero0" + empty2 + "a";
+			Context.PlayerSUI2.SkillIcon = "icon_hero0" + playerCareer2 + "a";
 			Context.PlayerSUI2.ShowEffect = "1";
 			Context.PlayerSUI3.IsShow = true;
 			Context.PlayerSUI3.IsPlayer = true;
-			Context.PlayerSUI3.HeroCareer = int.Parse(empty3);
+			Context.PlayerSUI3.HeroCareer = int.Parse(playerCareer3);
 			Context.PlayerSUI3.SkillIndex = 3;
-			Context.PlayerSUI3.SkillIcon = "icon_hero0" + empty3 + "a";
+			Context.PlayerSUI3.SkillIcon = "icon_hero0" + playerCareer3 + "a";
 			Context.PlayerSUI3.ShowEffect = "1";
 			break;
 		case 2:
-			if (string.IsNullOrEmpty(empty))
+			if (string.IsNullOrEmpty(playerCareer1))
 			{
 				Context.PlayerSUI1.IsShow = true;
 				Context.PlayerSUI1.IsPlayer = true;
-				Context.PlayerSUI1.HeroCareer = int.Parse(empty2);
+				Context.PlayerSUI1.HeroCareer = int.Parse(playerCareer2);
 				Context.PlayerSUI1.SkillIndex = 2;
-				Context.PlayerSUI1.SkillIcon = "icon_hero0" + empty2 + "a";
+				Context.PlayerSUI1.SkillIcon = "icon_hero0" + playerCareer2 + "a";
 				Context.PlayerSUI1.ShowEffect = "1";
 				Context.PlayerSUI2.IsShow = true;
 				Context.PlayerSUI2.IsPlayer = true;
-				Context.PlayerSUI2.HeroCareer = int.Parse(empty3);
+				Context.PlayerSUI2.HeroCareer = int.Parse(playerCareer3);
 				Context.PlayerSUI2.SkillIndex = 3;
-				Context.PlayerSUI2.SkillIcon = "icon_hero0" + empty3 + "a";
+				Context.PlayerSUI2.SkillIcon = "icon_hero0" + playerCareer3 + "a";
 				Context.PlayerSUI2.ShowEffect = "1";
 			}
-			if (string.IsNullOrEmpty(empty2))
+			if (string.IsNullOrEmpty(playerCareer2))
 			{
 				Context.PlayerSUI1.IsShow = true;
 				Context.PlayerSUI1.IsPlayer = true;
-				Context.PlayerSUI1.HeroCareer = int.Parse(empty);
+				Context.PlayerSUI1.HeroCareer = int.Parse(playerCareer1);
 				Context.PlayerSUI1.SkillIndex = 1;
-				Context.PlayerSUI1.SkillIcon = "icon_hero0" + empty + "a";
+				Context.PlayerSUI1.SkillIcon = "icon_hero0" + playerCareer1 + "a";
 				Context.PlayerSUI1.ShowEffect = "1";
 				Context.PlayerSUI2.IsShow = true;
 				Context.PlayerSUI2.IsPlayer = true;
-				Context.PlayerSUI2.HeroCareer = int.Parse(empty3);
+				Context.PlayerSUI2.HeroCareer = int.Parse(playerCareer3);
 				Context.PlayerSUI2.SkillIndex = 3;
-				Context.PlayerSUI2.SkillIcon = "icon_hero0" + empty3 + "a";
+				Context.PlayerSUI2.SkillIcon = "icon_hero0" + playerCareer3 + "a";
 				Context.PlayerSUI2.ShowEffect = "1";
 			}
-			if (string.IsNullOrEmpty(empty3))
+			if (string.IsNullOrEmpty(playerCareer3))
 			{
 				Context.PlayerSUI1.IsShow = true;
 				Context.PlayerSUI1.IsPlayer = true;
-				Context.PlayerSUI1.HeroCareer = int.Parse(empty);
+				Context.PlayerSUI1.HeroCareer = int.Parse(playerCareer1);
 				Context.PlayerSUI1.SkillIndex = 1;
-				Context.PlayerSUI1.SkillIcon = "icon_hero0" + empty + "a";
+				Context.PlayerSUI1.SkillIcon = "icon_hero0" + playerCareer1 + "a";
 				Context.PlayerSUI1.ShowEffect = "1";
 				Context.PlayerSUI2.IsShow = true;
 				Context.PlayerSUI2.IsPlayer = true;
-				Context.PlayerSUI2.HeroCareer = int.Parse(empty2);
+				Context.PlayerSUI2.HeroCareer = int.Parse(playerCareer2);
 				Context.PlayerSUI2.SkillIndex = 2;
-				Context.PlayerSUI2.SkillIcon = "icon_hero0" + empty2 + "a";
+				Context.PlayerSUI2.SkillIcon = "icon_hero0" + playerCareer2 + "a";
 				Context.PlayerSUI2.ShowEffect = "1";
 			}
 			break;
 		case 1:
-			if (!string.IsNullOrEmpty(empty))
+			if (!string.IsNullOrEmpty(playerCareer1))
 			{
 				Context.PlayerSUI1.IsShow = true;
 				Context.PlayerSUI1.IsPlayer = true;
-				Context.PlayerSUI1.HeroCareer = int.Parse(empty);
+				Context.PlayerSUI1.HeroCareer = int.Parse(playerCareer1);
 				Context.PlayerSUI1.SkillIndex = 1;
-				Context.PlayerSUI1.SkillIcon = "icon_hero0" + empty + "a";
+				Context.PlayerSUI1.SkillIcon = "icon_hero0" + playerCareer1 + "a";
 				Context.PlayerSUI1.ShowEffect = "1";
 			}
-			if (!string.IsNullOrEmpty(empty2))
+			if (!string.IsNullOrEmpty(playerCareer2))
 			{
 				Context.PlayerSUI1.IsShow = true;
 				Context.PlayerSUI1.IsPlayer = true;
-				Context.PlayerSUI1.HeroCareer = int.Parse(empty2);
+				Context.PlayerSUI1.HeroCareer = int.Parse(playerCareer2);
 				Context.PlayerSUI1.SkillIndex = 2;
-				Context.PlayerSUI1.SkillIcon = "icon_hero0" + empty2 + "a";
+				Context.PlayerSUI1.SkillIcon = "icon_hero0" + playerCareer2 + "a";
 				Context.PlayerSUI1.ShowEffect = "1";
 			}
-			if (!string.IsNullOrEmpty(empty3))
+			if (!string.IsNullOrEmpty(playerCareer3))
 			{
 				Context.PlayerSUI1.IsShow = true;
 				Context.PlayerSUI1.IsPlayer = true;
-				Context.PlayerSUI1.HeroCareer = int.Parse(empty3);
+				Context.PlayerSUI1.HeroCareer = int.Parse(playerCareer3);
 				Context.PlayerSUI1.SkillIndex = 3;
-				Context.PlayerSUI1.SkillIcon = "icon_hero0" + empty3 + "a";
+				Context.PlayerSUI1.SkillIcon = "icon_hero0" + playerCareer3 + "a";
 				Context.PlayerSUI1.ShowEffect = "1";
 			}
 			break;
@@ -569,129 +569,129 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 		// Enemy summon buttons appear only in player-versus-player style modes.
 		if (MonoSingleton<GameControl>.instance.gameType == GameType.PVP || MonoSingleton<GameControl>.instance.gameType == GameType.New_Pvp || MonoSingleton<GameControl>.instance.gameType == GameType.Lord_Pvp || MonoSingleton<GameControl>.instance.gameType == GameType.Friend_Pvp || MonoSingleton<GameControl>.instance.gameType == GameType.GuildProtoss || MonoSingleton<GameControl>.instance.gameType == GameType.WorldBossUserRob)
 		{
-			string empty4 = string.Empty;
-			string empty5 = string.Empty;
-			string empty6 = string.Empty;
-			int num2 = 0;
+			string monsterCareer1 = string.Empty;
+			string monsterCareer2 = string.Empty;
+			string monsterCareer3 = string.Empty;
+			int monsterCount = 0;
 			for (int j = 0; j < MonoSingleton<InitPlayer>.instance.MonsterSummonSkillData.Count; j++)
 			{
-				SummonSkillData summonSkillData2 = MonoSingleton<InitPlayer>.instance.MonsterSummonSkillData[j];
-				if (!summonSkillData2.NoSummon)
+				SummonSkillData summonSkillData = MonoSingleton<InitPlayer>.instance.MonsterSummonSkillData[j];
+				if (!summonSkillData.NoSummon)
 				{
 					continue;
 				}
-				switch (summonSkillData2.PlayerIndex)
+				switch (summonSkillData.PlayerIndex)
 				{
 				case 1:
-					empty4 = summonSkillData2.heroCareer.ToString();
-					num2++;
+					monsterCareer1 = summonSkillData.heroCareer.ToString();
+					monsterCount++;
 					break;
 				case 2:
-					empty5 = summonSkillData2.heroCareer.ToString();
-					num2++;
+					monsterCareer2 = summonSkillData.heroCareer.ToString();
+					monsterCount++;
 					break;
 				case 3:
-					empty6 = summonSkillData2.heroCareer.ToString();
-					num2++;
+					monsterCareer3 = summonSkillData.heroCareer.ToString();
+					monsterCount++;
 					break;
 				}
 			}
-			Debuger.Log("IndexMonsterPosition1 : " + empty4 + " IndexMonsterPosition2 : " + empty5 + "IndexMonsterPosition3 :" + empty6 + " MonsterNumber : " + num2);
-			switch (num2)
+			Debuger.Log("IndexMonsterPosition1 : " + monsterCareer1 + " IndexMonsterPosition2 : " + monsterCareer2 + "IndexMonsterPosition3 :" + monsterCareer3 + " MonsterNumber : " + monsterCount);
+			switch (monsterCount)
 			{
 			case 3:
 				Context.MonsterSUI1.IsShow = true;
 				Context.MonsterSUI1.IsPlayer = false;
-				Context.MonsterSUI1.HeroCareer = int.Parse(empty4);
+				Context.MonsterSUI1.HeroCareer = int.Parse(monsterCareer1);
 				Context.MonsterSUI1.SkillIndex = 1;
-				Context.MonsterSUI1.SkillIcon = "icon_hero0" + empty4 + "a";
+				Context.MonsterSUI1.SkillIcon = "icon_hero0" + monsterCareer1 + "a";
 				Context.MonsterSUI1.ShowEffect = "1";
 				Context.MonsterSUI2.IsShow = true;
 				Context.MonsterSUI2.IsPlayer = false;
-				Context.MonsterSUI2.HeroCareer = int.Parse(empty5);
+				Context.MonsterSUI2.HeroCareer = int.Parse(monsterCareer2);
 				Context.MonsterSUI2.SkillIndex = 2;
-				Context.MonsterSUI2.SkillIcon = "icon_hero0" + int.Parse(empty5) + "a";
+				Context.MonsterSUI2.SkillIcon = "icon_hero0" + int.Parse(monsterCareer2) + "a";
 				Context.MonsterSUI2.ShowEffect = "1";
 				Context.MonsterSUI3.IsShow = true;
 				Context.MonsterSUI3.IsPlayer = false;
-				Context.MonsterSUI3.HeroCareer = int.Parse(empty6);
+				Context.MonsterSUI3.HeroCareer = int.Parse(monsterCareer3);
 				Context.MonsterSUI3.SkillIndex = 3;
-				Context.MonsterSUI3.SkillIcon = "icon_hero0" + empty6 + "a";
+				Context.MonsterSUI3.SkillIcon = "icon_hero0" + monsterCareer3 + "a";
 				Context.MonsterSUI3.ShowEffect = "1";
 				break;
 			case 2:
-				if (string.IsNullOrEmpty(empty4))
+				if (string.IsNullOrEmpty(monsterCareer1))
 				{
 					Context.MonsterSUI1.IsShow = true;
 					Context.MonsterSUI1.IsPlayer = false;
-					Context.MonsterSUI1.HeroCareer = int.Parse(empty5);
+					Context.MonsterSUI1.HeroCareer = int.Parse(monsterCareer2);
 					Context.MonsterSUI1.SkillIndex = 2;
-					Context.MonsterSUI1.SkillIcon = "icon_hero0" + empty5 + "a";
+					Context.MonsterSUI1.SkillIcon = "icon_hero0" + monsterCareer2 + "a";
 					Context.MonsterSUI1.ShowEffect = "1";
 					Context.MonsterSUI2.IsShow = true;
 					Context.MonsterSUI2.IsPlayer = false;
-					Context.MonsterSUI2.HeroCareer = int.Parse(empty6);
+					Context.MonsterSUI2.HeroCareer = int.Parse(monsterCareer3);
 					Context.MonsterSUI2.SkillIndex = 3;
-					Context.MonsterSUI2.SkillIcon = "icon_hero0" + int.Parse(empty6) + "a";
+					Context.MonsterSUI2.SkillIcon = "icon_hero0" + int.Parse(monsterCareer3) + "a";
 					Context.MonsterSUI2.ShowEffect = "1";
 				}
-				if (string.IsNullOrEmpty(empty5))
+				if (string.IsNullOrEmpty(monsterCareer2))
 				{
 					Context.MonsterSUI1.IsShow = true;
 					Context.MonsterSUI1.IsPlayer = false;
-					Context.MonsterSUI1.HeroCareer = int.Parse(empty4);
+					Context.MonsterSUI1.HeroCareer = int.Parse(monsterCareer1);
 					Context.MonsterSUI1.SkillIndex = 1;
-					Context.MonsterSUI1.SkillIcon = "icon_hero0" + empty4 + "a";
+					Context.MonsterSUI1.SkillIcon = "icon_hero0" + monsterCareer1 + "a";
 					Context.MonsterSUI1.ShowEffect = "1";
 					Context.MonsterSUI2.IsShow = true;
 					Context.MonsterSUI2.IsPlayer = false;
-					Context.MonsterSUI2.HeroCareer = int.Parse(empty6);
+					Context.MonsterSUI2.HeroCareer = int.Parse(monsterCareer3);
 					Context.MonsterSUI2.SkillIndex = 3;
-					Context.MonsterSUI2.SkillIcon = "icon_hero0" + int.Parse(empty6) + "a";
+					Context.MonsterSUI2.SkillIcon = "icon_hero0" + int.Parse(monsterCareer3) + "a";
 					Context.MonsterSUI2.ShowEffect = "1";
 				}
-				if (string.IsNullOrEmpty(empty6))
+				if (string.IsNullOrEmpty(monsterCareer3))
 				{
 					Context.MonsterSUI1.IsShow = true;
 					Context.MonsterSUI1.IsPlayer = false;
-					Context.MonsterSUI1.HeroCareer = int.Parse(empty4);
+					Context.MonsterSUI1.HeroCareer = int.Parse(monsterCareer1);
 					Context.MonsterSUI1.SkillIndex = 1;
-					Context.MonsterSUI1.SkillIcon = "icon_hero0" + empty4 + "a";
+					Context.MonsterSUI1.SkillIcon = "icon_hero0" + monsterCareer1 + "a";
 					Context.MonsterSUI1.ShowEffect = "1";
 					Context.MonsterSUI2.IsShow = true;
 					Context.MonsterSUI2.IsPlayer = false;
-					Context.MonsterSUI2.HeroCareer = int.Parse(empty5);
+					Context.MonsterSUI2.HeroCareer = int.Parse(monsterCareer2);
 					Context.MonsterSUI2.SkillIndex = 2;
-					Context.MonsterSUI2.SkillIcon = "icon_hero0" + int.Parse(empty5) + "a";
+					Context.MonsterSUI2.SkillIcon = "icon_hero0" + int.Parse(monsterCareer2) + "a";
 					Context.MonsterSUI2.ShowEffect = "1";
 				}
 				break;
 			case 1:
-				if (!string.IsNullOrEmpty(empty4))
+				if (!string.IsNullOrEmpty(monsterCareer1))
 				{
 					Context.MonsterSUI1.IsShow = true;
 					Context.MonsterSUI1.IsPlayer = false;
-					Context.MonsterSUI1.HeroCareer = int.Parse(empty4);
+					Context.MonsterSUI1.HeroCareer = int.Parse(monsterCareer1);
 					Context.MonsterSUI1.SkillIndex = 1;
-					Context.MonsterSUI1.SkillIcon = "icon_hero0" + empty4 + "a";
+					Context.MonsterSUI1.SkillIcon = "icon_hero0" + monsterCareer1 + "a";
 					Context.MonsterSUI1.ShowEffect = "1";
 				}
-				if (!string.IsNullOrEmpty(empty5))
+				if (!string.IsNullOrEmpty(monsterCareer2))
 				{
 					Context.MonsterSUI1.IsShow = true;
 					Context.MonsterSUI1.IsPlayer = false;
-					Context.MonsterSUI1.HeroCareer = int.Parse(empty5);
+					Context.MonsterSUI1.HeroCareer = int.Parse(monsterCareer2);
 					Context.MonsterSUI1.SkillIndex = 2;
-					Context.MonsterSUI1.SkillIcon = "icon_hero0" + empty5 + "a";
+					Context.MonsterSUI1.SkillIcon = "icon_hero0" + monsterCareer2 + "a";
 					Context.MonsterSUI1.ShowEffect = "1";
 				}
-				if (!string.IsNullOrEmpty(empty6))
+				if (!string.IsNullOrEmpty(monsterCareer3))
 				{
 					Context.MonsterSUI1.IsShow = true;
 					Context.MonsterSUI1.IsPlayer = false;
-					Context.MonsterSUI1.HeroCareer = int.Parse(empty6);
+					Context.MonsterSUI1.HeroCareer = int.Parse(monsterCareer3);
 					Context.MonsterSUI1.SkillIndex = 3;
-					Context.MonsterSUI1.SkillIcon = "icon_hero0" + empty6 + "a";
+					Context.MonsterSUI1.SkillIcon = "icon_hero0" + monsterCareer3 + "a";
 					Context.MonsterSUI1.ShowEffect = "1";
 				}
 				break;
@@ -858,43 +858,43 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 				{
 					continue;
 				}
-				int num = 0;
+				int threshold = 0;
 				switch (i + 1)
 				{
 				case 1:
-					num = 1;
+					threshold = 1;
 					break;
 				case 2:
-					num = 5;
+					threshold = 5;
 					break;
 				case 3:
-					num = 10;
+					threshold = 10;
 					break;
 				case 4:
-					num = 13;
+					threshold = 13;
 					break;
 				case 5:
-					num = 16;
+					threshold = 16;
 					break;
 				case 6:
-					num = 19;
+					threshold = 19;
 					break;
 				case 7:
-					num = 22;
+					threshold = 22;
 					break;
 				case 8:
-					num = 25;
+					threshold = 25;
 					break;
 				}
-				if (myMaxLianShaNumber >= num)
+				if (myMaxLianShaNumber >= threshold)
 				{
 					RecordLSNumbers[i] = false;
-					if (num <= 10)
+					if (threshold <= 10)
 					{
-						Tools.LsDoSound("LX" + num);
+						Tools.LsDoSound("LX" + threshold);
 						// For thresholds up to 10: 1 → Kill1, 5 → Kill2, 10 → Kill3. Everything
 						// above 10 shares LX15/Kill4.
-						Context.LXIcon = "Kill" + (num / 5 + 1);
+						Context.LXIcon = "Kill" + (threshold / 5 + 1);
 					}
 					else
 					{
@@ -946,26 +946,26 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 			}
 			Context.SuperHeroAIcon = "label_jx0" + heroCareer + "A";
 			Context.SuperHeroBIcon = "label_jx0" + heroCareer + "B";
-			if ((bool)SuperHeroEffect)
+			if (SuperHeroEffect)
 			{
 				// Turning the effect off and then on restarts it when the awakening banner plays
 				// again. WRePlayAwaken slides it back out after 1 s.
 				SuperHeroEffect.SetActive(false);
 				SuperHeroEffect.SetActive(true);
-				TweenPosition component = SuperHeroParent.GetComponent<TweenPosition>();
-				TweenPosition component2 = SuperHeroLeftIcon.GetComponent<TweenPosition>();
-				TweenPosition component3 = SuperHeroRightIcon.GetComponent<TweenPosition>();
-				TweenPosition component4 = SuperHeroText.GetComponent<TweenPosition>();
-				component.ResetToBeginning();
-				component.from = new Vector3(0f, 1000f, 0f);
-				component.to = Vector3.zero;
-				component.Play(true);
-				component2.ResetToBeginning();
-				component2.Play(true);
-				component3.ResetToBeginning();
-				component3.Play(true);
-				component4.ResetToBeginning();
-				component4.Play(true);
+				TweenPosition parentTween = SuperHeroParent.GetComponent<TweenPosition>();
+				TweenPosition leftIconTween = SuperHeroLeftIcon.GetComponent<TweenPosition>();
+				TweenPosition rightIconTween = SuperHeroRightIcon.GetComponent<TweenPosition>();
+				TweenPosition textTween = SuperHeroText.GetComponent<TweenPosition>();
+				parentTween.ResetToBeginning();
+				parentTween.from = new Vector3(0f, 1000f, 0f);
+				parentTween.to = Vector3.zero;
+				parentTween.Play(true);
+				leftIconTween.ResetToBeginning();
+				leftIconTween.Play(true);
+				rightIconTween.ResetToBeginning();
+				rightIconTween.Play(true);
+				textTween.ResetToBeginning();
+				textTween.Play(true);
 				StartCoroutine(WRePlayAwaken());
 			}
 		}
@@ -985,17 +985,17 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 	{
 		if (IsPlayer)
 		{
-			UIPlayTween component = LeftTeamIcon.gameObject.GetComponent<UIPlayTween>();
-			component.resetOnPlay = true;
-			component.Play(true);
+			UIPlayTween leftTween = LeftTeamIcon.gameObject.GetComponent<UIPlayTween>();
+			leftTween.resetOnPlay = true;
+			leftTween.Play(true);
 			Context.LeftTeamIcon = DataSingleton<UserMgr>.instance.GetTeamTalentInfor(SKillIndex, true, 1);
 			Context.LeftTeamName = DataSingleton<UserMgr>.instance.GetTeamTalentInfor(SKillIndex, true, 4);
 		}
 		else
 		{
-			UIPlayTween component2 = RightTeamIcon.gameObject.GetComponent<UIPlayTween>();
-			component2.resetOnPlay = true;
-			component2.Play(true);
+			UIPlayTween rightTween = RightTeamIcon.gameObject.GetComponent<UIPlayTween>();
+			rightTween.resetOnPlay = true;
+			rightTween.Play(true);
 			Context.RightTeamIcon = DataSingleton<UserMgr>.instance.GetTeamTalentInfor(SKillIndex, false, 1);
 			Context.RightTeamName = DataSingleton<UserMgr>.instance.GetTeamTalentInfor(SKillIndex, false, 4);
 		}
@@ -1010,11 +1010,11 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 			{
 				return;
 			}
-			TweenPosition component = LeftTeamSkillGO.GetComponent<TweenPosition>();
-			if ((bool)component)
+			TweenPosition leftTween = LeftTeamSkillGO.GetComponent<TweenPosition>();
+			if (leftTween)
 			{
-				component.enabled = true;
-				component.Play(true);
+				leftTween.enabled = true;
+				leftTween.Play(true);
 			}
 		}
 		else
@@ -1023,11 +1023,11 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 			{
 				return;
 			}
-			TweenPosition component2 = RightTeamSkillGo.GetComponent<TweenPosition>();
-			if ((bool)component2)
+			TweenPosition rightTween = RightTeamSkillGo.GetComponent<TweenPosition>();
+			if (rightTween)
 			{
-				component2.enabled = true;
-				component2.Play(true);
+				rightTween.enabled = true;
+				rightTween.Play(true);
 			}
 		}
 	}
@@ -1124,11 +1124,11 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 		InitAutoFightEffect();
 		if (!Context.IsShowAutoFight)
 		{
-			if ((bool)IsHalfGo)
+			if (IsHalfGo)
 			{
 				IsHalfGo.SetActive(false);
 			}
-			if ((bool)AutoGO)
+			if (AutoGO)
 			{
 				AutoGO.SetActive(false);
 			}
@@ -1156,14 +1156,14 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 				Context.IsShowAssistHeroBg = true;
 				for (int i = 0; i < MonoSingleton<InitPlayer>.instance.HeroIds.Count; i++)
 				{
-					string text = MonoSingleton<InitPlayer>.instance.HeroIds[i];
-					text = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(text, UserRolesKey.cid + string.Empty);
-					string text2 = ((!string.IsNullOrEmpty(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(text, UserRolesKey.node + string.Empty))) ? DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(text, UserRolesKey.node + string.Empty) : "1");
+					string heroId = MonoSingleton<InitPlayer>.instance.HeroIds[i];
+					heroId = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(heroId, UserRolesKey.cid + string.Empty);
+					string node = ((!string.IsNullOrEmpty(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(heroId, UserRolesKey.node + string.Empty))) ? DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(heroId, UserRolesKey.node + string.Empty) : "1");
 					HeroIconBaseModel heroIconBaseModel = new HeroIconBaseModel();
 					heroIconBaseModel.IsShow = true;
-					heroIconBaseModel.HeroIcon = DataSingleton<HeroSkinMgr>.instance.GetSkinIcon(text);
-					heroIconBaseModel.HeroBox = "head_box0" + text.Substring(text.Length - 1, 1) + text2 + "a";
-					heroIconBaseModel.HeroBg = "head_box0" + text.Substring(text.Length - 1, 1) + "b";
+					heroIconBaseModel.HeroIcon = DataSingleton<HeroSkinMgr>.instance.GetSkinIcon(heroId);
+					heroIconBaseModel.HeroBox = "head_box0" + heroId.Substring(heroId.Length - 1, 1) + node + "a";
+					heroIconBaseModel.HeroBg = "head_box0" + heroId.Substring(heroId.Length - 1, 1) + "b";
 					Context.AssistHeroIconLists.Add(heroIconBaseModel);
 				}
 			}
@@ -1280,10 +1280,10 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 				{
 					// The random pick is a position in MonsterSkillIndexes; the slot stored there is
 					// summoned, and that position is removed from the list once the summon is released.
-					int index2 = UnityEngine.Random.Range(0, MonsterSkillIndexes.Count);
-					if (Tools.GetSummSkillData(MonsterSkillIndexes[index2], false) != null)
+					int pickIndex = UnityEngine.Random.Range(0, MonsterSkillIndexes.Count);
+					if (Tools.GetSummSkillData(MonsterSkillIndexes[pickIndex], false) != null)
 					{
-						SummonSkillData summSkillData = Tools.GetSummSkillData(MonsterSkillIndexes[index2], false);
+						SummonSkillData summSkillData = Tools.GetSummSkillData(MonsterSkillIndexes[pickIndex], false);
 						// Summons of career 4 wait until all enemy heroes are below 75% health.
 						// Other careers are summoned as soon as the 3 s timer allows.
 						if (summSkillData.heroCareer == 4)
@@ -1291,14 +1291,14 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 							if (Tools.IsAllHeroBloodLowValue(0.75f, false))
 							{
 								NReleaseSummonSkill(summSkillData.PlayerIndex, false);
-								MonsterSkillIndexes.RemoveAt(index2);
+								MonsterSkillIndexes.RemoveAt(pickIndex);
 								SummonSkillTempTime = 0f;
 							}
 						}
 						else
 						{
 							NReleaseSummonSkill(summSkillData.PlayerIndex, false);
-							MonsterSkillIndexes.RemoveAt(index2);
+							MonsterSkillIndexes.RemoveAt(pickIndex);
 							SummonSkillTempTime = 0f;
 						}
 					}
@@ -1353,18 +1353,18 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 	{
 		bool result = false;
 		AI[] playerAIs = MonoSingleton<LevelManager>.instance.PlayerAIs;
-		foreach (AI aI in playerAIs)
+		foreach (AI ai in playerAIs)
 		{
-			if (aI != null && aI._aniCtrl != null)
+			if (ai != null && ai._aniCtrl != null)
 			{
 				// A hero counts as "in danger" only while alive, in slots 1 to 3, and at or below
 				// 30% health. LastHp only ever rises, so the flash depth follows the healthiest
 				// endangered hero seen so far.
-				if (aI._aniCtrl.PositionCode >= 1 && aI._aniCtrl.PositionCode <= 3 && aI.status != null && aI.status.hp > 0 && aI.status.hp / (1f * (float)aI.status.maxhp) <= 0.3f)
+				if (ai._aniCtrl.PositionCode >= 1 && ai._aniCtrl.PositionCode <= 3 && ai.status != null && ai.status.hp > 0 && ai.status.hp / (1f * ai.status.maxhp) <= 0.3f)
 				{
-					if (aI.status.hp / (1f * (float)aI.status.maxhp) > LastHp)
+					if (ai.status.hp / (1f * ai.status.maxhp) > LastHp)
 					{
-						LastHp = aI.status.hp / (1f * (float)aI.status.maxhp);
+						LastHp = ai.status.hp / (1f * ai.status.maxhp);
 					}
 					result = true;
 				}
@@ -1372,14 +1372,14 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 				{
 					continue;
 				}
-				string[] array = MonoSingleton<LevelManager>.instance.ShowRedByPlayer.Split(',');
-				foreach (string text in array)
+				string[] redPlayerNames = MonoSingleton<LevelManager>.instance.ShowRedByPlayer.Split(',');
+				foreach (string playerName in redPlayerNames)
 				{
-					if (aI.GetRootGameObject().name == text && aI.status != null && aI.status.hp > 0 && aI.status.hp / (1f * (float)aI.status.maxhp) <= 0.3f)
+					if (ai.GetRootGameObject().name == playerName && ai.status != null && ai.status.hp > 0 && ai.status.hp / (1f * ai.status.maxhp) <= 0.3f)
 					{
-						if (aI.status.hp / (1f * (float)aI.status.maxhp) > LastHp)
+						if (ai.status.hp / (1f * ai.status.maxhp) > LastHp)
 						{
-							LastHp = aI.status.hp / (1f * (float)aI.status.maxhp);
+							LastHp = ai.status.hp / (1f * ai.status.maxhp);
 						}
 						result = true;
 					}
@@ -1406,60 +1406,59 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 
 	public void Hide(bool isHide)
 	{
-		UIPanel[] componentsInChildren = GetComponentsInChildren<UIPanel>();
+		UIPanel[] ownPanels = GetComponentsInChildren<UIPanel>();
 		FightDistance fightDistance = UnityEngine.Object.FindObjectOfType<FightDistance>();
 		if (fightDistance != null)
 		{
-			UIPanel[] componentsInChildren2 = fightDistance.gameObject.GetComponentsInChildren<UIPanel>();
-			foreach (UIPanel uIPanel in componentsInChildren2)
+			UIPanel[] otherPanels = fightDistance.gameObject.GetComponentsInChildren<UIPanel>();
+			foreach (UIPanel otherPanel in otherPanels)
 			{
-				uIPanel.enabled = !isHide;
+				otherPanel.enabled = !isHide;
 				if (isHide)
 				{
-					uIPanel.alpha = 0f;
+					otherPanel.alpha = 0f;
 				}
 				else
 				{
-					uIPanel.alpha = 1f;
+					otherPanel.alpha = 1f;
 				}
 			}
-			ParticleSystem[] componentsInChildren3 = fightDistance.GetComponentsInChildren<ParticleSystem>();
-			foreach (ParticleSystem particleSystem in componentsInChildren3)
+			ParticleSystem[] otherParticles = fightDistance.GetComponentsInChildren<ParticleSystem>();
+			foreach (ParticleSystem otherParticle in otherParticles)
 			{
-				particleSystem.renderer.enabled = !isHide;
+				otherParticle.renderer.enabled = !isHide;
 			}
 		}
-		UIPanel[] array = componentsInChildren;
-		foreach (UIPanel uIPanel2 in array)
+		foreach (UIPanel ownPanel in ownPanels)
 		{
-			uIPanel2.enabled = !isHide;
+			ownPanel.enabled = !isHide;
 			if (isHide)
 			{
-				uIPanel2.alpha = 0f;
+				ownPanel.alpha = 0f;
 			}
 			else
 			{
-				uIPanel2.alpha = 1f;
+				ownPanel.alpha = 1f;
 			}
 		}
-		ParticleSystem[] componentsInChildren4 = base.gameObject.GetComponentsInChildren<ParticleSystem>();
-		foreach (ParticleSystem particleSystem2 in componentsInChildren4)
+		ParticleSystem[] ownParticles = base.gameObject.GetComponentsInChildren<ParticleSystem>();
+		foreach (ParticleSystem ownParticle in ownParticles)
 		{
 			if (isHide)
 			{
-				particleSystem2.renderer.enabled = false;
+				ownParticle.renderer.enabled = false;
 				continue;
 			}
 			// When unhiding, particles follow the visibility of their NData binding, so effects
 			// that should stay hidden are not turned back on.
-			NguiVisibilityBinding nguiVisibilityBinding = NGUITools.FindInParents<NguiVisibilityBinding>(particleSystem2.gameObject);
+			NguiVisibilityBinding nguiVisibilityBinding = NGUITools.FindInParents<NguiVisibilityBinding>(ownParticle.gameObject);
 			if (nguiVisibilityBinding != null)
 			{
-				particleSystem2.renderer.enabled = nguiVisibilityBinding.ComponentVisible;
+				ownParticle.renderer.enabled = nguiVisibilityBinding.ComponentVisible;
 			}
 			else
 			{
-				particleSystem2.renderer.enabled = true;
+				ownParticle.renderer.enabled = true;
 			}
 		}
 	}
@@ -1472,8 +1471,8 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 		}
 		// Nothing is updated when the hero grid is missing or empty, so skill buttons are not
 		// refreshed before the avatars exist.
-		List<Transform> list = ((!(Grid != null)) ? new List<Transform>() : Grid.GetChildList());
-		if (list.Count == 0)
+		List<Transform> gridChildren = ((!(Grid != null)) ? new List<Transform>() : Grid.GetChildList());
+		if (gridChildren.Count == 0)
 		{
 			return;
 		}
@@ -1604,17 +1603,17 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 				}
 				// Lerp speed for the change-model bar. It is 4 normally and 16 when the bar must
 				// fall. It is 60 when jumping from empty to full, so the bar fills almost at once.
-				float num = 4f;
+				float lerpSpeed = 4f;
 				if (skillBtnContext.ChangeSkillProgress > ai.status.skillPoint / ai.MaxSkillPoint)
 				{
-					num = 16f;
+					lerpSpeed = 16f;
 				}
 				if (skillBtnContext.ChangeSkillProgress == 0f && ai.status.skillPoint / ai.MaxSkillPoint == 1f)
 				{
-					num = 60f;
+					lerpSpeed = 60f;
 				}
-				skillBtnContext.ChangeSkillProgress = Mathf.Lerp(skillBtnContext.ChangeSkillProgress, ai.status.skillPoint / ai.MaxSkillPoint, num * Time.deltaTime);
-				skillBtnContext.ReChangeSkillProgress = Mathf.Lerp(skillBtnContext.ReChangeSkillProgress, 1f - ai.status.skillPoint / ai.MaxSkillPoint, num * Time.deltaTime);
+				skillBtnContext.ChangeSkillProgress = Mathf.Lerp(skillBtnContext.ChangeSkillProgress, ai.status.skillPoint / ai.MaxSkillPoint, lerpSpeed * Time.deltaTime);
+				skillBtnContext.ReChangeSkillProgress = Mathf.Lerp(skillBtnContext.ReChangeSkillProgress, 1f - ai.status.skillPoint / ai.MaxSkillPoint, lerpSpeed * Time.deltaTime);
 				if (ai.status.skillPoint == ai.MaxSkillPoint)
 				{
 					skillBtnContext.CanDoSKill = false;
@@ -1675,22 +1674,22 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 			}
 		}
 		string hid = ai.data.heroID;
-		string text = null;
-		text = ((!ai.data.isTeachHero) ? DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.cid.ToString()) : DataSingleton<TeachSceneMgr>.instance._GetValueByPropertyName(ai.data.heroID, TeachSceneKey.hcid.ToString()));
-		string text2 = string.Empty;
+		string heroCid = null;
+		heroCid = ((!ai.data.isTeachHero) ? DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.cid.ToString()) : DataSingleton<TeachSceneMgr>.instance._GetValueByPropertyName(ai.data.heroID, TeachSceneKey.hcid.ToString()));
+		string skillId = string.Empty;
 		if (skillIndex == 1)
 		{
-			text2 = ((!ai.IsChangeModel) ? DataSingleton<RoleMgr>.instance._GetValueByPropertyName(text, RoleKey.skill1.ToString()) : DataSingleton<RoleMgr>.instance._GetValueByPropertyName(text, RoleKey.skill2.ToString()));
+			skillId = ((!ai.IsChangeModel) ? DataSingleton<RoleMgr>.instance._GetValueByPropertyName(heroCid, RoleKey.skill1.ToString()) : DataSingleton<RoleMgr>.instance._GetValueByPropertyName(heroCid, RoleKey.skill2.ToString()));
 		}
 		if (skillIndex == 3 && ai.IsChangeModel)
 		{
-			text2 = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(text, RoleKey.skill1.ToString());
+			skillId = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(heroCid, RoleKey.skill1.ToString());
 		}
 		if (ai.AwakeHeroCareer == 0)
 		{
-			if (!string.IsNullOrEmpty(text2))
+			if (!string.IsNullOrEmpty(skillId))
 			{
-				skillBtnContext.IconName = DataSingleton<SkillDataMgr>.instance._GetValueByPropertyName(text2, SkillDataKey.icon.ToString());
+				skillBtnContext.IconName = DataSingleton<SkillDataMgr>.instance._GetValueByPropertyName(skillId, SkillDataKey.icon.ToString());
 			}
 		}
 		else
@@ -1702,22 +1701,22 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 		skillBtnContext.skillData = skillData;
 		skillBtnContext.ai = ai;
 		skillBtnContext.DisableIcon = skillBtnContext.IconName + "a";
-		skillBtnContext.HeadIcon = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(text, RoleKey.icon + string.Empty);
+		skillBtnContext.HeadIcon = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(heroCid, RoleKey.icon + string.Empty);
 		if (!skillData.maxSkill)
 		{
 			// Cooldown shown as whole seconds and a 0 to 1 fraction of the remaining time. For
 			// example, 2.7 s left of a 10 s cooldown shows "2" and 0.27. A cool time of zero gives
 			// progress 0 and avoids a division.
-			float num2 = skillData.coolFinishTime - Time.time;
-			if (num2 > 0f)
+			float coolLeft = skillData.coolFinishTime - Time.time;
+			if (coolLeft > 0f)
 			{
-				skillBtnContext.CoolLeftTime = (int)num2 + string.Empty;
+				skillBtnContext.CoolLeftTime = (int)coolLeft + string.Empty;
 			}
 			else
 			{
 				skillBtnContext.CoolLeftTime = string.Empty;
 			}
-			skillBtnContext.CoolProgressValue = ((!(skillData.coolTime > 0f)) ? 0f : (num2 / skillData.coolTime));
+			skillBtnContext.CoolProgressValue = ((!(skillData.coolTime > 0f)) ? 0f : (coolLeft / skillData.coolTime));
 		}
 		else
 		{
@@ -1732,15 +1731,15 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 		{
 			return;
 		}
-		NguiOnClickBinding componentInChildren = skillBtn.gameObject.GetComponentInChildren<NguiOnClickBinding>();
-		if (componentInChildren == null)
+		NguiOnClickBinding clickBinding = skillBtn.gameObject.GetComponentInChildren<NguiOnClickBinding>();
+		if (clickBinding == null)
 		{
 			return;
 		}
-		TeachFightButton teachFightButton = componentInChildren.gameObject.GetComponent<TeachFightButton>();
+		TeachFightButton teachFightButton = clickBinding.gameObject.GetComponent<TeachFightButton>();
 		if (teachFightButton == null)
 		{
-			teachFightButton = componentInChildren.gameObject.AddComponent<TeachFightButton>();
+			teachFightButton = clickBinding.gameObject.AddComponent<TeachFightButton>();
 		}
 		teachFightButton.isStopTime = isStopTime;
 		teachFightButton.stepID = stepID;
@@ -1811,32 +1810,32 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 
 	public void RefreshAvatarGrid(bool isRefreshAll = true, string name = null)
 	{
-		List<Transform> list = gridList;
+		List<Transform> gridChildren = gridList;
 		if (isRefreshAll)
 		{
 			if (string.IsNullOrEmpty(MonoSingleton<SaveLevelData>.instance.player1Id))
 			{
-				list[0].gameObject.SetActive(false);
+				gridChildren[0].gameObject.SetActive(false);
 			}
 			else
 			{
-				list[0].gameObject.SetActive(true);
+				gridChildren[0].gameObject.SetActive(true);
 			}
 			if (string.IsNullOrEmpty(MonoSingleton<SaveLevelData>.instance.player2Id))
 			{
-				list[1].gameObject.SetActive(false);
+				gridChildren[1].gameObject.SetActive(false);
 			}
 			else
 			{
-				list[1].gameObject.SetActive(true);
+				gridChildren[1].gameObject.SetActive(true);
 			}
 			if (string.IsNullOrEmpty(MonoSingleton<SaveLevelData>.instance.player3Id))
 			{
-				list[2].gameObject.SetActive(false);
+				gridChildren[2].gameObject.SetActive(false);
 			}
 			else
 			{
-				list[2].gameObject.SetActive(true);
+				gridChildren[2].gameObject.SetActive(true);
 			}
 		}
 		else
@@ -1846,31 +1845,31 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 			case "1":
 				if (string.IsNullOrEmpty(MonoSingleton<SaveLevelData>.instance.player1Id))
 				{
-					list[0].gameObject.SetActive(false);
+					gridChildren[0].gameObject.SetActive(false);
 				}
 				else
 				{
-					list[0].gameObject.SetActive(true);
+					gridChildren[0].gameObject.SetActive(true);
 				}
 				break;
 			case "2":
 				if (string.IsNullOrEmpty(MonoSingleton<SaveLevelData>.instance.player2Id))
 				{
-					list[1].gameObject.SetActive(false);
+					gridChildren[1].gameObject.SetActive(false);
 				}
 				else
 				{
-					list[1].gameObject.SetActive(true);
+					gridChildren[1].gameObject.SetActive(true);
 				}
 				break;
 			case "3":
 				if (string.IsNullOrEmpty(MonoSingleton<SaveLevelData>.instance.player3Id))
 				{
-					list[2].gameObject.SetActive(false);
+					gridChildren[2].gameObject.SetActive(false);
 				}
 				else
 				{
-					list[2].gameObject.SetActive(true);
+					gridChildren[2].gameObject.SetActive(true);
 				}
 				break;
 			}
@@ -1880,10 +1879,10 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 
 	public void HideAvatarGrid(bool isHideAllAvatar, string name = null)
 	{
-		List<Transform> list = gridList;
+		List<Transform> gridChildren = gridList;
 		if (isHideAllAvatar)
 		{
-			foreach (Transform item in list)
+			foreach (Transform item in gridChildren)
 			{
 				item.gameObject.SetActive(false);
 			}
@@ -1892,72 +1891,71 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 		// name here is a zero-based grid index, unlike the "1" to "3" slot names used by
 		// RefreshAvatarGrid.
 		int index = int.Parse(name);
-		Transform transform = list[index];
-		transform.gameObject.SetActive(false);
+		gridChildren[index].gameObject.SetActive(false);
 	}
 
 	public void RefreshAvatarGridAlpha(float alphaValue)
 	{
-		List<Transform> list = gridList;
+		List<Transform> gridChildren = gridList;
 		if (string.IsNullOrEmpty(MonoSingleton<SaveLevelData>.instance.player1Id))
 		{
-			list[0].gameObject.SetActive(false);
+			gridChildren[0].gameObject.SetActive(false);
 		}
 		else
 		{
-			TweenAlpha component = list[0].gameObject.GetComponent<TweenAlpha>();
-			component.to = alphaValue;
-			component.PlayForward();
+			TweenAlpha alphaTween = gridChildren[0].gameObject.GetComponent<TweenAlpha>();
+			alphaTween.to = alphaValue;
+			alphaTween.PlayForward();
 		}
 		if (string.IsNullOrEmpty(MonoSingleton<SaveLevelData>.instance.player2Id))
 		{
-			list[1].gameObject.SetActive(false);
+			gridChildren[1].gameObject.SetActive(false);
 		}
 		else
 		{
-			TweenAlpha component2 = list[1].gameObject.GetComponent<TweenAlpha>();
-			component2.to = alphaValue;
-			component2.PlayForward();
+			TweenAlpha alphaTween = gridChildren[1].gameObject.GetComponent<TweenAlpha>();
+			alphaTween.to = alphaValue;
+			alphaTween.PlayForward();
 		}
 		if (string.IsNullOrEmpty(MonoSingleton<SaveLevelData>.instance.player3Id))
 		{
-			list[2].gameObject.SetActive(false);
+			gridChildren[2].gameObject.SetActive(false);
 		}
 		else
 		{
-			TweenAlpha component3 = list[2].gameObject.GetComponent<TweenAlpha>();
-			component3.to = alphaValue;
-			component3.PlayForward();
+			TweenAlpha alphaTween = gridChildren[2].gameObject.GetComponent<TweenAlpha>();
+			alphaTween.to = alphaValue;
+			alphaTween.PlayForward();
 		}
 		Grid.Reposition();
 	}
 
 	public void UpdateAvatarInfo(AI ai)
 	{
-		int result = 0;
+		int slot = 0;
 		AvatarContext avatarContext = null;
-		bool flag = false;
+		bool isEnemy = false;
 		// The slot number comes from the root object name, such as "Player2" or "Enemy4". Names
 		// that do not parse, or slots outside 1 to 5, are ignored.
 		if (ai.GetRootGameObject().name.Contains("Player"))
 		{
-			flag = false;
-			if (!int.TryParse(ai.GetRootGameObject().name.Replace("Player", string.Empty), out result))
+			isEnemy = false;
+			if (!int.TryParse(ai.GetRootGameObject().name.Replace("Player", string.Empty), out slot))
 			{
 				return;
 			}
 		}
 		else if (ai.GetRootGameObject().name.Contains("Enemy"))
 		{
-			flag = true;
-			if (!int.TryParse(ai.GetRootGameObject().name.Replace("Enemy", string.Empty), out result))
+			isEnemy = true;
+			if (!int.TryParse(ai.GetRootGameObject().name.Replace("Enemy", string.Empty), out slot))
 			{
 				return;
 			}
 		}
-		if (!flag)
+		if (!isEnemy)
 		{
-			if (result == 1)
+			if (slot == 1)
 			{
 				avatarContext = Context.avatarInfo1;
 				if (RunGo1 != null)
@@ -1971,7 +1969,7 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 						RunGo1.SetActive(false);
 					}
 				}
-				if ((bool)RunGo4)
+				if (RunGo4)
 				{
 					if (ai.CAwakeSKillState)
 					{
@@ -1983,7 +1981,7 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 					}
 				}
 			}
-			else if (result == 2)
+			else if (slot == 2)
 			{
 				avatarContext = Context.avatarInfo2;
 				if (RunGo2 != null)
@@ -1997,7 +1995,7 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 						RunGo2.SetActive(false);
 					}
 				}
-				if ((bool)RunGo5)
+				if (RunGo5)
 				{
 					if (ai.CAwakeSKillState)
 					{
@@ -2009,7 +2007,7 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 					}
 				}
 			}
-			else if (result == 3)
+			else if (slot == 3)
 			{
 				avatarContext = Context.avatarInfo3;
 				if (RunGo3 != null)
@@ -2023,7 +2021,7 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 						RunGo3.SetActive(false);
 					}
 				}
-				if ((bool)RunGo6)
+				if (RunGo6)
 				{
 					if (ai.CAwakeSKillState)
 					{
@@ -2035,13 +2033,13 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 					}
 				}
 			}
-			else if (result == 4)
+			else if (slot == 4)
 			{
 				avatarContext = Context.avatarInfo4;
 			}
 			else
 			{
-				if (result != 5)
+				if (slot != 5)
 				{
 					return;
 				}
@@ -2053,25 +2051,25 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 				avatarContext.head_die_time = string.Empty;
 			}
 		}
-		else if (result == 1)
+		else if (slot == 1)
 		{
 			avatarContext = Context.avatarInfoEnemy1;
 		}
-		else if (result == 2)
+		else if (slot == 2)
 		{
 			avatarContext = Context.avatarInfoEnemy2;
 		}
-		else if (result == 3)
+		else if (slot == 3)
 		{
 			avatarContext = Context.avatarInfoEnemy3;
 		}
-		else if (result == 4)
+		else if (slot == 4)
 		{
 			avatarContext = Context.avatarInfoEnemy4;
 		}
 		else
 		{
-			if (result != 5)
+			if (slot != 5)
 			{
 				return;
 			}
@@ -2101,31 +2099,31 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 			}
 			else
 			{
-				int result2 = 0;
-				string value;
+				int heroExp = 0;
+				string expValue;
 				if (MonoSingleton<GameControl>.instance.gameType == GameType.Guild_Pvp)
 				{
-					value = DataSingleton<GuildPvpMgr>.instance.GetHeroDataByEnum(ai.data.heroID, UserRolesKey.exp, flag);
-					int.TryParse(value, out result2);
+					expValue = DataSingleton<GuildPvpMgr>.instance.GetHeroDataByEnum(ai.data.heroID, UserRolesKey.exp, isEnemy);
+					int.TryParse(expValue, out heroExp);
 				}
-				else if (!flag)
+				else if (!isEnemy)
 				{
-					value = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(ai.data.heroID, UserRolesKey.exp + string.Empty);
-					int.TryParse(value, out result2);
+					expValue = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(ai.data.heroID, UserRolesKey.exp + string.Empty);
+					int.TryParse(expValue, out heroExp);
 				}
 				else
 				{
-					value = DataSingleton<PvpUserRolesMgr>.instance._GetValueByPropertyName(ai.data.heroID, UserRolesKey.exp + string.Empty);
-					int.TryParse(value, out result2);
+					expValue = DataSingleton<PvpUserRolesMgr>.instance._GetValueByPropertyName(ai.data.heroID, UserRolesKey.exp + string.Empty);
+					int.TryParse(expValue, out heroExp);
 				}
-				avatarContext.Level = "LV " + DataSingleton<ExpMgr>.instance.GetLevelByExp(result2, ExpKey.heroExp);
+				avatarContext.Level = "LV " + DataSingleton<ExpMgr>.instance.GetLevelByExp(heroExp, ExpKey.heroExp);
 			}
 		}
 		if (MonoSingleton<GameControl>.instance.gameType != GameType.PVP && MonoSingleton<GameControl>.instance.gameType != GameType.GuildProtoss && MonoSingleton<GameControl>.instance.gameType != GameType.Lord_Pvp && MonoSingleton<GameControl>.instance.gameType != GameType.Friend_Pvp && MonoSingleton<GameControl>.instance.gameType != GameType.WorldBossUserRob)
 		{
-			if (MonoSingleton<LevelManager>.instance.PlayerState.ContainsKey("Player" + result))
+			if (MonoSingleton<LevelManager>.instance.PlayerState.ContainsKey("Player" + slot))
 			{
-				if (MonoSingleton<LevelManager>.instance.PlayerState["Player" + result] == 1)
+				if (MonoSingleton<LevelManager>.instance.PlayerState["Player" + slot] == 1)
 				{
 					avatarContext.SkillPointSprite = "skillPointBar2";
 				}
@@ -2139,34 +2137,34 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 				avatarContext.SkillPointSprite = "skillPointBar1";
 			}
 		}
-		string text = null;
+		string heroCid = null;
 		string text2 = null;
-		int num = 1;
+		int starLv = 1;
 		if (ai.data.isTeachHero)
 		{
-			text = DataSingleton<TeachSceneMgr>.instance._GetValueByPropertyName(ai.data.heroID, TeachSceneKey.hcid.ToString());
-			avatarContext.IconName = ((!flag) ? DataSingleton<HeroSkinMgr>.instance.GetSkinIcon(text) : DataSingleton<PvpUserRolesMgr>.instance.GetHeroSkinIcon(text));
-			num = int.Parse(DataSingleton<RoleMgr>.instance._GetValueByPropertyName(text, RoleKey.star));
+			heroCid = DataSingleton<TeachSceneMgr>.instance._GetValueByPropertyName(ai.data.heroID, TeachSceneKey.hcid.ToString());
+			avatarContext.IconName = ((!isEnemy) ? DataSingleton<HeroSkinMgr>.instance.GetSkinIcon(heroCid) : DataSingleton<PvpUserRolesMgr>.instance.GetHeroSkinIcon(heroCid));
+			starLv = int.Parse(DataSingleton<RoleMgr>.instance._GetValueByPropertyName(heroCid, RoleKey.star));
 		}
 		else
 		{
-			num = int.Parse(MonoSingleton<GameControl>.instance.gameType == GameType.Guild_Pvp ? DataSingleton<GuildPvpMgr>.instance.GetHeroDataByEnum(UserRolesKey.starlv, ai) : DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(ai.data.heroID, UserRolesKey.starlv.ToString(), flag));
+			starLv = int.Parse(MonoSingleton<GameControl>.instance.gameType == GameType.Guild_Pvp ? DataSingleton<GuildPvpMgr>.instance.GetHeroDataByEnum(UserRolesKey.starlv, ai) : DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(ai.data.heroID, UserRolesKey.starlv.ToString(), isEnemy));
 			if (MonoSingleton<GameControl>.instance.gameType == GameType.Guild_Pvp)
 			{
-				text = DataSingleton<GuildPvpMgr>.instance.GetHeroDataByEnum(UserRolesKey.cid, ai);
+				heroCid = DataSingleton<GuildPvpMgr>.instance.GetHeroDataByEnum(UserRolesKey.cid, ai);
 				avatarContext.IconName = DataSingleton<GuildPvpMgr>.instance.GetHeroSkinIcon(ai);
 			}
 			else
 			{
-				text = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(ai.data.heroID, UserRolesKey.cid + string.Empty, flag);
-				avatarContext.IconName = ((!flag) ? DataSingleton<UserRolesMgr>.instance.GetSkinInforByCid(text, HeroSkinKey.icon) : DataSingleton<PvpUserRolesMgr>.instance.GetHeroSkinIcon(text));
+				heroCid = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(ai.data.heroID, UserRolesKey.cid + string.Empty, isEnemy);
+				avatarContext.IconName = ((!isEnemy) ? DataSingleton<UserRolesMgr>.instance.GetSkinInforByCid(heroCid, HeroSkinKey.icon) : DataSingleton<PvpUserRolesMgr>.instance.GetHeroSkinIcon(heroCid));
 			}
 		}
-		// text.Substring(2, 4) needs a cid of at least six characters, and the frame sprite uses
+		// heroCid.Substring(2, 4) needs a cid of at least six characters, and the frame sprite uses
 		// the cid's last character.
-		text2 = text.Substring(2, 4);
-		avatarContext.HeroState = Tools.GetHeroBoxByStarLv(num);
-		avatarContext.HeroStateBg = "head_box0" + text.Substring(text.Length - 1, 1) + "b";
+		text2 = heroCid.Substring(2, 4);
+		avatarContext.HeroState = Tools.GetHeroBoxByStarLv(starLv);
+		avatarContext.HeroStateBg = "head_box0" + heroCid.Substring(heroCid.Length - 1, 1) + "b";
 		if (ai.AwakeHeroCareer != 0)
 		{
 			avatarContext.IconName = DataSingleton<TalentAwakeSecondMgr>.instance.GetAwakeValue(ai.AwakeHeroCareer.ToString(), TalentAwakeSecondKey.image);
@@ -2178,17 +2176,17 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 			avatarContext.IsSelect = true;
 			if (avatarContext == Context.avatarInfo1)
 			{
-				if ((bool)HeadBox1)
+				if (HeadBox1)
 				{
 					HeadBox1.width = 100;
 					HeadBox1.height = 100;
 				}
-				if ((bool)HeadIcon1)
+				if (HeadIcon1)
 				{
 					HeadIcon1.width = 80;
 					HeadIcon1.height = 80;
 				}
-				if ((bool)Headbag1)
+				if (Headbag1)
 				{
 					Headbag1.width = 80;
 					Headbag1.height = 80;
@@ -2196,17 +2194,17 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 			}
 			if (avatarContext == Context.avatarInfo2)
 			{
-				if ((bool)HeadBox2)
+				if (HeadBox2)
 				{
 					HeadBox2.width = 100;
 					HeadBox2.height = 100;
 				}
-				if ((bool)HeadIcon2)
+				if (HeadIcon2)
 				{
 					HeadIcon2.width = 80;
 					HeadIcon2.height = 80;
 				}
-				if ((bool)Headbag2)
+				if (Headbag2)
 				{
 					Headbag2.width = 80;
 					Headbag2.height = 80;
@@ -2214,17 +2212,17 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 			}
 			if (avatarContext == Context.avatarInfo3)
 			{
-				if ((bool)HeadBox3)
+				if (HeadBox3)
 				{
 					HeadBox3.width = 100;
 					HeadBox3.height = 100;
 				}
-				if ((bool)HeadIcon3)
+				if (HeadIcon3)
 				{
 					HeadIcon3.width = 80;
 					HeadIcon3.height = 80;
 				}
-				if ((bool)Headbag3)
+				if (Headbag3)
 				{
 					Headbag3.width = 80;
 					Headbag3.height = 80;
@@ -2236,17 +2234,17 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 			avatarContext.IsSelect = false;
 			if (avatarContext == Context.avatarInfo1)
 			{
-				if ((bool)HeadBox1)
+				if (HeadBox1)
 				{
 					HeadBox1.width = 94;
 					HeadBox1.height = 94;
 				}
-				if ((bool)HeadIcon1)
+				if (HeadIcon1)
 				{
 					HeadIcon1.width = 74;
 					HeadIcon1.height = 74;
 				}
-				if ((bool)Headbag1)
+				if (Headbag1)
 				{
 					Headbag1.width = 74;
 					Headbag1.height = 74;
@@ -2254,17 +2252,17 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 			}
 			if (avatarContext == Context.avatarInfo2)
 			{
-				if ((bool)HeadBox2)
+				if (HeadBox2)
 				{
 					HeadBox2.width = 94;
 					HeadBox2.height = 94;
 				}
-				if ((bool)HeadIcon2)
+				if (HeadIcon2)
 				{
 					HeadIcon2.width = 74;
 					HeadIcon2.height = 74;
 				}
-				if ((bool)Headbag2)
+				if (Headbag2)
 				{
 					Headbag2.width = 74;
 					Headbag2.height = 74;
@@ -2272,17 +2270,17 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 			}
 			if (avatarContext == Context.avatarInfo3)
 			{
-				if ((bool)HeadBox3)
+				if (HeadBox3)
 				{
 					HeadBox3.width = 94;
 					HeadBox3.height = 94;
 				}
-				if ((bool)HeadIcon3)
+				if (HeadIcon3)
 				{
 					HeadIcon3.width = 74;
 					HeadIcon3.height = 74;
 				}
-				if ((bool)Headbag3)
+				if (Headbag3)
 				{
 					Headbag3.width = 74;
 					Headbag3.height = 74;
@@ -2313,8 +2311,8 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 					else
 					{
 						avatarContext.ProgressIcon = "awaken04";
-						float num2 = ai.ChangeTime / ai.MaxChangeTime;
-						avatarContext.SkillPointProgress = num2;
+						float changeProgress = ai.ChangeTime / ai.MaxChangeTime;
+						avatarContext.SkillPointProgress = changeProgress;
 						avatarContext.AwakeIcon = "button_change_gray";
 					}
 				}
@@ -2324,9 +2322,9 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 					avatarContext.ProgressIcon = "awaken03";
 					avatarContext.PlaneBg = "panel_role02";
 					avatarContext.ChangeTime = ((int)ai.ChangeTime).ToString();
-					float num3 = ai.ChangeTime / ai.MaxChangeTime;
-					avatarContext.SkillPointProgress = num3;
-					if (Tools.NoReleasedSecondAwakeSkill(result.ToString(), true))
+					float changeProgress = ai.ChangeTime / ai.MaxChangeTime;
+					avatarContext.SkillPointProgress = changeProgress;
+					if (Tools.NoReleasedSecondAwakeSkill(slot.ToString(), true))
 					{
 						avatarContext.AwakeIcon = "button_change02";
 					}
@@ -2514,9 +2512,9 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 		}
 		// int.Parse throws if the stored value is not numeric. A number outside the enum matches
 		// no case in ControllerFightEffect, so no indicator changes.
-		int num = int.Parse(PlayerPrefs.GetString("AutoFightState" + DataSingleton<UserMgr>.instance.account));
-		AutoFightState manual = (AutoFightState)num;
-		ControllerFightEffect(manual);
+		int stateValue = int.Parse(PlayerPrefs.GetString("AutoFightState" + DataSingleton<UserMgr>.instance.account));
+		AutoFightState savedState = (AutoFightState)stateValue;
+		ControllerFightEffect(savedState);
 	}
 
 	public void ControllerFightEffect(AutoFightState afs)
@@ -2524,31 +2522,31 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 		switch (afs)
 		{
 		case AutoFightState.manual:
-			if ((bool)IsHalfGo)
+			if (IsHalfGo)
 			{
 				IsHalfGo.SetActive(false);
 			}
-			if ((bool)AutoGO)
+			if (AutoGO)
 			{
 				AutoGO.SetActive(false);
 			}
 			break;
 		case AutoFightState.halfAuto:
-			if ((bool)IsHalfGo)
+			if (IsHalfGo)
 			{
 				IsHalfGo.SetActive(true);
 			}
-			if ((bool)AutoGO)
+			if (AutoGO)
 			{
 				AutoGO.SetActive(false);
 			}
 			break;
 		case AutoFightState.auto:
-			if ((bool)IsHalfGo)
+			if (IsHalfGo)
 			{
 				IsHalfGo.SetActive(false);
 			}
-			if ((bool)AutoGO)
+			if (AutoGO)
 			{
 				AutoGO.SetActive(true);
 			}
@@ -2561,29 +2559,29 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 		// Cycles manual → auto → halfAuto (0 → 1 → 2). During the first fight of missions 10100 to
 		// 10102 the cap drops to 1, so halfAuto cannot be chosen. A value above the cap, passed in
 		// or stepped to, wraps back to 0.
-		int num = (int)controlAutoFight.autoFightState;
-		int num2 = 2;
+		int state = (int)controlAutoFight.autoFightState;
+		int maxState = 2;
 		for (int i = 0; i < 3; i++)
 		{
 			if (MonoSingleton<GameControl>.instance.missionId == "1010" + i && MonoSingleton<LevelManager>.instance.isFirstFight)
 			{
-				num2 = 1;
+				maxState = 1;
 				break;
 			}
 		}
 		if (formalIndex == null)
 		{
-			num++;
+			state++;
 		}
 		else
 		{
-			num = int.Parse(formalIndex);
+			state = int.Parse(formalIndex);
 		}
-		if (num > num2)
+		if (state > maxState)
 		{
-			num = 0;
+			state = 0;
 		}
-		controlAutoFight.autoFightState = (AutoFightState)num;
+		controlAutoFight.autoFightState = (AutoFightState)state;
 		if (MonoSingleton<LevelManager>.instance.IsGather)
 		{
 			Messenger.Broadcast("FollowOnePlayer");
@@ -2722,18 +2720,18 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 
 	public void ShowBottomHeroPanel(string panelName, bool isShow)
 	{
-		List<Transform> list = Grid.GetChildList();
+		List<Transform> gridChildren = Grid.GetChildList();
 		if (panelName == "Player1")
 		{
-			NGUITools.SetActive(list[0].gameObject, isShow);
+			NGUITools.SetActive(gridChildren[0].gameObject, isShow);
 		}
 		if (panelName == "Player2")
 		{
-			NGUITools.SetActive(list[1].gameObject, isShow);
+			NGUITools.SetActive(gridChildren[1].gameObject, isShow);
 		}
 		if (panelName == "Player3")
 		{
-			NGUITools.SetActive(list[2].gameObject, isShow);
+			NGUITools.SetActive(gridChildren[2].gameObject, isShow);
 		}
 	}
 
@@ -2752,45 +2750,45 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 	private void RefreshHeadCollection(bool isPlayer)
 	{
 		Collection<UIFightTeamHead> collection = ((!isPlayer) ? Context.EnemyHeadCollection : Context.MyHeadCollection);
-		List<string> list = ((!isPlayer) ? MonoSingleton<InitPlayer>.instance.EnemyHeroIds : MonoSingleton<InitPlayer>.instance.HeroIds);
-		int num = 0;
+		List<string> heroIds = ((!isPlayer) ? MonoSingleton<InitPlayer>.instance.EnemyHeroIds : MonoSingleton<InitPlayer>.instance.HeroIds);
+		int diePos = 0;
 		if (MonoSingleton<GameControl>.instance.gameType != GameType.New_Pvp)
 		{
-			num = ((!isPlayer) ? MonoSingleton<InitPlayer>.instance.DieEnemyPos : MonoSingleton<InitPlayer>.instance.DieHeroPos);
+			diePos = ((!isPlayer) ? MonoSingleton<InitPlayer>.instance.DieEnemyPos : MonoSingleton<InitPlayer>.instance.DieHeroPos);
 		}
 		collection.Clear();
-		for (int i = 0; i < list.Count; i++)
+		for (int i = 0; i < heroIds.Count; i++)
 		{
 			if (MonoSingleton<GameControl>.instance.gameType != GameType.New_Pvp)
 			{
 				// Heroes at indices up to the death position are skipped, so only waiting
 				// substitutes are listed. The count then feeds the "remaining" label.
-				if (num >= i)
+				if (diePos >= i)
 				{
 					continue;
 				}
-				string text = list[i];
-				string text2 = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(text, UserRolesKey.cid.ToString(), !isPlayer);
-				string skinId = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(text, UserRolesKey.skinId.ToString(), !isPlayer);
+				string heroId = heroIds[i];
+				string cid = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(heroId, UserRolesKey.cid.ToString(), !isPlayer);
+				string skinId = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(heroId, UserRolesKey.skinId.ToString(), !isPlayer);
 				string icon = DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(skinId, HeroSkinKey.icon);
-				string text3 = ((!string.IsNullOrEmpty(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(text, UserRolesKey.node + string.Empty))) ? DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(text, UserRolesKey.node + string.Empty) : "1");
-				UIFightTeamHead uIFightTeamHead = new UIFightTeamHead();
-				uIFightTeamHead.Icon = icon;
-				uIFightTeamHead.HeroBg = "head_box0" + text2.Substring(text2.Length - 1, 1) + text3 + "b";
-				uIFightTeamHead.HeroBox = "head_box0" + text2.Substring(text2.Length - 1, 1) + "a";
-				collection.Add(uIFightTeamHead);
+				string node = ((!string.IsNullOrEmpty(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(heroId, UserRolesKey.node + string.Empty))) ? DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(heroId, UserRolesKey.node + string.Empty) : "1");
+				UIFightTeamHead head = new UIFightTeamHead();
+				head.Icon = icon;
+				head.HeroBg = "head_box0" + cid.Substring(cid.Length - 1, 1) + node + "b";
+				head.HeroBox = "head_box0" + cid.Substring(cid.Length - 1, 1) + "a";
+				collection.Add(head);
 				continue;
 			}
-			string text4 = list[i];
-			string text5 = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(text4, UserRolesKey.cid.ToString(), !isPlayer);
-			string skinId2 = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(text4, UserRolesKey.skinId.ToString(), !isPlayer);
-			string icon2 = DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(skinId2, HeroSkinKey.icon);
-			string text6 = ((!string.IsNullOrEmpty(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(text4, UserRolesKey.node + string.Empty))) ? DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(text4, UserRolesKey.node + string.Empty) : "1");
-			UIFightTeamHead uIFightTeamHead2 = new UIFightTeamHead();
-			uIFightTeamHead2.Icon = icon2;
-			uIFightTeamHead2.HeroBg = "head_box0" + text5.Substring(text5.Length - 1, 1) + "b";
-			uIFightTeamHead2.HeroBox = "head_box0" + text5.Substring(text5.Length - 1, 1) + text6 + "a";
-			collection.Add(uIFightTeamHead2);
+			string newPvpHeroId = heroIds[i];
+			string newPvpCid = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(newPvpHeroId, UserRolesKey.cid.ToString(), !isPlayer);
+			string newPvpSkinId = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(newPvpHeroId, UserRolesKey.skinId.ToString(), !isPlayer);
+			string newPvpIcon = DataSingleton<HeroSkinMgr>.instance._GetValueByPropertyName(newPvpSkinId, HeroSkinKey.icon);
+			string newPvpNode = ((!string.IsNullOrEmpty(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(newPvpHeroId, UserRolesKey.node + string.Empty))) ? DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(newPvpHeroId, UserRolesKey.node + string.Empty) : "1");
+			UIFightTeamHead newPvpHead = new UIFightTeamHead();
+			newPvpHead.Icon = newPvpIcon;
+			newPvpHead.HeroBg = "head_box0" + newPvpCid.Substring(newPvpCid.Length - 1, 1) + "b";
+			newPvpHead.HeroBox = "head_box0" + newPvpCid.Substring(newPvpCid.Length - 1, 1) + newPvpNode + "a";
+			collection.Add(newPvpHead);
 		}
 		if (MonoSingleton<GameControl>.instance.gameType != GameType.New_Pvp)
 		{
@@ -2809,15 +2807,15 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 	{
 		// Vector3.zero * 99999 is still zero, so the sentinel is the origin. A summon whose random
 		// spot lands exactly on the origin is dropped.
-		Vector3 vector = Vector3.zero * 99999f;
+		Vector3 spawnPos = Vector3.zero * 99999f;
 		SummonSkillData summonSkillData = null;
 		if (IsPlayer)
 		{
 			for (int i = 0; i < MonoSingleton<InitPlayer>.instance.PlayerSummonSkillData.Count; i++)
 			{
-				SummonSkillData summonSkillData2 = MonoSingleton<InitPlayer>.instance.PlayerSummonSkillData[i];
+				SummonSkillData playerSummon = MonoSingleton<InitPlayer>.instance.PlayerSummonSkillData[i];
 				// If several entries match, the last unused one for this slot wins.
-				if (summonSkillData2.PlayerIndex == PlayerIndex && summonSkillData2.NoSummon)
+				if (playerSummon.PlayerIndex == PlayerIndex && playerSummon.NoSummon)
 				{
 					summonSkillData = MonoSingleton<InitPlayer>.instance.PlayerSummonSkillData[i];
 				}
@@ -2826,7 +2824,7 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 			{
 				if (MonoSingleton<LevelManager>.instance.Players[j].name == summonSkillData.PlayerName)
 				{
-					vector = RandomPosition(MonoSingleton<LevelManager>.instance.Players[j].transform.position);
+					spawnPos = RandomPosition(MonoSingleton<LevelManager>.instance.Players[j].transform.position);
 				}
 			}
 		}
@@ -2834,8 +2832,8 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 		{
 			for (int k = 0; k < MonoSingleton<InitPlayer>.instance.MonsterSummonSkillData.Count; k++)
 			{
-				SummonSkillData summonSkillData3 = MonoSingleton<InitPlayer>.instance.MonsterSummonSkillData[k];
-				if (summonSkillData3.PlayerIndex == PlayerIndex && summonSkillData3.NoSummon)
+				SummonSkillData monsterSummon = MonoSingleton<InitPlayer>.instance.MonsterSummonSkillData[k];
+				if (monsterSummon.PlayerIndex == PlayerIndex && monsterSummon.NoSummon)
 				{
 					summonSkillData = MonoSingleton<InitPlayer>.instance.MonsterSummonSkillData[k];
 				}
@@ -2844,7 +2842,7 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 			{
 				if (MonoSingleton<LevelManager>.instance.MonsterAIs[l].GetRootGameObject().name == summonSkillData.PlayerName)
 				{
-					vector = RandomPosition(MonoSingleton<LevelManager>.instance.MonsterAIs[l].transform.position);
+					spawnPos = RandomPosition(MonoSingleton<LevelManager>.instance.MonsterAIs[l].transform.position);
 				}
 			}
 		}
@@ -2853,84 +2851,84 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 			Debug.Log("aaaabbbbb PlayerIndex=" + PlayerIndex + ";IsPlayer=" + IsPlayer);
 			return;
 		}
-		if (vector == Vector3.zero * 99999f)
+		if (spawnPos == Vector3.zero * 99999f)
 		{
 			return;
 		}
 		string awakeValue = DataSingleton<TalentAwakeSecondMgr>.instance.GetAwakeValue(summonSkillData.PlayerAI.data.heroCareer + string.Empty, TalentAwakeSecondKey.model);
-		GameObject gameObject = MonoSingleton<ResourceManager>.instance.Load("Roles/Players/" + awakeValue, typeof(GameObject), false, false) as GameObject;
-		if (gameObject == null)
+		GameObject summonPrefab = MonoSingleton<ResourceManager>.instance.Load("Roles/Players/" + awakeValue, typeof(GameObject), false, false) as GameObject;
+		if (summonPrefab == null)
 		{
 			return;
 		}
 		MonoSingleton<AssetBundleLoadMgr>.instance.Unload("Roles/Players/" + awakeValue);
-		GameObject gameObject2 = UnityEngine.Object.Instantiate(gameObject, vector, gameObject.transform.rotation) as GameObject;
-		AI componentInChildren = gameObject2.GetComponentInChildren<AI>();
+		GameObject summonObj = UnityEngine.Object.Instantiate(summonPrefab, spawnPos, summonPrefab.transform.rotation) as GameObject;
+		AI summonAI = summonObj.GetComponentInChildren<AI>();
 		// Enemy summons, and summons in PvP modes, get the PvP target marker in place of the
 		// prefab's own "Targeted" child, and they are tagged by side.
 		if (!IsPlayer || MonoSingleton<GameControl>.instance.gameType == GameType.PVP || MonoSingleton<GameControl>.instance.gameType == GameType.Friend_Pvp || MonoSingleton<GameControl>.instance.gameType == GameType.GuildProtoss || MonoSingleton<GameControl>.instance.gameType == GameType.New_Pvp || MonoSingleton<GameControl>.instance.gameType == GameType.Lord_Pvp)
 		{
-			Transform transform = componentInChildren.transform.Find("Targeted");
-			if (transform != null)
+			Transform targeted = summonAI.transform.Find("Targeted");
+			if (targeted != null)
 			{
-				UnityEngine.Object.DestroyImmediate(transform.gameObject);
+				UnityEngine.Object.DestroyImmediate(targeted.gameObject);
 			}
-			string text = string.Empty;
-			text = "AI/Targeted_Pvp";
-			GameObject gameObject3 = MonoSingleton<ResourceManager>.instance.Load(text, typeof(GameObject), false, false) as GameObject;
-			GameObject gameObject4 = UnityEngine.Object.Instantiate(gameObject3) as GameObject;
-			MonoSingleton<AssetBundleLoadMgr>.instance.Unload(text);
-			gameObject4.name = "Targeted";
-			gameObject4.transform.parent = componentInChildren.transform;
-			gameObject4.transform.localPosition = Vector3.zero;
+			string targetedPath = string.Empty;
+			targetedPath = "AI/Targeted_Pvp";
+			GameObject targetedPrefab = MonoSingleton<ResourceManager>.instance.Load(targetedPath, typeof(GameObject), false, false) as GameObject;
+			GameObject targetedObj = UnityEngine.Object.Instantiate(targetedPrefab) as GameObject;
+			MonoSingleton<AssetBundleLoadMgr>.instance.Unload(targetedPath);
+			targetedObj.name = "Targeted";
+			targetedObj.transform.parent = summonAI.transform;
+			targetedObj.transform.localPosition = Vector3.zero;
 			if (!IsPlayer)
 			{
-				gameObject2.tag = "Monster";
+				summonObj.tag = "Monster";
 			}
 			else
 			{
-				gameObject2.tag = "Player";
+				summonObj.tag = "Player";
 			}
 		}
 		else
 		{
-			gameObject2.tag = "Player";
+			summonObj.tag = "Player";
 		}
-		float height = componentInChildren.data.height;
-		float scale = componentInChildren.data.scale;
-		componentInChildren.AwakeHeroCareer = summonSkillData.heroCareer;
-		componentInChildren.MaxHp = summonSkillData.PlayerAI.MaxHp;
-		componentInChildren.status.hp = summonSkillData.PlayerAI.MaxHp;
-		componentInChildren.status.maxhp = summonSkillData.PlayerAI.MaxHp;
-		componentInChildren.aIPropertyModel = summonSkillData.PlayerAI.aIPropertyModel.CloneAIPropertyModelByTalent(summonSkillData.PlayerAI, true);
-		componentInChildren.data = summonSkillData.PlayerAI.data.CloneAIDataByTalent(summonSkillData.PlayerAI, true);
-		componentInChildren.data.scale = scale;
-		componentInChildren.data.height = height;
-		componentInChildren.CommonSerialData = string.Empty;
-		componentInChildren.CommonSkillOrder = 0;
+		float height = summonAI.data.height;
+		float scale = summonAI.data.scale;
+		summonAI.AwakeHeroCareer = summonSkillData.heroCareer;
+		summonAI.MaxHp = summonSkillData.PlayerAI.MaxHp;
+		summonAI.status.hp = summonSkillData.PlayerAI.MaxHp;
+		summonAI.status.maxhp = summonSkillData.PlayerAI.MaxHp;
+		summonAI.aIPropertyModel = summonSkillData.PlayerAI.aIPropertyModel.CloneAIPropertyModelByTalent(summonSkillData.PlayerAI, true);
+		summonAI.data = summonSkillData.PlayerAI.data.CloneAIDataByTalent(summonSkillData.PlayerAI, true);
+		summonAI.data.scale = scale;
+		summonAI.data.height = height;
+		summonAI.CommonSerialData = string.Empty;
+		summonAI.CommonSkillOrder = 0;
 		// Position code 110 marks the clone as a summon, not a slotted hero. Code elsewhere here
 		// uses 1 to 3 for team slots and 1 for the selected hero.
-		gameObject2.GetComponentInChildren<AnimationController>().PositionCode = 110;
+		summonObj.GetComponentInChildren<AnimationController>().PositionCode = 110;
 		MonoSingleton<LevelManager>.instance.RefreshRoles();
-		ChangeShader(gameObject2);
-		NSummonSKillController nSummonSKillController = gameObject2.AddComponent<NSummonSKillController>();
+		ChangeShader(summonObj);
+		NSummonSKillController nSummonSKillController = summonObj.AddComponent<NSummonSKillController>();
 		// The summon lasts 10 s under NSummonSKillController.
 		nSummonSKillController.HoldSummonTime = 10f;
-		nSummonSKillController.SelfAI = componentInChildren;
-		nSummonSKillController.height = componentInChildren.data.height;
+		nSummonSKillController.SelfAI = summonAI;
+		nSummonSKillController.height = summonAI.data.height;
 		nSummonSKillController.hid = summonSkillData.PlayerAI.data.heroID;
 		summonSkillData.NoSummon = false;
-		int num = 0;
+		int unusedCount = 0;
 		for (int m = 0; m < MonoSingleton<InitPlayer>.instance.PlayerSummonSkillData.Count; m++)
 		{
-			SummonSkillData summonSkillData4 = MonoSingleton<InitPlayer>.instance.PlayerSummonSkillData[m];
-			if (summonSkillData4.NoSummon)
+			SummonSkillData playerSummon = MonoSingleton<InitPlayer>.instance.PlayerSummonSkillData[m];
+			if (playerSummon.NoSummon)
 			{
-				num++;
+				unusedCount++;
 				break;
 			}
 		}
-		if (num == 0 && RightSummonPT != null)
+		if (unusedCount == 0 && RightSummonPT != null)
 		{
 			RightSummonPT.Play(true);
 		}
@@ -2938,9 +2936,8 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 
 	private void ChangeShader(GameObject heroObject)
 	{
-		SkinnedMeshRenderer[] componentsInChildren = heroObject.GetComponentsInChildren<SkinnedMeshRenderer>();
-		SkinnedMeshRenderer[] array = componentsInChildren;
-		foreach (SkinnedMeshRenderer skinnedMeshRenderer in array)
+		SkinnedMeshRenderer[] renderers = heroObject.GetComponentsInChildren<SkinnedMeshRenderer>();
+		foreach (SkinnedMeshRenderer skinnedMeshRenderer in renderers)
 		{
 			Material[] materials = skinnedMeshRenderer.renderer.materials;
 			foreach (Material material in materials)
@@ -2959,8 +2956,8 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 		Vector3 result = default(Vector3);
 		// Spawns within a 3.5-unit radius of the summoner on the ground plane, with y kept the
 		// same.
-		Vector2 vector = UnityEngine.Random.insideUnitCircle * 3.5f;
-		result = currentV + new Vector3(vector.x, 0f, vector.y);
+		Vector2 offset = UnityEngine.Random.insideUnitCircle * 3.5f;
+		result = currentV + new Vector3(offset.x, 0f, offset.y);
 		return result;
 	}
 
