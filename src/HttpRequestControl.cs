@@ -524,7 +524,7 @@ public class HttpRequestControl : MonoSingleton<HttpRequestControl>
 				waitTime = 30;
 			}
 			float beginTime = Time.realtimeSinceStartup;
-			while (Time.realtimeSinceStartup - beginTime < (float)waitTime)
+			while (Time.realtimeSinceStartup - beginTime < waitTime)
 			{
 				yield return null;
 			}

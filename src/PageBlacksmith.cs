@@ -2330,7 +2330,7 @@ public class PageBlacksmith : TweenPage
 		{
 			this.curExp = (int)Mathf.Lerp(beginExp, targetExp, 5f * curTime);
 			DataSingleton<UserEquipMgr>.instance.GetEquipExpProgressValues(this.curExp, color, component, out left, out right);
-			this.Context.LevelUpInfoCtx.ExpProgressVal = (float)left / (float)right;
+			this.Context.LevelUpInfoCtx.ExpProgressVal = left / (float)right;
 			this.Context.LevelUpInfoCtx.ExpTxt = string.Format("{0}/{1}", left, right);
 			if (beginExp > targetExp)
 			{
@@ -2364,7 +2364,7 @@ public class PageBlacksmith : TweenPage
 		{
 			this.curEid = ecid;
 			this.curExp = beginExp;
-			this.Context.LevelUpInfoCtx.ExpProgressVal = (float)left / (float)right;
+			this.Context.LevelUpInfoCtx.ExpProgressVal = left / (float)right;
 			this.Context.LevelUpInfoCtx.ExpTxt = string.Format("{0}/{1}", left, right);
 		}
 		else

@@ -362,7 +362,7 @@ public class PageHero : TweenPage
         {
             // The lerp factor reaches 1 after 0.2 seconds, and the loop ends once the target is
             // shown. Lerp clamps, so it never overshoots.
-            this.curExp = (int)Mathf.Lerp((float)beginExp, (float)targetExp, 5f * curTime);
+            this.curExp = (int)Mathf.Lerp(beginExp, targetExp, 5f * curTime);
             Debuger.Log(string.Concat(new object[]
             {
                 "beginExp:",
@@ -398,7 +398,7 @@ public class PageHero : TweenPage
         int lastExp = this.curExp;
         // The displayed experience eases toward the target. When rounding stalls the step, it
         // snaps straight to the target so the animation always ends.
-        this.curExp = (int)Mathf.SmoothDamp((float)(this.curExp * 1), (float)(this.targetExp * 1), ref this.expVec, 0.1f);
+        this.curExp = (int)Mathf.SmoothDamp(this.curExp * 1, this.targetExp * 1, ref this.expVec, 0.1f);
         if (lastExp == this.curExp)
         {
             this.curExp = this.targetExp;
@@ -1948,7 +1948,7 @@ public class PageHero : TweenPage
         this.RefreshHeroInfo(this.Context.CurHeroId, true);
         // The floating combat-power change is the difference between the value before the local
         // level-up and the value after it.
-        this.fightValEffectControl.AddFightVal(DataSingleton<LocalizationMgr>.instance.GetValue("战斗力", new object[0]), (float)(int.Parse(this.Context.HeroInfo.FightVal) - oldFightVal));
+        this.fightValEffectControl.AddFightVal(DataSingleton<LocalizationMgr>.instance.GetValue("战斗力", new object[0]), int.Parse(this.Context.HeroInfo.FightVal) - oldFightVal);
     }
 
     private void SkillLevelUpSuccess()

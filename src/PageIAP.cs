@@ -308,7 +308,7 @@ public class PageIAP : TweenPage
 		DataSingleton<VipMgr>.instance.GetVipProgressValues(recharge, out int currentValues, out int maxValues);
 		Context.ExpStr = currentValues + "/" + maxValues;
 		// When maxValues is 0 this float division gives NaN or infinity rather than throwing.
-		Context.ExpBar = (float)currentValues * 1f / (float)maxValues;
+		Context.ExpBar = currentValues * 1f / maxValues;
 		int vipLevel = DataSingleton<VipMgr>.instance.VipLevel();
 		Context.CurrentVIP = vipLevel.ToString();
 		int nextVip = vipLevel + 1;

@@ -220,7 +220,7 @@ public class UI_BossHp : MonoSingleton<UI_BossHp>
     {
         float segment =  1f/3;
         // Cast to float so the ratio is not truncated by integer division.
-        float barValue = (float)bossAI.status.hp / (float)bossAI.MaxHp;
+        float barValue = bossAI.status.hp / (float)bossAI.MaxHp;
         float bar1Value = (barValue - (segment * 2)) / segment;
         float bar2Value = (barValue - segment) / segment;
         float bar3Value = barValue / segment;

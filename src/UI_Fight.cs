@@ -1286,7 +1286,7 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 						SummonSkillData summSkillData = Tools.GetSummSkillData(MonsterSkillIndexes[pickIndex], false);
 						// Summons of career 4 wait until all enemy heroes are below 75% health.
 						// Other careers are summoned as soon as the 3 s timer allows.
-						if (summSkillData.heroCareer == 4)
+						if (summSkillData.heroCareer == (int)HeroCareer.Doctor)
 						{
 							if (Tools.IsAllHeroBloodLowValue(0.75f, false))
 							{
@@ -2076,7 +2076,7 @@ public class UI_Fight : MonoSingleton<UI_Fight>
 			avatarContext = Context.avatarInfoEnemy5;
 		}
 		MonoSingleton<LevelManager>.instance.SetBuffIcons(ai, avatarContext.BuffIcons);
-		avatarContext.HpProgressValue = (float)ai.status.hp / (float)ai.MaxHp;
+		avatarContext.HpProgressValue = ai.status.hp / (float)ai.MaxHp;
 		avatarContext.HpLabel = ai.status.hp + "/" + ai.MaxHp;
 		// Stored inverted: true means the hero is not currently transformed.
 		avatarContext.IsChangeModel = !ai.IsChangeModel;
