@@ -470,7 +470,7 @@ public class ChatItem : BaseUnitContext
         parameters.Add("targetUid", this.ID);
         // The key is a localized lookup key, not display text, so it must match the entry in the
         // localization table.
-        parameters.Add("title", DataSingleton<LocalizationMgr>.instance.GetValue("人物信息", new object[0]));
+        parameters.Add("title", DataSingleton<LocalizationMgr>.instance.GetValue("人物信息"));
         MonoSingleton<HttpRequestControl>.instance.SendRequest("7108", parameters, true);
     }
 

@@ -125,7 +125,7 @@ public class PageBlacksmith : TweenPage
 		Messenger<string, bool>.AddListener("OnEquipAddSoul", new Action<string, bool>(this.OnEquipAddSoul));
 		Messenger.AddListener("OnEquipAddSuit", new Action(this.OnEquipAddSuit));
 		Messenger.AddListener("EquipUpStar", new Action(this.EquipUpStar));
-		this.Context.UpStarTitle = DataSingleton<LocalizationMgr>.instance.GetValue("升星说明", new object[0]);
+		this.Context.UpStarTitle = DataSingleton<LocalizationMgr>.instance.GetValue("升星说明");
 		// Config text stores line breaks as '|', so they are turned into real newlines for
 		// display.
 		this.Context.UpStarTip = MonoSingleton<FirstInitData>.instance.ConfigDatas["equipstarRule.txt"].ToString().Replace('|', '\n');
@@ -243,8 +243,8 @@ public class PageBlacksmith : TweenPage
 		// as advance.
 		bool secondTabIsSuit = true;
 		bool firstTabIsAdvance = false;
-		this.Context.TitleDri = DataSingleton<LocalizationMgr>.instance.GetValue("选择强化材料", new object[0]);
-		this.Context.TitleName = DataSingleton<LocalizationMgr>.instance.GetValue("装备强化", new object[0]);
+		this.Context.TitleDri = DataSingleton<LocalizationMgr>.instance.GetValue("选择强化材料");
+		this.Context.TitleName = DataSingleton<LocalizationMgr>.instance.GetValue("装备强化");
 		if (this.tabState == BlacksmithTabState.UpStar || this.tabState == BlacksmithTabState.Strength || this.tabState == BlacksmithTabState.Advance)
 		{
 			string cid;
@@ -266,8 +266,8 @@ public class PageBlacksmith : TweenPage
 			if (this.tabState == BlacksmithTabState.Advance)
 			{
 				firstTabIsAdvance = true;
-				this.Context.TitleDri = DataSingleton<LocalizationMgr>.instance.GetValue("选择进阶材料", new object[0]);
-				this.Context.TitleName = DataSingleton<LocalizationMgr>.instance.GetValue("装备进阶", new object[0]);
+				this.Context.TitleDri = DataSingleton<LocalizationMgr>.instance.GetValue("选择进阶材料");
+				this.Context.TitleName = DataSingleton<LocalizationMgr>.instance.GetValue("装备进阶");
 			}
 		}
 		// Suit layout. The Soul check keeps a Soul request from taking this branch even when
@@ -286,14 +286,14 @@ public class PageBlacksmith : TweenPage
 				for (int i = 0; i < this.titles.Length; i++)
 				{
 					TabButtonInfo tabButtonInfo = new TabButtonInfo();
-					tabButtonInfo.buttonName = DataSingleton<LocalizationMgr>.instance.GetValue(this.titles[i], new object[0]);
+					tabButtonInfo.buttonName = DataSingleton<LocalizationMgr>.instance.GetValue(this.titles[i]);
 					// Tab indices are fixed: 0 is strengthen or advance, 1 is suit, 2 is star-up.
 					// The LightTab calls below rely on this order.
 					if (i == 0)
 					{
 						if (firstTabIsAdvance)
 						{
-							tabButtonInfo.buttonName = DataSingleton<LocalizationMgr>.instance.GetValue("进阶", new object[0]);
+							tabButtonInfo.buttonName = DataSingleton<LocalizationMgr>.instance.GetValue("进阶");
 							EventDelegate advanceDelegate = new EventDelegate(this, "OnClickAdvanceAndClearBoxes");
 							tabButtonInfo.eventDelegate = advanceDelegate;
 						}
@@ -392,12 +392,12 @@ public class PageBlacksmith : TweenPage
 			for (int j = 0; j < this.titles.Length; j++)
 			{
 				TabButtonInfo tabButtonInfo = new TabButtonInfo();
-				tabButtonInfo.buttonName = DataSingleton<LocalizationMgr>.instance.GetValue(this.titles[j], new object[0]);
+				tabButtonInfo.buttonName = DataSingleton<LocalizationMgr>.instance.GetValue(this.titles[j]);
 				if (j == 0)
 				{
 					if (firstTabIsAdvance)
 					{
-						tabButtonInfo.buttonName = DataSingleton<LocalizationMgr>.instance.GetValue("进阶", new object[0]);
+						tabButtonInfo.buttonName = DataSingleton<LocalizationMgr>.instance.GetValue("进阶");
 						EventDelegate advanceDelegate = new EventDelegate(this, "OnClickAdvanceAndClearBoxes");
 						tabButtonInfo.eventDelegate = advanceDelegate;
 					}
@@ -580,7 +580,7 @@ public class PageBlacksmith : TweenPage
 			{
 				float newVal = float.Parse(equipVal[propName]);
 				float oldVal = float.Parse(lastStarEquipVal[propName]);
-				string showName = DataSingleton<LocalizationMgr>.instance.GetValue(propName, new object[0]);
+				string showName = DataSingleton<LocalizationMgr>.instance.GetValue(propName);
 				if (this.Context.autoUpStarCtx.AutoUpstar)
 				{
 					this.autoFightValEffectControl.AddFightVal(propName, showName, newVal - oldVal);
@@ -595,15 +595,15 @@ public class PageBlacksmith : TweenPage
 		// the no-change, drop or success tip.
 		if (this.lastStarLv == curStar)
 		{
-			MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("equipUpStarLvNochange", new object[0]));
+			MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("equipUpStarLvNochange"));
 		}
 		else if (this.lastStarLv > curStar)
 		{
-			MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("equipUpStarLvChangeLow", new object[0]));
+			MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("equipUpStarLvChangeLow"));
 		}
 		else
 		{
-			MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("equipUpStarLvSuccess", new object[0]));
+			MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("equipUpStarLvSuccess"));
 		}
 		if (this.Context.autoUpStarCtx.AutoUpstar)
 		{
@@ -850,22 +850,22 @@ public class PageBlacksmith : TweenPage
 		this.infoTween.Play(true);
 		if (infoType == 1)
 		{
-			this.Context.InfoTitle = DataSingleton<LocalizationMgr>.instance.GetValue("进阶说明", new object[0]);
+			this.Context.InfoTitle = DataSingleton<LocalizationMgr>.instance.GetValue("进阶说明");
 			this.Context.InfoContent = MonoSingleton<FirstInitData>.instance.ConfigDatas["equipRule.txt"].ToString().Replace('|', '\n');
 		}
 		else if (infoType == 2)
 		{
-			this.Context.InfoTitle = DataSingleton<LocalizationMgr>.instance.GetValue("套装附魔说明", new object[0]);
+			this.Context.InfoTitle = DataSingleton<LocalizationMgr>.instance.GetValue("套装附魔说明");
 			this.Context.InfoContent = MonoSingleton<FirstInitData>.instance.ConfigDatas["suitRule.txt"].ToString().Replace('|', '\n');
 		}
 		else if (infoType == 5)
 		{
-			this.Context.InfoTitle = DataSingleton<LocalizationMgr>.instance.GetValue("升星说明", new object[0]);
+			this.Context.InfoTitle = DataSingleton<LocalizationMgr>.instance.GetValue("升星说明");
 			this.Context.InfoContent = MonoSingleton<FirstInitData>.instance.ConfigDatas["equipstarRule.txt"].ToString().Replace('|', '\n');
 		}
 		else if (infoType == 6)
 		{
-			this.Context.InfoTitle = DataSingleton<LocalizationMgr>.instance.GetValue("铸造说明", new object[0]);
+			this.Context.InfoTitle = DataSingleton<LocalizationMgr>.instance.GetValue("铸造说明");
 			this.Context.InfoContent = MonoSingleton<FirstInitData>.instance.ConfigDatas["soulRule.txt"].ToString().Replace('|', '\n');
 		}
 	}
@@ -903,7 +903,7 @@ public class PageBlacksmith : TweenPage
 		{
 			this.Context.autoUpStarCtx.IsEmpty = true;
 			this.Context.autoUpStarCtx.MainItem.IsShow = false;
-			this.Context.autoUpStarCtx.EmptyTip = DataSingleton<LocalizationMgr>.instance.GetValue("请选择需要升星的装备", new object[0]);
+			this.Context.autoUpStarCtx.EmptyTip = DataSingleton<LocalizationMgr>.instance.GetValue("请选择需要升星的装备");
 			return;
 		}
 		int curStar = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.star));
@@ -920,7 +920,7 @@ public class PageBlacksmith : TweenPage
 		if (curStar == 10)
 		{
 			this.Context.autoUpStarCtx.IsEmpty = true;
-			this.Context.autoUpStarCtx.EmptyTip = DataSingleton<LocalizationMgr>.instance.GetValue("该装备已升到最大星级", new object[0]);
+			this.Context.autoUpStarCtx.EmptyTip = DataSingleton<LocalizationMgr>.instance.GetValue("该装备已升到最大星级");
 			return;
 		}
 		// The next-star material list has the form "cid&count,cid&count". The star table is keyed
@@ -1227,7 +1227,7 @@ public class PageBlacksmith : TweenPage
 					});
 					this.Context.AdvanceCtx.AdvanceTip = DataSingleton<LocalizationMgr>.instance.GetValue("进阶成功后获得{0}装备", new object[]
 					{
-						DataSingleton<RoleMgr>.instance.GetColorName(int.Parse(color) + 1, DataSingleton<LocalizationMgr>.instance.GetValue(this.steps[int.Parse(color)], new object[0]))
+						DataSingleton<RoleMgr>.instance.GetColorName(int.Parse(color) + 1, DataSingleton<LocalizationMgr>.instance.GetValue(this.steps[int.Parse(color)]))
 					});
 				}
 				else
@@ -1536,14 +1536,14 @@ public class PageBlacksmith : TweenPage
 						{
 							bsi.lockInfoAction = delegate
 							{
-								MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("被穿戴的装备无法作为强化材料使用", new object[0]));
+								MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("被穿戴的装备无法作为强化材料使用"));
 							};
 						}
 						else if (type == 2)
 						{
 							bsi.lockInfoAction = delegate
 							{
-								MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("装备品质过高无法作为强化材料使用", new object[0]));
+								MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("装备品质过高无法作为强化材料使用"));
 							};
 						}
 						else
@@ -1562,14 +1562,14 @@ public class PageBlacksmith : TweenPage
 					{
 						bsi.lockInfoAction = delegate
 						{
-							MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("请先卸下装备", new object[0]));
+							MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("请先卸下装备"));
 						};
 					}
 					else if (type == 2)
 					{
 						bsi.lockInfoAction = delegate
 						{
-							MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("装备品质和要升阶的装备不相同或已达到最高品质", new object[0]));
+							MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("装备品质和要升阶的装备不相同或已达到最高品质"));
 						};
 					}
 					else
@@ -1591,7 +1591,7 @@ public class PageBlacksmith : TweenPage
 			bsi.IsLock = true;
 			bsi.lockInfoAction = delegate
 			{
-				MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("满级装备无法再强化", new object[0]));
+				MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("满级装备无法再强化"));
 			};
 		}
 	}
@@ -1896,14 +1896,14 @@ public class PageBlacksmith : TweenPage
 			int mainExp = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.exp.ToString()));
 			if (equipMaxExp <= mainExp)
 			{
-				MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("当前强化的装备经验已满", new object[0]));
+				MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("当前强化的装备经验已满"));
 				return;
 			}
 			// For example, with max exp 1000, current exp 700 and 300 from queued materials, no
 			// further material is accepted.
 			if (mainExp + this.CurExpInLeftByStrength() >= equipMaxExp)
 			{
-				MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("当前装备强化所需经验已满", new object[0]));
+				MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("当前装备强化所需经验已满"));
 				return;
 			}
 			for (int j = 0; j < this.Context.StrengthenCtx.Items.Count; j++)
@@ -2265,7 +2265,7 @@ public class PageBlacksmith : TweenPage
 			levelPair = new EquipLevelUpAttrPair();
 			levelUpInfoCtx.AttrPairs.Add(levelPair);
 		}
-		levelPair.AttrName = DataSingleton<LocalizationMgr>.instance.GetValue("等级", new object[0]);
+		levelPair.AttrName = DataSingleton<LocalizationMgr>.instance.GetValue("等级");
 		levelPair.OldVal = string.Concat(oldLevel);
 		levelPair.NewVal = string.Concat(newLevel);
 		levelPair.IsShow = true;
@@ -2290,7 +2290,7 @@ public class PageBlacksmith : TweenPage
 					levelUpInfoCtx.AttrPairs.Add(attrPair);
 				}
 				attrPair.IsShow = true;
-				attrPair.AttrName = DataSingleton<LocalizationMgr>.instance.GetValue(propName, new object[0]);
+				attrPair.AttrName = DataSingleton<LocalizationMgr>.instance.GetValue(propName);
 				// Only the part before the first '&' is the shown value, rounded up for display.
 				attrPair.OldVal = Mathf.Ceil(float.Parse(equipVal[propName].Split(new char[]
 				{
@@ -2414,12 +2414,12 @@ public class PageBlacksmith : TweenPage
 			int mainExp = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.exp.ToString()));
 			if (equipMaxExp <= mainExp)
 			{
-				MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("当前强化的装备经验已满", new object[0]));
+				MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("当前强化的装备经验已满"));
 				return;
 			}
 			if (mainExp + this.CurExpInLeftByStrength() >= equipMaxExp)
 			{
-				MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("当前装备强化所需经验已满", new object[0]));
+				MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("当前装备强化所需经验已满"));
 				return;
 			}
 			int totalExp = mainExp;
@@ -2438,7 +2438,7 @@ public class PageBlacksmith : TweenPage
 			}
 			if (pickedItems.Count <= 0)
 			{
-				MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("没有多余装备可供强化", new object[0]));
+				MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("没有多余装备可供强化"));
 				return;
 			}
 			// Each cell goes through the normal click path, so the same exp-full checks and slot
@@ -2482,7 +2482,7 @@ public class PageBlacksmith : TweenPage
 					}
 				}
 			}
-			MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("暂无空闲的同品质满级装备", new object[0]));
+			MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("暂无空闲的同品质满级装备"));
 		}
 	}
 
@@ -2497,7 +2497,7 @@ public class PageBlacksmith : TweenPage
 		string eid = this.Context.StrengthenCtx.MainItem.Eid;
 		if (string.IsNullOrEmpty(eid))
 		{
-			MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("请选择要强化的装备", new object[0]));
+			MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("请选择要强化的装备"));
 			return;
 		}
 		int mainExp = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, string.Concat(new object[]
@@ -2507,7 +2507,7 @@ public class PageBlacksmith : TweenPage
 		})));
 		if (mainExp >= DataSingleton<UserEquipMgr>.instance.GetEquipMaxExp(eid, false))
 		{
-			MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("当前强化的装备经验已满", new object[0]));
+			MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("当前强化的装备经验已满"));
 			return;
 		}
 		bool needConfirm = false;
@@ -2524,7 +2524,7 @@ public class PageBlacksmith : TweenPage
 				}));
 				if (heroId != "0" && !string.IsNullOrEmpty(heroId))
 				{
-					MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("请先卸下材料装备", new object[0]));
+					MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("请先卸下材料装备"));
 					return;
 				}
 				string cid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(item.Eid, string.Concat(new object[]
@@ -2548,7 +2548,7 @@ public class PageBlacksmith : TweenPage
 		}
 		if (matEids.Count == 0)
 		{
-			MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("请选择要消耗的装备", new object[0]));
+			MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("请选择要消耗的装备"));
 			return;
 		}
 		// GoldConsume was set by RefreshLevelUpInfo from the same queued materials.
@@ -2559,10 +2559,10 @@ public class PageBlacksmith : TweenPage
 		}
 		else if (needConfirm)
 		{
-			MonoSingleton<CommonPageMgr>.instance.BringMsgBoxPageTwo(DataSingleton<LocalizationMgr>.instance.GetValue("强化", new object[0]), DataSingleton<LocalizationMgr>.instance.GetValue("strength_high_equip_prompt", new object[0]), delegate
+			MonoSingleton<CommonPageMgr>.instance.BringMsgBoxPageTwo(DataSingleton<LocalizationMgr>.instance.GetValue("强化"), DataSingleton<LocalizationMgr>.instance.GetValue("strength_high_equip_prompt"), delegate
 			{
 				this.RequestStrength(eid, matEids);
-			}, DataSingleton<LocalizationMgr>.instance.GetValue("确认", new object[0]), null, DataSingleton<LocalizationMgr>.instance.GetValue("取消", new object[0]), true);
+			}, DataSingleton<LocalizationMgr>.instance.GetValue("确认"), null, DataSingleton<LocalizationMgr>.instance.GetValue("取消"), true);
 		}
 		else
 		{
@@ -2641,7 +2641,7 @@ public class PageBlacksmith : TweenPage
 	{
 		if (string.IsNullOrEmpty(this.Context.AdvanceCtx.MainItem.Eid) || string.IsNullOrEmpty(this.Context.AdvanceCtx.SecondItem.Eid))
 		{
-			MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("请选择要升阶的装备", new object[0]));
+			MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("请选择要升阶的装备"));
 			return;
 		}
 		string eid = this.Context.AdvanceCtx.MainItem.Eid;
@@ -2686,7 +2686,7 @@ public class PageBlacksmith : TweenPage
 			if (cannotWear)
 			{
 				string stepName = string.Empty;
-				string title = DataSingleton<LocalizationMgr>.instance.GetValue("进阶提示", new object[0]);
+				string title = DataSingleton<LocalizationMgr>.instance.GetValue("进阶提示");
 				// Maps the next color (1 to 5) to the tier name shown in the warning.
 				switch (nextColor)
 				{
@@ -2716,7 +2716,7 @@ public class PageBlacksmith : TweenPage
 					if (DataSingleton<UserEquipMgr>.instance.IsAddSoul(this.Context.AdvanceCtx.MainItem.Eid, false))
 					{
 						bool canKeepSoul = DataSingleton<VipMgr>.instance.IsCanKeepSoul();
-						string content = DataSingleton<LocalizationMgr>.instance.GetValue("保留装备专属属性", new object[0]);
+						string content = DataSingleton<LocalizationMgr>.instance.GetValue("保留装备专属属性");
 						int needDiam = DataSingleton<EquipConsumeMgr>.instance.GetConsume(eid, EquipConsumeKey.keepSoulPrice);
 						Action<bool> action = delegate(bool isCheck)
 						{
@@ -2736,7 +2736,7 @@ public class PageBlacksmith : TweenPage
 							this.SendAdvanceRequest(this.Context.AdvanceCtx.MainItem.Eid, this.Context.AdvanceCtx.SecondItem.Eid, keepSoul);
 						};
 						string resouceValue = DataSingleton<ResourcesMgr>.instance.GetResouceValue(UserKey.diam, ResourcesKey.icon);
-						MonoSingleton<CommonPageMgr>.instance.BringVipMsgBox(5, resouceValue, needDiam.ToString(), DataSingleton<LocalizationMgr>.instance.GetValue("专属进阶", new object[0]), DataSingleton<LocalizationMgr>.instance.GetValue("专属装备进阶后会失去专属效果", new object[0]), content, canKeepSoul, action, "确定", null, "取消", true);
+						MonoSingleton<CommonPageMgr>.instance.BringVipMsgBox(5, resouceValue, needDiam.ToString(), DataSingleton<LocalizationMgr>.instance.GetValue("专属进阶"), DataSingleton<LocalizationMgr>.instance.GetValue("专属装备进阶后会失去专属效果"), content, canKeepSoul, action, "确定", null, "取消", true);
 					}
 					else
 					{
@@ -2746,12 +2746,12 @@ public class PageBlacksmith : TweenPage
 				Action cancelClickCallBack = delegate()
 				{
 				};
-				MonoSingleton<CommonPageMgr>.instance.BringAlertPageTwo(title, msg, okCallback, DataSingleton<LocalizationMgr>.instance.GetValue("确定", new object[0]), cancelClickCallBack, DataSingleton<LocalizationMgr>.instance.GetValue("取消", new object[0]));
+				MonoSingleton<CommonPageMgr>.instance.BringAlertPageTwo(title, msg, okCallback, DataSingleton<LocalizationMgr>.instance.GetValue("确定"), cancelClickCallBack, DataSingleton<LocalizationMgr>.instance.GetValue("取消"));
 			}
 			else if (DataSingleton<UserEquipMgr>.instance.IsAddSoul(this.Context.AdvanceCtx.MainItem.Eid, false))
 			{
 				bool canKeepSoul = DataSingleton<VipMgr>.instance.IsCanKeepSoul();
-				string content = DataSingleton<LocalizationMgr>.instance.GetValue("保留装备专属属性", new object[0]);
+				string content = DataSingleton<LocalizationMgr>.instance.GetValue("保留装备专属属性");
 				int needDiam = DataSingleton<EquipConsumeMgr>.instance.GetConsume(eid, EquipConsumeKey.keepSoulPrice);
 				Action<bool> action = delegate(bool isCheck)
 				{
@@ -2771,7 +2771,7 @@ public class PageBlacksmith : TweenPage
 					this.SendAdvanceRequest(this.Context.AdvanceCtx.MainItem.Eid, this.Context.AdvanceCtx.SecondItem.Eid, keepSoul);
 				};
 				string resouceValue = DataSingleton<ResourcesMgr>.instance.GetResouceValue(UserKey.diam, ResourcesKey.icon);
-				MonoSingleton<CommonPageMgr>.instance.BringVipMsgBox(5, resouceValue, needDiam.ToString(), DataSingleton<LocalizationMgr>.instance.GetValue("专属进阶", new object[0]), DataSingleton<LocalizationMgr>.instance.GetValue("专属装备进阶后会失去专属效果", new object[0]), content, canKeepSoul, action, "确定", null, "取消", true);
+				MonoSingleton<CommonPageMgr>.instance.BringVipMsgBox(5, resouceValue, needDiam.ToString(), DataSingleton<LocalizationMgr>.instance.GetValue("专属进阶"), DataSingleton<LocalizationMgr>.instance.GetValue("专属装备进阶后会失去专属效果"), content, canKeepSoul, action, "确定", null, "取消", true);
 			}
 			else
 			{
@@ -2814,7 +2814,7 @@ public class PageBlacksmith : TweenPage
 		this.RefreshEquips(2, true);
 		DataSingleton<UserMgr>.instance.SetFightVal();
 		this.OnClickAdvanceAndClearBoxes();
-		MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("很遗憾，进阶失败！", new object[0]));
+		MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("很遗憾，进阶失败！"));
 		yield break;
 	}
 
@@ -2881,7 +2881,7 @@ public class PageBlacksmith : TweenPage
 		this.Context.upStarCtx.IsEmpty = false;
 		this.Context.upStarCtx.MainItem.Eid = eid;
 		this.Context.upStarCtx.IsCantStar = !DataSingleton<UserEquipMgr>.instance.IsCanUpStarEquipNotMat(eid);
-		this.Context.upStarCtx.IsCantStarTip = DataSingleton<LocalizationMgr>.instance.GetValue("up_star_equip_limit", new object[0]);
+		this.Context.upStarCtx.IsCantStarTip = DataSingleton<LocalizationMgr>.instance.GetValue("up_star_equip_limit");
 		this.SetTabState(BlacksmithTabState.UpStar);
 		this.RefreshEquips(5, true);
 		int vipLevel = DataSingleton<VipMgr>.instance.VipLevel();
@@ -2898,7 +2898,7 @@ public class PageBlacksmith : TweenPage
 				this.Context.upStarCtx.showEmptyUpStar = true;
 			}
 			this.Context.upStarCtx.MainItem.IsShow = false;
-			this.Context.upStarCtx.EmptyTip = DataSingleton<LocalizationMgr>.instance.GetValue("请选择需要升星的装备", new object[0]);
+			this.Context.upStarCtx.EmptyTip = DataSingleton<LocalizationMgr>.instance.GetValue("请选择需要升星的装备");
 			return;
 		}
 		int curStar = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.star));
@@ -2919,7 +2919,7 @@ public class PageBlacksmith : TweenPage
 			{
 				this.Context.upStarCtx.showEmptyUpStar = true;
 			}
-			this.Context.upStarCtx.EmptyTip = DataSingleton<LocalizationMgr>.instance.GetValue("该装备已升到最大星级", new object[0]);
+			this.Context.upStarCtx.EmptyTip = DataSingleton<LocalizationMgr>.instance.GetValue("该装备已升到最大星级");
 			return;
 		}
 		string[] matEntries = DataSingleton<EquipStarMgr>.instance._GetValueByPropertyName(curStar + 1 + string.Empty, EquipStarKey.matiral).Split(new char[]
@@ -2950,16 +2950,16 @@ public class PageBlacksmith : TweenPage
 		// is shown as 0%.
 		if (curStar == 0)
 		{
-			this.Context.upStarCtx.BeforeAttr1 = string.Format("{0}+0%", DataSingleton<LocalizationMgr>.instance.GetValue(upAttr1[0], new object[0]));
-			this.Context.upStarCtx.BeforeAttr2 = string.Format("{0}+0%", DataSingleton<LocalizationMgr>.instance.GetValue(upAttr2[0], new object[0]));
+			this.Context.upStarCtx.BeforeAttr1 = string.Format("{0}+0%", DataSingleton<LocalizationMgr>.instance.GetValue(upAttr1[0]));
+			this.Context.upStarCtx.BeforeAttr2 = string.Format("{0}+0%", DataSingleton<LocalizationMgr>.instance.GetValue(upAttr2[0]));
 		}
 		else
 		{
-			this.Context.upStarCtx.BeforeAttr1 = string.Format("{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(upAttr1[0], new object[0]), float.Parse(upAttr1Star[curStar - 1]) * 100f);
-			this.Context.upStarCtx.BeforeAttr2 = string.Format("{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(upAttr2[0], new object[0]), float.Parse(upAttr2Star[curStar - 1]) * 100f);
+			this.Context.upStarCtx.BeforeAttr1 = string.Format("{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(upAttr1[0]), float.Parse(upAttr1Star[curStar - 1]) * 100f);
+			this.Context.upStarCtx.BeforeAttr2 = string.Format("{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(upAttr2[0]), float.Parse(upAttr2Star[curStar - 1]) * 100f);
 		}
-		this.Context.upStarCtx.AfterAttr1 = string.Format("{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(upAttr1[0], new object[0]), float.Parse(upAttr1Star[curStar]) * 100f);
-		this.Context.upStarCtx.AfterAttr2 = string.Format("{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(upAttr2[0], new object[0]), float.Parse(upAttr2Star[curStar]) * 100f);
+		this.Context.upStarCtx.AfterAttr1 = string.Format("{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(upAttr1[0]), float.Parse(upAttr1Star[curStar]) * 100f);
+		this.Context.upStarCtx.AfterAttr2 = string.Format("{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(upAttr2[0]), float.Parse(upAttr2Star[curStar]) * 100f);
 		List<BaseItemContext> matItems = new List<BaseItemContext>();
 		this.Context.upStarCtx.IsHasEnoughMat = true;
 		for (int i = 0; i < matEntries.Length; i++)
@@ -3059,7 +3059,7 @@ public class PageBlacksmith : TweenPage
 			UserEquipKey.cid,
 			string.Empty
 		})));
-		this.Context.soulCtx.IsCantSoulTip = DataSingleton<LocalizationMgr>.instance.GetValue("cant_soul", new object[0]);
+		this.Context.soulCtx.IsCantSoulTip = DataSingleton<LocalizationMgr>.instance.GetValue("cant_soul");
 	}
 
 	private string CanClickRefreshSoulPage()
@@ -3114,7 +3114,7 @@ public class PageBlacksmith : TweenPage
 		}));
 		this.Context.suitCtx.ecid = cid;
 		this.Context.suitCtx.IsCantSuit = !DataSingleton<UserEquipMgr>.instance.IsCanSuit(cid);
-		this.Context.suitCtx.IsCantSuitTip = DataSingleton<LocalizationMgr>.instance.GetValue("equi_color_low", new object[0]);
+		this.Context.suitCtx.IsCantSuitTip = DataSingleton<LocalizationMgr>.instance.GetValue("equi_color_low");
 		this.Context.suitCtx.eid = eid;
 		this.Context.suitCtx.IsEmpty = string.IsNullOrEmpty(eid);
 		if (!this.Context.suitCtx.IsEmpty)
@@ -3134,14 +3134,14 @@ public class PageBlacksmith : TweenPage
 			this.Context.suitCtx.EquipTag = DataSingleton<UserEquipMgr>.instance.GetEquipTagIcon(eid, false);
 			if (!this.Context.suitCtx.SecondItem.IsShow)
 			{
-				this.Context.suitCtx.SuitTip = DataSingleton<LocalizationMgr>.instance.GetValue("请为装备选择附魔配方", new object[0]);
+				this.Context.suitCtx.SuitTip = DataSingleton<LocalizationMgr>.instance.GetValue("请为装备选择附魔配方");
 			}
 			this.RefreshSuitTickets(0, true);
 		}
 		else
 		{
 			this.Context.suitCtx.ShowTip = true;
-			this.Context.suitCtx.SuitTip = DataSingleton<LocalizationMgr>.instance.GetValue("请选择需要附魔的装备", new object[0]);
+			this.Context.suitCtx.SuitTip = DataSingleton<LocalizationMgr>.instance.GetValue("请选择需要附魔的装备");
 			this.Context.suitCtx.SecondItem.IsShow = false;
 			this.RefreshSuitTickets(0, true);
 		}
@@ -3183,7 +3183,7 @@ public class PageBlacksmith : TweenPage
 			}
 			else
 			{
-				MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue(this.suitLockTips[sti.lockType - 1], new object[0]));
+				MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue(this.suitLockTips[sti.lockType - 1]));
 			}
 		}
 		else
@@ -3211,7 +3211,7 @@ public class PageBlacksmith : TweenPage
 				{
 					'&'
 				});
-				this.Context.suitCtx.ExtraAttri = DataSingleton<LocalizationMgr>.instance.GetValue(extraAttr[0], new object[0]) + "+" + extraAttr[1];
+				this.Context.suitCtx.ExtraAttri = DataSingleton<LocalizationMgr>.instance.GetValue(extraAttr[0]) + "+" + extraAttr[1];
 			}
 			this.GetSuitCostMaterials(sti);
 			this.RefreshSuitTickets(this.Context.suitCtx.filterIndex, false);
@@ -3311,18 +3311,18 @@ public class PageBlacksmith : TweenPage
 	{
 		if (string.IsNullOrEmpty(this.Context.suitCtx.eid))
 		{
-			MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("请选择附魔装备！", new object[0]));
+			MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("请选择附魔装备！"));
 			return;
 		}
 		if (!this.Context.suitCtx.SecondItem.IsShow)
 		{
-			MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("请选择附魔套装配方！", new object[0]));
+			MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("请选择附魔套装配方！"));
 			return;
 		}
 		string equipSuitId = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.eid, UserEquipKey.suit);
 		if (this.Context.suitCtx.SecondItem.suitId + string.Empty == equipSuitId)
 		{
-			MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("该装备已经附魔过这种图纸了！", new object[0]));
+			MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("该装备已经附魔过这种图纸了！"));
 			return;
 		}
 		Action okCallback = delegate()
@@ -3381,18 +3381,18 @@ public class PageBlacksmith : TweenPage
 			{
 				if (DataSingleton<UserMgr>.instance.GetItemCtn(costEntry[0]) < int.Parse(costEntry[1]))
 				{
-					MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("材料不足", new object[0]));
+					MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("材料不足"));
 					return;
 				}
 			}
 		}
 		if (gold < int.Parse(this.Context.suitCtx.CostGold))
 		{
-			MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("金币不足", new object[0]));
+			MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("金币不足"));
 		}
 		else
 		{
-			MonoSingleton<CommonPageMgr>.instance.BringAlertPageTwo(DataSingleton<LocalizationMgr>.instance.GetValue("是否附魔", new object[0]), DataSingleton<LocalizationMgr>.instance.GetValue("确定是否附魔?", new object[0]), okCallback, "确定", null, "取消");
+			MonoSingleton<CommonPageMgr>.instance.BringAlertPageTwo(DataSingleton<LocalizationMgr>.instance.GetValue("是否附魔"), DataSingleton<LocalizationMgr>.instance.GetValue("确定是否附魔?"), okCallback, "确定", null, "取消");
 		}
 	}
 
@@ -3404,7 +3404,7 @@ public class PageBlacksmith : TweenPage
 		}
 		this.Context.suitCtx.SecondItem.IsShow = false;
 		this.Context.suitCtx.ShowTip = true;
-		this.Context.suitCtx.SuitTip = DataSingleton<LocalizationMgr>.instance.GetValue("请为装备选择附魔配方", new object[0]);
+		this.Context.suitCtx.SuitTip = DataSingleton<LocalizationMgr>.instance.GetValue("请为装备选择附魔配方");
 		this.RefreshSuitTickets(this.Context.suitCtx.filterIndex, false);
 	}
 
@@ -3653,7 +3653,7 @@ public class PageBlacksmith : TweenPage
 			}
 			if (soulCount >= soulNeed)
 			{
-				MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("铸魂已经100%成功，无需再浪费资源了", new object[0]));
+				MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("铸魂已经100%成功，无需再浪费资源了"));
 				return;
 			}
 		}
@@ -3729,7 +3729,7 @@ public class PageBlacksmith : TweenPage
 			int soulItemCtn = soulCtx.soulCount;
 			if (soulItemCtn <= 0)
 			{
-				MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("必须使用铸魂券", new object[0]));
+				MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("必须使用铸魂券"));
 			}
 			else
 			{
@@ -3759,7 +3759,7 @@ public class PageBlacksmith : TweenPage
 					requestParams.Add("soulStones", stoneDic);
 					MonoSingleton<HttpRequestControl>.instance.SendRequest("2050", requestParams, true);
 				};
-				MonoSingleton<CommonPageMgr>.instance.BringAlertPageTwo(DataSingleton<LocalizationMgr>.instance.GetValue("是否铸魂", new object[0]), DataSingleton<LocalizationMgr>.instance.GetValue("是否确定铸魂？", new object[0]), okCallback, "确定", null, "取消");
+				MonoSingleton<CommonPageMgr>.instance.BringAlertPageTwo(DataSingleton<LocalizationMgr>.instance.GetValue("是否铸魂"), DataSingleton<LocalizationMgr>.instance.GetValue("是否确定铸魂？"), okCallback, "确定", null, "取消");
 			}
 		}
 	}
@@ -3819,7 +3819,7 @@ public class PageBlacksmith : TweenPage
 		}
 		else
 		{
-			MonoSingleton<CommonPageMgr>.instance.BringMsgBoxPageOne(DataSingleton<LocalizationMgr>.instance.GetValue("铸魂失败", new object[0]), DataSingleton<LocalizationMgr>.instance.GetValue("铸魂失败了，运气不好再试一次吧", new object[0]), null, "确定", true, true);
+			MonoSingleton<CommonPageMgr>.instance.BringMsgBoxPageOne(DataSingleton<LocalizationMgr>.instance.GetValue("铸魂失败"), DataSingleton<LocalizationMgr>.instance.GetValue("铸魂失败了，运气不好再试一次吧"), null, "确定", true, true);
 			this.RefreshSoulItemCount(int.MaxValue);
 		}
 		DataSingleton<UserMgr>.instance.SetFightVal();

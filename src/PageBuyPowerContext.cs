@@ -212,7 +212,7 @@ public class PageBuyPowerContext : EZData.Context {
         // PurchaseNumbers is forced to "0" when the limit is reached, so a zero quantity is
         // treated as "no purchases left" rather than as a valid order.
         if (totalCount <= count || int.Parse(PurchaseNumbers) == 0) {
-            MonoSingleton<CommonPageMgr>.instance.BringAlertPageTwo(DataSingleton<LocalizationMgr>.instance.GetValue("购买提示",new object[0]), DataSingleton<LocalizationMgr>.instance.GetValue("你的购买的次数用完，请提升VIP等级。",new object[0]), OpenVip, "确定", null, "取消");
+            MonoSingleton<CommonPageMgr>.instance.BringAlertPageTwo(DataSingleton<LocalizationMgr>.instance.GetValue("购买提示"), DataSingleton<LocalizationMgr>.instance.GetValue("你的购买的次数用完，请提升VIP等级。"), OpenVip, "确定", null, "取消");
             return;
         }
         // Total cost for the whole quantity, not a per-unit price; e.g. quantity 3 sums the cost
@@ -221,7 +221,7 @@ public class PageBuyPowerContext : EZData.Context {
         
         int playerDiam = int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.diam));//玩家钻石
         if (diamonds > playerDiam) {
-            MonoSingleton<CommonPageMgr>.instance.BringAlertPageTwo(DataSingleton<LocalizationMgr>.instance.GetValue("购买提示",new object[0]), DataSingleton<LocalizationMgr>.instance.GetValue("你的购买金币钻石不足，请先获得钻石。",new object[0]), OpenVip, "确定", null, "取消");
+            MonoSingleton<CommonPageMgr>.instance.BringAlertPageTwo(DataSingleton<LocalizationMgr>.instance.GetValue("购买提示"), DataSingleton<LocalizationMgr>.instance.GetValue("你的购买金币钻石不足，请先获得钻石。"), OpenVip, "确定", null, "取消");
             return;
         }
         // The quantity is stored on the page before the request goes out because the success
@@ -276,7 +276,7 @@ public class PageBuyPowerContext : EZData.Context {
         // to 3, so at 3 the plus button greys out.
         if (purchase >= totalCount - count) {
             if (IsJeep) {
-                MonoSingleton<CommonPageMgr>.instance.BringAlertPageTwo(DataSingleton<LocalizationMgr>.instance.GetValue("购买提示",new object[0]), DataSingleton<LocalizationMgr>.instance.GetValue("你的购买的次数用完，请提升VIP等级。",new object[0]), OpenVip, "确定", null, "取消");
+                MonoSingleton<CommonPageMgr>.instance.BringAlertPageTwo(DataSingleton<LocalizationMgr>.instance.GetValue("购买提示"), DataSingleton<LocalizationMgr>.instance.GetValue("你的购买的次数用完，请提升VIP等级。"), OpenVip, "确定", null, "取消");
             }
             RightBtn = "button_11";
             return;
@@ -287,7 +287,7 @@ public class PageBuyPowerContext : EZData.Context {
         int playerDiam = int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.diam));//玩家钻石
         if (diamonds > playerDiam) {
             if (IsJeep) {
-                MonoSingleton<CommonPageMgr>.instance.BringAlertPageTwo(DataSingleton<LocalizationMgr>.instance.GetValue("购买提示",new object[0]), DataSingleton<LocalizationMgr>.instance.GetValue("你的购买金币钻石不足，请先获得钻石。",new object[0]), OpenVip, "确定", null, "取消");
+                MonoSingleton<CommonPageMgr>.instance.BringAlertPageTwo(DataSingleton<LocalizationMgr>.instance.GetValue("购买提示"), DataSingleton<LocalizationMgr>.instance.GetValue("你的购买金币钻石不足，请先获得钻石。"), OpenVip, "确定", null, "取消");
             }
             RightBtn = "button_11";
             return;

@@ -95,7 +95,7 @@ public class PageHero : TweenPage
         base.Awake();
         MonoSingleton<MainPageMgr>.instance.Context.pageHero = this;
         this.Context = MonoSingleton<MainPageMgr>.instance.Context.pageHeroCtx;
-        this.Context.InfoTitle = DataSingleton<LocalizationMgr>.instance.GetValue("改造说明", new object[0]);
+        this.Context.InfoTitle = DataSingleton<LocalizationMgr>.instance.GetValue("改造说明");
         this.Context.InfoContent = MonoSingleton<FirstInitData>.instance.ConfigDatas["WashRule.txt"].ToString().Replace('|', '\n');
         this.Context.pageBagCtx = MonoSingleton<MainPageMgr>.instance.Context.pageBagCtx;
         this.Context.SelectEquipInfo = new PageEquipContext();
@@ -166,7 +166,7 @@ public class PageHero : TweenPage
                     string lockTip;
                     if (!Tools.IsOpenUpQuality())
                     {
-                        lockTip = DataSingleton<LocalizationMgr>.instance.GetValue("通关第一章第7关开启此功能", new object[0]);
+                        lockTip = DataSingleton<LocalizationMgr>.instance.GetValue("通关第一章第7关开启此功能");
                     }
                     else
                     {
@@ -510,7 +510,7 @@ public class PageHero : TweenPage
                 string attr = attrNames[i];
                 float newVal = float.Parse(heroDataWithAll[attr]);
                 float lastVal = float.Parse(this.lastHeroDatas[attr]);
-                string attrName = DataSingleton<LocalizationMgr>.instance.GetValue(attr, new object[0]);
+                string attrName = DataSingleton<LocalizationMgr>.instance.GetValue(attr);
                 this.fightValEffectControl.AddFightVal(attr, attrName, newVal - lastVal);
             }
         }
@@ -538,7 +538,7 @@ public class PageHero : TweenPage
         this.Context.CareerIcon = "profession_0" + heroDataWithAll[RoleKey.career + string.Empty];
         this.Context.CareerTxt = DataSingleton<LocalizationMgr>.instance.GetValue("职业：{0}", new object[]
         {
-            DataSingleton<LocalizationMgr>.instance.GetValue("career" + career, new object[0])
+            DataSingleton<LocalizationMgr>.instance.GetValue("career" + career)
         });
         int camp = int.Parse(heroDataWithAll[RoleKey.camp.ToString()]);
         this.Context.CampIcon = Tools.GetCampSprite((HeroCamp)camp);
@@ -617,7 +617,7 @@ public class PageHero : TweenPage
         this.Context.HeroInfo.FightValAdd = this.Context.HeroInfo.FightVal;
         int heroQuality = DataSingleton<UserRolesMgr>.instance.GetQuality(hId, false);
         this.ShowQualityEffects(heroQuality);
-        string[] rateAttrs = DataSingleton<LocalizationMgr>.instance.GetValue("showEquipRateAttr", new object[0]).Split(new char[]
+        string[] rateAttrs = DataSingleton<LocalizationMgr>.instance.GetValue("showEquipRateAttr").Split(new char[]
         {
             '&'
         });
@@ -704,7 +704,7 @@ public class PageHero : TweenPage
             // The limit tier is stored 1-based. It indexes the grade letters D to S, the bar
             // sprites and the '&'-separated cap values, so it must be in 1 to 5.
             int tier = int.Parse(limitDic[key].ToString()) - 1;
-            washItem.Name = DataSingleton<RoleMgr>.instance.GetColorName(tier + 1, string.Format("{0}：{1}", DataSingleton<LocalizationMgr>.instance.GetValue(key, new object[0]), grades[tier]));
+            washItem.Name = DataSingleton<RoleMgr>.instance.GetColorName(tier + 1, string.Format("{0}：{1}", DataSingleton<LocalizationMgr>.instance.GetValue(key), grades[tier]));
             decimal curVal = (!washDic.ContainsKey(key)) ? new decimal(0) : decimal.Parse(washDic[key].ToString());
             decimal maxVal = decimal.Parse(limits[tier]);
             washItem.WashBg = barSprites[tier];
@@ -795,7 +795,7 @@ public class PageHero : TweenPage
                     string attr = attrNames[j];
                     float newVal = float.Parse(heroDataWithAll[attr]);
                     float lastVal = float.Parse(this.lastHeroDatas[attr]);
-                    string attrName = DataSingleton<LocalizationMgr>.instance.GetValue(attr, new object[0]);
+                    string attrName = DataSingleton<LocalizationMgr>.instance.GetValue(attr);
                     this.fightValEffectControl.AddFightVal(attr, attrName, newVal - lastVal);
                 }
             }
@@ -857,7 +857,7 @@ public class PageHero : TweenPage
             }
             else
             {
-                this.Context.HeroInfo.FightValAdd = DataSingleton<LocalizationMgr>.instance.GetValue("战斗力[ffffff]+0[-]", new object[0]);
+                this.Context.HeroInfo.FightValAdd = DataSingleton<LocalizationMgr>.instance.GetValue("战斗力[ffffff]+0[-]");
             }
         }
         else
@@ -1058,7 +1058,7 @@ public class PageHero : TweenPage
                     heroSkinItem.State = 3;
                     // The lock tip names the required step. unlockLv counts from 1, so it indexes
                     // heroSteps at unlockLv - 1.
-                    heroSkinItem.LockTip = string.Format("{0}{1}", DataSingleton<RoleMgr>.instance.GetColorName(unlockLv, DataSingleton<LocalizationMgr>.instance.GetValue(this.heroSteps[unlockLv - 1], new object[0])), Tools.TargetColorText(Color.black, DataSingleton<LocalizationMgr>.instance.GetValue("解锁", new object[0])));
+                    heroSkinItem.LockTip = string.Format("{0}{1}", DataSingleton<RoleMgr>.instance.GetColorName(unlockLv, DataSingleton<LocalizationMgr>.instance.GetValue(this.heroSteps[unlockLv - 1])), Tools.TargetColorText(Color.black, DataSingleton<LocalizationMgr>.instance.GetValue("解锁")));
                 }
                 else
                 {
@@ -1122,7 +1122,7 @@ public class PageHero : TweenPage
                 });
                 EquipAttriCtx equipAttriCtx = new EquipAttriCtx();
                 equipAttriCtx.IsShow = true;
-                equipAttriCtx.AttriVal = DataSingleton<LocalizationMgr>.instance.GetValue(pair[0], new object[0]) + "+" + pair[1];
+                equipAttriCtx.AttriVal = DataSingleton<LocalizationMgr>.instance.GetValue(pair[0]) + "+" + pair[1];
                 attrs.Add(equipAttriCtx);
             }
         }
@@ -1156,7 +1156,7 @@ public class PageHero : TweenPage
                 heroAttrCtx.Icon = "icon_" + attr;
                 heroAttrCtx.attr = attr;
                 heroAttrCtx.IsShow = true;
-                heroAttrCtx.AttrName = DataSingleton<LocalizationMgr>.instance.GetValue(attr, new object[0]) + "：";
+                heroAttrCtx.AttrName = DataSingleton<LocalizationMgr>.instance.GetValue(attr) + "：";
                 double attrValue = double.Parse(roleDatas[attr]);
                 // Base stats are shown as integers. Other stats also show an effective rate of v /
                 // (v + 1115). For example, 1115 gives 50.000%.
@@ -1301,7 +1301,7 @@ public class PageHero : TweenPage
         this.isOpenSkillLevelUp = Tools.IsOpenSkillUpLevel();
         this.Context.SkillInfo.IsOpenLevelUp = this.isOpenSkillLevelUp;
         this.isOpenInject = Tools.IsOpenUpQuality();
-        this.Context.SkinButtonName = DataSingleton<LocalizationMgr>.instance.GetValue("羁绊", new object[0]);
+        this.Context.SkinButtonName = DataSingleton<LocalizationMgr>.instance.GetValue("羁绊");
         this.feters.SetActive(false);
         this.Context.IsAwakeState = false;
         MonoSingleton<MainPageMgr>.instance.BringBottomPage(true, this, PosType.pos);
@@ -1673,7 +1673,7 @@ public class PageHero : TweenPage
             }
             else if (skillIndex == 7)
             {
-                item.OpenDescript = DataSingleton<LocalizationMgr>.instance.GetValue("英雄六星解锁", new object[0]);
+                item.OpenDescript = DataSingleton<LocalizationMgr>.instance.GetValue("英雄六星解锁");
             }
         }
         // Slot 7 is the star skill. It is never levelled here, and it counts as maxed only at star
@@ -1684,7 +1684,7 @@ public class PageHero : TweenPage
             item.IsMaxLevel = (heroStarLv == 7);
             if (heroStarLv == 6)
             {
-                item.OpenDescript = DataSingleton<LocalizationMgr>.instance.GetValue("下一级七星", new object[0]);
+                item.OpenDescript = DataSingleton<LocalizationMgr>.instance.GetValue("下一级七星");
             }
         }
         if (item.IsSkill)
@@ -1694,7 +1694,7 @@ public class PageHero : TweenPage
             string coolTime = DataSingleton<SkillDataMgr>.instance._GetValueByPropertyName(skillId, SkillDataKey.coolTime + string.Empty);
             if (coolTime == "0")
             {
-                item.Cd = DataSingleton<LocalizationMgr>.instance.GetValue("无", new object[0]);
+                item.Cd = DataSingleton<LocalizationMgr>.instance.GetValue("无");
             }
             else
             {
@@ -1709,7 +1709,7 @@ public class PageHero : TweenPage
         {
             item.Name = DataSingleton<HaloMgr>.instance._GetValueByPropertyName(skillId, HaloKey.name + string.Empty);
             item.Icon = DataSingleton<HaloMgr>.instance._GetValueByPropertyName(skillId, HaloKey.icon + string.Empty);
-            item.Cd = DataSingleton<LocalizationMgr>.instance.GetValue("无", new object[0]);
+            item.Cd = DataSingleton<LocalizationMgr>.instance.GetValue("无");
             item.SkillType = DataSingleton<HaloMgr>.instance._GetValueByPropertyName(skillId, HaloKey.type + string.Empty);
         }
         item.Level = "Lv" + skillLevel;
@@ -1717,7 +1717,7 @@ public class PageHero : TweenPage
         if (skillIndex <= 6)
         {
             int skillLevelUpPrice = DataSingleton<ExpMgr>.instance.GetSkillLevelUpPrice(hid, skillIndex, skillLevel, item.skillId);
-            item.Gold = DataSingleton<LocalizationMgr>.instance.GetValue("（{0}" + DataSingleton<LocalizationMgr>.instance.GetValue("gold", new object[0]) + "）", new object[]
+            item.Gold = DataSingleton<LocalizationMgr>.instance.GetValue("（{0}" + DataSingleton<LocalizationMgr>.instance.GetValue("gold") + "）", new object[]
             {
                 skillLevelUpPrice
             });
@@ -1806,7 +1806,7 @@ public class PageHero : TweenPage
         // stopped here.
         if (skillLevel == maxSkillLevel)
         {
-            MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("技能已经达到最大等级", new object[0]));
+            MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("技能已经达到最大等级"));
             return;
         }
         int skillLevelUpPrice = DataSingleton<ExpMgr>.instance.GetSkillLevelUpPrice(hid, skillIndex, skillLevel, item.skillId);
@@ -1948,7 +1948,7 @@ public class PageHero : TweenPage
         this.RefreshHeroInfo(this.Context.CurHeroId, true);
         // The floating combat-power change is the difference between the value before the local
         // level-up and the value after it.
-        this.fightValEffectControl.AddFightVal(DataSingleton<LocalizationMgr>.instance.GetValue("战斗力", new object[0]), int.Parse(this.Context.HeroInfo.FightVal) - oldFightVal);
+        this.fightValEffectControl.AddFightVal(DataSingleton<LocalizationMgr>.instance.GetValue("战斗力"), int.Parse(this.Context.HeroInfo.FightVal) - oldFightVal);
     }
 
     private void SkillLevelUpSuccess()
@@ -2110,7 +2110,7 @@ public class PageHero : TweenPage
             int equipColor = DataSingleton<UserEquipMgr>.instance.GetEquipColor(eid, isPvp);
             equipCtx.ShowUpStar = (equipColor >= 4 && MonoSingleton<MainPageMgr>.instance.IsPageInLevel("PageHero", false));
             string wearNeedStar = DataSingleton<EquipConsumeMgr>.instance._GetValueByPropertyName(equipColor.ToString(), EquipConsumeKey.wearNeedStar);
-            equipCtx.LimitStar = DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName(wearNeedStar, RoleStarKey.heroquality) + DataSingleton<LocalizationMgr>.instance.GetValue("品阶", new object[0]);
+            equipCtx.LimitStar = DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName(wearNeedStar, RoleStarKey.heroquality) + DataSingleton<LocalizationMgr>.instance.GetValue("品阶");
             // "Lv30" is displayed as MAX.
             if (equipCtx.Level == "Lv30")
             {
@@ -2233,7 +2233,7 @@ public class PageHero : TweenPage
         int spar = int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.spar.ToString()));
         if (spar <= 0)
         {
-            MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("魔晶不足！", new object[0]));
+            MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("魔晶不足！"));
             Messenger<LobbyAudioType, bool>.Broadcast("LoopPlayLobbyAudio", LobbyAudioType.HeroInjectionEnergy, false);
             return false;
         }
@@ -2444,14 +2444,14 @@ public class PageHero : TweenPage
         // to look the skin up.
         if (cid.Substring(cid.Length - 1, 1) == "1" || cid.Substring(cid.Length - 1, 1) == "3")
         {
-            this.Context.SkinNameTip = DataSingleton<LocalizationMgr>.instance.GetValue("升星解锁时装：", new object[0]);
+            this.Context.SkinNameTip = DataSingleton<LocalizationMgr>.instance.GetValue("升星解锁时装：");
             int skinQuality = int.Parse(cid.Substring(cid.Length - 1, 1)) + 1;
             string roleIDByCid = cid.Substring(2, 3);
             this.Context.SkinName = DataSingleton<HeroSkinMgr>.instance.GetInforByRoleAndQu(roleIDByCid, skinQuality.ToString(), HeroSkinKey.name);
         }
         else
         {
-            this.Context.SkinNameTip = DataSingleton<LocalizationMgr>.instance.GetValue("下一星级解锁时装：", new object[0]);
+            this.Context.SkinNameTip = DataSingleton<LocalizationMgr>.instance.GetValue("下一星级解锁时装：");
             int skinQuality = int.Parse(cid.Substring(cid.Length - 1, 1)) + 2;
             string roleIDByCid = cid.Substring(2, 3);
             this.Context.SkinName = DataSingleton<HeroSkinMgr>.instance.GetInforByRoleAndQu(roleIDByCid, skinQuality.ToString(), HeroSkinKey.name);
@@ -2675,7 +2675,7 @@ public class PageHero : TweenPage
             string attrName = DataSingleton<LocalizationMgr>.instance.GetValue(point.Split(new char[]
             {
                 '&'
-            })[0], new object[0]);
+            })[0]);
             float attrVal = float.Parse(point.Split(new char[]
             {
                 '&'
@@ -2960,7 +2960,7 @@ public class PageHero : TweenPage
                 {
                     string attrText = DataSingleton<FettersMgr>.instance.GetNameOrValue(heroId, i, "0", 1) + "+" + DataSingleton<FettersMgr>.instance.GetNameOrValue(heroId, i, "1", int.Parse(baseStar));
                     baseHeroFeterContext.EnchanceAttr = string.Format("[404040]{0}[-]", attrText);
-                    baseHeroFeterContext.AttrDescript = DataSingleton<LocalizationMgr>.instance.GetValue("[9a9b9f]点击头像查看获取途径[-]", new object[0]);
+                    baseHeroFeterContext.AttrDescript = DataSingleton<LocalizationMgr>.instance.GetValue("[9a9b9f]点击头像查看获取途径[-]");
                     baseHeroFeterContext.Descript = baseHeroFeterContext.EnchanceAttr;
                     baseHeroFeterContext.NewAttr = DataSingleton<LocalizationMgr>.instance.GetValue("[9a9b9f]{0}阶 {1} 加成：{2}[-]", new object[]
                     {
@@ -2985,7 +2985,7 @@ public class PageHero : TweenPage
                 {
                     string attrText = DataSingleton<FettersMgr>.instance.GetNameOrValue(heroId, i, "0", 1) + "+" + DataSingleton<FettersMgr>.instance.GetNameOrValue(heroId, i, "1", star);
                     baseHeroFeterContext.EnchanceAttr = string.Format("[26e22c]{0}[-]", attrText);
-                    baseHeroFeterContext.AttrDescript = DataSingleton<LocalizationMgr>.instance.GetValue("hero_quality_max", new object[0]);
+                    baseHeroFeterContext.AttrDescript = DataSingleton<LocalizationMgr>.instance.GetValue("hero_quality_max");
                     baseHeroFeterContext.Descript = baseHeroFeterContext.EnchanceAttr;
                     baseHeroFeterContext.NewAttr = DataSingleton<LocalizationMgr>.instance.GetValue("[26e22c]{0}阶 {1} 加成：{2}[-]", new object[]
                     {
@@ -3056,7 +3056,7 @@ public class PageHero : TweenPage
                 {
                     string attrText = DataSingleton<FettersMgr>.instance.GetNameOrValue(heroId, j, "0", 1) + "+" + DataSingleton<FettersMgr>.instance.GetNameOrValue(heroId, j, "1", int.Parse(baseStar));
                     baseHeroFeterContext.EnchanceAttr = string.Format("[9a9b9f]{0}[-]", attrText);
-                    baseHeroFeterContext.AttrDescript = DataSingleton<LocalizationMgr>.instance.GetValue("[9a9b9f]点击头像查看获取途径[-]", new object[0]);
+                    baseHeroFeterContext.AttrDescript = DataSingleton<LocalizationMgr>.instance.GetValue("[9a9b9f]点击头像查看获取途径[-]");
                     baseHeroFeterContext.Descript = baseHeroFeterContext.EnchanceAttr;
                     baseHeroFeterContext.NewAttr = DataSingleton<LocalizationMgr>.instance.GetValue("[9a9b9f]{0}阶 {1} 加成：{2}[-]", new object[]
                     {
@@ -3080,7 +3080,7 @@ public class PageHero : TweenPage
                 {
                     string attrText = DataSingleton<FettersMgr>.instance.GetNameOrValue(heroId, j, "0", 1) + "+" + DataSingleton<FettersMgr>.instance.GetNameOrValue(heroId, j, "1", star);
                     baseHeroFeterContext.EnchanceAttr = string.Format("[26e22c]{0}[-]", attrText);
-                    baseHeroFeterContext.AttrDescript = DataSingleton<LocalizationMgr>.instance.GetValue("hero_quality_max", new object[0]);
+                    baseHeroFeterContext.AttrDescript = DataSingleton<LocalizationMgr>.instance.GetValue("hero_quality_max");
                     baseHeroFeterContext.Descript = baseHeroFeterContext.EnchanceAttr;
                     baseHeroFeterContext.NewAttr = DataSingleton<LocalizationMgr>.instance.GetValue("[26e22c]{0}阶 {1} 加成：{2}[-]", new object[]
                     {
@@ -3103,7 +3103,7 @@ public class PageHero : TweenPage
                 FeterAttrAdd item = new FeterAttrAdd();
                 item.Attr = DataSingleton<LocalizationMgr>.instance.GetValue("{0}成长 {1}", new object[]
                 {
-                    DataSingleton<LocalizationMgr>.instance.GetValue(current.Key, new object[0]),
+                    DataSingleton<LocalizationMgr>.instance.GetValue(current.Key),
                     current.Value
                 });
                 attrAdds.Add(item);
@@ -3240,8 +3240,8 @@ public class PageHero : TweenPage
             HeroCamp campType = (HeroCamp)camp;
             string campName = Tools.GetCampName(camp.ToString());
             campTipContext.Title = campName;
-            campTipContext.Descript1 = DataSingleton<LocalizationMgr>.instance.GetValue("campDescript" + camp, new object[0]);
-            campTipContext.Descript2 = DataSingleton<LocalizationMgr>.instance.GetValue("campSkillDescript" + camp, new object[0]);
+            campTipContext.Descript1 = DataSingleton<LocalizationMgr>.instance.GetValue("campDescript" + camp);
+            campTipContext.Descript2 = DataSingleton<LocalizationMgr>.instance.GetValue("campSkillDescript" + camp);
             campTipContext.Descript3 = DataSingleton<LocalizationMgr>.instance.GetValue("{0}其他角色：", new object[]
             {
                 campName
@@ -3296,12 +3296,12 @@ public class PageHero : TweenPage
         }), delegate
         {
             MonoSingleton<HttpRequestControl>.instance.SendRequest("2052", null, true);
-        }, DataSingleton<LocalizationMgr>.instance.GetValue("确定", new object[0]), null, DataSingleton<LocalizationMgr>.instance.GetValue("取消", new object[0]), true, "2", cost + string.Empty);
+        }, DataSingleton<LocalizationMgr>.instance.GetValue("确定"), null, DataSingleton<LocalizationMgr>.instance.GetValue("取消"), true, "2", cost + string.Empty);
     }
 
     private void OnBuySkillPoints()
     {
-        MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("购买技能点成功", new object[0]));
+        MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("购买技能点成功"));
         // After a purchase the regeneration timer restarts from now.
         DataSingleton<UserMgr>.instance.SetValue(UserKey.skillpotcd + string.Empty, MonoSingleton<ServerTimeMgr>.instance.ServerTime + string.Empty, true);
         this.RefreshSkillPoint();
@@ -3319,7 +3319,7 @@ public class PageHero : TweenPage
         // is sent.
         if (!this.Context.ShowReset)
         {
-            MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("has_reborn_hero", new object[0]));
+            MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("has_reborn_hero"));
             return;
         }
         Dictionary<string, object> requestData = new Dictionary<string, object>();

@@ -100,7 +100,7 @@ public class PagePvpFight : TweenPage
                     fightItemCtx.IsLockSuperise = !missionInfo.hasWin;
                     if (fightItemCtx.IsLockSuperise)
                     {
-                        fightItemCtx.LockSuperise = DataSingleton<LocalizationMgr>.instance.GetValue("第二章解锁", new object[0]);
+                        fightItemCtx.LockSuperise = DataSingleton<LocalizationMgr>.instance.GetValue("第二章解锁");
                     }
                 }
                 else
@@ -148,7 +148,7 @@ public class PagePvpFight : TweenPage
                     fightItemCtx2.IsLockSuperise = !missionInfo2.hasWin;
                     if (fightItemCtx2.IsLockSuperise)
                     {
-                        fightItemCtx2.LockSuperise = DataSingleton<LocalizationMgr>.instance.GetValue("第二章解锁", new object[0]);
+                        fightItemCtx2.LockSuperise = DataSingleton<LocalizationMgr>.instance.GetValue("第二章解锁");
                     }
                 }
                 else
@@ -218,7 +218,7 @@ public class PagePvpFight : TweenPage
         }
         if (result)
         {
-            MonoSingleton<CommonPageMgr>.instance.BringMsgBoxPageOne(string.Empty, DataSingleton<LocalizationMgr>.instance.GetValue("请先设置阵容", new object[0]), null, "确定", true, true);
+            MonoSingleton<CommonPageMgr>.instance.BringMsgBoxPageOne(string.Empty, DataSingleton<LocalizationMgr>.instance.GetValue("请先设置阵容"), null, "确定", true, true);
         }
         else
         {

@@ -108,7 +108,7 @@ public class PageRedBagManage : TweenPage {
             redBagManageContext.myRank.HeroBg = DataSingleton<UserMgr>.instance.GetHeroIconInfo(MyHead, HeroIconInfor.HeroBg);
             redBagManageContext.myRank.HeroBox = DataSingleton<UserMgr>.instance.GetHeroIconInfo(MyHead, HeroIconInfor.HeroBox);
             redBagManageContext.myRank.ItemIcon = RankType == "0" ? "icon_jb" : "icon_zs";
-            redBagManageContext.myRank.ItemName = RankType == "0" ? DataSingleton<LocalizationMgr>.instance.GetValue("金币", new object[0]) : DataSingleton<LocalizationMgr>.instance.GetValue("钻石", new object[0]);
+            redBagManageContext.myRank.ItemName = RankType == "0" ? DataSingleton<LocalizationMgr>.instance.GetValue("金币") : DataSingleton<LocalizationMgr>.instance.GetValue("钻石");
             redBagManageContext.myRank.ItemNumber = DataSingleton<ActivityRewardMgr>.instance.MyRBItemNumber;
             // Ranks 1 to 3 use the icons number01, number02 and number03 with no text. Any other
             // rank shows localized text, such as "第5名" for rank 5.
@@ -172,7 +172,7 @@ public class PageRedBagManage : TweenPage {
 
             rbri.UserName = dict["nickName"].ToString();
             rbri.ItemIcon = RankType == "0" ? "icon_jb" : "icon_zs";
-            rbri.ItemName = RankType == "0" ? DataSingleton<LocalizationMgr>.instance.GetValue("金币", new object[0]) : DataSingleton<LocalizationMgr>.instance.GetValue("钻石", new object[0]);
+            rbri.ItemName = RankType == "0" ? DataSingleton<LocalizationMgr>.instance.GetValue("金币") : DataSingleton<LocalizationMgr>.instance.GetValue("钻石");
             rbri.ItemNumber = dict["sendMoney"].ToString();
             string TempType = RankType == "0" ? "1" : "0";
             // The reward tier uses position i + 1, with the same inverted type key as the player's
@@ -326,7 +326,7 @@ public class PageRedBagManage : TweenPage {
                 GRBi.ItemIcon = tmpData["type"].ToString() == "0" ? "icon_jb" : "icon_zs";
                 GRBi.cid = tmpData["type"].ToString() == "0" ? "1" : "2";
 
-                string temptype = tmpData["type"].ToString() == "0" ? DataSingleton<LocalizationMgr>.instance.GetValue("金币", new object[0]) : DataSingleton<LocalizationMgr>.instance.GetValue("钻石", new object[0]);
+                string temptype = tmpData["type"].ToString() == "0" ? DataSingleton<LocalizationMgr>.instance.GetValue("金币") : DataSingleton<LocalizationMgr>.instance.GetValue("钻石");
                 GRBi.UserName = DataSingleton<LocalizationMgr>.instance.GetValue("{0}发的{1}红包    获得  奖励", new object[] { tmpData["userName"].ToString(), temptype });
                 GRBi.ItemNumber = tmpData["amount"].ToString();
                 TempDataList.Add(GRBi);
@@ -415,12 +415,12 @@ public class PageRedBagManage : TweenPage {
             if (dict["type"].ToString() == "0")
             {
                 CrInfor.ItemIcon = "icon_jb";
-                CrInfor.RbName = DataSingleton<LocalizationMgr>.instance.GetValue("金币红包", new object[0]);
+                CrInfor.RbName = DataSingleton<LocalizationMgr>.instance.GetValue("金币红包");
             }
             else
             {
                 CrInfor.ItemIcon = "icon_zs";
-                CrInfor.RbName = DataSingleton<LocalizationMgr>.instance.GetValue("钻石红包", new object[0]);
+                CrInfor.RbName = DataSingleton<LocalizationMgr>.instance.GetValue("钻石红包");
             }
             int MaxCount = int.Parse(dict["receiveMax"].ToString());
             int CurrentCount = int.Parse(dict["receiveNum"].ToString());
@@ -668,12 +668,12 @@ public class PageRedBagManage : TweenPage {
             if (dict["type"].ToString() == "0")
             {
                 CrInfor.ItemIcon = "icon_jb";
-                CrInfor.RbName = DataSingleton<LocalizationMgr>.instance.GetValue("金币红包", new object[0]);
+                CrInfor.RbName = DataSingleton<LocalizationMgr>.instance.GetValue("金币红包");
             }
             else
             {
                 CrInfor.ItemIcon = "icon_zs";
-                CrInfor.RbName = DataSingleton<LocalizationMgr>.instance.GetValue("钻石红包", new object[0]);
+                CrInfor.RbName = DataSingleton<LocalizationMgr>.instance.GetValue("钻石红包");
             }
             int MaxCount = int.Parse(dict["receiveMax"].ToString());
             int CurrentCount = int.Parse(dict["receiveNum"].ToString());

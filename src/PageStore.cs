@@ -148,7 +148,7 @@ public class PageStore : TweenPage
 		for (int i = 0; i < 5; i++)
 		{
 			TabButtonInfo tabButtonInfo = new TabButtonInfo();
-			tabButtonInfo.buttonName = DataSingleton<LocalizationMgr>.instance.GetValue(this.titles[i], new object[0]);
+			tabButtonInfo.buttonName = DataSingleton<LocalizationMgr>.instance.GetValue(this.titles[i]);
 			tabButtonInfo.buttonIcon = "teb_icon0" + this.tabIcons[i];
 			EventDelegate eventDelegate = new EventDelegate(this, "OnClickTab");
 			EventDelegate.Parameter[] parameters = eventDelegate.parameters;
@@ -240,7 +240,7 @@ public class PageStore : TweenPage
 		}
 		if (!hasNextPoint)
 		{
-			this.pageStoreCtx.TimeTip = DataSingleton<LocalizationMgr>.instance.GetValue("下次自动刷新时间：明日9点", new object[0]);
+			this.pageStoreCtx.TimeTip = DataSingleton<LocalizationMgr>.instance.GetValue("下次自动刷新时间：明日9点");
 		}
 	}
 
@@ -331,7 +331,7 @@ public class PageStore : TweenPage
 		// checked.
 		if (string.IsNullOrEmpty(DataSingleton<UserMgr>.instance.GetValue(UserKey.guildName.ToString())))
 		{
-			lockReason = DataSingleton<LocalizationMgr>.instance.GetValue("还未加入战队", new object[0]);
+			lockReason = DataSingleton<LocalizationMgr>.instance.GetValue("还未加入战队");
 		}
 		else
 		{
@@ -670,7 +670,7 @@ public class PageStore : TweenPage
 		}
 		else
 		{
-			MonoSingleton<CommonPageMgr>.instance.BringMsgBoxPageOne(DataSingleton<LocalizationMgr>.instance.GetValue("次数不足", new object[0]), DataSingleton<LocalizationMgr>.instance.GetValue("刷新次数不足，提升战队等级可增加每日刷新次数", new object[0]), null, "确定", true, true);
+			MonoSingleton<CommonPageMgr>.instance.BringMsgBoxPageOne(DataSingleton<LocalizationMgr>.instance.GetValue("次数不足"), DataSingleton<LocalizationMgr>.instance.GetValue("刷新次数不足，提升战队等级可增加每日刷新次数"), null, "确定", true, true);
 		}
 	}
 
@@ -730,7 +730,7 @@ public class PageStore : TweenPage
 			});
 			this.pageStoreCtx.IsShowMoney = true;
 			this.pageStoreCtx.RemainMoney = int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.huntCoin + string.Empty));
-			this.pageStoreCtx.TimeTip = DataSingleton<LocalizationMgr>.instance.GetValue("每日5点自动刷新", new object[0]);
+			this.pageStoreCtx.TimeTip = DataSingleton<LocalizationMgr>.instance.GetValue("每日5点自动刷新");
 			break;
 		case StoreType.PVP:
 			this.pageStoreCtx.Title = "label_shop02";
@@ -745,7 +745,7 @@ public class PageStore : TweenPage
 			});
 			this.pageStoreCtx.IsShowMoney = true;
 			this.pageStoreCtx.RemainMoney = int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.coin + string.Empty));
-			this.pageStoreCtx.TimeTip = DataSingleton<LocalizationMgr>.instance.GetValue("每日5点自动刷新", new object[0]);
+			this.pageStoreCtx.TimeTip = DataSingleton<LocalizationMgr>.instance.GetValue("每日5点自动刷新");
 			break;
 		case StoreType.Society:
 			this.pageStoreCtx.Title = "label_shop04";
@@ -760,7 +760,7 @@ public class PageStore : TweenPage
 			});
 			this.pageStoreCtx.IsShowMoney = true;
 			this.pageStoreCtx.RemainMoney = int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.guildCoin + string.Empty));
-			this.pageStoreCtx.TimeTip = DataSingleton<LocalizationMgr>.instance.GetValue("每日5点自动刷新", new object[0]);
+			this.pageStoreCtx.TimeTip = DataSingleton<LocalizationMgr>.instance.GetValue("每日5点自动刷新");
 			break;
 		case StoreType.GodPvp:
 			this.pageStoreCtx.IsGodPvp = true;
@@ -772,7 +772,7 @@ public class PageStore : TweenPage
 			// the previous store remain.
 			this.pageStoreCtx.IsShowMoney = true;
 			this.pageStoreCtx.RemainMoney = int.Parse(DataSingleton<UserMgr>.instance.GetValue(UserKey.battleCoin + string.Empty));
-			this.pageStoreCtx.TimeTip = DataSingleton<LocalizationMgr>.instance.GetValue("每日5点自动刷新", new object[0]);
+			this.pageStoreCtx.TimeTip = DataSingleton<LocalizationMgr>.instance.GetValue("每日5点自动刷新");
 			break;
 		}
 	}
@@ -784,6 +784,6 @@ public class PageStore : TweenPage
 
 	public override string GetPageName()
 	{
-		return DataSingleton<LocalizationMgr>.instance.GetValue("商店", new object[0]);
+		return DataSingleton<LocalizationMgr>.instance.GetValue("商店");
 	}
 }

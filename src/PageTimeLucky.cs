@@ -115,7 +115,7 @@ public class PageTimeLucky : TweenPage
         }
         else
         {
-            context.me.Rank = DataSingleton<LocalizationMgr>.instance.GetValue("not_in_rank", new object[0]);
+            context.me.Rank = DataSingleton<LocalizationMgr>.instance.GetValue("not_in_rank");
         }
         if (data.ContainsKey("curRafflePoint"))
         {
@@ -314,13 +314,13 @@ public class PageTimeLucky : TweenPage
                 {
                     timeLuckyRewardItem.TitleColor = UnityEngine.Color.green;
                     timeLuckyRewardItem.State = 1;
-                    timeLuckyRewardItem.GetLable = DataSingleton<LocalizationMgr>.instance.GetValue("can_get", new object[0]);
+                    timeLuckyRewardItem.GetLable = DataSingleton<LocalizationMgr>.instance.GetValue("can_get");
                 }
                 else
                 {
                     timeLuckyRewardItem.TitleColor = UnityEngine.Color.yellow;
                     timeLuckyRewardItem.State = 2;
-                    timeLuckyRewardItem.GetLable = DataSingleton<LocalizationMgr>.instance.GetValue("not_get", new object[0]);
+                    timeLuckyRewardItem.GetLable = DataSingleton<LocalizationMgr>.instance.GetValue("not_get");
                 }
             }
             else
@@ -332,21 +332,21 @@ public class PageTimeLucky : TweenPage
                 switch (timeLuckyRewardItem.State)
                 {
                     case 1:
-                        timeLuckyRewardItem.GetLable = DataSingleton<LocalizationMgr>.instance.GetValue("can_get", new object[0]);
+                        timeLuckyRewardItem.GetLable = DataSingleton<LocalizationMgr>.instance.GetValue("can_get");
                         timeLuckyRewardItem.TitleColor = UnityEngine.Color.green;
                         break;
                     case 0:
-                        timeLuckyRewardItem.GetLable = DataSingleton<LocalizationMgr>.instance.GetValue("not_get", new object[0]);
+                        timeLuckyRewardItem.GetLable = DataSingleton<LocalizationMgr>.instance.GetValue("not_get");
                         timeLuckyRewardItem.TitleColor = UnityEngine.Color.yellow;
                         break;
                     case 2:
-                        timeLuckyRewardItem.GetLable = DataSingleton<LocalizationMgr>.instance.GetValue("had_get", new object[0]);
+                        timeLuckyRewardItem.GetLable = DataSingleton<LocalizationMgr>.instance.GetValue("had_get");
                         timeLuckyRewardItem.TitleColor = UnityEngine.Color.white;
                         break;
                 }
             }
             timeLuckyRewardItem.Id = stageId;
-            timeLuckyRewardItem.Rank = DataSingleton<LocalizationMgr>.instance.GetValue("{0}" + DataSingleton<LocalizationMgr>.instance.GetValue("minute", new object[0]) + DataSingleton<LocalizationMgr>.instance.GetValue("reward", new object[0]), new object[]
+            timeLuckyRewardItem.Rank = DataSingleton<LocalizationMgr>.instance.GetValue("{0}" + DataSingleton<LocalizationMgr>.instance.GetValue("minute") + DataSingleton<LocalizationMgr>.instance.GetValue("reward"), new object[]
             {
                 row[RafflePointterTerRewardsKey.point + string.Empty]
             });
@@ -434,7 +434,7 @@ public class PageTimeLucky : TweenPage
     public void OpenInfoPanel()
     {
         infoTween.Play(true);
-        context.InfoTitle = DataSingleton<LocalizationMgr>.instance.GetValue("活动说明", new object[0]);
+        context.InfoTitle = DataSingleton<LocalizationMgr>.instance.GetValue("活动说明");
         context.InfoContent = MonoSingleton<FirstInitData>.instance.ConfigDatas["PageTimeLuckyDecri.txt"].ToString().Replace('|', '\n');
         infoScrollView.ResetPosition();
     }

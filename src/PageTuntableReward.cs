@@ -171,15 +171,15 @@ public class PageTuntableReward : TweenPage
     {
         if (this.bagIndex == "14")
         {
-            return DataSingleton<LocalizationMgr>.instance.GetValue("转盘预览", new object[0]);
+            return DataSingleton<LocalizationMgr>.instance.GetValue("转盘预览");
         }
         if (this.bagIndex == "17")
         {
-            return DataSingleton<LocalizationMgr>.instance.GetValue("抽奖预览", new object[0]);
+            return DataSingleton<LocalizationMgr>.instance.GetValue("抽奖预览");
         }
         if (this.bagIndex == "15")
         {
-            return DataSingleton<LocalizationMgr>.instance.GetValue("抽奖奖励", new object[0]);
+            return DataSingleton<LocalizationMgr>.instance.GetValue("抽奖奖励");
         }
         return string.Empty;
     }

@@ -268,7 +268,7 @@ public class ExpItemContext : Context
         if (itemCtn <= 0)
         {
             Messenger<LobbyAudioType, bool>.Broadcast("PlayLobbyAudio", LobbyAudioType.TaskFailAudio, true);
-            MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("药水不足！", new object[0]));
+            MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("药水不足！"));
             this.HideExpUpEffect();
             this.SendRequest();
             return;
@@ -299,11 +299,11 @@ public class ExpItemContext : Context
             // the cap depends on user level.
             if (userLevel == maxUserLevel)
             {
-                MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("英雄已达到最高级！", new object[0]));
+                MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("英雄已达到最高级！"));
             }
             else
             {
-                MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("请先提升召唤师等级！", new object[0]));
+                MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("请先提升召唤师等级！"));
             }
             this.HideExpUpEffect();
             this.SendRequest();
@@ -519,7 +519,7 @@ public class PageUpLevel : TweenPage
         }
         else
         {
-            this.Context.ExpVal = DataSingleton<LocalizationMgr>.instance.GetValue("已经满级", new object[0]);
+            this.Context.ExpVal = DataSingleton<LocalizationMgr>.instance.GetValue("已经满级");
         }
         // Called once with the panel's context and once with null, so both targets get refreshed.
         MonoSingleton<MainPageMgr>.instance.Context.pageBottom.RefreshHeroInfo(curHeroId, this.Context.heroBottomCtx);

@@ -40,7 +40,7 @@ public class PageUpStarInfoContext : Context
         int starLevel = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(curHeroId, UserRolesKey.starlv + string.Empty));
         if (starLevel >= DataSingleton<UserRolesMgr>.instance.MaxHeroStar())
         {
-            MonoSingleton<CommonPageMgr>.instance.BringMsgBoxPageOne(string.Empty, DataSingleton<LocalizationMgr>.instance.GetValue("已达到最大星级", new object[0]), null, "确定", true, true);
+            MonoSingleton<CommonPageMgr>.instance.BringMsgBoxPageOne(string.Empty, DataSingleton<LocalizationMgr>.instance.GetValue("已达到最大星级"), null, "确定", true, true);
             return;
         }
         int goldCost = int.Parse(DataSingleton<RoleStarMgr>.instance._GetValueByPropertyName(string.Concat(starLevel + 1), RoleStarKey.money + string.Empty));
@@ -49,7 +49,7 @@ public class PageUpStarInfoContext : Context
         int itemCtn = DataSingleton<UserMgr>.instance.GetItemCtn(stoneId);
         if (stoneCost > itemCtn)
         {
-            MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("英雄魂石不足", new object[0]));
+            MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("英雄魂石不足"));
             return;
         }
         if (goldCost > gold)

@@ -92,7 +92,7 @@ public class TalentBranchAwakeStrengthContext : TalentBranchContext
 	public override void Init()
 	{
 		base.Init();
-		this.ButtonName = DataSingleton<LocalizationMgr>.instance.GetValue("觉醒强化", new object[0]);
+		this.ButtonName = DataSingleton<LocalizationMgr>.instance.GetValue("觉醒强化");
 	}
 
 	public override void OnClickToBranch()
@@ -110,7 +110,7 @@ public class TalentBranchAwakeStrengthContext : TalentBranchContext
 	public override void OnClickEmpty()
 	{
 		base.OnClickEmpty();
-		MonoSingleton<MainPageMgr>.instance.Context.pageTalentCtx.MainInfoTitle = DataSingleton<LocalizationMgr>.instance.GetValue("觉醒强化", new object[0]);
+		MonoSingleton<MainPageMgr>.instance.Context.pageTalentCtx.MainInfoTitle = DataSingleton<LocalizationMgr>.instance.GetValue("觉醒强化");
 	}
 
 	public override UserKey GetConsumeKey()
@@ -524,7 +524,7 @@ public class TalentBranchSecondAwakeContext : TalentBranchContext
 	public override void Init()
 	{
 		base.Init();
-		this.ButtonName = DataSingleton<LocalizationMgr>.instance.GetValue("神觉召唤", new object[0]);
+		this.ButtonName = DataSingleton<LocalizationMgr>.instance.GetValue("神觉召唤");
 	}
 
 	public override void OnClickToBranch()
@@ -532,7 +532,7 @@ public class TalentBranchSecondAwakeContext : TalentBranchContext
 		base.OnClickToBranch();
 		MonoSingleton<MainPageMgr>.instance.Context.pageTalent.OnClickToBranch(2);
 		MonoSingleton<MainPageMgr>.instance.Context.pageTalentCtx.BranchState = 3;
-		MonoSingleton<MainPageMgr>.instance.Context.pageTalentCtx.MainInfoTitle = DataSingleton<LocalizationMgr>.instance.GetValue("神觉召唤", new object[0]);
+		MonoSingleton<MainPageMgr>.instance.Context.pageTalentCtx.MainInfoTitle = DataSingleton<LocalizationMgr>.instance.GetValue("神觉召唤");
 		this.OnClickEmpty();
 		this.Refresh(true);
 	}
@@ -567,7 +567,7 @@ public class TalentBranchSecondAwakeContext : TalentBranchContext
 		// use the last value or 0.
 		if (talentLevel == 0)
 		{
-			bsac.Level = DataSingleton<LocalizationMgr>.instance.GetValue("未开启", new object[0]);
+			bsac.Level = DataSingleton<LocalizationMgr>.instance.GetValue("未开启");
 			bsac.IsOpen = false;
 		}
 		else
@@ -618,7 +618,7 @@ public class TalentBranchSecondAwakeContext : TalentBranchContext
 	public void OnClickInfo()
 	{
 
-		MonoSingleton<MainPageMgr>.instance.BringPageRule(true, DataSingleton<LocalizationMgr>.instance.GetValue("说明", new object[0]), MonoSingleton<FirstInitData>.instance.ConfigDatas["secondAwakeRule.txt"].ToString());
+		MonoSingleton<MainPageMgr>.instance.BringPageRule(true, DataSingleton<LocalizationMgr>.instance.GetValue("说明"), MonoSingleton<FirstInitData>.instance.ConfigDatas["secondAwakeRule.txt"].ToString());
 	}
 
 	public override void OnClickEmpty()
@@ -977,7 +977,7 @@ public class TalentBranchTeamSkillContext : TalentBranchContext
 	public override void Init()
 	{
 		base.Init();
-		this.ButtonName = DataSingleton<LocalizationMgr>.instance.GetValue("队伍技能", new object[0]);
+		this.ButtonName = DataSingleton<LocalizationMgr>.instance.GetValue("队伍技能");
 	}
 
 	public override void OnClickToBranch()
@@ -985,7 +985,7 @@ public class TalentBranchTeamSkillContext : TalentBranchContext
 		base.OnClickToBranch();
 		MonoSingleton<MainPageMgr>.instance.Context.pageTalent.OnClickToBranch(1);
 		MonoSingleton<MainPageMgr>.instance.Context.pageTalentCtx.BranchState = 2;
-		MonoSingleton<MainPageMgr>.instance.Context.pageTalentCtx.MainInfoTitle = DataSingleton<LocalizationMgr>.instance.GetValue("队伍技能", new object[0]);
+		MonoSingleton<MainPageMgr>.instance.Context.pageTalentCtx.MainInfoTitle = DataSingleton<LocalizationMgr>.instance.GetValue("队伍技能");
 		this.OnClickEmpty();
 	}
 
@@ -1077,7 +1077,7 @@ public class TalentBranchTeamSkillContext : TalentBranchContext
 		int maxLevel = DataSingleton<TalentSkillMgr>.instance.GetMaxLevel(tid);
 		if (talentLevel == 0)
 		{
-			ic.Level = DataSingleton<LocalizationMgr>.instance.GetValue("未开启", new object[0]);
+			ic.Level = DataSingleton<LocalizationMgr>.instance.GetValue("未开启");
 			ic.IsOpen = false;
 		}
 		else
@@ -1180,7 +1180,7 @@ public class TalentBranchTeamSkillContext : TalentBranchContext
 			// request is sent.
 			if (checkedCount >= 3)
 			{
-				MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("已经选择了3个技能", new object[0]));
+				MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("已经选择了3个技能"));
 				return;
 			}
 			branchSkillItemContext.IsChecked = true;

@@ -9,7 +9,7 @@ public class UIFightContext : Context
     /// This is resolved once per context through LocalizationMgr, when the field initialiser runs.
     /// A language change after construction is not picked up by this instance.
     /// </summary>
-    string TeamSkillTip = DataSingleton<LocalizationMgr>.instance.GetValue("需学习潜能中队伍技能分支！", new object[0]);
+    string TeamSkillTip = DataSingleton<LocalizationMgr>.instance.GetValue("需学习潜能中队伍技能分支！");
 
     public string VipLevelTip = "need_corps_20_level";                     // vip等级不足
     private UI_Fight ui_Fight;                          //UI_Fight的引用	

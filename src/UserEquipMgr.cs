@@ -533,12 +533,12 @@ public class UserEquipMgr : DataSingleton<UserEquipMgr>
 					if (attriNum >= 1f)
 					{
 						attriNum = Mathf.Ceil(attriNum);
-						addAttriCtx.AttriVal = Tools.TargetColorText("ffffff", DataSingleton<LocalizationMgr>.instance.GetValue(addAttrList[j], new object[0]) + "+" + attriNum);
+						addAttriCtx.AttriVal = Tools.TargetColorText("ffffff", DataSingleton<LocalizationMgr>.instance.GetValue(addAttrList[j]) + "+" + attriNum);
 					}
 					else
 					{
 						attriNum *= 100f;
-						addAttriCtx.AttriVal = Tools.TargetColorText("ffffff", DataSingleton<LocalizationMgr>.instance.GetValue(addAttrList[j], new object[0]) + "+" + attriNum + "%");
+						addAttriCtx.AttriVal = Tools.TargetColorText("ffffff", DataSingleton<LocalizationMgr>.instance.GetValue(addAttrList[j]) + "+" + attriNum + "%");
 					}
 				}
 				if (equipVal[EquipKey.upAtt2.ToString()].Contains(addAttrList[j]))
@@ -547,12 +547,12 @@ public class UserEquipMgr : DataSingleton<UserEquipMgr>
 					if (attriNum >= 1f)
 					{
 						attriNum = Mathf.Ceil(attriNum);
-						addAttriCtx.AttriVal = Tools.TargetColorText("ffffff", DataSingleton<LocalizationMgr>.instance.GetValue(addAttrList[j], new object[0]) + "+" + attriNum);
+						addAttriCtx.AttriVal = Tools.TargetColorText("ffffff", DataSingleton<LocalizationMgr>.instance.GetValue(addAttrList[j]) + "+" + attriNum);
 					}
 					else
 					{
 						attriNum *= 100f;
-						addAttriCtx.AttriVal = Tools.TargetColorText("ffffff", DataSingleton<LocalizationMgr>.instance.GetValue(addAttrList[j], new object[0]) + "+" + attriNum + "%");
+						addAttriCtx.AttriVal = Tools.TargetColorText("ffffff", DataSingleton<LocalizationMgr>.instance.GetValue(addAttrList[j]) + "+" + attriNum + "%");
 					}
 				}
 				presentAttrList.Add(addAttriCtx);
@@ -574,12 +574,12 @@ public class UserEquipMgr : DataSingleton<UserEquipMgr>
 					if (attriNum >= 1f)
 					{
 						attriNum = Mathf.Ceil(attriNum);
-						addAttriCtx.AttriVal = Tools.TargetColorText(Constant.blue3, DataSingleton<LocalizationMgr>.instance.GetValue(rareAttrList[k], new object[0]) + "+" + attriNum);
+						addAttriCtx.AttriVal = Tools.TargetColorText(Constant.blue3, DataSingleton<LocalizationMgr>.instance.GetValue(rareAttrList[k]) + "+" + attriNum);
 					}
 					else
 					{
 						attriNum *= 100f;
-						addAttriCtx.AttriVal = Tools.TargetColorText(Constant.blue3, DataSingleton<LocalizationMgr>.instance.GetValue(rareAttrList[k], new object[0]) + "+" + attriNum + "%");
+						addAttriCtx.AttriVal = Tools.TargetColorText(Constant.blue3, DataSingleton<LocalizationMgr>.instance.GetValue(rareAttrList[k]) + "+" + attriNum + "%");
 					}
 				}
 				if (equipVal[EquipKey.rareAtts2.ToString()].Contains(rareAttrList[k]))
@@ -588,12 +588,12 @@ public class UserEquipMgr : DataSingleton<UserEquipMgr>
 					if (attriNum >= 1f)
 					{
 						attriNum = Mathf.Ceil(attriNum);
-						addAttriCtx.AttriVal = Tools.TargetColorText(Constant.blue3, DataSingleton<LocalizationMgr>.instance.GetValue(rareAttrList[k], new object[0]) + "+" + attriNum);
+						addAttriCtx.AttriVal = Tools.TargetColorText(Constant.blue3, DataSingleton<LocalizationMgr>.instance.GetValue(rareAttrList[k]) + "+" + attriNum);
 					}
 					else
 					{
 						attriNum *= 100f;
-						addAttriCtx.AttriVal = Tools.TargetColorText(Constant.blue3, DataSingleton<LocalizationMgr>.instance.GetValue(rareAttrList[k], new object[0]) + "+" + attriNum + "%");
+						addAttriCtx.AttriVal = Tools.TargetColorText(Constant.blue3, DataSingleton<LocalizationMgr>.instance.GetValue(rareAttrList[k]) + "+" + attriNum + "%");
 					}
 				}
 				if (equipVal[EquipKey.rareAtts3.ToString()].Contains(rareAttrList[k]))
@@ -602,12 +602,12 @@ public class UserEquipMgr : DataSingleton<UserEquipMgr>
 					if (attriNum >= 1f)
 					{
 						attriNum = Mathf.Ceil(attriNum);
-						addAttriCtx.AttriVal = Tools.TargetColorText(Constant.blue3, DataSingleton<LocalizationMgr>.instance.GetValue(rareAttrList[k], new object[0]) + "+" + attriNum);
+						addAttriCtx.AttriVal = Tools.TargetColorText(Constant.blue3, DataSingleton<LocalizationMgr>.instance.GetValue(rareAttrList[k]) + "+" + attriNum);
 					}
 					else
 					{
 						attriNum *= 100f;
-						addAttriCtx.AttriVal = Tools.TargetColorText(Constant.blue3, DataSingleton<LocalizationMgr>.instance.GetValue(rareAttrList[k], new object[0]) + "+" + attriNum + "%");
+						addAttriCtx.AttriVal = Tools.TargetColorText(Constant.blue3, DataSingleton<LocalizationMgr>.instance.GetValue(rareAttrList[k]) + "+" + attriNum + "%");
 					}
 				}
 				rateAttrList.Add(addAttriCtx);
@@ -1332,11 +1332,11 @@ public class UserEquipMgr : DataSingleton<UserEquipMgr>
     {
         if (!IsCanSuit(ecid))
         {
-            return Tools.TargetColorText(Constant.newOrange2, DataSingleton<LocalizationMgr>.instance.GetValue("蓝色品质以上装备可附魔", new object[0]));
+            return Tools.TargetColorText(Constant.newOrange2, DataSingleton<LocalizationMgr>.instance.GetValue("蓝色品质以上装备可附魔"));
         }
         else
         {
-            return Tools.TargetColorText(Constant.newOrange2, DataSingleton<LocalizationMgr>.instance.GetValue("该装备可以附魔", new object[0]));
+            return Tools.TargetColorText(Constant.newOrange2, DataSingleton<LocalizationMgr>.instance.GetValue("该装备可以附魔"));
         }
     }
 
@@ -1349,11 +1349,11 @@ public class UserEquipMgr : DataSingleton<UserEquipMgr>
         }
         if (!IsCanSoul(ecid))
         {
-            return Tools.TargetColorText(Constant.newOrange2, DataSingleton<LocalizationMgr>.instance.GetValue("蓝色品质以上武器可铸魂", new object[0]));
+            return Tools.TargetColorText(Constant.newOrange2, DataSingleton<LocalizationMgr>.instance.GetValue("蓝色品质以上武器可铸魂"));
         }
         else
         {
-            return Tools.TargetColorText(Constant.newOrange2, DataSingleton<LocalizationMgr>.instance.GetValue("该装备可以铸魂", new object[0]));
+            return Tools.TargetColorText(Constant.newOrange2, DataSingleton<LocalizationMgr>.instance.GetValue("该装备可以铸魂"));
         }
     }
     
@@ -1374,15 +1374,15 @@ public class UserEquipMgr : DataSingleton<UserEquipMgr>
         {
             Dictionary<string, string> suitVal = DataSingleton<SuitMgr>.instance.GetValuesById(suitId);
             string[] proLevel1 = suitVal["property" + index].Split('&');
-            string tier1Text = string.Format("{0}+{1}", DataSingleton<LocalizationMgr>.instance.GetValue(proLevel1[0], new object[0]), proLevel1[1]);
+            string tier1Text = string.Format("{0}+{1}", DataSingleton<LocalizationMgr>.instance.GetValue(proLevel1[0]), proLevel1[1]);
             string[] proLevel2 = suitVal[SuitKey.property_suit2.ToString()].Split('&');
-            string tier2Text = string.Format("{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(proLevel2[0], new object[0]), float.Parse(proLevel2[1]) * 100);
+            string tier2Text = string.Format("{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(proLevel2[0]), float.Parse(proLevel2[1]) * 100);
             string[] proLevel3 = suitVal[SuitKey.property_suit3.ToString()].Split('&');
-            string tier3Text = string.Format("{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(proLevel3[0], new object[0]), float.Parse(proLevel3[1]) * 100);
+            string tier3Text = string.Format("{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(proLevel3[0]), float.Parse(proLevel3[1]) * 100);
             string[] proLevel4 = suitVal[SuitKey.property_suit4.ToString()].Split('&');
-            string tier4Text = string.Format("{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(proLevel4[0], new object[0]), float.Parse(proLevel4[1]) * 100);
+            string tier4Text = string.Format("{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(proLevel4[0]), float.Parse(proLevel4[1]) * 100);
             string[] proLevel5 = suitVal[SuitKey.property_suit5.ToString()].Split('&');
-            string tier5Text = string.Format("{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(proLevel5[0], new object[0]), float.Parse(proLevel5[1]) * 100);
+            string tier5Text = string.Format("{0}+{1}%", DataSingleton<LocalizationMgr>.instance.GetValue(proLevel5[0]), float.Parse(proLevel5[1]) * 100);
             // The suit text lists the head, the first-tier bonus on its line, then tiers 2 to 5
             // two per line; each tier turns green once the wearer has that many pieces.
             suitDescript = string.Format("{0}{1}\n{2} {3}\n{4} {5}", GetSuitDescriptHead(eid, suitVal[SuitKey.name.ToString()]),
