@@ -358,26 +358,26 @@ public class ControllerTransforDoor : MonoSingleton<ControllerTransforDoor>
     private Vector3 GetPosition(Vector3 currentPosition, int tries = 10)
     {
         Vector3 pos = Vector3.zero;
-        int num = UnityEngine.Random.Range(0, 360);
+        int angle = UnityEngine.Random.Range(0, 360);
 
-        if (num >= 0 && num < 90)
+        if (angle >= 0 && angle < 90)
         {
-            pos = new Vector3(currentPosition.x + SummonGoRadius * (float)Math.Cos(num * Math.PI / 180), currentPosition.y, currentPosition.z + SummonGoRadius * (float)Math.Sin(num * Math.PI / 180));
+            pos = new Vector3(currentPosition.x + SummonGoRadius * (float)Math.Cos(angle * Math.PI / 180), currentPosition.y, currentPosition.z + SummonGoRadius * (float)Math.Sin(angle * Math.PI / 180));
         }
-        if (num >= 90 && num < 180)
+        if (angle >= 90 && angle < 180)
         {
-            num = 180 - num;
-            pos = new Vector3(currentPosition.x - SummonGoRadius * (float)Math.Cos(num * Math.PI / 180), currentPosition.y, currentPosition.z + SummonGoRadius * (float)Math.Sin(num * Math.PI / 180));
+            angle = 180 - angle;
+            pos = new Vector3(currentPosition.x - SummonGoRadius * (float)Math.Cos(angle * Math.PI / 180), currentPosition.y, currentPosition.z + SummonGoRadius * (float)Math.Sin(angle * Math.PI / 180));
         }
-        if (num >= 180 && num < 270)
+        if (angle >= 180 && angle < 270)
         {
-            num -= 180;
-            pos = new Vector3(currentPosition.x - SummonGoRadius * (float)Math.Cos(num * Math.PI / 180), currentPosition.y, currentPosition.z - SummonGoRadius * (float)Math.Sin(num * Math.PI / 180));
+            angle -= 180;
+            pos = new Vector3(currentPosition.x - SummonGoRadius * (float)Math.Cos(angle * Math.PI / 180), currentPosition.y, currentPosition.z - SummonGoRadius * (float)Math.Sin(angle * Math.PI / 180));
         }
-        if (num >= 270 && num < 360)
+        if (angle >= 270 && angle < 360)
         {
-            num = 360 - num;
-            pos = new Vector3(currentPosition.x + SummonGoRadius * (float)Math.Cos(num * Math.PI / 180), currentPosition.y, currentPosition.z - SummonGoRadius * (float)Math.Sin(num * Math.PI / 180));
+            angle = 360 - angle;
+            pos = new Vector3(currentPosition.x + SummonGoRadius * (float)Math.Cos(angle * Math.PI / 180), currentPosition.y, currentPosition.z - SummonGoRadius * (float)Math.Sin(angle * Math.PI / 180));
         }
         NavMeshHit hit;
         // The point is kept only if the NavMesh has a surface within 2 units of it using area mask
