@@ -46,11 +46,11 @@ public class PageServiceItemCtx : BaseUnitContext
     /// </summary>
     public override void Copy(BaseUnitContext source)
     {
-        PageServiceItemCtx obj = (PageServiceItemCtx)source;
-        this.Name = obj.Name;
-        this.IsNew = obj.IsNew;
-        this.serviceData = obj.serviceData;
-        this.StateColor = obj.StateColor;
+        PageServiceItemCtx sourceItem = (PageServiceItemCtx)source;
+        this.Name = sourceItem.Name;
+        this.IsNew = sourceItem.IsNew;
+        this.serviceData = sourceItem.serviceData;
+        this.StateColor = sourceItem.StateColor;
         base.Copy(source);
     }
 }
@@ -147,15 +147,15 @@ public class PageSelectService : TweenPage
         startIndex = (num - index) * 10 - 9;
         endIndex = (num - index) * 10;
         endIndex = Mathf.Min(ServiceManager.instance.serviceList.Count, endIndex);
-        List<PageServiceItemCtx> list = new List<PageServiceItemCtx>();
+        List<PageServiceItemCtx> pageItems = new List<PageServiceItemCtx>();
         for (int i = startIndex - 1; i < endIndex; i++)
         {
             ServiceData data = ServiceManager.instance.serviceList[i];
             PageServiceItemCtx psic = new PageServiceItemCtx();
             SetServiceItem(psic, data);
-            list.Add(psic);
+            pageItems.Add(psic);
         }
-        Tools.CopyContextList<PageServiceItemCtx>(list, Context.AllService);
+        Tools.CopyContextList<PageServiceItemCtx>(pageItems, Context.AllService);
     }
 
     /// <summary>
@@ -164,14 +164,14 @@ public class PageSelectService : TweenPage
     /// </summary>
     void Refresh()
     {
-        int num = ServiceManager.instance.serviceList.Count;
-        num = num % 10 == 0 ? num / 10 + 1 : num / 10 + 2;
+        int tabCount = ServiceManager.instance.serviceList.Count;
+        tabCount = tabCount % 10 == 0 ? tabCount / 10 + 1 : tabCount / 10 + 2;
         ClearTab();
         tabButtons = new List<TabButtonInfo>();
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < tabCount; i++)
         {
             TabButtonInfo info = new TabButtonInfo();
-            info.buttonName = GetButtonName(i, num);
+            info.buttonName = GetButtonName(i, tabCount);
             if (i == 0)
             {
                 info.buttonIcon = icons[0];
@@ -185,7 +185,7 @@ public class PageSelectService : TweenPage
             EventDelegate del = new EventDelegate(this, "OnClickTab");
             EventDelegate.Parameter[] paraList = del.parameters;
             paraList[0].value = i;
-            paraList[1].value = num;
+            paraList[1].value = tabCount;
             info.eventDelegate = del;
             tabButtons.Add(info);
         }
@@ -261,13 +261,13 @@ public class PageSelectService : TweenPage
     /// </summary>
     void RefreshRecentService()
     {
-        List<string> list = ServiceManager.instance.roleServices;
+        List<string> recentIds = ServiceManager.instance.roleServices;
         List<PageServiceItemCtx> tempList = new List<PageServiceItemCtx>();
-        for (int i = 0; i < list.Count; i++)
+        for (int i = 0; i < recentIds.Count; i++)
         {
             for (int j = 0; j < Context.ServiceCollection.Count; j++)
             {
-                string id = list[i];
+                string id = recentIds[i];
                 PageServiceItemCtx psic = Context.ServiceCollection.GetItem(j);
                 if (psic.serviceData.id == id)
                 {
@@ -286,13 +286,13 @@ public class PageSelectService : TweenPage
     /// </summary>
     void RefreshRecommondService()
     {
-        List<string> list = ServiceManager.instance.hotServices;
+        List<string> hotIds = ServiceManager.instance.hotServices;
         List<PageServiceItemCtx> tempList = new List<PageServiceItemCtx>();
-        for (int i = 0; i < list.Count && tempList.Count < 2; i++)
+        for (int i = 0; i < hotIds.Count && tempList.Count < 2; i++)
         {
             for (int j = 0; j < Context.ServiceCollection.Count; j++)
             {
-                string id = list[i];
+                string id = hotIds[i];
                 PageServiceItemCtx psic = Context.ServiceCollection.GetItem(j);
                 if (psic.serviceData.id == id)
                 {
