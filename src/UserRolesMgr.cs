@@ -276,11 +276,11 @@ public class UserRolesMgr : DataSingleton<UserRolesMgr>{
 		Dictionary<string, object> sendDic = new Dictionary<string, object>();
 		List<object> roleList = new List<object>();
 		
-		foreach (var item in idDataDic.Values)
+		foreach (var roleData in idDataDic.Values)
 		{
 			Dictionary<string, string> roleOne = new Dictionary<string, string>();
-			roleOne.Add("id", item[UserRolesKey.id.ToString()]);
-			roleOne.Add(posType.ToString(), item[posType.ToString()]);
+			roleOne.Add("id", roleData[UserRolesKey.id.ToString()]);
+			roleOne.Add(posType.ToString(), roleData[posType.ToString()]);
 			
 			roleList.Add(roleOne);
 		}
@@ -497,12 +497,12 @@ public class UserRolesMgr : DataSingleton<UserRolesMgr>{
 		{
 			dicValue = PvpUserRolesMgr.instance.IdDataDic.Values;
 		}
-		foreach(var item in dicValue)
+		foreach(var roleData in dicValue)
         {
             // If several heroes share the slot, the last one iterated wins.
-            if(item[posType] == (pos + string.Empty))
+            if(roleData[posType] == (pos + string.Empty))
             {
-                hid = item[UserRolesKey.id + string.Empty];
+                hid = roleData[UserRolesKey.id + string.Empty];
             }
         }
         return hid;
@@ -646,17 +646,17 @@ public class UserRolesMgr : DataSingleton<UserRolesMgr>{
 	/// <returns></returns>
 	public int GetTeamMemberNum(PosType posType, bool isPvp = false)
 	{
-		int num = 0;
+		int memberCount = 0;
 		// Only slots 1 to 3 are counted. Slots 4 and 5 are not included.
 		for (int i = 1; i <= 3; i++)
 		{
 			string hid = GetHidByPos(i, posType.ToString(), isPvp);
 			if (!string.IsNullOrEmpty(hid))
 			{
-				num++;
+				memberCount++;
 			}
 		}
-		return num;
+		return memberCount;
 	}
 	/// <summary>
 	/// 获取pvp阵容信息
@@ -954,10 +954,10 @@ public class UserRolesMgr : DataSingleton<UserRolesMgr>{
 	public int GetHeroLevel(string hid)
 	{
         //缓存
-        object obj = GetCacheData("GetHeroLevel", hid);
-        if (obj != null)
+        object cachedLevel = GetCacheData("GetHeroLevel", hid);
+        if (cachedLevel != null)
         {
-            return (int)obj;
+            return (int)cachedLevel;
         }
 
 
