@@ -488,9 +488,9 @@ public class UserMgr : DataSingleton<UserMgr>
         {
             for (int Tindex = 0; Tindex < _CurListList.Count; Tindex++)
             {
-                string str = _CurListList[Tindex];
-                string _Pos = DataSingleton<TalentSkillMgr>.instance._GetValueByPropertyName(str, TalentSkillKey.cid.ToString());
-                string _skillId = DataSingleton<TalentSkillMgr>.instance._GetValueByPropertyName(str, TalentSkillKey.skillId.ToString());
+                string talentId = _CurListList[Tindex];
+                string _Pos = DataSingleton<TalentSkillMgr>.instance._GetValueByPropertyName(talentId, TalentSkillKey.cid.ToString());
+                string _skillId = DataSingleton<TalentSkillMgr>.instance._GetValueByPropertyName(talentId, TalentSkillKey.skillId.ToString());
                 if (!string.IsNullOrEmpty(_skillId))
                 {
                     if (Types == 0)
@@ -527,9 +527,9 @@ public class UserMgr : DataSingleton<UserMgr>
             {
                 for (int PTindex = 0; PTindex < _PvpListList.Count; PTindex++)
                 {
-                    string str = _PvpListList[PTindex];
-                    string _Pos = DataSingleton<TalentSkillMgr>.instance._GetValueByPropertyName(str, TalentSkillKey.cid.ToString());
-                    string _skillId = DataSingleton<TalentSkillMgr>.instance._GetValueByPropertyName(str, TalentSkillKey.skillId.ToString());
+                    string talentId = _PvpListList[PTindex];
+                    string _Pos = DataSingleton<TalentSkillMgr>.instance._GetValueByPropertyName(talentId, TalentSkillKey.cid.ToString());
+                    string _skillId = DataSingleton<TalentSkillMgr>.instance._GetValueByPropertyName(talentId, TalentSkillKey.skillId.ToString());
                     if (!string.IsNullOrEmpty(_skillId))
                     {
                         if (Types == 0)
