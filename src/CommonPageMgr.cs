@@ -177,8 +177,8 @@ public class CommonPageMgr : NewPageMgrSingleton<CommonPageMgr>
     {
         // A null result means there is no module to announce. In that case the page is not created
         // and not brought in or out.
-        Dictionary<string , string > dic = DataSingleton<ModuleMgr>.instance.PopNewModule(oldLevel);
-        if (dic == null)
+        Dictionary<string , string > moduleData = DataSingleton<ModuleMgr>.instance.PopNewModule(oldLevel);
+        if (moduleData == null)
         {
             return;
         }
@@ -186,7 +186,7 @@ public class CommonPageMgr : NewPageMgrSingleton<CommonPageMgr>
         {
             CreatePage(ref popNewModule, "PagePopNewModule");
             PagePopNewModule ppm = (PagePopNewModule)popNewModule;
-            ppm.data = dic;         
+            ppm.data = moduleData;         
         }
         popNewModule.Bring(isIn);
     }
