@@ -628,8 +628,8 @@ public class PageMidas : TweenPage
 		if (isTurtles || Context.TurtlesRoundCount > 0)
 		{
 			//判断是否是被乌龟卡请求的
-			int num = int.Parse(DataSingleton<UserMidasMgr>.instance.GetValue(UserMidasKey.num.ToString()));
-			Context.TurtlesRoundCount = num;
+			int roundCount = int.Parse(DataSingleton<UserMidasMgr>.instance.GetValue(UserMidasKey.num.ToString()));
+			Context.TurtlesRoundCount = roundCount;
 		}
 	}
 
@@ -1170,7 +1170,7 @@ public class PageMidas : TweenPage
 
 	public void UseItem()
 	{
-		Dictionary<string, object> dic = new Dictionary<string, object>();
+		Dictionary<string, object> sendDic = new Dictionary<string, object>();
 		if (Context.IsShowTurtleOrSpeed)
 		{
 			// 有乌龟卡
@@ -1193,7 +1193,7 @@ public class PageMidas : TweenPage
 			}
 			else
 			{
-				dic.Add("itemType", 2);
+				sendDic.Add("itemType", 2);
 			}
 		}
 		else
@@ -1207,11 +1207,11 @@ public class PageMidas : TweenPage
 			}
 			else
 			{
-				dic.Add("itemType", 3);
+				sendDic.Add("itemType", 3);
 			}
 		}
 
-		MonoSingleton<HttpRequestControl>.instance.SendRequest("7005", dic, true);
+		MonoSingleton<HttpRequestControl>.instance.SendRequest("7005", sendDic, true);
 	}
 
 	#endregion
@@ -1237,10 +1237,10 @@ public class PageMidas : TweenPage
 	public void UserRemoteDice(int point)
 	{
 		Debuger.Log("UserRemoteDice");
-		Dictionary<string, object> dic = new Dictionary<string, object>();
-		dic.Add("itemType", 1);
-		dic.Add("dicePoint", point);
-		MonoSingleton<HttpRequestControl>.instance.SendRequest("7005", dic, true);
+		Dictionary<string, object> sendDic = new Dictionary<string, object>();
+		sendDic.Add("itemType", 1);
+		sendDic.Add("dicePoint", point);
+		MonoSingleton<HttpRequestControl>.instance.SendRequest("7005", sendDic, true);
 	}
 
 	#endregion
@@ -1399,16 +1399,16 @@ public class PageMidas : TweenPage
 	{
 		string opon = DataSingleton<UserMidasMgr>.instance.GetValue(UserMidasKey.oppon.ToString());
 		Debuger.Log("oppon:" + opon);
-		Dictionary<string, object> dic = Json.Deserialize(opon) as Dictionary<string, object>;
-		if (dic == null)
+		Dictionary<string, object> opponentData = Json.Deserialize(opon) as Dictionary<string, object>;
+		if (opponentData == null)
 		{
 			return;
 		}
-		List<object> users = dic["users"] as List<object>;
+		List<object> users = opponentData["users"] as List<object>;
 		DataSingleton<PvpUserMgr>.instance.ApplyDataBase(users);
-		List<object> roles = dic["roles"] as List<object>;
+		List<object> roles = opponentData["roles"] as List<object>;
 		DataSingleton<PvpUserRolesMgr>.instance.ApplyDataBase(roles);
-		List<object> tals = dic["talents"] as List<object>;
+		List<object> tals = opponentData["talents"] as List<object>;
 		DataSingleton<PvpUserTalentMgr>.instance.ApplyDataBase(tals);
 	}
 
@@ -1419,10 +1419,10 @@ public class PageMidas : TweenPage
 	bool HasTeamMember()
 	{
 		Dictionary<string, Dictionary<string, string>>.ValueCollection valueCollection = DataSingleton<UserRolesMgr>.instance.IdDataDic.Values;
-		foreach (Dictionary<string, string> item in valueCollection)
+		foreach (Dictionary<string, string> roleData in valueCollection)
 		{
 			// Requires every role row to carry a relicPos value; a missing key throws.
-			if (item[UserRolesKey.relicPos.ToString()] != "0")
+			if (roleData[UserRolesKey.relicPos.ToString()] != "0")
 			{
 				return true;
 			}
