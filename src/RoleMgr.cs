@@ -17,7 +17,7 @@ public class RoleMgr : DataSingleton<RoleMgr>
 
     public Dictionary<string, string> GetSkinValues(string hid, bool isPvp)
     {
-        Dictionary<string, string> dic = new Dictionary<string, string>();
+        Dictionary<string, string> skinAttrs = new Dictionary<string, string>();
         Dictionary<string, string> userRole = new Dictionary<string, string>();
         // PvP heroes get no skin bonuses; the lookup still throws if hid is missing.
         if (!isPvp)
@@ -27,7 +27,7 @@ public class RoleMgr : DataSingleton<RoleMgr>
         else
         {
             userRole = DataSingleton<PvpUserRolesMgr>.instance.IdDataDic[hid];
-            return dic;
+            return skinAttrs;
         }
         List<string> skins = DataSingleton<UserHeroSkinMgr>.instance.GetAllSkins(hid);
         for (int i = 0; i < skins.Count; i++)
@@ -44,18 +44,18 @@ public class RoleMgr : DataSingleton<RoleMgr>
                     string key = tempArr[0];
                     string val = tempArr[1];
 
-                    if (dic.ContainsKey(key))
+                    if (skinAttrs.ContainsKey(key))
                     {
-                        dic[key] = (float.Parse(dic[key]) + float.Parse(val)).ToString();
+                        skinAttrs[key] = (float.Parse(skinAttrs[key]) + float.Parse(val)).ToString();
                     }
                     else
                     {
-                        dic.Add(key, val);
+                        skinAttrs.Add(key, val);
                     }
                 }
             }
         }
-        return dic;
+        return skinAttrs;
     }
 
     public Dictionary<string, string> GetEquipValues(string hid, bool isPvp)
@@ -257,10 +257,10 @@ public class RoleMgr : DataSingleton<RoleMgr>
     public int GetCurrentTotalPoint(string roleID)
     {
         int totalPoint = 0;
-        Dictionary<string, string> dic = this.IdDataDic[roleID];
+        Dictionary<string, string> roleData = this.IdDataDic[roleID];
         for (int i = 1; i <= 6; i++)
         {
-            if (!string.IsNullOrEmpty(dic["pointPro" + i]) && dic["pointPro" + i] != "0")
+            if (!string.IsNullOrEmpty(roleData["pointPro" + i]) && roleData["pointPro" + i] != "0")
             {
                 totalPoint++;
             }
@@ -670,13 +670,13 @@ public class RoleMgr : DataSingleton<RoleMgr>
 
         for (int i = 0; i < suits.Length; i++)
         {
-            int num = suits[i];
-            if (num < 2)
+            int pieceCount = suits[i];
+            if (pieceCount < 2)
                 continue;
             // Set bonuses build up: n pieces of one suit apply property_suit2 through
             // property_suitn. For example, 4 pieces add suit2, suit3 and suit4, while 1 piece adds
             // nothing.
-            for (int j = 2; j <= num; j++)
+            for (int j = 2; j <= pieceCount; j++)
             {
                 string[] attrArr = DataSingleton<SuitMgr>.instance._GetValueByPropertyName(i + 1 + "", "property_suit" + j).Split('&');
                 float originalVal = float.Parse(percentAttri[attrArr[0]]);
@@ -1617,8 +1617,8 @@ public class RoleMgr : DataSingleton<RoleMgr>
             for (int i = 0; i < param.Length; i++)
             {
                 string itemId = param[i].Split('&')[0];
-                int num = int.Parse(param[i].Split('&')[1]);
-                result.Add(itemId, num);
+                int itemCount = int.Parse(param[i].Split('&')[1]);
+                result.Add(itemId, itemCount);
             }
         }
         return result;
@@ -1686,7 +1686,7 @@ public class RoleMgr : DataSingleton<RoleMgr>
     /// <returns></returns>
     public Dictionary<string, string> GetSoulAttrs(string eid, bool isPvp,bool IsPer)
     {
-        Dictionary<string, string> dic = new Dictionary<string, string>();
+        Dictionary<string, string> soulAttrs = new Dictionary<string, string>();
         if (!DataSingleton<UserEquipMgr>.instance.IsActiveSoul(eid))
         {
             return new Dictionary<string, string>();
@@ -1737,9 +1737,9 @@ public class RoleMgr : DataSingleton<RoleMgr>
                 return new Dictionary<string, string>();
             }
             // A repeated attribute name in one row throws on Add.
-            dic.Add(keys[i], val + "");
+            soulAttrs.Add(keys[i], val + "");
         }
-        return dic;
+        return soulAttrs;
     }
 
     /// <summary>
@@ -1759,13 +1759,13 @@ public class RoleMgr : DataSingleton<RoleMgr>
         Dictionary<string, string> allDic = new Dictionary<string, string>();
         // Every equipment record whose rid matches the hero counts, whether or not it holds a
         // valid slot position.
-        foreach (Dictionary<string, string> value in idDataDic.Values)
+        foreach (Dictionary<string, string> equipData in idDataDic.Values)
         {
-            string eid = value["id"];
+            string eid = equipData["id"];
             if (ds._GetValueByPropertyName(eid, UserEquipKey.rid) == hid)
             {
-                Dictionary<string, string> dic = GetSoulAttrs(eid, isPvp,isPer);
-                allDic = CombineBaseAttris(allDic, dic);
+                Dictionary<string, string> soulAttrs = GetSoulAttrs(eid, isPvp,isPer);
+                allDic = CombineBaseAttris(allDic, soulAttrs);
             }
         }
         return allDic;
@@ -1778,7 +1778,7 @@ public class RoleMgr : DataSingleton<RoleMgr>
     /// <returns></returns>
     public Dictionary<string, string> GetSoulSkillAttrs(string eid, bool isPvp)
     {
-        Dictionary<string, string> dic = new Dictionary<string, string>();
+        Dictionary<string, string> soulSkillAttrs = new Dictionary<string, string>();
         if (!DataSingleton<UserEquipMgr>.instance.IsActiveSoul(eid))
         {
             return new Dictionary<string, string>();
@@ -1791,9 +1791,9 @@ public class RoleMgr : DataSingleton<RoleMgr>
 
         string[] attrAdds = Enum.GetNames(typeof(SkillDataSoulKey));
         List<string> attrAdd = new List<string>();
-        foreach (string item in attrAdds)
+        foreach (string attrName in attrAdds)
         {
-            attrAdd.Add(item);
+            attrAdd.Add(attrName);
         }
 
         string attrAddStr = DataSingleton<EquipSoulMgr>.instance._GetValueByPropertyName(hid, EquipSoulKey.skillAttrs + "");
@@ -1819,11 +1819,11 @@ public class RoleMgr : DataSingleton<RoleMgr>
                 Debuger.LogError("铸魂表skillAttrs字段名称错误:" + hid + "," + keys[i]);
                 return new Dictionary<string, string>();
             }
-            dic.Add(keys[i], val + "");
+            soulSkillAttrs.Add(keys[i], val + "");
         }
         // The skill id is stored under the id key so callers know which skill the changes target.
-        dic.Add(SkillDataKey.id.ToString(), skillId);
-        return dic;
+        soulSkillAttrs.Add(SkillDataKey.id.ToString(), skillId);
+        return soulSkillAttrs;
     }
     /// <summary>
     ///获取该英雄的所有已装备装备的技能属性全部加值
@@ -1854,16 +1854,16 @@ public class RoleMgr : DataSingleton<RoleMgr>
                 Debuger.LogError("铸魂技能属性和值不匹配");
                 return new Dictionary<string, Dictionary<string, string>>();
             }
-            Dictionary<string, string> dic = null;
+            Dictionary<string, string> soulSkillAttrs = null;
             // Entries are merged by skillId, so two forged souls that change the same skill have
             // their values summed.
             if (allDic.ContainsKey(skillId))
             {
-                dic = allDic[skillId];
+                soulSkillAttrs = allDic[skillId];
             }
             else
             {
-                dic = new Dictionary<string, string>();
+                soulSkillAttrs = new Dictionary<string, string>();
             }
             for (int j = 0; j < keys.Length; j++)
             {
@@ -1875,29 +1875,29 @@ public class RoleMgr : DataSingleton<RoleMgr>
                     Debuger.LogError("铸魂技能值不是数字:" + addVal);
                     continue;
                 }
-                if (dic.ContainsKey(keys[j]))
+                if (soulSkillAttrs.ContainsKey(keys[j]))
                 {
-                    dic[keys[j]] = (float.Parse(dic[keys[j]]) + float.Parse(vals[j])) + "";
+                    soulSkillAttrs[keys[j]] = (float.Parse(soulSkillAttrs[keys[j]]) + float.Parse(vals[j])) + "";
                 }
                 else
                 {
-                    dic.Add(keys[j], vals[j]);
+                    soulSkillAttrs.Add(keys[j], vals[j]);
                 }
             }
-            if (dic.Count > 0)
+            if (soulSkillAttrs.Count > 0)
             {
-                if (!dic.ContainsKey(SkillDataKey.id.ToString()))
+                if (!soulSkillAttrs.ContainsKey(SkillDataKey.id.ToString()))
                 {
-                    dic.Add(SkillDataKey.id.ToString(), skillId);
+                    soulSkillAttrs.Add(SkillDataKey.id.ToString(), skillId);
                 }
 
                 if (allDic.ContainsKey(skillId))
                 {
-                    allDic[skillId] = dic;
+                    allDic[skillId] = soulSkillAttrs;
                 }
                 else
                 {
-                    allDic.Add(skillId, dic);
+                    allDic.Add(skillId, soulSkillAttrs);
                 }
 
             }
@@ -1908,11 +1908,11 @@ public class RoleMgr : DataSingleton<RoleMgr>
     public List<string> GetOneLevelHeros()
     {
         List<string> result = new List<string>();
-        foreach (var item in idDataDic.Values)
+        foreach (var roleData in idDataDic.Values)
         {
-            if (item[RoleKey.quality + ""] == "1")
+            if (roleData[RoleKey.quality + ""] == "1")
             {
-                result.Add(item[RoleKey.id + ""]);
+                result.Add(roleData[RoleKey.id + ""]);
             }
         }
         return result;
