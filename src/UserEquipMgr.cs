@@ -34,10 +34,10 @@ public class UserEquipMgr : DataSingleton<UserEquipMgr>
     {
         int bagCount = 0;
         var equips = IdDataDic.Values;
-        foreach (Dictionary<string, string> dic in equips)
+        foreach (Dictionary<string, string> equipData in equips)
         {
             // Only an explicit "0" rid counts as in the bag here; an empty rid does not.
-            if (!string.IsNullOrEmpty(dic[UserEquipKey.rid.ToString()]) && dic[UserEquipKey.rid.ToString()] == "0")
+            if (!string.IsNullOrEmpty(equipData[UserEquipKey.rid.ToString()]) && equipData[UserEquipKey.rid.ToString()] == "0")
             {
                 bagCount++;
             }
@@ -48,10 +48,10 @@ public class UserEquipMgr : DataSingleton<UserEquipMgr>
     public bool HaveEquip(string ecid, int num)
     {
         int equipNum = 0;
-        foreach (Dictionary<string, string> dic in IdDataDic.Values)
+        foreach (Dictionary<string, string> equipData in IdDataDic.Values)
         {
             // Counts unworn copies of one config id; true when at least num are in the bag.
-            if (dic["cid"] == ecid && dic["rid"] == "0")
+            if (equipData["cid"] == ecid && equipData["rid"] == "0")
             {
                 equipNum++;
             }
@@ -663,11 +663,11 @@ public class UserEquipMgr : DataSingleton<UserEquipMgr>
         //检测装备
         int useEquipNum = 0;
         var equips = DataSingleton<UserEquipMgr>.instance.IdDataDic.Values;
-        foreach (Dictionary<string, string> dic in equips)
+        foreach (Dictionary<string, string> equipData in equips)
         {
             // An empty rid is counted as unworn as well as "0".
-            if (!string.IsNullOrEmpty(dic[UserEquipKey.rid.ToString()])
-                && dic[UserEquipKey.rid.ToString()] != "0")
+            if (!string.IsNullOrEmpty(equipData[UserEquipKey.rid.ToString()])
+                && equipData[UserEquipKey.rid.ToString()] != "0")
             {
                 continue;
             }
@@ -776,15 +776,15 @@ public class UserEquipMgr : DataSingleton<UserEquipMgr>
         int currentExp = int.Parse(DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(currentEid, UserEquipKey.exp.ToString()));
         int currentLevel = DataSingleton<ExpMgr>.instance.GetEquipLevel(currentExp, currentColor, int.Parse(currentComp));
 
-        foreach (Dictionary<string, string> dic in DataSingleton<UserEquipMgr>.instance.IdDataDic.Values)
+        foreach (Dictionary<string, string> equipData in DataSingleton<UserEquipMgr>.instance.IdDataDic.Values)
         {
-            string rid = dic[UserEquipKey.rid.ToString()];
+            string rid = equipData[UserEquipKey.rid.ToString()];
             if (!string.IsNullOrEmpty(rid) && rid != "0")
             {
                 continue;
             }
-            string eid = dic[UserEquipKey.id.ToString()];
-            string cid = dic[UserEquipKey.cid.ToString()];
+            string eid = equipData[UserEquipKey.id.ToString()];
+            string cid = equipData[UserEquipKey.cid.ToString()];
             string comp = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.component + "");
             string career = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.profNeed + "");
             string equipColor = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.color);
@@ -999,14 +999,14 @@ public class UserEquipMgr : DataSingleton<UserEquipMgr>
     {
         var equips = DataSingleton<UserEquipMgr>.instance.IdDataDic.Values;
         int starLv = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.starlv));
-        foreach (Dictionary<string, string> dic in equips)
+        foreach (Dictionary<string, string> equipData in equips)
         {
-            string rid = dic[UserEquipKey.rid.ToString()];
+            string rid = equipData[UserEquipKey.rid.ToString()];
             // With notBeEquiped true only unworn items (empty or "0" rid) are checked; with false
             // every item is checked.
             if (notBeEquiped && (string.IsNullOrEmpty(rid) || rid == "0") || !notBeEquiped)
             {
-                string cid = dic[UserEquipKey.cid.ToString()];
+                string cid = equipData[UserEquipKey.cid.ToString()];
                 string comp = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.component + "");
                 string career = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.profNeed + "");
                 string equipColor = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.color);
@@ -1204,20 +1204,20 @@ public class UserEquipMgr : DataSingleton<UserEquipMgr>
             string star = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.starlv);
             int starLevel = int.Parse(star);
             List<string> besteids = DataSingleton<RoleMgr>.instance.GetHeroEquips(hid);
-            foreach (Dictionary<string, string> dic in equips)
+            foreach (Dictionary<string, string> equipData in equips)
             {
-                if (!string.IsNullOrEmpty(dic[UserEquipKey.rid.ToString()]) && dic[UserEquipKey.rid.ToString()] != "0")
+                if (!string.IsNullOrEmpty(equipData[UserEquipKey.rid.ToString()]) && equipData[UserEquipKey.rid.ToString()] != "0")
                 {
                     continue;
                 }
-                string ecid = dic[UserEquipKey.cid.ToString()];
+                string ecid = equipData[UserEquipKey.cid.ToString()];
                 string needCareer = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(ecid, EquipKey.profNeed.ToString());
                 if (needCareer != "0" && needCareer != career)
                 {
                     continue;
                 }
                 var equip2Values = DataSingleton<EquipMgr>.instance.GetValuesById(ecid);
-                string eid = dic[UserEquipKey.id.ToString()];
+                string eid = equipData[UserEquipKey.id.ToString()];
                 string comp = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(ecid, EquipKey.component.ToString());
                 int color = DataSingleton<UserEquipMgr>.instance.GetEquipColor(eid);
                 string needStar = DataSingleton<EquipConsumeMgr>.instance._GetValueByPropertyName(color.ToString(), EquipConsumeKey.wearNeedStar);
@@ -1252,13 +1252,13 @@ public class UserEquipMgr : DataSingleton<UserEquipMgr>
     public bool HasEquipTypeBg(string _compent)
     {
         var equips = DataSingleton<UserEquipMgr>.instance.IdDataDic.Values;
-        foreach (Dictionary<string, string> dic in equips)
+        foreach (Dictionary<string, string> equipData in equips)
         {
-            if (!string.IsNullOrEmpty(dic[UserEquipKey.rid.ToString()]) && dic[UserEquipKey.rid.ToString()] != "0")
+            if (!string.IsNullOrEmpty(equipData[UserEquipKey.rid.ToString()]) && equipData[UserEquipKey.rid.ToString()] != "0")
             {
                 continue;
             }
-            string ecid = dic[UserEquipKey.cid.ToString()];
+            string ecid = equipData[UserEquipKey.cid.ToString()];
             string comp = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(ecid, EquipKey.component.ToString());
             if(_compent.Equals(comp))
             {
@@ -1503,11 +1503,11 @@ public class UserEquipMgr : DataSingleton<UserEquipMgr>
         // is checked.
         bool isPvp = DataSingleton<UserRolesMgr>.instance.IsPvp(hid);
         Dictionary<string, Dictionary<string, string>> equips = !isPvp ? DataSingleton<UserEquipMgr>.instance.IdDataDic : DataSingleton<PvpUserEquipMgr>.instance.IdDataDic;
-        foreach (Dictionary<string, string> dic in equips.Values)
+        foreach (Dictionary<string, string> equipData in equips.Values)
         {
-            if (dic[UserEquipKey.rid.ToString()] == hid)
+            if (equipData[UserEquipKey.rid.ToString()] == hid)
             {
-                string eid = dic[UserEquipKey.id.ToString()];
+                string eid = equipData[UserEquipKey.id.ToString()];
                 if (DataSingleton<UserEquipMgr>.instance.IsActiveSoul(eid, isPvp))
                 {
                     soulEidList.Add(eid);
@@ -1521,11 +1521,11 @@ public class UserEquipMgr : DataSingleton<UserEquipMgr>
     public string GetEquipOfHero(string hid, string component)
     {
         var equips = idDataDic.Values;
-        foreach (Dictionary<string, string> dic in equips)
+        foreach (Dictionary<string, string> equipData in equips)
         {
-            string eid = dic[UserEquipKey.id.ToString()];
-            string cid = dic[UserEquipKey.cid.ToString()];
-            string erid = dic[UserEquipKey.rid.ToString()];
+            string eid = equipData[UserEquipKey.id.ToString()];
+            string cid = equipData[UserEquipKey.cid.ToString()];
+            string erid = equipData[UserEquipKey.rid.ToString()];
             string comp = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(cid, EquipKey.component.ToString());
             if (erid == hid && comp == component)
             {
@@ -1542,10 +1542,10 @@ public class UserEquipMgr : DataSingleton<UserEquipMgr>
     {
         List<string> eids = new List<string>();
         var equips = !isPvp ? idDataDic.Values : DataSingleton<PvpUserEquipMgr>.instance.IdDataDic.Values;
-        foreach (Dictionary<string, string> dic in equips)
+        foreach (Dictionary<string, string> equipData in equips)
         {
-            string eid = dic[UserEquipKey.id.ToString()];
-            string erid = dic[UserEquipKey.rid.ToString()];
+            string eid = equipData[UserEquipKey.id.ToString()];
+            string erid = equipData[UserEquipKey.rid.ToString()];
             if (erid == hid)
             {
                 eids.Add(eid);
