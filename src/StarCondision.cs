@@ -1144,20 +1144,20 @@ public class StarCondision : MonoSingleton<StarCondision>
     {
         // The result defaults to "0", so callers can always parse it. When more than one position
         // has a type-3 goal, the later position overrides the earlier one.
-        string t = "0";
+        string maxTime = "0";
         if (!string.IsNullOrEmpty(GetPassMonsterName("1", "3", StarPropertyName.MaxTime)))
         {
-            t = GetPassMonsterName("1", "3", StarPropertyName.MaxTime);
+            maxTime = GetPassMonsterName("1", "3", StarPropertyName.MaxTime);
         }
         if (!string.IsNullOrEmpty(GetPassMonsterName("2", "3", StarPropertyName.MaxTime)))
         {
-            t = GetPassMonsterName("2", "3", StarPropertyName.MaxTime);
+            maxTime = GetPassMonsterName("2", "3", StarPropertyName.MaxTime);
         }
         if (!string.IsNullOrEmpty(GetPassMonsterName("3", "3", StarPropertyName.MaxTime)))
         {
-            t = GetPassMonsterName("3", "3", StarPropertyName.MaxTime);
+            maxTime = GetPassMonsterName("3", "3", StarPropertyName.MaxTime);
         }
-        return t;
+        return maxTime;
     }
 
     public GameObject GetVisitor(string Position, string ConditionType)
@@ -1194,7 +1194,7 @@ public class StarCondision : MonoSingleton<StarCondision>
     /// <returns></returns>
     public string GetPassMonsterName(string Position, string ConditionType, StarPropertyName ColomnName)
     {
-        string t = string.Empty;
+        string propertyValue = string.Empty;
         int ConditionType1 = int.Parse(ConditionType);
         int position = int.Parse(Position);
         // Position "1" becomes enum value 0, so TaskPositionModel must list its values in position
@@ -1218,11 +1218,11 @@ public class StarCondision : MonoSingleton<StarCondision>
                             {
                                 if (ColomnName == StarPropertyName.LiveHeroNumber)
                                 {
-                                    t = ctm.IsLiveHeroNumber.ToString();
+                                    propertyValue = ctm.IsLiveHeroNumber.ToString();
                                 }
                                 if (ColomnName == StarPropertyName.TaskName2)
                                 {
-                                    t = ctm.IsLiveHeroTaskName;
+                                    propertyValue = ctm.IsLiveHeroTaskName;
                                 }
                             }
                         }
@@ -1235,19 +1235,19 @@ public class StarCondision : MonoSingleton<StarCondision>
                             {
                                 if (ColomnName == StarPropertyName.MonsterName)
                                 {
-                                    t = ctm.IsKillNumberMonsterName;
+                                    propertyValue = ctm.IsKillNumberMonsterName;
                                 }
                                 if (ColomnName == StarPropertyName.MonsterNumber)
                                 {
-                                    t = ctm.IsKillNumberMonsterNumber.ToString();
+                                    propertyValue = ctm.IsKillNumberMonsterNumber.ToString();
                                 }
                                 if (ColomnName == StarPropertyName.MaxTime)
                                 {
-                                    t = ctm.IsKillNumberMonsterMaxTime.ToString();
+                                    propertyValue = ctm.IsKillNumberMonsterMaxTime.ToString();
                                 }
                                 if (ColomnName == StarPropertyName.TaskName2)
                                 {
-                                    t = ctm.IsKillNumberMonsterTaskName;
+                                    propertyValue = ctm.IsKillNumberMonsterTaskName;
                                 }
                             }
                         }
@@ -1260,11 +1260,11 @@ public class StarCondision : MonoSingleton<StarCondision>
                             {
                                 if (ColomnName == StarPropertyName.MaxTime)
                                 {
-                                    t = ctm.IsLimitedPassMaxTime.ToString();
+                                    propertyValue = ctm.IsLimitedPassMaxTime.ToString();
                                 }
                                 if (ColomnName == StarPropertyName.TaskName2)
                                 {
-                                    t = ctm.IsLimitedPassTaskName;
+                                    propertyValue = ctm.IsLimitedPassTaskName;
                                 }
                             }
                         }
@@ -1277,19 +1277,19 @@ public class StarCondision : MonoSingleton<StarCondision>
                             {
                                 if (ColomnName == StarPropertyName.MaxTime)
                                 {
-                                    t = ctm.IsReachTargetMaxTime.ToString();
+                                    propertyValue = ctm.IsReachTargetMaxTime.ToString();
                                 }
                                 if (ColomnName == StarPropertyName.TargetName)
                                 {
-                                    t = ctm.IsReachTargetVisitor;
+                                    propertyValue = ctm.IsReachTargetVisitor;
                                 }
                                 if (ColomnName == StarPropertyName.ReachObject)
                                 {
-                                    t = ctm.IsReachTargetDestination;
+                                    propertyValue = ctm.IsReachTargetDestination;
                                 }
                                 if (ColomnName == StarPropertyName.TaskName2)
                                 {
-                                    t = ctm.IsReachTargetTaskName;
+                                    propertyValue = ctm.IsReachTargetTaskName;
                                 }
                             }
                         }
@@ -1302,12 +1302,12 @@ public class StarCondision : MonoSingleton<StarCondision>
                             {
                                 if (ColomnName == StarPropertyName.HeroName)
                                 {
-                                    t = ctm.IsNPCLiveNPCName;
+                                    propertyValue = ctm.IsNPCLiveNPCName;
 
                                 }
                                 if (ColomnName == StarPropertyName.TaskName2)
                                 {
-                                    t = ctm.IsNPCLiveTaskName;
+                                    propertyValue = ctm.IsNPCLiveTaskName;
                                 }
                             }
                         }
@@ -1320,15 +1320,15 @@ public class StarCondision : MonoSingleton<StarCondision>
                             {
                                 if (ColomnName == StarPropertyName.HeroBloodValue)
                                 {
-                                    t = ctm.IsHeroBloodValue.ToString();
+                                    propertyValue = ctm.IsHeroBloodValue.ToString();
                                 }
                                 if (ColomnName == StarPropertyName.TaskName2)
                                 {
-                                    t = ctm.IsHeroBloodValueTaskName;
+                                    propertyValue = ctm.IsHeroBloodValueTaskName;
                                 }
                                 if (ColomnName == StarPropertyName.HeroName)
                                 {
-                                    t = ctm.IsHeroBloodTargets;
+                                    propertyValue = ctm.IsHeroBloodTargets;
                                 }
                             }
                         }
@@ -1341,11 +1341,11 @@ public class StarCondision : MonoSingleton<StarCondision>
                             {
                                 if (ColomnName == StarPropertyName.PickUpGoodNumber)
                                 {
-                                    t = ctm.IsPickUpGoodNumber.ToString();
+                                    propertyValue = ctm.IsPickUpGoodNumber.ToString();
                                 }
                                 if (ColomnName == StarPropertyName.TaskName2)
                                 {
-                                    t = ctm.IsPickUpGoodTaskName;
+                                    propertyValue = ctm.IsPickUpGoodTaskName;
                                 }
                             }
                         }
@@ -1358,11 +1358,11 @@ public class StarCondision : MonoSingleton<StarCondision>
                             {
                                 if (ColomnName == StarPropertyName.PickUpGoodNumber)
                                 {
-                                    t = ctm.IsPickUpChestNumber.ToString();
+                                    propertyValue = ctm.IsPickUpChestNumber.ToString();
                                 }
                                 if (ColomnName == StarPropertyName.TaskName2)
                                 {
-                                    t = ctm.IsPickUpChestTaskName;
+                                    propertyValue = ctm.IsPickUpChestTaskName;
                                 }
                             }
                         }
@@ -1376,11 +1376,11 @@ public class StarCondision : MonoSingleton<StarCondision>
                                 {
                                     if (ColomnName == StarPropertyName.ReachObject)
                                     {
-                                        t = ctm.IsNotReachTargetDestination;
+                                        propertyValue = ctm.IsNotReachTargetDestination;
                                     }
                                     if (ColomnName == StarPropertyName.TaskName2)
                                     {
-                                        t = ctm.IsNotReachTargetTargetName;
+                                        propertyValue = ctm.IsNotReachTargetTargetName;
                                     }
                                 }
                             }
@@ -1395,7 +1395,7 @@ public class StarCondision : MonoSingleton<StarCondision>
                                 {
                                     if (ColomnName == StarPropertyName.TaskName2)
                                     {
-                                        t = ctm.IsFirstGroupTargetName;
+                                        propertyValue = ctm.IsFirstGroupTargetName;
                                     }
                                 }
                             }
@@ -1405,17 +1405,17 @@ public class StarCondision : MonoSingleton<StarCondision>
                 }
             }
         }
-        return t;
+        return propertyValue;
     }
 
     public string GetConditionType(string LevelNumber, string Position)
     {
-        string t = string.Empty;
+        string conditionType = string.Empty;
         // Same mapping as in GetPassMonsterName: position "1" is enum value 0.
         TaskPositionModel tpm = (TaskPositionModel)(int.Parse(Position) - 1);
         if (conditionTypeModels != null && conditionTypeModels.Length > 0)
         {
-            // The type checks run in order 1 to 10 and each one overwrites t. If one model claims
+            // The type checks run in order 1 to 10 and each one overwrites conditionType. If one model claims
             // the same position for several types, the highest type number wins. Across models,
             // the last one in the array wins. If no position matches, the result is the empty
             // string, and Start then sets up nothing for that star.
@@ -1426,75 +1426,75 @@ public class StarCondision : MonoSingleton<StarCondision>
                 {
                     if (ctm.IsLiveHeroTaskPosition == tpm)
                     {
-                        t = "1";
+                        conditionType = "1";
                     }
                 }
                 if (ctm.IsKillNumberMonster)
                 {
                     if (ctm.IsKillNumberMonsterTaskPosition == tpm)
                     {
-                        t = "2";
+                        conditionType = "2";
                     }
                 }
                 if (ctm.IsLimitedPass)
                 {
                     if (ctm.IsLimitedPassTaskPosition == tpm)
                     {
-                        t = "3";
+                        conditionType = "3";
                     }
                 }
                 if (ctm.IsReachTarget)
                 {
                     if (ctm.IsReachTargetTaskPosition == tpm)
                     {
-                        t = "4";
+                        conditionType = "4";
                     }
                 }
                 if (ctm.IsNPCLive)
                 {
                     if (ctm.IsNPCLiveTaskPosition == tpm)
                     {
-                        t = "5";
+                        conditionType = "5";
                     }
                 }
                 if (ctm.IsHeroBlood)
                 {
                     if (ctm.IsHeroBloodValuePosition == tpm)
                     {
-                        t = "6";
+                        conditionType = "6";
                     }
                 }
                 if (ctm.IsPickUpGood)
                 {
                     if (ctm.IsPickUpGoodPositon == tpm)
                     {
-                        t = "7";
+                        conditionType = "7";
                     }
                 }
                 if (ctm.IsPickUpChest)
                 {
                     if (ctm.IsPickUpChestPosition == tpm)
                     {
-                        t = "8";
+                        conditionType = "8";
                     }
                 }
                 if (ctm.IsNotReachTarget)
                 {
                     if (ctm.IsNotReachTargetPosition == tpm)
                     {
-                        t = "9";
+                        conditionType = "9";
                     }
                 }
                 if (ctm.IsFirstGroup)
                 {
                     if (ctm.IsFirstGroupTargetPosition == tpm)
                     {
-                        t = "10";
+                        conditionType = "10";
                     }
                 }
             }
         }
-        return t;
+        return conditionType;
     }
 
 
@@ -2578,16 +2578,16 @@ public class StarCondision : MonoSingleton<StarCondision>
     {
         // This is the monster name of the type-2 kill goal at the given position. It is empty if
         // that position has no kill goal.
-        string t = string.Empty;
-        t = GetPassMonsterName(Positions, "2", StarPropertyName.MonsterName);
-        return t;
+        string monsterName = string.Empty;
+        monsterName = GetPassMonsterName(Positions, "2", StarPropertyName.MonsterName);
+        return monsterName;
     }
     private bool ISFirstData()
     {
         // This loads hero.txt from Resources and checks it for the marker text. The cast assumes
         // the asset exists and is text.
-        TextAsset t1 = (TextAsset)Resources.Load("hero", typeof(TextAsset));
-        if (t1.text.ToString().Contains("XXXX"))
+        TextAsset heroAsset = (TextAsset)Resources.Load("hero", typeof(TextAsset));
+        if (heroAsset.text.ToString().Contains("XXXX"))
         {
             return true;
         }
