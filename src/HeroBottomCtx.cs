@@ -706,7 +706,7 @@ public class HeroBottomCtx : BaseUnitContext, IHeroSetSkin
     {
         // Hard cast: passing any BaseUnitContext that is not a HeroBottomCtx throws
         // InvalidCastException.
-        HeroBottomCtx heroBottomCtx = (HeroBottomCtx)(object)source;
+        HeroBottomCtx heroBottomCtx = (HeroBottomCtx)source;
         this.hid = heroBottomCtx.hid;
         this.IsBlue = heroBottomCtx.IsBlue;
         this.IsRed = heroBottomCtx.IsRed;
@@ -760,7 +760,7 @@ public class HeroBottomCtx : BaseUnitContext, IHeroSetSkin
         // An empty id makes Substring throw, and a non-digit last character makes int.Parse throw
         // a FormatException.
         this.QualityLv = hcid.Substring(hcid.Length - 1);
-        int num = int.Parse(this.QualityLv);
+        int quality = int.Parse(this.QualityLv);
         // All five flags are cleared first so that at most one stays true; a digit outside 1 to 5
         // leaves all of them false while QualityLv still holds that digit.
         this.IsQuality1 = false;
@@ -768,27 +768,27 @@ public class HeroBottomCtx : BaseUnitContext, IHeroSetSkin
         this.IsQuality3 = false;
         this.IsQuality4 = false;
         this.IsQuality5 = false;
-        if (num == 1)
+        if (quality == 1)
         {
             this.IsQuality1 = true;
             return;
         }
-        if (num == 2)
+        if (quality == 2)
         {
             this.IsQuality2 = true;
             return;
         }
-        if (num == 3)
+        if (quality == 3)
         {
             this.IsQuality3 = true;
             return;
         }
-        if (num == 4)
+        if (quality == 4)
         {
             this.IsQuality4 = true;
             return;
         }
-        if (num == 5)
+        if (quality == 5)
         {
             this.IsQuality5 = true;
         }
@@ -801,34 +801,34 @@ public class HeroBottomCtx : BaseUnitContext, IHeroSetSkin
     public void SetHeroInfo(string hid, bool isPvp = false)
     {
         this.hid = hid;
-        Dictionary<string, string> dictionary;
+        Dictionary<string, string> roleRow;
         if (!isPvp)
         {
             // The dictionary indexer throws KeyNotFoundException when hid is not in the roster.
-            dictionary = DataSingleton<UserRolesMgr>.instance.IdDataDic[hid];
+            roleRow = DataSingleton<UserRolesMgr>.instance.IdDataDic[hid];
         }
         else
         {
-            dictionary = DataSingleton<PvpUserRolesMgr>.instance.IdDataDic[hid];
+            roleRow = DataSingleton<PvpUserRolesMgr>.instance.IdDataDic[hid];
         }
-        string text = dictionary[UserRolesKey.cid.ToString()];
+        string cid = roleRow[UserRolesKey.cid.ToString()];
         this.SetSkinIcon(hid, true, isPvp);
         // This parsed star level is never used; the displayed stars come from quality and node
         // below.
-        int num = int.Parse(dictionary[UserRolesKey.starlv.ToString()]);
+        int starLv = int.Parse(roleRow[UserRolesKey.starlv.ToString()]);
         // The node passed on is adjusted by the proexp value, and both fields must parse as
         // integers.
-        string realNode = Tools.GetRealNode(text, int.Parse(dictionary[UserRolesKey.node.ToString()].ToString()), int.Parse(dictionary[UserRolesKey.proexp.ToString()].ToString()));
+        string realNode = Tools.GetRealNode(cid, int.Parse(roleRow[UserRolesKey.node.ToString()].ToString()), int.Parse(roleRow[UserRolesKey.proexp.ToString()].ToString()));
         // Star text is derived from the cid's last digit (the same tier rule as SetQuality) and
         // the adjusted node.
-        string heroStarByQualityAndNode = Tools.GetHeroStarByQualityAndNode(int.Parse(text.Substring(text.Length - 1)), int.Parse(realNode));
+        string heroStarByQualityAndNode = Tools.GetHeroStarByQualityAndNode(int.Parse(cid.Substring(cid.Length - 1)), int.Parse(realNode));
         this.SetStarLv(heroStarByQualityAndNode);
         // Level is read from the player roster even when isPvp is true.
         int heroLevel = DataSingleton<UserRolesMgr>.instance.GetHeroLevel(hid);
         this.Level = heroLevel.ToString();
         // Label has no space, e.g. level 12 shows "LV12".
         this.LevelLabel = "LV" + heroLevel;
-        string camp = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(text, RoleKey.camp.ToString());
+        string camp = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(cid, RoleKey.camp.ToString());
         this.Camp = camp;
     }
 
