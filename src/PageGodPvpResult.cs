@@ -136,16 +136,16 @@ public class PageGodPvpResult : MonoBehaviour
     /// </summary>
     void InitMainTeam()
     {
-        List<GodPvpBanHero> empty = new List<GodPvpBanHero>();
+        List<GodPvpBanHero> emptySlots = new List<GodPvpBanHero>();
         for (int i = 0; i < 9; i++)
         {
             GodPvpBanHero hero = new GodPvpBanHero();
             hero.IsEmpty = true;
             hero.IsShow = true;
-            empty.Add(hero);
+            emptySlots.Add(hero);
         }
-        Tools.CopyContextList(empty, context.right.EnemyTeam);
-        Tools.CopyContextList(empty, context.left.MyTeam);
+        Tools.CopyContextList(emptySlots, context.right.EnemyTeam);
+        Tools.CopyContextList(emptySlots, context.left.MyTeam);
 
         Dictionary<string, object> dic = DataSingleton<UserDailyTaskMgr>.instance.godPvpMatchData;
         List<object> team_1 = dic["team1"] as List<object>;

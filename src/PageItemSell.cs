@@ -534,19 +534,19 @@ public class PageItemSell : TweenPage
     {
         Dictionary<string, object> ctx = new Dictionary<string, object>();
         string eid = string.Empty;
-        int num = 0;
+        int amount = 0;
         if (Tools.GetDataIdType(bagItemCtx.cid,false) == DataIdType.Equip)
         {
             eid = bagItemCtx.eid;
-            num = 0;
+            amount = 0;
         }
         else if (Tools.GetDataIdType(bagItemCtx.cid,false) == DataIdType.Prop)
         {
             eid = bagItemCtx.cid;
-            num = Context.Amount;
+            amount = Context.Amount;
         }
         ctx.Add("id", eid);
-        ctx.Add("num", num);
+        ctx.Add("num", amount);
         MonoSingleton<HttpRequestControl>.instance.SendRequest("2017", ctx);
     }
 
