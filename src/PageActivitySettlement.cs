@@ -181,21 +181,21 @@ public class PageActivitySettlement : MonoBehaviour
         OldHero2Level = expMgr.GetLevelByExp(int.Parse(initPlayer.Player2OldExp.ToString()), ExpKey.heroExp);
         OldHero3Level = expMgr.GetLevelByExp(int.Parse(initPlayer.Player3OldExp.ToString()), ExpKey.heroExp);
 
-        string a = userMgr.GetValue(UserKey.nickname.ToString());
+        string nickname = userMgr.GetValue(UserKey.nickname.ToString());
 
-        string b = initPlayer.UserOldExp.ToString();
+        string userOldExp = initPlayer.UserOldExp.ToString();
 
         Debuger.Log("GetAllInformation");
         // Completion is a fraction from 0 to 1; it must be stored before UpdateDegreeBar starts,
         // because that coroutine reads the field.
         percent = MonoSingleton<UI_Mission>.instance.ActivityCompletionPercent;
         // Shown as a whole percent with a floor of 1, so 0.004 shows "1%" and 0.537 shows "53%".
-        int temp = (int)(percent * 100);
-        if (temp < 1)
+        int shownPercent = (int)(percent * 100);
+        if (shownPercent < 1)
         {
-            temp = 1;
+            shownPercent = 1;
         }
-        Context.SummonerInfor.AddHeroExp = temp + "%";
+        Context.SummonerInfor.AddHeroExp = shownPercent + "%";
         StartCoroutine(DealWithGetEquipment());
         StartCoroutine(UpdateDegreeBar());
 
@@ -466,21 +466,21 @@ public class PageActivitySettlement : MonoBehaviour
     void UpdateActivityFinished(int OldExp, float CurrentExp, HeroInforContext HIC)
     {
         //百分比  0-1
-        float a = CurrentExp;
-        if (a >= 0.999f)
+        float barValue = CurrentExp;
+        if (barValue >= 0.999f)
         {
-            a = 1f;
+            barValue = 1f;
         }
-        HIC.HeroCurrentExp = a;
+        HIC.HeroCurrentExp = barValue;
     }
     void LastUpdateActivityFinished(int OldExp, float CurrentExp, HeroInforContext HIC)
     {
-        float a = CurrentExp;
-        if (a >= 0.999f)
+        float barValue = CurrentExp;
+        if (barValue >= 0.999f)
         {
-            a = 1f;
+            barValue = 1f;
         }
-        HIC.HeroCurrentExp = a;
+        HIC.HeroCurrentExp = barValue;
     }
     void UpdateExpAndLevel(int OldExp, int CurrentExp, ExpKey expKey, HeroInforContext HIC)
     {
@@ -688,7 +688,7 @@ public class PageActivitySettlement : MonoBehaviour
 
     int GetHeroTotalExp(int pos)
     {
-        int numValue = 0;
+        int totalExp = 0;
         string RoleID = string.Empty;
         if ((MonoSingleton<GameControl>.instance.gameType != GameType.Hide)
             && (MonoSingleton<GameControl>.instance.gameType != GameType.Run))
@@ -712,10 +712,10 @@ public class PageActivitySettlement : MonoBehaviour
         if (!string.IsNullOrEmpty(RoleID))
         {
             // Throws if the stored experience value is not numeric.
-            numValue = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(RoleID, UserRolesKey.exp.ToString()));
+            totalExp = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(RoleID, UserRolesKey.exp.ToString()));
         }
 
-        return numValue;
+        return totalExp;
 
     }
     #endregion
