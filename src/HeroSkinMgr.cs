@@ -170,14 +170,14 @@ public class HeroSkinMgr : DataSingleton<HeroSkinMgr>
         // Sorted by the numeric order column; a non-numeric value throws.
         skinlist.Sort(delegate(Dictionary<string, string> obj1, Dictionary<string, string> obj2)
         {
-            int n = 0;
-            int m = 0;
+            int order1 = 0;
+            int order2 = 0;
 
-            n = int.Parse(obj1[HeroSkinKey.order.ToString()].ToString());
-            m = int.Parse(obj2[HeroSkinKey.order.ToString()].ToString());
+            order1 = int.Parse(obj1[HeroSkinKey.order.ToString()].ToString());
+            order2 = int.Parse(obj2[HeroSkinKey.order.ToString()].ToString());
 
             
-            return n.CompareTo(m);
+            return order1.CompareTo(order2);
         });
 
         for (int i = 0; i < skinlist.Count; i++)
@@ -253,7 +253,7 @@ public class HeroSkinMgr : DataSingleton<HeroSkinMgr>
     }
     public SkinHeroData GetHeroSkinData(string id, bool isHid = false, bool isPvp = false)
     {
-        SkinHeroData sd = new SkinHeroData();
+        SkinHeroData skinData = new SkinHeroData();
         string Hcid = id;
         string skinId = string.Empty;
         float proExp = 0f;
@@ -286,12 +286,12 @@ public class HeroSkinMgr : DataSingleton<HeroSkinMgr>
         // The pointPro value must contain ';' with a number after it, or this throws.
         int fightValue = int.Parse(DataSingleton<RoleMgr>.instance._GetValueByPropertyName(Hcid, "pointPro" + totalPoint).Split(';')[1]);
    
-        sd.stepBg = "head_box01b";
-        sd.stepBorder = Tools.GetHeroBoxById(id, isPvp);
-        sd.icon = _GetValueByPropertyName(skinId, HeroSkinKey.icon + string.Empty);
-        sd.model = _GetValueByPropertyName(skinId, HeroSkinKey.model + string.Empty);
-        sd.awakeModel = _GetValueByPropertyName(skinId, HeroSkinKey.awakeModel + string.Empty);
-        return sd;
+        skinData.stepBg = "head_box01b";
+        skinData.stepBorder = Tools.GetHeroBoxById(id, isPvp);
+        skinData.icon = _GetValueByPropertyName(skinId, HeroSkinKey.icon + string.Empty);
+        skinData.model = _GetValueByPropertyName(skinId, HeroSkinKey.model + string.Empty);
+        skinData.awakeModel = _GetValueByPropertyName(skinId, HeroSkinKey.awakeModel + string.Empty);
+        return skinData;
     }
 
     public string GetHeroSkinModel(string id, bool isHid = false, bool isPvp = false)
