@@ -143,9 +143,9 @@ using System.Linq;
 			if (string.IsNullOrEmpty(UserName)==false)
 			{
 				Regex pattern = new Regex("^[A-Za-z0-9]+$");
-				Regex pattern1 = new Regex(@"^\w+([-+.]\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*$");
+				Regex emailPattern = new Regex(@"^\w+([-+.]\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*$");
 
-				if (pattern.IsMatch(UserName)||pattern1.IsMatch(UserName))
+				if (pattern.IsMatch(UserName)||emailPattern.IsMatch(UserName))
 				{
 					if (UserName.Length>=6&&UserName.Length<=20)
 					{
@@ -455,9 +455,9 @@ using System.Linq;
 		public static Vector3 GetTargetPosByRotateAngle(Vector3 forward,float rotateAngle,Vector3 basePos)
 		{
 			Vector3 instantiateLinePos = Vector3.zero;
-			Quaternion quatertion = Quaternion.Euler(0,rotateAngle,0);
+			Quaternion rotation = Quaternion.Euler(0,rotateAngle,0);
 
-			Vector3 tempRotatePoint = quatertion * forward;
+			Vector3 tempRotatePoint = rotation * forward;
 
 			// The result is a point 1000 units away along the forward vector rotated about Y.
 			// Height is kept from basePos, and only the horizontal direction is used.
@@ -772,7 +772,7 @@ using System.Linq;
 					
 					// The parse result is unused, but it still throws when the value is not
 					// numeric.
-					double dblA = double.Parse(roleDatas[key]);
+					double parsedValue = double.Parse(roleDatas[key]);
 					heroAttr.AttrVal = FloatStringToInt(roleDatas[key]).ToString();
 				}
 			}
@@ -815,7 +815,7 @@ using System.Linq;
 					heroAttr.attr = riseNames[i];
 					heroAttr.AttrName = DataSingleton<LocalizationMgr>.instance.GetValue(rise) + "：";
 					
-					double dblA = double.Parse(roleDatas[key]);
+					double parsedValue = double.Parse(roleDatas[key]);
 					heroAttr.AttrVal = string.Format("{0}", roleDatas[key].ToString());
 				}
 			}
