@@ -15,9 +15,9 @@ public partial class Tools
     /// </summary>
     public static bool RefreshTimePoint(long lastTime, int timePoint)
     {
-        DateTime start2 = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-        DateTime nowTime = start2.AddMilliseconds(MonoSingleton<ServerTimeMgr>.instance.ServerTime);
-        DateTime lastRefreshTime = start2.AddMilliseconds(lastTime);
+        DateTime epochStart = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
+        DateTime nowTime = epochStart.AddMilliseconds(MonoSingleton<ServerTimeMgr>.instance.ServerTime);
+        DateTime lastRefreshTime = epochStart.AddMilliseconds(lastTime);
         // A gap of more than one full day must have crossed the refresh hour, whatever the hours
         // are.
         if ((nowTime - lastRefreshTime).TotalDays > 1)
@@ -92,22 +92,22 @@ public partial class Tools
             (!string.IsNullOrEmpty(UnityEngine.PlayerPrefs.GetString("SystemAudio")) && UnityEngine.PlayerPrefs.GetString("SystemAudio") == "1"))
         {
 
-            UnityEngine.AudioClip testSound = MonoSingleton<ResourceManager>.instance.Load(("Sound/" + SoundName), typeof(UnityEngine.AudioClip), false, true) as UnityEngine.AudioClip;
-            if (testSound != null)
+            UnityEngine.AudioClip clip = MonoSingleton<ResourceManager>.instance.Load(("Sound/" + SoundName), typeof(UnityEngine.AudioClip), false, true) as UnityEngine.AudioClip;
+            if (clip != null)
             {
                 UnityEngine.GameObject go = new UnityEngine.GameObject();
                 go.name = "PlayGameSound";
                 // Placing the source on the camera keeps the custom rolloff from fading the sound
                 // with distance.
                 go.transform.position = MonoSingleton<CameraManager>.instance.CurrentCamera.gameObject.transform.position;
-                UnityEngine.AudioSource jasource = go.AddComponent<UnityEngine.AudioSource>();
-                jasource.rolloffMode = UnityEngine.AudioRolloffMode.Custom;
-                AudioManager.PlaySFX(jasource, testSound);
-                DestroyDropEffect dee = go.AddComponent<DestroyDropEffect>();
-                dee.TargetGO = MonoSingleton<CameraManager>.instance.CurrentCamera.gameObject;
+                UnityEngine.AudioSource audioSource = go.AddComponent<UnityEngine.AudioSource>();
+                audioSource.rolloffMode = UnityEngine.AudioRolloffMode.Custom;
+                AudioManager.PlaySFX(audioSource, clip);
+                DestroyDropEffect destroyEffect = go.AddComponent<DestroyDropEffect>();
+                destroyEffect.TargetGO = MonoSingleton<CameraManager>.instance.CurrentCamera.gameObject;
                 // The temporary object holds the playing source; DestroyDropEffect is given it
                 // with a time of 6, so clips longer than that may be cut.
-                dee.TempTime = 6;
+                destroyEffect.TempTime = 6;
             }
         }
     }
