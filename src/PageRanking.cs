@@ -412,13 +412,13 @@ public class PageRanking : TweenPage
             rankingContext.IsGuildMyRank = true;
         }
         rankingContext.IsMyRank = true;
-        List<object> guildRanding = Tools.GetOrderRankData(DataSingleton<TypeGuildfbMgr>.instance.GuildRankingData);
+        List<object> guildRanks = Tools.GetOrderRankData(DataSingleton<TypeGuildfbMgr>.instance.GuildRankingData);
         List<GuildRanking> GuildRankList = new List<GuildRanking>();
         // 只取前30条，同时查找当前公会的数据
         Dictionary<string, object> MyGuildinfo = null;
-        for (int i = 0; i < guildRanding.Count; i++)
+        for (int i = 0; i < guildRanks.Count; i++)
         {
-            Dictionary<string, object> GuildRank = guildRanding[i] as Dictionary<string, object>;
+            Dictionary<string, object> GuildRank = guildRanks[i] as Dictionary<string, object>;
             // Only indexes 0 to 29 become rows, but the loop keeps scanning the whole list so the
             // player's guild is still found when it ranks below 30th.
             if (i <= 29)
@@ -447,15 +447,15 @@ public class PageRanking : TweenPage
 
         // Stale rows are trimmed against the full ranking count, not against the 30 rows copied,
         // so a board with more than 30 guilds keeps any pooled rows past 30.
-        int _GuildRank = guildRanding.Count;      //判断当前排名组队数量，多余的直接去除
-        if (rankingContext.GuildRankingList.Count > _GuildRank)
+        int guildCount = guildRanks.Count;      //判断当前排名组队数量，多余的直接去除
+        if (rankingContext.GuildRankingList.Count > guildCount)
         {
             int Last = rankingContext.GuildRankingList.Count;   //池子里激活item
-            int Tmp = Last - _GuildRank;
+            int removeCount = Last - guildCount;
             // Walks from the last pooled row down to index guild-count, so removing one row never
             // shifts the rows still to be visited. With 35 pooled rows and 20 guilds, rows 34 down
             // to 20 are removed and 0 to 19 stay for the copy to refill.
-            for (int i = Last - 1; i > _GuildRank - 1; i--)
+            for (int i = Last - 1; i > guildCount - 1; i--)
             {
                 rankingContext.GuildRankingList.Remove(rankingContext.GuildRankingList.GetItem(i));
             }
@@ -604,7 +604,7 @@ public class PageRanking : TweenPage
         if (rankingContext.LightBattleList.Count > count)
         {
             int last = rankingContext.LightBattleList.Count;   //池子里激活item
-            int tmp = last - count;
+            int removeCount = last - count;
             // Reverse removal keeps the remaining indexes stable; with 40 pooled rows and count
             // 30, rows 39 down to 30 are dropped.
             for (int i = last - 1; i > count - 1; i--)
@@ -664,7 +664,7 @@ public class PageRanking : TweenPage
         if(rankingContext.PowerList.Count > count)
         {
             int last = rankingContext.PowerList.Count;   //池子里激活item
-            int tmp = last - count;
+            int removeCount = last - count;
             // Same reverse trim as the other lists: pooled rows past count are removed from the
             // end so GetItem(i) stays valid each pass.
             for (int i = last - 1; i > count - 1; i--)
