@@ -428,9 +428,9 @@ public class PageOtherHero : TweenPage
             equipBoxCtx.eid = eidObj.ToString();
             if (!string.IsNullOrEmpty(eidObj.ToString()) && eidObj.ToString() != "0")
             {
-                string cid2 = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eidObj.ToString(), UserEquipKey.cid + string.Empty, true);
-                Dictionary<string, string> vars = DataSingleton<EquipMgr>.instance.GetValuesById(cid2);
-                equipBoxCtx.IconName = vars[EquipKey.icon + string.Empty];
+                string equipCid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eidObj.ToString(), UserEquipKey.cid + string.Empty, true);
+                Dictionary<string, string> equipRow = DataSingleton<EquipMgr>.instance.GetValuesById(equipCid);
+                equipBoxCtx.IconName = equipRow[EquipKey.icon + string.Empty];
                 equipBoxCtx.ShowIcon = true;
                 equipBoxCtx.LevelTxt = "Lv" + DataSingleton<UserEquipMgr>.instance.GetEquipLevel(eidObj.ToString(), true);
                 if (DataSingleton<UserEquipMgr>.instance.IsActiveSoul(eidObj.ToString(), true))
