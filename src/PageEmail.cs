@@ -310,7 +310,7 @@ public class SimpleEmailContext : Context{
 			}
 		}
 		emailContext.EmailList.Clear ();
-		int k = 0;
+		int mailCount = 0;
 		for (int i = 0; i < IdDatasList.Count; i++) {
 			SimpleEmailContext simpleEmailContext = new SimpleEmailContext ();
 			simpleEmailContext.EmailBg1 = true;
@@ -331,11 +331,11 @@ public class SimpleEmailContext : Context{
 			simpleEmailContext.GoodIcon3 = GoodIcon (3, lists);
 			simpleEmailContext.EmailID = IdDatasList[i][MailKey.id.ToString()];
 			emailContext.EmailList.Add (simpleEmailContext);
-			++k;
+			++mailCount;
 		}
-		// k counts the mails added, so it equals IdDatasList.Count. The empty-box text is set only
+		// mailCount counts the mails added, so it equals IdDatasList.Count. The empty-box text is set only
 		// at zero and is not cleared here otherwise.
-		if (k == 0) {
+		if (mailCount == 0) {
 			emailContext.EmailTrip = LocalizationMgr.instance.GetValue ("邮箱空空如也，整洁干净。");
 			emailContext.IsEmpty = true;
 		} else {
