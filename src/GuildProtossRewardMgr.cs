@@ -28,24 +28,24 @@ public class GuildProtossRewardMgr : DataSingleton<GuildProtossRewardMgr>
 
         string TempStr = string.Empty;
 
-		int num = 0;
+		int rowIndex = 0;
         List<object> ListData = new List<object>();
         foreach (KeyValuePair<string, Dictionary<string, string>> dicdata in IdDataDic)
         {
             ListData.Add(dicdata.Value);
-			// num counts rows whose id is below Ranking and then indexes the list, so rows must
-			// come in ascending id order; e.g. ids 1, 10, 50 with Ranking 20 give num 2, the third
+			// rowIndex counts rows whose id is below Ranking and then indexes the list, so rows must
+			// come in ascending id order; e.g. ids 1, 10, 50 with Ranking 20 give rowIndex 2, the third
 			// row.
 			if (Ranking > int.Parse( dicdata.Value[ProtossRewardType.id.ToString()]))
-				num++;
+				rowIndex++;
             
             
         }
 
-		// A Ranking above every id leaves num at Count and gives an empty reward string.
-		if (ListData.Count > num)
+		// A Ranking above every id leaves rowIndex at Count and gives an empty reward string.
+		if (ListData.Count > rowIndex)
         {
-            Dictionary<string, string> dicInfor = ListData[num] as Dictionary<string, string>;
+            Dictionary<string, string> dicInfor = ListData[rowIndex] as Dictionary<string, string>;
             TempStr = dicInfor[GuildProtossRewardKey.protossRankingReward.ToString()];
 
         }
