@@ -26,16 +26,16 @@ public partial class Tools
             // Each entry's value is a halo id; attr1 gives the stat name to raise and attr4 the
             // amount. float.Parse throws if the amount is not numeric.
             string RateAttr = DataSingleton<HaloMgr>.instance._GetValueByPropertyName(item.Value.ToString(), HaloKey.attr1);
-            float val = float.Parse(DataSingleton<HaloMgr>.instance._GetValueByPropertyName(item.Value.ToString(), HaloKey.attr4));
+            float amount = float.Parse(DataSingleton<HaloMgr>.instance._GetValueByPropertyName(item.Value.ToString(), HaloKey.attr4));
             // Buffs that target the same stat are summed first, so each stat gets one combined
             // flat or percentage step. For example, 0.1 and 0.05 on hpBase become a single 0.15.
             if (buffDic.ContainsKey(RateAttr))
             {
-                buffDic[RateAttr] += val;
+                buffDic[RateAttr] += amount;
             }
             else
             {
-                buffDic.Add(RateAttr, val);
+                buffDic.Add(RateAttr, amount);
             }
         }
 
@@ -486,28 +486,28 @@ public partial class Tools
         float offset = 0;//偏移概率
         for (int k = 0; k < dropData.Split(',').Length; k++)
         {
-            string dataInt = dropData.Split(',')[k];
+            string dropEntry = dropData.Split(',')[k];
             //道具ID
-            string thingId = GetClimGoodsByIds(dataInt.Split('&')[0]);
+            string thingId = GetClimGoodsByIds(dropEntry.Split('&')[0]);
             //概率
-            float percent = (offset + float.Parse(dataInt.Split('&')[1])) / 1000;
+            float percent = (offset + float.Parse(dropEntry.Split('&')[1])) / 1000;
             //数量
-            string dNum = dataInt.Split('&')[2];
+            string dropCount = dropEntry.Split('&')[2];
             if (UnityEngine.Random.value <= percent)
             {
                 // The result is "1&", "2&" or "3&" for money, prop or equip. Any other type still
                 // stops the loop but returns an empty string.
                 if (Tools.GetDataIdType(thingId) == DataIdType.Money)
                 {
-                    returnData = "1&" + thingId + "&" + dNum;
+                    returnData = "1&" + thingId + "&" + dropCount;
                 }
                 else if (Tools.GetDataIdType(thingId) == DataIdType.Prop)
                 {
-                    returnData = "2&" + thingId + "&" + dNum;
+                    returnData = "2&" + thingId + "&" + dropCount;
                 }
                 else if (Tools.GetDataIdType(thingId) == DataIdType.Equip)
                 {
-                    returnData = "3&" + thingId + "&" + dNum;
+                    returnData = "3&" + thingId + "&" + dropCount;
                 }
                 break;
             }
@@ -708,9 +708,9 @@ public partial class Tools
     /// </summary>
     public static float GetBaseSuckBlood(float suckBlood, float suckBloodProp)
     {
-        float pro = 0f;
-        pro = Mathf.Min(suckBlood + suckBloodProp, DataSingleton<ConstantMgr>.instance.GetValue("suckBloodMax"));
-        return pro;
+        float cappedSuckBlood = 0f;
+        cappedSuckBlood = Mathf.Min(suckBlood + suckBloodProp, DataSingleton<ConstantMgr>.instance.GetValue("suckBloodMax"));
+        return cappedSuckBlood;
     }
 
     /// <summary>
@@ -958,16 +958,16 @@ public partial class Tools
         GameObject effectRoot = Spawner.Spawn(ego, tra.position, tra.rotation);
         effectRoot.transform.position = tra.position;
         effectRoot.transform.localScale = Vector3.one;
-        DestroyDropEffect component = null;
+        DestroyDropEffect destroyEffect = null;
         if (effectRoot.GetComponent<DestroyDropEffect>() == null)
         {
-            component = effectRoot.AddComponent<DestroyDropEffect>();
+            destroyEffect = effectRoot.AddComponent<DestroyDropEffect>();
         }
         else
         {
-            component = effectRoot.GetComponent<DestroyDropEffect>();
+            destroyEffect = effectRoot.GetComponent<DestroyDropEffect>();
         }
-        component.TempTime = 2;
+        destroyEffect.TempTime = 2;
     }
 
     public static string GetUserRoleInformationByPositonCode(int Pos, string UserRoleKey)
