@@ -32,70 +32,70 @@ public partial class Tools {
 	}
 
 	public static List<object> GetMemberList() {
-		Dictionary<string, Dictionary<string, string>> list = DataSingleton<GuildMemberMgr>.instance.IdDataDic;
-		List<object> TempList = new List<object>();
-		foreach (KeyValuePair<string, Dictionary<string, string>> de in list) {
-			TempList.Add(de.Value);
+		Dictionary<string, Dictionary<string, string>> idDataDic = DataSingleton<GuildMemberMgr>.instance.IdDataDic;
+		List<object> rows = new List<object>();
+		foreach (KeyValuePair<string, Dictionary<string, string>> de in idDataDic) {
+			rows.Add(de.Value);
 		}
-		TempList = GetOrderListObjct(TempList,"job");
-		return TempList;
+		rows = GetOrderListObjct(rows,"job");
+		return rows;
 	}
 
 	public static List<object> GetProtossRewardList() {
-		Dictionary<string, Dictionary<string, string>> list = DataSingleton<GuildprotossReachMgr>.instance.IdDataDic;
-		List<object> TempList = new List<object>();
-		foreach (KeyValuePair<string, Dictionary<string, string>> de in list) {
-			TempList.Add(de.Value);
+		Dictionary<string, Dictionary<string, string>> idDataDic = DataSingleton<GuildprotossReachMgr>.instance.IdDataDic;
+		List<object> rows = new List<object>();
+		foreach (KeyValuePair<string, Dictionary<string, string>> de in idDataDic) {
+			rows.Add(de.Value);
 		}
-		TempList = GetOrderListObjct(TempList, GuildprotossReachKey.id.ToString());
-		return TempList;
+		rows = GetOrderListObjct(rows, GuildprotossReachKey.id.ToString());
+		return rows;
 	}
 
 	public static List<object> GetGuildProtossList() {
-		Dictionary<string, Dictionary<string, string>> list = DataSingleton<Guild_battle_rankMgr>.instance.IdDataDic;
-		List<object> TempList = new List<object>();
-		foreach (KeyValuePair<string, Dictionary<string, string>> de in list) {
-			TempList.Add(de.Value);
+		Dictionary<string, Dictionary<string, string>> idDataDic = DataSingleton<Guild_battle_rankMgr>.instance.IdDataDic;
+		List<object> rows = new List<object>();
+		foreach (KeyValuePair<string, Dictionary<string, string>> de in idDataDic) {
+			rows.Add(de.Value);
 		}
-		TempList = GetOrderListObjct(TempList, Guild_battle_rankKey.gprotoss.ToString());
-		return TempList;
+		rows = GetOrderListObjct(rows, Guild_battle_rankKey.gprotoss.ToString());
+		return rows;
 	}
 
 	public static List<object> GetMemberHurtList() {
-		List<object> TempList = new List<object>();
-		Dictionary<string, Dictionary<string, string>> list = DataSingleton<Guild_fb_dekMgr>.instance.IdDataDic;
-		foreach (KeyValuePair<string, Dictionary<string, string>> de in list) {
-			TempList.Add(de.Value);
+		List<object> rows = new List<object>();
+		Dictionary<string, Dictionary<string, string>> idDataDic = DataSingleton<Guild_fb_dekMgr>.instance.IdDataDic;
+		foreach (KeyValuePair<string, Dictionary<string, string>> de in idDataDic) {
+			rows.Add(de.Value);
 		}
-		TempList = GetOrderListObjct(TempList,Guild_fb_dekKey.bossHurt.ToString());
-		return TempList;
+		rows = GetOrderListObjct(rows,Guild_fb_dekKey.bossHurt.ToString());
+		return rows;
 	}
 
 	public static List<object> GetOrderList(List<object> Obj,string ColoumName = "state",string Types = "asc" ) {
 		List<object> ListObj = Obj;
 		ListObj.Sort(delegate(object obj1, object obj2) {
-			int Temp1 = 0,Temp2 = 0;
+			int value1 = 0,value2 = 0;
 			if(obj1 is  Dictionary<string,object>) {
-				Dictionary<string,object> Go1 = obj1 as Dictionary<string,object>;
-				Dictionary<string,object> Go2 = obj2 as Dictionary<string,object>;
-				Temp1 = int.Parse(Go1[ColoumName].ToString());
-				Temp2 = int.Parse(Go2[ColoumName].ToString());
+				Dictionary<string,object> row1 = obj1 as Dictionary<string,object>;
+				Dictionary<string,object> row2 = obj2 as Dictionary<string,object>;
+				value1 = int.Parse(row1[ColoumName].ToString());
+				value2 = int.Parse(row2[ColoumName].ToString());
 			} else if(obj1 is Dictionary<string,string>) {
-				Dictionary<string,string> Go1 = obj1 as Dictionary<string,string>;
-				Dictionary<string,string> Go2 = obj2 as Dictionary<string,string>;
-				Temp1 = int.Parse(Go1[ColoumName].ToString());
-				Temp2 = int.Parse(Go2[ColoumName].ToString());
+				Dictionary<string,string> row1 = obj1 as Dictionary<string,string>;
+				Dictionary<string,string> row2 = obj2 as Dictionary<string,string>;
+				value1 = int.Parse(row1[ColoumName].ToString());
+				value2 = int.Parse(row2[ColoumName].ToString());
 			}          
 			if(Types == "asc") {
-				if(Temp1<Temp2) {
+				if(value1<value2) {
 					return 1;
-				}else if(Temp1>Temp2) {
+				}else if(value1>value2) {
 					return -1;
 				}
 			}else {
-				if(Temp1>Temp2) {
+				if(value1>value2) {
 					return 1;
-				}else if(Temp1<Temp2) {
+				}else if(value1<value2) {
 					return -1;
 				}
 			}
@@ -107,24 +107,24 @@ public partial class Tools {
 	public static List<object> GetOrderListByLong(List<object> Obj,string ColoumName = "state",string Types = "asc" ) {
 		List<object> ListObj = Obj;
 		ListObj.Sort(delegate(object obj1, object obj2) {
-			DateTime Temp1 = new DateTime(),
-			Temp2 = new DateTime();
+			DateTime value1 = new DateTime(),
+			value2 = new DateTime();
 			if(obj1 is  Dictionary<string,object>) {
-				Dictionary<string,object> Go1 = obj1 as Dictionary<string,object>;
-				Dictionary<string,object> Go2 = obj2 as Dictionary<string,object>;
-				Temp1 = UnixEpoch.AddMilliseconds(long.Parse(Go1[ColoumName].ToString()));
-				Temp2 = UnixEpoch.AddMilliseconds(long.Parse(Go2[ColoumName].ToString()));
+				Dictionary<string,object> row1 = obj1 as Dictionary<string,object>;
+				Dictionary<string,object> row2 = obj2 as Dictionary<string,object>;
+				value1 = UnixEpoch.AddMilliseconds(long.Parse(row1[ColoumName].ToString()));
+				value2 = UnixEpoch.AddMilliseconds(long.Parse(row2[ColoumName].ToString()));
 			}
 			if(Types == "asc") {
-				if(DateTime.Compare(Temp1,Temp2)>0) {
+				if(DateTime.Compare(value1,value2)>0) {
 					return 1;
-				}else if(DateTime.Compare(Temp1,Temp2)<0) {
+				}else if(DateTime.Compare(value1,value2)<0) {
 					return -1;
 				}
 			}else {
-				if(Temp1>Temp2) {
+				if(value1>value2) {
 					return -1;
-				}else if(Temp1<Temp2) {
+				}else if(value1<value2) {
 					return 1;
 				}
 			}
@@ -136,25 +136,25 @@ public partial class Tools {
 	public static List<object> GetWishMoreOrderList(List<object> Obj,string ColoumName = "progress",string ColoumName1 = "prayTime") {
 		List<object> ListObj = Obj;
 		ListObj.Sort(delegate(object obj1, object obj2) {
-			long Temp1 = 0,Temp2 = 0,lsTemp1 = 0,lsTemp2 = 0;
+			long value1 = 0,value2 = 0,secondValue1 = 0,secondValue2 = 0;
 			if(obj1 is  Dictionary<string,object>) {
-				Dictionary<string,object> Go1 = obj1 as Dictionary<string,object>;
-				Dictionary<string,object> Go2 = obj2 as Dictionary<string,object>;
-				Temp1 = long.Parse(Go1[ColoumName].ToString());
-				Temp2 = long.Parse(Go2[ColoumName].ToString());
-				lsTemp1 = long.Parse(Go1[ColoumName1].ToString());
-				lsTemp2 = long.Parse(Go2[ColoumName1].ToString());
+				Dictionary<string,object> row1 = obj1 as Dictionary<string,object>;
+				Dictionary<string,object> row2 = obj2 as Dictionary<string,object>;
+				value1 = long.Parse(row1[ColoumName].ToString());
+				value2 = long.Parse(row2[ColoumName].ToString());
+				secondValue1 = long.Parse(row1[ColoumName1].ToString());
+				secondValue2 = long.Parse(row2[ColoumName1].ToString());
 			}     
-			if(Temp1 > Temp2) {
+			if(value1 > value2) {
 				return 1;
-			}else if(Temp1 < Temp2) {
+			}else if(value1 < value2) {
 				return -1;
 			}else {
 				if(!string.IsNullOrEmpty(ColoumName1)) {
-					if(Temp1 == Temp2) {
-						if(lsTemp1 < lsTemp2) {
+					if(value1 == value2) {
+						if(secondValue1 < secondValue2) {
 							return 1;
-						}else if(lsTemp1 > lsTemp2) {
+						}else if(secondValue1 > secondValue2) {
 							return -1;
 						}
 					}
@@ -167,21 +167,21 @@ public partial class Tools {
 	public static List<object> GetOrderListObjct(List<object> Obj,string ColoumName = "job") {
 		List<object> ListObj = Obj;
 		ListObj.Sort(delegate(object obj1, object obj2) {
-			int Temp1 = 0,Temp2 = 0;
+			int value1 = 0,value2 = 0;
 			if(obj1 is  Dictionary<string,object>) {
-				Dictionary<string,object> Go1 = obj1 as Dictionary<string,object>;
-				Dictionary<string,object> Go2 = obj2 as Dictionary<string,object>;
-				Temp1 = int.Parse(Go1[ColoumName].ToString());
-				Temp2 = int.Parse(Go2[ColoumName].ToString());
+				Dictionary<string,object> row1 = obj1 as Dictionary<string,object>;
+				Dictionary<string,object> row2 = obj2 as Dictionary<string,object>;
+				value1 = int.Parse(row1[ColoumName].ToString());
+				value2 = int.Parse(row2[ColoumName].ToString());
 			}else if(obj1 is Dictionary<string,string>) {
-				Dictionary<string,string> Go1 = obj1 as Dictionary<string,string>;
-				Dictionary<string,string> Go2 = obj2 as Dictionary<string,string>;
-				Temp1 = int.Parse(Go1[ColoumName].ToString());
-				Temp2 = int.Parse(Go2[ColoumName].ToString());
+				Dictionary<string,string> row1 = obj1 as Dictionary<string,string>;
+				Dictionary<string,string> row2 = obj2 as Dictionary<string,string>;
+				value1 = int.Parse(row1[ColoumName].ToString());
+				value2 = int.Parse(row2[ColoumName].ToString());
 			}             
-			if(Temp1<Temp2) {
+			if(value1<value2) {
 				return 1;
-			}else if(Temp1>Temp2) {
+			}else if(value1>value2) {
 				return -1;
 			}
 			return 0;
@@ -476,204 +476,204 @@ public partial class Tools {
 	}
 
 	public static List<object> GetOrderRankData(List<object> lists) {
-		List<object> _lists = new List<object>();
+		List<object> sorted = new List<object>();
 		for(int i = 0; i < lists.Count; i ++) {
-			Dictionary<string,object> Data = lists[i]as Dictionary<string,object>;
-			if(Data.ContainsKey("rank")) {
-				_lists.Add(lists[i]);
+			Dictionary<string,object> row = lists[i]as Dictionary<string,object>;
+			if(row.ContainsKey("rank")) {
+				sorted.Add(lists[i]);
 			}
 		}
-		_lists.Sort(delegate(object obj1, object obj2) {
-			int Temp1 = 0,Temp2 = 0;
-			Dictionary<string,object> Go1 = obj1 as Dictionary<string,object>;
-			Dictionary<string,object> Go2 = obj2 as Dictionary<string,object>;
-			Temp1 = int.Parse(Go1["rank"].ToString());
-			Temp2 = int.Parse(Go2["rank"].ToString());                
-			int result = Temp1.CompareTo(Temp2);
+		sorted.Sort(delegate(object obj1, object obj2) {
+			int rank1 = 0,rank2 = 0;
+			Dictionary<string,object> row1 = obj1 as Dictionary<string,object>;
+			Dictionary<string,object> row2 = obj2 as Dictionary<string,object>;
+			rank1 = int.Parse(row1["rank"].ToString());
+			rank2 = int.Parse(row2["rank"].ToString());                
+			int result = rank1.CompareTo(rank2);
 			return result;
 		});
-		return _lists;
+		return sorted;
 	}
 
 	public static List<object> GetOrderPersonPRankData(List<object> lists) {
-		List<object> _lists = new List<object>();
+		List<object> sorted = new List<object>();
 		for(int i = 0; i < lists.Count; i ++) {
-			Dictionary<string,object> Data = lists[i]as Dictionary<string,object>;
-			if(Data.ContainsKey("baseProtoss") && Data.ContainsKey("lootProtoss")) {
-				_lists.Add(lists[i]);
+			Dictionary<string,object> row = lists[i]as Dictionary<string,object>;
+			if(row.ContainsKey("baseProtoss") && row.ContainsKey("lootProtoss")) {
+				sorted.Add(lists[i]);
 			}
 		}
-		_lists.Sort(delegate(object obj1, object obj2) {
-			int Temp1 = 0,Temp2 = 0;
-			Dictionary<string,object> Go1 = obj1 as Dictionary<string,object>;
-			Dictionary<string,object> Go2 = obj2 as Dictionary<string,object>;
-			Temp1 = int.Parse(Go1["baseProtoss"].ToString()) + int.Parse(Go1["lootProtoss"].ToString());
-			Temp2 = int.Parse(Go2["baseProtoss"].ToString()) + int.Parse(Go2["lootProtoss"].ToString());                
-			int result = Temp2.CompareTo(Temp1);
+		sorted.Sort(delegate(object obj1, object obj2) {
+			int protoss1 = 0,protoss2 = 0;
+			Dictionary<string,object> row1 = obj1 as Dictionary<string,object>;
+			Dictionary<string,object> row2 = obj2 as Dictionary<string,object>;
+			protoss1 = int.Parse(row1["baseProtoss"].ToString()) + int.Parse(row1["lootProtoss"].ToString());
+			protoss2 = int.Parse(row2["baseProtoss"].ToString()) + int.Parse(row2["lootProtoss"].ToString());                
+			int result = protoss2.CompareTo(protoss1);
 			return result;
 		});
-		return _lists;
+		return sorted;
 	}
 
 	public static List<object> GetOrderProtossTotalRankData(List<object> lists) {
-		List<object> _lists = new List<object>();
+		List<object> sorted = new List<object>();
 		for(int i = 0; i < lists.Count; i ++) {
-			Dictionary<string,object> Data = lists[i]as Dictionary<string,object>;
-			if(Data.ContainsKey("protoss")) {
-				_lists.Add(lists[i]);
+			Dictionary<string,object> row = lists[i]as Dictionary<string,object>;
+			if(row.ContainsKey("protoss")) {
+				sorted.Add(lists[i]);
 			}
 		}
-		_lists.Sort(delegate(object obj1, object obj2) {
-			int Temp1 = 0,Temp2 = 0;
-			Dictionary<string,object> Go1 = obj1 as Dictionary<string,object>;
-			Dictionary<string,object> Go2 = obj2 as Dictionary<string,object>;
-			Temp1 = int.Parse(Go1["protoss"].ToString()) ;
-			Temp2 = int.Parse(Go2["protoss"].ToString()) ;                
-			int result = Temp2.CompareTo(Temp1);
+		sorted.Sort(delegate(object obj1, object obj2) {
+			int protoss1 = 0,protoss2 = 0;
+			Dictionary<string,object> row1 = obj1 as Dictionary<string,object>;
+			Dictionary<string,object> row2 = obj2 as Dictionary<string,object>;
+			protoss1 = int.Parse(row1["protoss"].ToString()) ;
+			protoss2 = int.Parse(row2["protoss"].ToString()) ;                
+			int result = protoss2.CompareTo(protoss1);
 			return result;
 		});
-		return _lists;
+		return sorted;
 	}
 
 	public static List<Dictionary<string,object>> GetOrderRanDic(List<Dictionary<string,object>> lists) {
-		List<Dictionary<string,object>> _lists = new List<Dictionary<string, object>>();
+		List<Dictionary<string,object>> sorted = new List<Dictionary<string, object>>();
 		for(int i = 0; i < lists.Count; i ++) {
 			if(lists[i].ContainsKey("rank")) {
-				_lists.Add(lists[i]);
+				sorted.Add(lists[i]);
 			}
 		}
-		_lists.Sort(delegate(Dictionary<string,object> obj1, Dictionary<string,object> obj2) {
-			int Temp1 = 0,Temp2 = 0;
-			Temp1 = int.Parse(obj1["rank"].ToString());
-			Temp2 = int.Parse(obj2["rank"].ToString());                
-			int result = Temp1.CompareTo(Temp2);
+		sorted.Sort(delegate(Dictionary<string,object> obj1, Dictionary<string,object> obj2) {
+			int rank1 = 0,rank2 = 0;
+			rank1 = int.Parse(obj1["rank"].ToString());
+			rank2 = int.Parse(obj2["rank"].ToString());                
+			int result = rank1.CompareTo(rank2);
 			return result;
 		});
-		return _lists;
+		return sorted;
 	}
 
 	public static List<GuildTotalKillData> GetGuildKillData(List<GuildTotalKillData> lists) {
-		List<GuildTotalKillData> _lists = new List<GuildTotalKillData>();
+		List<GuildTotalKillData> sorted = new List<GuildTotalKillData>();
 		for(int i = 0; i < lists.Count; i ++) {
-			_lists.Add(lists[i]);
+			sorted.Add(lists[i]);
 		}
-		_lists.Sort(delegate(GuildTotalKillData x, GuildTotalKillData y) {
+		sorted.Sort(delegate(GuildTotalKillData x, GuildTotalKillData y) {
 			int result = y.TotalKill.CompareTo(x.TotalKill);
 			if(result == 0) {
 				result = y.LXKill.CompareTo(x.LXKill);
 			}
 			return result;
 		});
-		return _lists;
+		return sorted;
 	}
 
 	public static List<DefRankData> GetHeroDefData(List<DefRankData> lists) {
-		List<DefRankData> _lists = new List<DefRankData>();
+		List<DefRankData> sorted = new List<DefRankData>();
 		for(int i = 0; i < lists.Count; i ++) {
-			_lists.Add(lists[i]);
+			sorted.Add(lists[i]);
 		}
-		_lists.Sort(delegate(DefRankData x, DefRankData y) {
+		sorted.Sort(delegate(DefRankData x, DefRankData y) {
 			int result = x.defpos.CompareTo(y.defpos);
 			return result;
 		});
-		return _lists;
+		return sorted;
 	}
 
 	public static List<object> GetOrderListByState(List<object> lists) {
-		List<object> ListTemp = new List<object>();
-		List<object> ListTemp1 = new List<object>();
-		List<object> ListTemp11 = new List<object>();
+		List<object> ordered = new List<object>();
+		List<object> otherRows = new List<object>();
+		List<object> stateOneRows = new List<object>();
 		for(int i = 0;i < lists.Count; i ++) {
-			Dictionary<string,object> Data = lists[i]as Dictionary<string,object>;
-			if(Data["state"].ToString() != "1") {
-				ListTemp1.Add(lists[i]);
+			Dictionary<string,object> row = lists[i]as Dictionary<string,object>;
+			if(row["state"].ToString() != "1") {
+				otherRows.Add(lists[i]);
 			}else {
-				ListTemp11.Add(lists[i]);
+				stateOneRows.Add(lists[i]);
 			}
 		}
-		ListTemp1.Sort(delegate(object obj1,object obj2) {
-			int x = 0;int y = 0;
-			Dictionary<string,object> Go1 = obj1 as Dictionary<string,object>;
-			Dictionary<string,object> Go2 = obj2 as Dictionary<string,object>;
-			x = int.Parse(Go1["state"].ToString());
-			y = int.Parse(Go2["state"].ToString());
-			int result = x.CompareTo(y);
+		otherRows.Sort(delegate(object obj1,object obj2) {
+			int state1 = 0;int state2 = 0;
+			Dictionary<string,object> row1 = obj1 as Dictionary<string,object>;
+			Dictionary<string,object> row2 = obj2 as Dictionary<string,object>;
+			state1 = int.Parse(row1["state"].ToString());
+			state2 = int.Parse(row2["state"].ToString());
+			int result = state1.CompareTo(state2);
 			if(result == 0) {
 				int order1 = 0;
 				int order2 = 0;
-				if(Go1.ContainsKey("id")) {
-					order1 = int.Parse(Go1["id"].ToString());
-					order2 = int.Parse(Go2["id"].ToString());
+				if(row1.ContainsKey("id")) {
+					order1 = int.Parse(row1["id"].ToString());
+					order2 = int.Parse(row2["id"].ToString());
 				}
-				if(Go1.ContainsKey("day")) {
-					order1 = int.Parse(Go1["day"].ToString());
-					order2 = int.Parse(Go2["day"].ToString());
+				if(row1.ContainsKey("day")) {
+					order1 = int.Parse(row1["day"].ToString());
+					order2 = int.Parse(row2["day"].ToString());
 				}
 				
 				result = order1.CompareTo(order2);
 			}
 			return result;
 		});
-		for(int i = 0; i < ListTemp1.Count; i ++) {
-			ListTemp.Add(ListTemp1[i]);
+		for(int i = 0; i < otherRows.Count; i ++) {
+			ordered.Add(otherRows[i]);
 		}
-		if(ListTemp11.Count >= 1) {
-			for(int j = 0; j < ListTemp11.Count; j++) {
-				ListTemp.Add(ListTemp11[j]);
+		if(stateOneRows.Count >= 1) {
+			for(int j = 0; j < stateOneRows.Count; j++) {
+				ordered.Add(stateOneRows[j]);
 			}
 		}
-		return ListTemp;
+		return ordered;
 	}
 
 	public static List<object> GetOrderListByState01(List<object> lists) {
-		List<object> ListTemp = new List<object>();
-		List<object> ListTemp1 = new List<object>();
-		List<object> ListTemp11 = new List<object>();
+		List<object> ordered = new List<object>();
+		List<object> otherRows = new List<object>();
+		List<object> stateOneRows = new List<object>();
 		for(int i = 0;i < lists.Count; i ++) {
-			Dictionary<string,object> Data = lists[i]as Dictionary<string,object>;
-			if(Data["state"].ToString() != "1") {
-				ListTemp1.Add(lists[i]);
+			Dictionary<string,object> row = lists[i]as Dictionary<string,object>;
+			if(row["state"].ToString() != "1") {
+				otherRows.Add(lists[i]);
 			}else {
-				ListTemp11.Add(lists[i]);
+				stateOneRows.Add(lists[i]);
 			}
 		}
-		ListTemp1.Sort(delegate(object obj1,object obj2) {
-			int x = 0;int y = 0;
-			Dictionary<string,object> Go1 = obj1 as Dictionary<string,object>;
-			Dictionary<string,object> Go2 = obj2 as Dictionary<string,object>;
-			x = int.Parse(Go1["state"].ToString());
-			y = int.Parse(Go2["state"].ToString());
-			int result = x.CompareTo(y);
+		otherRows.Sort(delegate(object obj1,object obj2) {
+			int state1 = 0;int state2 = 0;
+			Dictionary<string,object> row1 = obj1 as Dictionary<string,object>;
+			Dictionary<string,object> row2 = obj2 as Dictionary<string,object>;
+			state1 = int.Parse(row1["state"].ToString());
+			state2 = int.Parse(row2["state"].ToString());
+			int result = state1.CompareTo(state2);
 			if(result == 0) {
 				int order1 = 0;
 				int order2 = 0;
-				if(Go1.ContainsKey("id")) {
-					order1 = int.Parse(Go1["id"].ToString());
-					order2 = int.Parse(Go2["id"].ToString());
+				if(row1.ContainsKey("id")) {
+					order1 = int.Parse(row1["id"].ToString());
+					order2 = int.Parse(row2["id"].ToString());
 				}
 				result = order1.CompareTo(order2);
 			}
 			return result;
 		});
-		for(int i = 0; i < ListTemp1.Count; i ++) {
-			ListTemp.Add(ListTemp1[i]);
+		for(int i = 0; i < otherRows.Count; i ++) {
+			ordered.Add(otherRows[i]);
 		}
-		if(ListTemp11.Count >= 1) {
-			for(int j = 0; j < ListTemp11.Count; j++) {
-				ListTemp.Add(ListTemp11[j]);
+		if(stateOneRows.Count >= 1) {
+			for(int j = 0; j < stateOneRows.Count; j++) {
+				ordered.Add(stateOneRows[j]);
 			}
 		}
-		return ListTemp;
+		return ordered;
 	}
 
 	public static string GetIndexByIds(List<OrderIndexData> lists,string Ids) {
-		string _Temp = string.Empty;
+		string index = string.Empty;
 		for(int i = 0; i < lists.Count; i ++) {
 			if(lists[i].Ids == Ids) {
-				_Temp = lists[i].Indexs.ToString();
+				index = lists[i].Indexs.ToString();
 			}
 		}
-		return _Temp;
+		return index;
 	}
 
 	public static string ExchangeNumberWWW(int OldNumber) {
