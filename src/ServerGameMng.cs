@@ -18,14 +18,14 @@ public class ServerGameMng
     /// </summary>
     public ServerGameMng()
     {
-        List<string> list = new List<string>();
-        list.Add("Player1");
-        list.Add("Player2");
-        list.Add("Player3");
-        list.Add("Enemy1");
-        list.Add("Enemy2");
-        list.Add("Enemy3");
-        this.userList = list;
+        List<string> names = new List<string>();
+        names.Add("Player1");
+        names.Add("Player2");
+        names.Add("Player3");
+        names.Add("Enemy1");
+        names.Add("Enemy2");
+        names.Add("Enemy3");
+        this.userList = names;
     }
 
     /// <summary>
@@ -95,34 +95,34 @@ public class ServerGameMng
                 }
                 if (this.flag)
                 {
-                    // This local shadows the field and only means that a fighter is playing "run";
-                    // finding one stops collection and suppresses the send this tick.
-                    bool flag = false;
+                    // someoneRunning means that a fighter is playing "run"; finding one stops
+                    // collection and suppresses the send this tick.
+                    bool someoneRunning = false;
                     playerIndex = 0;
                     int length = playerAIs.Length;
                     while (playerIndex < length)
                     {
                         if (playerAIs[playerIndex]._aniCtrl.IsPlaying("run"))
                         {
-                            flag = true;
+                            someoneRunning = true;
                             break;
                         }
                         this.CombineInfo(info, playerAIs[playerIndex]);
                         playerIndex++;
                     }
-                    if (!flag)
+                    if (!someoneRunning)
                     {
                         for (monsterIndex = 0; monsterIndex < monsterAIs.Length; monsterIndex++)
                         {
                             if (monsterAIs[monsterIndex]._aniCtrl.IsPlaying("run"))
                             {
-                                flag = true;
+                                someoneRunning = true;
                                 break;
                             }
                             this.CombineInfo(info, monsterAIs[monsterIndex]);
                         }
                     }
-                    if (!flag)
+                    if (!someoneRunning)
                     {
                         this.CompleteInfo(info);
                         Debuger.LogWarning("info:" + MiniJSON.Json.Serialize(info));
@@ -141,21 +141,21 @@ public class ServerGameMng
     {
         string rootName = _ai.GetRootGameObject().name;
         Vector3 position = _ai.GetRootGameObject().transform.position;
-        Dictionary<string, object> dictionary = null;
+        Dictionary<string, object> entry = null;
         if (_info.ContainsKey(rootName))
         {
-            dictionary = _info[rootName] as Dictionary<string, object>;
+            entry = _info[rootName] as Dictionary<string, object>;
         }
         else
         {
-            dictionary = new Dictionary<string, object>();
+            entry = new Dictionary<string, object>();
         }
-        dictionary["hp"] = _ai.status.hp;
-        dictionary["x"] = position.x;
-        dictionary["y"] = position.y;
-        dictionary["z"] = position.z;
-        dictionary["target"] = (_ai._targetObject != null) ? _ai._targetObject.name : string.Empty;
-        _info[rootName] = dictionary;
+        entry["hp"] = _ai.status.hp;
+        entry["x"] = position.x;
+        entry["y"] = position.y;
+        entry["z"] = position.z;
+        entry["target"] = (_ai._targetObject != null) ? _ai._targetObject.name : string.Empty;
+        _info[rootName] = entry;
     }
 
     /// <summary>
@@ -168,13 +168,13 @@ public class ServerGameMng
         {
             if (!_info.ContainsKey(this.userList[i]))
             {
-                Dictionary<string, object> dictionary = new Dictionary<string, object>();
-                dictionary["hp"] = 0;
-                dictionary["x"] = 0f;
-                dictionary["y"] = 0f;
-                dictionary["z"] = 0f;
-                dictionary["target"] = string.Empty;
-                _info[this.userList[i]] = dictionary;
+                Dictionary<string, object> entry = new Dictionary<string, object>();
+                entry["hp"] = 0;
+                entry["x"] = 0f;
+                entry["y"] = 0f;
+                entry["z"] = 0f;
+                entry["target"] = string.Empty;
+                _info[this.userList[i]] = entry;
             }
         }
     }
