@@ -291,14 +291,14 @@ public partial class Tools
         {
             AI firstTarget = listAi[0];
             // Ties keep the earliest AI in list order.
-            float ff = float.MaxValue;
+            float nearestSqrDistance = float.MaxValue;
             foreach (AI ai in listAi)
             {
                 float disTo = Vector3.SqrMagnitude(ai.GetPosition() - currentAI.GetPosition());
-                if (disTo < ff)
+                if (disTo < nearestSqrDistance)
                 {
                     firstTarget = ai;
-                    ff = disTo;
+                    nearestSqrDistance = disTo;
                 }
             }
             return firstTarget;
@@ -325,7 +325,7 @@ public partial class Tools
 
             roleId = DataSingleton<PvpUserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.cid);
             quality = DataSingleton<PvpUserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.starlv);
-            string tn = DataSingleton<PvpUserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.node + string.Empty);
+            string nodeText = DataSingleton<PvpUserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.node + string.Empty);
             currentEmpoweredNode = string.IsNullOrEmpty(DataSingleton<PvpUserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.node + string.Empty)) ? 1 : int.Parse(DataSingleton<PvpUserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.node + string.Empty));
             // Each pointPro<n> cell holds "requiredLevel;maxExp". Only field 1 (max exp) is used
             // here. The cell must contain a ';', or the index below throws.
@@ -540,45 +540,45 @@ public partial class Tools
     public static bool isReach(string isReachTargetNames, GameObject isReachDestination, float isReachRange)
     {
         GameObject[] targetGo = null;
-        string[] strArray = null;
-        if (strArray == null)
+        string[] targetNames = null;
+        if (targetNames == null)
         {
 
-            string[] strArray1 = isReachTargetNames.Split(new char[] { ',' });
-            for (int i = 0; i < strArray1.Length; i++)
+            string[] nameParts = isReachTargetNames.Split(new char[] { ',' });
+            for (int i = 0; i < nameParts.Length; i++)
             {
                 // Matched case-insensitively, "player" expands to the three player slots, so
                 // "player,Boss" checks four names.
-                if (strArray1[i].ToLower() == "player")
+                if (nameParts[i].ToLower() == "player")
                 {
-                    strArray1[i] = "Player1,Player2,Player3";
+                    nameParts[i] = "Player1,Player2,Player3";
                 }
             }
             string tempIsReachTargetNames = string.Empty;
-            for (int j = 0; j < strArray1.Length; j++)
+            for (int j = 0; j < nameParts.Length; j++)
             {
-                if (j == strArray1.Length - 1)
+                if (j == nameParts.Length - 1)
                 {
-                    tempIsReachTargetNames += strArray1[j];
+                    tempIsReachTargetNames += nameParts[j];
                 }
                 else
                 {
-                    tempIsReachTargetNames += strArray1[j] + ",";
+                    tempIsReachTargetNames += nameParts[j] + ",";
                 }
             }
             isReachTargetNames = tempIsReachTargetNames;
             if (isReachTargetNames.ToLower() == "player")
             {
-                strArray = new string[3] { "Player1", "Player2", "Player3" };
+                targetNames = new string[3] { "Player1", "Player2", "Player3" };
             }
             else
             {
-                strArray = isReachTargetNames.Split(new char[] { ',' });
+                targetNames = isReachTargetNames.Split(new char[] { ',' });
             }
         }
-        if (targetGo == null && strArray.Length > 0)
+        if (targetGo == null && targetNames.Length > 0)
         {
-            targetGo = new GameObject[strArray.Length];
+            targetGo = new GameObject[targetNames.Length];
         }
         if (targetGo != null)
         {
@@ -586,7 +586,7 @@ public partial class Tools
             {
                 if (targetGo[i] == null || !targetGo[i].activeInHierarchy)
                 {
-                    targetGo[i] = LevelManager.instance.FindTarget(strArray[i]);
+                    targetGo[i] = LevelManager.instance.FindTarget(targetNames[i]);
                 }
                 if (targetGo[i] != null)
                 {
@@ -615,7 +615,7 @@ public partial class Tools
     /// <returns></returns>
     public static ItemType GetItemType(string cid)
     {
-        ItemType it = ItemType.None;
+        ItemType itemType = ItemType.None;
         DataIdType dataIdtype = GetDataIdType(cid, false);
         if (dataIdtype == DataIdType.Prop)
         {
@@ -624,15 +624,15 @@ public partial class Tools
             string tag = cid.Substring(2, 1);
             if (tag == "1")
             {
-                it = ItemType.Material;
+                itemType = ItemType.Material;
             }
             else if (tag == "2")
             {
-                it = ItemType.SoulStone;
+                itemType = ItemType.SoulStone;
             }
         }
 
-        return it;
+        return itemType;
     }
     public static bool IsPVE()
     {
