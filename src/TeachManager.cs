@@ -312,9 +312,9 @@ public class TeachManager : MonoSingleton<TeachManager> {
         }
         // Remembered so OnPageOpenEvent can close this step when that page is reported open. An
         // empty value leaves the previous page name in place.
-        string tempString = DataSingleton<TeachMgr>.instance._GetValueByPropertyName(stepID, TeachKey.pageOpenEvent);
-        if (!string.IsNullOrEmpty(tempString)) {
-            pageOpenEvent = tempString;
+        string stepPageOpenEvent = DataSingleton<TeachMgr>.instance._GetValueByPropertyName(stepID, TeachKey.pageOpenEvent);
+        if (!string.IsNullOrEmpty(stepPageOpenEvent)) {
+            pageOpenEvent = stepPageOpenEvent;
         }
     }
 
@@ -609,21 +609,21 @@ public class TeachManager : MonoSingleton<TeachManager> {
             return false;
         }
         // Returns false as soon as the user owns a role whose heroId is 131.
-        foreach (var x in DataSingleton<UserRolesMgr>.instance.IdDataDic.Keys) {
-            string cid = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(x, UserRolesKey.cid);
+        foreach (var userRoleId in DataSingleton<UserRolesMgr>.instance.IdDataDic.Keys) {
+            string cid = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(userRoleId, UserRolesKey.cid);
             string heroId = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(cid, RoleKey.heroId);
             if (heroId == "131") {
                 return false;
             }
         }
-        string item = "122131";
-        int num = DataSingleton<UserMgr>.instance.GetItemCtn(item);
+        string itemId = "122131";
+        int itemCount = DataSingleton<UserMgr>.instance.GetItemCtn(itemId);
         // int.Parse throws if the star value for role 101311 is empty or not a number.
-        int stai = int.Parse(DataSingleton<RoleMgr>.instance._GetValueByPropertyName("101311", RoleKey.star));
-        int numcos = DataSingleton<RoleStarMgr>.instance.GetNeedStone(stai);
+        int star = int.Parse(DataSingleton<RoleMgr>.instance._GetValueByPropertyName("101311", RoleKey.star));
+        int needStone = DataSingleton<RoleStarMgr>.instance.GetNeedStone(star);
         // The picture guide is offered only when the user holds at least as many of item 122131 as
         // GetNeedStone asks for, and only from the Lobby, Mission or Hunting page.
-        if (numcos <= num) {
+        if (needStone <= itemCount) {
             if (MonoSingleton<GameControl>.instance.mainPageKey != MainPageKey.None
                 && MonoSingleton<GameControl>.instance.mainPageKey != MainPageKey.Mission
                 && MonoSingleton<GameControl>.instance.mainPageKey != MainPageKey.Hunting) {
@@ -649,8 +649,8 @@ public class TeachManager : MonoSingleton<TeachManager> {
     /// 经过此步骤之后，强制接受下一步引导
     /// </summary>
     public bool IsForceStep(string stepID) {
-        string tempStr = DataSingleton<TeachMgr>.instance._GetValueByPropertyName(stepID, TeachKey.nextBigId.ToString());
-        if (!string.IsNullOrEmpty(tempStr)) {
+        string nextBigId = DataSingleton<TeachMgr>.instance._GetValueByPropertyName(stepID, TeachKey.nextBigId.ToString());
+        if (!string.IsNullOrEmpty(nextBigId)) {
             return true;
         }
         return false;
