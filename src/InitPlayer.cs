@@ -981,8 +981,8 @@ public class InitPlayer : MonoSingleton<InitPlayer>
     void HideInit()
     {
         SaveLevelData saveLevelData = SaveLevelData.instance;
-        UserMgr um = UserMgr.instance;
-        if (!float.TryParse(um.GetValue(UserKey.exp.ToString()), out UserOldExp))
+        UserMgr userMgr = UserMgr.instance;
+        if (!float.TryParse(userMgr.GetValue(UserKey.exp.ToString()), out UserOldExp))
         {
             UserOldExp = 0;
         }
@@ -1034,7 +1034,7 @@ public class InitPlayer : MonoSingleton<InitPlayer>
             player1.GetComponentInChildren<AnimationController>().PositionCode = playerPosition;
         }
 
-        OrbitGameObject ogo = UnityEngine.Object.FindObjectOfType<OrbitGameObject>();
+        OrbitGameObject orbit = UnityEngine.Object.FindObjectOfType<OrbitGameObject>();
         GameObject activePlayer = null;
 
         int position = 1;
@@ -1055,7 +1055,7 @@ public class InitPlayer : MonoSingleton<InitPlayer>
             }
         }
 
-        ogo.Target = activePlayer;
+        orbit.Target = activePlayer;
 
         changePosition.SetNavAvoidancePriority();
     }
@@ -1180,8 +1180,8 @@ public class InitPlayer : MonoSingleton<InitPlayer>
     {
         Debuger.Log("-------------------------------------------------------------Init------------------------------------------------");
         SaveLevelData saveLevelData = SaveLevelData.instance;
-        UserMgr um = UserMgr.instance;
-        if (!float.TryParse(um.GetValue(UserKey.exp.ToString()), out UserOldExp))
+        UserMgr userMgr = UserMgr.instance;
+        if (!float.TryParse(userMgr.GetValue(UserKey.exp.ToString()), out UserOldExp))
         {
             UserOldExp = 0;
         }
@@ -1303,7 +1303,7 @@ public class InitPlayer : MonoSingleton<InitPlayer>
             }
         }
 
-        OrbitGameObject ogo = UnityEngine.Object.FindObjectOfType<OrbitGameObject>();
+        OrbitGameObject orbit = UnityEngine.Object.FindObjectOfType<OrbitGameObject>();
         GameObject activePlayer = null;
 
         int position1 = 1;
@@ -1348,7 +1348,7 @@ public class InitPlayer : MonoSingleton<InitPlayer>
             }
         }
 
-        ogo.Target = activePlayer;
+        orbit.Target = activePlayer;
 
         changePosition.SetNavAvoidancePriority();
     }
@@ -1376,8 +1376,8 @@ public class InitPlayer : MonoSingleton<InitPlayer>
         SaveLevelData saveLevelData = SaveLevelData.instance;
         UserRolesMgr UserRolesMgr_instance = DataSingleton<UserRolesMgr>.instance;
 
-        UserMgr um = UserMgr.instance;
-        if (!float.TryParse(um.GetValue(UserKey.exp.ToString()), out UserOldExp))
+        UserMgr userMgr = UserMgr.instance;
+        if (!float.TryParse(userMgr.GetValue(UserKey.exp.ToString()), out UserOldExp))
         {
             UserOldExp = 0;
         }
@@ -1495,7 +1495,7 @@ public class InitPlayer : MonoSingleton<InitPlayer>
             }
         }
 
-        OrbitGameObject ogo = UnityEngine.Object.FindObjectOfType<OrbitGameObject>();
+        OrbitGameObject orbit = UnityEngine.Object.FindObjectOfType<OrbitGameObject>();
         GameObject activePlayer = null;
 
         int position1 = 1;
@@ -1535,7 +1535,7 @@ public class InitPlayer : MonoSingleton<InitPlayer>
             changePosition.CurrentState = 3;
         }
 
-        ogo.Target = activePlayer;
+        orbit.Target = activePlayer;
 
         changePosition.SetNavAvoidancePriority();
     }
@@ -1550,8 +1550,8 @@ public class InitPlayer : MonoSingleton<InitPlayer>
         SaveLevelData saveLevelData = SaveLevelData.instance;
         UserRolesMgr UserRolesMgr_instance = DataSingleton<UserRolesMgr>.instance;
 
-        UserMgr um = UserMgr.instance;
-        if (!float.TryParse(um.GetValue(UserKey.exp.ToString()), out UserOldExp))
+        UserMgr userMgr = UserMgr.instance;
+        if (!float.TryParse(userMgr.GetValue(UserKey.exp.ToString()), out UserOldExp))
         {
             UserOldExp = 0;
         }
@@ -1633,7 +1633,7 @@ public class InitPlayer : MonoSingleton<InitPlayer>
             }
         }
 
-        OrbitGameObject ogo = UnityEngine.Object.FindObjectOfType<OrbitGameObject>();
+        OrbitGameObject orbit = UnityEngine.Object.FindObjectOfType<OrbitGameObject>();
         GameObject activePlayer = null;
 
         int position1 = 1;
@@ -1673,7 +1673,7 @@ public class InitPlayer : MonoSingleton<InitPlayer>
             changePosition.CurrentState = 3;
         }
 
-        ogo.Target = activePlayer;
+        orbit.Target = activePlayer;
 
         changePosition.SetNavAvoidancePriority();
     }
@@ -1719,7 +1719,7 @@ public class InitPlayer : MonoSingleton<InitPlayer>
         SaveLevelData saveLevelData = SaveLevelData.instance;
         UserRolesMgr UserRolesMgr_instance = DataSingleton<UserRolesMgr>.instance;
 
-        UserMgr um = UserMgr.instance;
+        UserMgr userMgr = UserMgr.instance;
 
         if (LevelNumber == 1)
         {
@@ -1791,7 +1791,7 @@ public class InitPlayer : MonoSingleton<InitPlayer>
 
         }
 
-        OrbitGameObject ogo = UnityEngine.Object.FindObjectOfType<OrbitGameObject>();
+        OrbitGameObject orbit = UnityEngine.Object.FindObjectOfType<OrbitGameObject>();
     }
 
     /// <summary>
@@ -1988,8 +1988,8 @@ public class InitPlayer : MonoSingleton<InitPlayer>
             if (pos == Pcode)
             {
                 GameObject bornPos = GameObject.Find("pos" + pos);
-                Transform Pos = null;
-                Pos = bornPos.transform.Find(GameControl.instance.guildCZList[i].IndexHero);
+                Transform heroSlot = null;
+                heroSlot = bornPos.transform.Find(GameControl.instance.guildCZList[i].IndexHero);
                 GameObject roles = HeroCreator.CreateGuildPlayerHero(GameControl.instance.guildCZList[i].HeroId, GameControl.instance.guildCZList[i].IsPlay);
                 if (GameControl.instance.guildCZList[i].IsPlay)
                 {
@@ -1999,8 +1999,8 @@ public class InitPlayer : MonoSingleton<InitPlayer>
                 {
                     roles.name = "Enemy" + GameControl.instance.guildCZList[i].IndexHero;
                 }
-                roles.transform.position = Pos.position;
-                roles.transform.rotation = Pos.rotation * Quaternion.Euler(new Vector3(0, 90, 0));
+                roles.transform.position = heroSlot.position;
+                roles.transform.rotation = heroSlot.rotation * Quaternion.Euler(new Vector3(0, 90, 0));
             }
         }
     }
@@ -2022,8 +2022,8 @@ public class InitPlayer : MonoSingleton<InitPlayer>
         for (int i = 0; i < count; i++)
         {
             GameObject bornPos = GameObject.Find("pos" + Pcode);
-            Transform back = null;
-            back = bornPos.transform.Find(LightFightStatistics.instance.users[Pcode].heros[i].pos + string.Empty);
+            Transform heroSlot = null;
+            heroSlot = bornPos.transform.Find(LightFightStatistics.instance.users[Pcode].heros[i].pos + string.Empty);
             GameObject roles = HeroCreator.CreateLightBattleHero(LightFightStatistics.instance.users[Pcode].heros[i].heroID, LightFightStatistics.instance.users[Pcode].userID, LightFightStatistics.instance.users[Pcode].IsPlayer);
             if (LightFightStatistics.instance.users[Pcode].IsPlayer)
             {
@@ -2033,8 +2033,8 @@ public class InitPlayer : MonoSingleton<InitPlayer>
             {
                 roles.name = "Enemy" + LightFightStatistics.instance.users[Pcode].heros[i].pos;
             }
-            roles.transform.position = back.position;
-            roles.transform.rotation = back.rotation * Quaternion.Euler(new Vector3(0, 90, 0));
+            roles.transform.position = heroSlot.position;
+            roles.transform.rotation = heroSlot.rotation * Quaternion.Euler(new Vector3(0, 90, 0));
         }
     }
 
@@ -2044,8 +2044,8 @@ public class InitPlayer : MonoSingleton<InitPlayer>
         {
             int pos = GameControl.instance.guildCZList[i].Pcode;
             GameObject bornPos = GameObject.Find("pos" + pos);
-            Transform Pos = null;
-            Pos = bornPos.transform.Find(GameControl.instance.guildCZList[i].IndexHero);
+            Transform heroSlot = null;
+            heroSlot = bornPos.transform.Find(GameControl.instance.guildCZList[i].IndexHero);
             GameObject roles = HeroCreator.CreateGuildPlayerHero(GameControl.instance.guildCZList[i].HeroId, GameControl.instance.guildCZList[i].IsPlay);
             if (GameControl.instance.guildCZList[i].IsPlay)
             {
@@ -2055,8 +2055,8 @@ public class InitPlayer : MonoSingleton<InitPlayer>
             {
                 roles.name = "Enemy" + GameControl.instance.guildCZList[i].IndexHero;
             }
-            roles.transform.position = Pos.position;
-            roles.transform.rotation = Pos.rotation * Quaternion.Euler(new Vector3(0, 90, 0));
+            roles.transform.position = heroSlot.position;
+            roles.transform.rotation = heroSlot.rotation * Quaternion.Euler(new Vector3(0, 90, 0));
             yield return null;
         }
     }
@@ -2297,7 +2297,7 @@ public class InitPlayer : MonoSingleton<InitPlayer>
             }
         }
 
-        OrbitGameObject ogo = UnityEngine.Object.FindObjectOfType<OrbitGameObject>();
+        OrbitGameObject orbit = UnityEngine.Object.FindObjectOfType<OrbitGameObject>();
         GameObject activePlayer = null;
 
         int position1 = 1;
@@ -2341,7 +2341,7 @@ public class InitPlayer : MonoSingleton<InitPlayer>
             activePlayer = player3;
             changePosition.CurrentState = 3;
         }
-        ogo.Target = activePlayer;
+        orbit.Target = activePlayer;
 
         changePosition.SetNavAvoidancePriority();
     }
@@ -2404,7 +2404,7 @@ public class InitPlayer : MonoSingleton<InitPlayer>
             }
         }
 
-        OrbitGameObject ogo = UnityEngine.Object.FindObjectOfType<OrbitGameObject>();
+        OrbitGameObject orbit = UnityEngine.Object.FindObjectOfType<OrbitGameObject>();
         GameObject activePlayer = null;
 
         int position1 = 1;
@@ -2447,7 +2447,7 @@ public class InitPlayer : MonoSingleton<InitPlayer>
             changePosition.CurrentState = 3;
         }
 
-        ogo.Target = activePlayer;
+        orbit.Target = activePlayer;
 
         changePosition.SetNavAvoidancePriority();
     }
@@ -2510,7 +2510,7 @@ public class InitPlayer : MonoSingleton<InitPlayer>
             }
         }
 
-        OrbitGameObject ogo = UnityEngine.Object.FindObjectOfType<OrbitGameObject>();
+        OrbitGameObject orbit = UnityEngine.Object.FindObjectOfType<OrbitGameObject>();
         GameObject activePlayer = null;
 
         int position1 = 1;
@@ -2553,7 +2553,7 @@ public class InitPlayer : MonoSingleton<InitPlayer>
             changePosition.CurrentState = 3;
         }
 
-        ogo.Target = activePlayer;
+        orbit.Target = activePlayer;
 
         changePosition.SetNavAvoidancePriority();
     }
@@ -2649,12 +2649,12 @@ public class InitPlayer : MonoSingleton<InitPlayer>
         if (!string.IsNullOrEmpty(missionId))
         {
             // Only the first digit of the mission id is passed to the double-reward check.
-            int Id = int.Parse(missionId.Substring(0, 1));//1-普通 2-精英 3-噩梦
+            int missionType = int.Parse(missionId.Substring(0, 1));//1-普通 2-精英 3-噩梦
             string mission = DataSingleton<UserMgr>.instance.GetCurrentMission(MissionType.Normal);
 
             // Doubling also requires the current normal mission to be parsed and to exceed the
             // fixed threshold. If that mission is empty, the rate stays 1.
-            if (Tools.IsOpenDoubleReward(Id) && !string.IsNullOrEmpty(mission) && int.Parse(mission) > 10212)
+            if (Tools.IsOpenDoubleReward(missionType) && !string.IsNullOrEmpty(mission) && int.Parse(mission) > 10212)
             {
                 rate = 2;
             }
@@ -3138,25 +3138,25 @@ public class InitPlayer : MonoSingleton<InitPlayer>
     /// <param name="positionCode"></param>
     public void SetPosition(GameObject player, int positionCode)
     {
-        GameObject targerObject = null;
+        GameObject targetObject = null;
         // Only codes 1 to 3 map to the BAxis, DAxis and FAxis objects. Any other code leaves no
         // target.
         if (positionCode == 1)
         {
-            targerObject = GameObject.Find("BAxis");
+            targetObject = GameObject.Find("BAxis");
         }
         else if (positionCode == 2)
         {
-            targerObject = GameObject.Find("DAxis");
+            targetObject = GameObject.Find("DAxis");
         }
         else if (positionCode == 3)
         {
-            targerObject = GameObject.Find("FAxis");
+            targetObject = GameObject.Find("FAxis");
         }
 
-        player.transform.position = targerObject.transform.position;
+        player.transform.position = targetObject.transform.position;
         // Rotation is taken from the axis's parent, not the axis itself.
-        player.transform.rotation = targerObject.transform.parent.rotation;
+        player.transform.rotation = targetObject.transform.parent.rotation;
     }
 
     void Update()
@@ -3198,8 +3198,8 @@ public class InitPlayer : MonoSingleton<InitPlayer>
         GameObject roles = HeroCreator.CreateTeachPlayerHero(id);
         roles.transform.position = targetPosition.position;
         roles.transform.rotation = targetPosition.rotation;
-        AnimationController ac = roles.GetComponentInChildren<AnimationController>();
-        ac.PositionCode = positionCode;
+        AnimationController animCtrl = roles.GetComponentInChildren<AnimationController>();
+        animCtrl.PositionCode = positionCode;
 
         // Avoidance priority is refreshed after each hero enters, so the new hero is ranked with
         // the others.
