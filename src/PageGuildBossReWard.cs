@@ -391,8 +391,8 @@ public class PageGuildBossReWard : TweenPage
         string maxnum = DataSingleton<TypeGuildMgr>.instance.GetGuildInforByContribution(contribution, TypeGuildKey.maxnum);
         string everyday = DataSingleton<TypeGuildMgr>.instance.GetGuildInforByContribution(contribution, TypeGuildKey.everyday);
         string dailyMaterial = DataSingleton<GuildMemberMgr>.instance.GetUInfor(GuildMemberKey.dailyMaterial);
-        string value = DataSingleton<LocalizationMgr>.instance.GetValue("战队成员每消耗6点体力，战队获得1点战队物资增援。\n战队物资可以用来提升战队上限，并召唤战队BOSS！\n战队物资储存上限：[03bce8]{0}[-]点，每个成员每日最多贡献[03bce8]{1}[-]点~\n你今日贡献的战队物资：[03bce8]{2}/{3}[-]", maxnum, everyday, dailyMaterial, everyday);
-        guildBossReWardContext.MaterialInfor = value;
+        string materialInfor = DataSingleton<LocalizationMgr>.instance.GetValue("战队成员每消耗6点体力，战队获得1点战队物资增援。\n战队物资可以用来提升战队上限，并召唤战队BOSS！\n战队物资储存上限：[03bce8]{0}[-]点，每个成员每日最多贡献[03bce8]{1}[-]点~\n你今日贡献的战队物资：[03bce8]{2}/{3}[-]", maxnum, everyday, dailyMaterial, everyday);
+        guildBossReWardContext.MaterialInfor = materialInfor;
 
         if (guildBossReWardContext.MemberRewardList != null && guildBossReWardContext.MemberRewardList.Count > 0)
         {
@@ -503,14 +503,14 @@ public class PageGuildBossReWard : TweenPage
         guildBossReWardContext.BossName = DataSingleton<MonsterMgr>.instance._GetValueByPropertyName(bossID, MonsterKey.name.ToString());
 
         //BOSS可挑战次数
-        string flag = DataSingleton<Guild_fbMgr>.instance.GetGuildSceneInfor(guildBossReWardContext.SceneID, DataSingleton<GuildMgr>.instance.GetValue(GuildKey.id), Guild_fbKey.status);
+        string sceneStatus = DataSingleton<Guild_fbMgr>.instance.GetGuildSceneInfor(guildBossReWardContext.SceneID, DataSingleton<GuildMgr>.instance.GetValue(GuildKey.id), Guild_fbKey.status);
         int DailyChallengeCount = int.Parse(DataSingleton<TypeGuildfbMgr>.instance._GetValueByPropertyName(guildBossReWardContext.SceneID, TypeGuildfbKey.enterNum.ToString()));
 
         if (string.IsNullOrEmpty(DataSingleton<Guild_fb_dekMgr>.instance.GetUserValue(guildBossReWardContext.SceneID, Guild_fb_dekKey.dekCount)))
         {
             // A status flag of "1" means the boss fight is open. Any other value routes to the
             // open/unlock checks. The value "3" is also tested below for the pass-reward red dot.
-            if (flag == "1")
+            if (sceneStatus == "1")
             {
                 guildBossReWardContext.IsCanChallenge = true;
                 guildBossReWardContext.FightBossTime = GetFightTime(guildBossReWardContext.SceneID);
@@ -535,7 +535,7 @@ public class PageGuildBossReWard : TweenPage
             // shown without a denominator.
             if (DailyChallengeCount > int.Parse(DataSingleton<Guild_fb_dekMgr>.instance.GetUserValue(guildBossReWardContext.SceneID, Guild_fb_dekKey.dekCount)))
             {
-                if (flag == "1")//开启状态
+                if (sceneStatus == "1")//开启状态
                 {
                     guildBossReWardContext.IsCanChallenge = true;
                     guildBossReWardContext.ChallengeNumber = DataSingleton<LocalizationMgr>.instance.GetValue("今日剩余挑战次数：{0}/{1}", (DailyChallengeCount - int.Parse(DataSingleton<Guild_fb_dekMgr>.instance.GetUserValue(guildBossReWardContext.SceneID, Guild_fb_dekKey.dekCount))).ToString(), DailyChallengeCount);
@@ -554,7 +554,7 @@ public class PageGuildBossReWard : TweenPage
             {
                 
                 guildBossReWardContext.IsCanChallenge = false;
-                if (flag == "1")
+                if (sceneStatus == "1")
                 {
                     guildBossReWardContext.ChallengeNumber = DataSingleton<LocalizationMgr>.instance.GetValue("今日剩余挑战次数：{0}/{1}", (DailyChallengeCount - int.Parse(DataSingleton<Guild_fb_dekMgr>.instance.GetUserValue(guildBossReWardContext.SceneID, Guild_fb_dekKey.dekCount))).ToString(), DailyChallengeCount);
                     guildBossReWardContext.TextColor = Color.red;
@@ -569,7 +569,7 @@ public class PageGuildBossReWard : TweenPage
         // The red dot for kill rewards is raised only when the status is "3" and the reward has
         // not been taken ("0"). RefreshRedPoints is always broadcast afterwards so other views
         // resync.
-        if (flag == "3" && DataSingleton<TypeGuildfbMgr>.instance.isReward == "0")
+        if (sceneStatus == "3" && DataSingleton<TypeGuildfbMgr>.instance.isReward == "0")
         {
             DataSingleton<TypeGuildfbMgr>.instance.RedPointHasPassReward = true;
         }
@@ -824,15 +824,15 @@ public class PageGuildBossReWard : TweenPage
                 // The return value encodes the state: "1" means claimed, "0" means claimable, and
                 // anything else is an "id&count" item shown directly. The claimable flag passed in
                 // is the inverse of IsCanChallenge. All three states set IsHaveGuildBossReward.
-                string have = DataSingleton<TypeGuildfbMgr>.instance.GetRewardsByPosition(guildBossReWardContext.SceneID, i, !guildBossReWardContext.IsCanChallenge, OnclickState);
-                if (have == "1")//已领取
+                string rewardState = DataSingleton<TypeGuildfbMgr>.instance.GetRewardsByPosition(guildBossReWardContext.SceneID, i, !guildBossReWardContext.IsCanChallenge, OnclickState);
+                if (rewardState == "1")//已领取
                 {
                     passRewardInfoTemp.ChestState = 1;
                     passRewardInfoTemp.ChestIcon = "chest_07";
                     Debuger.Log(" pass reward true 1");
                     guildBossReWardContext.IsHaveGuildBossReward = true;
                 }
-                else if (have == "0")//可领取
+                else if (rewardState == "0")//可领取
                 {
                     passRewardInfoTemp.ChestState = 2;
                     passRewardInfoTemp.ChestIcon = "chest_07";
@@ -842,10 +842,10 @@ public class PageGuildBossReWard : TweenPage
                 else
                 {
                     passRewardInfoTemp.ChestState = 3;
-                    passRewardInfoTemp.CID = have.Split('&')[0];
+                    passRewardInfoTemp.CID = rewardState.Split('&')[0];
                     if (!passRewardInfoTemp.IsHero)
                     {
-                        passRewardInfoTemp.Amount = have.Split('&')[1];
+                        passRewardInfoTemp.Amount = rewardState.Split('&')[1];
                     }
                     passRewardInfoTemp.press = OnPressItem;
                     passRewardInfoTemp.pressUp = OnPressUpItem;
@@ -916,12 +916,12 @@ public class PageGuildBossReWard : TweenPage
         for (int i = 0; i < fbReward.Split(';').Length; i++)
         {
 
-            string have = DataSingleton<TypeGuildfbMgr>.instance.GetRewardsByPosition(guildBossReWardContext.SceneID, i, !guildBossReWardContext.IsCanChallenge, OnclickState);
-            if (have == "1")//已领取
+            string rewardState = DataSingleton<TypeGuildfbMgr>.instance.GetRewardsByPosition(guildBossReWardContext.SceneID, i, !guildBossReWardContext.IsCanChallenge, OnclickState);
+            if (rewardState == "1")//已领取
             {
                 Debuger.Log(" pass reward true 1");
             }
-            else if (have == "0")//可领取
+            else if (rewardState == "0")//可领取
             {
                 Debuger.Log("pass reward true 2");
             }
