@@ -33,10 +33,10 @@ public class TalentState
             AI[] aiArray = null;
             if (isPvpEnemy == false) { aiArray = MonoSingleton<LevelManager>.instance.PlayerAIs; }
             else { aiArray = MonoSingleton<LevelManager>.instance.MonsterAIs; }
-            int no1 = 0;
-            int no2 = 0;
-            bool isNotSame1 = false;
-            bool isNotSame2 = false;
+            int firstCareer = 0;
+            int sharedCamp = 0;
+            bool careerDiffers = false;
+            bool campDiffers = false;
             if (aiArray != null)
             {
                 int heroAINum = 0;
@@ -55,33 +55,33 @@ public class TalentState
                     // The first counted hero sets the reference career.
                     if (heroAINum == 1)
                     {
-                        no1 = career;
+                        firstCareer = career;
                     }
                     else
                     {
-                        if (career != no1)
+                        if (career != firstCareer)
                         {
                             heroCareer = 0;
-                            isNotSame1 = true;
+                            careerDiffers = true;
                         }
                     }
-                    if (no2 == 0)
+                    if (sharedCamp == 0)
                     {
-                        no2 = camp;
+                        sharedCamp = camp;
                     }
                     else
                     {
-                        if (camp != no2)
+                        if (camp != sharedCamp)
                         {
-                            no2 = 0;
-                            isNotSame2 = true;
+                            sharedCamp = 0;
+                            campDiffers = true;
                         }
                     }
                 }
                 if (heroAINum == 3)
                 {
-                    if (isNotSame1 == false) heroCareer = no1;
-                    if (isNotSame2 == false) heroCamp = no2;
+                    if (careerDiffers == false) heroCareer = firstCareer;
+                    if (campDiffers == false) heroCamp = sharedCamp;
 
                 }
                 else
@@ -114,17 +114,17 @@ public class TalentState
     /// </summary>
     public float GetTalentValue(TalentType talentType)
     {
-        float num = 0;
+        float total = 0;
         if (TalentValueDic.ContainsKey(talentType))
         {
-            num += TalentValueDic[talentType];
+            total += TalentValueDic[talentType];
         }
         if (AwakeStrengthTalentValueDic.ContainsKey(talentType))
         {
-            num += AwakeStrengthTalentValueDic[talentType];
+            total += AwakeStrengthTalentValueDic[talentType];
         }
 
-        return num;
+        return total;
     }
 
 
@@ -659,22 +659,22 @@ public class TalentState
             }
 
             int needShareDamage = (int)(damage * value);
-            int num = 0;
+            int allyCount = 0;
             int shareValue = 0;
             for (int i = 0; i < ais.Length; i++)
             {
                 if (ais[i] != mainAI && !ais[i].IsDead() && !string.IsNullOrEmpty(ais[i].data.heroID))
                 {
-                    num++;
+                    allyCount++;
                 }
             }
-            if (num == 0)
+            if (allyCount == 0)
             {
                 return damage;
             }
             // Because of the +1, the allies together take slightly more than the amount removed,
             // for example 100 split over 3 gives 34 each, 102 in total.
-            shareValue = (int)(needShareDamage * 1.0f / num) + 1;
+            shareValue = (int)(needShareDamage * 1.0f / allyCount) + 1;
             for (int i = 0; i < ais.Length; i++)
             {
                 if (ais[i] != mainAI && !ais[i].IsDead() && !string.IsNullOrEmpty(ais[i].data.heroID))
@@ -734,14 +734,14 @@ public class TalentState
             }
 
             GameObject effect = MonoSingleton<ResourceManager>.instance.Load("FX/e_pirate", typeof(UnityEngine.GameObject), false, false) as UnityEngine.GameObject;
-            GameObject tmp = UnityEngine.Object.Instantiate(effect) as UnityEngine.GameObject;
+            GameObject effectObj = UnityEngine.Object.Instantiate(effect) as UnityEngine.GameObject;
 
             MonoSingleton<AssetBundleLoadMgr>.instance.Unload("FX/e_pirate");
 
-            tmp.transform.parent = ai.GetRootGameObject().transform;
-            tmp.transform.localPosition = new UnityEngine.Vector3(0, ai.GetHeight() / 2, 0);
-            tmp.transform.localScale = Vector3.one;
-            tmp.transform.localEulerAngles = Vector3.zero;
+            effectObj.transform.parent = ai.GetRootGameObject().transform;
+            effectObj.transform.localPosition = new UnityEngine.Vector3(0, ai.GetHeight() / 2, 0);
+            effectObj.transform.localScale = Vector3.one;
+            effectObj.transform.localEulerAngles = Vector3.zero;
         }
     }
 
@@ -760,26 +760,26 @@ public class TalentState
                 return;
             }
 
-            GameObject beat = MonoSingleton<ResourceManager>.instance.Load("Roles/Summon/beast", typeof(UnityEngine.GameObject), false, false) as UnityEngine.GameObject;
-            GameObject tmp = UnityEngine.Object.Instantiate(beat) as UnityEngine.GameObject;
+            GameObject beastPrefab = MonoSingleton<ResourceManager>.instance.Load("Roles/Summon/beast", typeof(UnityEngine.GameObject), false, false) as UnityEngine.GameObject;
+            GameObject beast = UnityEngine.Object.Instantiate(beastPrefab) as UnityEngine.GameObject;
             MonoSingleton<AssetBundleLoadMgr>.instance.Unload("Roles/Summon/beast");
-            tmp.transform.position = ai.GetPosition();
-            tmp.transform.rotation = ai.GetRootGameObject().transform.rotation;
-            SummonTimeController sTmp = tmp.AddComponent<SummonTimeController>();
-            sTmp.NeedTime = 5;
-            AI a = tmp.GetComponentInChildren<AI>();
-            a.MaxHp = (int)(ai.MaxHp * value);
-            a.data.attBase = ai.data.attBase * value;
-            a.data.magicStr = ai.data.magicStr * value;
-            a.data.defBase = ai.data.defBase * value;
-            a.data.wisBase = ai.data.wisBase * value;
-            a.GetRootGameObject().tag = ai.GetRootGameObject().tag;
+            beast.transform.position = ai.GetPosition();
+            beast.transform.rotation = ai.GetRootGameObject().transform.rotation;
+            SummonTimeController summonTimer = beast.AddComponent<SummonTimeController>();
+            summonTimer.NeedTime = 5;
+            AI beastAI = beast.GetComponentInChildren<AI>();
+            beastAI.MaxHp = (int)(ai.MaxHp * value);
+            beastAI.data.attBase = ai.data.attBase * value;
+            beastAI.data.magicStr = ai.data.magicStr * value;
+            beastAI.data.defBase = ai.data.defBase * value;
+            beastAI.data.wisBase = ai.data.wisBase * value;
+            beastAI.GetRootGameObject().tag = ai.GetRootGameObject().tag;
             MonoSingleton<LevelManager>.instance.RefreshRoles();
 
             GameObject effect = MonoSingleton<ResourceManager>.instance.Load("FX/e_beast_born", typeof(UnityEngine.GameObject), false, false) as UnityEngine.GameObject;
-            GameObject tmp2 = UnityEngine.Object.Instantiate(effect) as UnityEngine.GameObject;
+            GameObject bornEffect = UnityEngine.Object.Instantiate(effect) as UnityEngine.GameObject;
             MonoSingleton<AssetBundleLoadMgr>.instance.Unload("FX/e_beast_born");
-            tmp2.transform.position = tmp.transform.position;
+            bornEffect.transform.position = beast.transform.position;
 
         }
     }
@@ -867,10 +867,10 @@ public class TalentState
     GameObject GenerateEffect(string path)
     {
         GameObject effect = MonoSingleton<ResourceManager>.instance.Load(path, typeof(UnityEngine.GameObject), false, false) as UnityEngine.GameObject;
-        GameObject tmp = UnityEngine.Object.Instantiate(effect) as UnityEngine.GameObject;
+        GameObject effectObj = UnityEngine.Object.Instantiate(effect) as UnityEngine.GameObject;
 
         MonoSingleton<AssetBundleLoadMgr>.instance.Unload(path);
-        return tmp;
+        return effectObj;
     }
 
 
