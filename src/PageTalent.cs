@@ -125,12 +125,12 @@ public class PageTalent : TweenPage
     /// </summary>
     public void RefreshTalentPropertys(int branchState = 0)
     {
-        TalentState ts = DataSingleton<UserMgr>.instance.GetTalentState();
+        TalentState talentState = DataSingleton<UserMgr>.instance.GetTalentState();
 
         Dictionary<string, string> propertyDic = new Dictionary<string, string>();
         if (branchState == 0)
         {
-            propertyDic = ts.PropertyValueDic;
+            propertyDic = talentState.PropertyValueDic;
             string[] talentAttrs = System.Enum.GetNames(typeof(HeroShowTalentAttrs));
             // Example: 12 enum names and 15 rows gives -3, so rows 12 to 14 are hidden and rows 0
             // to 11 are filled below.
@@ -483,9 +483,9 @@ public class PageTalent : TweenPage
 
             for (int i = 0; i < preTalentIdArr.Length; i++)
             {
-                PreTalentInfoCtx ptic = new PreTalentInfoCtx();
-                SetPreTalentCtx(ptic, preTalentIdArr[i]);
-                talentLeafCtx.PreTalentInfoCollection.Add(ptic);
+                PreTalentInfoCtx preTalentCtx = new PreTalentInfoCtx();
+                SetPreTalentCtx(preTalentCtx, preTalentIdArr[i]);
+                talentLeafCtx.PreTalentInfoCollection.Add(preTalentCtx);
             }
         }
         else
@@ -501,19 +501,19 @@ public class PageTalent : TweenPage
 
             talentLeafCtx.LineSpriteName1 = GetLineName(preTalentLv1);
             talentLeafCtx.LineSpriteName2 = GetLineName(preTalentLv2);
-            string each1 = GetPreTalentInfo(preTalentId1, preTalentLv1);
-            string each2 = GetPreTalentInfo(preTalentId2, preTalentLv2);
-            if (!string.IsNullOrEmpty(each1))
+            string preTalentInfo1 = GetPreTalentInfo(preTalentId1, preTalentLv1);
+            string preTalentInfo2 = GetPreTalentInfo(preTalentId2, preTalentLv2);
+            if (!string.IsNullOrEmpty(preTalentInfo1))
             {
-                talentLeafCtx.PreTalentInfo += each1;
+                talentLeafCtx.PreTalentInfo += preTalentInfo1;
             }
-            if (!string.IsNullOrEmpty(each2))
+            if (!string.IsNullOrEmpty(preTalentInfo2))
             {
-                if (!string.IsNullOrEmpty(each1))
+                if (!string.IsNullOrEmpty(preTalentInfo1))
                 {
                     talentLeafCtx.PreTalentInfo += "\n";
                 }
-                talentLeafCtx.PreTalentInfo += each2;
+                talentLeafCtx.PreTalentInfo += preTalentInfo2;
             }
         }
         else if (preTalentIds == "0")
@@ -611,12 +611,12 @@ public class PageTalent : TweenPage
     private Color GetLineColor(int parentLevel)
     {
         bool isMaxLevel = IsLeafMaxLevel(parentLevel);
-        Color c = Color.white;
+        Color color = Color.white;
         if (!isMaxLevel)
         {
-            c.a = 0.2f;
+            color.a = 0.2f;
         }
-        return c;
+        return color;
     }
 
     private string GetLineName(int parentLevel)
@@ -740,10 +740,10 @@ public class PageTalent : TweenPage
     {
         for (int i = 0; i < Context.TalentTreeCollection.Count; i++)
         {
-            TalentLeafContext item = Context.TalentTreeCollection.GetItem(i);
-            if (item.IsSelect)
+            TalentLeafContext leafCtx = Context.TalentTreeCollection.GetItem(i);
+            if (leafCtx.IsSelect)
             {
-                item.OnClickLeaf();
+                leafCtx.OnClickLeaf();
                 break;
             }
         }
