@@ -125,10 +125,10 @@ public class PageMission : TweenPage
 
             if (isShowHand)
             {
-                MissionPoint3D p = missionMapControl.GetPoint(defaultId);
-                if (p != null)
+                MissionPoint3D point = missionMapControl.GetPoint(defaultId);
+                if (point != null)
                 {
-                    missionHand.target = p.gameObject;
+                    missionHand.target = point.gameObject;
                 }
             }
         }
@@ -155,8 +155,8 @@ public class PageMission : TweenPage
         // This waits one frame so that the map setup done in OnPreBringIn is in place before the
         // current point is looked up.
         yield return null;
-        UserMissionInfo umi = DataSingleton<UserMgr>.instance.GetMissionInfo("10112");
-        if (!umi.hasWin)
+        UserMissionInfo missionInfo = DataSingleton<UserMgr>.instance.GetMissionInfo("10112");
+        if (!missionInfo.hasWin)
         {
             // The start ring is shown only while mission "10112" is not won and the current
             // mission id is past 10103, or equals 10103 before the "ShowSceneRingEffect" key
@@ -164,8 +164,8 @@ public class PageMission : TweenPage
             if (int.Parse(DataSingleton<UserMgr>.instance.CurrentMission) > 10103 || (int.Parse(DataSingleton<UserMgr>.instance.CurrentMission) == 10103 && !PlayerPrefs.HasKey("ShowSceneRingEffect")))
             {
                 string PointID = DataSingleton<UserMgr>.instance.GetCurrentMission(missionType);
-                MissionPoint3D mp = missionMapControl.GetPoint(PointID);
-                if (mp != null)
+                MissionPoint3D point = missionMapControl.GetPoint(PointID);
+                if (point != null)
                 {
                     // The copy is parented to this page so it closes with it. OnPreBringOut
                     // destroys it, so only one ring exists per opening.
@@ -173,15 +173,15 @@ public class PageMission : TweenPage
                     MGF.transform.parent = this.gameObject.transform;
                     MGF.transform.position = Vector3.one;
                     MGF.transform.localScale = Vector3.one;
-                    MainGUIFollow MgF = MGF.GetComponent<MainGUIFollow>();
-                    MgF.gameCamera = missionMapControl.mapCamera;
-                    MgF.uiCamera = MonoSingleton<MainPageMgr>.instance.guiCamera;
-                    MgF.target = mp.gameObject.transform;
+                    MainGUIFollow guiFollow = MGF.GetComponent<MainGUIFollow>();
+                    guiFollow.gameCamera = missionMapControl.mapCamera;
+                    guiFollow.uiCamera = MonoSingleton<MainPageMgr>.instance.guiCamera;
+                    guiFollow.target = point.gameObject.transform;
                     // The prefab must contain a child named "ring_start" with a UIPlayTween,
                     // otherwise this line throws.
-                    UIPlayTween ts = MGF.transform.FindChild("ring_start").gameObject.GetComponent<UIPlayTween>();
-                    ts.resetOnPlay = true;
-                    ts.Play(true);
+                    UIPlayTween ringTween = MGF.transform.FindChild("ring_start").gameObject.GetComponent<UIPlayTween>();
+                    ringTween.resetOnPlay = true;
+                    ringTween.Play(true);
                     if (mgf.gameObject)
                     {
                         mgf.gameObject.SetActive(true);
@@ -250,9 +250,9 @@ public class PageMission : TweenPage
 
         // Every point is refreshed for the current type before the current-mission effect is
         // placed.
-        foreach (MissionPoint3D v in missionMapControl.missionPoints)
+        foreach (MissionPoint3D point in missionMapControl.missionPoints)
         {
-            v.RefreshData(missionType);
+            point.RefreshData(missionType);
         }
 
         missionMapControl.SetCurrentMissionEffect(currentMissionId);
@@ -397,12 +397,12 @@ public class PageMission : TweenPage
         this.missionType = missionType;
         // Maps the mission type onto a mode state in the range 1..3 by folding values above 3
         // down. For example, 5 becomes 2 and 4 becomes 1.
-        int cnt = (int)missionType;
-        if (cnt > 3)
+        int typeState = (int)missionType;
+        if (typeState > 3)
         {
-            cnt -= 3;
+            typeState -= 3;
         }
-        Context.MissionTypeState = cnt;
+        Context.MissionTypeState = typeState;
         string missionId = string.Empty;
         // defaultId only picks the target mission when it belongs to the type being shown.
         // Otherwise the player's current mission for that type is used.
@@ -488,8 +488,8 @@ public class PageMission : TweenPage
         {
             for (int i = 1; i <= 3; i++)
             {
-                MissionRewardBoxContext mrbc = new MissionRewardBoxContext();
-                Context.MissionRewardBoxCollection.Add(mrbc);
+                MissionRewardBoxContext boxCtx = new MissionRewardBoxContext();
+                Context.MissionRewardBoxCollection.Add(boxCtx);
             }
         }
         for (int i = 1; i <= 3; i++)
@@ -507,30 +507,30 @@ public class PageMission : TweenPage
             // Chapter 12 gives "2012", which reads back as "2" and "12". This split only holds
             // while the type is a single digit.
             bool isEnough = DataSingleton<UserCkpotMgr>.instance.GetStarByChapter(sceneRewardId.Substring(0, 1), sceneRewardId.Substring(2, sceneRewardId.Length - 2)) >= originalStars;
-            MissionRewardBoxContext mrbc = Context.MissionRewardBoxCollection.GetItem(i - 1);
-            mrbc.sceneRewardId = sceneRewardId;
-            mrbc.rewardIndex = i;
+            MissionRewardBoxContext boxCtx = Context.MissionRewardBoxCollection.GetItem(i - 1);
+            boxCtx.sceneRewardId = sceneRewardId;
+            boxCtx.rewardIndex = i;
             // IsCanGet is 0 when the reward can be claimed now, 2 when it was already claimed
             // (whatever the current star count), and 1 when there are not enough stars yet.
             if (isEnough && !isWin)
             {
-                mrbc.IsCanGet = 0;
+                boxCtx.IsCanGet = 0;
             }
             else if (isWin)
             {
-                mrbc.IsCanGet = 2;
+                boxCtx.IsCanGet = 2;
             }
             else
             {
-                mrbc.IsCanGet = 1;
+                boxCtx.IsCanGet = 1;
             }
             // The reward cell must have the form "dataId&count". A cell without '&' or with a
             // non-numeric count throws here.
             string dataId = reward.Split('&')[0];
             int count = int.Parse(reward.Split('&')[1]);
-            mrbc.Name = Tools.GetNameByDataId(dataId) + "x" + count.ToString();
-            mrbc.IconName = Tools.GetIconByDataId(dataId);
-            mrbc.Tips = DataSingleton<LocalizationMgr>.instance.GetValue("本章获得{0}个恶魔印记", Tools.TargetColorText(Constant.newOrange1, originalStars.ToString()));
+            boxCtx.Name = Tools.GetNameByDataId(dataId) + "x" + count.ToString();
+            boxCtx.IconName = Tools.GetIconByDataId(dataId);
+            boxCtx.Tips = DataSingleton<LocalizationMgr>.instance.GetValue("本章获得{0}个恶魔印记", Tools.TargetColorText(Constant.newOrange1, originalStars.ToString()));
         }
     }
 
