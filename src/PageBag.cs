@@ -254,13 +254,13 @@ public class PageBag : TweenPage
                 string eid = userEquip[UserEquipKey.id + string.Empty];
                 bic.eid = eid;
                 //is can up attack
-                string compent = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(ecid, EquipKey.component);
+                string component = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(ecid, EquipKey.component);
                 // Components below 7 are slot-based gear and index the hero's equip list as
                 // component - 1, so component 1 reads userEids[0]. A component of 0 or below would
                 // give an out-of-range index.
-                if (!string.IsNullOrEmpty(compent) && int.Parse(compent) < 7)
+                if (!string.IsNullOrEmpty(component) && int.Parse(component) < 7)
                 {
-                    string userEid = userEids[int.Parse(compent) - 1];
+                    string userEid = userEids[int.Parse(component) - 1];
                     if (string.IsNullOrEmpty(userEid))
                     {
                         // An empty slot means any fitting piece counts as an upgrade.
@@ -280,7 +280,7 @@ public class PageBag : TweenPage
                 string limtStar = DataSingleton<EquipConsumeMgr>.instance._GetValueByPropertyName(Color.ToString(), EquipConsumeKey.wearNeedStar);
                 // Gear whose colour needs more stars than the hero has cannot be worn and is never
                 // flagged as an upgrade. Component "7" is exempt from the star limit.
-                if (starLv < int.Parse(limtStar) && compent != "7")
+                if (starLv < int.Parse(limtStar) && component != "7")
                 {
                     bic.IsCanUpAttack = false;
                     bic.CantEquip = true;
@@ -435,8 +435,8 @@ public class PageBag : TweenPage
 
         int lv1 = DataSingleton<UserEquipMgr>.instance.GetEquipLevel(bic1.eid);
         int lv2 = DataSingleton<UserEquipMgr>.instance.GetEquipLevel(bic2.eid);
-        string com1 = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(bic1.cid, EquipKey.component);
-        string com2 = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(bic2.cid, EquipKey.component);
+        string component1 = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(bic1.cid, EquipKey.component);
+        string component2 = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(bic2.cid, EquipKey.component);
         // IsCanUpAttack has already been computed in DelayRefreshEquip, so sorting must happen
         // after the flags are set.
         if (bic1.IsCanUpAttack && !bic2.IsCanUpAttack)
@@ -448,18 +448,18 @@ public class PageBag : TweenPage
             return 1;
         }
 
-        if (int.Parse(com1) >= 7 && int.Parse(com2) < 7)
+        if (int.Parse(component1) >= 7 && int.Parse(component2) < 7)
         {
             return 1;
         }
-        else if (int.Parse(com2) >= 7 && int.Parse(com1) < 7)
+        else if (int.Parse(component2) >= 7 && int.Parse(component1) < 7)
         {
             return -1;
         }
-        else if (int.Parse(com1) >= 7 && int.Parse(com2) >= 7
-            && int.Parse(com1) != int.Parse(com2))
+        else if (int.Parse(component1) >= 7 && int.Parse(component2) >= 7
+            && int.Parse(component1) != int.Parse(component2))
         {
-            if (int.Parse(com1) > int.Parse(com2))
+            if (int.Parse(component1) > int.Parse(component2))
             {
                 return 1;
             }
@@ -606,17 +606,17 @@ public class PageBag : TweenPage
         foreach (var item in items)
         {
             //filter eqp
-            string iId = item.Key;
+            string itemId = item.Key;
             if (isProp)
             {
-                if (iId.IndexOf("122") == 0)
+                if (itemId.IndexOf("122") == 0)
                 {
                     continue;
                 }
             }
             else
             {
-                if (iId.IndexOf("122") != 0)
+                if (itemId.IndexOf("122") != 0)
                 {
                     continue;
                 }
@@ -629,10 +629,10 @@ public class PageBag : TweenPage
                 continue;
             }
 
-            Dictionary<string, string> eItem = DataSingleton<ItemMgr>.instance.GetValuesById(iId);
+            Dictionary<string, string> itemData = DataSingleton<ItemMgr>.instance.GetValuesById(itemId);
             var bic = new BagItemContext();
-            bic.cid = iId;
-            bic.Icon = eItem[ItemKey.image + string.Empty];
+            bic.cid = itemId;
+            bic.Icon = itemData[ItemKey.image + string.Empty];
             // Component is set only when the equipment table has a value for this cid.
             if (DataSingleton<EquipMgr>.instance._GetValueByPropertyName(bic.cid, EquipKey.component.ToString()) != null)
             {
@@ -643,8 +643,8 @@ public class PageBag : TweenPage
             bic.SpriteSize = spriteSize;
             bic.Amount = int.Parse(count);
             totalAmount += bic.Amount;
-            bic.Name = DataSingleton<ItemMgr>.instance.GetColorName(bic.cid, eItem[ItemKey.name + string.Empty]);
-            bic.Descript = eItem[ItemKey.describe + string.Empty];
+            bic.Name = DataSingleton<ItemMgr>.instance.GetColorName(bic.cid, itemData[ItemKey.name + string.Empty]);
+            bic.Descript = itemData[ItemKey.describe + string.Empty];
             bic.IsEquipOrProp = false;
             // bic.eid is never set for items, so ecid here comes from an empty eid.
             string ecid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(bic.eid, UserEquipKey.cid + string.Empty);
@@ -790,19 +790,19 @@ public class PageBag : TweenPage
     /// </summary>
     private void ShowEquipInfo(BagItemContext item)
     {
-        string compennt = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(item.cid, EquipKey.component);
+        string component = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(item.cid, EquipKey.component);
         string hid = MonoSingleton<MainPageMgr>.instance.Context.pageHero.Context.CurHeroId;
         string userEid = string.Empty;
 
         // int.Parse runs before the empty check below, so an empty component throws here instead
         // of being skipped.
-        if (int.Parse(compennt) < 7)
+        if (int.Parse(component) < 7)
         {
-            if (!string.IsNullOrEmpty(compennt))
+            if (!string.IsNullOrEmpty(component))
             {
-                Debug.Log(compennt);
+                Debug.Log(component);
                 List<string> userEids = DataSingleton<RoleMgr>.instance.GetHeroEquips(hid, false);
-                userEid = userEids[int.Parse(compennt) - 1];
+                userEid = userEids[int.Parse(component) - 1];
                 if (!string.IsNullOrEmpty(userEid) && userEid != "0")
                 {
                     Context.IsShowInfo = true;
@@ -836,7 +836,7 @@ public class PageBag : TweenPage
             seleEquipCanEquip = !item.CantEquip;
             Debuger.Log("显示选择的装备");
         }
-        Debug.Log("单前eid:" + userEid + "\t单前Compent:" + compennt + "\t单前Hid:" + hid);
+        Debug.Log("单前eid:" + userEid + "\t单前Compent:" + component + "\t单前Hid:" + hid);
     }
 
     public void HintEquipInfo()
@@ -875,7 +875,7 @@ public class PageBag : TweenPage
 
             string eid = seleid;
             string ecid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.cid);
-            string ecompent = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(ecid, EquipKey.component);
+            string component = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(ecid, EquipKey.component);
             string hid = DataSingleton<UserEquipMgr>.instance._GetValueByPropertyName(eid, UserEquipKey.rid);
             Debuger.Log("hid:" + hid + "\tcur:" + curHeroId);
             if (hid == curHeroId)
@@ -892,7 +892,7 @@ public class PageBag : TweenPage
             {
                 if (!string.IsNullOrEmpty(curHeroId) && curHeroId != "0")
                 {
-                    DataSingleton<UserRolesMgr>.instance.Equip(curHeroId, eid, ecompent);
+                    DataSingleton<UserRolesMgr>.instance.Equip(curHeroId, eid, component);
 
                     RequestEquip(curHeroId, eid, true);
                 }
@@ -1107,10 +1107,10 @@ public class PageBag : TweenPage
                 string eid = userEquip[UserEquipKey.id + string.Empty];
                 bic.eid = eid;
                 //is can up attack
-                string compent = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(ecid, EquipKey.component);
-                if (!string.IsNullOrEmpty(compent) && int.Parse(compent) < 7)
+                string component = DataSingleton<EquipMgr>.instance._GetValueByPropertyName(ecid, EquipKey.component);
+                if (!string.IsNullOrEmpty(component) && int.Parse(component) < 7)
                 {
-                    string userEid = userEids[int.Parse(compent) - 1];
+                    string userEid = userEids[int.Parse(component) - 1];
                     if (string.IsNullOrEmpty(userEid))
                     {
                         bic.IsCanUpAttack = true;
@@ -1126,7 +1126,7 @@ public class PageBag : TweenPage
                 }
                 int Color = DataSingleton<UserEquipMgr>.instance.GetEquipColor(eid);
                 string limtStar = DataSingleton<EquipConsumeMgr>.instance._GetValueByPropertyName(Color.ToString(), EquipConsumeKey.wearNeedStar);
-                if (starLv < int.Parse(limtStar) && compent != "7")
+                if (starLv < int.Parse(limtStar) && component != "7")
                 {
                     bic.IsCanUpAttack = false;
                     bic.CantEquip = true;
