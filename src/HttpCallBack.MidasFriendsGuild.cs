@@ -52,8 +52,8 @@ public partial class HttpCallBack
             // numeric text.
             if (dataDic.ContainsKey("relicKey"))
             {
-                int key = int.Parse(dataDic["relicKey"].ToString());
-                Messenger<int>.Broadcast("MidasSettlement", key);
+                int relicKey = int.Parse(dataDic["relicKey"].ToString());
+                Messenger<int>.Broadcast("MidasSettlement", relicKey);
             }
             
             // The "id" entry becomes the pvp box id, which a later box-open reply refers to.
@@ -187,8 +187,8 @@ public partial class HttpCallBack
             }
             if (dataDic.ContainsKey("relicKey"))
             {
-                int key = int.Parse(dataDic["relicKey"].ToString());
-                Messenger<int>.Broadcast("MidasSettlement", key);
+                int relicKey = int.Parse(dataDic["relicKey"].ToString());
+                Messenger<int>.Broadcast("MidasSettlement", relicKey);
             }
         }
     }
@@ -366,17 +366,17 @@ public partial class HttpCallBack
                 Dictionary<string, object> obtainsDic = dataDic["obtains"] as Dictionary<string, object>;
                 List<string> datakeys = new List<string>();
                 List<string> datavalues = new List<string>();
-                string[] isHave = Enum.GetNames(typeof(UserKey));
-                foreach (var temp in obtainsDic)
+                string[] userKeyNames = Enum.GetNames(typeof(UserKey));
+                foreach (var obtain in obtainsDic)
                 {
-                    foreach (var one in isHave)
+                    foreach (var keyName in userKeyNames)
                     {
                         // "res" and "equis" are UserKey names too, but they hold nested data, so
                         // they are kept out of the flat value update and handled below.
-                        if (one == temp.Key && one != "res" && one != "equis")
+                        if (keyName == obtain.Key && keyName != "res" && keyName != "equis")
                         {
-                            datakeys.Add(temp.Key);
-                            datavalues.Add(temp.Value.ToString());
+                            datakeys.Add(obtain.Key);
+                            datavalues.Add(obtain.Value.ToString());
                         }
                     }
                 }
@@ -385,11 +385,11 @@ public partial class HttpCallBack
                 if (obtainsDic.ContainsKey("res"))
                 {
                     Dictionary<string, object> resDic = (Dictionary<string, object>)obtainsDic["res"];
-                    foreach (var h in resDic)
+                    foreach (var resEntry in resDic)
                     {
                         // Each resource count replaces the stored count for that item id, and each
                         // value must parse as an int.
-                        DataSingleton<UserMgr>.instance.SetItemCtn(h.Key, int.Parse(h.Value.ToString()));
+                        DataSingleton<UserMgr>.instance.SetItemCtn(resEntry.Key, int.Parse(resEntry.Value.ToString()));
                     }
                 }
                 if (obtainsDic.ContainsKey("equis"))
@@ -459,10 +459,10 @@ public partial class HttpCallBack
 
             if (dataDic.ContainsKey("friendList"))
             {
-                List<object> list = dataDic["friendList"] as List<object>;
+                List<object> friendList = dataDic["friendList"] as List<object>;
                 // The bool tells UserFriendMgr which list this is: true for friends, false for
                 // requests.
-                DataSingleton<UserFriendMgr>.instance.ApplyDataBase(list, true);
+                DataSingleton<UserFriendMgr>.instance.ApplyDataBase(friendList, true);
                 // The int picks the friend-page tab: 1 is friends, 3 is requests and 4 is
                 // recommendations.
                 Messenger<int, bool>.Broadcast("GetFriendsData", (int)UserFriendView.ViewType.FriendList, true);
@@ -481,8 +481,8 @@ public partial class HttpCallBack
 
             if (dataDic.ContainsKey("friendRequestList"))
             {
-                List<object> list = dataDic["friendRequestList"] as List<object>;
-                DataSingleton<UserFriendMgr>.instance.ApplyDataBase(list, false);
+                List<object> requestList = dataDic["friendRequestList"] as List<object>;
+                DataSingleton<UserFriendMgr>.instance.ApplyDataBase(requestList, false);
                 Messenger<int, bool>.Broadcast("GetFriendsData", 3, true);
             }
         }
