@@ -76,23 +76,23 @@ public partial class HttpCallBack
     //每日福利解析
     public void GetDailyBenefitsData(System.Object datas)
     {
-        Dictionary<string, object> dics = datas as Dictionary<string, object>;
-        if (dics.ContainsKey("data"))
+        Dictionary<string, object> msg = datas as Dictionary<string, object>;
+        if (msg.ContainsKey("data"))
         {
-            Dictionary<string, object> dics1 = dics["data"] as Dictionary<string, object>;
-            if (dics1.ContainsKey("currDay"))
+            Dictionary<string, object> dataDic = msg["data"] as Dictionary<string, object>;
+            if (dataDic.ContainsKey("currDay"))
             {
-                DataSingleton<SevenPrizeMgr>.instance.CurrentDay = dics1["currDay"].ToString();
+                DataSingleton<SevenPrizeMgr>.instance.CurrentDay = dataDic["currDay"].ToString();
             }
-            if (dics1.ContainsKey("remind"))
+            if (dataDic.ContainsKey("remind"))
             {
-                List<object> dics2 = dics1["remind"] as List<object>;
-                DataSingleton<SevenPrizeMgr>.instance.SevenRemind = dics2;
+                List<object> remindList = dataDic["remind"] as List<object>;
+                DataSingleton<SevenPrizeMgr>.instance.SevenRemind = remindList;
             }
-            if (dics1.ContainsKey("list"))
+            if (dataDic.ContainsKey("list"))
             {
-                List<object> dics2 = dics1["list"] as List<object>;
-                DataSingleton<SevenPrizeMgr>.instance.DailyBenefitsList = dics2;
+                List<object> dataList = dataDic["list"] as List<object>;
+                DataSingleton<SevenPrizeMgr>.instance.DailyBenefitsList = dataList;
                 // A visible seven-day page is refreshed in place. Otherwise the page opens only
                 // when OpenSeven was set, and the flag is cleared so later replies do not reopen
                 // it.
@@ -109,18 +109,18 @@ public partial class HttpCallBack
             // id stays empty when the key is missing, and then the list entry update and the
             // UpdateDailyBenefitsID refresh after rewards are both skipped.
             string id = string.Empty;
-            if (dics1.ContainsKey("id"))
+            if (dataDic.ContainsKey("id"))
             {
-                id = dics1["id"].ToString();
+                id = dataDic["id"].ToString();
                 if (!string.IsNullOrEmpty(id))
                 {
                     DataSingleton<SevenPrizeMgr>.instance.UpdateDailyBenefitsList(id);
                 }
             }
-            if (dics1.ContainsKey("rewards"))
+            if (dataDic.ContainsKey("rewards"))
             {
-                Dictionary<string, object> dics2 = dics1["rewards"] as Dictionary<string, object>;
-                DataSingleton<UserMgr>.instance.UpdateAndShowRewards(dics2);
+                Dictionary<string, object> rewards = dataDic["rewards"] as Dictionary<string, object>;
+                DataSingleton<UserMgr>.instance.UpdateAndShowRewards(rewards);
                 if (!string.IsNullOrEmpty(id))
                 {
                     Messenger.Broadcast("UpdateDailyBenefitsID");
@@ -135,48 +135,48 @@ public partial class HttpCallBack
     //团队等级奖励解析
     public void GetTeamLevelData(System.Object datas)
     {
-        Dictionary<string, object> dics = datas as Dictionary<string, object>;
-        if (dics.ContainsKey("data"))
+        Dictionary<string, object> msg = datas as Dictionary<string, object>;
+        if (msg.ContainsKey("data"))
         {
-            Dictionary<string, object> dics1 = dics["data"] as Dictionary<string, object>;
-            if (dics1.ContainsKey("currDay"))
+            Dictionary<string, object> dataDic = msg["data"] as Dictionary<string, object>;
+            if (dataDic.ContainsKey("currDay"))
             {
-                DataSingleton<SevenPrizeMgr>.instance.CurrentDay = dics1["currDay"].ToString();
+                DataSingleton<SevenPrizeMgr>.instance.CurrentDay = dataDic["currDay"].ToString();
             }
             // tab picks the target list. "2" fills EMYJList and "3" fills TeamLevelList, and any
             // other or empty tab drops the list. Both the list store and the per-id broadcast
             // depend on it.
             string tab = string.Empty;
-            if (dics1.ContainsKey("tab"))
+            if (dataDic.ContainsKey("tab"))
             {
-                tab = dics1["tab"].ToString();
+                tab = dataDic["tab"].ToString();
             }
-            if (dics1.ContainsKey("list"))
+            if (dataDic.ContainsKey("list"))
             {
-                List<object> dics2 = dics1["list"] as List<object>;
+                List<object> dataList = dataDic["list"] as List<object>;
                 if (!string.IsNullOrEmpty(tab))
                 {
                     if (tab == "2")
                     {
-                        DataSingleton<SevenPrizeMgr>.instance.EMYJList = dics2;
+                        DataSingleton<SevenPrizeMgr>.instance.EMYJList = dataList;
                         Messenger.Broadcast("UpdateENYJData");
                     }
                     if (tab == "3")
                     {
-                        DataSingleton<SevenPrizeMgr>.instance.TeamLevelList = dics2;
+                        DataSingleton<SevenPrizeMgr>.instance.TeamLevelList = dataList;
                         Messenger.Broadcast("UpdateTeamLevelData");
                     }
                 }
             }
             string id = string.Empty;
-            if (dics1.ContainsKey("id"))
+            if (dataDic.ContainsKey("id"))
             {
-                id = dics1["id"].ToString();
+                id = dataDic["id"].ToString();
             }
-            if (dics1.ContainsKey("rewards"))
+            if (dataDic.ContainsKey("rewards"))
             {
-                Dictionary<string, object> dics2 = dics1["rewards"] as Dictionary<string, object>;
-                DataSingleton<UserMgr>.instance.UpdateAndShowRewards(dics2);
+                Dictionary<string, object> rewards = dataDic["rewards"] as Dictionary<string, object>;
+                DataSingleton<UserMgr>.instance.UpdateAndShowRewards(rewards);
                 // The per-item broadcast needs both a non-empty id and tab "2" or "3". Otherwise
                 // rewards are applied without any item refresh.
                 if (!string.IsNullOrEmpty(id))
@@ -197,37 +197,37 @@ public partial class HttpCallBack
     //自选特惠商城
     public void GetSelfPriceMall(System.Object datas)
     {
-        Dictionary<string, object> dics = datas as Dictionary<string, object>;
-        if (dics.ContainsKey("data"))
+        Dictionary<string, object> msg = datas as Dictionary<string, object>;
+        if (msg.ContainsKey("data"))
         {
-            Dictionary<string, object> dics1 = dics["data"] as Dictionary<string, object>;
-            if (dics1.ContainsKey("currDay"))
+            Dictionary<string, object> dataDic = msg["data"] as Dictionary<string, object>;
+            if (dataDic.ContainsKey("currDay"))
             {
-                DataSingleton<SevenPrizeMgr>.instance.CurrentDay = dics1["currDay"].ToString();
+                DataSingleton<SevenPrizeMgr>.instance.CurrentDay = dataDic["currDay"].ToString();
             }
-            if (dics1.ContainsKey("list"))
+            if (dataDic.ContainsKey("list"))
             {
-                List<object> dics2 = dics1["list"] as List<object>;
-                DataSingleton<SevenPrizeMgr>.instance.SelfPriceMallList = dics2;
+                List<object> dataList = dataDic["list"] as List<object>;
+                DataSingleton<SevenPrizeMgr>.instance.SelfPriceMallList = dataList;
                 Messenger.Broadcast("UpdateSelfPriceMall");
             }
             // id may stay empty here, and UpdateSelfPriceMallID is still broadcast with it
             // whenever rewards are present.
             string id = string.Empty;
-            if (dics1.ContainsKey("id"))
+            if (dataDic.ContainsKey("id"))
             {
-                id = dics1["id"].ToString();
+                id = dataDic["id"].ToString();
             }
-            if (dics1.ContainsKey("diam"))
+            if (dataDic.ContainsKey("diam"))
             {
                 // The diamond total is replaced with the server value, not added to. The true flag
                 // is passed the same way the other diamond updates here pass it.
-                DataSingleton<UserMgr>.instance.SetValue(UserKey.diam.ToString(), dics1["diam"].ToString(), true);
+                DataSingleton<UserMgr>.instance.SetValue(UserKey.diam.ToString(), dataDic["diam"].ToString(), true);
             }
-            if (dics1.ContainsKey("rewards"))
+            if (dataDic.ContainsKey("rewards"))
             {
-                Dictionary<string, object> dics2 = dics1["rewards"] as Dictionary<string, object>;
-                DataSingleton<UserMgr>.instance.UpdateAndShowRewards(dics2);
+                Dictionary<string, object> rewards = dataDic["rewards"] as Dictionary<string, object>;
+                DataSingleton<UserMgr>.instance.UpdateAndShowRewards(rewards);
                 Messenger<string, string>.Broadcast("UpdateSelfPriceMallID", id, "1");
             }
         }
@@ -236,35 +236,35 @@ public partial class HttpCallBack
     //至尊福利商城
     public void GetVipMallData(System.Object datas)
     {
-        Dictionary<string, object> dics = datas as Dictionary<string, object>;
-        if (dics.ContainsKey("data"))
+        Dictionary<string, object> msg = datas as Dictionary<string, object>;
+        if (msg.ContainsKey("data"))
         {
-            Dictionary<string, object> dics1 = dics["data"] as Dictionary<string, object>;
-            if (dics1.ContainsKey("currDay"))
+            Dictionary<string, object> dataDic = msg["data"] as Dictionary<string, object>;
+            if (dataDic.ContainsKey("currDay"))
             {
-                DataSingleton<SevenPrizeMgr>.instance.CurrentDay = dics1["currDay"].ToString();
+                DataSingleton<SevenPrizeMgr>.instance.CurrentDay = dataDic["currDay"].ToString();
             }
-            if (dics1.ContainsKey("list"))
+            if (dataDic.ContainsKey("list"))
             {
-                List<object> dics2 = dics1["list"] as List<object>;
-                DataSingleton<SevenPrizeMgr>.instance.VipMallList = dics2;
+                List<object> dataList = dataDic["list"] as List<object>;
+                DataSingleton<SevenPrizeMgr>.instance.VipMallList = dataList;
                 Messenger.Broadcast("UpdateVipMall");
             }
             // As in the self-price mall, an empty id is still broadcast with UpdateVipMallID
             // whenever rewards are present.
             string id = string.Empty;
-            if (dics1.ContainsKey("id"))
+            if (dataDic.ContainsKey("id"))
             {
-                id = dics1["id"].ToString();
+                id = dataDic["id"].ToString();
             }
-            if (dics1.ContainsKey("diam"))
+            if (dataDic.ContainsKey("diam"))
             {
-                DataSingleton<UserMgr>.instance.SetValue(UserKey.diam.ToString(), dics1["diam"].ToString(), true);
+                DataSingleton<UserMgr>.instance.SetValue(UserKey.diam.ToString(), dataDic["diam"].ToString(), true);
             }
-            if (dics1.ContainsKey("rewards"))
+            if (dataDic.ContainsKey("rewards"))
             {
-                Dictionary<string, object> dics2 = dics1["rewards"] as Dictionary<string, object>;
-                DataSingleton<UserMgr>.instance.UpdateAndShowRewards(dics2);
+                Dictionary<string, object> rewards = dataDic["rewards"] as Dictionary<string, object>;
+                DataSingleton<UserMgr>.instance.UpdateAndShowRewards(rewards);
                 Messenger<string, string>.Broadcast("UpdateVipMallID", id, "1");
             }
         }
@@ -273,26 +273,26 @@ public partial class HttpCallBack
     //开启贝壳界面数据
     public void OpenBoxDimensionData(System.Object datas)
     {
-        Dictionary<string, object> dics = datas as Dictionary<string, object>;
-        if (dics.ContainsKey("data"))
+        Dictionary<string, object> msg = datas as Dictionary<string, object>;
+        if (msg.ContainsKey("data"))
         {
-            Dictionary<string, object> dics1 = dics["data"] as Dictionary<string, object>;
-            if (dics1.ContainsKey("startTime") && dics1.ContainsKey("endTime"))
+            Dictionary<string, object> dataDic = msg["data"] as Dictionary<string, object>;
+            if (dataDic.ContainsKey("startTime") && dataDic.ContainsKey("endTime"))
             {
-                DataSingleton<ActivityRewardMgr>.instance.CYHLActivityTime = Tools.GetActivityTime(dics1["startTime"].ToString(), dics1["endTime"].ToString());
+                DataSingleton<ActivityRewardMgr>.instance.CYHLActivityTime = Tools.GetActivityTime(dataDic["startTime"].ToString(), dataDic["endTime"].ToString());
             }
-            if (dics1.ContainsKey("comucopiaKey"))
+            if (dataDic.ContainsKey("comucopiaKey"))
             {
-                DataSingleton<ActivityRewardMgr>.instance.CYHLCurrentKey = dics1["comucopiaKey"].ToString();
+                DataSingleton<ActivityRewardMgr>.instance.CYHLCurrentKey = dataDic["comucopiaKey"].ToString();
             }
-            if (dics1.ContainsKey("isLock"))
+            if (dataDic.ContainsKey("isLock"))
             {
-                DataSingleton<ActivityRewardMgr>.instance.CYHLKeyState = dics1["isLock"].ToString();
+                DataSingleton<ActivityRewardMgr>.instance.CYHLKeyState = dataDic["isLock"].ToString();
             }
-            if (dics1.ContainsKey("infos"))
+            if (dataDic.ContainsKey("infos"))
             {
-                List<object> dics2 = dics1["infos"] as List<object>;
-                DataSingleton<ActivityRewardMgr>.instance.CYHLList = dics2;
+                List<object> infos = dataDic["infos"] as List<object>;
+                DataSingleton<ActivityRewardMgr>.instance.CYHLList = infos;
                 // Same routing as recharge benefits. "8917" opens the pay-activity page, and any
                 // other value opens PageBoxDimension inside it. The page opens only when "infos"
                 // is present.
@@ -317,26 +317,26 @@ public partial class HttpCallBack
     //开宝箱界面刷新
     public void OpenBoxDimensionLock(System.Object datas)
     {
-        Dictionary<string, object> dics = datas as Dictionary<string, object>;
-        if (dics.ContainsKey("data"))
+        Dictionary<string, object> msg = datas as Dictionary<string, object>;
+        if (msg.ContainsKey("data"))
         {
-            Dictionary<string, object> dics1 = dics["data"] as Dictionary<string, object>;
-            if (dics1.ContainsKey("startTime") && dics1.ContainsKey("endTime"))
+            Dictionary<string, object> dataDic = msg["data"] as Dictionary<string, object>;
+            if (dataDic.ContainsKey("startTime") && dataDic.ContainsKey("endTime"))
             {
-                DataSingleton<ActivityRewardMgr>.instance.CYHLActivityTime = Tools.GetActivityTime(dics1["startTime"].ToString(), dics1["endTime"].ToString());
+                DataSingleton<ActivityRewardMgr>.instance.CYHLActivityTime = Tools.GetActivityTime(dataDic["startTime"].ToString(), dataDic["endTime"].ToString());
             }
-            if (dics1.ContainsKey("comucopiaKey"))
+            if (dataDic.ContainsKey("comucopiaKey"))
             {
-                DataSingleton<ActivityRewardMgr>.instance.CYHLCurrentKey = dics1["comucopiaKey"].ToString();
+                DataSingleton<ActivityRewardMgr>.instance.CYHLCurrentKey = dataDic["comucopiaKey"].ToString();
             }
-            if (dics1.ContainsKey("isLock"))
+            if (dataDic.ContainsKey("isLock"))
             {
-                DataSingleton<ActivityRewardMgr>.instance.CYHLKeyState = dics1["isLock"].ToString();
+                DataSingleton<ActivityRewardMgr>.instance.CYHLKeyState = dataDic["isLock"].ToString();
             }
-            if (dics1.ContainsKey("infos"))
+            if (dataDic.ContainsKey("infos"))
             {
-                List<object> dics2 = dics1["infos"] as List<object>;
-                DataSingleton<ActivityRewardMgr>.instance.CYHLList = dics2;
+                List<object> infos = dataDic["infos"] as List<object>;
+                DataSingleton<ActivityRewardMgr>.instance.CYHLList = infos;
                 DataSingleton<UserPayActivityMgr>.instance.SetRedPoint("type_dimensionGift", DataSingleton<ActivityRewardMgr>.instance.CYHLRedPoint());
                 Messenger.Broadcast("BrushBoxDimension");
             }
@@ -344,13 +344,13 @@ public partial class HttpCallBack
     }
     public void GetMaxPowerData(System.Object datas)
     {
-        Dictionary<string, object> dic = datas as Dictionary<string, object>;
-        if (dic.ContainsKey("data"))
+        Dictionary<string, object> msg = datas as Dictionary<string, object>;
+        if (msg.ContainsKey("data"))
         {
             // Here "data" is a list, not a dictionary, unlike most replies in this class. Ranking
             // tab "5" shows the max power board.
-            List<object> dics = dic["data"] as List<object>;
-            MonoSingleton<LeaderboardMgr>.instance.MaxPowerData = dics;
+            List<object> dataDic = msg["data"] as List<object>;
+            MonoSingleton<LeaderboardMgr>.instance.MaxPowerData = dataDic;
             MonoSingleton<MainPageMgr>.instance.BringPageRanking(true,"5");
         }
 
@@ -358,21 +358,21 @@ public partial class HttpCallBack
 
     public void GetGuildRankingData(System.Object data)
     {
-        Dictionary<string, object> dic = data as Dictionary<string, object>;
-        if (dic.ContainsKey("data"))
+        Dictionary<string, object> msg = data as Dictionary<string, object>;
+        if (msg.ContainsKey("data"))
         {
-            Dictionary<string, object> dics = dic["data"] as Dictionary<string, object>;
-            if (dics.ContainsKey("guild_id"))
+            Dictionary<string, object> dataDic = msg["data"] as Dictionary<string, object>;
+            if (dataDic.ContainsKey("guild_id"))
             {
-                DataSingleton<TypeGuildfbMgr>.instance.guild_id = dics["guild_id"].ToString();
+                DataSingleton<TypeGuildfbMgr>.instance.guild_id = dataDic["guild_id"].ToString();
             }
             //公会热血副本的排行榜数据;
-            if (dics.ContainsKey("guild_rank_data"))
+            if (dataDic.ContainsKey("guild_rank_data"))
             {
 
                 // A missing "guild_rank_data" only logs an error and leaves the ranking page
                 // closed, while guild_id may still have been updated.
-                List<object> guildRankingData = dics["guild_rank_data"] as List<object>;
+                List<object> guildRankingData = dataDic["guild_rank_data"] as List<object>;
                 DataSingleton<TypeGuildfbMgr>.instance.GuildRankingData = guildRankingData;
                 MonoSingleton<MainPageMgr>.instance.BringPageRanking(true, "6");
             }
@@ -386,27 +386,27 @@ public partial class HttpCallBack
     //红包管理页的数据
     public void SendRedBagData(System.Object datas)
     {
-        Dictionary<string, object> dic = datas as Dictionary<string, object>;
-        if (dic.ContainsKey("data"))
+        Dictionary<string, object> msg = datas as Dictionary<string, object>;
+        if (msg.ContainsKey("data"))
         {
-            Dictionary<string, object> dics = dic["data"] as Dictionary<string, object>;
-            if (dics.ContainsKey("diamKing"))
-                DataSingleton<ActivityRewardMgr>.instance.diamKing = dics["diamKing"].ToString();
-            if (dics.ContainsKey("diamKingHead"))
-                DataSingleton<ActivityRewardMgr>.instance.diamKingHead = dics["diamKingHead"].ToString();
-            if (dics.ContainsKey("goldKing"))
-                DataSingleton<ActivityRewardMgr>.instance.goldKing = dics["goldKing"].ToString();
-            if (dics.ContainsKey("goldKingHead"))
-                DataSingleton<ActivityRewardMgr>.instance.goldKingHead = dics["goldKingHead"].ToString();
-            if (dics.ContainsKey("redDiam"))
-                DataSingleton<ActivityRewardMgr>.instance.redDiam = dics["redDiam"].ToString();
+            Dictionary<string, object> dataDic = msg["data"] as Dictionary<string, object>;
+            if (dataDic.ContainsKey("diamKing"))
+                DataSingleton<ActivityRewardMgr>.instance.diamKing = dataDic["diamKing"].ToString();
+            if (dataDic.ContainsKey("diamKingHead"))
+                DataSingleton<ActivityRewardMgr>.instance.diamKingHead = dataDic["diamKingHead"].ToString();
+            if (dataDic.ContainsKey("goldKing"))
+                DataSingleton<ActivityRewardMgr>.instance.goldKing = dataDic["goldKing"].ToString();
+            if (dataDic.ContainsKey("goldKingHead"))
+                DataSingleton<ActivityRewardMgr>.instance.goldKingHead = dataDic["goldKingHead"].ToString();
+            if (dataDic.ContainsKey("redDiam"))
+                DataSingleton<ActivityRewardMgr>.instance.redDiam = dataDic["redDiam"].ToString();
             // The redGold value replaces the player's gold total.
-            if (dics.ContainsKey("redGold"))
-                DataSingleton<UserMgr>.instance.SetValue(UserKey.gold.ToString(), dics["redGold"].ToString(), true);
-            if (dics.ContainsKey("redRemind"))
+            if (dataDic.ContainsKey("redGold"))
+                DataSingleton<UserMgr>.instance.SetValue(UserKey.gold.ToString(), dataDic["redGold"].ToString(), true);
+            if (dataDic.ContainsKey("redRemind"))
             {
                 // redRemind "1" lights the share red dot, and any other value clears it.
-                DataSingleton<ActivityRewardMgr>.instance.RBShareHasRedPoint = dics["redRemind"].ToString() == "1";
+                DataSingleton<ActivityRewardMgr>.instance.RBShareHasRedPoint = dataDic["redRemind"].ToString() == "1";
                 Messenger.Broadcast("RefreshRedPoints");
             }
 
@@ -416,9 +416,9 @@ public partial class HttpCallBack
             {
                 if (MonoSingleton<MainPageMgr>.instance.Context.pageRedBagManage != null && MonoSingleton<MainPageMgr>.instance.Context.pageRedBagManage.IsShow)
                 {
-                    if (dics.ContainsKey("success"))
+                    if (dataDic.ContainsKey("success"))
                     {//发红包成功后跳转至红包管理界面
-                        MonoSingleton<CommonPageMgr>.instance.BringTextTip(dics["success"].ToString());
+                        MonoSingleton<CommonPageMgr>.instance.BringTextTip(dataDic["success"].ToString());
                         DataSingleton<ActivityRewardMgr>.instance.RBShareHasRedPoint = true;
                         Messenger.Broadcast("RefreshRedPoints");
                     }
@@ -442,18 +442,18 @@ public partial class HttpCallBack
     //领取红包列表数据
     public void GrabRedBagData(System.Object datas)
     {
-        Dictionary<string, object> dic = datas as Dictionary<string, object>;
-        if (dic.ContainsKey("data"))
+        Dictionary<string, object> msg = datas as Dictionary<string, object>;
+        if (msg.ContainsKey("data"))
         {
-            Dictionary<string, object> dics = dic["data"] as Dictionary<string, object>;
+            Dictionary<string, object> dataDic = msg["data"] as Dictionary<string, object>;
             // Both the grab list and the player's own lists write the same GrabhasNextPage field,
             // so the last reply received decides paging.
-            if (dics.ContainsKey("hasNextPage"))
-                DataSingleton<ActivityRewardMgr>.instance.GrabhasNextPage = dics["hasNextPage"].ToString();
-            if (dics.ContainsKey("redBags"))
+            if (dataDic.ContainsKey("hasNextPage"))
+                DataSingleton<ActivityRewardMgr>.instance.GrabhasNextPage = dataDic["hasNextPage"].ToString();
+            if (dataDic.ContainsKey("redBags"))
             {
-                List<object> dic1 = dics["redBags"] as List<object>;
-                DataSingleton<ActivityRewardMgr>.instance.GrabRecordData = dic1;
+                List<object> redBags = dataDic["redBags"] as List<object>;
+                DataSingleton<ActivityRewardMgr>.instance.GrabRecordData = redBags;
             }
             // The refresh broadcast fires even when "redBags" is missing, and then the page shows
             // the previous GrabRecordData.
@@ -464,14 +464,14 @@ public partial class HttpCallBack
     //领取单个红包奖励（改变红包状态）
     public void GrabRBGetReward(System.Object datas)
     {
-        Dictionary<string, object> dic = datas as Dictionary<string, object>;
-        if (dic.ContainsKey("data"))
+        Dictionary<string, object> msg = datas as Dictionary<string, object>;
+        if (msg.ContainsKey("data"))
         {
-            Dictionary<string, object> dics = dic["data"] as Dictionary<string, object>;
-            if (dics.ContainsKey("rewards"))
+            Dictionary<string, object> dataDic = msg["data"] as Dictionary<string, object>;
+            if (dataDic.ContainsKey("rewards"))
             {
-                Dictionary<string, object> dics1 = dics["rewards"] as Dictionary<string, object>;
-                DataSingleton<UserMgr>.instance.UpdateAndShowRewards(dics1);
+                Dictionary<string, object> rewards = dataDic["rewards"] as Dictionary<string, object>;
+                DataSingleton<UserMgr>.instance.UpdateAndShowRewards(rewards);
             }
             // The state change broadcasts even when the reply has no rewards.
             Messenger.Broadcast("ChangeRedBagState");
@@ -481,23 +481,23 @@ public partial class HttpCallBack
     //玩家收集的红包数据
     public void GetMyRedBagData(System.Object datas)
     {
-        Dictionary<string, object> dic = datas as Dictionary<string, object>;
-        if (dic.ContainsKey("data"))
+        Dictionary<string, object> msg = datas as Dictionary<string, object>;
+        if (msg.ContainsKey("data"))
         {
-            Dictionary<string, object> dics = dic["data"] as Dictionary<string, object>;
-            if (dics.ContainsKey("hasNextPage"))
-                DataSingleton<ActivityRewardMgr>.instance.GrabhasNextPage = dics["hasNextPage"].ToString();
-            if (dics.ContainsKey("sendRedBags"))
+            Dictionary<string, object> dataDic = msg["data"] as Dictionary<string, object>;
+            if (dataDic.ContainsKey("hasNextPage"))
+                DataSingleton<ActivityRewardMgr>.instance.GrabhasNextPage = dataDic["hasNextPage"].ToString();
+            if (dataDic.ContainsKey("sendRedBags"))
             {
-                List<object> dic1 = dics["sendRedBags"] as List<object>;
-                DataSingleton<ActivityRewardMgr>.instance.MySendRedBagData = dic1;
+                List<object> sendRedBags = dataDic["sendRedBags"] as List<object>;
+                DataSingleton<ActivityRewardMgr>.instance.MySendRedBagData = sendRedBags;
                 Messenger.Broadcast("UpdateMySendRedBagData");
             }
 
-            if (dics.ContainsKey("receiveRedBags"))
+            if (dataDic.ContainsKey("receiveRedBags"))
             {
-                List<object> dic2 = dics["receiveRedBags"] as List<object>;
-                DataSingleton<ActivityRewardMgr>.instance.MyGrabRedBagData = dic2;
+                List<object> receiveRedBags = dataDic["receiveRedBags"] as List<object>;
+                DataSingleton<ActivityRewardMgr>.instance.MyGrabRedBagData = receiveRedBags;
                 Messenger.Broadcast("UpdateMyGrabRedBagData");
             }
         }
@@ -506,26 +506,26 @@ public partial class HttpCallBack
     //排行榜数据
     public void GetRedBagRankData(System.Object datas)
     {
-        Dictionary<string, object> dic = datas as Dictionary<string, object>;
-        if (dic.ContainsKey("data"))
+        Dictionary<string, object> msg = datas as Dictionary<string, object>;
+        if (msg.ContainsKey("data"))
         {
-            Dictionary<string, object> dics = dic["data"] as Dictionary<string, object>;
-            if (dics.ContainsKey("myRank"))
-                DataSingleton<ActivityRewardMgr>.instance.MyRBRank = dics["myRank"].ToString();
-            if (dics.ContainsKey("mySendMoney"))
-                DataSingleton<ActivityRewardMgr>.instance.MyRBItemNumber = dics["mySendMoney"].ToString();
+            Dictionary<string, object> dataDic = msg["data"] as Dictionary<string, object>;
+            if (dataDic.ContainsKey("myRank"))
+                DataSingleton<ActivityRewardMgr>.instance.MyRBRank = dataDic["myRank"].ToString();
+            if (dataDic.ContainsKey("mySendMoney"))
+                DataSingleton<ActivityRewardMgr>.instance.MyRBItemNumber = dataDic["mySendMoney"].ToString();
             // The diamond and gold rankings write the same RedBagRankData field. When both keys
             // arrive, the gold list wins because it is assigned last.
-            if (dics.ContainsKey("diamRanks"))
+            if (dataDic.ContainsKey("diamRanks"))
             {
-                List<object> dic1 = dics["diamRanks"] as List<object>;
-                DataSingleton<ActivityRewardMgr>.instance.RedBagRankData = dic1;
+                List<object> diamRanks = dataDic["diamRanks"] as List<object>;
+                DataSingleton<ActivityRewardMgr>.instance.RedBagRankData = diamRanks;
             }
 
-            if (dics.ContainsKey("goldRanks"))
+            if (dataDic.ContainsKey("goldRanks"))
             {
-                List<object> dic2 = dics["goldRanks"] as List<object>;
-                DataSingleton<ActivityRewardMgr>.instance.RedBagRankData = dic2;
+                List<object> goldRanks = dataDic["goldRanks"] as List<object>;
+                DataSingleton<ActivityRewardMgr>.instance.RedBagRankData = goldRanks;
             }
             Messenger.Broadcast("UpdateRedBagRankData");
         }
@@ -535,22 +535,22 @@ public partial class HttpCallBack
     //魅族领取奖励后拿到回传的奖励数据
     public void GetMeizuRewardData(System.Object datas)
     {
-        Dictionary<string, object> dics = datas as Dictionary<string, object>;
-        if (dics.ContainsKey("data"))
+        Dictionary<string, object> msg = datas as Dictionary<string, object>;
+        if (msg.ContainsKey("data"))
         {
-            Dictionary<string, object> dic1 = dics["data"] as Dictionary<string, object>;
-            if (dic1.ContainsKey("gradeInfos"))
+            Dictionary<string, object> dataDic = msg["data"] as Dictionary<string, object>;
+            if (dataDic.ContainsKey("gradeInfos"))
             {
-                List<object> RewardStatus = dic1["gradeInfos"] as List<object>;
+                List<object> RewardStatus = dataDic["gradeInfos"] as List<object>;
                 DataSingleton<ActivityRewardMgr>.instance.MeiZuReward = RewardStatus;
             }
             // With rewards, this is a claim result and refreshes the open page. Without them, it
             // is treated as a first load and opens the reward page.
-            if (dic1.ContainsKey("rewards"))
+            if (dataDic.ContainsKey("rewards"))
             {
-                Dictionary<string, object> dic2 = dic1["rewards"] as Dictionary<string, object>;
+                Dictionary<string, object> rewards = dataDic["rewards"] as Dictionary<string, object>;
                
-                DataSingleton<UserMgr>.instance.UpdateAndShowRewards(dic2);
+                DataSingleton<UserMgr>.instance.UpdateAndShowRewards(rewards);
                 Messenger.Broadcast("UpdateMeizuRewardData");
             }
             else
@@ -564,34 +564,34 @@ public partial class HttpCallBack
     //领取奖励成功后 后台返回的新的数据
     public void GetBoxDimensionReward(System.Object datas)
     {
-        Dictionary<string, object> dics = datas as Dictionary<string, object>;
-        if (dics.ContainsKey("data"))
+        Dictionary<string, object> msg = datas as Dictionary<string, object>;
+        if (msg.ContainsKey("data"))
         {
-            Dictionary<string, object> dics1 = dics["data"] as Dictionary<string, object>;
-            if (dics1.ContainsKey("startTime") && dics1.ContainsKey("endTime"))
+            Dictionary<string, object> dataDic = msg["data"] as Dictionary<string, object>;
+            if (dataDic.ContainsKey("startTime") && dataDic.ContainsKey("endTime"))
             {
-                DataSingleton<ActivityRewardMgr>.instance.CYHLActivityTime = Tools.GetActivityTime(dics1["startTime"].ToString(), dics1["endTime"].ToString());
+                DataSingleton<ActivityRewardMgr>.instance.CYHLActivityTime = Tools.GetActivityTime(dataDic["startTime"].ToString(), dataDic["endTime"].ToString());
             }
-            if (dics1.ContainsKey("comucopiaKey"))
+            if (dataDic.ContainsKey("comucopiaKey"))
             {
-                DataSingleton<ActivityRewardMgr>.instance.CYHLCurrentKey = dics1["comucopiaKey"].ToString();
+                DataSingleton<ActivityRewardMgr>.instance.CYHLCurrentKey = dataDic["comucopiaKey"].ToString();
             }
-            if (dics1.ContainsKey("isLock"))
+            if (dataDic.ContainsKey("isLock"))
             {
-                DataSingleton<ActivityRewardMgr>.instance.CYHLKeyState = dics1["isLock"].ToString();
+                DataSingleton<ActivityRewardMgr>.instance.CYHLKeyState = dataDic["isLock"].ToString();
             }
             // Rewards are applied before CYHLList is replaced, so the reward display comes before
             // the box redraw.
-            if (dics1.ContainsKey("rewards"))
+            if (dataDic.ContainsKey("rewards"))
             {
-                Dictionary<string, object> dics2 = dics1["rewards"] as Dictionary<string, object>;
-                DataSingleton<UserMgr>.instance.UpdateAndShowRewards(dics2);
+                Dictionary<string, object> rewards = dataDic["rewards"] as Dictionary<string, object>;
+                DataSingleton<UserMgr>.instance.UpdateAndShowRewards(rewards);
             }
 
-            if (dics1.ContainsKey("infos"))
+            if (dataDic.ContainsKey("infos"))
             {
-                List<object> dics2 = dics1["infos"] as List<object>;
-                DataSingleton<ActivityRewardMgr>.instance.CYHLList = dics2;
+                List<object> infos = dataDic["infos"] as List<object>;
+                DataSingleton<ActivityRewardMgr>.instance.CYHLList = infos;
                 DataSingleton<UserPayActivityMgr>.instance.SetRedPoint("type_dimensionGift", DataSingleton<ActivityRewardMgr>.instance.CYHLRedPoint());
                 Messenger.Broadcast("BrushBoxDimension");
             }
@@ -654,11 +654,11 @@ public partial class HttpCallBack
     //请求赏金任务数据
     public void GetBountyTaskData(System.Object datas)
     {
-        Dictionary<string, object> dic = datas as Dictionary<string, object>;
+        Dictionary<string, object> msg = datas as Dictionary<string, object>;
         // This has no ContainsKey check, unlike the handlers above. A reply without "data" throws
         // a KeyNotFoundException.
-        Dictionary<string, object> dic1 = dic["data"] as Dictionary<string, object>;
-        DataSingleton<UserDailyTaskMgr>.instance.ApplyBountyData(dic1);
+        Dictionary<string, object> dataDic = msg["data"] as Dictionary<string, object>;
+        DataSingleton<UserDailyTaskMgr>.instance.ApplyBountyData(dataDic);
     }
 
 
@@ -707,12 +707,12 @@ public partial class HttpCallBack
     // 装备一件套装
     public void OnEquipAddSuit(System.Object datas)
     {
-        Dictionary<string, object> dic = datas as Dictionary<string, object>;
+        Dictionary<string, object> msg = datas as Dictionary<string, object>;
         // Without a "data" key this throws, and the suit bonus is not reapplied.
-        Dictionary<string, object> dic1 = dic["data"] as Dictionary<string, object>;
+        Dictionary<string, object> dataDic = msg["data"] as Dictionary<string, object>;
 
         //加成重新获取
-        DataSingleton<UserMgr>.instance.UpdateUserProperty(dic1);
+        DataSingleton<UserMgr>.instance.UpdateUserProperty(dataDic);
         
 
         Messenger.Broadcast("OnEquipAddSuit");
@@ -724,12 +724,12 @@ public partial class HttpCallBack
         // The match data is handed to the PvP manager before "data" is read here. A missing "data"
         // or "battleCount" key throws only after that call has run.
         DataSingleton<PvpUserMgr>.instance.GodPvpOnMatchData(datas);
-        Dictionary<string, object> dicdata = datas as Dictionary<string, object>;
-        Dictionary<string, object> dic1 = dicdata["data"] as Dictionary<string, object>;
+        Dictionary<string, object> msg = datas as Dictionary<string, object>;
+        Dictionary<string, object> dataDic = msg["data"] as Dictionary<string, object>;
         // The + "" concatenation turns the key and the value into strings, and a null battleCount
         // becomes an empty string.
-        DataSingleton<UserMgr>.instance.SetValue(UserKey.battleCount + "", dic1["battleCount"] + "", true);
-        DataSingleton<UserDailyTaskMgr>.instance.godPvpMatchData = dic1;
+        DataSingleton<UserMgr>.instance.SetValue(UserKey.battleCount + "", dataDic["battleCount"] + "", true);
+        DataSingleton<UserDailyTaskMgr>.instance.godPvpMatchData = dataDic;
         Debug.Log("is receive");
         Messenger.Broadcast("PvpGodMatchEndCallBack");
 
@@ -740,59 +740,59 @@ public partial class HttpCallBack
     {
         // 战斗数据运算
         DataSingleton<PvpUserMgr>.instance.OnMatchData(datas);
-        Dictionary<string, object> dicdata = datas as Dictionary<string, object>;
-        DataSingleton<UserDailyTaskMgr>.instance.godPvpFightData = dicdata["data"] as Dictionary<string, object>;
+        Dictionary<string, object> msg = datas as Dictionary<string, object>;
+        DataSingleton<UserDailyTaskMgr>.instance.godPvpFightData = msg["data"] as Dictionary<string, object>;
         Messenger.Broadcast("ShowGodPvpSelect");
     }
     // 购买次数--神坛pvp
     public void BuyGodPvpMatchTimes(System.Object datas)
     {
-        Dictionary<string, object> dicdata = datas as Dictionary<string, object>;
-        Dictionary<string, object> dic1 = dicdata["data"] as Dictionary<string, object>;
-        DataSingleton<UserMgr>.instance.UpdateUserProperty(dic1);
+        Dictionary<string, object> msg = datas as Dictionary<string, object>;
+        Dictionary<string, object> dataDic = msg["data"] as Dictionary<string, object>;
+        DataSingleton<UserMgr>.instance.UpdateUserProperty(dataDic);
         Messenger.Broadcast("BuyGodPvpMatchTimes");
     }
     //神坛pvp排行榜
     public void GetGodPvpRank(System.Object datas)
     {
-        Dictionary<string, object> dicdata = datas as Dictionary<string, object>;
-        Dictionary<string, object> dic1 = dicdata["data"] as Dictionary<string, object>;
+        Dictionary<string, object> msg = datas as Dictionary<string, object>;
+        Dictionary<string, object> dataDic = msg["data"] as Dictionary<string, object>;
         // Both "rank" and "my" are required, because a missing key throws before the ranking page
         // (tab "4") opens.
-        DataSingleton<UserDailyTaskMgr>.instance.godPvpRanks = dic1["rank"] as List<object>;
-        DataSingleton<UserDailyTaskMgr>.instance.godPvpMyRank = dic1["my"] as Dictionary<string, object>;
+        DataSingleton<UserDailyTaskMgr>.instance.godPvpRanks = dataDic["rank"] as List<object>;
+        DataSingleton<UserDailyTaskMgr>.instance.godPvpMyRank = dataDic["my"] as Dictionary<string, object>;
         MonoSingleton<MainPageMgr>.instance.BringPageRanking(true, "4");
     }
     //神坛pvp历史
     public void GetGodPvpHistory(System.Object datas)
     {
-        Dictionary<string, object> dicdata = datas as Dictionary<string, object>;
-        Dictionary<string, object> dic1 = dicdata["data"] as Dictionary<string, object>;
+        Dictionary<string, object> msg = datas as Dictionary<string, object>;
+        Dictionary<string, object> dataDic = msg["data"] as Dictionary<string, object>;
         // The history list is read from the "rank" key.
-        DataSingleton<UserDailyTaskMgr>.instance.godPvpHistorys = dic1["rank"] as List<object>;
+        DataSingleton<UserDailyTaskMgr>.instance.godPvpHistorys = dataDic["rank"] as List<object>;
         Messenger.Broadcast("ShowGodPvpHistory");
     }
     //神坛pvp结果
     public void GetGodPvpResult(System.Object datas)
     {
-        Dictionary<string, object> dicdata = datas as Dictionary<string, object>;
-        Dictionary<string, object> dic1 = dicdata["data"] as Dictionary<string, object>;
-        MonoSingleton<LevelManager>.instance.BringGodPvpResult(dic1);
+        Dictionary<string, object> msg = datas as Dictionary<string, object>;
+        Dictionary<string, object> dataDic = msg["data"] as Dictionary<string, object>;
+        MonoSingleton<LevelManager>.instance.BringGodPvpResult(dataDic);
     }
     //神坛pvp战报
     public void GetGodPvpLog(System.Object datas)
     {
-        Dictionary<string, object> dicdata = datas as Dictionary<string, object>;
+        Dictionary<string, object> msg = datas as Dictionary<string, object>;
         // The battle log's "data" is a list, not a dictionary.
-        List<object> dic1 = dicdata["data"] as List<object>;
-        Messenger<List<object>>.Broadcast("ShowGodPvpLog", dic1);
+        List<object> dataDic = msg["data"] as List<object>;
+        Messenger<List<object>>.Broadcast("ShowGodPvpLog", dataDic);
     }
     //神坛pvp信息
     public void GetGodPvpInfo(System.Object datas)
     {
-        Dictionary<string, object> dicdata = datas as Dictionary<string, object>;
-        Dictionary<string, object> dic1 = dicdata["data"] as Dictionary<string, object>;
-        DataSingleton<UserDailyTaskMgr>.instance.myGodPvpRank = dic1;
+        Dictionary<string, object> msg = datas as Dictionary<string, object>;
+        Dictionary<string, object> dataDic = msg["data"] as Dictionary<string, object>;
+        DataSingleton<UserDailyTaskMgr>.instance.myGodPvpRank = dataDic;
         if (MonoSingleton<MainPageMgr>.IsExist())
         {         
             MonoSingleton<MainPageMgr>.instance.BringPageGodPvp(true);
