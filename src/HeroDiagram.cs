@@ -47,19 +47,19 @@ public class HeroDiagram : MonoBehaviour {
 		mesh.vertices = vertices;
 		mesh.uv = uv;
 
-		int num = 0;
+		int triangleIndex = 0;
 		for (int i = 0; i < pointNum; i++) {
 			if(i<pointNum-1){
-				triangles[num] = i;
-				triangles[num+1] = i+1;
-				triangles[num+2] = pointNum;
+				triangles[triangleIndex] = i;
+				triangles[triangleIndex+1] = i+1;
+				triangles[triangleIndex+2] = pointNum;
 			}else{
 				// The last triangle joins the final spoke back to spoke 0 to close the shape.
-				triangles[num] = i;
-				triangles[num+1] = 0;
-				triangles[num+2] = pointNum;
+				triangles[triangleIndex] = i;
+				triangles[triangleIndex+1] = 0;
+				triangles[triangleIndex+2] = pointNum;
 			}
-			num+=3;
+			triangleIndex+=3;
 		}
 		
 		mesh.triangles = triangles;

@@ -33,13 +33,13 @@ public class SceneTypeMgr:DataSingleton<SceneTypeMgr>
                 data[SceneTypeKey.checkpoint + ""]);//关卡
             chapterIdDic.Add(key, data[SceneTypeKey.id + ""]);
 
-            string key2 = string.Format("{0}_{1}",
+            string chapterKey = string.Format("{0}_{1}",
                 type,                           // 类型     3
                 data[SceneTypeKey.chapter1 + ""]);//章节     2
             // The first row read for a chapter sets its required player level.
-            if (!chapterOpenLv.ContainsKey(key2))
+            if (!chapterOpenLv.ContainsKey(chapterKey))
             {
-                chapterOpenLv.Add(key2, int.Parse(data[SceneTypeKey.reqlv + ""]));
+                chapterOpenLv.Add(chapterKey, int.Parse(data[SceneTypeKey.reqlv + ""]));
             }
         }
     }
@@ -74,8 +74,8 @@ public class SceneTypeMgr:DataSingleton<SceneTypeMgr>
     {
         // The prepoint column holds comma separated mission ids; an empty value yields one empty
         // string.
-        string str = _GetValueByPropertyName(missionId, SceneTypeKey.prepoint.ToString());
-        return str.Split(',');
+        string prePointText = _GetValueByPropertyName(missionId, SceneTypeKey.prepoint.ToString());
+        return prePointText.Split(',');
     }
 
     public string GetNextMissionId(string currentMissionId)
@@ -128,15 +128,15 @@ public class SceneTypeMgr:DataSingleton<SceneTypeMgr>
 
     public bool IsShowGetGoods()
     {
-        bool flag = false;
+        bool showGetGoods = false;
         float dropMissionId = DataSingleton<ConstantMgr>.instance.GetValue("dropMissionid");
         float dropMissionNext = DataSingleton<ConstantMgr>.instance.GetValue("dropMissionidNext");
         // True while the player's missionId is below the dropMissionidNext constant.
         if (DataSingleton<ConstantMgr>.instance.GetValue("dropMissionidNext") > MonoSingleton<InitPlayer>.instance.missionId)
         {
-            flag = true;
+            showGetGoods = true;
         }
-        return flag;
+        return showGetGoods;
     }
 
     //翻阅完当前已通关的场景是20/41,这是进度
@@ -156,20 +156,20 @@ public class SceneTypeMgr:DataSingleton<SceneTypeMgr>
     //当前已通关的进度条的值
     public float GetCurrentPassSceneProgressValue()
     {
-        float f = 0f;
+        float progress = 0f;
         string dropMissionId = DataSingleton<ConstantMgr>.instance.GetValue("dropMissionid").ToString();
         string dropCurrentMission = DataSingleton<UserMgr>.instance.DropGetCurrentMission(MissionType.Normal);
         int allpass = (int.Parse(dropMissionId.Substring(2, 1)) - 1) * 13 + int.Parse(dropMissionId.Substring(3, 1)) * 10 + int.Parse(dropMissionId.Substring(4, 1)) + 1;
         int personprogress = (int.Parse(dropCurrentMission.Substring(2, 1)) - 1) * 13 + int.Parse(dropCurrentMission.Substring(3, 1)) * 10 + int.Parse(dropCurrentMission.Substring(4, 1));
-        f = personprogress / (float)allpass;
-        return f;
+        progress = personprogress / (float)allpass;
+        return progress;
     }
 
     public GameType GetGameType(string missionId)
     {
         // scenetype must match a GameType name exactly or Enum.Parse throws.
-        string mc = _GetValueByPropertyName(missionId, SceneTypeKey.scenetype.ToString());
-        GameType gameType = (GameType)Enum.Parse(typeof(GameType), mc);
+        string sceneType = _GetValueByPropertyName(missionId, SceneTypeKey.scenetype.ToString());
+        GameType gameType = (GameType)Enum.Parse(typeof(GameType), sceneType);
         return gameType;
     }
 }
