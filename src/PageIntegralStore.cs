@@ -82,10 +82,10 @@ public class PageIntegralStore : TweenPage
         // This stamp is the baseline Update passes to Tools.RefreshTimePoint to decide when to
         // fetch the store again.
         getdataTime = MonoSingleton<ServerTimeMgr>.instance.ServerTime;
-        List<object> newItem = dic["items"] as List<object>;
-        for (int i = 0; i < newItem.Count; i++)
+        List<object> itemList = dic["items"] as List<object>;
+        for (int i = 0; i < itemList.Count; i++)
         {
-            object ite = newItem[i];
+            object ite = itemList[i];
 
             Dictionary<string, object> itemCtx = ite as Dictionary<string, object>;
             string id = itemCtx["id"].ToString();
@@ -129,8 +129,8 @@ public class PageIntegralStore : TweenPage
             string[] icon = DataSingleton<StoreMgr>.instance._GetValueByPropertyName(id, StoreKey.sale.ToString()).Split('&');
             integralStoreItem.price = int.Parse(icon[1]);
             integralStoreItem.PriceTex = DataSingleton<LocalizationMgr>.instance.GetValue("{0}积分", integralStoreItem.price);
-            int num = int.Parse(context.IntegralNum);
-            if (num < integralStoreItem.price)
+            int ownedPoints = int.Parse(context.IntegralNum);
+            if (ownedPoints < integralStoreItem.price)
             {
                 integralStoreItem.IsEnough = false;
             }
@@ -152,8 +152,8 @@ public class PageIntegralStore : TweenPage
         {
             IntegralStoreItem integralStoreItem = context.Items.GetItem(i);
             integralStoreItem.IsEnough = true;
-            int num = int.Parse(context.IntegralNum);
-            if (num < integralStoreItem.price)
+            int ownedPoints = int.Parse(context.IntegralNum);
+            if (ownedPoints < integralStoreItem.price)
             {
                 integralStoreItem.IsEnough = false;
             }
