@@ -257,8 +257,8 @@ public class PageCombineExchange : TweenPage
                 {
                     // Limited items must have numId in exchangeBuyInfos, which holds the count
                     // already bought.
-                    int num = int.Parse(exchangeBuyInfos[numId].ToString());
-                    if (num >= int.Parse(dic[ExchangeActivityKey.buyLimit + string.Empty]))
+                    int boughtCount = int.Parse(exchangeBuyInfos[numId].ToString());
+                    if (boughtCount >= int.Parse(dic[ExchangeActivityKey.buyLimit + string.Empty]))
                     {
                         storeItem.StoreItemState = (int)StoreItemState.bought;
                     }
@@ -273,7 +273,7 @@ public class PageCombineExchange : TweenPage
                     else
                     {
                         // Shows the remaining buys, e.g. limit 5 and 3 bought gives 2.
-                        storeItem.BuyLimit = DataSingleton<LocalizationMgr>.instance.GetValue("限购{0}次", int.Parse(dic[ExchangeActivityKey.buyLimit + string.Empty]) - num);
+                        storeItem.BuyLimit = DataSingleton<LocalizationMgr>.instance.GetValue("限购{0}次", int.Parse(dic[ExchangeActivityKey.buyLimit + string.Empty]) - boughtCount);
                     }
                 }
                 else
