@@ -85,7 +85,7 @@ public class PageHunt : TweenPage
     {
         int maxFloor = DataSingleton<HuntRewardMgr>.instance.GetMaxFloor();
         currentFloor = int.Parse(DataSingleton<UserHuntMgr>.instance.GetValue(UserHuntKey.floor.ToString()));
-        string bString = DataSingleton<UserHuntMgr>.instance.GetValue(UserHuntKey.bosses.ToString());
+        string bossesJson = DataSingleton<UserHuntMgr>.instance.GetValue(UserHuntKey.bosses.ToString());
         currentMonsterId = DataSingleton<UserHuntMgr>.instance.GetValue(UserHuntKey.bossId.ToString());
         Context.SweepTime = DataSingleton<UserMgr>.instance.GetItemCtn("121998").ToString();
         currentMonsterHpRate = float.Parse(DataSingleton<UserHuntMgr>.instance.GetValue(UserHuntKey.bossHpRate.ToString()));
@@ -107,18 +107,18 @@ public class PageHunt : TweenPage
 
             Context.StarList.Add(hs);
         }
-        string val = DataSingleton<LocalizationMgr>.instance.GetValue("HuntTaskName");
+        string taskNames = DataSingleton<LocalizationMgr>.instance.GetValue("HuntTaskName");
         // The localized "HuntTaskName" text must hold at least three '&'-separated parts, or the
         // Split indexing throws.
-        Context.Task1 = val.Split('&')[0];
-        Context.Task2 = val.Split('&')[1];
-        Context.Task3 = val.Split('&')[2];
+        Context.Task1 = taskNames.Split('&')[0];
+        Context.Task2 = taskNames.Split('&')[1];
+        Context.Task3 = taskNames.Split('&')[2];
         
         Context.bossHpContext.SetHpVal(currentMonsterHpRate);
 
         // "bosses" is a JSON array with one entry per cleared floor, so a count equal to maxFloor
         // means every floor is cleared.
-        List<object> bosses = Json.Deserialize(bString) as List<object>;
+        List<object> bosses = Json.Deserialize(bossesJson) as List<object>;
 
         if (bosses.Count == maxFloor)
         {
@@ -233,11 +233,11 @@ public class PageHunt : TweenPage
         }
         for (int i = 0; i < 4; i++)
         {
-            string str = DataSingleton<HuntRewardMgr>.instance._GetValueByPropertyName(floor.ToString(), "propReward" + (i + 1));
+            string propReward = DataSingleton<HuntRewardMgr>.instance._GetValueByPropertyName(floor.ToString(), "propReward" + (i + 1));
             var bic = hic.Rewards.GetItem(i);
-            bic.CID = str.Split('&')[0];
+            bic.CID = propReward.Split('&')[0];
             bic.IsShow = true;
-            bic.Amount = str.Split('&')[2];
+            bic.Amount = propReward.Split('&')[2];
             bic.press = OnPressItem;
             bic.pressUp = OnPressUpItem;
         }
@@ -465,8 +465,8 @@ public class PageHunt : TweenPage
     {
         for (int i = 0; i < 3; i++)
         {
-            var tmp = Context.huntFightPageCtx.HeroCollection.GetItem(i);
-            if (tmp.IsShow)
+            var heroSlot = Context.huntFightPageCtx.HeroCollection.GetItem(i);
+            if (heroSlot.IsShow)
             {
                 return false;
             }
@@ -514,11 +514,11 @@ public class PageHunt : TweenPage
             }
             for (int i = 0; i < 4; i++)
             {
-                string str = DataSingleton<HuntRewardMgr>.instance._GetValueByPropertyName(floor.ToString(), "propReward" + (i + 1));
+                string propReward = DataSingleton<HuntRewardMgr>.instance._GetValueByPropertyName(floor.ToString(), "propReward" + (i + 1));
                 var hri = Context.HuntRewardItemCollection.GetItem(i);
                 hri.IsShow = true;
-                string cid = str.Split('&')[0];
-                string amount = str.Split('&')[2];
+                string cid = propReward.Split('&')[0];
+                string amount = propReward.Split('&')[2];
                 hri.Icon = Tools.GetIconByDataId(cid);
                 hri.ItemName = Tools.GetNameByDataId(cid);
                 hri.Count = amount;
