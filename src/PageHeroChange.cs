@@ -472,8 +472,8 @@ public class PageHeroChange : TweenPage
                 }
                 else
                 {
-                    string str = DataSingleton<UserMgr>.instance.GetValue(UserKey.exp + "");
-                    int lv = DataSingleton<ExpMgr>.instance.GetUserLevel(int.Parse(str));
+                    string userExp = DataSingleton<UserMgr>.instance.GetValue(UserKey.exp + "");
+                    int lv = DataSingleton<ExpMgr>.instance.GetUserLevel(int.Parse(userExp));
                     int needLv = 0;
                     if (i == 4)
                     {
@@ -540,8 +540,8 @@ public class PageHeroChange : TweenPage
 
         // A position value other than "0" means the hero is already in this team, so the click
         // removes it.
-        string poss = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, posType.ToString());
-        if (poss != "0")//在正式队伍里，点击英雄要下阵
+        string teamPos = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, posType.ToString());
+        if (teamPos != "0")//在正式队伍里，点击英雄要下阵
         {
             DataSingleton<UserRolesMgr>.instance.DownHero(hid, posType);
             MonoSingleton<MainPageMgr>.instance.Context.pageBottom.RefreshBottom(false);
@@ -560,8 +560,8 @@ public class PageHeroChange : TweenPage
                     # region 如果是援助位，则判断是否满足条件
                     if (item.position == 4 || item.position == 5)
                     {
-                        string str = DataSingleton<UserMgr>.instance.GetValue(UserKey.exp + "");
-                        int lv = DataSingleton<ExpMgr>.instance.GetUserLevel(int.Parse(str));
+                        string userExp = DataSingleton<UserMgr>.instance.GetValue(UserKey.exp + "");
+                        int lv = DataSingleton<ExpMgr>.instance.GetUserLevel(int.Parse(userExp));
                         int needLv = 0;
                         if (i == 4)
                         {
@@ -638,7 +638,7 @@ public class PageHeroChange : TweenPage
 
     public override void OnClickBack()
     {
-                int num = 0;
+                int mainHeroCount = 0;
                 // Leaving needs at least one hero in main slots 1 to 3. Support slots do not
                 // count.
                 for (int i = 1; i <= 3; i++)
@@ -646,10 +646,10 @@ public class PageHeroChange : TweenPage
                     string hid = DataSingleton<UserRolesMgr>.instance.GetHidByPos(i,posType.ToString(), false);
                     if (!string.IsNullOrEmpty(hid))
                     {
-                        num++;
+                        mainHeroCount++;
                     }
                 }
-                if (num < 1)
+                if (mainHeroCount < 1)
                 {
                     MonoSingleton<CommonPageMgr>.instance.BringTextTip(DataSingleton<LocalizationMgr>.instance.GetValue("主力队伍至少需要一个英雄在队伍中"));
                     return;
