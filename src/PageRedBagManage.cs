@@ -102,7 +102,7 @@ public class PageRedBagManage : TweenPage {
         {
             redBagManageContext.IsMyRank = true;
             redBagManageContext.myRank.UserName = DataSingleton<UserMgr>.instance.GetValue(UserKey.nickname.ToString());
-            int Index = int.Parse(DataSingleton<ActivityRewardMgr>.instance.MyRBRank);
+            int ownRank = int.Parse(DataSingleton<ActivityRewardMgr>.instance.MyRBRank);
             string MyHead = DataSingleton<UserMgr>.instance.GetValue(UserKey.head.ToString());
             redBagManageContext.myRank.HeroIcon = DataSingleton<UserMgr>.instance.GetHeroIconInfo(MyHead, HeroIconInfor.HeroIcon);
             redBagManageContext.myRank.HeroBg = DataSingleton<UserMgr>.instance.GetHeroIconInfo(MyHead, HeroIconInfor.HeroBg);
@@ -112,32 +112,32 @@ public class PageRedBagManage : TweenPage {
             redBagManageContext.myRank.ItemNumber = DataSingleton<ActivityRewardMgr>.instance.MyRBItemNumber;
             // Ranks 1 to 3 use the icons number01, number02 and number03 with no text. Any other
             // rank shows localized text, such as "第5名" for rank 5.
-            if (Index > 0 && Index < 4)
+            if (ownRank > 0 && ownRank < 4)
             {
-                redBagManageContext.myRank.RankIcon = "number0" + Index;
+                redBagManageContext.myRank.RankIcon = "number0" + ownRank;
                 redBagManageContext.myRank.RankNumber = string.Empty;
             }
             else
             {
                 redBagManageContext.myRank.RankIcon = "AAAACCCC";
-                redBagManageContext.myRank.RankNumber = DataSingleton<LocalizationMgr>.instance.GetValue("第{0}名", new object[] { Index.ToString() });
+                redBagManageContext.myRank.RankNumber = DataSingleton<LocalizationMgr>.instance.GetValue("第{0}名", new object[] { ownRank.ToString() });
             }
             // The reward table key is the inverse of RankType. With RankType "0" (coins), rewards
             // are read with key "1"; any other RankType reads key "0".
-            string TempType = RankType == "0" ? "1" : "0";
-            string aaa = DataSingleton<RedBagRwewardMgr>.instance.GetRBReward(TempType, Index);
+            string rewardType = RankType == "0" ? "1" : "0";
+            string rewardText = DataSingleton<RedBagRwewardMgr>.instance.GetRBReward(rewardType, ownRank);
             redBagManageContext.myRank.RewardList.Clear();
             // The reward string is a list of "cid&amount" entries. The last character of each cid
             // picks the frame sprite: cid "10003" gives head_box031a and head_box03b. A cid of
             // length 0, or an entry with no '&', throws.
-            for (int m = 0; m < aaa.Split(';').Length; m++)
+            for (int m = 0; m < rewardText.Split(';').Length; m++)
             {
                 BaseItemContext bic = new BaseItemContext();
-                string cid = aaa.Split(';')[m].Split('&')[0];
+                string cid = rewardText.Split(';')[m].Split('&')[0];
                 bic.StepBorder = "head_box0" + cid.Substring(cid.Length - 1, 1) + "1a";
                 bic.StepBg = "head_box0" + cid.Substring(cid.Length - 1, 1) + "b";
                 bic.CID = cid;
-                bic.Amount = aaa.Split(';')[m].Split('&')[1];
+                bic.Amount = rewardText.Split(';')[m].Split('&')[1];
                 bic.press = new BaseItemContext.OnPress(OnPressItem);
                 bic.pressUp = new System.Action(OnPressUpItem);
                 redBagManageContext.myRank.RewardList.Add(bic);
@@ -146,7 +146,7 @@ public class PageRedBagManage : TweenPage {
 
         // The list is built separately and copied into RankList later by a coroutine, so the bound
         // list is only replaced in one step.
-        List<RbRankInfor> TempRank = new List<RbRankInfor>();
+        List<RbRankInfor> rankRows = new List<RbRankInfor>();
 
         for (int i = 0; i < DataSingleton<ActivityRewardMgr>.instance.RedBagRankData.Count; i++)
         {
@@ -174,41 +174,41 @@ public class PageRedBagManage : TweenPage {
             rbri.ItemIcon = RankType == "0" ? "icon_jb" : "icon_zs";
             rbri.ItemName = RankType == "0" ? DataSingleton<LocalizationMgr>.instance.GetValue("金币") : DataSingleton<LocalizationMgr>.instance.GetValue("钻石");
             rbri.ItemNumber = dict["sendMoney"].ToString();
-            string TempType = RankType == "0" ? "1" : "0";
+            string rewardType = RankType == "0" ? "1" : "0";
             // The reward tier uses position i + 1, with the same inverted type key as the player's
             // own row.
-            string aaa = DataSingleton<RedBagRwewardMgr>.instance.GetRBReward(TempType, i + 1);
+            string rewardText = DataSingleton<RedBagRwewardMgr>.instance.GetRBReward(rewardType, i + 1);
             rbri.RewardList.Clear();
             // Top-list reward entries are split on ';', the same as in the player's own row.
             // Both use '&' between cid and amount.
-            for (int j = 0; j < aaa.Split(';').Length; j++)
+            for (int j = 0; j < rewardText.Split(';').Length; j++)
             {
                 BaseItemContext bic = new BaseItemContext();
-                string cid = aaa.Split(';')[j].Split('&')[0];
+                string cid = rewardText.Split(';')[j].Split('&')[0];
                 bic.StepBorder = "head_box0" + cid.Substring(cid.Length - 1, 1) + "1a";
                 bic.StepBg = "head_box0" + cid.Substring(cid.Length - 1, 1) + "b";
                 bic.CID = cid;
-                bic.Amount = aaa.Split(';')[j].Split('&')[1];
+                bic.Amount = rewardText.Split(';')[j].Split('&')[1];
                 bic.press = new BaseItemContext.OnPress(OnPressItem);
                 bic.pressUp = new System.Action(OnPressUpItem);
                 rbri.RewardList.Add(bic);
             }
-            TempRank.Add(rbri);
+            rankRows.Add(rbri);
         }
-        // Temp is 0, so this loop removes every existing rank row before the new rows are copied
+        // keepCount is 0, so this loop removes every existing rank row before the new rows are copied
         // in.
-        int Temp = 0;
-        if (redBagManageContext.RankList.Count > Temp)
+        int keepCount = 0;
+        if (redBagManageContext.RankList.Count > keepCount)
         {
-            int Temp1 = redBagManageContext.RankList.Count;
-            int Temp2 = Temp1 - Temp;
-            for (int i = Temp1 - 1; i > Temp - 1; i--)
+            int oldCount = redBagManageContext.RankList.Count;
+            int removeCount = oldCount - keepCount;
+            for (int i = oldCount - 1; i > keepCount - 1; i--)
             {
                 redBagManageContext.RankList.Remove(redBagManageContext.RankList[i]);
             }
         }
 
-        if (TempRank.Count >= 1)
+        if (rankRows.Count >= 1)
         {
             redBagManageContext.NoRankData = false;
         }
@@ -216,9 +216,9 @@ public class PageRedBagManage : TweenPage {
         {
             redBagManageContext.NoRankData = true;
         }
-        // DelayCopyContextList fills RankList from TempRank through a coroutine, so RankList may
+        // DelayCopyContextList fills RankList from rankRows through a coroutine, so RankList may
         // still be empty during this frame.
-        StartCoroutine(Tools.DelayCopyContextList<RbRankInfor>(TempRank, redBagManageContext.RankList, 0));
+        StartCoroutine(Tools.DelayCopyContextList<RbRankInfor>(rankRows, redBagManageContext.RankList, 0));
     }
     void OnPressItem(BaseItemContext bic)
     {
@@ -308,42 +308,42 @@ public class PageRedBagManage : TweenPage {
             redBagManageContext.MyRBTags.Add(tag);
         }
         redBagManageContext.IsMyRedBag = false;
-        List<GrabRedBagInfor> TempDataList = new List<GrabRedBagInfor>();
-        int Temp = 0;
+        List<GrabRedBagInfor> grabRows = new List<GrabRedBagInfor>();
+        int newCount = 0;
 
         // When MyGrabRedBagData is null, only the empty-state flag is set, and the previous rows
         // stay in MyGrabRedBagList.
-        List<System.Object> tmpObj = DataSingleton<ActivityRewardMgr>.instance.MyGrabRedBagData;
-        if (tmpObj != null)
+        List<System.Object> records = DataSingleton<ActivityRewardMgr>.instance.MyGrabRedBagData;
+        if (records != null)
         {
-            Temp = tmpObj.Count;
-            for (int m = 0; m < tmpObj.Count; m++)
+            newCount = records.Count;
+            for (int m = 0; m < records.Count; m++)
             {
-                Dictionary<string, object> tmpData = tmpObj[m] as Dictionary<string, object>;
+                Dictionary<string, object> record = records[m] as Dictionary<string, object>;
                 GrabRedBagInfor GRBi = new GrabRedBagInfor();
                 // Type "0" is a coin envelope: icon_jb and cid "1". Every other type is treated as
                 // diamonds: icon_zs and cid "2".
-                GRBi.ItemIcon = tmpData["type"].ToString() == "0" ? "icon_jb" : "icon_zs";
-                GRBi.cid = tmpData["type"].ToString() == "0" ? "1" : "2";
+                GRBi.ItemIcon = record["type"].ToString() == "0" ? "icon_jb" : "icon_zs";
+                GRBi.cid = record["type"].ToString() == "0" ? "1" : "2";
 
-                string temptype = tmpData["type"].ToString() == "0" ? DataSingleton<LocalizationMgr>.instance.GetValue("金币") : DataSingleton<LocalizationMgr>.instance.GetValue("钻石");
-                GRBi.UserName = DataSingleton<LocalizationMgr>.instance.GetValue("{0}发的{1}红包    获得  奖励", new object[] { tmpData["userName"].ToString(), temptype });
-                GRBi.ItemNumber = tmpData["amount"].ToString();
-                TempDataList.Add(GRBi);
+                string typeName = record["type"].ToString() == "0" ? DataSingleton<LocalizationMgr>.instance.GetValue("金币") : DataSingleton<LocalizationMgr>.instance.GetValue("钻石");
+                GRBi.UserName = DataSingleton<LocalizationMgr>.instance.GetValue("{0}发的{1}红包    获得  奖励", new object[] { record["userName"].ToString(), typeName });
+                GRBi.ItemNumber = record["amount"].ToString();
+                grabRows.Add(GRBi);
             }
             // Rows past the new count are removed from the end, so the view never shows stale rows
             // beyond the new data. The coroutine then overwrites the rest.
-            if (redBagManageContext.MyGrabRedBagList.Count > Temp)
+            if (redBagManageContext.MyGrabRedBagList.Count > newCount)
             {
-                int Temp1 = redBagManageContext.MyGrabRedBagList.Count;
-                int Temp2 = Temp1 - Temp;
-                for (int i = Temp1 - 1; i > Temp - 1; i--)
+                int oldCount = redBagManageContext.MyGrabRedBagList.Count;
+                int removeCount = oldCount - newCount;
+                for (int i = oldCount - 1; i > newCount - 1; i--)
                 {
                     redBagManageContext.MyGrabRedBagList.Remove(redBagManageContext.MyGrabRedBagList[i]);
                 }
             }
 
-            if (TempDataList.Count >= 1)
+            if (grabRows.Count >= 1)
             {
                 redBagManageContext.MyGrabNoListDate = false;
             }
@@ -351,7 +351,7 @@ public class PageRedBagManage : TweenPage {
             {
                 redBagManageContext.MyGrabNoListDate = true;
             }
-            StartCoroutine(Tools.DelayCopyContextList<GrabRedBagInfor>(TempDataList, redBagManageContext.MyGrabRedBagList, 0));
+            StartCoroutine(Tools.DelayCopyContextList<GrabRedBagInfor>(grabRows, redBagManageContext.MyGrabRedBagList, 0));
         }
         else
         {
@@ -397,7 +397,7 @@ public class PageRedBagManage : TweenPage {
             redBagManageContext.MyRBTags.Add(tag);
         }
         redBagManageContext.IsMyRedBag = true;
-        List<CurrentRbInfor> TempDataList = new List<CurrentRbInfor>();
+        List<CurrentRbInfor> sendRows = new List<CurrentRbInfor>();
         for (int i = 0; i < DataSingleton<ActivityRewardMgr>.instance.MySendRedBagData.Count; i++)
         {
             Dictionary<string, object> dict = new Dictionary<string, object>();
@@ -435,19 +435,19 @@ public class PageRedBagManage : TweenPage {
                 CrInfor.canReceive = false;
             }
             CrInfor.LeftNumber = CurrentCount + "/" + MaxCount;
-            TempDataList.Add(CrInfor);
+            sendRows.Add(CrInfor);
         }
 
-        int temp = TempDataList.Count;
-        if (redBagManageContext.MySendRBList.Count > temp)
+        int newCount = sendRows.Count;
+        if (redBagManageContext.MySendRBList.Count > newCount)
         {
-            int Temp1 = redBagManageContext.MySendRBList.Count;
-            for (int i = Temp1 - 1; i > temp - 1; i--)
+            int oldCount = redBagManageContext.MySendRBList.Count;
+            for (int i = oldCount - 1; i > newCount - 1; i--)
             {
                 redBagManageContext.MySendRBList.Remove(redBagManageContext.MySendRBList[i]);
             }
         }
-        if (TempDataList.Count >= 1)
+        if (sendRows.Count >= 1)
         {
             redBagManageContext.MyGrabNoMainData = false;
         }
@@ -455,7 +455,7 @@ public class PageRedBagManage : TweenPage {
         {
             redBagManageContext.MyGrabNoMainData = true;
         }
-        StartCoroutine(Tools.DelayCopyContextList<CurrentRbInfor>(TempDataList, redBagManageContext.MySendRBList, 0));
+        StartCoroutine(Tools.DelayCopyContextList<CurrentRbInfor>(sendRows, redBagManageContext.MySendRBList, 0));
         // The detail for position "0" is bound at once. MySendRBList may not be filled yet at this
         // point, because the copy runs in a coroutine, so the selection highlight can miss rows
         // that do not exist yet.
@@ -468,7 +468,7 @@ public class PageRedBagManage : TweenPage {
     public void BindMyRBDetail(string Index)
     {
         System.Object ReceiveRecords = null;
-        string TempType = string.Empty;
+        string redBagType = string.Empty;
         for (int j = 0; j < redBagManageContext.MySendRBList.Count; j++)
         {
             if (redBagManageContext.MySendRBList[j].RecordId == Index)
@@ -491,42 +491,42 @@ public class PageRedBagManage : TweenPage {
                 // unique, so exactly one can match.
                 ReceiveRecords = dict["receiveRecords"];
                 redBagManageContext.QRBUserName = dict["sendName"].ToString();
-                TempType = dict["type"].ToString();
+                redBagType = dict["type"].ToString();
             }
         }
 
-        List<GrabRedBagInfor> TempDataList = new List<GrabRedBagInfor>();
-        int Temp = 0;
+        List<GrabRedBagInfor> receiveRows = new List<GrabRedBagInfor>();
+        int newCount = 0;
         // The receive records must be a List<object>. Any other type leaves both the list and the
         // empty flag unchanged.
         if (ReceiveRecords != null)
         {
-            List<System.Object> tmpObject = ReceiveRecords as List<System.Object>;
-            if (tmpObject != null)
+            List<System.Object> records = ReceiveRecords as List<System.Object>;
+            if (records != null)
             {
-                Temp = tmpObject.Count;
-                for (int m = 0; m < tmpObject.Count; m++)
+                newCount = records.Count;
+                for (int m = 0; m < records.Count; m++)
                 {
-                    Dictionary<string, object> tmpData = tmpObject[m] as Dictionary<string, object>;
+                    Dictionary<string, object> record = records[m] as Dictionary<string, object>;
                     GrabRedBagInfor GRBi = new GrabRedBagInfor();
-                    GRBi.ItemIcon = TempType == "0" ? "icon_jb" : "icon_zs";
-                    GRBi.cid = TempType == "0" ? "1" : "2";
-                    GRBi.UserName = tmpData["receiveName"].ToString();
-                    GRBi.ItemNumber = tmpData["receiveAmount"].ToString();
-                    TempDataList.Add(GRBi);
+                    GRBi.ItemIcon = redBagType == "0" ? "icon_jb" : "icon_zs";
+                    GRBi.cid = redBagType == "0" ? "1" : "2";
+                    GRBi.UserName = record["receiveName"].ToString();
+                    GRBi.ItemNumber = record["receiveAmount"].ToString();
+                    receiveRows.Add(GRBi);
                 }
 
-                if (redBagManageContext.MySendDetail.Count > Temp)
+                if (redBagManageContext.MySendDetail.Count > newCount)
                 {
-                    int Temp1 = redBagManageContext.MySendDetail.Count;
-                    int Temp2 = Temp1 - Temp;
-                    for (int i = Temp1 - 1; i > Temp - 1; i--)
+                    int oldCount = redBagManageContext.MySendDetail.Count;
+                    int removeCount = oldCount - newCount;
+                    for (int i = oldCount - 1; i > newCount - 1; i--)
                     {
                         redBagManageContext.MySendDetail.Remove(redBagManageContext.MySendDetail[i]);
                     }
                 }
 
-                if (TempDataList.Count >= 1)
+                if (receiveRows.Count >= 1)
                 {
                     redBagManageContext.MyGrabNoSecondData = false;
                 }
@@ -534,7 +534,7 @@ public class PageRedBagManage : TweenPage {
                 {
                     redBagManageContext.MyGrabNoSecondData = true;
                 }
-                StartCoroutine(Tools.DelayCopyContextList<GrabRedBagInfor>(TempDataList, redBagManageContext.MySendDetail, 0));
+                StartCoroutine(Tools.DelayCopyContextList<GrabRedBagInfor>(receiveRows, redBagManageContext.MySendDetail, 0));
             }
         }
         else
@@ -548,22 +548,22 @@ public class PageRedBagManage : TweenPage {
     /// </summary>
     void ChangeRedBagState()
     {
-        string temp = string.Empty;
-        string temp3 = string.Empty;
+        string receiveNum = string.Empty;
+        string receiveMax = string.Empty;
         for (int i = 0; i < DataSingleton<ActivityRewardMgr>.instance.GrabRecordData.Count; i++)
         {
             Dictionary<string, object> dict = new Dictionary<string, object>();
             dict = DataSingleton<ActivityRewardMgr>.instance.GrabRecordData[i] as Dictionary<string, object>;
             // Compares against ActivityRewardMgr.redBagId, the envelope just grabbed. If no record
-            // matches, temp and temp3 stay empty and the label becomes "/".
+            // matches, receiveNum and receiveMax stay empty and the label becomes "/".
             if (dict["redBagId"].ToString() == DataSingleton<ActivityRewardMgr>.instance.redBagId)
             {
                 dict["canReceive"] = "0";
                 // receiveNum is parsed and stored back as an int. Later reads call ToString, so
                 // both the string and the int form work.
                 dict["receiveNum"] = int.Parse(dict["receiveNum"].ToString()) + 1;
-                temp3 = dict["receiveMax"].ToString();
-                temp = dict["receiveNum"].ToString();
+                receiveMax = dict["receiveMax"].ToString();
+                receiveNum = dict["receiveNum"].ToString();
             }
         }
 
@@ -572,23 +572,23 @@ public class PageRedBagManage : TweenPage {
             if (redBagManageContext.QHBTotalList[i].RecordId == DataSingleton<ActivityRewardMgr>.instance.redBagId)
             {
                 redBagManageContext.QHBTotalList[i].canReceive = false;
-                redBagManageContext.QHBTotalList[i].LeftNumber = temp + "/" + temp3;
+                redBagManageContext.QHBTotalList[i].LeftNumber = receiveNum + "/" + receiveMax;
             }
         }
 
         // The red point stays on while any listed envelope is still claimable. The result is
         // broadcast so other screens refresh their badges.
-        bool bbb = false;
+        bool hasRedPoint = false;
         for (int i = 0; i < DataSingleton<ActivityRewardMgr>.instance.GrabRecordData.Count; i++)
         {
             Dictionary<string, object> dict = new Dictionary<string, object>();
             dict = DataSingleton<ActivityRewardMgr>.instance.GrabRecordData[i] as Dictionary<string, object>;
             if (dict["canReceive"].ToString() == "1")
             {
-                bbb = true;
+                hasRedPoint = true;
             }
         }
-        DataSingleton<ActivityRewardMgr>.instance.RBShareHasRedPoint = bbb;
+        DataSingleton<ActivityRewardMgr>.instance.RBShareHasRedPoint = hasRedPoint;
         Messenger.Broadcast("RefreshRedPoints");
         DataSingleton<ActivityRewardMgr>.instance.BrushRedBagData(CurrentPage);
     }
@@ -616,17 +616,17 @@ public class PageRedBagManage : TweenPage {
             redBagManageContext.LastPageShow = true;
         }
         BindRedBagData(2);
-        bool aaa = false;
+        bool hasRedPoint = false;
         for (int i = 0; i < DataSingleton<ActivityRewardMgr>.instance.GrabRecordData.Count; i++)
         {
             Dictionary<string, object> dict = new Dictionary<string, object>();
             dict = DataSingleton<ActivityRewardMgr>.instance.GrabRecordData[i] as Dictionary<string, object>;
             if (dict["canReceive"].ToString() == "1")
             {
-                aaa = true;
+                hasRedPoint = true;
             }
         }
-        DataSingleton<ActivityRewardMgr>.instance.RBShareHasRedPoint = aaa;
+        DataSingleton<ActivityRewardMgr>.instance.RBShareHasRedPoint = hasRedPoint;
         Messenger.Broadcast("RefreshRedPoints");
         BindGrabRedBagData();
     }
@@ -641,8 +641,8 @@ public class PageRedBagManage : TweenPage {
     /// </summary>
     public void BindGrabRedBagData()  //绑定抢红包数据
     {
-        List<CurrentRbInfor> TempDataList = new List<CurrentRbInfor>();
-        string TempId = string.Empty;
+        List<CurrentRbInfor> grabRows = new List<CurrentRbInfor>();
+        string firstId = string.Empty;
         for (int i = 0; i < DataSingleton<ActivityRewardMgr>.instance.GrabRecordData.Count; i++)
         {
             Dictionary<string, object> dict = new Dictionary<string, object>();
@@ -652,9 +652,9 @@ public class PageRedBagManage : TweenPage {
             {
                 redBagManageContext.QRBUserName = dict["sendName"].ToString();
                 CrInfor.BtnIcon = "plane09";
-                // TempId stays empty when the list is empty. BindQHBInforData then finds no match
+                // firstId stays empty when the list is empty. BindQHBInforData then finds no match
                 // and shows the empty state.
-                TempId = dict["redBagId"].ToString();
+                firstId = dict["redBagId"].ToString();
             }
             else
             {
@@ -678,20 +678,20 @@ public class PageRedBagManage : TweenPage {
             int MaxCount = int.Parse(dict["receiveMax"].ToString());
             int CurrentCount = int.Parse(dict["receiveNum"].ToString());
             CrInfor.LeftNumber = CurrentCount + "/" + MaxCount;
-            TempDataList.Add(CrInfor);
+            grabRows.Add(CrInfor);
         }
 
-        int temp = TempDataList.Count;
-        if (redBagManageContext.QHBTotalList.Count > temp)
+        int newCount = grabRows.Count;
+        if (redBagManageContext.QHBTotalList.Count > newCount)
         {
-            int Temp1 = redBagManageContext.QHBTotalList.Count;
-            int Temp2 = Temp1 - temp;
-            for (int i = Temp1 - 1; i > temp - 1; i--)
+            int oldCount = redBagManageContext.QHBTotalList.Count;
+            int removeCount = oldCount - newCount;
+            for (int i = oldCount - 1; i > newCount - 1; i--)
             {
                 redBagManageContext.QHBTotalList.Remove(redBagManageContext.QHBTotalList[i]);
             }
         }
-        if (TempDataList.Count >= 1)
+        if (grabRows.Count >= 1)
         {
             redBagManageContext.GrabNoMainData = false;
         }
@@ -699,8 +699,8 @@ public class PageRedBagManage : TweenPage {
         {
             redBagManageContext.GrabNoMainData = true;
         }
-        StartCoroutine(Tools.DelayCopyContextList<CurrentRbInfor>(TempDataList, redBagManageContext.QHBTotalList, 0));
-        BindQHBInforData(TempId);
+        StartCoroutine(Tools.DelayCopyContextList<CurrentRbInfor>(grabRows, redBagManageContext.QHBTotalList, 0));
+        BindQHBInforData(firstId);
     }
     /// <summary>
     /// Selects the grab record whose redBagId equals RecordId and shows who claimed it and how
@@ -708,7 +708,7 @@ public class PageRedBagManage : TweenPage {
     /// </summary>
     public void BindQHBInforData(string RecordId)
     {
-        string TempType = string.Empty;
+        string redBagType = string.Empty;
         System.Object ReceiveRecords = null;
         for (int i = 0; i < DataSingleton<ActivityRewardMgr>.instance.GrabRecordData.Count; i++)
         {
@@ -718,7 +718,7 @@ public class PageRedBagManage : TweenPage {
             {
                 redBagManageContext.QRBUserName = dict["sendName"].ToString();
                 ReceiveRecords = dict["receiveRecords"];
-                TempType = dict["type"].ToString();
+                redBagType = dict["type"].ToString();
             }
         }
 
@@ -736,38 +736,38 @@ public class PageRedBagManage : TweenPage {
             }
         }
 
-        List<GrabRedBagInfor> TempDataList = new List<GrabRedBagInfor>();
-        int Temp = 0;
+        List<GrabRedBagInfor> receiveRows = new List<GrabRedBagInfor>();
+        int newCount = 0;
         if (ReceiveRecords != null)
         {
-            List<System.Object> tmpObject = ReceiveRecords as List<System.Object>;
-            if (tmpObject != null)
+            List<System.Object> records = ReceiveRecords as List<System.Object>;
+            if (records != null)
             {
-                Temp = tmpObject.Count;
-                for (int m = 0; m < tmpObject.Count; m++)
+                newCount = records.Count;
+                for (int m = 0; m < records.Count; m++)
                 {
-                    Dictionary<string, object> tmpData = tmpObject[m] as Dictionary<string, object>;
+                    Dictionary<string, object> record = records[m] as Dictionary<string, object>;
                     GrabRedBagInfor GRBi = new GrabRedBagInfor();
 
-                    GRBi.ItemIcon = TempType == "0" ? "icon_jb" : "icon_zs";
-                    GRBi.cid = TempType == "0" ? "1" : "2";
+                    GRBi.ItemIcon = redBagType == "0" ? "icon_jb" : "icon_zs";
+                    GRBi.cid = redBagType == "0" ? "1" : "2";
 
-                    GRBi.UserName = tmpData["receiveName"].ToString();
-                    GRBi.ItemNumber = tmpData["receiveAmount"].ToString();
-                    TempDataList.Add(GRBi);
+                    GRBi.UserName = record["receiveName"].ToString();
+                    GRBi.ItemNumber = record["receiveAmount"].ToString();
+                    receiveRows.Add(GRBi);
                 }
 
-                if (redBagManageContext.QHBRBList.Count > Temp)
+                if (redBagManageContext.QHBRBList.Count > newCount)
                 {
-                    int Temp1 = redBagManageContext.QHBRBList.Count;
-                    int Temp2 = Temp1 - Temp;
-                    for (int i = Temp1 - 1; i > Temp - 1; i--)
+                    int oldCount = redBagManageContext.QHBRBList.Count;
+                    int removeCount = oldCount - newCount;
+                    for (int i = oldCount - 1; i > newCount - 1; i--)
                     {
                         redBagManageContext.QHBRBList.Remove(redBagManageContext.QHBRBList[i]);
                     }
                 }
 
-                if (TempDataList.Count >= 1)
+                if (receiveRows.Count >= 1)
                 {
                     redBagManageContext.GrabNoSecondData = false;
                 }
@@ -775,7 +775,7 @@ public class PageRedBagManage : TweenPage {
                 {
                     redBagManageContext.GrabNoSecondData = true;
                 }
-                StartCoroutine(Tools.DelayCopyContextList<GrabRedBagInfor>(TempDataList, redBagManageContext.QHBRBList, 0));
+                StartCoroutine(Tools.DelayCopyContextList<GrabRedBagInfor>(receiveRows, redBagManageContext.QHBRBList, 0));
             }
         }
         else
