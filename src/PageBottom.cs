@@ -67,10 +67,10 @@ public class PageBottom : TweenPage
                 // Uses the grid child with the same index as the collection item, so the grid must
                 // have at least as many children as the collection has items.
                 Transform tran = heroGrid.GetChild(i);
-                TeachGUIButton r = tran.gameObject.GetComponent<TeachGUIButton>();
-                if (r != null)
+                TeachGUIButton teachButton = tran.gameObject.GetComponent<TeachGUIButton>();
+                if (teachButton != null)
                 {
-                    GameObject.Destroy(r);
+                    GameObject.Destroy(teachButton);
                 }
                 if (isAdd)
                 {
@@ -78,13 +78,13 @@ public class PageBottom : TweenPage
                     // two it holds.
                     if (cid == "101231")
                     {
-                        r = tran.gameObject.AddComponent<TeachGUIButton>();
-                        r.buttonID = "hero_db";
+                        teachButton = tran.gameObject.AddComponent<TeachGUIButton>();
+                        teachButton.buttonID = "hero_db";
                     }
                     if (cid == "101201")
                     {
-                        r = tran.gameObject.AddComponent<TeachGUIButton>();
-                        r.buttonID = "hero_dgr";
+                        teachButton = tran.gameObject.AddComponent<TeachGUIButton>();
+                        teachButton.buttonID = "hero_dgr";
                     }
                 }
             }
@@ -97,17 +97,17 @@ public class PageBottom : TweenPage
                 string hid = hbc.hid;
                 string cid = DataSingleton<UserRolesMgr>.instance.GetHcid(hid);
                 Transform tran = heroGrid.GetChild(i);
-                TeachGUIButton r = tran.gameObject.GetComponent<TeachGUIButton>();
-                if (r != null)
+                TeachGUIButton teachButton = tran.gameObject.GetComponent<TeachGUIButton>();
+                if (teachButton != null)
                 {
-                    GameObject.Destroy(r);
+                    GameObject.Destroy(teachButton);
                 }
                 // Only the hero with this cid gets the button, and only when isAdd is true.
                 if (isAdd && cid == "101031")
                 {
                     Debuger.Log("----------------------AddTeachGUIButton2----------------------------");
-                    r = tran.gameObject.AddComponent<TeachGUIButton>();
-                    r.buttonID = "hero_nd";
+                    teachButton = tran.gameObject.AddComponent<TeachGUIButton>();
+                    teachButton.buttonID = "hero_nd";
                 }
             }
         }
@@ -129,16 +129,16 @@ public class PageBottom : TweenPage
                             string cid = DataSingleton<UserRolesMgr>.instance.GetHcid(hid);
                             
                             Transform tran = heroGrid.GetChild(i);
-                            TeachGUIButton r = tran.gameObject.GetComponent<TeachGUIButton>();
+                            TeachGUIButton teachButton = tran.gameObject.GetComponent<TeachGUIButton>();
                             // Only an existing bottomHero_ button is destroyed. A button of
                             // another kind stays, and a second component is added next to it.
-                            if (r != null && r.buttonID.Contains("bottomHero_"))
+                            if (teachButton != null && teachButton.buttonID.Contains("bottomHero_"))
                             {
-                                GameObject.Destroy(r);
+                                GameObject.Destroy(teachButton);
                             }
                             
-                            r = tran.gameObject.AddComponent<TeachGUIButton>();
-                            r.buttonID = "bottomHero_" + (i + 1);
+                            teachButton = tran.gameObject.AddComponent<TeachGUIButton>();
+                            teachButton.buttonID = "bottomHero_" + (i + 1);
                         }
                     }
                 }
@@ -177,16 +177,16 @@ public class PageBottom : TweenPage
                         }
 
                         Transform tran = heroGrid.GetChild(i);
-                        TeachGUIButton r = tran.gameObject.GetComponent<TeachGUIButton>();
-                        if (r != null && r.buttonID.Contains("hero_po"))
+                        TeachGUIButton teachButton = tran.gameObject.GetComponent<TeachGUIButton>();
+                        if (teachButton != null && teachButton.buttonID.Contains("hero_po"))
                         {
-                            GameObject.Destroy(r);
+                            GameObject.Destroy(teachButton);
                         }
                         
-                        r = tran.gameObject.AddComponent<TeachGUIButton>();
-                        r.buttonID = "hero_po" + (++addcount);
+                        teachButton = tran.gameObject.AddComponent<TeachGUIButton>();
+                        teachButton.buttonID = "hero_po" + (++addcount);
                     }
-                    // Always fires heroHelp_(num+1), whether or not any button was added. With num
+                    // Always fires heroHelp_(leftHeroCount+1), whether or not any button was added. With leftHeroCount
                     // = 0 the event is heroHelp_1.
                     MonoSingleton<TeachManager>.instance.ReceiveEvent("heroHelp_" + (leftHeroCount + 1));
                 }
@@ -211,14 +211,14 @@ public class PageBottom : TweenPage
                             continue;
                         }
                         Transform tran = heroGrid.GetChild(i);
-                        TeachGUIButton r = tran.gameObject.GetComponent<TeachGUIButton>();
-                        if (r != null && r.buttonID.Contains("pvphero"))
+                        TeachGUIButton teachButton = tran.gameObject.GetComponent<TeachGUIButton>();
+                        if (teachButton != null && teachButton.buttonID.Contains("pvphero"))
                         {
-                            GameObject.Destroy(r);
+                            GameObject.Destroy(teachButton);
                         }
                        
-                        r = tran.gameObject.AddComponent<TeachGUIButton>();
-                        r.buttonID = "pvphero";
+                        teachButton = tran.gameObject.AddComponent<TeachGUIButton>();
+                        teachButton.buttonID = "pvphero";
                     }
                 }
             }
@@ -269,8 +269,8 @@ public class PageBottom : TweenPage
     {
         for (int i = 0; i < 5; i++)
         {
-            string hidtemp = DataSingleton<UserRolesMgr>.instance.GetValueByPos(i + 1, UserRolesKey.id.ToString(),posType);
-            if (hid == hidtemp)
+            string posHid = DataSingleton<UserRolesMgr>.instance.GetValueByPos(i + 1, UserRolesKey.id.ToString(),posType);
+            if (hid == posHid)
             {
                 return true;
             }
@@ -474,13 +474,13 @@ public class PageBottom : TweenPage
             return 1;
         }
         
-        string cid0 = roleData1[UserRolesKey.cid.ToString()];
-        string cid1 = roleData2[UserRolesKey.cid.ToString()];
-        if (int.Parse(cid0) > int.Parse(cid1))
+        string cid1 = roleData1[UserRolesKey.cid.ToString()];
+        string cid2 = roleData2[UserRolesKey.cid.ToString()];
+        if (int.Parse(cid1) > int.Parse(cid2))
         {
             return -1;
         }
-        else if (int.Parse(cid0) < int.Parse(cid1))
+        else if (int.Parse(cid1) < int.Parse(cid2))
         {
             return 1;
         }
@@ -501,42 +501,42 @@ public class PageBottom : TweenPage
 
         if (state == 1)
         {
-            bool istrue11 = DataSingleton<UserRobMgr>.instance.IsUpHero(hid1);
-            bool istrue22 = DataSingleton<UserRobMgr>.instance.IsUpHero(hid2);
+            bool flagged1 = DataSingleton<UserRobMgr>.instance.IsUpHero(hid1);
+            bool flagged2 = DataSingleton<UserRobMgr>.instance.IsUpHero(hid2);
             // A flagged hero goes last, so available heroes lead the list.
-            if (!istrue11 && istrue22)
+            if (!flagged1 && flagged2)
             {
                 return -1;
             }
-            else if (istrue11 && !istrue22)
+            else if (flagged1 && !flagged2)
             {
                 return 1;
             }
         }
         else if (state == 2)
         {
-            bool istrue11 = DataSingleton<UserRobMgr>.instance.IsRobHero(hid1);
-            bool istrue22 = DataSingleton<UserRobMgr>.instance.IsRobHero(hid2);
+            bool flagged1 = DataSingleton<UserRobMgr>.instance.IsRobHero(hid1);
+            bool flagged2 = DataSingleton<UserRobMgr>.instance.IsRobHero(hid2);
 
-            if (!istrue11 && istrue22)
+            if (!flagged1 && flagged2)
             {
                 return -1;
             }
-            else if (istrue11 && !istrue22)
+            else if (flagged1 && !flagged2)
             {
                 return 1;
             }
         }
         else if (state == 3)
         {
-            bool istrue11 = MonoSingleton<MainPageMgr>.instance.Context.pageWorldFightPoint.IsBanHero(hid1);
-            bool istrue22 = MonoSingleton<MainPageMgr>.instance.Context.pageWorldFightPoint.IsBanHero(hid2);
+            bool flagged1 = MonoSingleton<MainPageMgr>.instance.Context.pageWorldFightPoint.IsBanHero(hid1);
+            bool flagged2 = MonoSingleton<MainPageMgr>.instance.Context.pageWorldFightPoint.IsBanHero(hid2);
 
-            if (!istrue11 && istrue22)
+            if (!flagged1 && flagged2)
             {
                 return -1;
             }
-            else if (istrue11 && !istrue22)
+            else if (flagged1 && !flagged2)
             {
                 return 1;
             }
@@ -567,13 +567,13 @@ public class PageBottom : TweenPage
             return 1;
         }
         
-        string cid0 = roleData1[UserRolesKey.cid.ToString()];
-        string cid1 = roleData2[UserRolesKey.cid.ToString()];
-        if (int.Parse(cid0) > int.Parse(cid1))
+        string cid1 = roleData1[UserRolesKey.cid.ToString()];
+        string cid2 = roleData2[UserRolesKey.cid.ToString()];
+        if (int.Parse(cid1) > int.Parse(cid2))
         {
             return -1;
         }
-        else if (int.Parse(cid0) < int.Parse(cid1))
+        else if (int.Parse(cid1) < int.Parse(cid2))
         {
             return 1;
         }
@@ -604,14 +604,14 @@ public class PageBottom : TweenPage
             return 1;
         }
 
-        bool istrue11 = DataSingleton<UserDailyTaskMgr>.instance.IsBountyUpHero(hid1);
-        bool istrue22 = DataSingleton<UserDailyTaskMgr>.instance.IsBountyUpHero(hid2);
+        bool onBounty1 = DataSingleton<UserDailyTaskMgr>.instance.IsBountyUpHero(hid1);
+        bool onBounty2 = DataSingleton<UserDailyTaskMgr>.instance.IsBountyUpHero(hid2);
         
-        if (!istrue11 && istrue22)
+        if (!onBounty1 && onBounty2)
         {
             return -1;
         }
-        else if (istrue11 && !istrue22)
+        else if (onBounty1 && !onBounty2)
         {
             return 1;
         }
@@ -651,13 +651,13 @@ public class PageBottom : TweenPage
             return 1;
         }
         
-        string cid0 = roleData1[UserRolesKey.cid.ToString()];
-        string cid1 = roleData2[UserRolesKey.cid.ToString()];
-        if (int.Parse(cid0) > int.Parse(cid1))
+        string cid1 = roleData1[UserRolesKey.cid.ToString()];
+        string cid2 = roleData2[UserRolesKey.cid.ToString()];
+        if (int.Parse(cid1) > int.Parse(cid2))
         {
             return -1;
         }
-        else if (int.Parse(cid0) < int.Parse(cid1))
+        else if (int.Parse(cid1) < int.Parse(cid2))
         {
             return 1;
         }
@@ -671,14 +671,14 @@ public class PageBottom : TweenPage
     /// </summary>
     int HeroCompare(string hid1, string hid2)
     {
-        Dictionary<string, string> kv1 = new Dictionary<string, string>(); 
-        Dictionary<string, string> kv2 = new Dictionary<string, string>();
-        kv1 = DataSingleton<UserRolesMgr>.instance.GetUserRoleData(hid1);
-        kv2 = DataSingleton<UserRolesMgr>.instance.GetUserRoleData(hid2);
+        Dictionary<string, string> roleData1 = new Dictionary<string, string>(); 
+        Dictionary<string, string> roleData2 = new Dictionary<string, string>();
+        roleData1 = DataSingleton<UserRolesMgr>.instance.GetUserRoleData(hid1);
+        roleData2 = DataSingleton<UserRolesMgr>.instance.GetUserRoleData(hid2);
 
         PosType posType = PosType.pos;
-        int slot1 = int.Parse(kv1[posType.ToString()]);
-        int slot2 = int.Parse(kv2[posType.ToString()]);
+        int slot1 = int.Parse(roleData1[posType.ToString()]);
+        int slot2 = int.Parse(roleData2[posType.ToString()]);
         // A slot value of 0 means "not in the team" and sorts after any filled slot. For example,
         // slots 2, 5 and 0 come out in the order 2, 5, 0.
         if (slot1 == 0 && slot2 != 0)
@@ -698,8 +698,8 @@ public class PageBottom : TweenPage
             return 1;
         }
         posType = PosType.defpos;
-        slot1 = int.Parse(kv1[posType.ToString()]);
-        slot2 = int.Parse(kv2[posType.ToString()]);
+        slot1 = int.Parse(roleData1[posType.ToString()]);
+        slot2 = int.Parse(roleData2[posType.ToString()]);
         if (slot1 == 0 && slot2 != 0)
         {
             return 1;
@@ -731,8 +731,8 @@ public class PageBottom : TweenPage
             }
         }
 
-        int starlv1 = int.Parse(kv1[UserRolesKey.starlv.ToString()]);
-        int starlv2 = int.Parse(kv2[UserRolesKey.starlv.ToString()]);
+        int starlv1 = int.Parse(roleData1[UserRolesKey.starlv.ToString()]);
+        int starlv2 = int.Parse(roleData2[UserRolesKey.starlv.ToString()]);
         if (starlv1 > starlv2)
         {
             return -1;
@@ -753,14 +753,14 @@ public class PageBottom : TweenPage
             return 1;
         }
 
-        string cid0 = kv1[UserRolesKey.cid.ToString()];
-        string cid1 = kv2[UserRolesKey.cid.ToString()];
+        string cid1 = roleData1[UserRolesKey.cid.ToString()];
+        string cid2 = roleData2[UserRolesKey.cid.ToString()];
 
-        if (int.Parse(cid0) > int.Parse(cid1))
+        if (int.Parse(cid1) > int.Parse(cid2))
         {
             return -1;
         }
-        else if (int.Parse(cid0) < int.Parse(cid1))
+        else if (int.Parse(cid1) < int.Parse(cid2))
         {
             return 1;
         }
@@ -774,13 +774,13 @@ public class PageBottom : TweenPage
     /// </summary>
     int HeroCompareHunt(string hid1, string hid2)
     {
-        Dictionary<string, string> kv1 = new Dictionary<string, string>();
-        Dictionary<string, string> kv2 = new Dictionary<string, string>();
-        kv1 = DataSingleton<UserRolesMgr>.instance.GetUserRoleData(hid1);
-        kv2 = DataSingleton<UserRolesMgr>.instance.GetUserRoleData(hid2);
+        Dictionary<string, string> roleData1 = new Dictionary<string, string>();
+        Dictionary<string, string> roleData2 = new Dictionary<string, string>();
+        roleData1 = DataSingleton<UserRolesMgr>.instance.GetUserRoleData(hid1);
+        roleData2 = DataSingleton<UserRolesMgr>.instance.GetUserRoleData(hid2);
         PosType posType = PosType.huntPos;
-        float hpRate1 = float.Parse(kv1[UserRolesKey.huntHpRate.ToString()]);
-        float hpRate2 = float.Parse(kv2[UserRolesKey.huntHpRate.ToString()]);
+        float hpRate1 = float.Parse(roleData1[UserRolesKey.huntHpRate.ToString()]);
+        float hpRate2 = float.Parse(roleData2[UserRolesKey.huntHpRate.ToString()]);
         // Compares the parsed floats exactly against 0. Any positive rate counts as alive.
         if(hpRate1 == 0 && hpRate2!=0)
         {
@@ -790,21 +790,21 @@ public class PageBottom : TweenPage
         {
             return -1;
         }
-        int pvalue1 = int.Parse(kv1[posType.ToString()]);
-        int pvalue2 = int.Parse(kv2[posType.ToString()]);
-        if (pvalue1 == 0 && pvalue2 != 0)
+        int slot1 = int.Parse(roleData1[posType.ToString()]);
+        int slot2 = int.Parse(roleData2[posType.ToString()]);
+        if (slot1 == 0 && slot2 != 0)
         {
             return 1;
         }
-        else if (pvalue2 == 0 && pvalue1 != 0)
+        else if (slot2 == 0 && slot1 != 0)
         {
             return -1;
         }
-        if (pvalue1 < pvalue2)
+        if (slot1 < slot2)
         {
             return -1;
         }
-        else if (pvalue1 > pvalue2)
+        else if (slot1 > slot2)
         {
             return 1;
         }
@@ -821,8 +821,8 @@ public class PageBottom : TweenPage
                 return 1;
             }
         }
-        int starlv1 = int.Parse(kv1[UserRolesKey.starlv.ToString()]);
-        int starlv2 = int.Parse(kv2[UserRolesKey.starlv.ToString()]);
+        int starlv1 = int.Parse(roleData1[UserRolesKey.starlv.ToString()]);
+        int starlv2 = int.Parse(roleData2[UserRolesKey.starlv.ToString()]);
         if (starlv1 > starlv2)
         {
             return -1;
@@ -842,14 +842,14 @@ public class PageBottom : TweenPage
             return 1;
         }
 
-        string cid0 = kv1[UserRolesKey.cid.ToString()];
-        string cid1 = kv2[UserRolesKey.cid.ToString()];
+        string cid1 = roleData1[UserRolesKey.cid.ToString()];
+        string cid2 = roleData2[UserRolesKey.cid.ToString()];
 
-        if (int.Parse(cid0) > int.Parse(cid1))
+        if (int.Parse(cid1) > int.Parse(cid2))
         {
             return -1;
         }
-        else if (int.Parse(cid0) < int.Parse(cid1))
+        else if (int.Parse(cid1) < int.Parse(cid2))
         {
             return 1;
         }
@@ -1022,29 +1022,29 @@ public class PageBottom : TweenPage
             hbc.ShowSelect = !isNotShowSelect;
             hbc.ShowCheck = false;
             hbc.ShowPvpCheck = false;
-            string posPs = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hbc.hid, posType);
+            string teamSlot = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hbc.hid, posType);
             // showType 1 shows both marks. When a hero is in both teams, the team icon written
             // second overwrites the pvp icon, since the two share CheckIcon. showType 2 shows only
             // the team mark, and showType 3 only the pvp mark.
             if (showType == 1)
             {
-                string posPvp = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hbc.hid, PosType.defpos.ToString());
-                if (!string.IsNullOrEmpty(posPvp) && posPvp != "0" && !hbc.ShowCheck)
+                string pvpSlot = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hbc.hid, PosType.defpos.ToString());
+                if (!string.IsNullOrEmpty(pvpSlot) && pvpSlot != "0" && !hbc.ShowCheck)
                 {
                     hbc.ShowPvpCheck = true;
                     // Parses the pvp slot. Slots 1 through 3 get one icon and slot 4 and above
                     // another.
-                    if (int.Parse(posPvp) < 4)
+                    if (int.Parse(pvpSlot) < 4)
                         hbc.CheckIcon = "icon_into02";
                     else
                         hbc.CheckIcon = "icon_into07";
                 }
 
-                if (!string.IsNullOrEmpty(posPs) && posPs != "0")
+                if (!string.IsNullOrEmpty(teamSlot) && teamSlot != "0")
                 {
                     hbc.ShowCheck = true;
                     // For example, slot 3 gives icon_into and slot 4 gives icon_into06.
-                    if (int.Parse(posPs) < 4)
+                    if (int.Parse(teamSlot) < 4)
                         hbc.CheckIcon = "icon_into";
                     else
                         hbc.CheckIcon = "icon_into06";
@@ -1053,10 +1053,10 @@ public class PageBottom : TweenPage
             }
             else if (showType == 2)
             {
-                if (!string.IsNullOrEmpty(posPs) && posPs != "0")
+                if (!string.IsNullOrEmpty(teamSlot) && teamSlot != "0")
                 {
                     hbc.ShowCheck = true;
-                    if (int.Parse(posPs) < 4)
+                    if (int.Parse(teamSlot) < 4)
                         hbc.CheckIcon = "icon_into";
                     else
                         hbc.CheckIcon = "icon_into06";
@@ -1064,11 +1064,11 @@ public class PageBottom : TweenPage
             }
             else if (showType == 3)
             {
-                string posPvp = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hbc.hid, PosType.defpos.ToString());
-                if (!string.IsNullOrEmpty(posPvp) && posPvp != "0" && !hbc.ShowCheck)
+                string pvpSlot = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hbc.hid, PosType.defpos.ToString());
+                if (!string.IsNullOrEmpty(pvpSlot) && pvpSlot != "0" && !hbc.ShowCheck)
                 {
                     hbc.ShowPvpCheck = true;
-                    if (int.Parse(posPvp) < 4)
+                    if (int.Parse(pvpSlot) < 4)
                         hbc.CheckIcon = "icon_into02";
                     else
                         hbc.CheckIcon = "icon_into07";
