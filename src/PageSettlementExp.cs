@@ -125,8 +125,8 @@ public class PageSettlementExp : MonoSingleton<PageSettlementExp>
     /// </summary>
     void BindStarInformation()
     {
-        Tools t = new Tools();
-        Context.FinishTime = t.GetTimesBySecond(MonoSingleton<InitPlayer>.instance.TempTime, false);
+        Tools tools = new Tools();
+        Context.FinishTime = tools.GetTimesBySecond(MonoSingleton<InitPlayer>.instance.TempTime, false);
         if (MonoSingleton<GameControl>.instance.gameType == GameType.Activity || MonoSingleton<GameControl>.instance.gameType == GameType.Activity1)
         {
             Context.StarTop = false;
@@ -139,9 +139,9 @@ public class PageSettlementExp : MonoSingleton<PageSettlementExp>
         {
             var chapterid = DataSingleton<SceneTypeMgr>.instance._GetValueByPropertyName(MonoSingleton<GameControl>.instance.missionId.ToString(), SceneTypeKey.checkpoint.ToString());
             var starmissionid = MonoSingleton<GameControl>.instance.missionId;
-            var isstart = DataSingleton<SceneTypeMgr>.instance._GetValueByPropertyName(starmissionid, SceneTypeKey.isStar.ToString());
+            var isStar = DataSingleton<SceneTypeMgr>.instance._GetValueByPropertyName(starmissionid, SceneTypeKey.isStar.ToString());
 
-            if (isstart == "1")
+            if (isStar == "1")
             {
                 Context.StarTop = true;
                 Context.NoStartTop = false;
@@ -158,27 +158,27 @@ public class PageSettlementExp : MonoSingleton<PageSettlementExp>
         OldMagicPower = initPlayer.OldMagicPower;
         if (Context.StarTop == true)
         {
-            StarCondision SCd = MonoSingleton<StarCondision>.instance;
-            if (SCd.FirstStar == true)
+            StarCondision starCondition = MonoSingleton<StarCondision>.instance;
+            if (starCondition.FirstStar == true)
             {
-                TaskFinishInforModel TFMF1 = new TaskFinishInforModel();
-                TFMF1.TaskName = SCd.missionText1;
-                TFMF1.IsFinishTask = true;
-                taskInfor.Add(TFMF1);
+                TaskFinishInforModel firstStarTask = new TaskFinishInforModel();
+                firstStarTask.TaskName = starCondition.missionText1;
+                firstStarTask.IsFinishTask = true;
+                taskInfor.Add(firstStarTask);
             }
-            if (SCd.SecondStar == true)
+            if (starCondition.SecondStar == true)
             {
-                TaskFinishInforModel TFMF2 = new TaskFinishInforModel();
-                TFMF2.TaskName = SCd.missionText2;
-                TFMF2.IsFinishTask = true;
-                taskInfor.Add(TFMF2);
+                TaskFinishInforModel secondStarTask = new TaskFinishInforModel();
+                secondStarTask.TaskName = starCondition.missionText2;
+                secondStarTask.IsFinishTask = true;
+                taskInfor.Add(secondStarTask);
             }
-            if (SCd.ThirdStar == true)
+            if (starCondition.ThirdStar == true)
             {
-                TaskFinishInforModel TFMF3 = new TaskFinishInforModel();
-                TFMF3.TaskName = SCd.missionText3;
-                TFMF3.IsFinishTask = true;
-                taskInfor.Add(TFMF3);
+                TaskFinishInforModel thirdStarTask = new TaskFinishInforModel();
+                thirdStarTask.TaskName = starCondition.missionText3;
+                thirdStarTask.IsFinishTask = true;
+                taskInfor.Add(thirdStarTask);
             }
             Context.Star1.TaskColor = new Color(0.741f, 0.706f, 0.667f, 1f);
             Context.Star2.TaskColor = new Color(0.741f, 0.706f, 0.667f, 1f);
@@ -193,57 +193,57 @@ public class PageSettlementExp : MonoSingleton<PageSettlementExp>
             // are the rows that get lit in Update.
             if (taskInfor.Count == 0)
             {
-                Context.Star1.TaskInfor = SCd.missionText1;
-                Context.Star2.TaskInfor = SCd.missionText2;
-                Context.Star3.TaskInfor = SCd.missionText3;
+                Context.Star1.TaskInfor = starCondition.missionText1;
+                Context.Star2.TaskInfor = starCondition.missionText2;
+                Context.Star3.TaskInfor = starCondition.missionText3;
             }
             if (taskInfor.Count == 1)
             {
-                if (SCd.FirstStar == true)
+                if (starCondition.FirstStar == true)
                 {
-                    Context.Star1.TaskInfor = SCd.missionText1;
-                    Context.Star2.TaskInfor = SCd.missionText2;
-                    Context.Star3.TaskInfor = SCd.missionText3;
+                    Context.Star1.TaskInfor = starCondition.missionText1;
+                    Context.Star2.TaskInfor = starCondition.missionText2;
+                    Context.Star3.TaskInfor = starCondition.missionText3;
                 }
-                if (SCd.SecondStar == true)
+                if (starCondition.SecondStar == true)
                 {
-                    Context.Star1.TaskInfor = SCd.missionText2;
-                    Context.Star2.TaskInfor = SCd.missionText1;
-                    Context.Star3.TaskInfor = SCd.missionText3;
+                    Context.Star1.TaskInfor = starCondition.missionText2;
+                    Context.Star2.TaskInfor = starCondition.missionText1;
+                    Context.Star3.TaskInfor = starCondition.missionText3;
                 }
-                if (SCd.ThirdStar == true)
+                if (starCondition.ThirdStar == true)
                 {
-                    Context.Star1.TaskInfor = SCd.missionText3;
-                    Context.Star2.TaskInfor = SCd.missionText1;
-                    Context.Star3.TaskInfor = SCd.missionText2;
+                    Context.Star1.TaskInfor = starCondition.missionText3;
+                    Context.Star2.TaskInfor = starCondition.missionText1;
+                    Context.Star3.TaskInfor = starCondition.missionText2;
                 }
             }
             if (taskInfor.Count == 2)
             {
-                if (SCd.FirstStar == false)
+                if (starCondition.FirstStar == false)
                 {
-                    Context.Star1.TaskInfor = SCd.missionText2;
-                    Context.Star2.TaskInfor = SCd.missionText3;
-                    Context.Star3.TaskInfor = SCd.missionText1;
+                    Context.Star1.TaskInfor = starCondition.missionText2;
+                    Context.Star2.TaskInfor = starCondition.missionText3;
+                    Context.Star3.TaskInfor = starCondition.missionText1;
                 }
-                if (SCd.SecondStar == false)
+                if (starCondition.SecondStar == false)
                 {
-                    Context.Star1.TaskInfor = SCd.missionText1;
-                    Context.Star2.TaskInfor = SCd.missionText3;
-                    Context.Star3.TaskInfor = SCd.missionText2;
+                    Context.Star1.TaskInfor = starCondition.missionText1;
+                    Context.Star2.TaskInfor = starCondition.missionText3;
+                    Context.Star3.TaskInfor = starCondition.missionText2;
                 }
-                if (SCd.ThirdStar == false)
+                if (starCondition.ThirdStar == false)
                 {
-                    Context.Star1.TaskInfor = SCd.missionText1;
-                    Context.Star2.TaskInfor = SCd.missionText2;
-                    Context.Star3.TaskInfor = SCd.missionText3;
+                    Context.Star1.TaskInfor = starCondition.missionText1;
+                    Context.Star2.TaskInfor = starCondition.missionText2;
+                    Context.Star3.TaskInfor = starCondition.missionText3;
                 }
             }
             if (taskInfor.Count == 3)
             {
-                Context.Star1.TaskInfor = SCd.missionText1;
-                Context.Star2.TaskInfor = SCd.missionText2;
-                Context.Star3.TaskInfor = SCd.missionText3;
+                Context.Star1.TaskInfor = starCondition.missionText1;
+                Context.Star2.TaskInfor = starCondition.missionText2;
+                Context.Star3.TaskInfor = starCondition.missionText3;
             }
         }
     }
@@ -676,13 +676,13 @@ public class PageSettlementExp : MonoSingleton<PageSettlementExp>
 		yield return new WaitForSeconds(0.2f);
         if (Context.IsShowNextLevelBtn)
         {
-	        UserMissionInfo umi = DataSingleton<UserMgr> .instance.GetMissionInfo("10112");
-	        Debuger.Log("TeachManager.instance.IsInTeach : " + MonoSingleton<TeachManager>.instance.IsInTeach() + "    umi.hasWin : " + umi.hasWin);
-	        if (umi.hasWin == false && !MonoSingleton<TeachManager>.instance.IsInTeach()) {
+	        UserMissionInfo missionInfo = DataSingleton<UserMgr> .instance.GetMissionInfo("10112");
+	        Debuger.Log("TeachManager.instance.IsInTeach : " + MonoSingleton<TeachManager>.instance.IsInTeach() + "    umi.hasWin : " + missionInfo.hasWin);
+	        if (missionInfo.hasWin == false && !MonoSingleton<TeachManager>.instance.IsInTeach()) {
 		        GatherEffect.SetActive(true);
-		        UIPlayTween upt =GatherEffect.transform.FindChild ("ring_start").gameObject.GetComponent<UIPlayTween>();
-		        upt.resetOnPlay = true;
-		        upt.Play (true);
+		        UIPlayTween ringTween =GatherEffect.transform.FindChild ("ring_start").gameObject.GetComponent<UIPlayTween>();
+		        ringTween.resetOnPlay = true;
+		        ringTween.Play (true);
 	        }
         }
 	}
@@ -732,16 +732,16 @@ public class PageSettlementExp : MonoSingleton<PageSettlementExp>
         }
         string SummonerName = userMgr.GetValue((UserKey.nickname).ToString());
         string SummonerOldExp = initPlayer.UserOldExp.ToString();
-        var svc = Context.SummonerInfor;
-        svc.HeroName = SummonerName;
+        var summonerInfo = Context.SummonerInfor;
+        summonerInfo.HeroName = SummonerName;
         string SummonerCid = DataSingleton<UserMgr>.instance.GetValue(UserKey.head.ToString());
-        svc.HeroIcon =  DataSingleton<UserMgr>.instance.GetHeroIconInfo(SummonerCid,HeroIconInfor.HeroIcon);
-        svc.HeroBg = DataSingleton<UserMgr>.instance.GetHeroIconInfo(SummonerCid, HeroIconInfor.HeroBg);
-        svc.HeroBox = DataSingleton<UserMgr>.instance.GetHeroIconInfo(SummonerCid, HeroIconInfor.HeroBox);
-        svc.HeroLevel = OldUserLevel.ToString();
+        summonerInfo.HeroIcon =  DataSingleton<UserMgr>.instance.GetHeroIconInfo(SummonerCid,HeroIconInfor.HeroIcon);
+        summonerInfo.HeroBg = DataSingleton<UserMgr>.instance.GetHeroIconInfo(SummonerCid, HeroIconInfor.HeroBg);
+        summonerInfo.HeroBox = DataSingleton<UserMgr>.instance.GetHeroIconInfo(SummonerCid, HeroIconInfor.HeroBox);
+        summonerInfo.HeroLevel = OldUserLevel.ToString();
         // Argument 2 selects the user experience gain. The hero panels below pass 1 for the hero
         // gain, which is the same value for every hero.
-        svc.AddHeroExp = "EXP" + "+" + GetHeroEXP(2).ToString();
+        summonerInfo.AddHeroExp = "EXP" + "+" + GetHeroEXP(2).ToString();
 
         UpdateExpAndLevel((int)(initPlayer.UserOldExp), (int)(initPlayer.UserOldExp), ExpKey.userExp, Context.SummonerInfor);
         if (!string.IsNullOrEmpty(GetUserRoleInformationByPositonCode(1, UserRolesKey.id + string.Empty)))
@@ -956,15 +956,15 @@ public class PageSettlementExp : MonoSingleton<PageSettlementExp>
     string GetGoodNameByEquipID(string ID)
     {
         string GoodName = string.Empty;
-        EquipMgr emgr = DataSingleton<EquipMgr>.instance;
-        ItemMgr imgr = DataSingleton<ItemMgr>.instance;
+        EquipMgr equipMgr = DataSingleton<EquipMgr>.instance;
+        ItemMgr itemMgr = DataSingleton<ItemMgr>.instance;
         if (ID.Substring(0, 2) == "11")
         {
-            GoodName = emgr._GetValueByPropertyName(ID.ToString(), EquipKey.name.ToString());
+            GoodName = equipMgr._GetValueByPropertyName(ID.ToString(), EquipKey.name.ToString());
         }
         if (ID.ToString().Substring(0, 2) == "12")
         {
-            GoodName = imgr._GetValueByPropertyName(ID.ToString(), ItemKey.name.ToString());
+            GoodName = itemMgr._GetValueByPropertyName(ID.ToString(), ItemKey.name.ToString());
         }
         return GoodName;
     }
@@ -998,19 +998,19 @@ public class PageSettlementExp : MonoSingleton<PageSettlementExp>
     /// </summary>
     string GetEquipIconbyEquipID(string equipID)
     {
-        string EquipCode = string.Empty;
-        EquipMgr emgr = DataSingleton<EquipMgr>.instance;
-        ItemMgr imgr = DataSingleton<ItemMgr>.instance;
+        string icon = string.Empty;
+        EquipMgr equipMgr = DataSingleton<EquipMgr>.instance;
+        ItemMgr itemMgr = DataSingleton<ItemMgr>.instance;
         if (equipID.Substring(0, 2) == "11")
         {
-            EquipCode = emgr._GetValueByPropertyName(equipID.Split('|')[0], EquipKey.icon.ToString());
+            icon = equipMgr._GetValueByPropertyName(equipID.Split('|')[0], EquipKey.icon.ToString());
         }
         if (equipID.Substring(0, 2) == "12")
         {
-            EquipCode = imgr._GetValueByPropertyName(equipID.Split('|')[0], ItemKey.image.ToString());
+            icon = itemMgr._GetValueByPropertyName(equipID.Split('|')[0], ItemKey.image.ToString());
         }
 
-        return EquipCode;
+        return icon;
     }
 
 
@@ -1102,33 +1102,33 @@ public class PageSettlementExp : MonoSingleton<PageSettlementExp>
     /// </summary>
     string GetHeroEXP(int Types)
     {
-        string HEXP = string.Empty;
+        string exp = string.Empty;
         if (Types == 1)
         {
             if (initPlayer.SettleMentObjects.ContainsKey("heroExp"))
             {
-                HEXP = initPlayer.SettleMentObjects["heroExp"].ToString();
+                exp = initPlayer.SettleMentObjects["heroExp"].ToString();
             }
         }
         if (Types == 2)
         {
             if (initPlayer.SettleMentObjects.ContainsKey("userExp"))
             {
-                HEXP = initPlayer.SettleMentObjects["userExp"].ToString();
+                exp = initPlayer.SettleMentObjects["userExp"].ToString();
             }
             
         }
-        return HEXP;
+        return exp;
     }
     string GetHeroIcon(int Pos)
     {
         string HeroIcon = string.Empty;
-        string rolescid = string.Empty;
+        string hid = string.Empty;
 
 
-        rolescid = GetUserRoleInformationByPositonCode(Pos, UserRolesKey.id + string.Empty);
+        hid = GetUserRoleInformationByPositonCode(Pos, UserRolesKey.id + string.Empty);
 
-        var cid = Urm._GetValueByPropertyName(rolescid, UserRolesKey.cid + string.Empty);
+        var cid = Urm._GetValueByPropertyName(hid, UserRolesKey.cid + string.Empty);
         HeroIcon = cid;
 
         return HeroIcon;
@@ -1136,11 +1136,11 @@ public class PageSettlementExp : MonoSingleton<PageSettlementExp>
     string GetHeroName(int Pos)
     {
         string HeroName = string.Empty;
-        string rolescid = string.Empty;
+        string hid = string.Empty;
 
-        rolescid = GetUserRoleInformationByPositonCode(Pos, UserRolesKey.id + string.Empty);
+        hid = GetUserRoleInformationByPositonCode(Pos, UserRolesKey.id + string.Empty);
 
-        var cid = Urm._GetValueByPropertyName(rolescid, UserRolesKey.cid + string.Empty);
+        var cid = Urm._GetValueByPropertyName(hid, UserRolesKey.cid + string.Empty);
         HeroName = DataSingleton<RoleMgr>.instance._GetValueByPropertyName(cid, RoleKey.name + string.Empty);
 
         return HeroName;
@@ -1149,11 +1149,11 @@ public class PageSettlementExp : MonoSingleton<PageSettlementExp>
     public string getHeroStarLv(int Pos)
     {
         var HeroStarLevel = string.Empty;
-        string rolescid = string.Empty;
+        string hid = string.Empty;
 
-        rolescid = GetUserRoleInformationByPositonCode(Pos, UserRolesKey.id + string.Empty);
+        hid = GetUserRoleInformationByPositonCode(Pos, UserRolesKey.id + string.Empty);
 
-        HeroStarLevel = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(rolescid, UserRolesKey.starlv.ToString());
+        HeroStarLevel = DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.starlv.ToString());
 
         return HeroStarLevel;
     }
@@ -1165,22 +1165,22 @@ public class PageSettlementExp : MonoSingleton<PageSettlementExp>
     string GetHeroQuality(int pos, int Type)
     {
         string HeroQuality = "1";
-        string rolescid = string.Empty;
+        string hid = string.Empty;
 
-        rolescid = GetUserRoleInformationByPositonCode(pos, UserRolesKey.id + string.Empty);
+        hid = GetUserRoleInformationByPositonCode(pos, UserRolesKey.id + string.Empty);
         if (Type == 1)
         {
-            string tempHeroQuality = Urm._GetValueByPropertyName(rolescid, UserRolesKey.cid.ToString());
-            HeroQuality = tempHeroQuality.Substring(tempHeroQuality.Length - 1, 1);
+            string cid = Urm._GetValueByPropertyName(hid, UserRolesKey.cid.ToString());
+            HeroQuality = cid.Substring(cid.Length - 1, 1);
         }
         if (Type == 2)
         {
-            HeroQuality = Urm._GetValueByPropertyName(rolescid, UserRolesKey.starlv.ToString());
+            HeroQuality = Urm._GetValueByPropertyName(hid, UserRolesKey.starlv.ToString());
         }
         if (Type == 3)
         {
-            string tempHeroQuality = Urm._GetValueByPropertyName(rolescid, UserRolesKey.cid.ToString());
-            HeroQuality = DataSingleton<UserRolesMgr>.instance.GetSkinIconByHeroID(tempHeroQuality);
+            string cid = Urm._GetValueByPropertyName(hid, UserRolesKey.cid.ToString());
+            HeroQuality = DataSingleton<UserRolesMgr>.instance.GetSkinIconByHeroID(cid);
         }
 
         return HeroQuality;
@@ -1224,12 +1224,12 @@ public class PageSettlementExp : MonoSingleton<PageSettlementExp>
     int GetHeroTotalExp(int pos)
     {
         int TotalExp = 0;
-        string rolescid = string.Empty;
+        string hid = string.Empty;
 
-        rolescid = GetUserRoleInformationByPositonCode(pos, UserRolesKey.id + string.Empty);
-        if (!string.IsNullOrEmpty(rolescid))
+        hid = GetUserRoleInformationByPositonCode(pos, UserRolesKey.id + string.Empty);
+        if (!string.IsNullOrEmpty(hid))
         {
-            TotalExp = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(rolescid, UserRolesKey.exp + string.Empty));
+            TotalExp = int.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, UserRolesKey.exp + string.Empty));
         }
         return TotalExp;
     }
