@@ -379,8 +379,8 @@ public class PageMissionInfo : TweenPage
 			int openHeroAmount = 0;
 			for( int i = 0 ; i < 3 ; i ++ )
 			{
-				string cid = DataSingleton<UserRolesMgr>.instance.GetValueByPos( i + 1 , UserRolesKey.id.ToString() , PosType.pos );
-				if( !string.IsNullOrEmpty( cid ) && cid != "0")
+				string hid = DataSingleton<UserRolesMgr>.instance.GetValueByPos( i + 1 , UserRolesKey.id.ToString() , PosType.pos );
+				if( !string.IsNullOrEmpty( hid ) && hid != "0")
 				{
 					openHeroAmount ++;
 				}
@@ -389,8 +389,8 @@ public class PageMissionInfo : TweenPage
 			int openAssistHeroAmount = 0;
 			for( int i = 4 ; i <= 5 ; i ++ )
 			{
-				string cid = DataSingleton<UserRolesMgr>.instance.GetValueByPos( i , UserRolesKey.id.ToString() , PosType.pos );
-				if( !string.IsNullOrEmpty( cid ) && cid != "0")
+				string hid = DataSingleton<UserRolesMgr>.instance.GetValueByPos( i , UserRolesKey.id.ToString() , PosType.pos );
+				if( !string.IsNullOrEmpty( hid ) && hid != "0")
 				{
 					openAssistHeroAmount ++;
 				}
@@ -453,12 +453,12 @@ public class PageMissionInfo : TweenPage
 		{
 			HeroBottomCtx ctx = Context.HeroCollection.GetItem( haveHeroCount );
 			
-			string cid = DataSingleton<UserRolesMgr>.instance.GetValueByPos( i + 1 , UserRolesKey.id.ToString() , posType );
+			string hid = DataSingleton<UserRolesMgr>.instance.GetValueByPos( i + 1 , UserRolesKey.id.ToString() , posType );
 
-			if( !string.IsNullOrEmpty( cid ) )
+			if( !string.IsNullOrEmpty( hid ) )
 			{
 				ctx.IsShow = true;
-				ctx.SetHeroInfo( cid , false );
+				ctx.SetHeroInfo( hid , false );
 				haveHeroCount ++;
 			}
 		}
@@ -469,12 +469,12 @@ public class PageMissionInfo : TweenPage
 		for( int i = 4 ; i <= 5 ; i ++ )
 		{
 			HeroBottomCtx ctx = Context.AssistHeroCollection.GetItem( haveAssistHeroCount );
-			string cid = DataSingleton<UserRolesMgr>.instance.GetValueByPos( i , UserRolesKey.id.ToString() , posType );
+			string hid = DataSingleton<UserRolesMgr>.instance.GetValueByPos( i , UserRolesKey.id.ToString() , posType );
 			
-			if( !string.IsNullOrEmpty( cid ) )
+			if( !string.IsNullOrEmpty( hid ) )
 			{
 				ctx.IsShow = true;
-				ctx.SetHeroInfo( cid , false );
+				ctx.SetHeroInfo( hid , false );
 			}
 			else
 			{
@@ -501,12 +501,12 @@ public class PageMissionInfo : TweenPage
 			Context.LockLevel4 = DataSingleton<LocalizationMgr>.instance.GetValue( "第二章解锁" );
 		}
 
-		int isOpen5Lv = 0;
-		isOpen5Lv = (int)DataSingleton<ConstantMgr>.instance.GetValue( "strikePos2OpenLv" );
-		if( userLevel < isOpen5Lv )
+		int openLv5 = 0;
+		openLv5 = (int)DataSingleton<ConstantMgr>.instance.GetValue( "strikePos2OpenLv" );
+		if( userLevel < openLv5 )
 		{
 			Context.IsLock5 = true;
-			Context.LockLevel5 = DataSingleton<LocalizationMgr>.instance.GetValue( "{0}级解锁" , isOpen5Lv.ToString() );
+			Context.LockLevel5 = DataSingleton<LocalizationMgr>.instance.GetValue( "{0}级解锁" , openLv5.ToString() );
 		}
 		else
 		{
@@ -600,8 +600,8 @@ public class PageMissionInfo : TweenPage
 		int fightHeroCount = 0;
 		for( int i = 1 ; i <= 3 ; i ++ )
 		{
-			string cid = DataSingleton<UserRolesMgr>.instance.GetValueByPos( i , UserRolesKey.id + string.Empty , PosType.pos );
-			if( !string.IsNullOrEmpty( cid ) )
+			string hid = DataSingleton<UserRolesMgr>.instance.GetValueByPos( i , UserRolesKey.id + string.Empty , PosType.pos );
+			if( !string.IsNullOrEmpty( hid ) )
 			{
 				fightHeroCount ++;
 			}
