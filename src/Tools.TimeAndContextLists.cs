@@ -18,13 +18,13 @@ public partial class Tools
     {
         string Timeinfor = string.Empty;
         // Seconds since local midnight. At 14:05:30 this is 14*3600 + 5*60 + 30 = 50730.
-        float hour = GetServerDateTime().ToLocalTime().Hour * 3600 + GetServerDateTime().ToLocalTime().Minute * 60 + GetServerDateTime().ToLocalTime().Second * 1;
+        float secondsOfDay = GetServerDateTime().ToLocalTime().Hour * 3600 + GetServerDateTime().ToLocalTime().Minute * 60 + GetServerDateTime().ToLocalTime().Second * 1;
         // Positive before 17:30 today. At 14:05:30, 63000 - 50730 = 12270 s, which shows as 3
         // hours 24 min 30 s.
-        float Ctime = 63000 - hour;
+        float Ctime = 63000 - secondsOfDay;
         // Countdown to 17:30 tomorrow. Only used once today's 17:30 has passed, so it stays
         // between 0 and 86400.
-        float EndTime = 149400 - hour;
+        float EndTime = 149400 - secondsOfDay;
         if ((GetWeekDay() == 1) || (GetWeekDay() == 4))
         {
             if (Ctime > 0)
@@ -106,12 +106,12 @@ public partial class Tools
         }
         // Minutes left after whole hours are taken off. For 3725 s this is (3725 - 3600) / 60,
         // floored to 2.
-        int temptimeInt = Mathf.FloorToInt((Ctime - Mathf.FloorToInt(Ctime) / 3600 * 3600) / 60);
-        if (temptimeInt != 0)
+        int minutes = Mathf.FloorToInt((Ctime - Mathf.FloorToInt(Ctime) / 3600 * 3600) / 60);
+        if (minutes != 0)
         {
             // Both sides of the conditional make the same localized call, so the two-digit check
             // changes nothing.
-            LostTime += temptimeInt >= 10 ? (DataSingleton<LocalizationMgr>.instance.GetValue("{0}分", temptimeInt)) : (DataSingleton<LocalizationMgr>.instance.GetValue("{0}分", temptimeInt));
+            LostTime += minutes >= 10 ? (DataSingleton<LocalizationMgr>.instance.GetValue("{0}分", minutes)) : (DataSingleton<LocalizationMgr>.instance.GetValue("{0}分", minutes));
         }
 
         if ((Mathf.FloorToInt(Ctime)) % 60 != 0)
@@ -143,10 +143,10 @@ public partial class Tools
         {
             LostTime += ("00:");
         }
-        int temptimeInt = Mathf.FloorToInt((Ctime - Mathf.FloorToInt(Ctime) / 3600 * 3600) / 60);
-        if (temptimeInt != 0)
+        int minutes = Mathf.FloorToInt((Ctime - Mathf.FloorToInt(Ctime) / 3600 * 3600) / 60);
+        if (minutes != 0)
         {
-            LostTime += temptimeInt >= 10 ? (temptimeInt + ":") : ("0" + temptimeInt + ":");
+            LostTime += minutes >= 10 ? (minutes + ":") : ("0" + minutes + ":");
         }
         else
             LostTime += ("00:");
@@ -174,10 +174,10 @@ public partial class Tools
         {
             LostTime += (Mathf.FloorToInt(Ctime) / 3600 >= 10) ? DataSingleton<LocalizationMgr>.instance.GetValue("{0}小时", Mathf.FloorToInt(Ctime) / 3600) : DataSingleton<LocalizationMgr>.instance.GetValue("{0}小时", Mathf.FloorToInt(Ctime) / 3600);
         }
-        int temptimeInt = Mathf.FloorToInt((Ctime - Mathf.FloorToInt(Ctime) / 3600 * 3600) / 60);
-        if (temptimeInt != 0)
+        int minutes = Mathf.FloorToInt((Ctime - Mathf.FloorToInt(Ctime) / 3600 * 3600) / 60);
+        if (minutes != 0)
         {
-            LostTime += temptimeInt >= 10 ? DataSingleton<LocalizationMgr>.instance.GetValue("{0}分", temptimeInt) : DataSingleton<LocalizationMgr>.instance.GetValue("{0}分", temptimeInt);
+            LostTime += minutes >= 10 ? DataSingleton<LocalizationMgr>.instance.GetValue("{0}分", minutes) : DataSingleton<LocalizationMgr>.instance.GetValue("{0}分", minutes);
         }
 
         if ((Mathf.FloorToInt(Ctime)) % 60 != 0)
@@ -193,9 +193,9 @@ public partial class Tools
     /// </summary>
     public static string To24SpanTime()
     {
-        float tempS = GetServerDateTime().ToLocalTime().Hour * 3600 + GetServerDateTime().ToLocalTime().Minute * 60 + GetServerDateTime().ToLocalTime().Second * 1;
+        float secondsOfDay = GetServerDateTime().ToLocalTime().Hour * 3600 + GetServerDateTime().ToLocalTime().Minute * 60 + GetServerDateTime().ToLocalTime().Second * 1;
         string Timeinfor = string.Empty;
-        float Ctime = 86400 - tempS;
+        float Ctime = 86400 - secondsOfDay;
 
         Timeinfor = ENDealTSFMTime(Ctime);
 
@@ -204,9 +204,9 @@ public partial class Tools
 
     public static string To24SpanTimeInChina()
     {
-        float tempS = GetServerDateTime().ToLocalTime().Hour * 3600 + GetServerDateTime().ToLocalTime().Minute * 60 + GetServerDateTime().ToLocalTime().Second * 1;
+        float secondsOfDay = GetServerDateTime().ToLocalTime().Hour * 3600 + GetServerDateTime().ToLocalTime().Minute * 60 + GetServerDateTime().ToLocalTime().Second * 1;
         string Timeinfor = string.Empty;
-        float Ctime = 86400 - tempS;
+        float Ctime = 86400 - secondsOfDay;
 
         Timeinfor = ENDealTSFMTimeInChina(Ctime);
 
@@ -284,10 +284,10 @@ public partial class Tools
     /// </summary>
     public static bool IsBrushPage()
     {
-        float hour = GetServerDateTime().ToLocalTime().Hour * 3600 + GetServerDateTime().ToLocalTime().Minute * 60 + GetServerDateTime().ToLocalTime().Second * 1;
+        float secondsOfDay = GetServerDateTime().ToLocalTime().Hour * 3600 + GetServerDateTime().ToLocalTime().Minute * 60 + GetServerDateTime().ToLocalTime().Second * 1;
         if ((GetWeekDay() == 3) || (GetWeekDay() == 6))
         {
-            if (63000 - hour == 0)
+            if (63000 - secondsOfDay == 0)
             {
                 return true;
             }
@@ -305,10 +305,10 @@ public partial class Tools
     /// </summary>
     public static bool WeekingBrushPage()
     {
-        float hour = GetServerDateTime().ToLocalTime().Hour * 3600 + GetServerDateTime().ToLocalTime().Minute * 60 + GetServerDateTime().ToLocalTime().Second * 1;
+        float secondsOfDay = GetServerDateTime().ToLocalTime().Hour * 3600 + GetServerDateTime().ToLocalTime().Minute * 60 + GetServerDateTime().ToLocalTime().Second * 1;
         if ((GetWeekDay() == 3) || (GetWeekDay() == 6))
         {
-            if (69300 - hour == 0)
+            if (69300 - secondsOfDay == 0)
             {
                 return true;
             }
@@ -323,20 +323,20 @@ public partial class Tools
     public static bool OnNormalTimeBrushHugemoney()
     {
         bool ondinner = false;
-        float hour = GetServerDateTime().ToLocalTime().Hour * 3600 + GetServerDateTime().ToLocalTime().Minute * 60 + GetServerDateTime().ToLocalTime().Second * 1;
+        float secondsOfDay = GetServerDateTime().ToLocalTime().Hour * 3600 + GetServerDateTime().ToLocalTime().Minute * 60 + GetServerDateTime().ToLocalTime().Second * 1;
         if ((GetWeekDay() == 3) || (GetWeekDay() == 6))
         {
-            float StarttimeDin = (68580 - hour);
+            float StarttimeDin = (68580 - secondsOfDay);
             if (StarttimeDin == 0)
             {
                 ondinner = true;
             }
-            float EndtimeDin = (68820 - hour);
+            float EndtimeDin = (68820 - secondsOfDay);
             if (EndtimeDin == 0)
             {
                 ondinner = true;
             }
-            float DinnerReEnd = (69060 - hour);
+            float DinnerReEnd = (69060 - secondsOfDay);
             if (DinnerReEnd == 0)
             {
                 ondinner = true;
@@ -353,7 +353,7 @@ public partial class Tools
     public static string GetTimeInfor(string TimeSpan, string DataTypes)
     {
         string ResultStr = "0";
-        float hour = GetServerDateTime().ToLocalTime().Hour * 3600 + GetServerDateTime().ToLocalTime().Minute * 60 + GetServerDateTime().ToLocalTime().Second * 1;
+        float secondsOfDay = GetServerDateTime().ToLocalTime().Hour * 3600 + GetServerDateTime().ToLocalTime().Minute * 60 + GetServerDateTime().ToLocalTime().Second * 1;
         switch (TimeSpan)
         {
             case "1":
@@ -361,8 +361,8 @@ public partial class Tools
                     // Window "1": Wednesday or Saturday, 17:30 (63000) to 19:00 (68400).
                     if ((GetWeekDay() == 3) || (GetWeekDay() == 6))
                     {
-                        float beginTimeW = 63000 - hour;
-                        float endTimeW = 68400 - hour;
+                        float beginTimeW = 63000 - secondsOfDay;
+                        float endTimeW = 68400 - secondsOfDay;
                         if ((beginTimeW < 0 && endTimeW > 0))
                         {
                             if (DataTypes == "0")
@@ -385,8 +385,8 @@ public partial class Tools
                         // Window "2": 19:00 to 19:03 (68400 to 68580). Windows "3", "4" and "5"
                         // follow in steps of 240 s up to 19:15, so each one starts where the
                         // previous one ended.
-                        float DinnerReStart = (68400 - hour);
-                        float DinnerReEnd = (68580 - hour);
+                        float DinnerReStart = (68400 - secondsOfDay);
+                        float DinnerReEnd = (68580 - secondsOfDay);
                         if ((DinnerReEnd > 0) && (DinnerReStart < 0))
                         {
                             if (DataTypes == "0")
@@ -406,8 +406,8 @@ public partial class Tools
                 {
                     if ((GetWeekDay() == 3) || (GetWeekDay() == 6))
                     {
-                        float StarttimeDin = (68580 - hour);
-                        float EndtimeDin = (68820 - hour);
+                        float StarttimeDin = (68580 - secondsOfDay);
+                        float EndtimeDin = (68820 - secondsOfDay);
                         if ((EndtimeDin > 0) && (StarttimeDin < 0))
                         {
                             if (DataTypes == "0")
@@ -426,8 +426,8 @@ public partial class Tools
                 {
                     if ((GetWeekDay() == 3) || (GetWeekDay() == 6))
                     {
-                        float StarttimeDin = (68820 - hour);
-                        float DinnerReEnd = (69060 - hour);
+                        float StarttimeDin = (68820 - secondsOfDay);
+                        float DinnerReEnd = (69060 - secondsOfDay);
                         if ((DinnerReEnd > 0) && (StarttimeDin < 0))
                         {
                             if (DataTypes == "0")
@@ -446,8 +446,8 @@ public partial class Tools
                 {
                     if ((GetWeekDay() == 3) || (GetWeekDay() == 6))
                     {
-                        float DinnerReStart = (69060 - hour);
-                        float DinnerReEnd = (69300 - hour);
+                        float DinnerReStart = (69060 - secondsOfDay);
+                        float DinnerReEnd = (69300 - secondsOfDay);
                         if ((DinnerReEnd > 0) && (DinnerReStart < 0))
                         {
                             if (DataTypes == "0")
@@ -469,7 +469,7 @@ public partial class Tools
                     // the zero-seconds text.
                     if ((GetWeekDay() == 4) || (GetWeekDay() == 0))
                     {
-                        float DinnerReEnd = (69300 - hour);
+                        float DinnerReEnd = (69300 - secondsOfDay);
                         if (DinnerReEnd == 0)
                         {
                             if (DataTypes == "0")
@@ -491,8 +491,8 @@ public partial class Tools
                     // there, so "1" returns "0".
                     if ((GetWeekDay() == 3) || (GetWeekDay() == 6))
                     {
-                        float DinnerReEnd = (69300 - hour);
-                        float beginTimeW = 63000 - hour;
+                        float DinnerReEnd = (69300 - secondsOfDay);
+                        float beginTimeW = 63000 - secondsOfDay;
                         if (beginTimeW > 0 || DinnerReEnd < 0)
                         {
                             if (DataTypes == "0")
@@ -718,41 +718,41 @@ public partial class Tools
     /// </summary>
     public static string GetTimeFormat(DateTime endT, DateTime StartT)
     {
-        string curR = string.Empty;
+        string result = string.Empty;
 
-        TimeSpan Titime = endT - StartT;
+        TimeSpan span = endT - StartT;
 
-        if (Titime.Minutes != 0)
+        if (span.Minutes != 0)
         {
-            if (Titime.Minutes >= 1 && Titime.Minutes <= 9)
+            if (span.Minutes >= 1 && span.Minutes <= 9)
             {
-                curR += "0" + Titime.Minutes + ":";
+                result += "0" + span.Minutes + ":";
             }
             else
             {
-                curR += Titime.Minutes + ":";
+                result += span.Minutes + ":";
             }
         }
         else
         {
-            curR += "00" + ":";
+            result += "00" + ":";
         }
-        if (Titime.Seconds != 0)
+        if (span.Seconds != 0)
         {
-            if (Titime.Seconds >= 1 && Titime.Seconds <= 9)
+            if (span.Seconds >= 1 && span.Seconds <= 9)
             {
-                curR += "0" + Titime.Seconds;
+                result += "0" + span.Seconds;
             }
             else
             {
-                curR += Titime.Seconds;
+                result += span.Seconds;
             }
         }
         else
         {
-            curR += "00";
+            result += "00";
         }
-        return curR;
+        return result;
     }
 
     /// <summary>
@@ -914,12 +914,12 @@ public partial class Tools
     {
         // Rounds positive fractions up, so "2.1" becomes 3. Negative values truncate toward zero,
         // so "-2.5" becomes -2. float.Parse follows the current culture.
-        float resFloatIn = float.Parse(str);
-        if (resFloatIn > (int)resFloatIn)
+        float value = float.Parse(str);
+        if (value > (int)value)
         {
-            return (int)resFloatIn + 1;
+            return (int)value + 1;
         }
-        return (int)resFloatIn;
+        return (int)value;
     }
 
     /// <summary>
@@ -928,17 +928,17 @@ public partial class Tools
     /// </summary>
     public static float GetMaxDelayTime(UIPlayTween pt)
     {
-        UITweener[] uts = pt.transform.GetComponentsInChildren<UITweener>();
+        UITweener[] tweeners = pt.transform.GetComponentsInChildren<UITweener>();
 
 
         float max = 0;
-        for (int i = 0; i < uts.Length; ++i)
+        for (int i = 0; i < tweeners.Length; ++i)
         {
-            if (uts[i].tweenGroup != pt.tweenGroup)
+            if (tweeners[i].tweenGroup != pt.tweenGroup)
             {
                 continue;
             }
-            max = Mathf.Max(max, uts[i].delay + uts[i].duration);
+            max = Mathf.Max(max, tweeners[i].delay + tweeners[i].duration);
         }
         return max;
     }
