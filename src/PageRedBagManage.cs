@@ -201,7 +201,6 @@ public class PageRedBagManage : TweenPage {
         if (redBagManageContext.RankList.Count > keepCount)
         {
             int oldCount = redBagManageContext.RankList.Count;
-            int removeCount = oldCount - keepCount;
             for (int i = oldCount - 1; i > keepCount - 1; i--)
             {
                 redBagManageContext.RankList.Remove(redBagManageContext.RankList[i]);
@@ -336,7 +335,6 @@ public class PageRedBagManage : TweenPage {
             if (redBagManageContext.MyGrabRedBagList.Count > newCount)
             {
                 int oldCount = redBagManageContext.MyGrabRedBagList.Count;
-                int removeCount = oldCount - newCount;
                 for (int i = oldCount - 1; i > newCount - 1; i--)
                 {
                     redBagManageContext.MyGrabRedBagList.Remove(redBagManageContext.MyGrabRedBagList[i]);
@@ -519,7 +517,6 @@ public class PageRedBagManage : TweenPage {
                 if (redBagManageContext.MySendDetail.Count > newCount)
                 {
                     int oldCount = redBagManageContext.MySendDetail.Count;
-                    int removeCount = oldCount - newCount;
                     for (int i = oldCount - 1; i > newCount - 1; i--)
                     {
                         redBagManageContext.MySendDetail.Remove(redBagManageContext.MySendDetail[i]);
@@ -685,7 +682,6 @@ public class PageRedBagManage : TweenPage {
         if (redBagManageContext.QHBTotalList.Count > newCount)
         {
             int oldCount = redBagManageContext.QHBTotalList.Count;
-            int removeCount = oldCount - newCount;
             for (int i = oldCount - 1; i > newCount - 1; i--)
             {
                 redBagManageContext.QHBTotalList.Remove(redBagManageContext.QHBTotalList[i]);
@@ -760,7 +756,6 @@ public class PageRedBagManage : TweenPage {
                 if (redBagManageContext.QHBRBList.Count > newCount)
                 {
                     int oldCount = redBagManageContext.QHBRBList.Count;
-                    int removeCount = oldCount - newCount;
                     for (int i = oldCount - 1; i > newCount - 1; i--)
                     {
                         redBagManageContext.QHBRBList.Remove(redBagManageContext.QHBRBList[i]);
