@@ -419,8 +419,7 @@ public class PageCombineExchange : TweenPage
 
     Texture2D GetTexture(string bgName)
     {
-        Texture2D tex = MonoSingleton<ResourceManager>.instance.Load("Textures/" + bgName, typeof(Texture2D), false, true) as Texture2D;
-        return tex;
+        return MonoSingleton<ResourceManager>.instance.Load("Textures/" + bgName, typeof(Texture2D), false, true) as Texture2D;
     }
 
     /// <summary>

@@ -85,9 +85,7 @@ public class PageIntegralStore : TweenPage
         List<object> itemList = dic["items"] as List<object>;
         for (int i = 0; i < itemList.Count; i++)
         {
-            object ite = itemList[i];
-
-            Dictionary<string, object> itemCtx = ite as Dictionary<string, object>;
+            Dictionary<string, object> itemCtx = itemList[i] as Dictionary<string, object>;
             string id = itemCtx["id"].ToString();
             IntegralStoreItem integralStoreItem = null;
             if (i < context.Items.Count)
