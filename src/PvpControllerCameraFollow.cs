@@ -166,12 +166,12 @@ public class PvpControllerCameraFollow : MonoBehaviour {
 			
 			if(MaxDistance >= minLength && MaxDistance < maxLength)
             {
-				OGO.CameraLength = maxLength - MaxDistance;
+				OGO.CameraLength = MaxDistance;
             }
 
             if (MaxDistance >= maxLength)
             {
-				OGO.CameraLength = minLength;
+				OGO.CameraLength = maxLength;
 			}
 		}
 
@@ -212,12 +212,12 @@ public class PvpControllerCameraFollow : MonoBehaviour {
             //取相对较远的位置
             if (MaxDistance >= minLength && MaxDistance < maxLength)
             {
-                OGO.CameraLength = maxLength - MaxDistance;
+                OGO.CameraLength = MaxDistance;
             }
 
             if (MaxDistance >= maxLength)
             {
-                OGO.CameraLength = minLength;
+                OGO.CameraLength = maxLength;
             }
 
 
@@ -307,13 +307,13 @@ public class PvpControllerCameraFollow : MonoBehaviour {
         //取相对较远的位置
         if (DistCenter >= minLength && DistCenter < maxLength)
         {
-            CurrentLength = maxLength - DistCenter;
+            CurrentLength = DistCenter;
         }
 
-        // At maxLength spread or more, the length is clamped to minLength.
+        // At maxLength spread or more, the length is clamped to maxLength.
         if (DistCenter >= maxLength)
         {
-            CurrentLength = minLength;
+            CurrentLength = maxLength;
         }
     }
 

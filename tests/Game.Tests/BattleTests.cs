@@ -84,6 +84,47 @@ public class BattleTests
         UnityEngine.Object.DestroyImmediate(level.gameObject);
     }
 
+    // The PvP camera's length follows the fighters' spread between minLength and maxLength: a wider spread zooms out.
+    [Fact]
+    public void PvpCameraZoomsOutAsTheFightersSpread()
+    {
+        LevelManager level = new GameObject("LevelManager").AddComponent<LevelManager>();
+        level.enabled = false;
+        GameObject[] fighters = new GameObject[2];
+        for (int i = 0; i < 2; i++)
+        {
+            fighters[i] = new GameObject("Player" + i);
+            fighters[i].tag = "Player";
+            fighters[i].transform.position = new Vector3(i * 10f, 0f, 0f);
+            GameObject aiObject = new GameObject("AI");
+            aiObject.SetActive(false);
+            aiObject.transform.parent = fighters[i].transform;
+            AI ai = aiObject.AddComponent<AI>();
+            ai.isConfigPrefab = true;
+            ai.enabled = false;
+            ai.status = fighters[i].AddComponent<CharacterStatus>();
+            ai.status.hp = 100;
+            aiObject.SetActive(true);
+        }
+        level.RefreshRoles();
+        OrbitGameObject orbit = new GameObject("MainCamera").AddComponent<OrbitGameObject>();
+        orbit.CameraLength = 8f;
+        PvpControllerCameraFollow follow = new GameObject("CameraFollow").AddComponent<PvpControllerCameraFollow>();
+        follow.minLength = 4f;
+        follow.maxLength = 12f;
+
+        int exceptions = PlayerLoop.exceptionCount;
+        for (int i = 0; i < 90; i++) PlayerLoop.RunFrame(1f / 30f);
+        // A spread of 10 gives a length near 10, not near 12 - 10.
+        Assert.InRange(orbit.CameraLength, 9f, 10.5f);
+        Assert.Equal(exceptions, PlayerLoop.exceptionCount);
+
+        UnityEngine.Object.DestroyImmediate(follow.gameObject);
+        UnityEngine.Object.DestroyImmediate(orbit.gameObject);
+        foreach (GameObject fighter in fighters) UnityEngine.Object.DestroyImmediate(fighter);
+        UnityEngine.Object.DestroyImmediate(level.gameObject);
+    }
+
     // A summon skill's bonus of the next level ("level,key&a&b,...") adds to each entry of its key, once.
     [Fact]
     public void SummonBonusOfANewLevelAddsToEachEntryOnce()
