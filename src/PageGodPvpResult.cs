@@ -344,11 +344,11 @@ public class PageGodPvpResult : MonoBehaviour
         item.Level = "LV" + lv;
         if (item == context.right)
         {
-            item.isWin = context.IsWin;
+            item.isWin = !context.IsWin;
         }
         else
         {
-            item.isWin = !context.IsWin;
+            item.isWin = context.IsWin;
         }
         string colorStr = string.Empty;
         if (item.isWin)

@@ -209,6 +209,8 @@ public class PvpJobTests : IClassFixture<PvpJobFixture>
         Assert.Contains("IsRiseUp = True", show);
         Assert.Contains("label MyDivision: 白银", show);
         Assert.Contains("label MyWinPointChange: [3cdc3c]" + f.Server.Constant("godpvp_win_pot") + "[-]", show);
+        // The beaten opponent's points in the loser's grey.
+        Assert.Contains("label EnemyWinPoint: [9a9a9a]", show);
 
         // Back on the page: the points (godpvp_win_pot) reach the second division; the log shows the match.
         Run("click OnClickBack");
