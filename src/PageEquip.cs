@@ -128,8 +128,11 @@ public class PageEquip : TweenPage
                                          RoleStarKey.heroquality) +
                                      DataSingleton<LocalizationMgr>.instance.GetValue("品阶");
 
-            // Overwrites the "Lv" text set above, so the level label always reads "MAX".
-            this.Context.Level = "MAX";
+            // "Lv30" is displayed as MAX.
+            if (this.Context.Level == "Lv30")
+            {
+                this.Context.Level = "MAX";
+            }
 
             this.Context.Career = string.Format("{0}({1})",
                 Tools.GetEquipmentTypeName(config[EquipKey.component + string.Empty]),
