@@ -436,9 +436,9 @@ public class PageWorldFightPoint : TweenPage
         MonoSingleton<GameControl>.instance.LordPlayerBlood.Clear();
         for (int i = 0; i < curHeroList.Count; i++)
         {
-            // Every chosen hero must be present in banHeros, or the lookup throws. That holds only
-            // for heroes in the latest WorldFightPointHeros list.
-            float blood = banHeros[curHeroList[i]].hp;
+            // A hero absent from the latest WorldFightPointHeros list is free (IsBanHero) and whole:
+            // 100, the percent the fight reports back.
+            float blood = banHeros.ContainsKey(curHeroList[i]) ? banHeros[curHeroList[i]].hp : 100f;
             MonoSingleton<GameControl>.instance.LordPlayerBlood.Add(blood);
         }
 
