@@ -52,6 +52,7 @@ public class TeachGUIButton : MonoBehaviour
         // disabled.
         Messenger.AddListener("OnGetNewPoint",OnGetNewPoint);
         Messenger.AddListener("OnEquipSuccess", OnEquipSuccess);
+        Messenger<string>.AddListener("DelayActiveBtn", DelayActiveBtn);
         boxCollider = GetComponent<BoxCollider>();
         if (!string.IsNullOrEmpty(buttonID)) {
             // Trimmed so a stray space in the inspector value does not stop the match with
@@ -64,8 +65,6 @@ public class TeachGUIButton : MonoBehaviour
     {
         Messenger.RemoveListener("OnGetNewPoint", OnGetNewPoint);
         Messenger.RemoveListener("OnEquipSuccess", OnEquipSuccess);
-        // DelayActiveBtn is added on every OnEnable and only removed here, so each enable after
-        // the first adds one more registration.
         Messenger<string>.RemoveListener("DelayActiveBtn", DelayActiveBtn);
     }
 
@@ -75,7 +74,6 @@ public class TeachGUIButton : MonoBehaviour
     void OnEnable()
     {
         Messenger<string, string>.AddListener("ActiveTeachButton", ActiveTeachButton);
-        Messenger<string>.AddListener("DelayActiveBtn", DelayActiveBtn);
         // Restarted by name on every enable so only one check runs at a time.
         this.StopCoroutine("YieldEnable");
         this.StartCoroutine("YieldEnable");
