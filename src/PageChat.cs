@@ -498,7 +498,7 @@ public class PageChat : TweenPage
         }
         var postParams = new Dictionary<object, object>();
         postParams.Add(UserChatKey.talker + string.Empty, DataSingleton<UserMgr>.instance.GetValue(UserKey.uid + string.Empty));
-        postParams.Add(UserChatKey.talkerName + string.Empty, DataSingleton<UserMgr>.instance.GetValue(UserKey.guildName + string.Empty));
+        postParams.Add(UserChatKey.talkerName + string.Empty, DataSingleton<UserMgr>.instance.GetValue(UserKey.nickname + string.Empty));
         postParams.Add(UserChatKey.talkerHead + string.Empty, DataSingleton<UserMgr>.instance.GetValue(UserKey.head + string.Empty));
         postParams.Add(UserChatKey.channel + string.Empty, context.TabState);
         postParams.Add(UserChatKey.sayTime + string.Empty, GetTime());
