@@ -27,7 +27,7 @@ public class VellatroCallbackExample : MonoBehaviour
 
     void OnVellatroInit(CallbackNormalData data)
     {
-        // msg is read on data that AddToNormalEvent always creates empty.
+        // msg is the init payload's, as AddToNormalEvent copies it.
         Debuger.Log("callback OnInit:" + data.msg);
     }
 

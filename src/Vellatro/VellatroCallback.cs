@@ -176,7 +176,7 @@ namespace Vellatro
         void OnInitializeListener(string json)
         {
             Debuger.Log("OnInitializeListener:" + json);
-            // The payload is not passed on; InitEvent always receives an empty CallbackNormalData.
+            // InitEvent receives the payload's status and msg.
             AddToNormalEvent(json, InitEvent);
         }
 
@@ -361,13 +361,14 @@ namespace Vellatro
         }
 
         /// <summary>
-        /// The parsed dictionary is unused, so malformed JSON does not throw here and the data
-        /// object is always empty.
+        /// Copies the payload's status and msg into the data; a payload without them throws
+        /// (CallbackNormalData.SetNormalValue).
         /// </summary>
         private void AddToNormalEvent(string json,Action<CallbackNormalData> callbackNormalData)
         {
             var dicInfo = MiniJSON.Json.Deserialize(json) as Dictionary<string, object>;
             CallbackNormalData callbackData = new CallbackNormalData();
+            callbackData.SetNormalValue(dicInfo);
             if (callbackNormalData != null) callbackNormalData(callbackData);
         }
     }
