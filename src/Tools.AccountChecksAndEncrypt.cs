@@ -504,7 +504,7 @@ public partial class Tools {
     public static string Encrypt(string pToEncrypt, string sKey)
     {
         byte[] inputByteArray = EncryptToBytes(pToEncrypt, sKey);
-        return Encoding.UTF8.GetString(inputByteArray);
+        return Convert.ToBase64String(inputByteArray);
     }
 
 

@@ -194,7 +194,7 @@ public partial class Tools {
 	public static string Decrypt(string pToDecrypt, string sKey) {
 		DESCryptoServiceProvider des = new DESCryptoServiceProvider();
 
-		byte[] inputByteArray = Encoding.UTF8.GetBytes(pToDecrypt);
+		byte[] inputByteArray = Convert.FromBase64String(pToDecrypt);
 
 		byte[] rgbbyte = DecryptBytesToBytes(inputByteArray, sKey);
 
