@@ -151,8 +151,8 @@ public class PageActivityInfo : MonoBehaviour
         }
         string icon = "difficulty_0" + difficultLevel;
         string levelId = DataSingleton<ActivityFbMgr>.instance._GetValueByPropertyName(activityId, "scene" + difficultLevel);
-        // A levelId of "0" marks a difficulty this activity lacks. Only IsOpen is cleared then, so
-        // the slot's other fields keep the values of an earlier activity.
+        // A levelId of "0" marks a difficulty this activity lacks. The slot is closed then and its
+        // activity, scene and cost are cleared, so centring it leaves nothing to fight.
         if (levelId != "0")
         {
             // int.Parse throws if the scene's required-level value is missing or not numeric.
@@ -181,6 +181,9 @@ public class PageActivityInfo : MonoBehaviour
         else
         {
             palic.IsOpen = false;
+            palic.activityId = string.Empty;
+            palic.levelId = levelId;
+            palic.CostPower = string.Empty;
         }
     }
 
@@ -275,7 +278,7 @@ public class PageActivityInfo : MonoBehaviour
                     Context.RewardCollection.Add(aric);
                 }
                 string key = "dropItem" + (i + 1);
-                string value = DataSingleton<SceneTypeMgr>.instance._GetValueByPropertyName(levelId, key);
+                string value = DataSingleton<SceneTypeMgr>.instance._GetValueByPropertyName(levelId, key) ?? string.Empty;
                 // A drop value is split on '&': field 0 is the id and field 2 the count. For
                 // example "A&B&3" gives id "A" and count 3; fewer than three fields throws.
                 string id = value.Split('&')[0];
@@ -324,7 +327,7 @@ public class PageActivityInfo : MonoBehaviour
     {        
         Dictionary<string, object> parameters = new Dictionary<string, object>();
         // An empty activityId means no level has been centred yet, since missionInfoCtx is filled
-        // only by OnCenterDifficultItem.
+        // only by OnCenterDifficultItem, or that the centred one is a difficulty the activity lacks.
         if (string.IsNullOrEmpty(Context.missionInfoCtx.activityId))
         {
             Debuger.LogError("没选择关卡");

@@ -83,6 +83,27 @@ public class ActivityJobTests : IClassFixture<ActivityJobFixture>
         Run("click CommonPageMgr Temp/PageMsgBox/center/oneBtn/btn_ok", "wait 1");
     }
 
+    [Fact]
+    public void ALackingDifficultyIsCentredWithNothingToFight()
+    {
+        ToActivities();
+        Run("click pageAllActivityContext.OnClickActivity1", "wait 2");
+        int exceptions = UnityEngine.PlayerLoop.exceptionCount, power = User("power");
+
+        // 80100 has no difficulty II (scene2 0): its slot centres with no scene, cost or rewards, and the fight button asks nothing.
+        Run("click PageActivity/Info/Levels/Grid/2", "wait 2");
+        Assert.Equal(exceptions, UnityEngine.PlayerLoop.exceptionCount);
+        Assert.Equal("", MonoSingleton<MainPageMgr>.instance.Context.pageActivityCtx.infoCxt.missionInfoCtx.activityId);
+        Run("click pageActivityCtx.infoCxt.pageActivityItemCtx.OnClickFight", "wait 2");
+        Assert.DoesNotContain("PagePveTeam", f.Player.Show());
+        Assert.Equal(power, User("power"));
+
+        // Difficulty I centres again with its stamina.
+        Run("click PageActivity/Info/Levels/Grid/1", "wait 2");
+        Assert.Contains("label PageActivity/Info/Power: 6", f.Player.Show());
+        Assert.Equal(exceptions, UnityEngine.PlayerLoop.exceptionCount);
+    }
+
     static float HuntHp(string hid) { return float.Parse(DataSingleton<UserRolesMgr>.instance._GetValueByPropertyName(hid, "huntHpRate")); }
 
     [Fact]
