@@ -3196,12 +3196,12 @@ public class PageBlacksmith : TweenPage
 			this.Context.suitCtx.ShowTip = false;
 			this.Context.suitCtx.SecondItem.Copy(sti);
 			// The extra attribute row exists only when the suit has an attribute for this
-			// component. The text is read for position component - 1 as "name&value".
-			if (!string.IsNullOrEmpty(DataSingleton<SuitMgr>.instance.GetSuitAttriByCompent(sti.suitId, DataSingleton<EquipMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.ecid, string.Concat(new object[]
+			// component's position, component - 1; the text is read there as "name&value".
+			if (!string.IsNullOrEmpty(DataSingleton<SuitMgr>.instance.GetSuitAttriByCompent(sti.suitId, string.Empty + (int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.ecid, string.Concat(new object[]
 			{
 				EquipKey.component,
 				string.Empty
-			})))))
+			}))) - 1))))
 			{
 				string[] extraAttr = DataSingleton<SuitMgr>.instance.GetSuitAttriByCompent(sti.suitId, string.Empty + (int.Parse(DataSingleton<EquipMgr>.instance._GetValueByPropertyName(this.Context.suitCtx.ecid, string.Concat(new object[]
 				{
