@@ -195,6 +195,7 @@ public class ChatJobTests : IClassFixture<ChatJobFixture>
         Assert.Equal("4", got["channel"]);
         string name = DataSingleton<UserMgr>.instance.GetValue("nickname");
         Assert.Equal(name, got["talkerName"]);
+        Do("wait 1");
         string show = f.Player.Show();
         Assert.Contains("label PageLobby/Chat/Window/Scroll/Table/000/Name: " + name, show);
         Assert.Contains("list PageLobby/Chat/Window/Scroll/Table (pageLobbyCtx.chatCtx.ChatItems): 1 items", show);
